@@ -1,0 +1,6 @@
+namespace Mconsole.Commom.Communication.CommManage
+{
+    internal class Demo
+    {
+    }
+}

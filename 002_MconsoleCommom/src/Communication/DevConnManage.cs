@@ -1,0 +1,34 @@
+using System.Collections.Concurrent;
+using System.Net.Sockets;
+using System.Windows;
+using AppHelper;
+using DevOperate;
+using Mconsole.Commom.ClassGroup;
+using Newtonsoft.Json.Linq;
+
+namespace Mconsole.Commom.Communication
+{
+    public class DevConnManage
+    {
+         public static void CloseConnect( DevRelatedInfo devRelatedInfo,DevMess devMess)
+        {
+
+        }
+        public static void CloseConnect( DevRelatedInfo devRelatedInfo)
+        {
+
+        }
+        public static void CloseConnect(string key)
+        {
+
+        }
+        public static bool OpenConnect(Enum_ConnectType tppe,DevRelatedInfo devInfo) 
+        {
+            return true;
+        }
+        public static bool OpenConnect(DevRelatedInfo devInfo)
+        {
+            return true;
+        }
+    }
+}

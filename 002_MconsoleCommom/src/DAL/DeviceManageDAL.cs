@@ -1,0 +1,9 @@
+namespace Mconsole.Commom.DAL
+{
+    public class DeviceManageDAL
+    {
+        public void GetList()
+        {
+        }
+    }
+}

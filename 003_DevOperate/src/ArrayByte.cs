@@ -1,0 +1,25 @@
+using System;
+using AppHelper;
+using AppHelper.Attributes;
+using AppHelper.Language;
+using Newtonsoft.Json;
+using Prism.Mvvm;
+
+namespace DevOperate
+{
+    public class ArrayByte : ICloneable
+    {
+        /// <summary>
+        /// The whole array takes one layout position, with each element laying out its own Value.
+        /// </summary>
+        [ByteData(1)]
+        public ArrayByteModel[] values { get; set; }
+        /******************************************************************************/
+        #region 深复制
+        public object Clone()
+        {
+            return this.MemberwiseClone() as ArrayByte;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,50 @@
+using AppHelper;
+using AppHelper.Attributes;
+using AppHelper.Extenders;
+using AppHelper.Services;
+
+namespace DevOperate
+{
+    /// <summary>
+    /// 网络数据基本结构
+    /// </summary>
+    public class CH9121_NetDataBaseModel
+    {
+        /// <summary>
+        /// 协议Header
+        /// </summary>
+        [ByteData(1)]
+        public byte[] ConnHeader { get; set; }
+        /// <summary>
+        /// 命令标签
+        /// </summary>
+        [ByteData(2)]
+        public byte Cmd { get; set; }
+        /// <summary>
+        /// 设备地址
+        /// </summary>
+        [ByteData(3)]
+        public byte[] NetDevMAC { get; set; }
+
+        /// <summary>
+        /// 主机地址
+        /// </summary>
+        [ByteData(4)]
+        public byte[] PCMAC { get; set; }
+
+        /// <summary>
+        /// 数据长度
+        /// </summary>
+        [ByteData(5)]
+        public byte DataLen { get; set; }
+
+        /// <summary>
+        /// 数据
+        /// </summary>
+        [ByteData(6)]
+        public byte[] Data { get; set; }
+
+ 
+
+    }
+}

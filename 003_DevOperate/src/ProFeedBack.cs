@@ -1,0 +1,41 @@
+using System;
+using System.Runtime.CompilerServices;
+using AppHelper.Attributes;
+
+namespace DevOperate;
+
+public class ProFeedBack : ProBase, ICloneable
+{
+    /// <summary>
+    /// Holds a FeedBack despite its name.
+    /// </summary>
+    private FeedBack _phantomPower;
+
+    /// <summary>
+    /// FeedBack is the only ByteData-tagged member here, under tag 3.
+    /// </summary>
+    [ByteData((byte)3)]
+    public FeedBack FeedBack
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get
+        {
+            return null;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        set
+        {
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public object Clone()
+    {
+        return null;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ProFeedBack()
+    {
+    }
+}

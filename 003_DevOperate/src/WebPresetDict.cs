@@ -1,0 +1,9 @@
+namespace DevOperate
+{
+    /// <summary>
+    /// web请求参数
+    /// </summary>
+    public class WebPresetDict
+    {
+    }
+}

@@ -1,0 +1,118 @@
+using AppHelper;
+using PeltaNix.Helper;
+using SuperSocket.ClientEngine;
+using System;
+using System.Net;
+using System.Threading;
+
+namespace PeltaNix
+{
+    /// <summary>
+    /// TCP 客户端连接，客户端数据处理
+    /// </summary>
+    public class TcpHelper : AsyncTcpSession
+    {
+        #region 变量
+        private string _ip;
+        int PortNo;
+
+        public String IP
+        {
+            get
+            {
+                return _ip;
+            }
+
+            set
+            {
+                _ip = value;
+            }
+        }
+
+        public event Action<byte[]> TCPDataRecieved_Event;
+
+
+        ManualResetEvent manualEvent = new ManualResetEvent(false);
+        #endregion
+
+        #region 方法
+
+        public TcpHelper(string ip, int portNo)
+        {
+            IP = ip;
+            PortNo = portNo;
+        }
+
+        public void Connect()
+        {
+            base.Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
+            // Waits up to 3 s for OnConnected; returns silently on timeout, so callers check
+            // IsConnected.
+            manualEvent.WaitOne(3000);
+        }
+
+        public void ConnectListen()
+        {
+            base.Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
+        }
+        public bool Send(byte[] data)
+        {
+            base.Send(data, 0, data.Length);
+            // Reset after sending, so a reply arriving before Reset is missed and Send can time
+            // out.
+            manualEvent.Reset();
+            string dataStr = CCommon.ByteToString(data, data.Length);
+            Console.WriteLine(dataStr);
+            bool notTO = manualEvent.WaitOne(3000);
+            if (false == notTO)
+            {
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+
+        protected override void OnConnected()
+        {
+            base.OnConnected();
+            manualEvent.Set();
+        }
+
+        protected override void OnClosed()
+        {
+            base.OnClosed();
+        }
+
+        protected override void OnError(Exception e)
+        {
+            base.OnError(e);
+            // Any socket error closes the session; the owner must call Connect again to recover.
+            this.Close();
+        }
+
+
+        /// <summary>
+        /// 数据接收
+        /// </summary>
+        /// <param name="data"></param>
+        /// <param name="offset"></param>
+        /// <param name="length"></param>
+        protected override void OnDataReceived(byte[] data, int offset, int length)
+        {
+            base.OnDataReceived(data, offset, length);
+            // Any received data releases a waiting Send, whatever it contains.
+            manualEvent.Set();
+            byte[] bufferArray = new byte[length];
+            // Copies from index 0, not offset, so data at a non-zero offset would be read from the
+            // wrong place.
+            Array.Copy(data, 0, bufferArray, 0, length);
+
+            if (TCPDataRecieved_Event != null)
+            {
+                TCPDataRecieved_Event(bufferArray);
+            }
+        }
+
+    }
+}

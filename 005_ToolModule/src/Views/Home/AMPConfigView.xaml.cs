@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+
+namespace ToolModule.Views.Home
+{
+    /// <summary>
+    /// AMPConfigView.xaml 的交互逻辑
+    /// </summary>
+    public partial class AMPConfigView : UserControl
+    {
+        /// <summary>
+        /// Code-behind only initialises the XAML; this view has no logic of its own.
+        /// </summary>
+        public AMPConfigView()
+        {
+            InitializeComponent();
+        }
+
+      
+    }
+}

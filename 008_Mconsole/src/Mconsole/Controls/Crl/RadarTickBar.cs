@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media;
+namespace Mconsole.Controls.Crl
+{
+	public class RadarTickBar : TickBar
+	{
+		/// <summary>
+		/// Replaces TickBar's own tick drawing on every render pass.
+		/// </summary>
+		protected override void OnRender(DrawingContext dc)
+		{
+		}
+	}
+}

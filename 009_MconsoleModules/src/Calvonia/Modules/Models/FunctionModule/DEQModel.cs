@@ -1,0 +1,77 @@
+using DevOperate;
+using Calvonia.Modules.Common;
+using Calvonia.Modules.Graph;
+using Calvonia.Modules.Models.EQ;
+using System;
+using System.Collections.ObjectModel;
+using System.Windows;
+using static Calvonia.Modules.Models.EQ.EQChartModel;
+
+namespace Calvonia.Modules.Models.FunctionModule
+{
+    /// <summary>
+    /// Model for one equaliser block, its bands, and the chart drawn from them.
+    /// </summary>
+    public  class DEQModel : FunctionModelBase
+    {
+
+        private bool _isSelected;
+
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set { _isSelected = value; RaisePropertyChanged(nameof(IsSelected)); }
+        }
+
+        /// <summary>
+        /// Declared here but never raised in this class.
+        /// </summary>
+        public event Action<string, DEQModel> ChangedEvent;
+
+        private ProChanel_Name_Set _chanel_Name;
+        public ProChanel_Name_Set Chanel_Name
+        {
+            get { return _chanel_Name; }
+            set
+            {
+                _chanel_Name = value;
+                Changed(DevConstants.Channel_Name_Set,value);
+                RaisePropertyChanged();
+            }
+        }
+
+        private  ObservableCollection<ProDeqModel > _deq;
+
+        /// <summary>
+        /// Replacing the whole collection reports a change with no key or value; adding, removing
+        /// or editing bands inside it never goes through this setter.
+        /// </summary>
+        public ObservableCollection <ProDeqModel > Deq
+        {
+            get { return _deq; }
+            set { _deq = value;
+                Changed();
+                RaisePropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Line visibility and the chart are screen state only and are never reported.
+        /// </summary>
+        private bool _isShowLine ;
+
+        public bool IsShowLine
+        {
+            get { return _isShowLine; }
+            set { _isShowLine = value; RaisePropertyChanged();}
+        }
+
+        private EQChartModel _EQChart;
+
+        public EQChartModel EQChart
+        {
+            get { return _EQChart; }
+            set { _EQChart = value; RaisePropertyChanged();}
+        }
+    }
+}

@@ -1,0 +1,88 @@
+namespace Calvonia.Modules.ViewModels
+{
+    using Calvonia.Commom.MVVM;
+    using Prism.Mvvm;
+    using Prism.Services.Dialogs;
+    using AppHelper;
+    using System;
+    using System.Windows.Threading;
+
+    public class ProgressBarViewModel : ViewModelBase, IDialogAware
+    {
+        private Dispatcher currentDispatcher;
+        private double _max = 100;
+        private bool _closeNone = false;
+        private double _value = 0;
+        public event Action<IDialogResult> RequestClose;
+        private double _percentage;
+        private string _title;
+
+        /// <summary>
+        /// Captures the dispatcher of the thread that builds this view model, so SetValueMethod can
+        /// marshal updates onto it from a worker thread.
+        /// </summary>
+        private ProgressBarViewModel()
+        {
+            this.currentDispatcher = Dispatcher.CurrentDispatcher;
+        }
+
+        public double Max { get => _max; set => _max = value; }
+
+        /// <summary>
+        /// 禁止对话框关闭
+        /// </summary>
+        public bool CloseNone { get => _closeNone; set => _closeNone = value; }
+        public double Value
+        {
+            get => _value; set
+            {
+                _value = value;
+            }
+        }
+
+        /// <summary>
+        /// Runs synchronously on the captured dispatcher. Percentage is rounded to two decimals,
+        /// e.g. value 37.5 with Max 150 gives 25. The close request fires only when value has
+        /// reached Max and isClose is true.
+        /// </summary>
+        private void SetValueMethod(double value, bool isClose)
+        {
+            currentDispatcher.Invoke(new Action(() =>
+            {
+                Value = value;
+                Percentage = Math.Round(value / Max * 100, 2);
+                CloseNone = isClose;
+                if (value >= Max && isClose)
+                {
+                    DialogParameters p = new DialogParameters();
+                    DialogResult result = new DialogResult(ButtonResult.None, p);
+                    RequestClose?.Invoke(result);
+                    // Cleared after the close request so the flag does not stay set once the
+                    // dialog has been asked to close.
+                    CloseNone = false;
+                }
+            }));
+        }
+
+        public double Percentage { get => _percentage; set => _percentage = value; }
+        public string Title { get => _title; set => _title = value; }
+
+        public bool CanCloseDialog()
+        {
+            AppLog.Instance.LogInfoAsync("CanCloseDialog");
+            // Always allows closing; CloseNone is not consulted here.
+            return true;
+        }
+
+        public void OnDialogClosed()
+        {
+            AppLog.Instance.LogInfoAsync("OnDialogClosed");
+        }
+
+        public void OnDialogOpened(IDialogParameters parameters)
+        {
+        }
+
+
+    }
+}

@@ -1,0 +1,48 @@
+using Interfaces.DeviceRelated;
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+using Prism.Modularity;
+using Prism.Mvvm;
+using Prism.Regions;
+using AppHelper;
+using Mconsole.Modules.Navi;
+using Mconsole.Cross.Model;
+using Mconsole.Cross.Navi;
+
+namespace Mconsole.Modules
+{
+    public class MainModule
+    {
+        /// <summary>
+        /// Registers each panel under its navigation key so a region can create it by key. A view
+        /// left out here cannot be navigated to.
+        /// </summary>
+        public static void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<ALSpeakerView>(ViewKeyMannager.Key_ALSpeakerView);
+            containerRegistry.RegisterForNavigation<ALCompressorView>(ViewKeyMannager.Key_ALCompressorView);
+            containerRegistry.RegisterForNavigation<ALOutPutView>(ViewKeyMannager.Key_ALOutPutView);
+            containerRegistry.RegisterForNavigation<AFCView>(ViewKeyMannager.Key_AFCView);
+            containerRegistry.RegisterForNavigation<ALInPutView>(ViewKeyMannager.Key_ALInPutView);
+            containerRegistry.RegisterForNavigation<AMPInfoView>(ViewKeyMannager.Key_AMPInfoView);
+            containerRegistry.RegisterForNavigation<ALLimiterView>(ViewKeyMannager.Key_ALLimiterView);
+
+            containerRegistry.RegisterForNavigation<AECView>(ViewKeyMannager.Key_AECView);
+            containerRegistry.RegisterForNavigation<ALNoiseGateView>(ViewKeyMannager.Key_ALNoiseGateView);
+            containerRegistry.RegisterForNavigation<AGCView>(ViewKeyMannager.Key_AGCView);
+
+
+            // These are singletons, so every panel resolved from this container shares one device
+            // model, one device query and one style manager.
+            containerRegistry.RegisterSingleton<IUnit, DevOperate.Mx_43B_Model>();
+            containerRegistry.RegisterSingleton<IDeviceQuery, DevOperate.DeviceQuery>();
+            containerRegistry.RegisterSingleton<StyleManger>();
+
+        }
+
+        public void OnInitialized(IContainerProvider containerProvider)
+        {
+
+        }
+    }
+}

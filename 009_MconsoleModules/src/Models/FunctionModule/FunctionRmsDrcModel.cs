@@ -1,0 +1,38 @@
+using DevOperate;
+
+namespace Mconsole.Modules.Models.FunctionModule
+{
+    /// <summary>
+    /// Binds one channel's RMS dynamics settings, bypass and name.
+    /// </summary>
+    public class FunctionRmsDrcModel : FunctionModelBase
+    {
+        private ProRmsDrc _rmsDrcValue;
+        private ProBypass _bypasValue;
+        private ProChanel_Name_Set _chanel_Name;
+
+        public ProRmsDrc RmsDrcsValue
+        {
+            get { return _rmsDrcValue; }
+            set { SetProperty(ref _rmsDrcValue, value); }
+        }
+        public ProBypass BypassValue
+        {
+            get { return _bypasValue; }
+            set { SetProperty(ref _bypasValue, value); }
+        }
+        public ProChanel_Name_Set Chanel_Name
+        {
+            get { return _chanel_Name; }
+            set { SetProperty(ref _chanel_Name, value); }
+        }
+
+        /// <summary>
+        /// Auto-property without change notification, so bound views do not refresh when it is
+        /// reassigned.
+        /// </summary>
+        public ProChannelAMPSel ChannelAMPSel { get; set; }
+
+
+    }
+}

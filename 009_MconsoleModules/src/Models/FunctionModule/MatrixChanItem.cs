@@ -1,0 +1,17 @@
+using Mconsole.Commom.IService;
+using Mconsole.Commom.Prism;
+using Mconsole.Modules.Interfaces.IService;
+using Newtonsoft.Json;
+
+namespace Mconsole.Modules.Models.FunctionModule
+{
+    /// <summary>
+    /// Matrix channel entry whose Visible flag decides whether it is shown.
+    /// </summary>
+    public class MatrixChanItem : FunctionModelBase
+    {
+        bool _Visible;
+
+        public bool Visible { get => _Visible; set => _Visible = value; }
+    }
+}

@@ -1,0 +1,44 @@
+using Mconsole.Modules.Views;
+using Prism.Mvvm;
+using System.Collections.ObjectModel;
+using System.Windows;
+
+namespace Mconsole.Modules.Models.FunctionModule
+{
+    /// <summary>
+    /// 信号流程模块
+    /// </summary>
+    public class ProcessListModel : BindableBase
+    {
+        /// <summary>
+        /// Holds one row of the signal flow: its process buttons, the line and mask views, and the
+        /// row's margin.
+        /// </summary>
+        ObservableCollection<ProcessModel> _moduleList;
+        MatrixLinesView _moduleView;
+        MatrixMaskLinesView _maskmoduleView;
+        bool _isShow;
+        Thickness _margin;
+        public ObservableCollection<ProcessModel> ModuleList { get => _moduleList; set => _moduleList = value; }
+        /// <summary>
+        /// Keeps WPF view instances inside the model, so it must be created and used on the UI
+        /// thread.
+        /// </summary>
+        public MatrixLinesView ModuleView { get => _moduleView; set => _moduleView = value; }
+        public MatrixMaskLinesView MaskModuleView { get => _maskmoduleView; set => _maskmoduleView = value; }
+        public bool IsShow { get=>_isShow; set=>_isShow=value; }
+        public Thickness Margin { get => _margin; set => _margin = value; }
+    }
+
+    /// <summary>
+    /// One process button in the flow, found by Key.
+    /// </summary>
+    public class ProcessModel : BindableBase
+    {
+        Controls.Crl.ProcessButton _moduleView;
+        bool _isShow;
+        public Controls.Crl.ProcessButton ModuleView { get => _moduleView; set => _moduleView = value; }
+        public bool IsShow { get => _isShow; set => _isShow = value; }
+        public string Key { get; set; }
+    }
+}

@@ -1,0 +1,79 @@
+using Mconsole.Resx.MeetingResx.MeetingConfig;
+using Prism.Events;
+using Prism.Ioc;
+using Prism.Services.Dialogs;
+using System.Collections.Generic;
+using System.Windows.Controls;
+
+namespace Mconsole.Modules.Models.Meeting
+{
+    /// <summary>
+    /// Navigates pages inside one WPF Frame; a page cache field exists.
+    /// </summary>
+    public class NavigationService : INavigationService
+    {
+        private readonly Frame _frame;
+
+        private readonly Dictionary<string, Page> _pageCache;
+
+        private readonly IDialogService _dialogService;
+
+        private readonly IEventAggregator _eventAggregator;
+
+        public NavigationService(Frame frame, IDialogService dialogService, IEventAggregator eventAggregator)
+        {
+            _dialogService = dialogService;
+            _frame = frame;
+            _eventAggregator = eventAggregator;
+            // The cache is never filled or read here, so no page is reused.
+            _pageCache = new Dictionary<string, Page>();
+        }
+
+        public void Navigate(string pageKey, object parameter = null)
+        {
+
+            Page page = GetOrCreatePage(pageKey, parameter);
+
+            // CreatePage always returns null, so the frame is navigated to null.
+            _frame.Navigate(page);
+        }
+
+
+
+        public void Navigate(string pageKey)
+        {
+            Navigate(pageKey, null);
+        }
+
+
+        public void GoBack()
+        {
+            if (_frame.CanGoBack)
+            {
+                // Guarded so going back with an empty journal does nothing instead of throwing.
+                _frame.GoBack();
+            }
+        }
+
+        private Page GetOrCreatePage(string pageKey, object param = null)
+        {
+            // Both branches make the same call, and param is not passed on.
+            if (Equals(pageKey, MeetingPagesResx.Meeting.Presets.ToString()))
+            {
+                return CreatePage(pageKey);
+            }
+            return CreatePage(pageKey);
+        }
+
+        private Page CreatePage(string pageKey, object parameter = null)
+        {
+            return null;
+        }
+
+        public string GetContent()
+        {
+            // Throws NullReferenceException when the frame has no content.
+            return _frame.Content.GetType().Name;
+        }
+    }
+}

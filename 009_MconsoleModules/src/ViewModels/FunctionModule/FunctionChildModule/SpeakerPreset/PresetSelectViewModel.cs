@@ -1,0 +1,194 @@
+using DevOperate;
+using Mconsole.Commom;
+using Mconsole.Commom.MVVM;
+using Mconsole.Controls;
+using Mconsole.Modules.Models.Win;
+using Prism.Commands;
+using Prism.Services.Dialogs;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+
+namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.SpeakerPreset
+{
+    /// <summary>
+    /// Dialog for choosing one of 28 preset slots, either to load one or to save into one, with an
+    /// overwrite prompt when saving to a used slot.
+    /// </summary>
+    public class PresetSelectViewModel : WinViewModelBase
+    {
+        private ObservableCollection<PresetItemModel> _presetList;
+
+        public ObservableCollection<PresetItemModel> PresetList
+        {
+            get { return _presetList; }
+            set { this.SetProperty(ref _presetList, value); }
+        }
+        private PresetItemModel _selectItem;
+
+        public PresetItemModel SelectItem
+        {
+            get { return _selectItem; }
+            set { this.SetProperty(ref _selectItem, value); }
+        }
+
+
+        private bool _AllSelected;
+
+        public bool AllSelected
+        {
+            get { return _AllSelected; }
+            set { this.SetProperty(ref _AllSelected, value); }
+        }
+
+        private DelegateCommand _AllCommand;
+
+        public DelegateCommand AllCommand
+        {
+            get { return _AllCommand ?? (_AllCommand = new DelegateCommand(ExecuteAllCommand)); }
+        }
+
+        private DelegateCommand<PresetItemModel> _selectedCommand;
+
+        public DelegateCommand<PresetItemModel> SelectedCommand
+        {
+            get { return _selectedCommand ?? (_selectedCommand = new DelegateCommand<PresetItemModel>(SelectAction)); }
+        }
+
+        private DelegateCommand<PresetItemModel> _mouseDoubleSelectedCommand;
+
+        public DelegateCommand<PresetItemModel> MouseDoubleSelectedCommand
+        {
+            get { return _mouseDoubleSelectedCommand ?? (_mouseDoubleSelectedCommand = new DelegateCommand<PresetItemModel>(MouseDoubleSelectAction)); }
+        }
+
+        private string _operateType;
+
+        public override void OnDialogOpened(IDialogParameters parameters)
+        {
+            base.OnDialogOpened(parameters);
+            // The list is built on a worker thread, so PresetList can still be null or partly
+            // filled while the rest of this method runs and just after it.
+            Task.Run(() =>
+            {
+                PresetList = new ObservableCollection<PresetItemModel>();
+                // Slots are numbered 1 to 28, and a slot is marked selected when the preset
+                // library already holds that number.
+                for (int i = 0; i < 28; i++)
+                {
+                    int index = i + 1;
+                    PresetList.Add(new PresetItemModel()
+                    {
+                        Index = index,
+                        Name = "Preset" + index,
+                        IsSelected = DevOperate.PresetLibrary.XmlKeys.Contains(index),
+                    });
+                }
+            });
+
+            // Only the value "Saving" changes how OK behaves, and any other or missing value lets
+            // OK go straight through.
+            if (parameters.TryGetValue("OperateType", out string operateType))
+            {
+                _operateType = operateType;
+            }
+
+            if (parameters.TryGetValue("Id", out byte[] idControl))
+            {
+                AllSelected = false;
+            }
+
+        }
+
+        /// <summary>
+        /// When saving, a slot must be picked, and a slot already in use shows the confirm dialog
+        /// instead of closing.
+        /// </summary>
+        public override void OKClick(IDialogParameters dp)
+        {
+            if (_operateType == "Saving")
+            {
+                if (SelectItem == null)
+                {
+                    Growls.Warning(Application.Current.TryFindResource("WarningSelectedTxt").ToString());
+                    return;
+                }
+                if (SelectItem.IsSelected)
+                {
+                    DialogShower.ShowDialogView(ShowDialog);
+                    return;
+                }
+            }
+            // Applies AllSelected to the items that are not yet selected before the base class
+            // closes the dialog.
+            AllCommand.Execute();
+            base.OKClick(dp);
+        }
+
+        /// <summary>
+        /// 查找第一个可用的Preset
+        /// </summary>
+        /// <returns></returns>
+        private int FindFirstAvailableCount(byte[] idControl)
+        {
+            string devId = null;
+
+            int firstCount = 0;
+            // Returns the first index from 0 to 27 with no library entry, or 0 when all are taken,
+            // so 0 is also what a full library gives.
+            for (int i = 0; i < 28; i++)//预设
+            {
+                var lib = PresetLibrary.Read(devId);
+                if (lib == null || !lib.Keys.Contains(i))
+                {
+                    firstCount = i;
+                    break;
+                }
+            }
+            return firstCount;
+        }
+
+        /// <summary>
+        /// Clears every item first so that exactly one slot is marked, and does nothing before the
+        /// list exists.
+        /// </summary>
+        private void SelectAction(PresetItemModel model)
+        {
+            if (this.PresetList != null)
+            {
+                foreach (var item in this.PresetList)
+                {
+                    item.IsSelected = false;
+                }
+                model.IsSelected = true;
+                this.SelectItem = model;
+            }
+        }
+
+        private void MouseDoubleSelectAction(PresetItemModel model)
+        {
+            SelectAction(model);
+            // A null parameter is passed on to the base OKClick.
+            OKClick(null);
+        }
+
+        /// <summary>
+        /// The dialog stays open while the confirm dialog is showing.
+        /// </summary>
+        public override bool CanCloseDialog()
+        {
+            return !ShowDialog;
+        }
+
+        private void ExecuteAllCommand()
+        {
+            // Items already selected are skipped, so setting AllSelected to false never clears
+            // them.
+            foreach (var item in PresetList.Where(p => p.IsSelected == false))
+            {
+                item.IsSelected = AllSelected;
+            }
+        }
+    }
+}

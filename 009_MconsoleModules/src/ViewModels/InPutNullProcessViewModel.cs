@@ -1,0 +1,35 @@
+using DevOperate;
+using Mconsole.Modules.Common.Utilis;
+using Mconsole.Modules.Models.Common;
+using Prism.Ioc;
+using Prism.Regions;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mconsole.Modules.ViewModels
+{
+    public class InPutNullProcessViewModel : ProcessViewModelBase
+    {
+        #region 属性
+
+        private ProVu _VU;
+        public ProVu VU { get => _VU; set => _VU = value; }
+        #endregion
+        public override void CreateData()
+        {
+            // The second delegate always returns 0.
+            VU = new ProVu(() =>
+            {
+                List<ParamModel> pms = null;
+                DevOperate.DevOperate devOperate = new DevOperate.DevOperate(ParamModels);
+                devOperate.GetCurrentDevInfo(curMess, curDevRel, ref pms);
+                // The filter keeps every entry, so this only copies the list; pms must be filled
+                // by GetCurrentDevInfo or this throws.
+                return pms.Where(p => { return true; }).ToList();
+            }, () =>
+            {
+                return 0;
+            });
+        }
+    }
+}

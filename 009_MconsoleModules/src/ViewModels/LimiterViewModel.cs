@@ -1,0 +1,443 @@
+using DevOperat;
+using DevOperate;
+using Mconsole.Commom.Models;
+using Mconsole.Controls.CustomControls.ModalDialog;
+using Mconsole.Modules.Common;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.Users;
+using Newtonsoft.Json;
+using Prism.Commands;
+using Prism.Regions;
+using Prism.Services.Dialogs;
+using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+using System.Timers;
+using System.Windows;
+using System.Windows.Media;
+
+namespace Mconsole.Modules.ViewModels
+{
+    //Speaker Limiter
+    public class LimiterViewModel : FunctionViewModelBase
+    {
+        #region Properties
+
+        /// <summary>
+        /// A PointCollection is a WPF Freezable, so a frozen instance cannot be changed afterwards
+        /// and must be replaced instead.
+        /// </summary>
+        public PointCollection Points
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Replacing the whole collection, rather than editing its contents, needs the view to
+        /// re-read this property. Only edits to the existing ObservableCollection reach the view by
+        /// themselves.
+        /// </summary>
+        public ObservableCollection<LimiterModel> LimiterList
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public LimiterModel SelectModel
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public ChanAMPInfo SelectChannelAMPInfo
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public bool ChannelAMPVisible
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // True for LP2V2 and every later version, so this is the only amplifier panel that
+                // stays visible above the LP2V2 range. Both this and the other version checks read
+                // DevModel.DevInfo on every get, so that object must be set before the view binds.
+                return base.DevModel.DevInfo.AMPVersion >= AMPVersion.LP2V2;
+            }
+            // The setter ignores the value on purpose. Visibility is always recomputed from the
+            // device's AMPVersion, so a binding that writes here changes nothing. Nothing here
+            // raises change notification either, so the view picks up a new version only when it
+            // re-reads the property.
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        public bool AMPVisible
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // Exact match only: LP2V2 and later versions do not show this panel even though
+                // they compare higher.
+                return base.DevModel.DevInfo.AMPVersion == AMPVersion.LP2;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        public bool OutPutModelVisible
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // Shown for every amplifier version from LP2 through LP2V2 inclusive. This relies
+                // on the AMPVersion enum being ordered so that versions between the two compare as
+                // in range. At LP2 this panel shows together with the LP2-only panel, and at LP2V2
+                // together with the per-channel panel.
+                return AMPVersion.LP2 <= base.DevModel.DevInfo.AMPVersion && base.DevModel.DevInfo.AMPVersion <= AMPVersion.LP2V2;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        public double TickFrequency
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public string ChannelName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public bool ChannelAMPVisible_Web
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // Visible only when control tag 23 is exactly "0". Any other string hides the
+                // panel. A ControlTag with 23 or fewer entries makes this getter throw.
+                return ModuleTagUtil.ControlTag[23] == "0";
+            }
+            // Write-only no-op like the version-based flags. The value always comes from
+            // ModuleTagUtil.ControlTag.
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        public bool DeviceVisible
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // Same rule as the channel amplifier panel but on control tag 24. The two tags are
+                // read independently, so either panel can be hidden without the other.
+                return ModuleTagUtil.ControlTag[24] == "0";
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Get-only, so the command instance is fixed once assigned. Views bind to this same object
+        /// for the whole life of the view model.
+        /// </summary>
+        public DelegateCommand<LimiterModel> BypassCommand
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+
+        public ObservableCollection<ComboxItemLangStr> Vtypes
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public DelegateCommand UnitChangedCommand
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+
+        public DelegateCommand AMPCommand
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+
+        public DelegateCommand<string> ChannelAMPSelCommand
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+
+        public ObservableCollection<ChanAMPInfo> ChannelAMPList
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public DelegateCommand<string> ValueChangeCommand
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+
+        /// <summary>
+        /// Read through DevModel.DevInfo, Dev_Gain can be swapped without notification. Bindings
+        /// see a new instance only if it is raised elsewhere.
+        /// </summary>
+        public AMPTempLimit Dev_Gain
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        #endregion
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ExecuteValueChangeCommand(string key)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UnitChanged()
+        {
+        }
+        #region Private Methods
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void CreateData()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PeakDrc_ThrdChangedEvent(string channel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private float GetAmpGainOffset(string channel)
+        {
+            return 0f;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void WorkModeChanged(WorkMode mode)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OutModeChanged(AMPOutMode mode)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void WorkModeChangedForSetImpdanceList(WorkMode mode)
+        {
+        }
+
+        /// <summary>
+        /// Overrides the base class cleanup. Anything hooked in this view model, such as timers or
+        /// event handlers, must be released by this override.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Dispose()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Speaker_Preset_Lock_Flag_LockFlagChanged(string channel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected override void DevSelectChannelEvent(string channel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SelectChangeEvent(LimiterModel data)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetTickFrequency()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SliderChangeMethod(string channel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SliderTiemMethod(object sender, ElapsedEventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Bypass_Click(LimiterModel SelectModel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Reset_Chart(ProPeakDrc data)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Reset_Chart(LimiterModel model)
+        {
+        }
+
+        /// <summary>
+        /// The idx, pos and update arguments come straight from the chart. The update flag lets a
+        /// caller move a point without requesting an update.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Chart_PointMoved(int idx, Point pos, bool update)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private float LimitValueCheck(float value, float max, float min)
+        {
+            return 0f;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RmsDrcChangeMethod(string key, RmsDrcModel data)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void BypassChangeMethod(string channal)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Dev_Gain_ChangedEvent(float obj)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void GetAMPState()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetLimitThrdMaximun()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetImpandanceMinValue()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetImpdanceList()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Enum_MaxUIType GetOutMode(ProAMPOutMode OutMode, WorkModeModel WorkMode)
+        {
+            return new Enum_MaxUIType();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private float GetMaxV(float Impedance)
+        {
+            return 0f;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ChannelSelectChangedAction(string key)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ChannelAMPInfoChangedAction(string key)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AMPInfo_Action()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ChannelAMPSel_Action(string key)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ChannelAMPSelChangeAction(string channel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetChannelAMPInfo()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetChannelAMPInfo(string channel)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ChannalAMPUpdateSource(string guid)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CHannealAMPUpdateAMPName()
+        {
+        }
+
+        /// <summary>
+        /// Called with the new language key when the console language changes. Any text built from
+        /// the language, such as the Vtypes entries, must be rebuilt here.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void LanguageSwitching(string Lang)
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+namespace Mconsole.Modules.ViewModels
+{
+    /// <summary>
+    /// Kind of change applied to a collection.
+    /// </summary>
+    internal enum Operation
+    {
+        add = 0,
+        update = 1,
+        delete = 2,
+        clear = 3,
+    }
+}

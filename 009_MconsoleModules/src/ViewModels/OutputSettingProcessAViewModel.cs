@@ -1,0 +1,78 @@
+using DevOperate;
+using Prism.Regions;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Mconsole.Modules.ViewModels
+{
+    /// <summary>
+    /// View model for the input source screen with separate analog and two AES channel selections,
+    /// read from the main window's input source model.
+    /// </summary>
+    public class OutputSettingProcessAViewModel : ProcessViewModelBase
+    {
+        private ProInSrc _models;
+        /// <summary>
+        /// 模拟模式
+        /// </summary>
+        private ProSource _analog;
+        /// <summary>
+        /// aes模式A
+        /// </summary>
+        private ProSource _aes_aA;
+        /// <summary>
+        /// aes模式B
+        /// </summary>
+        private ProSource _aes_B;
+        private string _analogChannelIndex;
+        private string _AESchannelIndex;
+
+        public ProInSrc Models
+        {
+            get { return _models; }
+            set { _models = value; }
+        }
+        public ProSource Analog { get => _analog; set => _analog = value; }
+        public ProSource AES_A { get => _aes_aA; set => _aes_aA = value; }
+        public ProSource AES_B { get => _aes_B; set => _aes_B = value; }
+
+        public string AnalogChannelIndex
+        {
+            get { return _analogChannelIndex; }
+            set { _analogChannelIndex = value; }
+        }
+
+        public string AESChannelIndex
+        {
+            get { return _AESchannelIndex; }
+            set { _AESchannelIndex = value; }
+        }
+        public override void CreateData()
+        {
+            var ctype = new List<ComboxItem>();
+            ProInSrc pro_InSrc = null;
+            ParamModel proSpeaker = null;
+            // Without a connected device, Models stays null and every binding to it shows nothing.
+            if (MCClient.MainWin.MCDevice != null)
+            {
+                // FirstOrDefault with an always-true predicate takes the first parameter model or
+                // null when the list is empty; the result is not kept after this method.
+                proSpeaker = ProModel.ProPhysicalDevice.Param_Model_List.FirstOrDefault(p => true);
+                pro_InSrc = MCClient.MainWin.InSrc;
+            }
+            this.Models = pro_InSrc;
+        }
+
+        public override void Dispose()
+        {
+        }
+
+        private string SourceSelectChanged(Source source)
+        {
+            // Throws if Models is null or no mode matches the source, because NAME is read from a
+            // FirstOrDefault result without a check.
+            var str = Models.PARAM_MODE_LIST.FirstOrDefault(p => p.SOURCE == source).NAME;
+            return str;
+        }
+    }
+}

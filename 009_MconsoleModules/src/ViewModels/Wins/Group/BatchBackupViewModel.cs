@@ -1,0 +1,395 @@
+using DevOperate;
+using DevOperate.Interfaces;
+using Mconsole.Commom.CommomDevice;
+using Mconsole.Commom.Events;
+using Mconsole.Commom.Interface;
+using Mconsole.Commom.MVVM;
+using Mconsole.Commom.Params;
+using Mconsole.Commom.Resources;
+using Mconsole.Commom.Statped;
+using Mconsole.Modules.Models.Wins;
+using Microsoft.Win32;
+using Newtonsoft.Json;
+using Prism.Commands;
+using Prism.Common;
+using Prism.Events;
+using Prism.Ioc;
+using Prism.Mvvm;
+using Prism.Regions;
+using Prism.Services.Dialogs;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+
+namespace Mconsole.Modules.ViewModels.Wins.Group
+{
+    public class BatchBackupViewModel : WinViewModelBase
+    {
+        private readonly IEventAggregator _eventAggregator;
+        private readonly IRegionManager _regionManager;
+        private readonly IDialogService _dialogService;
+        private readonly IBackupDeviceParam _backupService;
+        private readonly IFirmwareUpdate _firmwareUpdate;
+        private readonly IContainerProvider _container;
+        private readonly ICustomerVerify _verify;
+
+        private string _guid;
+        private string _operationType;
+        private string _selectedFirmwarePath;
+        private bool _IsEnable = true;
+        private object _binData;
+        private CancellationTokenSource _cts;
+        private ObservableCollection<GroupNode> _groupNodes = new ObservableCollection<GroupNode>();
+
+        public string SelectedFirmwarePath
+        {
+            get { return _selectedFirmwarePath; }
+            set { _selectedFirmwarePath = value; RaisePropertyChanged(); }
+        }
+
+        public bool IsEnable { get { return _IsEnable; } set { SetProperty(ref _IsEnable, value); } }                
+
+        public BatchBackupViewModel(IEventAggregator eventAggregator,
+            IDialogService dialogService,
+            IRegionManager regionManager,
+            IBackupDeviceParam backupDeviceParam,
+            IFirmwareUpdate firmwareUpdate,
+            IContainerProvider container ,
+            ICustomerVerify verify
+            )
+        {
+        }
+
+        // 导出命令
+        public AsyncCommand ExportBackupCommand { get; private set; }
+        // 导入命令
+        public AsyncCommand ImportBackupCommand { get; private set; }
+        
+        // 选择文件命令
+        public DelegateCommand SelectFileCommand { get; private set; }
+
+        // 批量固件升级命令
+        public AsyncCommand BatchUpdateCommand { get; private set; }
+
+        private bool CanExecuteMethod()
+        {
+            return true;
+        }
+        /// <summary>
+        /// 选择固件文件
+        /// </summary>
+        private void OnSelectFile()
+        {
+           
+        }
+        public override void CancelClick(string Key)
+        {
+        }
+        public override void Dispose()
+        {
+        }
+        private async Task OnBatchUpdate()
+        {
+        }
+        private async Task OnExportBackup()
+        {
+        }
+
+        /// <summary>
+        /// 生成唯一文件名，避免重复
+        /// </summary>
+        private string GenerateUniqueFileName(string folderPath, string deviceName)
+        {
+            string baseFileName = $"{deviceName}_backup";
+            string extension = ".bak"; // 假设备份文件的扩展名是 .bak
+            string filePath = Path.Combine(folderPath, $"{baseFileName}{extension}");
+
+            int counter = 1;
+            while (File.Exists(filePath))
+            {
+                // 如果文件已存在，追加数字
+                filePath = Path.Combine(folderPath, $"{baseFileName}_{counter}{extension}");
+                counter++;
+            }
+
+            return filePath;
+        }
+        private async Task OnImportBackup()
+        {
+        }
+        public string GetStatus(bool? state)
+        {
+            return null;
+        }
+        /// <summary>
+        /// 导出网络设备备份
+        /// </summary>
+        private async Task<IResult> ExportWebBackup(string deviceGuid, string path)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// 导入网络设备备份
+        /// </summary>
+        private async Task<IResult> ImportWebBackup(string deviceGuid, string path)
+        {
+            return null;
+        }
+        /// <summary>
+        /// 导出本地设备备份
+        /// </summary>
+        private async Task<IResult> ExportLocalBackup(string deviceGuid, string path)
+        {
+            // The device guid is carried in SerialPort for local devices. The fixed "BACKUP" title
+            // is shared with the import path.
+            var backupParams = new RelayParameters
+            {
+
+                Title = "BACKUP",
+                Path = path,
+                SerialPort = deviceGuid
+            };
+            var result = await _backupService.ExportBackupParams(backupParams);
+            // 导出成功或者失败统一返回
+            if (result.Code == ResultCode.Success)
+            {
+                return new OResult(ResultCode.Success, $"{result.Message}");
+            }
+            else
+            {
+                return new OResult(ResultCode.OperationFailed, $"{result.Message}");
+            }
+        }
+
+        /// <summary>
+        /// Imports a parameter backup for a local device from the given path. The result is mapped
+        /// the same way as export: Success or OperationFailed, with the service message kept.
+        /// </summary>
+        private async Task<IResult> ImportLocalBackup(string deviceGuid, string path)
+        {
+            var backupParams = new RelayParameters
+            {
+                Title = "BACKUP",
+                Path = path,
+                SerialPort = deviceGuid
+            };
+            var result = await _backupService.ImportBackupParams(backupParams);
+            if (result.Code == ResultCode.Success)
+            {
+                return new OResult(ResultCode.Success, $"{result.Message}");
+            }
+            else
+            {
+                return new OResult(ResultCode.OperationFailed, $"{result.Message}");
+            }
+        }
+
+        public void GetUpdateFile(string path)
+        {
+        }
+        /// <summary>
+        /// Walks the tree depth first and returns the guids of devices whose IsChecked is exactly
+        /// true. Group nodes are never added themselves, only searched through. A null or unticked
+        /// device is skipped, so a partial group yields only its ticked devices. The same device
+        /// appearing under two groups is returned twice.
+        /// </summary>
+        private List<string> GetSelectedDevices(ObservableCollection<BatchBackupViewModel.GroupNode> nodes)
+        {
+            var selectedDevices = new List<string>();
+
+            foreach (var node in nodes)
+            {
+                if (node.IsDevice)
+                {
+                    // 只收集已选中的设备
+                    if (node.IsChecked == true)
+                    {
+                        selectedDevices.Add(node.DeviceGuid);
+                    }
+                }
+                else
+                {
+                    selectedDevices.AddRange(GetSelectedDevices(node.Children));
+                }
+            }
+
+            return selectedDevices;
+        }
+
+        // 查找设备节点
+        private GroupNode FindDeviceNode(ObservableCollection<BatchBackupViewModel.GroupNode> nodes, string deviceGuid)
+        {
+            foreach (var node in nodes)
+            {
+                if (node.IsDevice && node.DeviceGuid == deviceGuid)
+                    return node;
+
+                if (node.Children.Count > 0)
+                {
+                    var foundNode = FindDeviceNode(node.Children, deviceGuid);
+                    if (foundNode != null)
+                        return foundNode;
+                }
+            }
+            return null;
+        }
+        /// <summary>
+        /// A tree node that is either a group holding Children or a device carrying DeviceGuid, as
+        /// told by IsDevice. IsChecked is tri-state, with null meaning some but not all children
+        /// are ticked.
+        /// </summary>
+        public class GroupNode : BindableBase
+        {
+            public string Name { get; set; }
+
+            private bool _isExpanded;
+            public bool IsExpanded
+            {
+                get => _isExpanded;
+                set => SetProperty(ref _isExpanded, value);
+            }
+
+            private bool? _isChecked;
+            /// <summary>
+            /// The setter does not push the value down to children; it only notifies, which the
+            /// parent's handler picks up.
+            /// </summary>
+            public bool? IsChecked
+            {
+                get => _isChecked;
+                set => SetProperty(ref _isChecked, value);
+            }
+
+            public bool IsDevice { get; set; }
+            public string DeviceGuid { get; set; }
+            public ObservableCollection<GroupNode> Children { get; set; } = new ObservableCollection<GroupNode>();
+            private bool _isLoading;
+            public bool IsLoading
+            {
+                get => _isLoading;
+                set => SetProperty(ref _isLoading, value);
+            }
+            private string _operationStatus;
+            public string OperationStatus
+            {
+                get => _operationStatus;
+                set => SetProperty(ref _operationStatus, value);
+            }
+            private string _operationMessage;
+            public string OperationMessage
+            {
+                get => _operationMessage;
+                set => SetProperty(ref _operationMessage, value);
+            }
+
+            /// <summary>
+            /// The handler is attached in the constructor so children added through the default
+            /// Children collection are tracked. Assigning a new collection through the Children
+            /// setter skips this subscription.
+            /// </summary>
+            public GroupNode()
+            {
+                Children.CollectionChanged += Children_CollectionChanged;
+            }
+
+            /// <summary>
+            /// Each added child is subscribed and each removed child is unsubscribed, so a detached
+            /// node stops driving its old parent. A Reset action carries no OldItems, so Clear()
+            /// leaves the old handlers attached.
+            /// </summary>
+            private void Children_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+            {
+                if (e.NewItems != null)
+                {
+                    foreach (GroupNode child in e.NewItems)
+                    {
+                        child.PropertyChanged += Child_PropertyChanged;
+                    }
+                }
+
+                if (e.OldItems != null)
+                {
+                    foreach (GroupNode child in e.OldItems)
+                    {
+                        child.PropertyChanged -= Child_PropertyChanged;
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Only IsChecked changes are passed upward; IsLoading, OperationStatus and other
+            /// progress updates on a child never touch the parent's check state.
+            /// </summary>
+            private void Child_PropertyChanged(object sender, PropertyChangedEventArgs e)
+            {
+                if (e.PropertyName == nameof(IsChecked))
+                {
+                    UpdateParentCheckState();
+                }
+            }
+
+            /// <summary>
+            /// Recomputes this node's tri-state from its children: all true gives true, any true or
+            /// null gives null (partial), otherwise false. An empty Children list counts as all
+            /// true, so a childless group would become checked, but the method only runs when a
+            /// child raises IsChecked.
+            /// </summary>
+            private void UpdateParentCheckState()
+            {
+                // 检查所有子节点的选中状态
+                bool? newState;
+
+                if (Children.All(child => child.IsChecked == true))
+                {
+                    newState = true;
+                }
+                else if (Children.Any(child => child.IsChecked == true || child.IsChecked == null))
+                {
+                    newState = null;
+                }
+                else
+                {
+                    newState = false;
+                }
+
+                // 只有状态不同时才更新，避免无意义的触发
+                if (_isChecked != newState)
+                {
+                    IsChecked = newState;
+                }
+            }
+
+
+        }
+
+        public ObservableCollection<GroupNode> GroupNodes
+        {
+            get => _groupNodes;
+            set => SetProperty(ref _groupNodes, value);
+        }
+
+        public override void OnDialogOpened(IDialogParameters parameters)
+        {
+        }
+
+        /// <summary>
+        /// 构建分组-设备的两级结构
+        /// </summary>
+        private void BuildGroupNodes(Dictionary<string, GroupModel> groups)
+        {
+        }
+
+        private string GenerateDeviceDisplayName(int index, GroupModel model, string deviceGuid)
+        {
+            return "";
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+namespace Mconsole.Modules.Views.AL
+{
+  public class ALMainGainView : UserControl, IComponentConnector
+  {
+    internal Mconsole.Controls.Crl.NumberTextBox txt_MainGain;
+    private bool _contentLoaded;
+
+    public ALMainGainView()
+    {
+      this.InitializeComponent();
+    }
+
+    [DebuggerNonUserCode]
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    public void InitializeComponent()
+    {
+    }
+
+    [DebuggerNonUserCode]
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    internal Delegate _CreateDelegate(Type delegateType, string handler)
+    {
+      return Delegate.CreateDelegate(delegateType, (object) this, handler);
+    }
+
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    [DebuggerNonUserCode]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    void IComponentConnector.Connect(int connectionId, object target)
+    {
+    }
+  }
+}

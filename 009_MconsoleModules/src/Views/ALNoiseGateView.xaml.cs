@@ -1,0 +1,96 @@
+using AppHelper.Code;
+using DevOperate;
+using Prism.Common;
+using Prism.Regions;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Mconsole.Controls.Crl;
+using DevOperate.Command;
+using System.Windows.Input;
+using AppHelper;
+
+namespace Mconsole.Modules.Views
+{
+    /// <summary>
+    /// ALNoiseGateView.xaml 的交互逻辑
+    /// </summary>
+    public partial class ALNoiseGateView : TitleUserControl
+    {
+
+
+        #region 构造方法
+        public ALNoiseGateView() : base()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// SetInstance uses the type parameter, so the device selection is fixed before the chart
+        /// can report a move.
+        /// </summary>
+        public ALNoiseGateView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush) : base(closeAction)
+        {
+            InitializeComponent();
+            this.MaxAction = maxAction;
+
+            SoundControl.SetInstance(this.key, type);
+            this.type = type;
+            this.Titlebrush = Titlebrush;
+            this.Title = "噪声门";
+
+            this.TitleTemplate = this.Template_Content;
+            this.chart.PointMoved += chart_PointMoved;
+        }
+
+        public ALNoiseGateView(string key, Enum_Channel_Type type, Brush Titlebrush) : base(key, type, Titlebrush)
+        {
+            InitializeComponent();
+            DevOperate.SoundControl.SetInstance(key, type);
+        }
+        #endregion
+
+        #region Model 事件
+        /// <summary>
+        /// On update, sends the point's Y to the device as the gate level with its sign flipped.
+        /// For example, a point at Y = 30 sends -30.
+        /// </summary>
+        private void chart_PointMoved(int idx, Point pos, bool update)
+        {
+            if (update)
+            {
+                // Studio and channel are read from the shared instance at send time, so they
+                // follow whichever key and type SetInstance selected last.
+                SoundControl.Instance().SetDbGate((int)SoundControl.Instance().GetStudio(),
+                (int)SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
+            }
+        }
+        #endregion
+
+        private void ScrollViewer_MouseEnter(object sender, MouseEventArgs e)
+        {
+            ScrollViewer scrollViewer = sender as ScrollViewer;
+            scrollViewer.Focus();
+        }
+
+        private void ScrollViewer_MouseLeave(object sender, MouseEventArgs e)
+        {
+            App app = App.Current as App;
+            MainWindow mainWindow = app.MainWindow as MainWindow;
+            mainWindow.Focus();
+        }
+
+        /// <summary>
+        /// The chart index and template are applied on load, after the visual tree exists.
+        /// </summary>
+        private void TitleUserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+
+            this.chart.Index = 26;
+
+            this.TitleTemplate = this.Template_Content;
+            this.chart.PointMoved += chart_PointMoved;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using DevOperate;
+using DevOperate.Base;
+using Mconsole.Controls.Modal;
+using Mconsole.Controls.UcAll.Adornwindow;
+using Mconsole.Modules.Models;
+using Mconsole.Modules.VisualHelper;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Ws;
+using MconsoleExpression.DataModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Mconsole.Modules.Views
+{
+    /// <summary>
+    /// Interaction logic for AutoMixProcessView.xaml
+    /// </summary>
+    public partial class AutoMixProcessView : Mconsole.Controls.Crl.ProcessButton
+    {
+        private AutoMixProcessViewModel _dataContext;
+
+        public AutoMixProcessView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Base class receives the same node, channel and type before the tile's own setup runs.
+        /// </summary>
+        public AutoMixProcessView(string code, string channel, Enum_Channel_Type type) : base(code, channel, type)
+        {
+            // Must run first: it loads the XAML, so Resources and DisplayOnDevice do not exist
+            // before this call.
+            InitializeComponent();
+            this.Title = ExpressionProcessItemViewModel.ProcessNameCode.AutoMix.ToString();
+            this.DisplayOnDevice.Visibility = Visibility.Hidden;
+            // Uses the view model declared in this control's XAML resources. A null result here
+            // throws on the next line, because there is no null check.
+            this._dataContext = this.Resources["AutoMixProcessViewModel"] as AutoMixProcessViewModel;
+            this._dataContext.ActivatedNodeCode = code;
+            this._dataContext.ActivatedNodePath = channel;
+            this._dataContext.ActivatedChannelType = type;
+            // Assigned last, so bindings see the chosen node and channel when they are first
+            // evaluated.
+            this.DataContext = _dataContext;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Mconsole.Modules.Common.Enums;
+using Mconsole.Modules.ViewModels.Control;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Mconsole.Modules.Views.Control
+{
+    /// <summary>
+    /// Interaction logic for AutoMixChannel.xaml
+    /// </summary>
+    public partial class AutoMixChannel : UserControl
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML for one automatic-mix channel strip.
+        /// </summary>
+        public AutoMixChannel()
+        {
+            InitializeComponent();
+        }
+    }
+}

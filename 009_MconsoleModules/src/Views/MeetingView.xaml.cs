@@ -1,0 +1,76 @@
+using DevOperate;
+using Mconsole.Commom;
+using Mconsole.CoreService.Service;
+using Mconsole.MainViewToolControl;
+using Mconsole.Modules.Models.Control;
+using Mconsole.Modules.Models.Meeting;
+using Mconsole.Modules.Services;
+using Mconsole.RBAC;
+using Prism.Commands;
+using Prism.Events;
+using Prism.Navigation.Regions;
+using Prism.Services.Dialogs;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Interop;
+using System.Windows.Media;
+
+namespace Mconsole.Modules.Views
+{
+    /// <summary>
+    /// MeetingView.xaml 的交互逻辑
+    /// </summary>
+    public partial class MeetingView : UserControl
+    {
+        /// <summary>
+        /// A static field is shared by every MeetingView instance, not held per view.
+        /// </summary>
+        public static NavigationService navigationService;
+        /// <summary>
+        /// The dialog service and event aggregator are accepted but not stored.
+        /// </summary>
+        public MeetingView(IDialogService dialogService
+           , IEventAggregator eventAggregator)
+        {
+            InitializeComponent();
+        }
+
+        private void OpenPopup_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        // 辅助方法：在可视树中查找特定类型的元素
+        private T FindChild<T>(DependencyObject parent) where T : DependencyObject
+        {
+            // Depth-first search that returns the first descendant of type T, checking each child
+            // before descending into it. It returns null for a null parent or when nothing
+            // matches.
+            if (parent == null)
+                return null;
+
+            int childrenCount = VisualTreeHelper.GetChildrenCount(parent);
+            for (int i = 0; i < childrenCount; i++)
+            {
+                var child = VisualTreeHelper.GetChild(parent, i);
+                if (child is T t)
+                    return t;
+
+                var childOfChild = FindChild<T>(child);
+                if (childOfChild != null)
+                    return childOfChild;
+            }
+            return null;
+        }
+
+        private void ContextMenu_Opened(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void ContextMenu_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+        }
+    }
+}

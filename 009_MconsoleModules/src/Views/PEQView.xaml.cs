@@ -1,0 +1,80 @@
+using Mconsole.Commom.Entites;
+using Mconsole.Commom.Helpers;
+using Mconsole.Commom.Properties;
+using Mconsole.Commom.Services;
+using Mconsole.Controls.Crl;
+using Mconsole.Controls.Models;
+using Mconsole.Modules.Helpers;
+using Mconsole.Modules.Models.EQ;
+using Mconsole.Modules.Models.Filters;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views.Control;
+using Mconsole.Modules.Views.Wins;
+using Mconsole.RBAC;
+using DevOperate;
+using Prism.Ioc;
+using Prism.Services.Dialogs;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace Mconsole.Modules.Views
+{
+    /// <summary>
+    /// PEQView.xaml 的交互逻辑
+    /// </summary>
+    public partial class PEQView : TitleUserControl
+    {
+        public PEQView()
+        {
+            InitializeComponent();
+        }
+
+        public PEQView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush) 
+        {
+
+        }
+
+        /// <summary>
+        /// Vertical offset step in device-independent units for each wheel event, for example 4
+        /// events down moves the view by 100.
+        /// </summary>
+        private double scrollDistance = 25;//鼠标滚轮滚动距离
+        /// <summary>
+        /// Handles the wheel in the preview phase, so the outer viewer scrolls before any inner
+        /// control sees the event.
+        /// </summary>
+        private void ScrollViewer_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
+        {
+            ScrollViewer sv = (ScrollViewer)sender;
+            // Only the sign of Delta is used, so every wheel event moves exactly scrollDistance
+            // whatever its size, and a zero Delta does nothing.
+            if (e.Delta > 0)
+                sv.ScrollToVerticalOffset(sv.VerticalOffset - scrollDistance);
+            if (e.Delta < 0)
+                sv.ScrollToVerticalOffset(sv.VerticalOffset + scrollDistance);
+        }
+        public PEQView(string key, Enum_Channel_Type type, Brush Titlebrush)
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Switches to the border-highlight brush while the pointer is over the band list.
+        /// </summary>
+        private void ScrollViewer_MouseEnter(object sender, MouseEventArgs e)
+        {
+            peqsv.Background = Resources["PEQBackColor_Border"] as Brush;
+        }
+
+        private void ScrollViewer_MouseLeave(object sender, MouseEventArgs e)
+        {
+            // If the key is missing or not a Brush, "as" yields null and the background is
+            // cleared.
+            peqsv.Background = Resources["PEQBackColor"]as Brush;
+        }
+
+    }
+}

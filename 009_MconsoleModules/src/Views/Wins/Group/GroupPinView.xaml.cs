@@ -1,0 +1,74 @@
+using System.Windows;
+using System.Windows.Controls;
+using Mconsole.Commom;
+using Mconsole.Controls.Crl;
+using Mconsole.Modules.UIApi;
+using Mconsole.Mvvm.Mvvm;
+using Mconsole.Commom.Common.Helpers;
+using Mconsole.Modules.Models;
+using Mconsole.Commom.ViewModel;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.ViewModels.Fc;
+using Mconsole.Commom.CommomEnums.CrlEnum;
+using Mconsole.Commom.Common.iLayoutSetting.Interface;
+using Mconsole.Commom.Common.Layout;
+using Mconsole.Controls;
+using Mconsole.Commom.Common.LayoutXML;
+using Mconsole.Commom.Common.Exceptions;
+using LayoutRoot = Mconsole.Commom.LayoutXML.LayoutRoot;
+using Mconsole.Commom.Common.Helpers.Res;
+
+namespace Mconsole.Modules.Views.Wins.Group
+{
+    /// <summary>
+    /// GroupPinView.xaml 的交互逻辑
+    /// </summary>
+    public partial class GroupPinView : UserControl
+    {
+        /// <summary>
+        /// Set to true in the constructor, before the view is first loaded.
+        /// </summary>
+        private bool isOne;
+
+        public GroupPinView()
+        {
+            InitializeComponent();
+            isOne = true;
+        }
+
+        /// <summary>
+        /// Runs on every Loaded event, so EnableLiveSorting may run more than once for the same
+        /// view.
+        /// </summary>
+        private void GroupPinView_Loaded(object sender, RoutedEventArgs e)
+        {
+            EnableLiveSorting();
+        }
+
+        // 启用视图的实时排序
+        private void EnableLiveSorting()
+        {
+            
+
+        }
+
+        /// <summary>
+        /// The XAML wires this handler in; a click runs no code here.
+        /// </summary>
+        private void SettingButton_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+
+        /// <summary>
+        /// The XAML wires this handler in; it leaves e.Handled unset, so the context menu still
+        /// opens as usual.
+        /// </summary>
+        private void SettingButton_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+
+        }
+
+    }
+}

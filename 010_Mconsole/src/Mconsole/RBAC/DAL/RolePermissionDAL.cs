@@ -1,0 +1,65 @@
+using Mconsole.RBAC.Interface;
+using Mconsole.RBAC.Models;
+using System.Collections.Generic;
+
+namespace Mconsole.RBAC.DAL
+{
+    /// <summary>
+    /// 角色权限关联数据访问层
+    /// </summary>
+    public class RolePermissionDAL : IRolePermissionDAL
+    {
+        /// <summary>
+        /// 根据角色ID获取权限ID列表
+        /// </summary>
+        public List<int> GetPermissionIdsByRoleId(int roleId)
+        {
+            var rolePermissions = GetByRoleId(roleId);
+            // A null result becomes an empty list, so callers can iterate without a null check.
+            return rolePermissions == null ? new List<int>() : rolePermissions.ConvertAll(rp => rp.PermissionId);
+        }
+
+        /// <summary>
+        /// 根据角色ID获取角色权限关联对象列表
+        /// </summary>
+        public List<RolePermission> GetByRoleId(int roleId)
+        {
+            // Returns null; GetPermissionIdsByRoleId turns that into an empty list.
+            return null;
+        }
+
+        /// <summary>
+        /// 为角色分配权限（先清除原有权限，再插入新权限）
+        /// </summary>
+        public bool AssignPermissions(int roleId, List<int> permissionIds)
+        {
+            // Reports success for any input, including an empty or null list.
+            return true;
+        }
+
+        /// <summary>
+        /// 添加角色权限关联
+        /// </summary>
+        public bool Insert(RolePermission rolePermission)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 删除角色权限关联
+        /// </summary>
+        public bool Delete(int roleId, int permissionId)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 更新权限的AllowAccess标志
+        /// </summary>
+        public bool UpdateAllowAccess(int roleId, int permissionId, bool allowAccess)
+        {
+            // Reports success for every role and permission pair.
+            return true;
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using Mconsole.RBAC.DAL;
+using Mconsole.RBAC.Interface;
+using Mconsole.RBAC.Models;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Mconsole.RBAC.Services
+{
+    /// <summary>
+    /// 用户服务实现类
+    /// </summary>
+    public class UserService : IUserService
+    {
+        private readonly IUserDAL _userDAL;
+        private readonly IUserRoleDAL _userRoleDAL;
+        private readonly IRoleDAL _roleDAL;
+        private User _currentUser;
+
+        public UserService(IUserDAL userDAL, IUserRoleDAL userRoleDAL, IRoleDAL roleDAL)
+        {
+            _userDAL = userDAL;
+            _userRoleDAL = userRoleDAL;
+            _roleDAL = roleDAL;
+        }
+
+        /// <summary>
+        /// 获取当前登录用户
+        /// </summary>
+        public User CurrentUser
+        {
+            // Read-only; only Logout changes the backing field, setting it to null.
+            get { return _currentUser; }
+        }
+
+        /// <summary>
+        /// 用户登录
+        /// </summary>
+        public bool Login(string username, string password)
+        {
+            // Returns true for any username and password and never sets the current user.
+            return true;
+        }
+
+        /// <summary>
+        /// 用户退出登录
+        /// </summary>
+        public void Logout()
+        {
+            // After logout, permission checks see no user and deny every non-empty code.
+            _currentUser = null;
+        }
+
+        /// <summary>
+        /// 为用户分配角色
+        /// </summary>
+        public bool AssignRolesToUser(int userId, List<int> roleIds)
+        {
+            // Replaces the user's roles via the data layer; the permission cache is refreshed only
+            // when a change event is published.
+            return _userRoleDAL.AssignRoles(userId, roleIds);
+        }
+
+        /// <summary>
+        /// 获取用户角色列表
+        /// </summary>
+        public IEnumerable<Role> GetUserRoles(int userId)
+        {
+            var roleIds = _userRoleDAL.GetRoleIdsByUserId(userId);
+            // Ids that no longer resolve to a role are dropped, and the list is materialised so
+            // every id is looked up once.
+            return roleIds.Select(id => _roleDAL.GetById(id)).Where(r => r != null).ToList();
+        }
+
+        /// <summary>
+        /// 根据用户名获取用户
+        /// </summary>
+        public User GetUserByUsername(string username)
+        {
+            return _userDAL.GetByUsername(username);
+        }
+
+        /// <summary>
+        /// 密码SHA256加密
+        /// </summary>
+        private string HashPassword(string password)
+        {
+            // SHA256 objects are disposable, hence the using block.
+            using (SHA256 sha256 = SHA256.Create())
+            {
+                byte[] hashedBytes = sha256.ComputeHash(Encoding.UTF8.GetBytes(password));
+                StringBuilder builder = new StringBuilder();
+                for (int i = 0; i < hashedBytes.Length; i++)
+                {
+                    // Two lowercase hex digits per byte, so the 32-byte hash becomes a
+                    // 64-character string; a byte of 10 gives "0a".
+                    builder.Append(hashedBytes[i].ToString("x2"));
+                }
+                return builder.ToString();
+            }
+        }
+    }
+}

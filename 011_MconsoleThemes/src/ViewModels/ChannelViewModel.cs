@@ -1,0 +1,14 @@
+using Mconsole.Themes.Models;
+using System.Windows;
+using System.Windows.Interop;
+using Mconsole.Commom.MVVM;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// No access modifier, so this class is internal to this assembly.
+    /// </summary>
+    class ChannelViewModel: RegionViewModelBase
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Mconsole.Commom.MVVM;
+using Prism.Regions;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// Adds nothing to RegionViewModelBase; the region manager is only forwarded to the base.
+    /// </summary>
+    public class DeviceItemViewModel:RegionViewModelBase
+    {
+        public DeviceItemViewModel(IRegionManager regionManager):base(regionManager)
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+using Mconsole.Commom.MVVM;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// Public and empty, so all its behaviour comes from RegionViewModelBase.
+    /// </summary>
+    public class DeviceItemViewModel : RegionViewModelBase
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Mconsole.Commom.MVVM;
+using Prism.Regions;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// Internal, like ChannelViewModel, so only code in this assembly can create it.
+    /// </summary>
+    class DeviceTabViewModel:RegionViewModelBase
+    {
+        public DeviceTabViewModel(IRegionManager regionManager):base(regionManager)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Mconsole.Commom.MVVM;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// No access modifier, so this class is internal to this assembly.
+    /// </summary>
+    class DeviceTabViewModel: RegionViewModelBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Mconsole.Commom.MVVM;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// 仪器功能码
+    /// </summary>
+    public class FuncitionWinViewModel : RegionViewModelBase
+    {
+    }
+}

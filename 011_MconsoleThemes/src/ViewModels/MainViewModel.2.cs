@@ -1,0 +1,17 @@
+using Mconsole.Commom.MVVM;
+using Prism.Regions;
+
+namespace Mconsole.Themes.ViewModels
+{
+    /// <summary>
+    /// Adds nothing beyond RegionViewModelBase; the region manager is only forwarded to the base.
+    /// </summary>
+    public class MainViewModel:RegionViewModelBase
+    {
+        
+        public MainViewModel(IRegionManager regionManager):base(regionManager)
+        {
+
+        }
+    }
+}
