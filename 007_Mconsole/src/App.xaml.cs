@@ -1,5 +1,9 @@
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Ribbon;
+using Mconsole.RegionAdapters;
 using Prism.Ioc;
+using Prism.Regions;
 using Prism.Unity;
 
 namespace Mconsole
@@ -13,6 +17,14 @@ namespace Mconsole
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
+        }
+
+        protected override void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)
+        {
+            base.ConfigureRegionAdapterMappings(regionAdapterMappings);
+            regionAdapterMappings.RegisterMapping(typeof(DockPanel), Container.Resolve<DockPanelRegionAdapter>());
+            regionAdapterMappings.RegisterMapping(typeof(StackPanel), Container.Resolve<StackPanelRegionAdapter>());
+            regionAdapterMappings.RegisterMapping(typeof(Ribbon), Container.Resolve<RibbonRegionAdapter>());
         }
     }
 }

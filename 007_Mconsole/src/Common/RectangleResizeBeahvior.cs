@@ -24,7 +24,13 @@ namespace Mconsole.Common
         /// <summary>
         /// 光标
         /// </summary>
-        public Dictionary<ResizeDirection, Cursor> cursors;
+        public Dictionary<ResizeDirection, Cursor> cursors = new Dictionary<ResizeDirection, Cursor>
+        {
+            { ResizeDirection.Left, Cursors.SizeWE }, { ResizeDirection.Right, Cursors.SizeWE },
+            { ResizeDirection.Top, Cursors.SizeNS }, { ResizeDirection.Bottom, Cursors.SizeNS },
+            { ResizeDirection.TopLeft, Cursors.SizeNWSE }, { ResizeDirection.BottomRight, Cursors.SizeNWSE },
+            { ResizeDirection.TopRight, Cursors.SizeNESW }, { ResizeDirection.BottomLeft, Cursors.SizeNESW },
+        };
         string MoveMode = "None";
         Point errPoint;
         #endregion

@@ -20,6 +20,12 @@ namespace Mconsole.Common
         protected override void OnAttached()
         {
             base.OnAttached();
+            AssociatedObject.Initialized += AssociatedObject_Initialized;
+            AssociatedObject.SourceInitialized += PelrorexWindowBehindCode_SourceInitialized;
+            AssociatedObject.MouseMove += PelrorexWindowBehindCode_MouseMove;
+            AssociatedObject.MouseLeftButtonDown += DragWindow;
+            AssociatedObject.MouseMove += MoveWindow;
+            AssociatedObject.MouseLeftButtonUp += DragEnd;
         }
         protected override void OnDetaching()
         {

@@ -9,8 +9,13 @@ namespace Mconsole.RegionAdapters
 {
 	public class DockPanelRegionAdapter : RegionAdapterBase<DockPanel>
 	{
+		public DockPanelRegionAdapter(IRegionBehaviorFactory regionBehaviorFactory) : base(regionBehaviorFactory)
+		{
+		}
+
 		protected override void Adapt(IRegion region, DockPanel regionTarget)
 		{
+			RegionViews.Sync(region, regionTarget.Children);
 			regionTarget.Loaded += delegate (object s, RoutedEventArgs e)
 			{
 				DockPanel dockPanel = s as DockPanel;
@@ -27,7 +32,7 @@ namespace Mconsole.RegionAdapters
 
 		protected override IRegion CreateRegion()
 		{
-			return null;
+			return new AllActiveRegion();
 		}
 	}
 }

@@ -9,8 +9,13 @@ namespace Mconsole.RegionAdapters
 {
 	public class RibbonRegionAdapter : RegionAdapterBase<Ribbon>
 	{
+		public RibbonRegionAdapter(IRegionBehaviorFactory regionBehaviorFactory) : base(regionBehaviorFactory)
+		{
+		}
+
 		protected override void Adapt(IRegion region, Ribbon regionTarget)
 		{
+			RegionViews.Sync(region, regionTarget.Items);
 			region.Views.CollectionChanged += delegate (object sender, NotifyCollectionChangedEventArgs e)
 			{
 				// Only added views are linked; removals, resets and moves are ignored.
@@ -29,7 +34,7 @@ namespace Mconsole.RegionAdapters
 
 		protected override IRegion CreateRegion()
 		{
-			return null;
+			return new AllActiveRegion();
 		}
 	}
 }

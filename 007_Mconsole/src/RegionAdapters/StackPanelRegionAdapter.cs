@@ -11,8 +11,13 @@ namespace Mconsole.RegionAdapters
 {
 	public class StackPanelRegionAdapter : RegionAdapterBase<StackPanel>
 	{
+		public StackPanelRegionAdapter(IRegionBehaviorFactory regionBehaviorFactory) : base(regionBehaviorFactory)
+		{
+		}
+
 		protected override void Adapt(IRegion region, StackPanel regionTarget)
 		{
+			RegionViews.Sync(region, regionTarget.Children);
 			regionTarget.Loaded += delegate (object s, RoutedEventArgs e)
 			{
 				StackPanel stackPanel = s as StackPanel;
@@ -47,7 +52,7 @@ namespace Mconsole.RegionAdapters
 
 		protected override IRegion CreateRegion()
 		{
-			return null;
+			return new AllActiveRegion();
 		}
 	}
 }
