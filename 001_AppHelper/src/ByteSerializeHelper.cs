@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using AppHelper.Extenders;
 namespace AppHelper
 {
     /// <summary>

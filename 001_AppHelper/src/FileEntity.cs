@@ -59,5 +59,21 @@ namespace AppHelper
             get;
             set;
         }
+
+        /// <summary>
+        /// 文件或文件夹名（文件不含扩展名）
+        /// </summary>
+        public string FileName { get; set; }
+        /// <summary>
+        /// 类型说明，文件夹为 "file folder"
+        /// </summary>
+        public string TypeName { get; set; }
+        /// <summary>
+        /// 文件大小文本，文件夹为空
+        /// </summary>
+        public string FileSize { get; set; }
+        public string FilePath { get; set; }
+        public string FileSuffix { get; set; }
+        public DateTime LastWriteTime { get; set; }
     }
 }

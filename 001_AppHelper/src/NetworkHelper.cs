@@ -24,6 +24,8 @@ namespace AppHelper
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void GetHostIP(ref NetworkInfo info)
         {
+            if (info == null)
+                info = new NetworkInfo();
             try
             {
                 NetworkInterface[] NetCardArray = NetworkInterface.GetAllNetworkInterfaces()
@@ -36,6 +38,9 @@ namespace AppHelper
                 info.IP = address == null ? null : address.Address.ToString();
                 info.MAC = NetCardArray.Select((NetworkInterface ni) => BitConverter.ToString(ni.GetPhysicalAddress().GetAddressBytes()))
                     .FirstOrDefault();
+                info.host_IP = NetCardArray.SelectMany(ni => ni.GetIPProperties().UnicastAddresses)
+                    .Where(ip => ip.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                    .Select(ip => ip.Address).ToList();
             }
             catch (Exception)
             {
