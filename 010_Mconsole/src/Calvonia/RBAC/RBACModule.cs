@@ -1,8 +1,9 @@
 using System.Windows;
 using Prism.Ioc;
 using Prism.Modularity;
-using Calvonia.RBAC.Interface;
-using Calvonia.RBAC.Services;
+using Mconsole.RBAC.DAL;
+using Mconsole.RBAC.Interface;
+using Mconsole.RBAC.Services;
 using Calvonia.RBAC.ViewModels;
 using Calvonia.RBAC.Views;
 using Calvonia.RBAC.Common.Helpers;
@@ -21,6 +22,9 @@ namespace Calvonia.RBAC
         /// </summary>
         public void OnInitialized(IContainerProvider containerProvider)
         {
+            // Creates the tables and default permissions on first start
+            containerProvider.Resolve<IPermissionService>().InitializeDatabase();
+
             // Initialize permissions when module is loaded
             var permissionManager = PermissionManager.Instance;
 
@@ -61,8 +65,8 @@ namespace Calvonia.RBAC
         }
 
         /// <summary>
-        /// All five services are singletons, so every view model resolved from the container shares
-        /// one instance of each.
+        /// The services and data access classes are singletons, so every view model resolved from the
+        /// container shares one instance of each.
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
@@ -71,7 +75,14 @@ namespace Calvonia.RBAC
             containerRegistry.RegisterSingleton<IUserService, UserService>();
             containerRegistry.RegisterSingleton<IPermissionService, PermissionService>();
             containerRegistry.RegisterSingleton<IElementPermissionService, ElementPermissionService>();
-            containerRegistry.RegisterSingleton<IUserRoleService, UserRoleService>();
+            containerRegistry.RegisterSingleton<IUserRoleDAL, UserRoleDAL>();
+            containerRegistry.RegisterSingleton<IUserDAL, UserDAL>();
+            containerRegistry.RegisterSingleton<IRoleDAL, RoleDAL>();
+            containerRegistry.RegisterSingleton<IPermissionDAL, PermissionDAL>();
+            containerRegistry.RegisterSingleton<IRolePermissionDAL, RolePermissionDAL>();
+            containerRegistry.RegisterSingleton<IElementPermissionDAL, ElementPermissionDAL>();
+
+            containerRegistry.RegisterForNavigation<RolePermissionConfigView, RolePermissionConfigViewModel>();
         }
     }
 }

@@ -1,3 +1,4 @@
+using Mconsole.RBAC.Events;
 using Prism.Events;
 
 namespace Calvonia.RBAC.Events

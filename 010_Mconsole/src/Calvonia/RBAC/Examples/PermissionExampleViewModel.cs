@@ -1,5 +1,5 @@
 using Calvonia.RBAC.Common.Helpers;
-using Calvonia.RBAC.Interface;
+using Mconsole.RBAC.Interface;
 using Calvonia.RBAC.ViewModels;
 using Prism.Commands;
 using Prism.Mvvm;

@@ -9,8 +9,8 @@ using System.Windows;
 using System.Windows.Input;
 using Calvonia.RBAC.Events;
 using Calvonia.RBAC.Helpers;
-using Calvonia.RBAC.Interface;
-using Calvonia.RBAC.Models;
+using Mconsole.RBAC.Interface;
+using Mconsole.RBAC.Models;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
@@ -52,6 +52,11 @@ namespace Calvonia.RBAC.ViewModels
             get { return _selectedRoleNode; }
             set { SetProperty(ref _selectedRoleNode, value); }
         }
+
+        /// <summary>
+        /// 当前选中的角色名
+        /// </summary>
+        public string SelectedRole => SelectedRoleNode?.Role.RoleName;
 
         /// <summary>
         /// 是否正在处理
@@ -326,6 +331,42 @@ namespace Calvonia.RBAC.ViewModels
         /// </summary>
         private void UpdateCategoryNodeState(PermissionTreeNode categoryNode)
         {
+            // The changes made here raise the same handler again; the flag stops them from
+            // cascading further.
+            if (categoryNode == null || _updatingNodeState)
+                return;
+
+            _updatingNodeState = true;
+            try
+            {
+                // 子节点跟随父节点
+                SetAllNodesChecked(categoryNode.Children, categoryNode.IsChecked);
+                // 父节点按子节点汇总：有子节点选中即选中，部分选中为半选
+                foreach (var roleNode in RoleTreeNodes)
+                {
+                    UpdateParentNodeStates(roleNode.Children);
+                }
+            }
+            finally
+            {
+                _updatingNodeState = false;
+            }
+        }
+
+        private bool _updatingNodeState;
+
+        /// <summary>
+        /// 按子节点状态更新父节点（自下而上）
+        /// </summary>
+        private void UpdateParentNodeStates(ObservableCollection<PermissionTreeNode> nodes)
+        {
+            foreach (var node in nodes.Where(n => n.Children.Count > 0))
+            {
+                UpdateParentNodeStates(node.Children);
+                int checkedCount = node.Children.Count(c => c.IsChecked);
+                node.IsChecked = checkedCount > 0;
+                node.IsIndeterminate = node.Children.Any(c => c.IsIndeterminate) || (checkedCount > 0 && checkedCount < node.Children.Count);
+            }
         }
 
         /// <summary>
@@ -333,7 +374,7 @@ namespace Calvonia.RBAC.ViewModels
         /// </summary>
         private bool CanSavePermissions()
         {
-            return SelectedRoleNode != null && string.IsNullOrEmpty(StatusMessage);
+            return SelectedRoleNode != null;
         }
 
         /// <summary>
@@ -343,22 +384,7 @@ namespace Calvonia.RBAC.ViewModels
         {
             try
             {
-                // 导出当前角色的权限配置
-                var permissionStates = new Dictionary<string, bool>();
-                // Codes are keyed case-sensitively and a later node with the same code overwrites
-                // an earlier one, so the file holds one state per code. Category nodes and nodes
-                // without a code are not written.
-                CollectPermissionStatesByCode(SelectedRoleNode.Children, permissionStates);
-
-                // 序列化为JSON并保存
-                var exportData = new RolePermissionConfigExport
-                {
-                    Version = 1,
-                    ExportTime = DateTime.Now,
-                    Permissions = permissionStates
-                };
-                // Version is written as 1 and is not checked on import.
-                var json = JsonHelper.Serialize(exportData);
+                var json = ExportJson();
 
                 // 保存文件
                 var saveFileDialog = new Microsoft.Win32.SaveFileDialog
@@ -384,6 +410,29 @@ namespace Calvonia.RBAC.ViewModels
         }
 
         /// <summary>
+        /// 当前角色的权限配置序列化为JSON
+        /// </summary>
+        internal string ExportJson()
+        {
+            // 导出当前角色的权限配置
+            var permissionStates = new Dictionary<string, bool>();
+            // Codes are keyed case-sensitively and a later node with the same code overwrites
+            // an earlier one, so the file holds one state per code. Category nodes and nodes
+            // without a code are not written.
+            CollectPermissionStatesByCode(SelectedRoleNode.Children, permissionStates);
+
+            // 序列化为JSON并保存
+            var exportData = new RolePermissionConfigExport
+            {
+                Version = 1,
+                ExportTime = DateTime.Now,
+                Permissions = permissionStates
+            };
+            // Version is written as 1 and is not checked on import.
+            return JsonHelper.Serialize(exportData);
+        }
+
+        /// <summary>
         /// 导入权限配置
         /// </summary>
         private void ImportPermissions()
@@ -400,47 +449,54 @@ namespace Calvonia.RBAC.ViewModels
                 if (openFileDialog.ShowDialog() == true)
                 {
                     // 读取文件内容
-                    var json = File.ReadAllText(openFileDialog.FileName);
-                    // A malformed file throws here and is reported through the catch without
-                    // changing any node.
-                    var exportData = JsonHelper.Deserialize<RolePermissionConfigExport>(json);
-
-                    // A file that deserializes to null or has no Permissions map changes nothing
-                    // and leaves the status untouched.
-                    if (exportData != null && exportData.Permissions != null)
-                    {
-                        // 递归更新每个角色的权限（按权限代码匹配）
-                        foreach (var roleNode in RoleTreeNodes)
-                        {
-                            // 构建权限代码到节点的映射
-                            var permissionNodes = new Dictionary<string, PermissionTreeNode>();
-                            // The file is applied to every role in the list, not only the selected
-                            // one; each role's tree is matched by code independently, and codes
-                            // absent from a role are skipped.
-                            CollectPermissionNodesByCode(roleNode.Children, permissionNodes);
-
-                            // 更新权限状态
-                            foreach (var permissionCode in exportData.Permissions.Keys)
-                            {
-                                if (permissionNodes.ContainsKey(permissionCode))
-                                {
-                                    // Setting IsChecked raises PropertyChanged, which runs the
-                                    // handler attached in SubscribeToNodeChanges for each updated
-                                    // node.
-                                    permissionNodes[permissionCode].IsChecked = exportData.Permissions[permissionCode];
-                                }
-                            }
-                        }
-
-                        // The count is the number of entries in the file, not the number of nodes
-                        // actually changed; nothing is saved until SavePermissions runs.
-                        StatusMessage = $"权限配置已成功导入，共更新 {exportData.Permissions.Count} 个权限";
-                    }
+                    ImportJson(File.ReadAllText(openFileDialog.FileName));
                 }
             }
             catch (Exception ex)
             {
                 StatusMessage = $"导入权限配置失败：{ex.Message}";
+            }
+        }
+
+        /// <summary>
+        /// 按权限代码把JSON中的权限状态应用到各角色的权限树
+        /// </summary>
+        internal void ImportJson(string json)
+        {
+            // A malformed file throws here and is reported through the catch without
+            // changing any node.
+            var exportData = JsonHelper.Deserialize<RolePermissionConfigExport>(json);
+
+            // A file that deserializes to null or has no Permissions map changes nothing
+            // and leaves the status untouched.
+            if (exportData != null && exportData.Permissions != null)
+            {
+                // 递归更新每个角色的权限（按权限代码匹配）
+                foreach (var roleNode in RoleTreeNodes)
+                {
+                    // 构建权限代码到节点的映射
+                    var permissionNodes = new Dictionary<string, PermissionTreeNode>();
+                    // The file is applied to every role in the list, not only the selected
+                    // one; each role's tree is matched by code independently, and codes
+                    // absent from a role are skipped.
+                    CollectPermissionNodesByCode(roleNode.Children, permissionNodes);
+
+                    // 更新权限状态
+                    foreach (var permissionCode in exportData.Permissions.Keys)
+                    {
+                        if (permissionNodes.ContainsKey(permissionCode))
+                        {
+                            // Setting IsChecked raises PropertyChanged, which runs the
+                            // handler attached in SubscribeToNodeChanges for each updated
+                            // node.
+                            permissionNodes[permissionCode].IsChecked = exportData.Permissions[permissionCode];
+                        }
+                    }
+                }
+
+                // The count is the number of entries in the file, not the number of nodes
+                // actually changed; nothing is saved until SavePermissions runs.
+                StatusMessage = $"权限配置已成功导入，共更新 {exportData.Permissions.Count} 个权限";
             }
         }
 
@@ -476,7 +532,8 @@ namespace Calvonia.RBAC.ViewModels
                                                      }).ToList();
 
                 // 需要删除的权限
-                var permissionsToRemove = currentPermissions.Where(cp => !permissionStates.ContainsKey(cp) || !permissionStates[cp])
+                // Category permissions are not in permissionStates and stay assigned.
+                var permissionsToRemove = currentPermissions.Where(cp => permissionStates.ContainsKey(cp) && !permissionStates[cp])
                                                             .ToList();
 
                 // 执行保存

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Calvonia.RBAC.ViewModels;
-using Calvonia.RBAC.Common.Extensions;
 
 namespace Calvonia.RBAC.Views
 {

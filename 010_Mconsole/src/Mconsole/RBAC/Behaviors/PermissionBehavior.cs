@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using Mconsole.RBAC.Interface;
+using Prism.Ioc;
 
 namespace Mconsole.RBAC.Behaviors
 {
@@ -14,7 +16,7 @@ namespace Mconsole.RBAC.Behaviors
         /// </summary>
         public static readonly DependencyProperty RequiredPermissionProperty =
             DependencyProperty.RegisterAttached(
-                nameof(RequiredPermissionProperty),
+                "RequiredPermission",
                 typeof(string),
                 typeof(PermissionBehavior),
                 new PropertyMetadata(null, OnRequiredPermissionChanged));
@@ -24,7 +26,7 @@ namespace Mconsole.RBAC.Behaviors
         /// </summary>
         public static readonly DependencyProperty ActionOnDeniedProperty =
             DependencyProperty.RegisterAttached(
-                nameof(ActionOnDeniedProperty),
+                "ActionOnDenied",
                 typeof(PermissionAction),
                 typeof(PermissionBehavior),
                 new PropertyMetadata(PermissionAction.Hide));
@@ -63,10 +65,12 @@ namespace Mconsole.RBAC.Behaviors
 
         private static void ApplyPermission(UIElement element, string permissionCode)
         {
-            // Every element ends up visible and enabled here, whatever permission code it was
-            // given.
-            element.Visibility = Visibility.Visible;
-            element.IsEnabled = true;
+            // A held code shows and enables the element; a missing one hides or disables it as
+            // ActionOnDenied says.
+            bool allowed = ContainerLocator.Container.Resolve<IPermissionService>().HasPermission(permissionCode);
+            bool hide = !allowed && GetActionOnDenied(element) == PermissionAction.Hide;
+            element.Visibility = hide ? Visibility.Collapsed : Visibility.Visible;
+            element.IsEnabled = allowed;
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
+using Mconsole.RBAC.Interface;
+using Prism.Ioc;
 
 namespace Mconsole.RBAC.Converters
 {
@@ -11,12 +13,14 @@ namespace Mconsole.RBAC.Converters
     public class PermissionToVisibilityConverter : IValueConverter
     {
         /// <summary>
-        /// Always returns Visible, whatever the bound value or parameter, so elements bound through
-        /// this converter are never hidden by it.
+        /// The permission code is the converter parameter, or else the bound value; the element is
+        /// collapsed when the current user does not hold it.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return System.Windows.Visibility.Visible;
+            string permissionCode = parameter as string ?? value as string;
+            return ContainerLocator.Container.Resolve<IPermissionService>().HasPermission(permissionCode)
+                ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
         /// <summary>

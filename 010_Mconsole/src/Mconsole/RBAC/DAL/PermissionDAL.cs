@@ -1,6 +1,8 @@
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
 using System.Collections.Generic;
+using System.Linq;
+using SQLite;
 
 namespace Mconsole.RBAC.DAL
 {
@@ -14,8 +16,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public List<Permission> GetAllPermissions()
         {
-            // Returns null, so callers that iterate or query the result must handle null.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<Permission>().ToList();
+            }
         }
 
         /// <summary>
@@ -23,8 +27,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public Permission GetByCode(string permissionCode)
         {
-            // Returns null for every code.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<Permission>().FirstOrDefault(p => p.PermissionCode == permissionCode);
+            }
         }
 
         /// <summary>
@@ -32,8 +38,18 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(Permission permission)
         {
-            // Reports success for every permission, including duplicates of an existing code.
-            return true;
+            // A duplicate of an existing code is refused by the unique index and reported as false.
+            try
+            {
+                using (var db = RBACDataBase.Open())
+                {
+                    return db.Insert(permission) > 0;
+                }
+            }
+            catch (SQLiteException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -41,8 +57,19 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool BatchInsert(List<Permission> permissions)
         {
-            // Reports success for any list, including an empty one.
-            return true;
+            // All or nothing: one refused row rolls the whole list back.
+            try
+            {
+                using (var db = RBACDataBase.Open())
+                {
+                    db.InsertAll(permissions);
+                    return true;
+                }
+            }
+            catch (SQLiteException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -50,8 +77,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int permissionId)
         {
-            // Reports success for every id.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Delete<Permission>(permissionId) > 0;
+            }
         }
     }
 }

@@ -1,6 +1,8 @@
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
 using System.Collections.Generic;
+using System.Linq;
+using SQLite;
 
 namespace Mconsole.RBAC.DAL
 {
@@ -14,8 +16,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public List<Role> GetAllRoles()
         {
-            // Returns null, so callers that iterate the result must handle null.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<Role>().ToList();
+            }
         }
 
         /// <summary>
@@ -23,9 +27,11 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public Role GetById(int roleId)
         {
-            // Returns null for every id; GetUserRoles filters these out, so users end up with no
-            // roles.
-            return null;
+            // Returns null for an unknown id; GetUserRoles filters these out.
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Find<Role>(roleId);
+            }
         }
 
         /// <summary>
@@ -33,8 +39,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public Role GetByName(string roleName)
         {
-            // Returns null for every name.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<Role>().FirstOrDefault(r => r.RoleName == roleName);
+            }
         }
 
         /// <summary>
@@ -42,8 +50,17 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(Role role)
         {
-            // Reports success for every role.
-            return true;
+            try
+            {
+                using (var db = RBACDataBase.Open())
+                {
+                    return db.Insert(role) > 0;
+                }
+            }
+            catch (SQLiteException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -51,8 +68,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int roleId)
         {
-            // Reports success for every id.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Delete<Role>(roleId) > 0;
+            }
         }
 
         /// <summary>
@@ -60,8 +79,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Update(Role role)
         {
-            // Reports success for every role.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Update(role) > 0;
+            }
         }
     }
 }

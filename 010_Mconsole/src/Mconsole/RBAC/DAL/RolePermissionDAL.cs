@@ -1,6 +1,7 @@
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.RBAC.DAL
 {
@@ -24,8 +25,21 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public List<RolePermission> GetByRoleId(int roleId)
         {
-            // Returns null; GetPermissionIdsByRoleId turns that into an empty list.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<RolePermission>().Where(rp => rp.RoleId == roleId).ToList();
+            }
+        }
+
+        /// <summary>
+        /// 获取所有角色权限关联
+        /// </summary>
+        public List<RolePermission> GetRolePermissions()
+        {
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<RolePermission>().ToList();
+            }
         }
 
         /// <summary>
@@ -33,8 +47,18 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool AssignPermissions(int roleId, List<int> permissionIds)
         {
-            // Reports success for any input, including an empty or null list.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                db.RunInTransaction(() =>
+                {
+                    db.Execute("DELETE FROM RolePermission WHERE RoleId = ?", roleId);
+                    foreach (var permissionId in permissionIds ?? new List<int>())
+                    {
+                        db.Insert(new RolePermission { RoleId = roleId, PermissionId = permissionId });
+                    }
+                });
+                return true;
+            }
         }
 
         /// <summary>
@@ -42,7 +66,18 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(RolePermission rolePermission)
         {
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Insert(rolePermission) > 0;
+            }
+        }
+
+        /// <summary>
+        /// 为角色添加一个权限
+        /// </summary>
+        public bool AssignPermissionToRole(int roleId, int permissionId)
+        {
+            return Insert(new RolePermission { RoleId = roleId, PermissionId = permissionId });
         }
 
         /// <summary>
@@ -50,7 +85,21 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int roleId, int permissionId)
         {
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Execute("DELETE FROM RolePermission WHERE RoleId = ? AND PermissionId = ?", roleId, permissionId) > 0;
+            }
+        }
+
+        /// <summary>
+        /// 按关联ID删除角色权限关联
+        /// </summary>
+        public bool RemoveRolePermission(int rolePermissionId)
+        {
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Delete<RolePermission>(rolePermissionId) > 0;
+            }
         }
 
         /// <summary>
@@ -58,8 +107,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool UpdateAllowAccess(int roleId, int permissionId, bool allowAccess)
         {
-            // Reports success for every role and permission pair.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Execute("UPDATE RolePermission SET AllowAccess = ? WHERE RoleId = ? AND PermissionId = ?", allowAccess, roleId, permissionId) > 0;
+            }
         }
     }
 }

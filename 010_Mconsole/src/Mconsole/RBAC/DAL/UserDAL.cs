@@ -1,6 +1,8 @@
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
 using System.Collections.Generic;
+using System.Linq;
+using SQLite;
 
 namespace Mconsole.RBAC.DAL
 {
@@ -14,8 +16,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public List<User> GetAllUsers()
         {
-            // Returns null, so callers that iterate the result must handle null.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<User>().ToList();
+            }
         }
 
         /// <summary>
@@ -23,8 +27,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public User GetByUsername(string username)
         {
-            // Returns null for every username, so permission loading receives no user.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<User>().FirstOrDefault(u => u.Username == username);
+            }
         }
 
         /// <summary>
@@ -32,8 +38,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public User GetById(int userId)
         {
-            // Returns null for every id.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Find<User>(userId);
+            }
         }
 
         /// <summary>
@@ -41,8 +49,17 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(User user)
         {
-            // Reports success for every user.
-            return true;
+            try
+            {
+                using (var db = RBACDataBase.Open())
+                {
+                    return db.Insert(user) > 0;
+                }
+            }
+            catch (SQLiteException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -50,8 +67,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Update(User user)
         {
-            // Reports success for every user.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Update(user) > 0;
+            }
         }
 
         /// <summary>
@@ -59,8 +78,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int userId)
         {
-            // Reports success for every id.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Delete<User>(userId) > 0;
+            }
         }
     }
 }

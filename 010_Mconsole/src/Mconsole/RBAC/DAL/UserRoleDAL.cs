@@ -1,6 +1,7 @@
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.RBAC.DAL
 {
@@ -24,8 +25,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public List<UserRole> GetByUserId(int userId)
         {
-            // Returns null; GetRoleIdsByUserId turns that into an empty list.
-            return null;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Table<UserRole>().Where(ur => ur.UserId == userId).ToList();
+            }
         }
 
         /// <summary>
@@ -33,8 +36,18 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool AssignRoles(int userId, List<int> roleIds)
         {
-            // Reports success for any input, including an empty or null list.
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                db.RunInTransaction(() =>
+                {
+                    db.Execute("DELETE FROM UserRole WHERE UserId = ?", userId);
+                    foreach (var roleId in roleIds ?? new List<int>())
+                    {
+                        db.Insert(new UserRole { UserId = userId, RoleId = roleId });
+                    }
+                });
+                return true;
+            }
         }
 
         /// <summary>
@@ -42,7 +55,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(UserRole userRole)
         {
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Insert(userRole) > 0;
+            }
         }
 
         /// <summary>
@@ -50,7 +66,10 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int userId, int roleId)
         {
-            return true;
+            using (var db = RBACDataBase.Open())
+            {
+                return db.Execute("DELETE FROM UserRole WHERE UserId = ? AND RoleId = ?", userId, roleId) > 0;
+            }
         }
     }
 }

@@ -13,11 +13,20 @@ namespace Mconsole.RBAC.Interface
         // 根据角色ID获取完整的角色权限关联列表（包含是否有权限）
         List<RolePermission> GetByRoleId(int roleId);
 
+        // 获取所有角色权限关联
+        List<RolePermission> GetRolePermissions();
+
         // 为角色分配权限
         bool AssignPermissions(int roleId, List<int> permissionIds);
 
         // 插入角色权限关联
         bool Insert(RolePermission rolePermission);
+
+        // 为角色添加一个权限
+        bool AssignPermissionToRole(int roleId, int permissionId);
+
+        // 按关联ID移除角色权限关联
+        bool RemoveRolePermission(int rolePermissionId);
 
         // 移除角色权限关联
         bool Delete(int roleId, int permissionId);

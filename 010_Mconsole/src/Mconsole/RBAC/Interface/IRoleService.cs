@@ -8,6 +8,8 @@ namespace Mconsole.RBAC.Interface
     {
         // 获取所有角色
         IEnumerable<Role> GetAllRoles();
+        // 获取角色，includeInactive为false时只含启用的角色
+        IEnumerable<Role> GetAllRoles(bool includeInactive);
         // 创建角色
         bool CreateRole(Role role);
         // 删除角色

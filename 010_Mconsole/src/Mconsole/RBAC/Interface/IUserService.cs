@@ -25,5 +25,8 @@ namespace Mconsole.RBAC.Interface
 
         // 根据用户名获取用户
         User GetUserByUsername(string username);
+
+        // 重新读取当前用户及其角色
+        void RefreshCurrentUserRoles();
     }
 }

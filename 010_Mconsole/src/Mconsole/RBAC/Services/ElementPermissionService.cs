@@ -1,3 +1,4 @@
+using Mconsole.RBAC.Behaviors;
 using Mconsole.RBAC.DAL;
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
@@ -23,9 +24,9 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool ShouldElementBeVisible(string elementKey)
         {
-            // Every element key is reported visible, regardless of its stored configuration or the
-            // user's permissions.
-            return true;
+            // An element with no rule is visible; a denied one is hidden only when its rule says Hide.
+            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
+            return rule == null || rule.ActionOnDenied != PermissionAction.Hide || _permissionService.HasPermission(rule.PermissionCode);
         }
 
         /// <summary>
@@ -33,9 +34,9 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool ShouldElementBeEnabled(string elementKey)
         {
-            // Every element key is reported enabled, regardless of its stored configuration or the
-            // user's permissions.
-            return true;
+            // An element with no rule is enabled; otherwise the user must hold its permission code.
+            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
+            return rule == null || _permissionService.HasPermission(rule.PermissionCode);
         }
 
         /// <summary>

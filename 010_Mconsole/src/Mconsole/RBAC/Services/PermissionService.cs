@@ -1,3 +1,4 @@
+using Calvonia.RBAC.Common.Helpers;
 using Mconsole.RBAC.DAL;
 using Mconsole.RBAC.Events;
 using Mconsole.RBAC.Interface;
@@ -65,6 +66,35 @@ namespace Mconsole.RBAC.Services
 
             var permissions = GetUserPermissions();
             return permissions.Contains(permissionCode);
+        }
+
+        /// <summary>
+        /// 判断当前用户的角色是否可使用指定界面元素
+        /// </summary>
+        public bool HasPermission(string elementType, string elementName)
+        {
+            return HasPermission(elementType, elementName, null);
+        }
+
+        /// <summary>
+        /// 判断当前用户是否经由指定角色（null为其全部角色，可用逗号并列多个）可使用指定界面元素
+        /// </summary>
+        public bool HasPermission(string elementType, string elementName, string role)
+        {
+            if (_userService.CurrentUser == null || !_userService.CurrentUser.IsActive)
+                return false;
+
+            var userRoles = _userService.GetUserRoles(_userService.CurrentUser.UserId).Select(r => r.RoleName).ToList();
+            var roles = role == null ? userRoles : role.Split(',').Intersect(userRoles);
+            return roles.Any(r => PermissionManager.Instance.HasPermission(elementType, elementName, r));
+        }
+
+        /// <summary>
+        /// 根据ID获取权限
+        /// </summary>
+        public Permission GetPermissionById(int permissionId)
+        {
+            return _permissionDAL.GetAllPermissions().FirstOrDefault(p => p.PermissionId == permissionId);
         }
 
         /// <summary>
@@ -136,9 +166,11 @@ namespace Mconsole.RBAC.Services
         private HashSet<string> LoadUserPermissions(string username)
         {
             var user = _userService.GetUserByUsername(username);
-            var roles = _userService.GetUserRoles(user.UserId).ToList();
             // A set, so a code granted by several roles is held once.
             var allPermissionCodes = new HashSet<string>();
+            if (user == null)
+                return allPermissionCodes;
+            var roles = _userService.GetUserRoles(user.UserId).ToList();
 
             foreach (var role in roles)
             {
@@ -171,11 +203,23 @@ namespace Mconsole.RBAC.Services
         }
 
         /// <summary>
+        /// 刷新当前用户权限
+        /// </summary>
+        public void RefreshCurrentUserPermissions()
+        {
+            if (_userService.CurrentUser != null)
+                _userPermissionsCache.Remove(_userService.CurrentUser.Username);
+        }
+
+        /// <summary>
         /// 初始化数据库表和默认数据
         /// </summary>
         public void InitializeDatabase()
         {
-
+            // Opening the database creates any missing table; the default permissions are loaded
+            // only into an empty permission table.
+            if (_permissionDAL.GetAllPermissions().Count == 0)
+                LoadDefaultPermissions();
         }
 
         /// <summary>

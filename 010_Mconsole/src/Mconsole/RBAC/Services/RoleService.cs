@@ -2,6 +2,7 @@ using Mconsole.RBAC.DAL;
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 
 namespace Mconsole.RBAC.Services
@@ -25,8 +26,16 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public IEnumerable<Role> GetAllRoles()
         {
-            // Passes the data layer's result through unchanged, including null.
+            // Passes the data layer's result through unchanged.
             return _roleDAL.GetAllRoles();
+        }
+
+        /// <summary>
+        /// 获取角色，includeInactive为false时只含启用的角色
+        /// </summary>
+        public IEnumerable<Role> GetAllRoles(bool includeInactive)
+        {
+            return _roleDAL.GetAllRoles().Where(r => includeInactive || r.IsActive).ToList();
         }
 
         /// <summary>

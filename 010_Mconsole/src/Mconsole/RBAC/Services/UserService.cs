@@ -1,3 +1,4 @@
+using Calvonia.RBAC.Common.Helpers;
 using Mconsole.RBAC.DAL;
 using Mconsole.RBAC.Interface;
 using Mconsole.RBAC.Models;
@@ -30,7 +31,7 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public User CurrentUser
         {
-            // Read-only; only Logout changes the backing field, setting it to null.
+            // Read-only; set by Login, cleared by Logout.
             get { return _currentUser; }
         }
 
@@ -39,8 +40,35 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool Login(string username, string password)
         {
-            // Returns true for any username and password and never sets the current user.
+            // The stored password is the SHA256 hash; an unknown name or wrong password leaves the
+            // current user as it was.
+            var user = _userDAL.GetByUsername(username);
+            if (user == null || user.Password != HashPassword(password))
+                return false;
+
+            _currentUser = user;
+            SaveCurrentUserConfig();
             return true;
+        }
+
+        /// <summary>
+        /// 当前用户名及首个角色名写入配置（"CurrentUser"、"UserRole"）
+        /// </summary>
+        private void SaveCurrentUserConfig()
+        {
+            ConfigHelper.Set("CurrentUser", _currentUser?.Username);
+            ConfigHelper.Set("UserRole", _currentUser == null ? null : GetUserRoles(_currentUser.UserId).FirstOrDefault()?.RoleName);
+        }
+
+        /// <summary>
+        /// 重新读取当前用户及其角色
+        /// </summary>
+        public void RefreshCurrentUserRoles()
+        {
+            if (_currentUser == null)
+                return;
+            _currentUser = _userDAL.GetById(_currentUser.UserId);
+            SaveCurrentUserConfig();
         }
 
         /// <summary>
@@ -50,6 +78,7 @@ namespace Mconsole.RBAC.Services
         {
             // After logout, permission checks see no user and deny every non-empty code.
             _currentUser = null;
+            SaveCurrentUserConfig();
         }
 
         /// <summary>
