@@ -25,8 +25,8 @@ namespace Mconsole.Themes.Models
             set { SetProperty(ref _name, value); }
         }
         /// <summary>
-        /// Code, Type and Value carry the Xaml attribute; they are plain auto-properties and raise
-        /// no change notification.
+        /// Code, Type and Value carry the Xaml attribute and raise no change notification; setting
+        /// Value raises VauleChanged.
         /// </summary>
         [Xaml(XamlTypeEnum.Code)]
         public string Code { get; set; }
@@ -72,11 +72,20 @@ namespace Mconsole.Themes.Models
         /// </summary>
         [Xaml(XamlTypeEnum.Type)]
         public string Type { get; set; }
+        private object _value;
         /// <summary>
         /// 当前选项的值
         /// </summary>
         [Xaml(XamlTypeEnum.Object)]
-        public object Value { get; set; }
+        public object Value
+        {
+            get { return _value; }
+            set
+            {
+                _value = value;
+                VauleChangedInvoke();
+            }
+        }
         private ObservableCollection<ThemeItemModel> _params;
         /// <summary>
         /// 当前选项绑定参数
@@ -88,7 +97,7 @@ namespace Mconsole.Themes.Models
         }
 
         /// <summary>
-        /// Nothing in this class raises it; Value's setter does not call it.
+        /// Raised from Value's setter.
         /// </summary>
         private void VauleChangedInvoke()
         {

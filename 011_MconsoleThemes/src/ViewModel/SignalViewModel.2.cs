@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModel
     /// <summary>
     /// Holds no state of its own; the region manager is only passed on to RegionViewModelBase.
     /// </summary>
-    public class SignalViewModel:RegionViewModelBase
+    public partial class SignalViewModel:RegionViewModelBase
     {
         public SignalViewModel(IRegionManager regionManager):base(regionManager)
         {

@@ -9,7 +9,7 @@ namespace Mconsole.Themes.ViewModel
     /// <summary>
     /// Declared in the ViewModel namespace, not ViewModels like the other view models.
     /// </summary>
-    public class SignalViewModel : RegionViewModelBase
+    public partial class SignalViewModel : RegionViewModelBase
     {
 
     }

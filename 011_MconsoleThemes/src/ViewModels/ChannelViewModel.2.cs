@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// Internal, unlike most sibling models, so it is not reachable outside this assembly.
     /// </summary>
-    class ChannelViewModel:RegionViewModelBase
+    partial class ChannelViewModel:RegionViewModelBase
     {
         public ChannelViewModel(IRegionManager regionManager):base(regionManager)
         {

@@ -8,7 +8,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// No access modifier, so this class is internal to this assembly.
     /// </summary>
-    class ChannelViewModel: RegionViewModelBase
+    partial class ChannelViewModel: RegionViewModelBase
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// Adds nothing to RegionViewModelBase; the region manager is only forwarded to the base.
     /// </summary>
-    public class DeviceItemViewModel:RegionViewModelBase
+    public partial class DeviceItemViewModel:RegionViewModelBase
     {
         public DeviceItemViewModel(IRegionManager regionManager):base(regionManager)
         {

@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// Public and empty, so all its behaviour comes from RegionViewModelBase.
     /// </summary>
-    public class DeviceItemViewModel : RegionViewModelBase
+    public partial class DeviceItemViewModel : RegionViewModelBase
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// Internal, like ChannelViewModel, so only code in this assembly can create it.
     /// </summary>
-    class DeviceTabViewModel:RegionViewModelBase
+    partial class DeviceTabViewModel:RegionViewModelBase
     {
         public DeviceTabViewModel(IRegionManager regionManager):base(regionManager)
         {

@@ -5,7 +5,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// No access modifier, so this class is internal to this assembly.
     /// </summary>
-    class DeviceTabViewModel: RegionViewModelBase
+    partial class DeviceTabViewModel: RegionViewModelBase
     {
     }
 }

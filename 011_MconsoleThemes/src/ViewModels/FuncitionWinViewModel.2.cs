@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// The region manager is only forwarded to RegionViewModelBase; no behaviour is added here.
     /// </summary>
-    public class FuncitionWinViewModel:RegionViewModelBase
+    public partial class FuncitionWinViewModel:RegionViewModelBase
     {
         public FuncitionWinViewModel(IRegionManager regionManager):base(regionManager)
         {

@@ -5,7 +5,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// 仪器功能码
     /// </summary>
-    public class FuncitionWinViewModel : RegionViewModelBase
+    public partial class FuncitionWinViewModel : RegionViewModelBase
     {
     }
 }

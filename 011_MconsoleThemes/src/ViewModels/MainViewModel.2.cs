@@ -6,7 +6,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// Adds nothing beyond RegionViewModelBase; the region manager is only forwarded to the base.
     /// </summary>
-    public class MainViewModel:RegionViewModelBase
+    public partial class MainViewModel:RegionViewModelBase
     {
         
         public MainViewModel(IRegionManager regionManager):base(regionManager)

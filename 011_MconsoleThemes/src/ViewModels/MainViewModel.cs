@@ -8,7 +8,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// 主页面模型
     /// </summary>
-    public class MainViewModel : RegionViewModelBase
+    public partial class MainViewModel : RegionViewModelBase
     {
     }
 }

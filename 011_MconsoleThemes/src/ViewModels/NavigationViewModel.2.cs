@@ -7,7 +7,7 @@ namespace Mconsole.Themes.ViewModels
     /// Declared in Mconsole.Themes.ViewModels, not the Mconsole.Themes.ViewModel namespace of
     /// SignalViewModel.
     /// </summary>
-    public class NavigationViewModel:RegionViewModelBase
+    public partial class NavigationViewModel:RegionViewModelBase
     {
         public NavigationViewModel(IRegionManager regionManager):base(regionManager)
         {

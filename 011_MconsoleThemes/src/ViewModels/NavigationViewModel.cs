@@ -8,7 +8,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// 导航栏目模型
     /// </summary>
-    public class NavigationViewModel : RegionViewModelBase
+    public partial class NavigationViewModel : RegionViewModelBase
     {
     }
 }

@@ -53,8 +53,7 @@ namespace Mconsole.Themes.ViewModels
             }
             if(_data != null)
             {
-                // df returns true for every row, so any non-empty stored theme list blocks the
-                // dialog from closing with OK.
+                // A stored theme with the same code or name blocks the dialog from closing with OK.
                 if (_data.Count(df) > 0)
                 {
                     return;
@@ -80,7 +79,7 @@ namespace Mconsole.Themes.ViewModels
         }
         private bool df(Themes_DB p)
         {
-            return true;
+            return p.theme_code == Code || p.theme_name == Name;
         }
     }
 }

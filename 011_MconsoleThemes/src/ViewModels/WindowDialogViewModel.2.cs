@@ -7,7 +7,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// The region manager is only forwarded to the base; the System.Windows import is unused.
     /// </summary>
-    public class WindowDialogViewModel:RegionViewModelBase
+    public partial class WindowDialogViewModel:RegionViewModelBase
     {
         public WindowDialogViewModel(IRegionManager regionManager):base(regionManager)
         {

@@ -7,7 +7,7 @@ namespace Mconsole.Themes.ViewModels
     /// <summary>
     /// 对话框模型
     /// </summary>
-    public class WindowDialogViewModel : RegionViewModelBase
+    public partial class WindowDialogViewModel : RegionViewModelBase
     {
     }
 }
