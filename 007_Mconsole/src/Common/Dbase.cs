@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AppHelper;
+using DevOperate;
+using Newtonsoft.Json;
+
+namespace Mconsole.Common
+{
+    /// <summary>
+    /// The program's own storage at start-up: the default parameters (AppKeyValue.json), the
+    /// theme store (ThemeDataBase.db), system.db with the module and parameter rows read from the
+    /// device definition files, and those files themselves.
+    /// </summary>
+    public static class Dbase
+    {
+        public const string ThemeDBName = "ThemeDataBase.db";
+        private const string DefaultParamFile = "AppKeyValue.json";
+
+        /// <summary>Folder of the program's data files; the program's own folder unless a caller points it elsewhere.</summary>
+        public static string DataPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
+
+        /// <summary>The RS485 interface definition read by <see cref="GetComInterface"/>.</summary>
+        public static List<DeviceModel> ComInterface { get; private set; } = new List<DeviceModel>();
+
+        private static string FullPath(string name) => Path.Combine(DataPath, name);
+
+        public static bool DBExist(string dbName) => File.Exists(FullPath(dbName));
+
+        /// <summary>Copies the database to the given folder, or to Backup\ beside it with a time stamp when none is given.</summary>
+        public static void DataBasebBackup(string dbName, string backupPath)
+        {
+            string folder = string.IsNullOrEmpty(backupPath) ? FullPath("Backup") : backupPath;
+            Directory.CreateDirectory(folder);
+            string target = Path.Combine(folder, Path.GetFileNameWithoutExtension(dbName) + "_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + Path.GetExtension(dbName));
+            File.Copy(FullPath(dbName), target, true);
+        }
+
+        /// <summary>Creates the tables of system.db that are missing.</summary>
+        public static void ChkDB(string dbName)
+        {
+            var db = new SqliteCtrl(FullPath(dbName));
+            try
+            {
+                db.Connection.CreateTable<ModIndexModel>();
+                db.Connection.CreateTable<ParamModel>();
+            }
+            finally
+            {
+                db.Close();
+            }
+        }
+
+        public static AppKeyValue Get_DefaultParam()
+        {
+            string file = FullPath(DefaultParamFile);
+            if (!File.Exists(file)) return new AppKeyValue();
+            return JsonConvert.DeserializeObject<AppKeyValue>(File.ReadAllText(file)) ?? new AppKeyValue();
+        }
+
+        public static void Set_DefaultParam(AppKeyValue value)
+        {
+            File.WriteAllText(FullPath(DefaultParamFile), JsonConvert.SerializeObject(value, Formatting.Indented));
+        }
+
+        /// <summary>The enabled theme of the theme store, or null when none is enabled.</summary>
+        public static Themes_DB GetTheme()
+        {
+            var db = new SqliteCtrl(FullPath(ThemeDBName));
+            try
+            {
+                db.Connection.CreateTable<Themes_DB>();
+                return db.Connection.Query<Themes_DB>("SELECT * FROM Themes_DB WHERE enable = ? AND isdelete = 0 ORDER BY \"index\"", 1).FirstOrDefault();
+            }
+            finally
+            {
+                db.Close();
+            }
+        }
+
+        /// <summary>The first parameter of the enabled theme, or null.</summary>
+        public static ThemeParameter_DB GetThemeParamlist()
+        {
+            var theme = GetTheme();
+            if (theme == null) return null;
+            var db = new SqliteCtrl(FullPath(ThemeDBName));
+            try
+            {
+                db.Connection.CreateTable<ThemeParameter_DB>();
+                return db.Connection.Query<ThemeParameter_DB>("SELECT * FROM ThemeParameter WHERE theme_code = ? AND isdelete = 0 ORDER BY module_index", theme.theme_code).FirstOrDefault();
+            }
+            finally
+            {
+                db.Close();
+            }
+        }
+
+        /// <summary>Reads every device definition (*.json) of a folder; an absent folder gives none.</summary>
+        public static List<DeviceModel> GetDeviceFromFile(string folder)
+        {
+            var list = new List<DeviceModel>();
+            if (!Directory.Exists(folder)) return list;
+            foreach (string file in Directory.GetFiles(folder, "*.json").OrderBy(f => f))
+            {
+                var text = File.ReadAllText(file).TrimStart();
+                if (text.StartsWith("["))
+                    list.AddRange(JsonConvert.DeserializeObject<List<DeviceModel>>(text) ?? new List<DeviceModel>());
+                else if (JsonConvert.DeserializeObject<DeviceModel>(text) is DeviceModel model && !string.IsNullOrEmpty(model.Type))
+                    list.Add(model);
+            }
+            return list;
+        }
+
+        /// <summary>Reads the RS485 interface file into <see cref="ComInterface"/>.</summary>
+        public static void GetComInterface(string file)
+        {
+            ComInterface = File.Exists(file) ? JsonConvert.DeserializeObject<List<DeviceModel>>(File.ReadAllText(file)) : new List<DeviceModel>();
+        }
+
+        /// <summary>Stores the module rows of a module file in system.db under its key.</summary>
+        public static void getModParamFromFile(string key, string path)
+        {
+            var rows = ReadRows<ModIndexModel>(path);
+            rows.ForEach(r => { r.Key = key; r.Path = path; });
+            Store(rows, "ModIndexModel", key);
+        }
+
+        /// <summary>Stores the Modbus parameter rows of a parameter file in system.db under its key.</summary>
+        public static void getModbusParamFromFile(string key, string path)
+        {
+            var rows = ReadRows<ParamModel>(path);
+            rows.ForEach(r => { r.Key = key; r.Path = path; });
+            Store(rows, "ParamModel", key);
+        }
+
+        /// <summary>Module and parameter files are named relative to the device definition folders.</summary>
+        private static List<T> ReadRows<T>(string path)
+        {
+            string file = new[] { path, FullPath(Path.Combine("Device", "Ethernet", path)), FullPath(Path.Combine("Device", "Rs485", path)),
+                                  FullPath(@"Device\Ethernet\" + path), FullPath(@"Device\Rs485\" + path) }.FirstOrDefault(File.Exists)
+                ?? throw new FileNotFoundException("Device file not found", path);
+            return JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(file)) ?? new List<T>();
+        }
+
+        private static void Store<T>(List<T> rows, string table, string key)
+        {
+            var db = new SqliteCtrl(FullPath("system.db"));
+            try
+            {
+                db.Connection.CreateTable<T>();
+                db.Connection.RunInTransaction(() =>
+                {
+                    db.Connection.Execute($"DELETE FROM {table} WHERE Key = ?", key);
+                    db.Connection.InsertAll(rows);
+                });
+            }
+            finally
+            {
+                db.Close();
+            }
+        }
+    }
+}
