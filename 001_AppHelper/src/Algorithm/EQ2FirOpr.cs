@@ -36,30 +36,22 @@ namespace AppHelper.Algorithm
 
             for (i = 0; i < IIR_SEC; ++i)
             {
-                // Coefficients are stored grouped by index across sections: all b0 values, then
-                // all b1, then all b2.
-                B[i] = in_coeff[i][0];
-                B[IIR_SEC + i] = in_coeff[i][1];
-                B[2 * IIR_SEC + i] = in_coeff[i][2];
-                A[i] = 1.0;
-                A[IIR_SEC + i] = in_coeff[i][3];
-                A[2 * IIR_SEC + i] = in_coeff[i][4];
+                // Coefficients are stored section by section (b0, b1, b2), as coef_BA2HW reads
+                // them.
+                B[3 * i] = in_coeff[i][0];
+                B[3 * i + 1] = in_coeff[i][1];
+                B[3 * i + 2] = in_coeff[i][2];
+                A[3 * i] = 1.0;
+                A[3 * i + 1] = in_coeff[i][3];
+                A[3 * i + 2] = in_coeff[i][4];
             }
 
-            for (i = 1; i <= 1; ++i)
-            {
-                // This sets entries 4 to 6 to A = 1 and B = 0, overwriting part of the
-                // coefficients just loaded.
-                A[IIR_SEC * i] = 1.0;
-                B[IIR_SEC * i] = 0.0;
-                A[IIR_SEC * i + 1] = 1.0;
-                B[IIR_SEC * i + 1] = 0.0;
-                A[IIR_SEC * i + 2] = 1.0;
-                B[IIR_SEC * i + 2] = 0.0; // 处理边界 tmpcoef[i][0] and tmpcoef[i][1]
-            }
-
-            coef_BA2HW(B, A, hR, hI, (uint)(IIR_SEC * 1));
-            HW2hn(hR, hI, fir, wn, As, (uint)N);
+            // The response goes into its own arrays: coef_BA2HW works on hR and hI for the
+            // denominator.
+            var R = new double[N];
+            var I = new double[N];
+            coef_BA2HW(B, A, R, I, (uint)(IIR_SEC * 1));
+            HW2hn(R, I, fir, wn, As, (uint)N);
             return fir;
         }
 
@@ -142,9 +134,10 @@ namespace AppHelper.Algorithm
             for (int n = 0; n < M; n++)
             {
                 // Complex multiplication done element by element. The output may be the same
-                // arrays as input A, because each element is read before it is written.
-                HR[n] = HR_A[n] * HR_B[n] - HI_A[n] * HI_B[n];
+                // arrays as input A, because both parts are worked out before either is written.
+                var re = HR_A[n] * HR_B[n] - HI_A[n] * HI_B[n];
                 HI[n] = HR_A[n] * HI_B[n] + HR_B[n] * HI_A[n];
+                HR[n] = re;
             }
         }
 
@@ -167,13 +160,14 @@ namespace AppHelper.Algorithm
 
             for (j = 0; j < N; j++)
             {
+                thetak[j] = 2 * Math.PI * j / N;
                 R1[j] = Math.Cos(thetak[j]);
                 I1[j] = Math.Sin(thetak[j]);
                 R2[j] = Math.Cos(thetak[j] * 2);
             }
 
-            // M sections are evaluated in turn. Each reads three consecutive entries of B starting
-            // at 3·j, not the grouped layout EqToFir builds.
+            // M sections are evaluated in turn, each from three consecutive entries of B starting
+            // at 3·j: the product is multiplied by b0 + b1·e^-jθ + b2·e^-2jθ.
             for (j = 0; j < M; j++)
             {
                 for (int k = 0; k < N; k++)
@@ -188,16 +182,14 @@ namespace AppHelper.Algorithm
 
                 for (int k = 0; k < N; k++)
                 {
-                    R[k] = B[j * 3] * (R2[k] * R1[k] - I1[k] * I1[k])
-                     + B[j * 3 + 1] * (R1[k] * pR[k] - I1[k] * pI[k])
-                     + B[j * 3 + 2] * (pR[k]);
+                    R[k] = pR[k] * (B[j * 3] + B[j * 3 + 1] * R1[k] + B[j * 3 + 2] * R2[k])
+                     + pI[k] * (B[j * 3 + 1] * I1[k] + B[j * 3 + 2] * 2 * R1[k] * I1[k]);
                 }
 
                 for (int k = 0; k < N; k++)
                 {
-                    I[k] = B[j * 3] * (I1[k] * R2[k] + R1[k] * I1[k])
-                         + B[j * 3 + 1] * (R1[k] * pI[k] + I1[k] * pR[k])
-                         + B[j * 3 + 2] * (pI[k]);
+                    I[k] = pI[k] * (B[j * 3] + B[j * 3 + 1] * R1[k] + B[j * 3 + 2] * R2[k])
+                         - pR[k] * (B[j * 3 + 1] * I1[k] + B[j * 3 + 2] * 2 * R1[k] * I1[k]);
                 }
             }
             #endregion
@@ -229,22 +221,25 @@ namespace AppHelper.Algorithm
 
                 for (int k = 0; k < N; k++)
                 {
-                    hR[k] = A[j * 3] * (R2[k] * R1[k] - I1[k] * I1[k])
-                        + A[j * 3 + 1] * (R1[k] * tempR[k] - I1[k] * tempI[k])
-                        + A[j * 3 + 2] * (tempR[k]);
+                    hR[k] = tempR[k] * (A[j * 3] + A[j * 3 + 1] * R1[k] + A[j * 3 + 2] * R2[k])
+                        + tempI[k] * (A[j * 3 + 1] * I1[k] + A[j * 3 + 2] * 2 * R1[k] * I1[k]);
                 }
 
                 for (int k = 0; k < N; k++)
                 {
-                    hI[k] = A[j * 3] * (I1[k] * R2[k] + R1[k] * I1[k])
-                        + A[j * 3 + 1] * (R1[k] * tempI[k] + I1[k] * tempR[k])
-                        + A[j * 3 + 2] * (tempI[k]);
+                    hI[k] = tempI[k] * (A[j * 3] + A[j * 3 + 1] * R1[k] + A[j * 3 + 2] * R2[k])
+                        - tempR[k] * (A[j * 3 + 1] * I1[k] + A[j * 3 + 2] * 2 * R1[k] * I1[k]);
                 }
             }
             #endregion
             #region 计算M阶分子分母复合后的频域响应
 
-            // The numerator and denominator responses are multiplied here, not divided.
+            // The numerator is divided by the denominator: multiplied by its reciprocal.
+            for (j = 0; j < N; j++)
+            {
+                var mag2 = hR[j] * hR[j] + hI[j] * hI[j];
+                (hR[j], hI[j]) = (hR[j] / mag2, -hI[j] / mag2);
+            }
             ComTwoHw(R, I, hR, hI, R, I, (uint)N);
 
             #endregion
@@ -577,36 +572,13 @@ namespace AppHelper.Algorithm
             var b = new double[N / 2];
             var A_re = new double[N];
             var A_im = new double[N];
-            i = 0;
-            // i is never incremented, so every bin is rotated by W[0], which has re 1 and im 0.
-            for (j = 0; j < N / 2; j++)
-            {
-                temp1 = W_re[i] * R[j] - W_im[i] * I[j];
-                temp2 = W_re[i] * I[j] + W_im[i] * R[j];
-                a[j] = (temp1 + temp2 / 2);
-                b[j] = (temp1 - temp2) / 2;
-            }
-
-            // a、b 作为fft的输入
-            out_rev(A_re, a, N / 2);
-            out_rev(A_im, b, N / 2);
-            bit_rev(A_re, N);
-            bit_rev(A_im, N);
-            // The 1/N factor scales the transform result into the impulse response.
+            // The inverse DFT of the response, turned around the middle so the impulse response
+            // is centred (linear phase) for the window below.
+            dft_fun(R, I, A_re, A_im, N, 1);
             temp = 1.0 / N;
-            fft(N, A_re, A_im, W_re, W_im);
-
             for (j = 0; j < N; j++)
             {
-                temp1 = W_re[j] * A_re[j % N] - W_im[j] * A_im[j % N];
-                temp2 = W_re[j] * A_im[j % N] + W_im[j] * A_re[j % N];
-                thetak[j] = temp1 + temp2;
-            }
-
-            bit_rev(thetak, N);
-            for (j = 0; j < N; j++)
-            {
-                h[j] = temp * thetak[j];
+                h[(j + N / 2) % N] = temp * A_re[j];
             }
             #endregion
             #region 加窗
@@ -648,20 +620,10 @@ namespace AppHelper.Algorithm
             {
                 for (k = 0; k < m; k++)
                 {
-                    // Products above m take a computed angle, truncated to an integer. Smaller
-                    // products use the c and s tables, so c and s must hold at least m + 1 entries
-                    // when n·k equals m.
-                    if ((n * k) > m)
-                    {
-                        angle = (int)(2 * Math.PI / m * (n * k) % m);
-                        out_R[n] = out_R[n] + in_R[k] * Math.Cos(angle) - in_I[k] * sign_val * Math.Sin(angle);
-                        out_I[n] = out_I[n] + in_R[k] * Math.Sin(angle) + in_I[k] * sign_val * Math.Cos(angle);
-                    }
-                    else
-                    {
-                        out_R[n] = out_R[n] + in_R[k] * c[n * k] - in_I[k] * sign_val * s[n * k];
-                        out_I[n] = out_I[n] + in_R[k] * s[n * k] + in_I[k] * sign_val * c[n * k];
-                    }
+                    // The angle 2π·n·k/m repeats every m, so the tables are read at n·k mod m.
+                    var nk = n * k % m;
+                    out_R[n] = out_R[n] + in_R[k] * c[nk] - in_I[k] * sign_val * s[nk];
+                    out_I[n] = out_I[n] + in_R[k] * s[nk] + in_I[k] * sign_val * c[nk];
                 }
             }
         }
