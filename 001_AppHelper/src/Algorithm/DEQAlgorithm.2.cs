@@ -51,7 +51,7 @@ namespace AppHelper.Algorithm
         /// whole filter (Q 0.5), for higher orders the Butterworth section (Q 1/sqrt 2) that the
         /// filter runs twice. isLowPass picks low-pass or high-pass.
         /// </summary>
-        public static void CalcLinkwitzRileyCoeff(float cFreq, bool isLowPass, int order, ref BiquadCoeff biquad)
+        private static void CalcLinkwitzRileyCoeff(float cFreq, bool isLowPass, int order, ref BiquadCoeff biquad)
         {
             var w = 2 * Math.PI * cFreq / SAMPLING_RATE;
             var alpha = Math.Sin(w) / (2 * (order <= 2 ? 0.5 : 1 / c_SQRT_2));
