@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using AppHelper.Language;
 using Newtonsoft.Json;
 using Prism.Mvvm;
 using System;

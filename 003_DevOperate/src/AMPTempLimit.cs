@@ -1,6 +1,5 @@
 using AppHelper;
 using AppHelper.Attributes;
-using AppHelper.Comm;
 using Prism.Mvvm;
 using System;
 

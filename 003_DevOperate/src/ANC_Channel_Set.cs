@@ -5,7 +5,6 @@ using System;
 
 using Newtonsoft.Json;
 using AppHelper;
-using AppHelper.Language;
 
 
 namespace DevOperate

@@ -1,7 +1,6 @@
 using System;
 using AppHelper;
 using AppHelper.Attributes;
-using AppHelper.Language;
 using Newtonsoft.Json;
 using Prism.Mvvm;
 

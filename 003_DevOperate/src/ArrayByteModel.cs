@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using AppHelper.Language;
 namespace DevOperate
 {
     public class ArrayByteModel : ArrayByteBase

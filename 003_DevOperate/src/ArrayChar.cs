@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using AppHelper.Attributes;
-using AppHelper.Common;
 using Prism.Mvvm;
 
 namespace DevOperate

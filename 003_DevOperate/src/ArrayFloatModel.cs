@@ -1,6 +1,5 @@
 using System;
 using AppHelper.Attributes;
-using AppHelper.Language;
 namespace DevOperate
 {
     public class ArrayFloatModel : ArrayFloatBase, ICloneable

@@ -1,6 +1,5 @@
 using AppHelper;
 using AppHelper.Attributes;
-using AppHelper.ModelHelper;
 using Prism.Mvvm;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
-using DevOperate.DeviceAttribute;
-using DevOperate.DeviceModel;
 using AppHelper.Attributes;
-using AppHelper.SerializationHelper;
+using DevOperate.Interfaces;
 
 using System;
 using System.Diagnostics;

@@ -1,7 +1,6 @@
 using AppHelper;
 using AppHelper.Attributes;
 using AppHelper.Extenders;
-using AppHelper.Services;
 using System;
 
 namespace DevOperate

@@ -1,8 +1,6 @@
 using AppHelper;
 using AppHelper.Attributes;
 using AppHelper.Extenders;
-using AppHelper.Services;
-using DevOperate.Services;
 
 namespace DevOperate
 {

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using AppHelper;
 using Newtonsoft.Json.Linq;
 using System.Globalization;
-using DevOperate.CusControl;
 using System.Windows;
 
 namespace DevOperate
@@ -73,8 +72,8 @@ namespace DevOperate
         /// </summary>
         public static DevMess GetMessForGUID(string guid)
         {
-             if(!string.IsNullOrEmpty(guid) && SysMess.GuidAndMess.ContainsKey(guid))
-                      return SysMess.GuidAndMess[guid];
+             if(!string.IsNullOrEmpty(guid) && CSysMess.GuidAndMess.ContainsKey(guid))
+                      return CSysMess.GuidAndMess[guid];
              else return null;
         }
         /// <summary>
@@ -82,7 +81,7 @@ namespace DevOperate
         /// </summary>
         public static DevRelatedInfo GetDevRelatedInfoForGUID(string guid)
         {
-            if (guid != null && SysMess.GuidAndDevRel.ContainsKey(guid)) return SysMess.GuidAndDevRel[guid];
+            if (guid != null && CSysMess.GuidAndDevRel.ContainsKey(guid)) return CSysMess.GuidAndDevRel[guid];
             else return null;
         }
 
@@ -103,7 +102,7 @@ namespace DevOperate
         /// </summary>
         public static void AddGuidAndIP(string guid,string ip)
         {
-            SysMess.GuidAndIP[guid] = ip;
+            CSysMess.GuidAndIP[guid] = ip;
             DevConnMapping[guid] = new ConnInfo(guid,ip);
         }
         private static ConcurrentDictionary<string, DevPartModel> _devPartModel = new ConcurrentDictionary<string, DevPartModel>();
@@ -118,7 +117,7 @@ namespace DevOperate
         /// </summary>
         public static DevPartModel GetDevPartForGUID(string guid)
         {
-            if (SysMess.DevPartForGUID.ContainsKey(guid)) return SysMess.DevPartForGUID[guid];
+            if (CSysMess.DevPartForGUID.ContainsKey(guid)) return CSysMess.DevPartForGUID[guid];
             else return null;
         }
         private static DevMess _curMess;
@@ -133,9 +132,9 @@ namespace DevOperate
         /// </summary>
         public static void RemoveGuidParam(string guid)
         {
-            SysMess.GuidAndMess.TryRemove(guid, out _);
-            SysMess.GuidAndDevRel.TryRemove(guid, out _);
-            SysMess.DevPartForGUID.TryRemove(guid, out _);
+            CSysMess.GuidAndMess.TryRemove(guid, out _);
+            CSysMess.GuidAndDevRel.TryRemove(guid, out _);
+            CSysMess.DevPartForGUID.TryRemove(guid, out _);
             DevConnMapping.TryRemove(guid, out _);
         }
 
@@ -158,19 +157,19 @@ namespace DevOperate
                 {
                     iscontains = false;
 
-                    if (SysMess.GuidAndMess.ContainsKey(keystr))
+                    if (CSysMess.GuidAndMess.ContainsKey(keystr))
                     {
                         iscontains = true;
                         // In a do-while, continue jumps to the condition, which is now true, so
                         // another Guid is drawn.
                         continue;
                     }
-                    if (SysMess.GuidAndDevRel.ContainsKey(keystr))
+                    if (CSysMess.GuidAndDevRel.ContainsKey(keystr))
                     {
                         iscontains = true;
                         continue;
                     }
-                    if (SysMess.GuidAndIP.ContainsKey(keystr))
+                    if (CSysMess.GuidAndIP.ContainsKey(keystr))
                     {
                         iscontains = true;
                         continue;

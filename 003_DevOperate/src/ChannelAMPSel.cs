@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using Launch_DryIoc.Common;
 using Prism.Mvvm;
 using System;
 

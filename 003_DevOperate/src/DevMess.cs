@@ -1,24 +1,13 @@
 using AppHelper;
-using BasicFunction;
 using DevOperat;
-using DevOperate.ViewModel;
 using DevOperate.数据结构模型;
 using DevOperate.数据结构模型.Meeting;
-using DevOperate.数据结构模型.Paging;
-using DevOperate.视图.Login;
-using DevOperate.视图.Login.ViewModel;
-using DevOperate.视图.Setting;
-using DevOperate.视图.Setting.ChannelLink;
-using DevOperate.视图.Setting.EQ;
-using DevOperate.视图.Setting.GPIO;
-using DryIoc;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using System.Windows.Forms;
 using System.Windows.Threading;
 
 namespace DevOperate

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AppHelper.Attributes;
-using AppHelper.Extensions;
 using Prism.Mvvm;
 
 namespace DevOperate

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using AppHelper;
 using AppHelper.Attributes;
-using AppHelper.Enumerator;
 using AppHelper.Extenders;
-using AppHelper.Models;
-using AppHelper.Services;
-using AppHelper.SqliteDbHelper;
-using DevOperate.Services;
 using Newtonsoft.Json;
 
 namespace DevOperate
@@ -84,13 +79,13 @@ namespace DevOperate
         /// 设备模块参数定义信息
         /// </summary>
         [JsonIgnore]
-        public List<AppHelper.Models.ModIndexModel> dtmod { get; }
+        public List<ModIndexModel> dtmod { get; }
 
         /// <summary>
         /// 设备输出参数定义信息
         /// </summary>
         [JsonIgnore]
-        public List<AppHelper.Models.ParamModel> defobj { get; }
+        public List<ParamModel> defobj { get; }
 
         /// <summary>
         /// 设备通道关联参数定义信息

@@ -1,4 +1,3 @@
-using DevOperate.Base;
 using System;
 
 namespace DevOperate

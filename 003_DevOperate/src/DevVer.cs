@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using AppHelper.Helpers;
 using Prism.Mvvm;
 
 namespace DevOperate

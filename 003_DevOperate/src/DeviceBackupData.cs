@@ -1,6 +1,5 @@
 using AppHelper.Attributes;
 
-using DevOperate.DeviceModel;
 
 using System.Diagnostics;
 

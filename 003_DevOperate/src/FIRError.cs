@@ -1,5 +1,3 @@
-using AppHelper.HelperManager;
-using AppHelper.PacketResolver.Meta;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;

@@ -1,4 +1,3 @@
-using DevOperate.Base;
 
 namespace DevOperate
 {

@@ -1,7 +1,4 @@
 using AppHelper.Attributes;
-using AppHelper.HelperManager;
-using AppHelper.PacketResolver.Meta;
-using AppHelper.Tools;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;

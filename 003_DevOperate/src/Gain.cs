@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using AppHelper.Helpers;
 using DevOperate.Interfaces;
 using Prism.Commands;
 using System;

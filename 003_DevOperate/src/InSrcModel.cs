@@ -1,7 +1,6 @@
 using Prism.Mvvm;
 using System;
 using System.Runtime.InteropServices;
-using System.Web.UI;
 
 namespace DevOperate
 {

@@ -8,8 +8,6 @@ using AppHelper.Attributes;
 using Prism.Commands;
 using DevOperat;
 using DevOperate.Interfaces;
-using DevOperate.Protocol;
-using DevOperate.VISCAOverIP;
 using Newtonsoft.Json;
 
 namespace DevOperate

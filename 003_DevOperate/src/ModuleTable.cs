@@ -1,6 +1,3 @@
-using DevOperate.Base;
-using DevOperate.BaseModel;
-using DryIoc;
 using Prism.Events;
 
 namespace DevOperate

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using AppHelper;
 using AppHelper.Attributes;
-using AppHelper.Common;
 using DevOperate.Interfaces;
 using Prism.Commands;
 

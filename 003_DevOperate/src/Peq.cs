@@ -1,6 +1,5 @@
 using AppHelper.Attributes;
 using Prism.Commands;
-using DevOperate.Attributes;
 using DevOperate.Interfaces;
 using System;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using AppHelper.Attributes;
-using AppHelper.Common;
 using DevOperate.Interfaces;
 
 namespace DevOperate;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
 using AppHelper;
 using AppHelper.Attributes;
 using DevOperate;

@@ -1,6 +1,5 @@
 using AppHelper.Attributes;
 using DevOperate.Interfaces;
-using DevOperate.Models;
 using System;
 
 namespace DevOperate

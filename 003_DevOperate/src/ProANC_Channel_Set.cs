@@ -2,7 +2,6 @@ using AppHelper;
 using AppHelper.Attributes;
 using DevOperate;
 using DevOperate.Interfaces;
-using DevOperate.Models;
 using Newtonsoft.Json;
 using System;
 

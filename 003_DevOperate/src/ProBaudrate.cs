@@ -2,7 +2,6 @@ using AppHelper;
 using AppHelper.Attributes;
 using Prism.Mvvm;
 using DevOperate.Interfaces;
-using DevOperate.Enums;
 
 namespace DevOperate
 {

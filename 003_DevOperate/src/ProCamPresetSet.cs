@@ -1,7 +1,6 @@
 using AppHelper;
 using AppHelper.Attributes;
 using DevOperate.Interfaces;
-using DevOperate.Enums;
 using Prism.Mvvm;
 
 namespace DevOperate

@@ -3,7 +3,6 @@ using AppHelper;
 using AppHelper.Attributes;
 using Prism.Mvvm;
 using DevOperate.Interfaces;
-using DevOperate.Enums;
 
 namespace DevOperate
 {

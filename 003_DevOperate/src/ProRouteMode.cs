@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using DevOperate.Enums;
 using DevOperate.Interfaces;
 using System;
 

@@ -3,7 +3,6 @@ using Prism.Mvvm;
 using System;
 
 using AppHelper.Attributes;
-using AppHelper.CustomTools.NModbusAnalysis;
 
 using DevOperate.Interfaces;
 

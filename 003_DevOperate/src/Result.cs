@@ -1,4 +1,3 @@
-using DevOperate.Base;
 using DevOperate.Interfaces;
 
 namespace DevOperate

@@ -1,5 +1,4 @@
 using AppHelper.Attributes;
-using DevOperate.Attributes;
 using System;
 
 namespace DevOperate

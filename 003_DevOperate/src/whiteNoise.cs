@@ -1,6 +1,4 @@
 using AppHelper.Attributes;
-using DevOperate.Attributes;
-using DevOperate.Enums;
 using System;
 
 namespace DevOperate

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace Prism.Mvvm
 {
-    public abstract class BindableBase : INotifyPropertyChanged
+    public abstract partial class BindableBase : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -13,9 +13,9 @@ namespace AppHelper.Attributes
         /// <summary>
         /// 序列化顺序
         /// </summary>
-        public ByteDataAttribute(byte index)
+        public ByteDataAttribute(byte MSB2LSB)
         {
-            _index = index;
+            _index = MSB2LSB;
         }
         public byte Index => this._index;
         /// <summary>

@@ -1,0 +1,58 @@
+namespace DevOperate
+{
+    /// <summary>
+    /// 功能码，帧头中的16位字段。
+    /// No value of these codes is written anywhere in the sources, so the members take the order
+    /// in which they first appear across the parts 002 to 009 (files in path order), numbered from 0.
+    /// The spellings of the 004 DataAnalysis.2 piece are aliases with the same value.
+    /// </summary>
+    public enum CFunIndex : ushort
+    {
+        RestAll,
+        DEVICE_STATUS,
+        DEVICE_INIT_STATUS,
+        DEVICE_MARK,
+        IMPEDANCE,
+        MATCH_STATUS,
+        AMP_PROTECT,
+        AMP_VIRTUAL_VI,
+        AMP_TEMP,
+        AMP_DEVICE_GAIN,
+        AMP_SENSITIVITY,
+        AMP_V_I_P,
+        StartUpdate,
+        SendData,
+        EndUpdate,
+        GET_BroadCast,
+        SET_PROTO,
+        SendEgDevInf,
+        UpgradeRequest,
+        DataSize,
+        SendData256,
+        SendData1024,
+        FUN_DEV_INFO_GET,
+        FUN_DEVNAME_GET,
+        FUN_ACK_GET,
+        FUN_TCP_SERVER_CONNECT_ACK,
+        FUN_TCP_SERVER_DEV_LIST_GET_ACK,
+        FUN_TCP_SERVER_LINK_DEV_ACK,
+        FUN_TCP_SERVER_LOGIN_IN_ACK,
+        FUN_DEV_MODE_LIST,
+        FUN_DEV_SYSSETUP_GET,
+        FUN_DEV_TEMPERATURE_GET_STATUE,
+        FUN_DEV_TEMP_LIMIT_GAIN_GET,
+        FUN_DEV_WORK_MATCH_INFO_GET,
+        FUN_DEV_VIRTUAL_POWER_GET_STATUE,
+        FUN_DEV_DELAY_GET,
+        FUN_DEV_SENSIVITY_GET,
+        SendNtfis,
+        SendRegister,
+        SendUBootBuffer,
+        SendUAPPBuffer,
+        SendFirwareLiceseBuffer,
+        UpdataDev,
+        SendUpdataMode,
+        YF_BROADCAST = GET_BroadCast,
+        YF_WriteSingleCaliPoint = SET_PROTO
+    }
+}

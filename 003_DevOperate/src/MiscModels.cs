@@ -1,0 +1,114 @@
+namespace DevOperate
+{
+    /// <summary>
+    /// 设备接口定义
+    /// </summary>
+    public class DevInterface
+    {
+    }
+
+    /// <summary>
+    /// 系统设置
+    /// </summary>
+    public class SystemSet
+    {
+    }
+
+    /// <summary>
+    /// 设备联动方式
+    /// </summary>
+    public enum LinkMode
+    {
+        None,
+        DVM
+    }
+
+    /// <summary>
+    /// 预设锁定的项目，值为锁定字的位号
+    /// </summary>
+    public enum LockType
+    {
+        Input,
+        Output,
+        Route
+    }
+
+    /// <summary>
+    /// 设备休眠状态
+    /// </summary>
+    public class DivSleepStatus
+    {
+    }
+
+    /// <summary>
+    /// 功放参数
+    /// </summary>
+    public class DevAMPPara
+    {
+    }
+
+    /// <summary>
+    /// 备份文件中的数据项
+    /// </summary>
+    public enum BackupDataType
+    {
+        Device,
+        Preset,
+        CurPreset,
+        SpeakerConfig,
+        AMPInfo,
+        AMPSetting,
+        GPIO,
+        LimitGain,
+        CustomerInfo,
+        AutoStandby,
+        ChannelConfig,
+        FactoryName,
+        MainGain,
+        StandbyState,
+        Link,
+        DeviceName
+    }
+
+    /// <summary>
+    /// 用户登录信息
+    /// </summary>
+    public class UserLogin
+    {
+    }
+
+    /// <summary>
+    /// 用户信息
+    /// </summary>
+    public class UserInfo
+    {
+    }
+
+    /// <summary>
+    /// 功放灵敏度
+    /// </summary>
+    public class SensitivityModel
+    {
+    }
+
+    /// <summary>
+    /// 面板锁定状态
+    /// </summary>
+    public class PanelLockModel
+    {
+    }
+
+    /// <summary>
+    /// 连接超时设置
+    /// </summary>
+    public class ConnTimeModel
+    {
+    }
+
+    /// <summary>
+    /// 摄像跟踪通用参数(第2版)
+    /// </summary>
+    public class CamTrackCommParamSetV2
+    {
+    }
+}

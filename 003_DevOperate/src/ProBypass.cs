@@ -1,0 +1,33 @@
+using System;
+using AppHelper.Attributes;
+using DevOperate.Interfaces;
+
+namespace DevOperate
+{
+    /// <summary>
+    /// 旁通参数
+    /// </summary>
+    public class ProBypass : ProBase, ICloneable, IAudioData<Bypass>
+    {
+        private Bypass _bypass = new Bypass();
+
+        [ByteData(3)]
+        public Bypass Bypass
+        {
+            get => _bypass;
+            set => SetProperty(ref _bypass, value);
+        }
+
+        public object Clone()
+        {
+            var member = (ProBypass)MemberwiseClone();
+            member._bypass = (Bypass)_bypass?.Clone();
+            return member;
+        }
+
+        public Bypass AudioData()
+        {
+            return Bypass;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using AppHelper.Attributes;
+using DevOperate.Interfaces;
+
+namespace DevOperate
+{
+    /// <summary>
+    /// 工作模式参数
+    /// </summary>
+    public class ProWorkMode : ProBase, ICloneable, IAudioData<WorkMode>
+    {
+        private WorkMode _workMode = new WorkMode();
+
+        [ByteData(3)]
+        public WorkMode WorkMode
+        {
+            get => _workMode;
+            set => SetProperty(ref _workMode, value);
+        }
+
+        public object Clone()
+        {
+            var member = (ProWorkMode)MemberwiseClone();
+            member._workMode = (WorkMode)_workMode?.Clone();
+            return member;
+        }
+
+        public WorkMode AudioData()
+        {
+            return WorkMode;
+        }
+    }
+}
