@@ -4,12 +4,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using AppHelper.Attributes;
 using AppHelper.Extenders;
 namespace AppHelper
 {
     /// <summary>
-    /// Converts objects to and from flat byte buffers by reflection. Properties come first in
-    /// GetProperties order, then public fields in GetFields order. Properties of type string or
+    /// Converts objects to and from flat byte buffers by reflection. Properties come first, in
+    /// ByteData order when the type tags any with ByteDataAttribute (untagged ones are then left
+    /// out), else in GetProperties order; then public fields in GetFields order. Properties of type string or
     /// List&lt;T&gt; are skipped entirely and take no bytes.
     /// </summary>
     public class ByteSerializeHelper
@@ -22,14 +24,14 @@ namespace AppHelper
         public static byte[] ObjectToByte(object data, byte[] bytes = null)
         {
             //反射获取字段属性
-            var infos = data.GetType().GetProperties();
+            var infos = GetByteProperties(data.GetType());
             var filedinfos = data.GetType().GetFields().ToList();
             // The size is the sum of each member's size. A scalar property adds its type size. An
             // array adds element size times its fixed length from GetArrayLength, or times the
             // value of a member named Name + "Length" when the element size is 0. Each scalar
             // field adds its size plus 2. For example, an Int32 property, a UInt16 property and a
             // Single field give 4 + 2 + (4 + 2) = 12.
-            var length = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => p.PropertyType.IsArray ? (p.PropertyType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.PropertyType.GetElementType().GetTypeSize() : (p.PropertyType.GetArrayLength() ?? 0) * p.PropertyType.GetElementType().GetTypeSize()) : p.PropertyType.GetTypeSize()) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
+            var length = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
             if (bytes == null)
                 bytes = new byte[length];
             else if (bytes.Length != length)
@@ -43,10 +45,18 @@ namespace AppHelper
                     if (isArray)
                     {
                         var arrayValue = (Array)info.GetValue(data, null);
-                        // Without SizeAttribute, the count is read from the two bytes already at
-                        // index in the target buffer. When bytes is freshly allocated, that count
-                        // is 0 and the array writes nothing.
-                        var arrayLength = GetArrayLength(bytes, index, info);
+                        // The count is the member's [Length]/[Size], else the array's own length.
+                        var arrayLength = GetArrayLength(arrayValue, info);
+                        if (IsNestedType(info.PropertyType.GetElementType()))
+                        {
+                            for (int i = 0; i < arrayLength; i++)
+                            {
+                                var nested = ObjectToByte(arrayValue.GetValue(i));
+                                Array.Copy(nested, 0, bytes, index, nested.Length);
+                                index += nested.Length;
+                            }
+                            continue;
+                        }
                         for (int i = 0; i < arrayLength; i++)
                         {
                             var value = arrayValue.GetValue(i);
@@ -54,9 +64,17 @@ namespace AppHelper
                             // least elementSize bytes, or Array.Copy throws.
                             Array.Copy(objConvert(value, info.PropertyType.GetElementType()), 0, bytes, index + i * info.PropertyType.GetElementType().GetTypeSize(), info.PropertyType.GetElementType().GetTypeSize());
                         }
-                        // The cursor advances only by the element bytes. GetArrayLength's own +2
-                        // is local to that method, so no count prefix is skipped here.
                         index += arrayLength * info.PropertyType.GetElementType().GetTypeSize();
+                    }
+                    else if (IsNestedType(info.PropertyType))
+                    {
+                        // A null nested object takes no bytes, as in the size sum.
+                        var nestedValue = info.GetValue(data, null);
+                        if (nestedValue == null)
+                            continue;
+                        var nested = ObjectToByte(nestedValue);
+                        Array.Copy(nested, 0, bytes, index, nested.Length);
+                        index += nested.Length;
                     }
                     else
                     {
@@ -111,7 +129,7 @@ namespace AppHelper
 
             // The size formula must stay identical to GetObjectToBytesLengthForVersion so that
             // callers can preallocate a buffer of the right size.
-            var length = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => p.PropertyType.IsArray ? (p.PropertyType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.PropertyType.GetElementType().GetTypeSize() : (p.PropertyType.GetArrayLength() ?? 0) * p.PropertyType.GetElementType().GetTypeSize()) : p.PropertyType.GetTypeSize()) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
+            var length = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
             if (bytes == null)
                 bytes = new byte[length];
             else if (bytes.Length != length)
@@ -125,13 +143,33 @@ namespace AppHelper
                     if (isArray)
                     {
                         var arrayValue = (Array)info.GetValue(data, null);
-                        var arrayLength = GetArrayLength(bytes, index, info);
+                        var arrayLength = GetArrayLength(arrayValue, info);
+                        if (IsNestedType(info.PropertyType.GetElementType()))
+                        {
+                            for (int i = 0; i < arrayLength; i++)
+                            {
+                                var nested = ObjectToByte(arrayValue.GetValue(i));
+                                Array.Copy(nested, 0, bytes, index, nested.Length);
+                                index += nested.Length;
+                            }
+                            continue;
+                        }
                         for (int i = 0; i < arrayLength; i++)
                         {
                             var value = arrayValue.GetValue(i);
                             Array.Copy(objConvert(value, info.PropertyType.GetElementType()), 0, bytes, index + i * info.PropertyType.GetElementType().GetTypeSize(), info.PropertyType.GetElementType().GetTypeSize());
                         }
                         index += arrayLength * info.PropertyType.GetElementType().GetTypeSize();
+                    }
+                    else if (IsNestedType(info.PropertyType))
+                    {
+                        // A null nested object takes no bytes, as in the size sum.
+                        var nestedValue = info.GetValue(data, null);
+                        if (nestedValue == null)
+                            continue;
+                        var nested = ObjectToByte(nestedValue);
+                        Array.Copy(nested, 0, bytes, index, nested.Length);
+                        index += nested.Length;
                     }
                     else
                     {
@@ -173,7 +211,7 @@ namespace AppHelper
         {
             //反射获取字段属性
 
-            var infos = data.GetType().GetProperties();
+            var infos = GetByteProperties(data.GetType());
             var filedinfos = data.GetType().GetFields().ToList();
 
 
@@ -186,17 +224,30 @@ namespace AppHelper
                 {
                     if (info.PropertyType.IsArray)
                     {
-                        // The element count comes from the object through ReflectionHelper, not
-                        // from the buffer. The existing array is filled in place, so it must
-                        // already hold at least that many elements.
-                        var arrayLength = ReflectionHelper.GetArrayLength(data, info.Name);
+                        // The element count is the member's [Length]/[Size], else the length of
+                        // the array it already holds; a missing array is created at that count.
                         Array array2 = (Array)ReflectionHelper.GetPropertyValue(data, info.Name);
+                        var arrayLength = GetArrayLength(array2, info);
+                        var elementType = info.PropertyType.GetElementType();
+                        if (array2 == null || array2.Length < arrayLength)
+                            array2 = Array.CreateInstance(elementType, arrayLength);
                         for (int i = 0; i < arrayLength; i++)
                         {
-                            array2.SetValue(BytesTovalue(info.PropertyType.GetElementType(), bytes, index + i * info.PropertyType.GetElementType().GetTypeSize()), i);
+                            if (IsNestedType(elementType))
+                            {
+                                array2.SetValue(BytesToObject(bytes, array2.GetValue(i) ?? Activator.CreateInstance(elementType), ref index), i);
+                                continue;
+                            }
+                            array2.SetValue(BytesTovalue(elementType, bytes, index), i);
+                            index += elementType.GetTypeSize();
                         }
                         ReflectionHelper.SetProPertyValue(data, info.Name, array2);
-                        index = index + info.PropertyType.GetElementType().GetTypeSize() * arrayLength;
+                    }
+                    else if (IsNestedType(info.PropertyType))
+                    {
+                        var nested = info.GetValue(data, null) ?? Activator.CreateInstance(info.PropertyType);
+                        BytesToObject(bytes, nested, ref index);
+                        ReflectionHelper.SetProPertyValue(data, info.Name, nested);
                     }
                     else
                     {
@@ -304,21 +355,57 @@ namespace AppHelper
             return data;
         }
         /// <summary>
-        /// Array count: from SizeAttribute, or else the UInt16 at index. The increment of index is
-        /// local and does not reach the caller.
+        /// Array count: from LengthAttribute, else SizeAttribute, else the array's own length (0
+        /// when it is null).
         /// </summary>
-        private static int GetArrayLength(byte[] bytes, int index, PropertyInfo elementInfo)
+        private static int GetArrayLength(Array array, PropertyInfo elementInfo)
         {
-            int arrayLength;
-            var sizeAttribute = elementInfo.GetCustomAttribute<SizeAttribute>();
-            if (sizeAttribute == null)
+            return elementInfo.GetCustomAttribute<LengthAttribute>()?.Length
+                ?? elementInfo.GetCustomAttribute<SizeAttribute>()?.LengthOrIndex
+                ?? array?.Length ?? 0;
+        }
+
+        /// <summary>
+        /// The members that go on the wire: when the type tags any property with ByteDataAttribute,
+        /// only the tagged ones in ByteData order; otherwise every property in reflection order.
+        /// </summary>
+        private static PropertyInfo[] GetByteProperties(Type type)
+        {
+            var infos = type.GetProperties();
+            var tagged = infos.Where(p => p.GetCustomAttribute<ByteDataAttribute>() != null).ToArray();
+            return tagged.Length == 0 ? infos : tagged.OrderBy(p => p.GetCustomAttribute<ByteDataAttribute>().Index).ToArray();
+        }
+
+        /// <summary>
+        /// A class member (other than string, array or list) is written as its own members, in place.
+        /// </summary>
+        private static bool IsNestedType(Type type)
+        {
+            return type.IsClass && type != typeof(string) && !type.IsArray && !IsListType(type);
+        }
+
+        /// <summary>
+        /// Bytes a property takes: a scalar its type size, a nested object its own size (0 when
+        /// null), an array its count times the element size.
+        /// </summary>
+        private static int PropertyByteSize(object data, PropertyInfo p)
+        {
+            var value = p.GetValue(data, null);
+            if (p.PropertyType.IsArray)
             {
-                arrayLength = (int)BitConverter.ToUInt16(bytes, index);
-                index += 2;
+                var array = (Array)value;
+                var count = GetArrayLength(array, p);
+                var elementType = p.PropertyType.GetElementType();
+                if (!IsNestedType(elementType))
+                    return count * elementType.GetTypeSize();
+                var size = 0;
+                for (int i = 0; i < count; i++)
+                    size += GetObjectToBytesLength(array.GetValue(i) ?? Activator.CreateInstance(elementType));
+                return size;
             }
-            else
-                arrayLength = sizeAttribute.LengthOrIndex;
-            return arrayLength;
+            if (IsNestedType(p.PropertyType))
+                return value == null ? 0 : GetObjectToBytesLength(value);
+            return p.PropertyType.GetTypeSize();
         }
         /// <summary>
         /// Copies each property whose type matches a same-named property on the source. If the
@@ -395,9 +482,9 @@ namespace AppHelper
         /// </summary>
         public static int GetObjectToBytesLength(object data, int length = 0)
         {
-            var infos = data.GetType().GetProperties();
+            var infos = GetByteProperties(data.GetType());
             var filedinfos = data.GetType().GetFields().ToList();
-            return infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => p.PropertyType.IsArray ? (p.PropertyType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.PropertyType.GetElementType().GetTypeSize() : (p.PropertyType.GetArrayLength() ?? 0) * p.PropertyType.GetElementType().GetTypeSize()) : p.PropertyType.GetTypeSize()) +
+            return infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) +
 
                        filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
         }
@@ -415,7 +502,7 @@ namespace AppHelper
             var filedinfos = data.GetType().GetFields().Where(p => ((EcalAttribute)p.GetCustomAttribute(typeof(EcalAttribute)))?.ULpatch_VersionFrom <= version
                        && ((EcalAttribute)p.GetCustomAttribute(typeof(EcalAttribute)))?.ULpatch_VersionTo >= version).ToList();
 
-            var length1 = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => p.PropertyType.IsArray ? (p.PropertyType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.PropertyType.GetElementType().GetTypeSize() : (p.PropertyType.GetArrayLength() ?? 0) * p.PropertyType.GetElementType().GetTypeSize()) : p.PropertyType.GetTypeSize()) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
+            var length1 = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
             return length1;
         }
 
@@ -435,6 +522,12 @@ namespace AppHelper
         private static byte[] objConvert(object data, Type type)
         {
             object z;
+            if (type.IsEnum)
+                type = Enum.GetUnderlyingType(type);
+            if (type == typeof(bool))
+                return new[] { (byte)(Convert.ToBoolean(data) ? 1 : 0) };
+            if (type == typeof(char))
+                return new[] { (byte)Convert.ToChar(data) };
             switch (type.Name)
             {
                 case nameof(Int32):
@@ -464,16 +557,13 @@ namespace AppHelper
                 case nameof(Byte):
                 case "Byte[]":
                     {
-                        // Byte and SByte have no GetBytes overload taking that exact type, so the
-                        // reflective lookup finds no method for them.
-                        z = Convert.ToByte(data);
-                        break;
+                        // Byte and SByte have no GetBytes overload, so they are one byte as is.
+                        return new[] { Convert.ToByte(data) };
                     }
                 case nameof(SByte):
                 case "SByte[]":
                     {
-                        z = Convert.ToSByte(data);
-                        break;
+                        return new[] { (byte)Convert.ToSByte(data) };
                     }
 
                 case nameof(Int64):
@@ -502,8 +592,7 @@ namespace AppHelper
                     }
 
                 default:
-                    // Types outside this list, such as bool, char, enums and nested objects,
-                    // cannot be serialized.
+                    // Other types (nested objects are written by the callers) cannot be serialized.
                     throw new Exception($"不可解析的类型:{type.ToString()}");
             }
             MethodInfo getBytesMethod = typeof(BitConverter).GetMethod("GetBytes", new[] { type.IsArray ? type.GetElementType() : type });
@@ -511,6 +600,16 @@ namespace AppHelper
         }
         private static object BytesTovalue(Type type, byte[] bytes, int index)
         {
+            if (type.IsEnum)
+                return Enum.ToObject(type, BytesTovalue(Enum.GetUnderlyingType(type), bytes, index));
+            if (type == typeof(bool))
+                return bytes[index] != 0;
+            if (type == typeof(byte))
+                return bytes[index];
+            if (type == typeof(sbyte))
+                return (sbyte)bytes[index];
+            if (type == typeof(char))
+                return (char)bytes[index];
             MethodInfo convertMethod = typeof(BitConverter).GetMethod("To" + type.Name, new[] { typeof(byte[]), typeof(int) });
             return convertMethod.Invoke(null, new object[] { bytes, index });
         }
