@@ -110,7 +110,7 @@ namespace Mconsole.Common
             {
                 List<ModIndexModel> list1 = new List<ModIndexModel>();
                 List<ParamModel> list2 = new List<ParamModel>();
-                foreach (DevInterface item in MenuList)
+                foreach (DevInterface item in MenuList.Where(m => m.Menulist != null).SelectMany(m => m.Menulist))
                 {
                     foreach (DeviceModel d in devList.Where(P=>true))
                     {
@@ -328,7 +328,7 @@ namespace Mconsole.Common
 
         private static class MessageHub
         {
-            public static Action<string> OnMessage;
+            public static Action<string> OnMessage = message => System.Diagnostics.Debug.WriteLine(message);
         }
     }
 }
