@@ -45,4 +45,30 @@ public class DeviceModel
     public int EnableHome { get; set; }
 
     public int DataVersion { get; set; }
+
+    public string Type { get; set; }
+
+    public string IsoLanguage { get; set; }
+
+    public string Translation { get; set; }
+
+    public string SimpleType { get; set; }
+
+    public string SimpleTypeEn { get; set; }
+
+    public string SimpleModelNameList { get; set; }
+
+    public string ModelNameList { get; set; }
+
+    public string Model { get; set; }
+
+    public string NotifyParamKey { get; set; }
+
+    public string CmdParamKey { get; set; }
+
+    public string ParamFileKey { get; set; }
+
+    public string ModelParamFiles { get; set; }
+
+    public int DisplayOrder { get; set; }
 }

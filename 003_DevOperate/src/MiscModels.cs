@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace DevOperate
 {
     /// <summary>
@@ -5,6 +7,29 @@ namespace DevOperate
     /// </summary>
     public class DevInterface
     {
+        public string Name { get; set; }
+
+        public string Translation { get; set; }
+
+        public string IsoLanguage { get; set; }
+
+        public string DevImgPath { get; set; }
+
+        public List<SubMenu> SubMenuData { get; set; }
+    }
+
+    /// <summary>
+    /// 设备类型菜单下的型号项
+    /// </summary>
+    public class SubMenu
+    {
+        public string SubMenuTransLationList { get; set; }
+
+        public string Tranlationlist { get; set; }
+
+        public string IsoLanguage { get; set; }
+
+        public string Models { get; set; }
     }
 
     /// <summary>

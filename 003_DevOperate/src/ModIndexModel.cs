@@ -20,4 +20,8 @@ public class ModIndexModel
     public string enable { get; set; }
 
     public int texttype { get; set; }
+
+    public string Key { get; set; }
+
+    public string Path { get; set; }
 }

@@ -117,5 +117,9 @@ namespace DevOperate
             set { _rem = value; }
         }
 
+        public string Key { get; set; }
+
+        public string Path { get; set; }
+
     }
 }
