@@ -1,25 +1,31 @@
 using System;
 using System.Windows.Data;
-using System.Windows.Controls;
 
 namespace Mconsole.Commom.Converts
 {
     /// <summary>
-    /// Multi-binding converter; Convert returns null for any values array, including an empty one.
+    /// Multi-binding converter: true when every bound value is true.
     /// </summary>
     public class AllCheckedConverter : IMultiValueConverter
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            if (values == null || values.Length == 0) return false;
+            foreach (var v in values)
+            {
+                if (!(v is bool b) || !b) return false;
+            }
+            return true;
         }
 
         /// <summary>
-        /// Returns null instead of an array, so a two-way multi-binding gets no source values back.
+        /// Checking the "all" box gives every source the same state.
         /// </summary>
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            var result = new object[targetTypes.Length];
+            for (int i = 0; i < result.Length; i++) result[i] = value;
+            return result;
         }
     }
 }

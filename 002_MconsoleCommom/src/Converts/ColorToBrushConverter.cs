@@ -1,27 +1,28 @@
-using Mconsole.Commom.Models;
 using System;
 using System.Globalization;
-using System.Windows;
 using System.Windows.Data;
+using System.Windows.Media;
 
 namespace Mconsole.Commom.Converts
 {
     /// <summary>
-    /// Convert returns null for every input, so a bound brush property receives null.
+    /// Colour to a solid brush; anything else gives a transparent brush.
     /// </summary>
     public class ColorToBrushConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            if (value is Color color)
+                return new SolidColorBrush(color);
+            return new SolidColorBrush(Colors.Transparent);
         }
 
         /// <summary>
-        /// Returns null, so a two-way binding writes null back to the source.
+        /// A solid brush gives back its colour.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return (value as SolidColorBrush)?.Color ?? Colors.Transparent;
         }
     }
 }

@@ -1,22 +1,26 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Mconsole.Commom.Models;
 namespace Mconsole.Commom.Converts
 {
     /// <summary>
-    /// Both directions return null for any value, so the bound target and source receive null.
+    /// Radio buttons of the connection kind: the parameter names the kind (COM 0, USB 1, TCP 2,
+    /// UDP 3); Convert is true when the bound number is that kind, ConvertBack gives its number.
     /// </summary>
     public class ConnCheckConverter : IValueConverter
     {
+        private static readonly string[] Kinds = { "COM", "USB", "TCP", "UDP" };
+
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            if (value == null || parameter == null) return false;
+            return Array.IndexOf(Kinds, parameter.ToString()) == System.Convert.ToInt32(value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            if (!(value is bool check) || !check || parameter == null) return Binding.DoNothing;
+            return Math.Max(0, Array.IndexOf(Kinds, parameter.ToString()));
         }
     }
 }

@@ -1,11 +1,9 @@
 using AppHelper;
-using DevOperate;
-using Newtonsoft.Json;
 using System.Collections.Generic;
 
 namespace Mconsole.Commom.DAL
 {
-    public class BaseDAL
+    public partial class BaseDAL
     {
         /// <summary>
         /// Public and not readonly, so reassigning it redirects only callers that read this field.
@@ -13,33 +11,25 @@ namespace Mconsole.Commom.DAL
         /// </summary>
         public static string DataDBName = "DeviceListDataBase.db";
         public static string ThemeDBName = "ThemeDataBase.db";
+        /// <summary>
+        /// The program's system store: the module/parameter rows of the device files and the users.
+        /// </summary>
+        public static string SystemDBName = "system.db";
 
-        public static List<T> GetData<T>(string dataBaseName, string tableName) where T : class, new()
-        {
-            return null;
-        }
-
-
-        public static bool Execute(string dataBaseName, string sql)
-        {
-            return true;
-        }
-
+        /// <summary>
+        /// Inserts the rows into the table sqlite-net maps T to, creating it when missing.
+        /// </summary>
         public static bool BatchInsert<T>(string dataBaseName, IEnumerable<T> items)
         {
-            return true;
-        }
-        /// <summary>
-        ///不规范查询 用不
-        /// </summary>
-        public static List<T> GetDataALL<T>(string dataBaseName, string tableName) where T : class, new()
-        {
-            return null;
-        }
-
-        public static List<T> GetData<T>(string dataBaseName, string tableName, string sql) where T : class, new()
-        {
-            return null;
+            var db = Open<T>(dataBaseName, new SQLite.TableMapping(typeof(T)).TableName);
+            try
+            {
+                return db.BatchInsert(items);
+            }
+            finally
+            {
+                db.Close();
+            }
         }
     }
 }

@@ -1,11 +1,3 @@
-using AppHelper;
-using DevOperate;
-using HslCommunication;
-using HslCommunication.Core;
-using HslCommunication.Profinet.Omron;
-using Mconsole.Commom.Events;
-using Mconsole.Commom.Interface;
-using Prism.Services.Dialogs;
 using System.Collections.Generic;
 
 namespace Mconsole.Commom.DAL
@@ -13,11 +5,14 @@ namespace Mconsole.Commom.DAL
     /// <summary>
     /// 用于构造简单的复用类(后续修改操作请创建新的类实现后加以封装)
     /// </summary>
-    public class CommonDAL<T> where T : new()
+    public class CommonDAL<T> where T : class, new()
     {
+        /// <summary>
+        /// The rows of the table named obj (T's own name when none is given).
+        /// </summary>
         public List<T> GetData(object obj)
         {
-            return null;
+            return BaseDAL.GetData<T>(BaseDAL.DataDBName, obj?.ToString() ?? typeof(T).Name);
         }
     }
 }

@@ -1,16 +1,9 @@
+using System;
 using System.Collections.Generic;
-using DevOperate;
-using Mconsole.Commom.Services;
+using System.Linq;
 using Mconsole.Commom.Models.Database;
-using Mconsole.Commom.Database.Manager;
-using Prism.Ioc;
-using Prism.Events;
-using Mconsole.Commom.Events;
-using AppHelper;
 using Mconsole.Commom.Interface;
 using Prism.Services.Dialogs;
-using Mconsole.Commom.Models.UserControl;
-using Mconsole.Commom.Database.Configuration;
 
 
 
@@ -36,16 +29,16 @@ namespace Mconsole.Commom.DAL
         public List<FunctionConfiguration> GetData(object deviceCode)
         {
 
-            // The argument is taken as a device code, but null is returned for every value.
-            return null;
+            // The argument is the device code.
+            return GetData().Where(p => p.device_code == Convert.ToInt32(deviceCode)).ToList();
         }
 
         /// <summary>
-        /// Also returns null, so every overload of this class needs a null check at the call site.
+        /// Every function row (table FunctionConfiguration), in index order.
         /// </summary>
         public List<FunctionConfiguration> GetData()
         {
-            return null;
+            return BaseDAL.GetData<FunctionConfiguration>(BaseDAL.DataDBName, "FunctionConfiguration").OrderBy(p => p.index).ToList();
         }
     }
 

@@ -1,23 +1,27 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.Models.Database;
 using Prism.Services.Dialogs;
 namespace Mconsole.Commom.DAL
 {
     /// <summary>
-    /// Every GetData overload here returns null rather than an empty list, so callers must check
-    /// for null before iterating or counting.
+    /// GPIO parameter rows (table GPIOParamModel), in table order.
     /// </summary>
     public class GPIOParamDAL : IDataAccess<GPIOParamModel>
     {
         public List<GPIOParamModel> GetData()
         {
-            return null;
+            return BaseDAL.GetData<GPIOParamModel>(BaseDAL.DataDBName, "GPIOParamModel").OrderBy(p => p.index).ToList();
         }
 
+        /// <summary>
+        /// The rows of one product (proid).
+        /// </summary>
         public List<GPIOParamModel> GetData(object obj)
         {
-            return null;
+            return GetData().Where(p => p.proid == Convert.ToInt32(obj)).ToList();
         }
 
         public List<GPIOParamModel> GetData(IDialogParameters obj)

@@ -9,11 +9,11 @@ namespace Mconsole.Commom.DAL
     public class LangTypeDAL
     {
         /// <summary>
-        /// Returns null, never an empty list; callers must guard before enumerating.
+        /// The interface languages (table LangType).
         /// </summary>
         public List<LangType> GetData()
         {
-            return null;
+            return BaseDAL.GetData<LangType>(BaseDAL.DataDBName, "LangType");
         }
     }
 }

@@ -1,6 +1,5 @@
 using Prism.Common;
 using Prism.Events;
-using Prism.Regions;
 
 namespace Mconsole.Commom.Events
 {

@@ -1,9 +1,5 @@
 using Prism.Events;
-using Prism.Services.Dialogs;
-using Mconsole.Commom.Helper;
 using Prism.Common;
-using Mconsole.Commom.Instrument;
-using System.Windows;
 
 namespace Mconsole.Commom.Events
 {

@@ -1,5 +1,4 @@
 using Prism.Events;
-using System.Windows;
 namespace Mconsole.Commom.Events
 {
     /// <summary>

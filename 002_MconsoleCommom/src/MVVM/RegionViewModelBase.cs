@@ -14,6 +14,13 @@ namespace  Mconsole.Commom.MVVM
         protected IRegionManager RegionManager { get; private set; }
 
         /// <summary>
+        /// For view models the container builds without a region manager.
+        /// </summary>
+        public RegionViewModelBase()
+        {
+        }
+
+        /// <summary>
         /// Default ctor.
         /// Accepts an injected region manager instance
         /// </summary>

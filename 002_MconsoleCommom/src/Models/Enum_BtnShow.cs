@@ -42,6 +42,10 @@ namespace Mconsole.Commom.Models
         /// <summary>
         /// 没有按键
         /// </summary>
-        NULL
+        NULL,
+        /// <summary>
+        /// Not chosen yet: the dialog has not been told which buttons to show.
+        /// </summary>
+        None
     }
 }
