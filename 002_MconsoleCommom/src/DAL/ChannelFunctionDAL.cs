@@ -1,9 +1,4 @@
-using AppHelper;
 using DevOperate;
-using HslCommunication;
-using HslCommunication.Core;
-using HslCommunication.Profinet.Omron;
-using Mconsole.Commom.Events;
 using Mconsole.Commom.Interface;
 using Prism.Services.Dialogs;
 using System;
@@ -19,14 +14,14 @@ namespace Mconsole.Commom.DAL
             List<ChannelFunction> ChannelFunction_DB = BaseDAL.GetData<ChannelFunction>("DeviceListDataBase.db", "ChannelFunction");//数据库操作类
             // Rows with a null Identity or IsDisplay false are dropped, and the rest come back
             // sorted by Index ascending.
-            return ChannelFunction_DB.Where(p => p.Identity != null && p.IsDisplay==true).OrderBy(p=>p.Index).ToList();
+            return ChannelFunction_DB.Where(p => p.Identity != null && p.IsDisplay==true).OrderBy(p=>p.index).ToList();
         }
 
         public List<ChannelFunction> GetData(object obj)
         {
             var data=GetData();
             // Filters the already filtered list, so hidden rows are never matched.
-            return data.Where(p => p.Identity == obj).ToList();
+            return data.Where(p => p.Identity == Convert.ToString(obj)).ToList();
         }
 
         public List<ChannelFunction> GetData(IDialogParameters obj)

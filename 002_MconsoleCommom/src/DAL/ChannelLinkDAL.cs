@@ -1,9 +1,4 @@
-using AppHelper;
 using DevOperate;
-using HslCommunication;
-using HslCommunication.Core;
-using HslCommunication.Profinet.Omron;
-using Mconsole.Commom.Events;
 using Mconsole.Commom.Interface;
 using Prism.Services.Dialogs;
 using System;

@@ -1,9 +1,4 @@
-using AppHelper;
 using DevOperate;
-using HslCommunication;
-using HslCommunication.Core;
-using HslCommunication.Profinet.Omron;
-using Mconsole.Commom.Events;
 using Mconsole.Commom.Interface;
 using Prism.Services.Dialogs;
 using System.Collections.Generic;
@@ -23,9 +18,9 @@ namespace Mconsole.Commom.DAL
 
         public List<DevCFunModel> GetData(object obj)
         {
-            // Matches CFunId against obj.ToString(), so a null obj throws NullReferenceException.
-            // An int 3 matches CFunId "3".
-            return GetData().Where(p=>p.CFunId==obj.ToString()).ToList();
+            // Matches the function id against obj.ToString(), so a null obj throws
+            // NullReferenceException. An int 3 matches FunID 3.
+            return GetData().Where(p=>p.FunID.ToString()==obj.ToString()).ToList();
         }
 
         public List<DevCFunModel> GetData(IDialogParameters obj)

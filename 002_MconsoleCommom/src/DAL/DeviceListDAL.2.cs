@@ -1,8 +1,9 @@
 using DevOperate;
 using Mconsole.Commom.Interface;
-using Mconsole.Commom.Services;
 using Prism.Services.Dialogs;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.Commom.DAL
 {
@@ -11,6 +12,8 @@ namespace Mconsole.Commom.DAL
     /// </summary>
     public class DeviceListDAL : IDataExecute<DeviceModel>, IDataAccess<DeviceModel>
     {
+        private const string Table = "DeviceModel";
+
         /// <summary>
         /// 执行删除数据
         /// </summary>
@@ -18,9 +21,9 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public bool Delete(object obj)
         {
-            // Reports success for any argument, including null, so a true result does not confirm
-            // a deletion.
-            return true;
+            // obj is the device row or its product id; true when a row was removed.
+            uint proId = obj is DeviceModel d ? d.proId : Convert.ToUInt32(obj);
+            return BaseDAL.Execute(BaseDAL.DataDBName, "DELETE FROM DeviceModel WHERE proId = ?", proId);
 
         }
 
@@ -30,14 +33,15 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public List<DeviceModel> GetData()
         {
-            // Returns null, not an empty list; callers binding the device list must check for
-            // null.
-            return null;
+            return BaseDAL.GetData<DeviceModel>(BaseDAL.DataDBName, Table);
         }
 
+        /// <summary>
+        /// The device with the given product id.
+        /// </summary>
         public List<DeviceModel> GetData(object obj)
         {
-            return null;
+            return GetData().Where(p => p.proId == Convert.ToUInt32(obj)).ToList();
         }
 
         public List<DeviceModel> GetData(IDialogParameters obj)
@@ -52,8 +56,7 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public bool Insert(object obj)
         {
-            // Always true, whatever object is passed.
-            return true;
+            return BaseDAL.Insert(BaseDAL.DataDBName, Table, (DeviceModel)obj);
         }
 
         /// <summary>
@@ -63,8 +66,10 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public bool Updata(object obj)
         {
-            // Always true; the result cannot detect a failed update.
-            return true;
+            // The row is found by its product id; true when it was written.
+            var d = (DeviceModel)obj;
+            return BaseDAL.Execute(BaseDAL.DataDBName, "UPDATE DeviceModel SET baseID = ?, devname = ?, enable = ?, company = ?, devtype = ?, netProID = ?, tptext = ?, lbltext = ?, texttype = ?, EnCompQFun = ?, chnParamShared = ?, extension = ?, FirSample = ?, VirtualName = ?, VirtualNameEnable = ?, VirtualEnable = ?, EnableHome = ?, DataVersion = ? WHERE proId = ?",
+                d.baseID, d.devname, d.enable, d.company, d.devtype, d.netProID, d.tptext, d.lbltext, d.texttype, d.EnCompQFun, d.chnParamShared, d.extension, d.FirSample, d.VirtualName, d.VirtualNameEnable, d.VirtualEnable, d.EnableHome, d.DataVersion, d.proId);
         }
     }
 }

@@ -1,11 +1,8 @@
 using Mconsole.Commom.Interface;
 using Prism.Services.Dialogs;
 using DevOperate;
-using Mconsole.Commom.ViewModel;
 using System.Collections.Generic;
 using System.Linq;
-using HslCommunication.Profinet.Omron;
-using HslCommunication;
 
 namespace Mconsole.Commom.DAL
 {

@@ -1,23 +1,27 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Mconsole.Commom.Interface;
 using DevOperate;
 using Prism.Services.Dialogs;
 namespace Mconsole.Commom.DAL
 {
     /// <summary>
-    /// Every overload returns null regardless of its argument, so callers need a null check before
-    /// using the result.
+    /// Meeting device parameters (table MeetingParameters), in index order.
     /// </summary>
     public class MeetingDAL : IDataAccess<MeetingParameters>
     {
         public List<MeetingParameters> GetData()
         {
-            return null;
+            return BaseDAL.GetData<MeetingParameters>(BaseDAL.DataDBName, "MeetingParameters").OrderBy(p => p.index).ToList();
         }
 
+        /// <summary>
+        /// The parameters of one product (proid).
+        /// </summary>
         public List<MeetingParameters> GetData(object obj)
         {
-            return null;
+            return GetData().Where(p => p.proid == Convert.ToInt32(obj)).ToList();
         }
 
         public List<MeetingParameters> GetData(IDialogParameters obj)

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Mconsole.Commom.Interface;
 using DevOperate;
 using Prism.Services.Dialogs;
@@ -6,19 +8,21 @@ using Mconsole.Commom.Models.Database;
 namespace Mconsole.Commom.DAL
 {
     /// <summary>
-    /// Every GetData overload returns null whatever is passed in, so consumers must handle a null
-    /// list.
+    /// Parameter rows of the device parameter files (system.db, table ParamModel).
     /// </summary>
     public class ParamDAL : IDataAccess<ParamModel>
     {
         public List<ParamModel> GetData()
         {
-            return null;
+            return BaseDAL.GetData<ParamModel>(BaseDAL.SystemDBName, "ParamModel");
         }
 
+        /// <summary>
+        /// The rows stored under one device file key.
+        /// </summary>
         public List<ParamModel> GetData(object obj)
         {
-            return null;
+            return GetData().Where(p => p.Key == Convert.ToString(obj)).ToList();
         }
 
         public List<ParamModel> GetData(IDialogParameters obj)

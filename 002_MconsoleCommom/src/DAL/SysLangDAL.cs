@@ -1,38 +1,38 @@
 using System.Collections.Generic;
-using Mconsole.Commom.Interface;
+using System.Linq;
 using DevOperate;
-using Prism.Services.Dialogs;
-using Mconsole.Commom.Models.Database;
 namespace Mconsole.Commom.DAL
 {
     /// <summary>
-    /// Not an IDataAccess implementation; its overloads take strings instead of object or dialog
-    /// parameters.
+    /// Language texts (table SysLang). Not an IDataAccess implementation; its overloads take
+    /// strings: the language type and the namespace of the screen the texts belong to.
     /// </summary>
     public class SysLangDAL
     {
         public List<SysLang> GetData()
         {
-            return null ;
+            return BaseDAL.GetData<SysLang>(BaseDAL.DataDBName, "SysLang");
         }
 
         /// <summary>
-        /// Like the other overloads and GetTipsData, this returns null for any type or namespace,
-        /// including null or empty strings.
+        /// The texts of one language.
         /// </summary>
         public List<SysLang> GetData(string type)
         {
-            return null;
+            return GetData().Where(p => p.language_type == type).ToList();
         }
 
         public List<SysLang> GetData(string type,string nameSpace)
         {
-            return null;
+            return GetData(type).Where(p => p.names_pace == nameSpace).ToList();
         }
 
+        /// <summary>
+        /// The texts of one namespace in every language.
+        /// </summary>
         public List<SysLang> GetTipsData(string nameSpace)
         {
-           return null;
+           return GetData().Where(p => p.names_pace == nameSpace).ToList();
         }
     }
 }

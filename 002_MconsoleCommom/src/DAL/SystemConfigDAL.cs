@@ -1,14 +1,9 @@
-using AppHelper;
-using HslCommunication;
-using HslCommunication.Core;
-using HslCommunication.Profinet.Omron;
-using Mconsole.Commom.Helper;
 using Mconsole.Commom.Interface;
 using Prism.Services.Dialogs;
-using Mconsole.Commom.Helper.ParseJson;
-using NativeMethodsHelper;
 using DevOperate;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.Commom.DAL
 {
@@ -20,9 +15,12 @@ namespace Mconsole.Commom.DAL
             return SystemConfig_DB;
         }
 
+        /// <summary>
+        /// The settings stored under one key (config_key).
+        /// </summary>
         public List<SystemConfig_DB> GetData(object obj)
         {
-            return null;
+            return GetData().Where(p => p.config_key == Convert.ToString(obj)).ToList();
         }
 
         public List<SystemConfig_DB> GetData(IDialogParameters obj)
@@ -30,17 +28,26 @@ namespace Mconsole.Commom.DAL
             return null;
         }
 
+        /// <summary>
+        /// Writes the value of a setting, found by its key.
+        /// </summary>
         public bool Updata(object obj)
         {
-            return true;
+            var item = (SystemConfig_DB)obj;
+            return BaseDAL.Execute(BaseDAL.DataDBName, "UPDATE SystemConfig SET config_value = ?, is_encrypted = ?, system_type = ?, remarks = ?, update_by = ?, update_date = ? WHERE config_key = ?",
+                item.config_value, item.is_encrypted, item.system_type, item.remarks, item.update_by, item.update_date, item.config_key);
         }
         public bool Insert(object obj)
         {
-            return true;
+            return BaseDAL.Insert(BaseDAL.DataDBName, "SystemConfig", (SystemConfig_DB)obj);
         }
+        /// <summary>
+        /// Removes a setting: obj is the row or its key.
+        /// </summary>
         public bool Delete(object obj)
         {
-            return true;
+            string key = obj is SystemConfig_DB item ? item.config_key : Convert.ToString(obj);
+            return BaseDAL.Execute(BaseDAL.DataDBName, "DELETE FROM SystemConfig WHERE config_key = ?", key);
         }
 
     }

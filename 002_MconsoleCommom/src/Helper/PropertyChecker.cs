@@ -1,13 +1,18 @@
+using System.Linq;
+
 namespace Mconsole.Commom.Helper
 {
     public class PropertyChecker
     {
         /// <summary>
-        /// Returns true for any obj, including null.
+        /// True when one of obj's public bool properties is true; false for null.
         /// </summary>
         public static bool HasAnyBoolPropertyTrue<T>(T obj) where T : class
         {
-            return true;
+            if (obj == null) return false;
+            return obj.GetType().GetProperties()
+                .Where(p => p.PropertyType == typeof(bool) && p.CanRead && p.GetIndexParameters().Length == 0)
+                .Any(p => (bool)p.GetValue(obj));
         }
     }
 }
