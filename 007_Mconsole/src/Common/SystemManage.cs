@@ -2,6 +2,8 @@ using System.Windows;
 using DevOperate;
 using Mconsole.Commom.Helper;
 using Mconsole.Commom.Models;
+using Mconsole.Themes.Interface;
+using Prism.Ioc;
 
 namespace Mconsole.Common
 {
@@ -73,6 +75,22 @@ namespace Mconsole.Common
             ThemeParameter_DB par = Dbase.GetThemeParamlist();
             SettingControl.Themes.ThemeSelectedItem = theme;
             SettingControl.Themes.SelectItem = par;
+            ApplyTheme(theme, par);
+        }
+
+        /// <summary>
+        /// Hands the stored theme's resource (its parameter names the assembly and the path) to the
+        /// program's theme service and applies it.
+        /// </summary>
+        private static void ApplyTheme(Themes_DB theme, ThemeParameter_DB par)
+        {
+            if (theme == null || par == null || string.IsNullOrEmpty(par.val) || ContainerLocator.Container == null)
+            {
+                return;
+            }
+            ITheme themeService = ContainerLocator.Container.Resolve<ITheme>();
+            themeService.RegisterTheme(theme.theme_code, par.names_pace, par.val);
+            themeService.ApplyTheme(theme.theme_code);
         }
 
         /// <summary>
