@@ -71,6 +71,13 @@ namespace DevOperate
             set { _index = value; }
         }
 
+        /// <summary>
+        /// The product the row belongs to; rows without one are not shown.
+        /// </summary>
+        public string Identity { get; set; }
+
+        public bool IsDisplay { get; set; }
+
         public bool On_OFF
         {
             get

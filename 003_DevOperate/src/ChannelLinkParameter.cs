@@ -88,6 +88,13 @@ namespace DevOperate
             set { _outenabled = value; }
         }
 
+        /// <summary>
+        /// Kind of signal link the row belongs to; rows are listed in this order.
+        /// </summary>
+        public int SignalLinkType { get; set; }
+
+        public string DeviceName { get; set; }
+
         public int spkenabled
         {
             get { return _spkenabled; }

@@ -15,6 +15,11 @@ namespace DevOperate
             set { _proid = value; }
         }
 
+        /// <summary>
+        /// The product the row belongs to.
+        /// </summary>
+        public string Identity { get; set; }
+
         private string _funval;
 
         public string FunVal

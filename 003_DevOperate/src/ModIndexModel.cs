@@ -20,4 +20,11 @@ public class ModIndexModel
     public string enable { get; set; }
 
     public int texttype { get; set; }
+
+    /// <summary>
+    /// The device file the row was read from: its key and path.
+    /// </summary>
+    public string Key { get; set; }
+
+    public string Path { get; set; }
 }

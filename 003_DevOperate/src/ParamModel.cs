@@ -109,6 +109,13 @@ namespace DevOperate
             get { return _enable; }
             set { _enable = value; }
         }
+        /// <summary>
+        /// The device file the row was read from: its key and path.
+        /// </summary>
+        public string Key { get; set; }
+
+        public string Path { get; set; }
+
         private string _rem;
 
         public string rem

@@ -1,6 +1,5 @@
 using DevOperate;
 using Mconsole.Commom.Config;
-using AppHelper.Commoms.LogUtil;
 using Prism.Commands;
 using Prism.Services.Dialogs;
 using System;
