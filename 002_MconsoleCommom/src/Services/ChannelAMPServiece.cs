@@ -37,9 +37,14 @@ namespace Mconsole.Commom.Services
         private float GetLimitPower(DevMess mess, ProChannelAMPSel AMPSel) {
             string channel = AMPSel.channel;
             var ampInfoList = mess.GetParameterObj().lst_ChannelAMPInfo.Where(p => p.sel == AMPSel.sel).ToList();
+            // The AMP row of the channel's output mode (guim1) holds the limit; a limit in volts is
+            // turned into watts at the channel's reference impedance.
             var ampInfo = ampInfoList.FirstOrDefault(p => p.mode == AMPSel.guim1);
-            uint sel = ampInfo.sel;
-            return 20;
+            if (ampInfo.format.unit == Enum_UnitType.V) {
+                float refImpedance = mess.GetParameterObj().diAnalogCoreParam[channel + "_OP_REFI"].fAnalogCoreValue;
+                return ValueConvert(Enum_UnitType.V, Enum_UnitType.W, refImpedance, (float)ampInfo.lowerlimit, 0);
+            }
+            return (float)ampInfo.lowerlimit;
         }
         /// <summary>
         /// 根据通道号和参考阻抗查找当前限制功率

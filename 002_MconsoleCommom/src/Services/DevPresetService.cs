@@ -30,7 +30,7 @@ namespace Mconsole.Commom.Services
         private int _progressMax;
         private int _tempDataFrameNum;
         private int frameCount;
-        private ReadMark _readMark;
+        private ReadMark? _readMark;
         public event Action<double, double, bool> ProgressEvent;
         public event Action TimeOutEvent;
         public event Action PresetUpdateEvent;
@@ -207,7 +207,7 @@ namespace Mconsole.Commom.Services
             if (dataFrame.Data[2] == 0x13)//如果是获取preset功能
             {
                 var redOperService = ApplicationService.Container.Resolve<IDeviceDataOperated<MessInfoForMC>>();
-                var model = redOperService.ReDeviceParam(key, _readMark);
+                var model = redOperService.ReDeviceParam(key, _readMark.Value);
             }
             UpdateProgresValue(1);    //更新进度条
             // After the last frame the timer is not restarted, so no timeout follows completion.
