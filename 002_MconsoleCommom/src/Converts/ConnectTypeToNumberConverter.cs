@@ -1,26 +1,22 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Mconsole.Commom.Models;
-using Mconsole.Commom.Models.Database;
-using Mconsole.Commom.Enums;
-using System.Windows;
+using DevOperate;
 namespace Mconsole.Commom.Converts
 {
     /// <summary>
-    /// Both Convert and ConvertBack return null, so a bound numeric target receives null rather
-    /// than a number.
+    /// A connection type shown as its number (e.g. a selected index) and back.
     /// </summary>
     public class ConnectTypeToNumberConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return value is Enum_ConnectType type ? (int)type : 0;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return value == null ? Enum_ConnectType.Serial : (Enum_ConnectType)System.Convert.ToInt32(value);
         }
     }
 }
