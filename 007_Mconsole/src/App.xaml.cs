@@ -1,8 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
+using Calvonia.RBAC;
+using Mconsole.Common;
 using Mconsole.RegionAdapters;
+using Mconsole.Themes.Interface;
+using Mconsole.Themes.Service;
 using Prism.Ioc;
+using Prism.Modularity;
 using Prism.Regions;
 using Prism.Unity;
 
@@ -12,11 +17,19 @@ namespace Mconsole
     {
         protected override Window CreateShell()
         {
+            // Settings, language, theme and the database load before the shell is built.
+            SystemManage.InitiSystem();
             return Container.Resolve<MainWindow>();
         }
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            containerRegistry.RegisterSingleton<ITheme, ThemeService>();
+        }
+
+        protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
+        {
+            moduleCatalog.AddModule<RBACModule>();
         }
 
         protected override void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)

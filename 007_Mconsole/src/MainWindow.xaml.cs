@@ -1,4 +1,5 @@
 using System.Windows;
+using Mconsole.Common;
 
 namespace Mconsole
 {
@@ -7,6 +8,9 @@ namespace Mconsole
         public MainWindow()
         {
             InitializeComponent();
+            // The size the window had when it was last dragged or changed state.
+            Width = SettingControl.DefauleParam.CustomasSetting.CustomWidth;
+            Height = SettingControl.DefauleParam.CustomasSetting.CustomHeigth;
         }
     }
 }

@@ -141,6 +141,22 @@ namespace  Mconsole.Commom.Models
 
         public ResourceDictionary CurrentDictionary { get => _currentDictionary; set => SetProperty(ref _currentDictionary, value); }
 
+        private string _header;
+        private ObservableCollection<DevOperate.DevInterface> _menulist;
+        private int _displayorder;
+        private bool _isChecked;
+
+        /// <summary>
+        /// 设备菜单分组：标题、设备类型列表、排序与选中状态
+        /// </summary>
+        public string Header { get => _header; set => SetProperty(ref _header, value); }
+
+        public ObservableCollection<DevOperate.DevInterface> Menulist { get => _menulist; set => SetProperty(ref _menulist, value); }
+
+        public int Displayorder { get => _displayorder; set => SetProperty(ref _displayorder, value); }
+
+        public bool IsChecked { get => _isChecked; set => SetProperty(ref _isChecked, value); }
+
         /// <summary>
         /// Get Resource Value
         /// </summary>

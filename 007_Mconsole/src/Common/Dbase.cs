@@ -5,6 +5,7 @@ using System.Linq;
 using AppHelper;
 using DevOperate;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Mconsole.Common
 {
@@ -21,8 +22,8 @@ namespace Mconsole.Common
         /// <summary>Folder of the program's data files; the program's own folder unless a caller points it elsewhere.</summary>
         public static string DataPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
 
-        /// <summary>The RS485 interface definition read by <see cref="GetComInterface"/>.</summary>
-        public static List<DeviceModel> ComInterface { get; private set; } = new List<DeviceModel>();
+        /// <summary>The RS485 interface's Modbus settings read by <see cref="GetComInterface"/>.</summary>
+        public static Dictionary<string, string> ComInterface { get; private set; } = new Dictionary<string, string>();
 
         private static string FullPath(string name) => Path.Combine(DataPath, name);
 
@@ -96,26 +97,30 @@ namespace Mconsole.Common
             }
         }
 
-        /// <summary>Reads every device definition (*.json) of a folder; an absent folder gives none.</summary>
+        /// <summary>
+        /// Reads every device definition of a folder: each *.json file holding one definition
+        /// object with its Type. Module and parameter row files (arrays) and the interface file
+        /// are skipped. An absent folder gives none.
+        /// </summary>
         public static List<DeviceModel> GetDeviceFromFile(string folder)
         {
             var list = new List<DeviceModel>();
             if (!Directory.Exists(folder)) return list;
             foreach (string file in Directory.GetFiles(folder, "*.json").OrderBy(f => f))
             {
-                var text = File.ReadAllText(file).TrimStart();
-                if (text.StartsWith("["))
-                    list.AddRange(JsonConvert.DeserializeObject<List<DeviceModel>>(text) ?? new List<DeviceModel>());
-                else if (JsonConvert.DeserializeObject<DeviceModel>(text) is DeviceModel model && !string.IsNullOrEmpty(model.Type))
-                    list.Add(model);
+                var token = JToken.Parse(File.ReadAllText(file));
+                if (token is JObject obj && obj["Type"] != null)
+                    list.Add(obj.ToObject<DeviceModel>());
             }
             return list;
         }
 
-        /// <summary>Reads the RS485 interface file into <see cref="ComInterface"/>.</summary>
+        /// <summary>Reads the RS485 interface's Modbus settings (name/value pairs) into <see cref="ComInterface"/>.</summary>
         public static void GetComInterface(string file)
         {
-            ComInterface = File.Exists(file) ? JsonConvert.DeserializeObject<List<DeviceModel>>(File.ReadAllText(file)) : new List<DeviceModel>();
+            ComInterface = File.Exists(file)
+                ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(file))
+                : new Dictionary<string, string>();
         }
 
         /// <summary>Stores the module rows of a module file in system.db under its key.</summary>
