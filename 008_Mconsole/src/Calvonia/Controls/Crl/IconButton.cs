@@ -1,4 +1,5 @@
 using System.Windows;
+using Mconsole.Controls.Crl;
 
 namespace Calvonia.Controls.Crl;
 

@@ -1,4 +1,3 @@
-using Calvonia.Controls.Helper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -25,8 +24,8 @@ namespace Calvonia.Controls.Crl
         /// </summary>
         public bool IsInnerCorner
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(IsInnerCornerProperty); }
+            set { SetValue(IsInnerCornerProperty, value); }
         }
         private RowDefinition _rowTitle;
         /// <summary>
@@ -82,8 +81,8 @@ namespace Calvonia.Controls.Crl
         /// </summary>
         public CornerRadius CornerRadius
         {
-            get { return default; }
-            set { }
+            get { return (CornerRadius)GetValue(CornerRadiusProperty); }
+            set { SetValue(CornerRadiusProperty, value); }
         }
         private static void OnCornerRadiusChange(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

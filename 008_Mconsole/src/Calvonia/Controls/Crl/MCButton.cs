@@ -1,4 +1,4 @@
-using Calvonia.Controls.Helper;
+using Mconsole.Controls.Helper;
 using System.Windows;
 using System.Windows.Media;
 
@@ -23,14 +23,14 @@ namespace Calvonia.Controls.Crl
                    defaultValue: new CornerRadius(0)));
         public CornerRadius CornerRadius
         {
-            get { return default; }
-            set { }
+            get { return (CornerRadius)GetValue(CornerRadiusProperty); }
+            set { SetValue(CornerRadiusProperty, value); }
         }
         public static readonly DependencyProperty IsInnerCornerProperty = DependencyProperty.Register(name: nameof(IsInnerCorner), propertyType: typeof(bool), ownerType: typeof(MCButton), typeMetadata: new PropertyMetadata(defaultValue: false));
         public bool IsInnerCorner
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(IsInnerCornerProperty); }
+            set { SetValue(IsInnerCornerProperty, value); }
         }
         static MCButton()
         {
@@ -55,8 +55,8 @@ namespace Calvonia.Controls.Crl
         public static readonly DependencyProperty IconProperty = DependencyProperty.Register(name: nameof(Icon), propertyType: typeof(Geometry), ownerType: typeof(MCCheckBox));
         public Geometry Icon
         {
-            get { return default; }
-            set { }
+            get { return (Geometry)GetValue(IconProperty); }
+            set { SetValue(IconProperty, value); }
         }
         /// <summary>
         /// The default must be a double literal: an int 20 would make Register throw, since the
@@ -70,8 +70,8 @@ namespace Calvonia.Controls.Crl
                 typeMetadata: new PropertyMetadata(defaultValue: 20.0));
         public double IconWidth
         {
-            get { return default; }
-            set { }
+            get { return (double)GetValue(IconWidthProperty); }
+            set { SetValue(IconWidthProperty, value); }
         }
         public static readonly DependencyProperty IconHeightProperty =
             DependencyProperty.Register(
@@ -81,8 +81,8 @@ namespace Calvonia.Controls.Crl
                 typeMetadata: new PropertyMetadata(defaultValue: 20.0));
         public double IconHeight
         {
-            get { return default; }
-            set { }
+            get { return (double)GetValue(IconHeightProperty); }
+            set { SetValue(IconHeightProperty, value); }
         }
         static MCCheckBox()
         {

@@ -2,6 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Mconsole.Controls.Crl;
+using Helper = Mconsole.Controls.Helper;
 
 namespace Calvonia.Controls.Crl;
 
@@ -51,6 +53,7 @@ public class MenuImgButton : SelectButton
 
 	protected override void OnRender(DrawingContext drawingContext)
 	{
+		base.OnRender(drawingContext);
 	}
 
 	/// <summary>
@@ -191,22 +194,29 @@ public class MenuImgButton : SelectButton
 
 	protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
 	{
+		base.OnMouseDoubleClick(e);
 	}
 
 	protected override void OnClick()
 	{
+		base.OnClick();
 	}
 
 	protected override void OnMouseDown(MouseButtonEventArgs e)
 	{
+		base.OnMouseDown(e);
+		RaiseEvent(new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton) { RoutedEvent = BtnMouseDownEvent });
 	}
 
 	protected override void OnMouseUp(MouseButtonEventArgs e)
 	{
+		base.OnMouseUp(e);
+		RaiseEvent(new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton) { RoutedEvent = BtnMouseUpEvent });
 	}
 
 	protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
 	{
+		base.OnMouseLeftButtonDown(e);
 	}
 
 	/// <summary>
@@ -216,9 +226,11 @@ public class MenuImgButton : SelectButton
 	Point clickPosition;
 	protected override void OnMouseMove(MouseEventArgs e)
 	{
+		base.OnMouseMove(e);
 	}
 
 	protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
 	{
+		base.OnMouseLeftButtonUp(e);
 	}
 }

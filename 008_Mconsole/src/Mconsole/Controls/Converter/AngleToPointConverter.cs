@@ -9,7 +9,7 @@ namespace Mconsole.Controls.Converter
     /// Turns a degree angle into a point on a circle, with 0 degrees at the top and angles running
     /// clockwise.
     /// </summary>
-    class AngleToPointConverter : IValueConverter
+    class AngleToPointConverter : IValueConverter, IMultiValueConverter
     {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Mconsole.Model;
+using Mconsole.Controls.Crl;
 
 namespace Mconsole.Controls.Converter
 {
@@ -10,15 +10,14 @@ namespace Mconsole.Controls.Converter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Returns a bool rather than a Visibility on this path and on a failed parse.
             if (value == null)
-                return false;
+                return Visibility.Collapsed;
 
-            ColorType colorType = (ColorType)value;
-            ColorType targetColorType;
-            // The parameter must be a ColorType member name, and a null parameter throws here.
+            ColorTypeEnum colorType = (ColorTypeEnum)value;
+            ColorTypeEnum targetColorType;
+            // The parameter must be a ColorTypeEnum member name, and a null parameter throws here.
             if (!Enum.TryParse(parameter.ToString(), out targetColorType))
-                return false;
+                return Visibility.Collapsed;
 
             return colorType == targetColorType ? Visibility.Visible : Visibility.Collapsed;
         }

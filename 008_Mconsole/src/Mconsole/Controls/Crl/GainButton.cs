@@ -1,5 +1,3 @@
-using Mconsole.Controls.Dtm;
-using Mconsole.Controls.Helper;
 using System.Windows;
 using System.Windows.Media;
 
@@ -25,18 +23,18 @@ namespace Mconsole.Controls.Crl
 
         public Color IsSelectEffectColor
         {
-            get { return default(Color); }
-            set { }
+            get { return (Color)GetValue(IsSelectEffectColorProperty); }
+            set { SetValue(IsSelectEffectColorProperty, value); }
         }
         public new Color IsMouseEffectColor
         {
-            get { return default(Color); }
-            set { }
+            get { return (Color)GetValue(IsMouseEffectColorProperty); }
+            set { SetValue(IsMouseEffectColorProperty, value); }
         }
 
         protected override void OnClick()
         {
-           
+            base.OnClick();
         }
     }
 }

@@ -1,4 +1,3 @@
-using Mconsole.Controls.Helper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -32,23 +31,23 @@ namespace Mconsole.Controls.Crl
 
         public Brush ProgressBarForeground
         {
-            get { return null; }
-            set { }
+            get { return (Brush)GetValue(ProgressBarForegroundProperty); }
+            set { SetValue(ProgressBarForegroundProperty, value); }
         }
         public double Value
         {
-            get { return 0; }
-            set { }
+            get { return (double)GetValue(ValueProperty); }
+            set { SetValue(ValueProperty, value); }
         }
         public double MaskHeight
         {
-            get { return 0; }
-            set { }
+            get { return (double)GetValue(MaskHeightProperty); }
+            set { SetValue(MaskHeightProperty, value); }
         }
         public double CustomValue
         {
-            get { return 0; }
-            set { }
+            get { return (double)GetValue(CustomValueProperty); }
+            set { SetValue(CustomValueProperty, value); }
         }
 
         private static void OnCustomValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { }

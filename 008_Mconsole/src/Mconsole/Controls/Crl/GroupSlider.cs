@@ -1,5 +1,3 @@
-using Mconsole.Controls.Dtm;
-using Mconsole.Controls.Helper;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
@@ -23,18 +21,18 @@ namespace Mconsole.Controls.Crl
         }
         public Brush ProgressBarForeground
         {
-            get { return null; }
-            set { }
+            get { return (Brush)GetValue(ProgressBarForegroundProperty); }
+            set { SetValue(ProgressBarForegroundProperty, value); }
         }
         public double ProgressValue
         {
-            get { return 0; }
-            set { }
+            get { return (double)GetValue(ProgressValueProperty); }
+            set { SetValue(ProgressValueProperty, value); }
         }
         public double LimitVU
         {
-            get { return 0; }
-            set { }
+            get { return (double)GetValue(LimitVUProperty); }
+            set { SetValue(LimitVUProperty, value); }
         }
 
 

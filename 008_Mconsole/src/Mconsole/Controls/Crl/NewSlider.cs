@@ -36,10 +36,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (Style)GetValue(SliderButtonStyleProperty);
 			}
 			set
 			{
+				SetValue(SliderButtonStyleProperty, value);
 			}
 		}
 
@@ -53,10 +54,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(RepeatButtonWidthProperty);
 			}
 			set
 			{
+				SetValue(RepeatButtonWidthProperty, value);
 			}
 		}
 
@@ -66,10 +68,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(RepeatButtonHeightProperty);
 			}
 			set
 			{
+				SetValue(RepeatButtonHeightProperty, value);
 			}
 		}
 
@@ -77,10 +80,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(SliderButtonWidthProperty);
 			}
 			set
 			{
+				SetValue(SliderButtonWidthProperty, value);
 			}
 		}
 
@@ -88,10 +92,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (System.Windows.Media.Brush)GetValue(SliderTrackColorProperty);
 			}
 			set
 			{
+				SetValue(SliderTrackColorProperty, value);
 			}
 		}
 
@@ -99,10 +104,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (System.Windows.Media.Brush)GetValue(DecreaseColorProperty);
 			}
 			set
 			{
+				SetValue(DecreaseColorProperty, value);
 			}
 		}
 
@@ -110,10 +116,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (System.Windows.Media.Brush)GetValue(IncreaseColorProperty);
 			}
 			set
 			{
+				SetValue(IncreaseColorProperty, value);
 			}
 		}
 
@@ -121,19 +128,22 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(NumTickIntervalProperty);
 			}
 			set
 			{
+				SetValue(NumTickIntervalProperty, value);
 			}
 		}
 
 		protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
 		{
+			base.OnPropertyChanged(e);
 		}
 
 		protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
 		{
+			base.OnRenderSizeChanged(sizeInfo);
 		}
 
 		public void ResetTick()
@@ -144,10 +154,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(StepProperty);
 			}
 			set
 			{
+				SetValue(StepProperty, value);
 			}
 		}
 
@@ -157,10 +168,12 @@ namespace Mconsole.Controls.Crl
 
 		protected override void OnValueChanged(double oldValue, double newValue)
 		{
+			base.OnValueChanged(oldValue, newValue);
 		}
 
 		protected override void OnThumbDragDelta(DragDeltaEventArgs e)
 		{
+			base.OnThumbDragDelta(e);
 		}
 
 		private void ApplyStepToValue()
@@ -173,6 +186,7 @@ namespace Mconsole.Controls.Crl
 
 		protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
 		{
+			base.OnPreviewKeyDown(e);
 		}
 
 		/// <summary>

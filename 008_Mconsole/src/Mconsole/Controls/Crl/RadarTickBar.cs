@@ -10,6 +10,7 @@ namespace Mconsole.Controls.Crl
 		/// </summary>
 		protected override void OnRender(DrawingContext dc)
 		{
+			base.OnRender(dc);
 		}
 	}
 }

@@ -39,10 +39,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (Brush)GetValue(FirstForegroundProperty);
 			}
 			set
 			{
+				SetValue(FirstForegroundProperty, value);
 			}
 		}
 
@@ -50,10 +51,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (Brush)GetValue(SecondForegroundProperty);
 			}
 			set
 			{
+				SetValue(SecondForegroundProperty, value);
 			}
 		}
 
@@ -61,10 +63,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return null;
+				return (Brush)GetValue(ThirdForegroundProperty);
 			}
 			set
 			{
+				SetValue(ThirdForegroundProperty, value);
 			}
 		}
 
@@ -72,10 +75,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(FirstMaximumProperty);
 			}
 			set
 			{
+				SetValue(FirstMaximumProperty, value);
 			}
 		}
 
@@ -83,10 +87,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(SecondMaximumProperty);
 			}
 			set
 			{
+				SetValue(SecondMaximumProperty, value);
 			}
 		}
 
@@ -94,10 +99,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(FirstProportionProperty);
 			}
 			set
 			{
+				SetValue(FirstProportionProperty, value);
 			}
 		}
 
@@ -105,10 +111,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(SecondProportionProperty);
 			}
 			set
 			{
+				SetValue(SecondProportionProperty, value);
 			}
 		}
 
@@ -121,10 +128,11 @@ namespace Mconsole.Controls.Crl
 		{
 			get
 			{
-				return 0;
+				return (double)GetValue(FirstHeightProperty);
 			}
 			set
 			{
+				SetValue(FirstHeightProperty, value);
 			}
 		}
 

@@ -74,56 +74,56 @@ namespace Mconsole.Controls.Crl
 
         public bool SingleLine
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(SingleLineProperty); }
+            set { SetValue(SingleLineProperty, value); }
         }
         public List<string> Items
         {
-            get { return null; }
-            set { }
+            get { return (List<string>)GetValue(ItemsProperty); }
+            set { SetValue(ItemsProperty, value); }
         }
         public bool IsTextUp
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(IsTextUpProperty); }
+            set { SetValue(IsTextUpProperty, value); }
         }
         public object Icon
         {
-            get { return null; }
-            set { }
+            get { return GetValue(IconProperty); }
+            set { SetValue(IconProperty, value); }
         }
         public Brush FocusedBrush
         {
-            get { return null; }
-            set { }
+            get { return (Brush)GetValue(FocusedBrushProperty); }
+            set { SetValue(FocusedBrushProperty, value); }
         }
             
         public Brush MainBrush
         {
-            get { return null; }
-            set { }
+            get { return (Brush)GetValue(MainBrushProperty); }
+            set { SetValue(MainBrushProperty, value); }
         }
         public Brush TextBrush
         {
-            get { return null; }
-            set { }
+            get { return (Brush)GetValue(TextBrushProperty); }
+            set { SetValue(TextBrushProperty, value); }
         }
         
         public string Unit
         {
-            get { return null; }
-            set { }
+            get { return (string)GetValue(UnitProperty); }
+            set { SetValue(UnitProperty, value); }
         }
         
         public bool MiniMode
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(MiniModeProperty); }
+            set { SetValue(MiniModeProperty, value); }
         }
 
         public string Text {
-            get { return null; }
-            set { }
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
         }
     }
 }

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Mconsole.Controls.Crl
+{
+    public class MCComboBox : ComboBox
+    {
+    }
+}
