@@ -148,10 +148,9 @@ namespace PeltaNix
         /// <returns></returns>
         public bool GetThreadState()
         {
-            // SendTask is never assigned in this class, so this returns false even while the
-            // receive loop runs.
+            // Sending runs in one task per connection (SendThreads.ConnAdd), enabled by Sends.Enable.
             if ((this.ReceivedTask?.Status == TaskStatus.Running
-                && SendTask?.Status == TaskStatus.Running))
+                && Sends?.Enable == true))
             {
                 return true;
             }

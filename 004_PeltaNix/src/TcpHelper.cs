@@ -57,10 +57,9 @@ namespace PeltaNix
         }
         public bool Send(byte[] data)
         {
-            base.Send(data, 0, data.Length);
-            // Reset after sending, so a reply arriving before Reset is missed and Send can time
-            // out.
+            // Reset before sending, so a fast reply still counts.
             manualEvent.Reset();
+            base.Send(data, 0, data.Length);
             string dataStr = CCommon.ByteToString(data, data.Length);
             Console.WriteLine(dataStr);
             bool notTO = manualEvent.WaitOne(3000);
@@ -104,9 +103,7 @@ namespace PeltaNix
             // Any received data releases a waiting Send, whatever it contains.
             manualEvent.Set();
             byte[] bufferArray = new byte[length];
-            // Copies from index 0, not offset, so data at a non-zero offset would be read from the
-            // wrong place.
-            Array.Copy(data, 0, bufferArray, 0, length);
+            Array.Copy(data, offset, bufferArray, 0, length);
 
             if (TCPDataRecieved_Event != null)
             {

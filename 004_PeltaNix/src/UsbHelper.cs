@@ -203,9 +203,9 @@ namespace PeltaNix
             // From here on DataSend fails through its catch and returns false.
             UsbPort = null;
         }
-        public void GetConnStatus()
+        public bool GetConnStatus()
         {
-
+            return _usbConnected;
         }
 
         /// <summary>

@@ -252,7 +252,11 @@ namespace TeltaRex.BLL
                         model7.AMP.Sensitivity_OnOff = sensitivity_OnOff;
                     }
                     break;
+                default:
+                    return;
             }
+            // A block read back counts as one frame done for whoever waits on the sends.
+            SendSuccess_Event?.Invoke();
         }
         /// <summary>
         /// 设置设备回复
@@ -269,6 +273,7 @@ namespace TeltaRex.BLL
             if (stAck.ErrType == 0)
             {
                 DevWriteBack_Event?.Invoke(key, baseModel);//回调一下方便外面使用
+                SendSuccess_Event?.Invoke();
             }
         }
         #endregion

@@ -108,6 +108,15 @@ public class ScanNetDevice : IDisposable
     bool _isCloseRecevi;
     private ConnType _connType;
     System.Timers.Timer timer;
+
+    /// <summary>
+    /// Where the search goes: the broadcast address unless set; a loopback address is searched
+    /// from loopback. The ports are the module's search port and the local one replies come to.
+    /// </summary>
+    public static IPAddress SearchAddress { get; set; } = IPAddress.Broadcast;
+    public static int SearchPort { get; set; } = 50000;
+    public static int LocalPort { get; set; } = 60000;
+
     public ScanNetDevice()
     {
         // Scan window: 3 s after Scan, Tiemr_event closes every socket and ends the receive loops.
@@ -122,7 +131,7 @@ public class ScanNetDevice : IDisposable
 
         List<BroadcastPortCofig> powntList = new List<BroadcastPortCofig>();
 
-        BroadcastPortCofig portCofig1 = new BroadcastPortCofig(60000, 50000);
+        BroadcastPortCofig portCofig1 = new BroadcastPortCofig(LocalPort, SearchPort);
         CH9121_NetDataBaseModel netDataModel1 = new CH9121_NetDataBaseModel();
 
         // The 15-byte ASCII flag is copied into ConnHeader, which must hold at least 15 bytes.
@@ -151,6 +160,8 @@ public class ScanNetDevice : IDisposable
     {
         AppHelper.NetworkInfo netInfo = null;
         AppHelper.NetworkHelper.GetHostIP(ref netInfo);
+        if (IPAddress.IsLoopback(SearchAddress))
+            netInfo.host_IP = new List<IPAddress> { SearchAddress };
         // One socket per local address and port config; with no host addresses nothing is created
         // and Scan sends nothing.
         if (!(netInfo.host_IP is null))
@@ -163,7 +174,7 @@ public class ScanNetDevice : IDisposable
                     cofigfInfo.LoactionIP = ip.ToString();
                     cofigfInfo.LoactionPort = item.LoactionPort;
                     cofigfInfo.RemotePort = item.RemotePort;
-                    cofigfInfo.EndPointIP = new IPEndPoint(IPAddress.Broadcast, item.RemotePort);
+                    cofigfInfo.EndPointIP = new IPEndPoint(SearchAddress, item.RemotePort);
 
                     NetBroadcastModel broadcast = new NetBroadcastModel()
                     {
@@ -238,7 +249,7 @@ public class ScanNetDevice : IDisposable
                 //发送设置IP地址帧头
                 head.Cmd = 0x02;
                 var data1 = AppHelper.ByteSerializeHelper.ObjectToByte(head);
-                IPEndPoint endPoint = new IPEndPoint(IPAddress.Broadcast, NetModel.NetcfgInfo.EndPointIP.Port);
+                IPEndPoint endPoint = new IPEndPoint(NetModel.NetcfgInfo.EndPointIP.Address, NetModel.NetcfgInfo.EndPointIP.Port);
                 NetModel.UDP.Send(data1, endPoint);
 
                 string str = CCommon.ByteToString(data1, data1.Length);

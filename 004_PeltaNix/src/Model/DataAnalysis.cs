@@ -167,7 +167,9 @@ public class DataAnalysis
         byte[] res = new byte[frame.Length - isNetIndex - 20];//16  + 4网口地址偏移
 
         Array.Copy(frame, 16 + isNetIndex, res, 0, res.Length);
-        ObjSerialize.RawDeserialize(res, obj);
+        // Fills the caller's object in place, so the reply reaches the caller's model.
+        int index = 0;
+        ByteSerializeHelper.BytesToObject(res, obj, ref index);
     }
 
     #region  具体传输数据需设置
@@ -318,6 +320,17 @@ public class DataAnalysis
             resutl = new byte[allLen];
             Array.Copy(arrayGroup, 0, resutl, 0, allLen);
             return resutl;
+        }
+        else if (anything is System.Collections.IList && !(anything is Array))
+        {
+            // A list block (e.g. the AMP mode list) goes out element after element.
+            MemoryStream ms = new MemoryStream();
+            foreach (object item in (System.Collections.IList)anything)
+            {
+                byte[] dd = RawSerialize(item);
+                ms.Write(dd, 0, dd.Length);
+            }
+            return ms.ToArray();
         }
         else
         {
