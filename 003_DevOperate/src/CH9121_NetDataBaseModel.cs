@@ -13,7 +13,7 @@ namespace DevOperate
         /// 协议Header
         /// </summary>
         [ByteData(1)]
-        public byte[] ConnHeader { get; set; }
+        public byte[] ConnHeader { get; set; } = new byte[16];
         /// <summary>
         /// 命令标签
         /// </summary>
@@ -23,13 +23,13 @@ namespace DevOperate
         /// 设备地址
         /// </summary>
         [ByteData(3)]
-        public byte[] NetDevMAC { get; set; }
+        public byte[] NetDevMAC { get; set; } = new byte[6];
 
         /// <summary>
         /// 主机地址
         /// </summary>
         [ByteData(4)]
-        public byte[] PCMAC { get; set; }
+        public byte[] PCMAC { get; set; } = new byte[6];
 
         /// <summary>
         /// 数据长度
@@ -41,7 +41,7 @@ namespace DevOperate
         /// 数据
         /// </summary>
         [ByteData(6)]
-        public byte[] Data { get; set; }
+        public byte[] Data { get; set; } = new byte[255];
 
  
 

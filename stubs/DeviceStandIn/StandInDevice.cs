@@ -229,8 +229,8 @@ namespace DeviceStandIn
         }
 
         /// <summary>
-        /// ProDevInf: ProId, DevAddr1 (network frames only), DevAddr, Unused, DevVer, then zeros
-        /// for date, serial number and CPU id.
+        /// ProDevInf: ProId, DevAddr1 (network frames only), DevAddr, Unused, DevVer, DevDate, then
+        /// zeros for serial number (8) and CPU id (12).
         /// </summary>
         byte[] InfoPayload(int head)
         {
@@ -242,18 +242,22 @@ namespace DeviceStandIn
             w.Write(DevAddr);
             w.Write((ushort)0);
             w.Write(Version, 0, 4);
-            w.Write(new byte[32]);
+            w.Write((ushort)2026);
+            w.Write((byte)1);
+            w.Write((byte)1);
+            w.Write(new byte[20]);
             return ms.ToArray();
         }
 
         /// <summary>
-        /// The name, NUL-padded to 24 bytes (64 on network frames).
+        /// ProDevName: preset (4) and module (4), all zero, then the name NUL-padded to 24 bytes
+        /// (64 on network frames).
         /// </summary>
         byte[] NamePayload(int head)
         {
-            byte[] name = new byte[head == 12 ? 64 : 24];
+            byte[] name = new byte[8 + (head == 12 ? 64 : 24)];
             byte[] text = Encoding.ASCII.GetBytes(Name);
-            Array.Copy(text, name, Math.Min(text.Length, name.Length - 1));
+            Array.Copy(text, 0, name, 8, Math.Min(text.Length, name.Length - 9));
             return name;
         }
         #endregion

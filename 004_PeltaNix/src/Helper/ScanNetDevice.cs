@@ -250,7 +250,9 @@ public class ScanNetDevice : IDisposable
                 head.Cmd = 0x02;
                 var data1 = AppHelper.ByteSerializeHelper.ObjectToByte(head);
                 IPEndPoint endPoint = new IPEndPoint(NetModel.NetcfgInfo.EndPointIP.Address, NetModel.NetcfgInfo.EndPointIP.Port);
-                NetModel.UDP.Send(data1, endPoint);
+                // Sent from another task: Send waits for the next datagram, which this receive
+                // loop can only read once the handler has returned.
+                Task.Run(() => NetModel.UDP.Send(data1, endPoint));
 
                 string str = CCommon.ByteToString(data1, data1.Length);
                 Console.WriteLine(str);
