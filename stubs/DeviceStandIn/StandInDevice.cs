@@ -134,6 +134,8 @@ namespace DeviceStandIn
                 {
                     IPEndPoint from = new IPEndPoint(IPAddress.Loopback, 0);
                     byte[] data = udp.Receive(ref from);
+                    if (!_running)
+                        return;
                     byte[] reply = answer(data);
                     // Replies go back to the sender, which is always on loopback here.
                     if (reply != null && IPAddress.IsLoopback(from.Address))
