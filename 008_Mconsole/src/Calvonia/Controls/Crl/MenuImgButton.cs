@@ -205,13 +205,13 @@ public class MenuImgButton : SelectButton
 	protected override void OnMouseDown(MouseButtonEventArgs e)
 	{
 		base.OnMouseDown(e);
-		RaiseEvent(new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton) { RoutedEvent = BtnMouseDownEvent });
+		RaiseEvent(new MouseEventArgs(e.MouseDevice, e.Timestamp) { RoutedEvent = BtnMouseDownEvent });
 	}
 
 	protected override void OnMouseUp(MouseButtonEventArgs e)
 	{
 		base.OnMouseUp(e);
-		RaiseEvent(new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton) { RoutedEvent = BtnMouseUpEvent });
+		RaiseEvent(new MouseEventArgs(e.MouseDevice, e.Timestamp) { RoutedEvent = BtnMouseUpEvent });
 	}
 
 	protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)

@@ -6,7 +6,7 @@ namespace Mconsole.Controls.Crl
 	public class RadarTickBar : TickBar
 	{
 		/// <summary>
-		/// Replaces TickBar's own tick drawing on every render pass.
+		/// Draws the ticks as TickBar does on every render pass.
 		/// </summary>
 		protected override void OnRender(DrawingContext dc)
 		{
