@@ -11,6 +11,12 @@ namespace DevOperate
     [Serializable]
     public class AGC : AGCModel, ICloneable
     {
+        /// <summary>
+        /// 恢复初始值标志：非 0 时 CompareAndLinkObj 把初始值带给联动通道
+        /// </summary>
+        private int _recoverAttackThrdFlag;
+        private int _recoverTargetThrdFlag;
+
         private float _attackthrd;
         [ByteData(1)]
         [Link(Enum_LinkParam.AttackThrd)]

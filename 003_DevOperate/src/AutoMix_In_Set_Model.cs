@@ -80,13 +80,13 @@ namespace DevOperate
         #region  通知
 
         /// <summary>
-        /// Raised only by AutoPropertyChanged below, with this channel's Name. Kept out of binary
+        /// Raised only by AutoPropertyChangedInvoke below, with this channel's Name. Kept out of binary
         /// serialization so handlers are not saved with the model.
         /// </summary>
         [field: NonSerialized]
         public event Action<string> AutoPropertyChangedEvent;
 
-        public void AutoPropertyChanged()
+        public void AutoPropertyChangedInvoke()
         {
             if (AutoPropertyChangedEvent != null)
             {

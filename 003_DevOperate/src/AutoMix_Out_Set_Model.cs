@@ -1,5 +1,6 @@
 using DevOperat;
 using Prism.Commands;
+using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
@@ -115,6 +116,18 @@ namespace DevOperate
             this.AutoPropertyChangedInvoke();
         }
 
+
+        #endregion
+
+        #region  通知
+
+        [field: NonSerialized]
+        public event Action<string> AutoPropertyChangedEvent;
+
+        public void AutoPropertyChangedInvoke()
+        {
+            AutoPropertyChangedEvent?.Invoke(this.Name);
+        }
 
         #endregion
         #region 构造函数

@@ -214,6 +214,11 @@ namespace DevOperate
     /// </summary>
     public class PresetLockStatu
     {
+        /// <summary>
+        /// 设备回报的锁定字：第 LockType 位为 1 表示该项已锁定
+        /// </summary>
+        public byte LockObject { get; set; }
+
         public bool IsInputLock { get => GetLockStatus(LockType.Input); }
 
         public bool IsOutputLock { get => GetLockStatus(LockType.Output); }
@@ -221,7 +226,7 @@ namespace DevOperate
 
         private bool GetLockStatus(LockType type)
         {
-            return true;
+            return ((LockObject >> (int)type) & 1) == 1;
         }
     }
 
@@ -267,6 +272,11 @@ namespace DevOperate
 
         [ByteData(4)]
         public byte Unused { get; set; }
+
+        /// <summary>
+        /// 当前生效的优先级(1～3)，其余值为无
+        /// </summary>
+        public byte CurrentSel { get; set; }
 
         /// <summary>
         /// 名称对应的索引
@@ -371,7 +381,7 @@ namespace DevOperate
         {
             // When OperationData.IsSaveData reports true for the byte forms of this object and
             // oldObj, nothing is copied to the linked channel.
-            if (OperationData.IsSaveData(ByteDataConvert.ToBytes(this), ByteDataConvert.ToBytes(oldObj)))
+            if (OperationData.IsSaveData(ByteSerializeHelper.ObjectToByte(this), ByteSerializeHelper.ObjectToByte(oldObj)))
             {
                 return;
             }
@@ -509,7 +519,7 @@ namespace DevOperate
 
         private bool IsSelectedItem(ComboxItem p)
         {
-            return this.Sel == p.value;
+            return this.Sel == p.Value;
         }
     }
 

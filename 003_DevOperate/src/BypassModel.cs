@@ -18,6 +18,16 @@ namespace DevOperate
             set { _bypasstype = value; }
         }
 
+        /// <summary>
+        /// 下拉项的脚本串(JSON)
+        /// </summary>
+        public string ScriptString { get; set; }
+
+        /// <summary>
+        /// 样式是否显示
+        /// </summary>
+        public Visibility IsShowStyle { get; set; }
+
         #region 通知
 
         /// <summary>

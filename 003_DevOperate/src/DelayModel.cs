@@ -28,6 +28,11 @@ namespace DevOperate
             set { _isOn = value; }
         }
 
+        /// <summary>
+        /// 当前旁路状态
+        /// </summary>
+        public Enum_Bypass_Type Bypass_Type { get; set; }
+
         public event Action<Enum_Bypass_Type> StatusChangedEvent;
         /// <summary>
         /// Does nothing when there are no subscribers. Otherwise it passes the current Bypass_Type.

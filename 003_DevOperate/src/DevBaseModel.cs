@@ -1,5 +1,6 @@
 using AppHelper;
 using Prism.Mvvm;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace DevOperate
@@ -12,5 +13,18 @@ namespace DevOperate
     {
         private string _channal;
         public string Channal { get => _channal; set => _channal = value; }
+
+        /// <summary>
+        /// 赋值并在值改变时通知
+        /// </summary>
+        protected bool SetValue<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            return SetProperty(ref field, value, propertyName);
+        }
+
+        protected void NotifyPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            RaisePropertyChanged(propertyName);
+        }
     }
 }

@@ -141,6 +141,16 @@ namespace DevOperate
                 return str;
             }
         }
+
+        /// <summary>
+        /// 以预设锁定帧的格式读出本参数
+        /// </summary>
+        public ProPresetLock RFPresetLock => new ProPresetLock { LockObject = LockObject, UnlockErrLevel = UnlockErrLevel, Reserved = Reserved, LockPassword = LockPassword };
+
+        /// <summary>
+        /// 以锁定密码帧的格式读出本参数
+        /// </summary>
+        public ProLockPassword RFLockPassword => new ProLockPassword { LockObject = LockObject, UnlockErrLevel = UnlockErrLevel, Reserved = Reserved };
         #endregion
         #region 方法
         /// <summary>

@@ -116,7 +116,7 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual object Clone()
         {
-            return null;
+            return MemberwiseClone();
         }
     }
 }

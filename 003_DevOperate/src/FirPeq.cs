@@ -105,7 +105,7 @@ namespace DevOperate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object Clone()
 		{
-			return null;
+			return MemberwiseClone();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -93,12 +93,14 @@ namespace DevOperate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public GPIOBase(ushort valDir, ushort valActType)
 		{
+			_gpioDir = (byte)valDir;
+			_actType = (byte)valActType;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual object Clone()
 		{
-			return null;
+			return MemberwiseClone();
 		}
 	}
 }

@@ -116,7 +116,7 @@ namespace DevOperate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object Clone()
 		{
-			return null;
+			return MemberwiseClone();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

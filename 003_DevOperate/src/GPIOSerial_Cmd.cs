@@ -21,7 +21,9 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override object Clone()
         {
-            return null;
+            GPIOSerial_Cmd cmd = (GPIOSerial_Cmd)MemberwiseClone();
+            cmd.Custom_CMD = (byte[])Custom_CMD?.Clone();
+            return cmd;
         }
 
     }

@@ -74,7 +74,7 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override object Clone()
         {
-            return null;
+            return MemberwiseClone();
         }
     }
 }

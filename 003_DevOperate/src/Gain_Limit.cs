@@ -38,7 +38,7 @@ namespace DevOperate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object Clone()
 		{
-			return null;
+			return MemberwiseClone();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

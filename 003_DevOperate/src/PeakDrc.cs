@@ -82,11 +82,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _thrd;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _thrd = value;
         }
     }
 
@@ -102,11 +103,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _ratio;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _ratio = value;
         }
     }
 
@@ -118,11 +120,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0u;
+            return _hold;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _hold = value;
         }
     }
 
@@ -134,11 +137,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0u;
+            return _release;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _release = value;
         }
     }
 
@@ -150,11 +154,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0u;
+            return _knee;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _knee = value;
         }
     }
 
@@ -167,11 +172,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _thrdConver;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _thrdConver = value;
         }
     }
 
@@ -180,11 +186,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return null;
+            return _thrdUnit;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _thrdUnit = value;
         }
     }
 
@@ -193,11 +200,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _thrdMaxConver;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _thrdMaxConver = value;
         }
     }
 
@@ -206,11 +214,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _thrdMiniConver;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _thrdMiniConver = value;
         }
     }
 
@@ -218,17 +227,7 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     /// Explicit add and remove accessors mean the compiler makes no backing delegate, so
     /// subscribers are kept only by what these accessors do.
     /// </summary>
-    public event Action<string, float> ThrdConverChangeEvent
-    {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        add
-        {
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        remove
-        {
-        }
-    }
+    public event Action<string, float> ThrdConverChangeEvent;
 
     /// <summary>
     /// This method is public, unlike ThrdChangedEventInvoke, so outside code can raise the
@@ -237,6 +236,7 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ThrdConverChangeEventInvoke()
     {
+        ThrdConverChangeEvent?.Invoke(Channal, ThrdConver);
     }
 
     /// <summary>
@@ -248,7 +248,7 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return null;
+            return _valueChangedCommand ?? (_valueChangedCommand = new DelegateCommand<object>(ValueChanged));
         }
     }
 
@@ -259,23 +259,15 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ValueChanged(object value)
     {
+        ThrdChangedEventInvoke();
     }
 
-    public event Action<string> ThrdChangedEvent
-    {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        add
-        {
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        remove
-        {
-        }
-    }
+    public event Action<string> ThrdChangedEvent;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ThrdChangedEventInvoke()
     {
+        ThrdChangedEvent?.Invoke(Channal);
     }
 
     /// <summary>
@@ -286,11 +278,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _deviceGain;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _deviceGain = value;
         }
     }
 
@@ -303,11 +296,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _power;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _power = value;
         }
     }
 
@@ -316,11 +310,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _powerMin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _powerMin = value;
         }
     }
 
@@ -329,11 +324,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _powerMax;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _powerMax = value;
         }
     }
 
@@ -342,11 +338,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _powerStep;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _powerStep = value;
         }
     }
 
@@ -355,11 +352,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _voltage;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _voltage = value;
         }
     }
 
@@ -368,11 +366,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _voltageMin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _voltageMin = value;
         }
     }
 
@@ -381,11 +380,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _voltageMax;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _voltageMax = value;
         }
     }
 
@@ -394,11 +394,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _voltageStep;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _voltageStep = value;
         }
     }
 
@@ -407,11 +408,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _electricCurrent;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _electricCurrent = value;
         }
     }
 
@@ -420,11 +422,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _electricCurrentMin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _electricCurrentMin = value;
         }
     }
 
@@ -433,11 +436,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _electricCurrentMax;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _electricCurrentMax = value;
         }
     }
 
@@ -446,11 +450,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _electricCurrentStep;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _electricCurrentStep = value;
         }
     }
 
@@ -459,11 +464,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _dBu;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _dBu = value;
         }
     }
 
@@ -472,11 +478,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _dBuMin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _dBuMin = value;
         }
     }
 
@@ -485,11 +492,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _dBuMax;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _dBuMax = value;
         }
     }
 
@@ -498,11 +506,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _dBuStep;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _dBuStep = value;
         }
     }
 
@@ -511,11 +520,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _impedance;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _impedance = value;
         }
     }
 
@@ -524,11 +534,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _impedanceMin;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _impedanceMin = value;
         }
     }
 
@@ -537,11 +548,12 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _impedanceMax;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _impedanceMax = value;
         }
     }
 
@@ -579,7 +591,9 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     [MethodImpl(MethodImplOptions.NoInlining)]
     public object Clone()
     {
-        return null;
+        PeakDrc drc = (PeakDrc)MemberwiseClone();
+        drc._valueChangedCommand = null;
+        return drc;
     }
 
     /// <summary>
@@ -588,6 +602,17 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void CompareAndLinkObj(PeakDrc oldObj, PeakDrc linkObj, string param)
     {
+        // Only the fields where linkObj differs from oldObj are taken, as RmsDrc does.
+        if (oldObj.Thrd != linkObj.Thrd)
+            Thrd = linkObj.Thrd;
+        if (oldObj.Ratio != linkObj.Ratio)
+            Ratio = linkObj.Ratio;
+        if (oldObj.Hold != linkObj.Hold)
+            Hold = linkObj.Hold;
+        if (oldObj.Release != linkObj.Release)
+            Release = linkObj.Release;
+        if (oldObj.Knee != linkObj.Knee)
+            Knee = linkObj.Knee;
     }
 
     /// <summary>

@@ -19,9 +19,11 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
 
     private uint _power;
 
-    private bool _showMic;
+    private bool _showMic = true;
 
-    private bool _levelEnable;
+    private bool _levelEnable = true;
+
+    private List<string> _sensitivityLevelList;
 
     private float _sendBu;
 
@@ -39,11 +41,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _line;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _line = value;
         }
     }
 
@@ -59,11 +62,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _sensitivityLevel;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _sensitivityLevel = value;
         }
     }
 
@@ -78,11 +82,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0u;
+            return _power;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _power = value;
         }
     }
 
@@ -94,11 +99,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return true;
+            return _showMic;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _showMic = value;
         }
     }
 
@@ -107,11 +113,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return true;
+            return _levelEnable;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _levelEnable = value;
         }
     }
 
@@ -120,11 +127,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return null;
+            return _sensitivityLevelList;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _sensitivityLevelList = value;
         }
     }
 
@@ -133,11 +141,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _sendBu;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _sendBu = value;
         }
     }
 
@@ -146,11 +155,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _senVoltage;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _senVoltage = value;
         }
     }
 
@@ -159,11 +169,12 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _sendBfs;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _sendBfs = value;
         }
     }
 
@@ -173,7 +184,7 @@ public class PhantomPower : DevOperat.ProBaseModel, ICloneable
     [MethodImpl(MethodImplOptions.NoInlining)]
     public object Clone()
     {
-        return null;
+        return MemberwiseClone();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,12 +22,13 @@ namespace DevOperate
             set { _acs = value; OnPropertyChanged(); }
         }
 
+        /// <summary>
+        /// The block is cloned too, so the copy's fields change apart from this one.
+        /// </summary>
         public object Clone()
         {
-            var member = new ProAEC_Channel_Set();
-            member.Set.Enable = this.Set.Enable;
-            member.Set.Enable = this.Set.Enable;
-            member.Set.Bkin = this.Set.Bkin;
+            var member = (ProAEC_Channel_Set)MemberwiseClone();
+            member._acs = (AEC_Channel_Set)this._acs?.Clone();
             return member;
         }
 

@@ -20,12 +20,13 @@ namespace DevOperate
             set { _acs = value; OnPropertyChanged(); }
         }
 
+        /// <summary>
+        /// The block is cloned too, so the copy's fields change apart from this one.
+        /// </summary>
         public object Clone()
         {
-            var member = new ProAEC_Level_Set();
-            member.Level.Level = this.Level.Level;
-            member.Level.Level = this.Level.Level;
-            member.Level.Bkin = this.Level.Bkin;
+            var member = (ProAEC_Level_Set)MemberwiseClone();
+            member._acs = (AEC_Level_Set)this._acs?.Clone();
             return member;
         }
 

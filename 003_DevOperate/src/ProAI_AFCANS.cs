@@ -21,17 +21,12 @@ namespace DevOperate
         }
 
         /// <summary>
-        /// Copies the five fields individually. The setter is not used, so cloning raises no change
-        /// notification.
+        /// The block is cloned too, so the copy's fields change apart from this one.
         /// </summary>
         public object Clone()
         {
-            var member = new ProAI_AFCANS();
-            member.AI_AFCANS.AFCANS_Switch = this.AI_AFCANS.AFCANS_Switch;
-            member.AI_AFCANS.AFCANS_Level = this.AI_AFCANS.AFCANS_Level;
-            member.AI_AFCANS.AFCANS_step = this.AI_AFCANS.AFCANS_step;
-            member.AI_AFCANS.AFCANS_L_Control_Switch = this.AI_AFCANS.AFCANS_L_Control_Switch;
-            member.AI_AFCANS.AFCANS_Hold_time = this.AI_AFCANS.AFCANS_Hold_time;
+            var member = (ProAI_AFCANS)MemberwiseClone();
+            member._ai_AFCANS = (AI_AFCANS)this._ai_AFCANS?.Clone();
             return member;
         }
         /// <summary>

@@ -22,18 +22,12 @@ namespace DevOperate
         }
 
         /// <summary>
-        /// Copies the six AutoMix fields one by one; a field added to the block needs a line here
-        /// too.
+        /// The block is cloned too, so the copy's fields change apart from this one.
         /// </summary>
         public object Clone()
         {
-            var member = new ProAutoMix_In_Set_Ex();
-            member.AutoMix_In_Set_Ex.AutoMix_Enable = this.AutoMix_In_Set_Ex.AutoMix_Enable;
-            member.AutoMix_In_Set_Ex.AutoMix_Level = this.AutoMix_In_Set_Ex.AutoMix_Level;
-            member.AutoMix_In_Set_Ex.AutoMix_Hold = this.AutoMix_In_Set_Ex.AutoMix_Hold;
-            member.AutoMix_In_Set_Ex.AutoMix_Decay = this.AutoMix_In_Set_Ex.AutoMix_Decay;
-            member.AutoMix_In_Set_Ex.AutoMix_Mute = this.AutoMix_In_Set_Ex.AutoMix_Mute;
-            member.AutoMix_In_Set_Ex.AutoMix_Lock = this.AutoMix_In_Set_Ex.AutoMix_Lock;
+            var member = (ProAutoMix_In_Set_Ex)MemberwiseClone();
+            member._ex = (AutoMix_In_Set_Ex)this._ex?.Clone();
             return member;
         }
 

@@ -21,15 +21,14 @@ namespace DevOperate
             set { _mixer = value; OnPropertyChanged(); }
         }
         
+        /// <summary>
+        /// The block is cloned too, so the copy's fields change apart from this one.
+        /// </summary>
         public object Clone()
         {
-            var result = new ProAutoMix_Out_Set()
-            {
-                Mixer = this.Mixer
-            };
-            result.Mixer.AutoMix_Level = this.Mixer.AutoMix_Level;
-            result.Mixer.AutoMix_Hold_time = this.Mixer.AutoMix_Hold_time;
-            return result;
+            var member = (ProAutoMix_Out_Set)MemberwiseClone();
+            member._mixer = (AutoMix_Out_Set)this._mixer?.Clone();
+            return member;
         }
 
         /// <summary>

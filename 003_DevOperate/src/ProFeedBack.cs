@@ -20,18 +20,21 @@ public class ProFeedBack : ProBase, ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return null;
+            return _phantomPower;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _phantomPower = value;
         }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public object Clone()
     {
-        return null;
+        ProFeedBack member = (ProFeedBack)MemberwiseClone();
+        member._phantomPower = (FeedBack)_phantomPower?.Clone();
+        return member;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -21,12 +21,13 @@ namespace DevOperate
             set { _hlpf = value; OnPropertyChanged(); }
         }
         
+        /// <summary>
+        /// The block is cloned too, so the copy's fields change apart from this one.
+        /// </summary>
         public object Clone()
         {
-            var member = new ProFirHlpf() { Hlpf = this.Hlpf };
-            member.Hlpf.FirHlpf_Cutoff = this.Hlpf.FirHlpf_Cutoff;
-            member.Hlpf.FirHlpf_Filter = this.Hlpf.FirHlpf_Filter;
-            member.Hlpf.FirHlpf_Slope = this.Hlpf.FirHlpf_Slope;
+            var member = (ProFirHlpf)MemberwiseClone();
+            member._hlpf = (FirHlpf)this._hlpf?.Clone();
             return member;
         }
         /// <summary>

@@ -21,13 +21,13 @@ namespace DevOperate
             set { _peq = value; OnPropertyChanged(); }
         }
 
+        /// <summary>
+        /// The block is cloned too, so the copy's fields change apart from this one.
+        /// </summary>
         public object Clone()
         {
-            var member = new ProFirPeq() { Peq = this.Peq };
-            member.Peq.FirPeq_Gain = this.Peq.FirPeq_Gain;
-            member.Peq.FirPeq_Fc = this.Peq.FirPeq_Fc;
-            member.Peq.FirPeq_Q = this.Peq.FirPeq_Q;
-            member.Peq.FirPeq_Mode = this.Peq.FirPeq_Mode;
+            var member = (ProFirPeq)MemberwiseClone();
+            member._peq = (FirPeq)this._peq?.Clone();
             return member;
         }
         /// <summary>

@@ -22,12 +22,12 @@ namespace DevOperate
         }
         
         /// <summary>
-        /// Copies only Float_Val. The setter is not used, so no notification fires.
+        /// The block is cloned too, so the copy's fields change apart from this one.
         /// </summary>
         public object Clone()
         {
-            var member = new ProFloatVal();
-            member.FloatVal.Float_Val = this.FloatVal.Float_Val;
+            var member = (ProFloatVal)MemberwiseClone();
+            member._floatVal = (FloatVal)this._floatVal?.Clone();
             return member;
         }
 

@@ -22,16 +22,12 @@ namespace DevOperate
         }
 
         /// <summary>
-        /// Copies the HP type, both threshold fields and the high-cut field one by one; a new field
-        /// needs a line here.
+        /// The block is cloned too, so the copy's fields change apart from this one.
         /// </summary>
         public object Clone()
         {
-            var member = new ProGainLimit();
-            member.Limit.Gain_Limit_HP_Type = this.Limit.Gain_Limit_HP_Type;
-            member.Limit.Gain_Limit_Threshold_12dB = this.Limit.Gain_Limit_Threshold_12dB;
-            member.Limit.Gain_Limit_Threshold_6dB = this.Limit.Gain_Limit_Threshold_6dB;
-            member.Limit.Gain_Limit_High_Cut4_5kHz = this.Limit.Gain_Limit_High_Cut4_5kHz;
+            var member = (ProGainLimit)MemberwiseClone();
+            member._limit = (Gain_Limit)this._limit?.Clone();
             return member;
         }
 

@@ -20,14 +20,12 @@ namespace DevOperate
         }
 
         /// <summary>
-        /// Copies the three fields one by one without calling the setter.
+        /// The block is cloned too, so the copy's fields change apart from this one.
         /// </summary>
         public object Clone()
         {
-            var member = new ProName24Bit();
-            member.Name24Bit.Bit8 = this.Name24Bit.Bit8;
-            member.Name24Bit.Bit16 = this.Name24Bit.Bit16;
-            member.Name24Bit.Bit24 = this.Name24Bit.Bit24;
+            var member = (ProName24Bit)MemberwiseClone();
+            member._name = (Name24Bit)this._name?.Clone();
             return member;
         }
 

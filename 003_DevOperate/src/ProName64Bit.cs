@@ -21,19 +21,12 @@ namespace DevOperate
         }
 
         /// <summary>
-        /// Copies all eight fields in order. Leaving one out would clone only part of the block.
+        /// The block is cloned too, so the copy's fields change apart from this one.
         /// </summary>
         public object Clone()
         {
-            var member = new ProName64Bit();
-            member.Name64Bit.Bit8 = this.Name64Bit.Bit8;
-            member.Name64Bit.Bit16 = this.Name64Bit.Bit16;
-            member.Name64Bit.Bit24 = this.Name64Bit.Bit24;
-            member.Name64Bit.Bit32 = this.Name64Bit.Bit32;
-            member.Name64Bit.Bit40 = this.Name64Bit.Bit40;
-            member.Name64Bit.Bit48 = this.Name64Bit.Bit48;
-            member.Name64Bit.Bit56 = this.Name64Bit.Bit56;
-            member.Name64Bit.Bit64 = this.Name64Bit.Bit64;
+            var member = (ProName64Bit)MemberwiseClone();
+            member._name = (Name64Bit)this._name?.Clone();
             return member;
         }
 

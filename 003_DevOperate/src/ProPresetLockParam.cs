@@ -21,8 +21,8 @@ namespace DevOperate
             set => _presetLockParam = value;
         }
         /// <summary>
-        /// Returns the lock held inside the payload, not a copy, and throws NullReferenceException
-        /// while the payload is null.
+        /// Returns the lock read from the payload, and throws NullReferenceException while the
+        /// payload is null.
         /// </summary>
         public ProPresetLock getPresetLock()
         {

@@ -31,11 +31,12 @@ public class RemOut : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _remout1DelayValue;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _remout1DelayValue = value;
         }
     }
 
@@ -45,11 +46,12 @@ public class RemOut : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _remout2DelayValue;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _remout2DelayValue = value;
         }
     }
 
@@ -59,11 +61,12 @@ public class RemOut : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _remout3DelayValue;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _remout3DelayValue = value;
         }
     }
 
@@ -73,11 +76,12 @@ public class RemOut : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _remout4DelayValue;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _remout4DelayValue = value;
         }
     }
 
@@ -87,11 +91,12 @@ public class RemOut : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _remout5DelayValue;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _remout5DelayValue = value;
         }
     }
 
@@ -101,11 +106,12 @@ public class RemOut : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0;
+            return _remout6DelayValue;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _remout6DelayValue = value;
         }
     }
 
@@ -115,7 +121,7 @@ public class RemOut : ICloneable
     [MethodImpl(MethodImplOptions.NoInlining)]
     public object Clone()
     {
-        return null;
+        return MemberwiseClone();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -17,18 +17,19 @@ public class RouteMode : ICloneable
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return 0u;
+            return _mode;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         set
         {
+            _mode = value;
         }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public object Clone()
     {
-        return null;
+        return MemberwiseClone();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,3 +22,23 @@ namespace DevOperate
         }
     }
 }
+
+namespace DevOperate
+{
+    /// <summary>
+    /// 协议块(Pro*)的数据块取用
+    /// </summary>
+    public static class ProBaseExtenders
+    {
+        /// <summary>
+        /// 数据块缺失时以新建的块补上；返回是否缺失
+        /// </summary>
+        public static bool setData<T>(this ProBase pro, ref T data) where T : new()
+        {
+            if (data != null)
+                return false;
+            data = new T();
+            return true;
+        }
+    }
+}

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using AppHelper;
 using AppHelper.Attributes;
 
@@ -76,14 +78,14 @@ namespace DevOperate
         /// </summary>
         public bool CompareValue(Net_Comm compareObj)
         {
-            return true;
+            return ByteDataCompare.ValueEquals(this, compareObj);
         }
 
         #region ICloneable 成员
 
         public object Clone()
         {
-            return null;
+            return MemberwiseClone();
         }
 
         #endregion ICloneable 成员
@@ -120,7 +122,7 @@ namespace DevOperate
 
         public object Clone()
         {
-            return null;
+            return MemberwiseClone();
         }
 
         #endregion ICloneable 成员
@@ -283,16 +285,40 @@ namespace DevOperate
         /// </summary>
         public bool CompareValue(Devicehw_Config compareObj)
         {
-            return true;
+            return ByteDataCompare.ValueEquals(this, compareObj);
         }
 
         #region ICloneable 成员
 
         public object Clone()
         {
-            return null;
+            return MemberwiseClone();
         }
 
         #endregion ICloneable 成员
+    }
+
+    /// <summary>
+    /// 比较两个配置的 ByteData 成员：有一项不同即为 false(数组逐项比较)
+    /// </summary>
+    internal static class ByteDataCompare
+    {
+        public static bool ValueEquals<T>(T source, T target)
+        {
+            foreach (PropertyInfo pi in typeof(T).GetProperties())
+            {
+                if (pi.GetCustomAttribute<ByteDataAttribute>() == null)
+                    continue;
+                object a = pi.GetValue(source, null), b = pi.GetValue(target, null);
+                if (a is Array || b is Array)
+                {
+                    if (!StructuralComparisons.StructuralEqualityComparer.Equals(a, b))
+                        return false;
+                }
+                else if (!Equals(a, b))
+                    return false;
+            }
+            return true;
+        }
     }
 }
