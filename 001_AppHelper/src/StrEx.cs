@@ -40,5 +40,21 @@ public static class StrEx
             return string.Format("{0}", string.Join(split, array.Where(m => m is string || m is short || m is int || m is long || m is float || m is decimal || m is DateTime || m is char).Select(m => string.Format("'{0}'", m)).ToArray()));
         }
      
+    
+        /// <summary>
+        /// 文本的字节(UTF-8)，供写入设备名称等定长字节区
+        /// </summary>
+        public static byte[] ToHexBytes(this string str)
+        {
+            return Encoding.UTF8.GetBytes(str);
+        }
+
+        /// <summary>
+        /// 文本的 ASCII 字节
+        /// </summary>
+        public static byte[] ToASCIIArray(this string str)
+        {
+            return Encoding.ASCII.GetBytes(str ?? "");
+        }
     }
 }

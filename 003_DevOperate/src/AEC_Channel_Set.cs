@@ -48,10 +48,10 @@ namespace DevOperate
         /// </summary>
         private void PathChanged()
         {
-            // Listeners receive the model's ID, not the new path value, and nothing happens
+            // Listeners receive the model's channel, not the new path value, and nothing happens
             // without a subscriber.
             if (this.PathChangedEvent != null)
-                this.PathChangedEvent(ID);
+                this.PathChangedEvent(Channal);
         }
         #endregion
 

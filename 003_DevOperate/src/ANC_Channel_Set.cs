@@ -52,9 +52,9 @@ namespace DevOperate
         /// </summary>
         private void PathChanged()
         {
-            // Listeners receive the model's ID, not the new path value.
+            // Listeners receive the model's channel, not the new path value.
             if (this.PathChangedEvent != null)
-                this.PathChangedEvent(ID);
+                this.PathChangedEvent(Channal);
         }
         #endregion
 

@@ -13,29 +13,29 @@ namespace DevOperate
         /// <summary>
         /// 设备硬件版本信息，固定32字节
         /// </summary>
-        [ByteData(1)]
+        [ByteData(1), Length(32)]
         public byte[] DevHardwareData { get; set; }
         /// <summary>
         /// 设备本身的MAC地址，固定8字节
         /// </summary>
-        [ByteData(2)]
+        [ByteData(2), Length(8)]
         public byte[] DevMAC { get; set; }
         /// <summary>
         /// 设备本身的IP地址，固定4字节
         /// </summary>
-        [ByteData(3)]
+        [ByteData(3), Length(4)]
         public byte[] DevIP { get; set; }
 
         /// <summary>
         /// 设备本身的网关IP地址，固定4字节
         /// </summary>
-        [ByteData(4)]
+        [ByteData(4), Length(4)]
         public byte[] DevGWIP { get; set; }
 
         /// <summary>
         /// 设备本身的子网掩码，固定4字节
         /// </summary>
-        [ByteData(5)]
+        [ByteData(5), Length(4)]
         public byte[] DevIPMask { get; set; }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace DevOperate
         /// <summary>
         /// 协议Header
         /// </summary>
-        [ByteData(1)]
+        [ByteData(1), Length(16)]
         public byte[] ConnHeader { get; set; }
         /// <summary>
         /// 命令标签
@@ -22,13 +22,13 @@ namespace DevOperate
         /// <summary>
         /// 设备地址
         /// </summary>
-        [ByteData(3)]
+        [ByteData(3), Length(6)]
         public byte[] NetDevMAC { get; set; }
 
         /// <summary>
         /// 主机地址
         /// </summary>
-        [ByteData(4)]
+        [ByteData(4), Length(6)]
         public byte[] PCMAC { get; set; }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace DevOperate
         /// <summary>
         /// 数据
         /// </summary>
-        [ByteData(6)]
+        [ByteData(6), Length(255)]
         public byte[] Data { get; set; }
 
  

@@ -12,7 +12,7 @@ namespace DevOperate
         /// <summary>
         /// 设备IP地址
         /// </summary>
-        [ByteData(1)]
+        [ByteData(1), Length(4)]
         public byte[] IP { get; set; }
         /// <summary>
         /// 设备类型名

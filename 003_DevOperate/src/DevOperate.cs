@@ -110,6 +110,11 @@ namespace DevOperate
         /// </summary>
         [ByteData(8)]
         public float Duration { [MethodImpl]get; [MethodImpl]set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 
     /// <summary>

@@ -8,6 +8,11 @@ namespace DevOperate
     /// </summary>
     public class MixerMask : DevOperat.ProBaseModel, ICloneable
     {
+        /// <summary>
+        /// 所属协议块的序号
+        /// </summary>
+        public int Index { get; set; }
+
         private byte[] _mark;
         /// <summary>
         /// 使能

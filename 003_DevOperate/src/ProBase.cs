@@ -25,5 +25,22 @@ namespace DevOperate
             get => _devModule;
             set => SetProperty(ref _devModule, value);
         }
+
+        /// <summary>
+        /// 项目名称
+        /// </summary>
+        public string ProName { get; set; }
+
+        /// <summary>
+        /// 序号(通道)
+        /// </summary>
+        public int Index { get; set; }
+
+        /// <summary>
+        /// 通道数与采样率
+        /// </summary>
+        public int Channels { get; set; }
+
+        public int Sample_Freq { get; set; }
     }
 }

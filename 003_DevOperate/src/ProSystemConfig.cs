@@ -35,19 +35,15 @@ namespace DevOperate
         private byte _reserve2;
         private byte _reserve3;
 
-        /// <summary>
-        /// The getter always reads ActualChannelCount. A value set here is stored and raises a
-        /// change notification, but it is never returned.
-        /// </summary>
         public int InCount
         {
-            get => ActualChannelCount.InChannelCount();
+            get => _inCount;
             set => SetProperty(ref _inCount, value);
         }
 
         public int OutCount
         {
-            get => ActualChannelCount.OutChannelCount();
+            get => _outCount;
             set => SetProperty(ref _outCount, value);
         }
 

@@ -25,6 +25,14 @@ namespace DevOperate
             return member;
         }
 
+        /// <summary>
+        /// 订阅工作模式改变
+        /// </summary>
+        public void SetEvent(Action<WorkMode> modeChanged)
+        {
+            WorkMode.WorkModeChangedEvent += modeChanged;
+        }
+
         public WorkMode AudioData()
         {
             return WorkMode;

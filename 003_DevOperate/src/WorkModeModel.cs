@@ -40,7 +40,7 @@ namespace DevOperate
             ProName = mode.ProName;
             Channel = channel;
             Index = mode.Index;
-            WorkMode = (WorkMode)mode.Mode;
+            WorkMode = mode.WorkMode;
             // Channel "A" gives "A : " followed by the mode text. A null mode leaves only "A : ".
             ModeChannel = $"{Channel} : {WorkMode?.ToString()}";
             // Subscribes to later mode changes so this model follows the device mode after

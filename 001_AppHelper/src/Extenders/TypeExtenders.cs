@@ -45,5 +45,13 @@ namespace AppHelper.Extenders
         {
             return null;
         }
+
+        /// <summary>
+        /// 前 6 字节的 MAC 文本，如 "00-1A-2B-3C-4D-5E"(17 字符)；不足 6 字节为空串
+        /// </summary>
+        public static string ByteArrayToMACStr(this byte[] mac)
+        {
+            return mac == null || mac.Length < 6 ? "" : BitConverter.ToString(mac, 0, 6);
+        }
     }
 }
