@@ -1,7 +1,11 @@
 using Prism.Ioc;
 using Prism.Modularity;
 using ToolModule.ViewModels;
+using ToolModule.ViewModels.Home;
+using ToolModule.ViewModels.Win;
 using ToolModule.Views;
+using ToolModule.Views.Home;
+using ToolModule.Views.Win;
 
 namespace ToolModule
 {
@@ -12,13 +16,21 @@ namespace ToolModule
         }
 
         /// <summary>
-        /// Registers the home and connection-setting views under their type names, so
-        /// RequestNavigate can resolve them by those strings.
+        /// Registers the views navigated to and the dialogs under their type names, so
+        /// RequestNavigate and ShowDialog can resolve them by those strings. The device tree and the
+        /// home view model are single instances: the tool window changes the ones the views show.
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<HomeView, HomeViewModel>();
             containerRegistry.RegisterForNavigation<ConnSettingView, ConnSettingViewModel>();
+            containerRegistry.RegisterForNavigation<FirmwareUpgradeToolView, FirmwareUpgradeToolViewModel>();
+            containerRegistry.RegisterForNavigation<AMPConfigView, AMPConfigViewModel>();
+            containerRegistry.RegisterSingleton<DeviceMenuViewModel>();
+            containerRegistry.RegisterSingleton<HomeViewModel>();
+            containerRegistry.RegisterDialog<ToolWinView, ToolWinViewModel>();
+            containerRegistry.RegisterDialog<SelectUpdateDeviceView, SelectUpdateDeviceViewModel>();
+            containerRegistry.RegisterDialogWindow<ToolDialogWindow>(nameof(ToolDialogWindow));
         }
     }
 }

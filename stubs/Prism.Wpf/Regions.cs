@@ -332,7 +332,7 @@ namespace Prism.Regions
             "RegionName", typeof(string), typeof(RegionManager), new PropertyMetadata(null, OnRegionNameChanged));
 
         public static readonly DependencyProperty RegionManagerProperty = DependencyProperty.RegisterAttached(
-            "RegionManager", typeof(IRegionManager), typeof(RegionManager), new PropertyMetadata(null));
+            "RegionManager", typeof(IRegionManager), typeof(RegionManager), new PropertyMetadata(null, (d, e) => CreateRegion(d)));
 
         public static string GetRegionName(DependencyObject d) => (string)d.GetValue(RegionNameProperty);
         public static void SetRegionName(DependencyObject d, string value) => d.SetValue(RegionNameProperty, value);

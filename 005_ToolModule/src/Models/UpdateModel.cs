@@ -1,5 +1,4 @@
 using DevOperate;
-using TeltaRex.Models.System;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using TeltaRex;
-using TeltaRex.WinView.ViewModels;
 using PeltaNix.Model;
 using Prism.Mvvm;
 using System;

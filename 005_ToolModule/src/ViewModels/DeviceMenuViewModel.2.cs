@@ -3,8 +3,6 @@ using TeltaRex;
 using TeltaRex.Events;
 using TeltaRex.Helper;
 using TeltaRex.Model;
-using TeltaRex.Model.Dev;
-using TeltaRex.WinView.ViewModels;
 using PeltaNix.Model;
 using Prism.Commands;
 using Prism.Events;

@@ -23,6 +23,11 @@ namespace ToolModule.ViewModels
             timer = new System.Timers.Timer();
             timer.Interval = 3000;//单位ms
             timer.Elapsed += new System.Timers.ElapsedEventHandler(Timer_Elapsed);
+            // Reads this machine's addresses into LocationIP on every tick.
+            _IPtimer = new System.Timers.Timer();
+            _IPtimer.Interval = 3000;
+            _IPtimer.Elapsed += new System.Timers.ElapsedEventHandler(IPTimer_Elapsed);
+            _IPtimer.Start();
 
         }
 
@@ -85,6 +90,7 @@ namespace ToolModule.ViewModels
         public void SetProgessBarView(ProgressBarParam param)
         {
             IsProgressBar = param.IsShow;
+            ProgressValue = param.Value;
         }
         private bool _isloading;
         public bool IsLoading
@@ -97,6 +103,15 @@ namespace ToolModule.ViewModels
         {
             get { return _isProgressBar; }
             set { SetProperty(ref _isProgressBar, value); }
+        }
+        private int _progressValue;
+        /// <summary>
+        /// Percent done of the progress bar.
+        /// </summary>
+        public int ProgressValue
+        {
+            get { return _progressValue; }
+            set { SetProperty(ref _progressValue, value); }
         }
         private string _locationIP;
         public string LocationIP

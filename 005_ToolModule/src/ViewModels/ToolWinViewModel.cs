@@ -107,6 +107,9 @@ namespace ToolModule.ViewModels
             conn._IP = netInfo.IP;
             conn._netPort = (int)netInfo.PortNo;
             conn._locationIP = netInfo.LoactionIP;
+            // A serial link opens the port and baud rate of the connection settings.
+            conn._portName = Global.SysParam.SerialPortName;
+            conn._budeRate = Global.SysParam.SerialPorteBaudRate;
 
             var n = false;
             n = conn.OpenConn(item.DevConnInfo.connType);

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using ToolModule.ViewModels;
 using PeltaNix.Model;
 using TeltaRex;
-using TeltaRex.Models.System;
 namespace ToolModule.Views
 {
     /// <summary>
@@ -58,6 +57,7 @@ namespace ToolModule.Views
 
                     // Tcp
                     case ConnType.Tcp:
+                    case ConnType.UDP:
                     // tcp服务端模式
                     case ConnType.TcpServer:
                         {

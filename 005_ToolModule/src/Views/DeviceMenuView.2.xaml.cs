@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ToolModule.Event;
 using ToolModule.Models;
 
 namespace ToolModule.Views

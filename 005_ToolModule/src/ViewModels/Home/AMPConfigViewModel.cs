@@ -5,7 +5,6 @@ using TeltaRex;
 using TeltaRex.Events;
 using TeltaRex.Helper;
 using TeltaRex.Model;
-using TeltaRex.Model.DeviceModel;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Prism.Commands;
@@ -279,6 +278,8 @@ namespace ToolModule.ViewModels.Home
         {
             //多选
             _updateParamList.Clear();
+            // The bar counts every frame queued below, as each one's reply comes back.
+            ExecutionProgress(0);
             // Every selected item is a device GUID. GetDeviceInfoForGuid is assumed to return a
             // device; a null result makes the loop throw.
             List<string> se = TeltaRex.Events.TooLEventHelper.GetSelectItemEvent_Invoke();
@@ -301,6 +302,7 @@ namespace ToolModule.ViewModels.Home
                 imM.BarMaxValue = frames.Count + frames2.Count;
                 imM.BarValue = 0;
                 TooLEventHelper.DeviceProgressEvent_Invoke(item, imM.BarRatio);
+                _progressMax += imM.BarMaxValue;
 
                 // Set frames are queued before get frames, so the read-back reflects the imported
                 // values.

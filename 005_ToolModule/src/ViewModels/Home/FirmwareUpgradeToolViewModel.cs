@@ -222,6 +222,15 @@ namespace ToolModule.ViewModels.Home
                 // With several devices connected, only the selected keys are upgraded, and a
                 // duplicate key would throw in AddUpdateRequest.
                 List<string> keys = TooLEventHelper.GetSelectItemEvent_Invoke();
+                // With nothing picked in the tree, the devices to update are picked in a dialog.
+                if (keys.Count == 0)
+                {
+                    _dialogService.ShowDialog("SelectUpdateDeviceView", new DialogParameters(), r =>
+                    {
+                        if (r.Result == ButtonResult.OK)
+                            keys = r.Parameters.GetValue<List<string>>("UpdateDeviceList");
+                    }, "ToolDialogWindow");
+                }
                 foreach (string key in keys)
                 {
                     TeltaRex.Model.DeviceInfo _devInfo = AddUpdateRequest(key);
