@@ -1,6 +1,8 @@
 using AppHelper;
 using AppHelper.Attributes;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace DevOperate
 {
@@ -11,6 +13,11 @@ namespace DevOperate
         /// </summary>
         [ByteData(1)]
         public ArrayFloatModel[] values { get; set; }
+
+        /// <summary>
+        /// 各项按序号(0 起)为键
+        /// </summary>
+        public Dictionary<string, ArrayFloatModel> ItemsDict => (values ?? new ArrayFloatModel[0]).Select((v, i) => new { v, i }).ToDictionary(x => x.i.ToString(), x => x.v);
         /******************************************************************************/
         #region 深复制
         public object Clone()

@@ -257,9 +257,9 @@ namespace DevOperate
             {
                 _curDevRel = value;
                 // Writes the GUID backing field directly rather than the CurGUID property, so the
-                // two setters never call each other. A null value, or one without a bridge GUID,
-                // leaves CurGUID as "".
-                _curGUID =value?.TMessageBridge?.GUID?? "";
+                // two setters never call each other. A null value, or one without a GUID, leaves
+                // CurGUID as "".
+                _curGUID =value?.guid?? "";
             }
         }
         /// <summary>
@@ -454,8 +454,8 @@ namespace DevOperate
         public static Dictionary<uint,string> Err
         {
             get {
-                if (CurDevRel == null || CurDevRel.DevInfo == null||CurDevRel.DevInfo.CurDevice==null) return new Dictionary<uint, string>();
-                return CurDevRel.DevInfo.CurDevice.Err;
+                if (CurDevRel == null) return new Dictionary<uint, string>();
+                return CurDevRel.Err;
             }
         }
         public static int EqPresetCount

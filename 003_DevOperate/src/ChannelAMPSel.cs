@@ -46,39 +46,12 @@ namespace DevOperate
         }
        
         /// <summary>
-        /// Builds a new instance by assigning each listed member. Any member of reference type ends
-        /// up shared with the source.
+        /// A shallow copy: every member, including the inherited amplifier info, is copied, and
+        /// referenced objects are shared.
         /// </summary>
         public object Clone()
         {
-            return new ChannelAMPSel
-            {
-                RefImpedance = RefImpedance,
-                PowerLimit = PowerLimit,
-                SpeakerType = SpeakerType,
-                ChanGain = ChanGain,
-                ModelName = ModelName,
-                GainRange = GainRange,
-                AddRelayAndSubRelay = AddRelayAndSubRelay,
-                CurrentMeter = CurrentMeter,
-                DRng = DRng,
-                Gain = Gain,
-                Gain_Address = Gain_Address,
-                OutType = OutType,
-                PNo2AmpStr = PNo2AmpStr,
-                PowerMeter = PowerMeter,
-                Style = Style,
-                TeleControlNeed = TeleControlNeed,
-                VRng = VRng,
-                VoltMeter = VoltMeter,
-                MachineType = MachineType,
-                PhaseCompensation = PhaseCompensation,
-                VoltagelLimit = VoltagelLimit,
-                IsSendImpedanceCurve = IsSendImpedanceCurve,
-                IsReDownloadData = IsReDownloadData,
-                AmpFreqRange = AmpFreqRange,
-                AnalogOutputRange = AnalogOutputRange,
-            };
+            return MemberwiseClone();
         }
     }
 }

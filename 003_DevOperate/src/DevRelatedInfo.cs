@@ -18,6 +18,18 @@ namespace DevOperate
     public class DevRelatedInfo
     {
         /// <summary>
+        /// 本设备型号所属的设备接口(CSysMess.ProInterface 中按 proid 登记)
+        /// </summary>
+        [JsonIgnore]
+        public DevInterface CtrlInterface => CSysMess.ProInterface.TryGetValue(proid, out DevInterface itfc) ? itfc : null;
+
+        /// <summary>
+        /// 设备错误码与其说明
+        /// </summary>
+        [JsonIgnore]
+        public Dictionary<uint, string> Err { get; } = new Dictionary<uint, string>();
+
+        /// <summary>
         /// 每一台设备分配唯一的guid,然后进行逻辑关联
         /// </summary>
         public string guid;

@@ -132,6 +132,29 @@ namespace DevOperate
     /// <summary>
     /// 功放最大电压/电流的计算方式
     /// </summary>
+    /// <summary>
+    /// 功放模块型号(ModuleTable)；设备未给出数值，按首次出现的次序
+    /// </summary>
+    public enum Enum_Model
+    {
+        DA3013,
+        DA3022,
+        DA3024,
+        DA3048,
+        DA3044,
+        DA3046,
+        DA3088
+    }
+
+    /// <summary>
+    /// 模块轨道；按首次出现的次序
+    /// </summary>
+    public enum Enum_ModelModule
+    {
+        轨道A,
+        轨道B
+    }
+
     public enum Enum_MaxUIType
     {
         Normal,

@@ -16,6 +16,11 @@ namespace DevOperate
         public string DevImgPath { get; set; }
 
         public List<SubMenu> SubMenuData { get; set; }
+
+        /// <summary>
+        /// 此接口下的设备是否已连接
+        /// </summary>
+        public bool IsConnect { get; set; }
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ namespace DevOperate
         public byte bDNSFlag { get; set; }
         [ByteData(20)]
         public char[] szDomainname { get; set; }
-        public string szDomainnameText => Encoding.ASCII.GetString(szDomainname);
+        public string szDomainnameText => new string(szDomainname);
         [ByteData(22)]
         public byte[] bDNSIp { get; set; }
         [ByteData(23)]
@@ -211,6 +211,7 @@ namespace DevOperate
     {
         private byte[] _customerID;
         [ByteData(1)]
+        [ByteArray2Str("CUSTOMERID", 128)]
         [JsonIgnore]
         public byte[] CustomerID
         {

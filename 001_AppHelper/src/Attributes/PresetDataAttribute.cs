@@ -33,5 +33,14 @@ namespace AppHelper.Attributes
         }
         public string Name => this._name;
         public bool Node => this._node;
+        public string DATANAME => this._name;
+
+        /// <summary>
+        /// 是否为有名称的预设项
+        /// </summary>
+        public static bool IsPresetAttr(string name)
+        {
+            return !string.IsNullOrEmpty(name);
+        }
     }
 }

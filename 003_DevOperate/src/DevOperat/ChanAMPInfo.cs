@@ -2,6 +2,7 @@ using AppHelper.Attributes;
 using DevOperate;
 using Newtonsoft.Json;
 using System;
+using System.Linq;
 using System.Text;
 
 namespace DevOperat
@@ -102,6 +103,17 @@ namespace DevOperat
             this.Name = Encoding.Default.GetBytes(str);
 
         }
+        /// <summary>
+        /// 对讲、主席话筒、通道音量与通道输入增益(会议设备)
+        /// </summary>
+        public int nTalkbackVol { get; set; }
+
+        public int nCtrlMicVol { get; set; }
+
+        public int nChanVol { get; set; }
+
+        public int nChanInputGain { get; set; }
+
         ChanImpedanceParam[] _Impedances;
 
         [ByteData(0x07)]
@@ -111,6 +123,15 @@ namespace DevOperat
             // assigning null gives fresh data later.
             get { return _Impedances == null ? _Impedances = NewImpedanceData() : _Impedances; }
             set { _Impedances = value; }
+        }
+
+        /// <summary>
+        /// 每种负载方式(Enum_MaxUIType)一项阻抗参数
+        /// </summary>
+        private static ChanImpedanceParam[] NewImpedanceData()
+        {
+            return ((Enum_MaxUIType[])Enum.GetValues(typeof(Enum_MaxUIType)))
+                .Select(t => new ChanImpedanceParam { UType = t, ItemName = t.ToString() }).ToArray();
         }
 
         /// <summary>
