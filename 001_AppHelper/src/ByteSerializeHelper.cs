@@ -59,6 +59,10 @@ namespace AppHelper
                         }
                         for (int i = 0; i < arrayLength; i++)
                         {
+                            // A fixed-length member whose array is missing or shorter keeps
+                            // zeros in the rest of its bytes.
+                            if (arrayValue == null || i >= arrayValue.Length)
+                                break;
                             var value = arrayValue.GetValue(i);
                             // Element i goes at index + i * elementSize. objConvert must return at
                             // least elementSize bytes, or Array.Copy throws.
@@ -156,6 +160,10 @@ namespace AppHelper
                         }
                         for (int i = 0; i < arrayLength; i++)
                         {
+                            // A fixed-length member whose array is missing or shorter keeps
+                            // zeros in the rest of its bytes.
+                            if (arrayValue == null || i >= arrayValue.Length)
+                                break;
                             var value = arrayValue.GetValue(i);
                             Array.Copy(objConvert(value, info.PropertyType.GetElementType()), 0, bytes, index + i * info.PropertyType.GetElementType().GetTypeSize(), info.PropertyType.GetElementType().GetTypeSize());
                         }

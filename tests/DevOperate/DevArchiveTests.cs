@@ -1,0 +1,83 @@
+using AppHelper;
+using DevOperate;
+using Xunit;
+
+namespace Mconsole.Tests.DevOperate
+{
+    public class DevArchiveTests
+    {
+        [Theory]
+        [InlineData(Enum_Channel_Type.Src)]
+        [InlineData(Enum_Channel_Type.In)]
+        [InlineData(Enum_Channel_Type.Out)]
+        [InlineData(Enum_Channel_Type.Spk)]
+        [InlineData(Enum_Channel_Type.Final)]
+        public void GainsSetForAChannelTypeReadBackOnlyForThatType(Enum_Channel_Type type)
+        {
+            var archive = new DevArchive();
+            var gains = new ProGain[2];
+
+            archive.SetGains(type, gains);
+
+            Assert.Same(gains, archive.GetGains(type));
+            foreach (var other in new[] { Enum_Channel_Type.Src, Enum_Channel_Type.In, Enum_Channel_Type.Out, Enum_Channel_Type.Spk, Enum_Channel_Type.Final })
+                if (other != type)
+                    Assert.Null(archive.GetGains(other));
+        }
+
+        [Fact]
+        public void FiltersAndDelaysKeepTheirOwnListsAndUnmappedTypesGiveNull()
+        {
+            var archive = new DevArchive();
+            var hpfs = new ProHlpf[1];
+            var delays = new ProDelay[1];
+
+            archive.SetHpfs(Enum_Channel_Type.Spk, hpfs);
+            archive.SetDelays(Enum_Channel_Type.Src, delays);
+            archive.SetLpfs(Enum_Channel_Type.Src, new ProHlpf[1]);
+
+            Assert.Same(hpfs, archive.SpkHpfList);
+            Assert.Null(archive.Get_Lpfs(Enum_Channel_Type.Spk));
+            Assert.Same(delays, archive.GetDelays(Enum_Channel_Type.Src));
+            Assert.Null(archive.Get_Lpfs(Enum_Channel_Type.Src));
+            Assert.Null(archive.GetGains(Enum_Channel_Type.FIRHPF));
+        }
+
+        [Fact]
+        public void PresetLockStatusFollowsTheLockWordBits()
+        {
+            var status = new PresetLockStatu { LockObject = 0b010 };
+
+            Assert.False(status.IsInputLock);
+            Assert.True(status.IsOutputLock);
+            Assert.False(status.IsRouteLock);
+        }
+
+        [Fact]
+        public void CH9121FrameHasItsWireSizeAndReadsBack()
+        {
+            var frame = new CH9121_NetDataBaseModel { Cmd = 0x84, DataLen = 3 };
+
+            var bytes = ByteSerializeHelper.ObjectToByte(frame);
+            bytes[16 + 1 + 6 + 6 + 1] = 0xAB;
+            var index = 0;
+            var back = (CH9121_NetDataBaseModel)ByteSerializeHelper.BytesToObject(bytes, new CH9121_NetDataBaseModel(), ref index);
+
+            Assert.Equal(285, bytes.Length);
+            Assert.Equal(0x84, back.Cmd);
+            Assert.Equal(255, back.Data.Length);
+            Assert.Equal(0xAB, back.Data[0]);
+        }
+
+        [Fact]
+        public void PropertyCloneCopiesTheListedPropertiesIntoANewBlock()
+        {
+            var source = new Priority_Input_Param { Thrd = -20, Attack = 5, Hold = 100, Release = 300 };
+
+            var copy = (Priority_Input_Param)source.Clone();
+
+            Assert.NotSame(source, copy);
+            Assert.Equal(new[] { -20f, 5f, 100f, 300f }, new[] { copy.Thrd, copy.Attack, copy.Hold, copy.Release });
+        }
+    }
+}
