@@ -12,14 +12,14 @@ namespace DevOperate
         /// </summary>
         /// <param name="userLevel"></param>
         /// <returns></returns>
-        public static bool UserLevelVerify(Enum_UserLevel userLevel) => true;
+        public static bool UserLevelVerify(Enum_UserLevel userLevel) => UserLevelVerify(CSysMess.CfigParam.UserLevel, userLevel);
 
         /// <summary>
         /// 等级验证
         /// </summary>
         /// <param name="userLevel"></param>
         /// <returns></returns>
-        public static bool UserLevelVerify(Enum_UserLevel userLevel, Enum_UserLevel verifyLevel) => true;
+        public static bool UserLevelVerify(Enum_UserLevel userLevel, Enum_UserLevel verifyLevel) => userLevel >= verifyLevel;
 
         /// <summary>
         /// 语言变换
@@ -33,6 +33,6 @@ namespace DevOperate
         /// </summary>
         /// <param name="language"></param>
         /// <returns></returns>
-        public static string LanguageConver(string language) => null;
+        public static string LanguageConver(string language) => string.Equals(language, "cn-zh", System.StringComparison.OrdinalIgnoreCase) ? language : "en-us";
     }
 }
