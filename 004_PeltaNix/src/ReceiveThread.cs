@@ -41,6 +41,9 @@ namespace PeltaNix
             // queue adds a 2 ms pause.
             while (Enable)
             {
+                // With no device queues at all the loop would spin a core; wait as for an empty one.
+                if (DataRecievedList.IsEmpty)
+                    System.Threading.Thread.Sleep(2);
                 //帧队列遍历
                 foreach (var item in DataRecievedList)
                 {
