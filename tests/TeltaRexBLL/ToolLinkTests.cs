@@ -116,10 +116,24 @@ namespace Mconsole.Tests.TeltaRexBLL
         }
 
         [Fact]
-        public void ScanOverUdpFindsTheDevice()
+        public void ScanOverUdpThenNameRequestNamesTheDevice()
         {
             DeviceInfo dev = ScanOne(ConnType.DataReturn, _device.UdpPort);
-            Assert.Equal(_device.DevAddr, dev.BaseMode.DevAddr);
+            string name = null;
+            ManualResetEventSlim named = new ManualResetEventSlim();
+            Action<string, string, BaseMode> onName = (key, devName, bas) => { name = devName; named.Set(); };
+            Global.ReceiveBLL.AddDevice_Event += onName;
+            try
+            {
+                // The request the device tree sends for each device it adds.
+                Global.DevConn.SendFrameAdd(dev.Key, DataAnalysis.BuildFrame(dev.BaseMode, new char[24], CFunIndex.SendEgDevInf, false));
+                Assert.True(named.Wait(5000));
+            }
+            finally
+            {
+                Global.ReceiveBLL.AddDevice_Event -= onName;
+            }
+            Assert.Equal(_device.Name, name);
         }
     }
 }
