@@ -129,7 +129,7 @@ namespace AppHelper
                 long totalLength = fileInfo.Length;
                 var progress = new Progress<long>(uploaded => percentageProgress.Report((int)(uploaded * 100 / totalLength)));
                 using (var fileStream = File.OpenRead(filePath))
-                using (var progressableStreamContent = new AppHelper.Model.ProgressableStreamContent(fileStream, progress))
+                using (var progressableStreamContent = new AppHelper.Model.ProgressableStreamContent(fileStream, totalLength, progress))
                 {
                     formData.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
                     {
@@ -236,11 +236,11 @@ namespace AppHelper
         public static T PostT<T>(string url, object param)
         {
             ParamsFroData requestModel = new ParamsFroData();
-            requestModel.data = Util.ModelToJson(param);
+            requestModel.data = Encryption.Serialize(param);
             requestModel.bodyVersion = "3.0.0";
-            string jsonData = Util.ModelToJson(requestModel);
+            string jsonData = Encryption.Serialize(requestModel);
             string result = HttpHelper.Post(url, jsonData);
-            return Util.JsonToModel<T>(result);
+            return Encryption.Deserialize<T>(result);
         }
 
         public static string Get(string url)
@@ -251,7 +251,7 @@ namespace AppHelper
         public static T GetT<T>(string url)
         {
             string result = HttpHelper.Get(url);
-            return Util.JsonToModel<T>(result);
+            return Encryption.Deserialize<T>(result);
         }
         #endregion
     }

@@ -12,13 +12,14 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T CreateInstanceLibrary<T>(string LibraryName, string classPath)
         {
-            return default(T);
+            return (T)Assembly.Load(LibraryName).CreateInstance(classPath);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T CreateInstanceLibrary<T>(string LibraryName, string classPath, object[] parameters)
         {
-            return default(T);
+            Type type = Assembly.Load(LibraryName).GetType(classPath);
+            return (T)Activator.CreateInstance(type, parameters);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -26,7 +26,7 @@ namespace DevOperate
         /// </summary>
         /// <param name="language"></param>
         /// <returns></returns>
-        public static string LanguageArrayConver(string language) => null;
+        public static string LanguageArrayConver(string language) => LanguageConver(language);
 
         /// <summary>
         /// cn-zh保持不变，其它全部转为en-us
