@@ -30,6 +30,7 @@ namespace Mconsole
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
         {
             moduleCatalog.AddModule<RBACModule>();
+            moduleCatalog.AddModule<ToolModule.ToolModule>();
         }
 
         protected override void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)

@@ -170,9 +170,9 @@ namespace DeviceStandIn
             }
             if (GetToSet.TryGetValue(fun, out CFunIndex setFun))
             {
-                // Nothing set yet: the block the device starts with, all zeros (one word at least).
+                // Nothing (or an empty block) set yet: the block the device starts with, all zeros (one word at least).
                 byte[] kept;
-                if (!Kept.TryGetValue(setFun, out kept))
+                if (!Kept.TryGetValue(setFun, out kept) || kept.Length == 0)
                     kept = new byte[Math.Max(4, payload.Length)];
                 return Build(head, fun, kept);
             }
