@@ -155,6 +155,19 @@ namespace DevOperate
         轨道B
     }
 
+    /// <summary>
+    /// 扬声器处理模块(与 DevMess 的 *_Spk_List 对应)
+    /// </summary>
+    public enum Enum_SpeakerType
+    {
+        Gain,
+        Delay,
+        Hlpf,
+        PEQ,
+        Comp,
+        FIR
+    }
+
     public enum Enum_MaxUIType
     {
         Normal,

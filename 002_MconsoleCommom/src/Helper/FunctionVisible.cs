@@ -1,5 +1,4 @@
 using DevOperate;
-using DevOperate.API;
 using System;
 
 namespace Mconsole.Commom.Helper

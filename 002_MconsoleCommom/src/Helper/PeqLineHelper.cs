@@ -2,7 +2,7 @@ using System;
 using DevOperate;
 using AppHelper;
 using AppHelper.Algorithm;
-using AppHelper.Algorithm.EQAlgorithm;
+using static AppHelper.Algorithm.EQAlgorithm;
 using System.Linq;
 namespace Mconsole.Commom.Helper
 {
@@ -45,22 +45,8 @@ namespace Mconsole.Commom.Helper
             else
             {
                 hlps = new tHlpfParam[] {
-                    new tHlpfParam()
-                    {
-                        Freq_Hz= hpf.IDFrequency,//截止频率
-                        Gain_db=0,//Gain固定为0
-                        Type=(DevOperate.API.Enum_HlpfType)hpf.OrgType,//滤波器类型
-                        Order=hpf.Order,//阶数3
-                        Bypass =hpf.IDBPS == (int)DevOperate.API.Enum_BypassType.开?false:true // (true旁通，false不通)
-                    },
-                    new tHlpfParam()
-                    {
-                        Freq_Hz= lpf.IDFrequency,//截止频率
-                        Gain_db=0,//Gain固定为0
-                        Type=(DevOperate.API.Enum_HlpfType)lpf.OrgType,//滤波器类型
-                        Order=lpf.Order,//阶数3
-                        Bypass = lpf.IDBPS == (int)DevOperate.API.Enum_BypassType.开?false:true // (true旁通，false不通)
-                    }
+                    ToHlpf(hpf, HlpfPassKind.ENUM_HPF),
+                    ToHlpf(lpf, HlpfPassKind.ENUM_LPF)
                 };
             }
             if (peqs == null)
@@ -73,30 +59,30 @@ namespace Mconsole.Commom.Helper
                 {//ProPeq变换tEqParam
                     // Bypassed bands are set to 0 dB, Q 1 and 1000 Hz so they add a flat response.
                     // This changes the caller's objects.
-                    if (peqs[i].BPS == 1)
+                    if (peqs[i].Peq.Bypass == 1)
                     {//此EQ使用
-                        peqs[i].G = 0;
-                        peqs[i].Q = 1;
-                        peqs[i].F = 1000;
+                        peqs[i].Peq.Gain = 0;
+                        peqs[i].Peq.Q = 1;
+                        peqs[i].Peq.Fc = 1000;
                     }
                 }
                 peqlist = new tEqParam[] {
-                peqs[0].TrueEq,
-                peqs[1].TrueEq,
-                peqs[2].TrueEq,
-                peqs[3].TrueEq,
-                peqs[4].TrueEq,
-                peqs[5].TrueEq,
-                peqs[6].TrueEq,
-                peqs[7].TrueEq,
-                peqs[8].TrueEq,
-                peqs[9].TrueEq,
-                peqs[10].TrueEq,
-                peqs[11].TrueEq,
-                peqs[12].TrueEq,
-                peqs[13].TrueEq,
-                peqs[14].TrueEq,
-                peqs[15].TrueEq
+                ToEq(peqs[0]),
+                ToEq(peqs[1]),
+                ToEq(peqs[2]),
+                ToEq(peqs[3]),
+                ToEq(peqs[4]),
+                ToEq(peqs[5]),
+                ToEq(peqs[6]),
+                ToEq(peqs[7]),
+                ToEq(peqs[8]),
+                ToEq(peqs[9]),
+                ToEq(peqs[10]),
+                ToEq(peqs[11]),
+                ToEq(peqs[12]),
+                ToEq(peqs[13]),
+                ToEq(peqs[14]),
+                ToEq(peqs[15])
             };
             }
         }
@@ -109,22 +95,8 @@ namespace Mconsole.Commom.Helper
             else
             {
                 hlps = new tHlpfParam[] {
-                    new tHlpfParam()
-                    {
-                        Freq_Hz= hpf.IDFrequency,//截止频率
-                        Gain_db=0,//Gain固定为0
-                        Type=(DevOperate.API.Enum_HlpfType)hpf.OrgType,//滤波器类型
-                        Order=hpf.Order,//阶数3
-                        Bypass = hpf.IDBPS == (int)DevOperate.API.Enum_BypassType.开?false:true // (true旁通，false不通)
-                    },
-                    new tHlpfParam()
-                    {
-                        Freq_Hz= lpf.IDFrequency,//截止频率
-                        Gain_db=0,//Gain固定为0
-                        Type=(DevOperate.API.Enum_HlpfType)lpf.OrgType,//滤波器类型
-                        Order=lpf.Order,//阶数3
-                        Bypass = lpf.IDBPS == (int)DevOperate.API.Enum_BypassType.开?false:true // (true旁通，false不通)
-                    }
+                    ToHlpf(hpf, HlpfPassKind.ENUM_HPF),
+                    ToHlpf(lpf, HlpfPassKind.ENUM_LPF)
                 };
             }
             if (peqs == null)
@@ -136,35 +108,51 @@ namespace Mconsole.Commom.Helper
                 // allBypass sets BPS on every caller object, not only on the first 16, so the
                 // whole EQ section draws flat.
                 if (allBypass)
-                    peqs.ToList().ForEach(x => x.BPS = 1); //全旁通
+                    peqs.ToList().ForEach(x => x.Peq.Bypass = 1); //全旁通
                 for (int i = 0; i < 16; i++)
                 {//ProPeq变换tEqParam
-                    if (peqs[i].BPS == 1)
+                    if (peqs[i].Peq.Bypass == 1)
                     {//此EQ使用
-                        peqs[i].G = 0;
-                        peqs[i].Q = 1;
-                        peqs[i].F = 1000;
+                        peqs[i].Peq.Gain = 0;
+                        peqs[i].Peq.Q = 1;
+                        peqs[i].Peq.Fc = 1000;
                     }
                 }
                 peqlist = new tEqParam[] {
-                    peqs[0].TrueEq,
-                    peqs[1].TrueEq,
-                    peqs[2].TrueEq,
-                    peqs[3].TrueEq,
-                    peqs[4].TrueEq,
-                    peqs[5].TrueEq,
-                    peqs[6].TrueEq,
-                    peqs[7].TrueEq,
-                    peqs[8].TrueEq,
-                    peqs[9].TrueEq,
-                    peqs[10].TrueEq,
-                    peqs[11].TrueEq,
-                    peqs[12].TrueEq,
-                    peqs[13].TrueEq,
-                    peqs[14].TrueEq,
-                    peqs[15].TrueEq
+                    ToEq(peqs[0]),
+                    ToEq(peqs[1]),
+                    ToEq(peqs[2]),
+                    ToEq(peqs[3]),
+                    ToEq(peqs[4]),
+                    ToEq(peqs[5]),
+                    ToEq(peqs[6]),
+                    ToEq(peqs[7]),
+                    ToEq(peqs[8]),
+                    ToEq(peqs[9]),
+                    ToEq(peqs[10]),
+                    ToEq(peqs[11]),
+                    ToEq(peqs[12]),
+                    ToEq(peqs[13]),
+                    ToEq(peqs[14]),
+                    ToEq(peqs[15])
                 };
             }
+        }
+    
+        /// <summary>
+        /// A band of the device's PEQ as the EQ algorithm takes it.
+        /// </summary>
+        private static tEqParam ToEq(ProPeq peq)
+        {
+            return new tEqParam(peq.Peq.Type, peq.Peq.Fc, peq.Peq.Gain, peq.Peq.Q) { bypass = peq.Peq.Bypass == 1 };
+        }
+
+        /// <summary>
+        /// A crossover filter of the device as the EQ algorithm takes it; Type is the slope's approximation.
+        /// </summary>
+        private static tHlpfParam ToHlpf(ProHlpf hlpf, HlpfPassKind kind)
+        {
+            return new tHlpfParam(kind, hlpf.Hlpf.Fc, 0) { filterType = (HlpfApproximation)hlpf.Hlpf.Type, bypass = hlpf.Hlpf.Bypass == 1 };
         }
     }
 }
