@@ -15,7 +15,7 @@ namespace DevOperate
     /// <summary>
     /// 设备控制数据
     /// </summary>
-    public class DevMess: ICloneable
+    public partial class DevMess: ICloneable
     {
         /// <summary>
         /// These are public fields, not properties. Json.NET serializes public fields by default,

@@ -15,7 +15,7 @@ namespace DevOperate
     /// Without assignment, xh, addr and FirSample start at zero, IsLoad starts true, and reference
     /// fields start null.
     /// </summary>
-    public class DevRelatedInfo
+    public partial class DevRelatedInfo
     {
         /// <summary>
         /// 本设备型号所属的设备接口(CSysMess.ProInterface 中按 proid 登记)

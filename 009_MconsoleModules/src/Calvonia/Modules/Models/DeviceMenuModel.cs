@@ -12,7 +12,7 @@ namespace Calvonia.Modules.Models
     /// Bindable node of the device menu tree; each property setter raises change notification only
     /// when the value actually differs.
     /// </summary>
-    public class DeviceMenuModel : BindableBase
+    public partial class DeviceMenuModel : BindableBase
     {
         private DelegateCommand _deleteCommand;
 
@@ -21,12 +21,18 @@ namespace Calvonia.Modules.Models
         }
 
         /// <summary>
-        /// The delete, refresh and mute callbacks are accepted but not stored, so this overload
-        /// builds the same empty model as the parameterless one.
+        /// The delete, refresh and mute callbacks are run by the row's own commands.
         /// </summary>
         public DeviceMenuModel(Action delete, Action refresh, Action mute)
         {
+            _deleteCommand = new DelegateCommand(delete);
+            RefreshCommand = new DelegateCommand(refresh);
+            MuteCommand = new DelegateCommand(mute);
         }
+
+        public DelegateCommand DeleteCommand => _deleteCommand;
+        public DelegateCommand RefreshCommand { get; }
+        public DelegateCommand MuteCommand { get; }
 
         private string _guid;
         public string Guid
@@ -42,8 +48,8 @@ namespace Calvonia.Modules.Models
             set { SetProperty(ref _mainGain, value); }
         }
 
-        private ProDevName _name;
-        public ProDevName Name
+        private string _name;
+        public string Name
         {
             get { return _name; }
             set { SetProperty(ref _name, value); }

@@ -1,0 +1,245 @@
+using DevOperate;
+using PeltaNix;
+using PeltaNix.Model;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using Calvonia.Modules.Models;
+using TeltaRex;
+
+namespace Mconsole.Services
+{
+    /// <summary>
+    /// One device link of the menu: a 004 ConnHelper queued on the shared ConnManage.
+    /// </summary>
+    public class DevConnection
+    {
+        public ConnHelper Conn { get; set; }
+        public TcpHelper tcpClient => Conn?._connTCP;
+        public IPEndPoint udpEndPoint { get; set; }
+        public bool IsReconnected { get; set; }
+        public bool IsReScanDevice { get; set; }
+        public bool IsHeartThreadShutdown { get; set; }
+    }
+
+    public class NetworkMain
+    {
+        public Enum_DEVSTATE NetworkState { get; set; } = Enum_DEVSTATE.Search;
+    }
+
+    /// <summary>
+    /// The device menu's links and device records. Every link is a 004 ConnHelper on the one
+    /// ConnManage (TeltaRex.Global.DevConn); replies go to 006 DataProcessing.
+    /// </summary>
+    public class DevOperateRelevantMethod : IDisposable
+    {
+        public static DevOperateRelevantMethod Instance { get; set; } = new DevOperateRelevantMethod(string.Empty);
+
+        /// <summary>
+        /// Port the devices listen on (the module's network port).
+        /// </summary>
+        public static int DevicePort { get; set; } = 8234;
+
+        public string NetIP { get; }
+
+        public DevOperateRelevantMethod(string pcIp)
+        {
+            NetIP = pcIp;
+        }
+
+        public event Action<DevRelatedInfo> DataReceive_Updata;
+        public event Action<NetDev> DataReceive_UpgradeState;
+        public event Action<string, byte> DataReceive_ConnecAck;
+        public event Action<Enum_InfReadState> DataReceive_InfRead;
+
+        public ConcurrentDictionary<string, DevConnection> NetIP2MACDic { get; } = new ConcurrentDictionary<string, DevConnection>();
+        public ConcurrentDictionary<string, DevConnection> ClientConnectCollection { get; } = new ConcurrentDictionary<string, DevConnection>();
+        public ConcurrentDictionary<string, DevRelatedInfo> DevRelatedList { get; } = new ConcurrentDictionary<string, DevRelatedInfo>();
+        public ConcurrentDictionary<string, long> DeviceMACDropCount { get; } = new ConcurrentDictionary<string, long>();
+        public ConcurrentDictionary<string, string> DeviceExistCollection { get; } = new ConcurrentDictionary<string, string>();
+        public ConcurrentDictionary<string, string> ModelGuidList { get; } = new ConcurrentDictionary<string, string>();
+        public ConcurrentDictionary<string, string> SnList { get; } = new ConcurrentDictionary<string, string>();
+        public NetworkMain TcpMain { get; } = new NetworkMain();
+
+        public bool TCPIsOpened { get; private set; }
+        public bool UdpIsOpened { get; private set; }
+
+        /// <summary>
+        /// Check handed to group commands: the device is linked.
+        /// </summary>
+        public Func<DeviceMenuModel, bool> IMCheck => model => model?.IP != null && ClientConnectCollection.ContainsKey(model.IP);
+
+        /// <summary>
+        /// Starts the send/receive threads of the link for the PC address.
+        /// </summary>
+        public void StartTCP(string pcIp)
+        {
+            if (!Global.DevConn.GetThreadState())
+            {
+                Global.DevConn.StartThread();
+                Global.DevConn.AddDataReceiveProEvent(Global.ReceiveBLL.Receive);
+            }
+            TcpMain.NetworkState = Enum_DEVSTATE.Connect;
+            TCPIsOpened = true;
+        }
+
+        public void DevUdpStart()
+        {
+            UdpIsOpened = TCPIsOpened;
+        }
+
+        /// <summary>
+        /// Opens the TCP link to the device at ip, once; a second connect to a linked address is
+        /// refused (null).
+        /// </summary>
+        public Task<DevConnection> GetConnection(string ip)
+        {
+            return Task.Run(() =>
+            {
+                if (string.IsNullOrEmpty(ip) || ClientConnectCollection.ContainsKey(ip))
+                    return null;
+                ConnHelper conn = new ConnHelper(Guid.NewGuid().ToString(), Global.DevConn.ReceivedFrameList);
+                conn._IP = ip;
+                conn._netPort = DevicePort;
+                conn._locationIP = NetIP;
+                if (!conn.OpenConn(ConnType.TCP))
+                    return null;
+                DevConnection link = new DevConnection { Conn = conn, udpEndPoint = new IPEndPoint(IPAddress.Parse(ip), DevicePort) };
+                if (!ClientConnectCollection.TryAdd(ip, link))
+                {
+                    conn.CloseConn();
+                    return null;
+                }
+                NetIP2MACDic[ip] = link;
+                Global.DevConn.SendFrameListAdd(conn._key, conn);
+                Global.DevConn.SendFrameAdd(conn._key, DataAnalysis.Broadcast());
+                DevRelatedInfo rel = GetDevrelatedInfFromIp(ip);
+                if (rel != null)
+                    rel.State = Enum_DEVSTATE.Connect;
+                return link;
+            });
+        }
+
+        public SocketState GetCurConnectState(Enum_ConnectType type, string ip)
+        {
+            return ip != null && ClientConnectCollection.TryGetValue(ip, out DevConnection link) && link.Conn.GetConnStatus() ? SocketState.Open : SocketState.Closed;
+        }
+
+        public Task CloseConnection(string ip)
+        {
+            if (ip != null && ClientConnectCollection.TryRemove(ip, out DevConnection link))
+            {
+                Global.DevConn.RemoveConn(link.Conn._key);
+                link.Conn.CloseConn();
+                NetIP2MACDic.TryRemove(ip, out _);
+            }
+            DevRelatedInfo rel = GetDevrelatedInfFromIp(ip);
+            if (rel != null)
+                rel.State = Enum_DEVSTATE.Search;
+            return Task.CompletedTask;
+        }
+
+        public DevRelatedInfo GetDevrelatedInfFromIp(string ip)
+        {
+            return DevRelatedList.Values.FirstOrDefault(item => item.Ip == ip);
+        }
+
+        public DevRelatedInfo GetDevrelatedInfFromMac(string mac)
+        {
+            return mac != null && DevRelatedList.TryGetValue(mac, out DevRelatedInfo rel) ? rel : null;
+        }
+
+        public Task RemoveMac(string mac)
+        {
+            DeviceExistCollection.TryRemove(mac, out _);
+            return Task.CompletedTask;
+        }
+
+        public Task AddOrUpdateSnList(string sn, string ip)
+        {
+            if (sn != null)
+                SnList[sn] = ip;
+            return Task.CompletedTask;
+        }
+
+        public void SetDHCPImgSource(bool dhcp, DevRelatedInfo related)
+        {
+            related.netDev ??= new NetDev();
+            related.netDev.ipType = dhcp ? NetDev.IPType.AUTO : NetDev.IPType.Static;
+        }
+
+        public void RequestUpgradeState(NetDev netDev)
+        {
+            DataReceive_UpgradeState?.Invoke(netDev);
+        }
+
+        public void OpenReadTimer(string ip, int interval)
+        {
+            DataReceive_InfRead?.Invoke(Enum_InfReadState.IfReadStartTCP);
+        }
+
+        /// <summary>
+        /// Sends the set a device menu operation names (mute on/off) to the device.
+        /// </summary>
+        public void ProductTypeRelevantSetCommand(OperateParameterModel operate)
+        {
+            DevRelatedInfo rel = DevRelatedList.Values.FirstOrDefault(item => item.guid == operate.DevInfo_Guid);
+            if (rel == null) return;
+            rel.MainGain.Mute = operate.DevelopType == "MuteOpen" ? (byte)1 : (byte)0;
+            SendMainGain(rel);
+        }
+
+        /// <summary>
+        /// Sends a gain slider value (a DeviceMenuModel row) as the device's main gain.
+        /// </summary>
+        public bool GainMethod(object sender)
+        {
+            if (sender is not DeviceMenuModel model) return false;
+            GainMainMethod(model);
+            return true;
+        }
+
+        public void GainMainMethod(DeviceMenuModel model)
+        {
+            foreach (DevRelatedInfo rel in DevRelatedList.Values.Where(item => item.State == Enum_DEVSTATE.Connect))
+            {
+                if (!float.TryParse(model.MReadValue, out float gain)) continue;
+                rel.GainValue = model.MReadValue;
+                rel.MainGain.Value = gain;
+                SendMainGain(rel);
+            }
+        }
+
+        public void OpenMute(DeviceMenuModel model) => SetMute(model, true);
+        public void CloseMute(DeviceMenuModel model) => SetMute(model, false);
+        public void EnableGainPattern(DeviceMenuModel model) => model.IsSelect = true;
+        public void DisableGainPattern(DeviceMenuModel model) => model.IsSelect = false;
+        public void ProgramLockOff(DeviceMenuModel model) => model.IsLock = false;
+
+        private void SetMute(DeviceMenuModel model, bool on)
+        {
+            model.Mute = on;
+            ProductTypeRelevantSetCommand(new OperateParameterModel { DevelopType = on ? "MuteOpen" : "MuteClose", DevInfo_Guid = model.DevInfo_Guid });
+        }
+
+        /// <summary>
+        /// Queues the device's gain block (value, mute) on its link.
+        /// </summary>
+        public bool SendMainGain(DevRelatedInfo rel)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            Global.DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, rel.MainGain, CFunIndex.AMP_DEVICE_GAIN, true));
+            return true;
+        }
+
+        public void Dispose()
+        {
+            foreach (string ip in ClientConnectCollection.Keys.ToList())
+                CloseConnection(ip);
+        }
+    }
+}
