@@ -2185,7 +2185,11 @@ namespace DevOperate
         /// <summary>
         /// 虚拟输出
         /// </summary>
-        Out_Virtual
+        Out_Virtual,
+        /// <summary>
+        /// 标准音频通道
+        /// </summary>
+        AUD_STD
 
     }
     #endregion

@@ -25,6 +25,7 @@ namespace Mconsole
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterSingleton<ITheme, ThemeService>();
+            Mconsole.Services.LanguageResources.Lookup = key => Current.TryFindResource(key) as string;
         }
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)

@@ -4,21 +4,19 @@ using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Mvvm;
 using Prism.Regions;
-using AppHelper;
-using Mconsole.Modules.Navi;
-using Mconsole.Cross.Model;
-using Mconsole.Cross.Navi;
 
 namespace Mconsole.Modules
 {
-    public class MainModule
+    public class MainModule : IModule
     {
         /// <summary>
         /// Registers each panel under its navigation key so a region can create it by key. A view
         /// left out here cannot be navigated to.
         /// </summary>
-        public static void RegisterTypes(IContainerRegistry containerRegistry)
+        public void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            containerRegistry.RegisterForNavigation<DeviceMenuView>();
+            containerRegistry.RegisterForNavigation<HomeView>();
             containerRegistry.RegisterForNavigation<ALSpeakerView>(ViewKeyMannager.Key_ALSpeakerView);
             containerRegistry.RegisterForNavigation<ALCompressorView>(ViewKeyMannager.Key_ALCompressorView);
             containerRegistry.RegisterForNavigation<ALOutPutView>(ViewKeyMannager.Key_ALOutPutView);
@@ -42,7 +40,7 @@ namespace Mconsole.Modules
 
         public void OnInitialized(IContainerProvider containerProvider)
         {
-
+            containerProvider.Resolve<IRegionManager>().RegisterViewWithRegion("DeviceMenuRegion", typeof(DeviceMenuView));
         }
     }
 }

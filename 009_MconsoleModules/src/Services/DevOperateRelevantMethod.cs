@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Calvonia.Modules.Models;
-using TeltaRex;
 
 namespace Mconsole.Services
 {
@@ -18,11 +17,25 @@ namespace Mconsole.Services
     public class DevConnection
     {
         public ConnHelper Conn { get; set; }
-        public TcpHelper tcpClient => Conn?._connTCP;
+        public DevTcpClient tcpClient { get; set; }
         public IPEndPoint udpEndPoint { get; set; }
         public bool IsReconnected { get; set; }
         public bool IsReScanDevice { get; set; }
         public bool IsHeartThreadShutdown { get; set; }
+    }
+
+    /// <summary>
+    /// The device end of a TCP link.
+    /// </summary>
+    public class DevTcpClient
+    {
+        public DevTcpClient(EndPoint remote) => Client = new DevSocketInfo { RemoteEndPoint = remote };
+        public DevSocketInfo Client { get; }
+    }
+
+    public class DevSocketInfo
+    {
+        public EndPoint RemoteEndPoint { get; set; }
     }
 
     public class NetworkMain
@@ -31,8 +44,8 @@ namespace Mconsole.Services
     }
 
     /// <summary>
-    /// The device menu's links and device records. Every link is a 004 ConnHelper on the one
-    /// ConnManage (TeltaRex.Global.DevConn); replies go to 006 DataProcessing.
+    /// The device menu's links and device records. Every link is a 004 ConnHelper on its
+    /// ConnManage; replies go to a 006 DataProcessing.
     /// </summary>
     public class DevOperateRelevantMethod : IDisposable
     {
@@ -44,6 +57,10 @@ namespace Mconsole.Services
         public static int DevicePort { get; set; } = 8234;
 
         public string NetIP { get; }
+
+        public ConnManage DevConn { get; } = new ConnManage();
+
+        public TeltaRex.BLL.DataProcessing ReceiveBLL { get; } = new TeltaRex.BLL.DataProcessing();
 
         public DevOperateRelevantMethod(string pcIp)
         {
@@ -77,10 +94,10 @@ namespace Mconsole.Services
         /// </summary>
         public void StartTCP(string pcIp)
         {
-            if (!Global.DevConn.GetThreadState())
+            if (!TCPIsOpened)
             {
-                Global.DevConn.StartThread();
-                Global.DevConn.AddDataReceiveProEvent(Global.ReceiveBLL.Receive);
+                DevConn.StartThread();
+                DevConn.AddDataReceiveProEvent(ReceiveBLL.Receive);
             }
             TcpMain.NetworkState = Enum_DEVSTATE.Connect;
             TCPIsOpened = true;
@@ -99,23 +116,24 @@ namespace Mconsole.Services
         {
             return Task.Run(() =>
             {
-                if (string.IsNullOrEmpty(ip) || ClientConnectCollection.ContainsKey(ip))
+                if (!TCPIsOpened || string.IsNullOrEmpty(ip) || ClientConnectCollection.ContainsKey(ip))
                     return null;
-                ConnHelper conn = new ConnHelper(Guid.NewGuid().ToString(), Global.DevConn.ReceivedFrameList);
+                ConnHelper conn = new ConnHelper(Guid.NewGuid().ToString(), DevConn.ReceivedFrameList);
                 conn._IP = ip;
                 conn._netPort = DevicePort;
                 conn._locationIP = NetIP;
-                if (!conn.OpenConn(ConnType.TCP))
+                if (!conn.OpenConn(PeltaNix.Model.ConnType.TCP))
                     return null;
-                DevConnection link = new DevConnection { Conn = conn, udpEndPoint = new IPEndPoint(IPAddress.Parse(ip), DevicePort) };
+                IPEndPoint remote = new IPEndPoint(IPAddress.Parse(ip), DevicePort);
+                DevConnection link = new DevConnection { Conn = conn, tcpClient = new DevTcpClient(remote), udpEndPoint = remote };
                 if (!ClientConnectCollection.TryAdd(ip, link))
                 {
                     conn.CloseConn();
                     return null;
                 }
                 NetIP2MACDic[ip] = link;
-                Global.DevConn.SendFrameListAdd(conn._key, conn);
-                Global.DevConn.SendFrameAdd(conn._key, DataAnalysis.Broadcast());
+                DevConn.SendFrameListAdd(conn._key, conn);
+                DevConn.SendFrameAdd(conn._key, DataAnalysis.Broadcast());
                 DevRelatedInfo rel = GetDevrelatedInfFromIp(ip);
                 if (rel != null)
                     rel.State = Enum_DEVSTATE.Connect;
@@ -132,7 +150,7 @@ namespace Mconsole.Services
         {
             if (ip != null && ClientConnectCollection.TryRemove(ip, out DevConnection link))
             {
-                Global.DevConn.RemoveConn(link.Conn._key);
+                DevConn.RemoveConn(link.Conn._key);
                 link.Conn.CloseConn();
                 NetIP2MACDic.TryRemove(ip, out _);
             }
@@ -232,7 +250,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            Global.DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, rel.MainGain, CFunIndex.AMP_DEVICE_GAIN, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, rel.MainGain, CFunIndex.AMP_DEVICE_GAIN, true));
             return true;
         }
 
@@ -240,6 +258,9 @@ namespace Mconsole.Services
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())
                 CloseConnection(ip);
+            if (TCPIsOpened)
+                DevConn.CloseThread();
+            TCPIsOpened = UdpIsOpened = false;
         }
     }
 }

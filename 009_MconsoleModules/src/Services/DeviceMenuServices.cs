@@ -162,6 +162,14 @@ namespace Mconsole.Services
         public static void Error(string message, Exception ex) => AppHelper.LogHelper.Info.AddLogStr($"{message} {ex}");
     }
 
+    /// <summary>
+    /// Text of a language resource key; the program sets the lookup into its resources.
+    /// </summary>
+    public static class LanguageResources
+    {
+        public static Func<string, string> Lookup { get; set; }
+    }
+
     public static class NotifyService
     {
         public static event Action<bool, string> Notified;
@@ -263,13 +271,23 @@ namespace Mconsole.Services
         public string GetMES() => $"{IP} {MAC} locked";
     }
 
+    public static class DeviceLockExtensions
+    {
+        extension(DevOperate.DeviceLock)
+        {
+            /// <summary>
+            /// The console's record of locked devices.
+            /// </summary>
+            public static DeviceLockRegistry GetInstance() => DeviceLockRegistry.Instance;
+        }
+    }
+
     /// <summary>
     /// Devices locked by their lock set, by IP and by MAC.
     /// </summary>
-    public class DeviceLock
+    public class DeviceLockRegistry
     {
-        private static readonly DeviceLock _instance = new DeviceLock();
-        public static DeviceLock GetInstance() => _instance;
+        public static DeviceLockRegistry Instance { get; } = new DeviceLockRegistry();
 
         public ConcurrentDictionary<string, DevLockInfo> Locks { get; } = new ConcurrentDictionary<string, DevLockInfo>();
 
@@ -492,7 +510,7 @@ namespace Mconsole.Services
         {
             DevRelatedInfo rel = DevOperateRelevantMethod.Instance.DevRelatedList.Values.FirstOrDefault(item => item.ModelGuid == modelGuid);
             if (rel?.Ip != null && DevOperateRelevantMethod.Instance.ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link))
-                TeltaRex.Global.DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.Broadcast());
+                DevOperateRelevantMethod.Instance.DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.Broadcast());
             return Task.CompletedTask;
         }
 
@@ -564,7 +582,7 @@ namespace Mconsole.Services
         {
             _scan = new ScanNetDevice();
             _scan.GetNetDeviceParaEvents += found;
-            _scan.Scan(PeltaNix.Model.ConnType.TCP);
+            _scan.Scan(PeltaNix.Model.ConnType.Tcp);
         }
 
         public void Stop()
@@ -581,6 +599,25 @@ namespace Mconsole.Services
     {
         public Enum_DataState DataState { get; set; } = Enum_DataState.Success;
         public Enum_DEVSTATE DeviceWorkState { get; set; } = Enum_DEVSTATE.Search;
+    }
+
+    public static class MenuCollectionExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (T item in items.ToList())
+                action(item);
+        }
+
+        /// <summary>
+        /// The parts joined with dots (an address prefix).
+        /// </summary>
+        public static string Combine(this IEnumerable<string> parts) => string.Join(".", parts);
+    }
+
+    public class ProjectInfo
+    {
+        public string PrjInfo_Guid { get; set; } = Guid.NewGuid().ToString();
     }
 
     public static class NetDevMenuExtensions

@@ -2,6 +2,7 @@ using Calvonia.Modules.Models;
 using DevOperate;
 using Mconsole.Services;
 using Prism.Commands;
+using Mconsole.Commom.MVVM;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
@@ -47,7 +48,7 @@ public partial class DeviceMenuViewModel
         LocationActionCommand = new DelegateCommand<DeviceMenuModel>(Navigate);
         DeleteDeviceCommand = new DelegateCommand(DeleteDeviceALL_Click);
         SettingCommand = new DelegateCommand(() => _dialogService.ShowDialog("VirtualDeviecView", new DialogParameters(), null));
-        RefreshALLCommand = new DelegateCommand(StartDeviceProcessor);
+        RefreshALLCommand = new DelegateCommand(AddNetDevice_Click);
         GroupCommand = new DelegateCommand(ExecuteGroupCommand);
         GainCommand = new DelegateCommand<object>(ExecuteGainCommand);
         FunctionCommand = new DelegateCommand<DeviceMenuModel>(ExecuteFunctionCommand);
@@ -61,6 +62,10 @@ public partial class DeviceMenuViewModel
     public DelegateCommand<DeviceMenuModel> FunctionCommand { get; }
 
     public DevOperateRelevantMethod DevOperateRelevantMethod { get; set; }
+    /// <summary>
+    /// Run after a group command has gone to its devices.
+    /// </summary>
+    private Action success;
     public bool IsConnectDevice { get; set; }
     public string ReScanDevice_NetIPAddr { get; set; }
     public DevRelatedInfo TargetDev { get; set; }
@@ -122,7 +127,7 @@ public partial class DeviceMenuViewModel
 
     private string GetResourceString(string key)
     {
-        return System.Windows.Application.Current?.TryFindResource(key) as string ?? key;
+        return LanguageResources.Lookup?.Invoke(key) ?? key;
     }
 
     private T GetResource<T>(string key) where T : class

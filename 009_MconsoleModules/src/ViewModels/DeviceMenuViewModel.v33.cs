@@ -2,7 +2,6 @@ using DevOperate;
 using Mconsole.Commom;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.MVVM;
-using Mconsole.Modules.Models;
 using Calvonia.Modules.Models;
 using Mconsole.RBAC;
 using Prism;
@@ -502,6 +501,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
             // 清除波动期记录
             DevOperateRelevantMethod.DeviceMACDropCount.TryRemove(netDev.MAC, out _);
         }
+        await HandleNewDevice(netDev, mac);
     }
 
     private void HandleExistingDevice(NetDev netDev, DevRelatedInfo related)
@@ -555,7 +555,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         DevRelatedInfo rel = DevOperateRelevantMethod.Instance.GetDevrelatedInfFromMac(mac);
         if (rel is null)
         {
-            rel = new DevRelatedInfo();
+            rel = new DevRelatedInfo { netDev = netDev, ip = netDev.IP };
             NeedAddDetails.TryAdd(rel.MAC, rel);
             AddDevice(rel);
 
@@ -626,6 +626,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
                     HomeVariableExtensions.SetCurrentHome(() => this, false, deviceModel.HomePageGuid);
                     AddAppLog(GetResourceString("Log_Device_ShutDown_All"), hasTimeStamp: true, guid: HomePageGuid);
                     AddAppLogWithoutSource(string.Format(GetResourceString("Log_Device_ShutDownDevice_Delete"), deviceModel.DevInfo_Name, deviceModel.IP), guid: sourceGuid, PrjInfo_Guid_Value: SelectHome.Guid);
+                    HandleSingleConnectDelete(new() { deviceModel.DevRelated });
                 });
                 HomeVariableExtensions.RestoreCurrentHome(() => this, sourceModel);
             }

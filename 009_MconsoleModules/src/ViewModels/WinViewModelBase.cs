@@ -1,5 +1,4 @@
 using DevOperate;
-using Mconsole.Commom.Language;
 using Mconsole.Commom.MVVM;
 using Prism.Commands;
 using Prism.Services.Dialogs;

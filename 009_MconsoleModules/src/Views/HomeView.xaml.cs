@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Mconsole.Controls.Crl;
 using Mconsole.Modules.Fun;
-using Mconsole.Modules.Models.Home;
+using Calvonia.Modules.Models.Home;
 namespace Mconsole.Modules.Views
 {
     /// <summary>

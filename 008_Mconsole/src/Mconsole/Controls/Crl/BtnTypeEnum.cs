@@ -29,5 +29,6 @@ namespace Mconsole.Controls.Crl
     Speaker,
     PEQB,
     DEQ,
+    TrapezoidLeft,
   }
 }

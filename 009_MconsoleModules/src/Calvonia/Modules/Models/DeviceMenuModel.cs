@@ -84,7 +84,7 @@ namespace Calvonia.Modules.Models
         /// <summary>
         /// The Language attribute marks Title as a text that follows the active language.
         /// </summary>
-        [Commom.Attributes.Language]
+        [Mconsole.Commom.Attributes.Language]
         public string Title
         {
             get { return _title; }

@@ -1,12 +1,12 @@
-using Calvonia.Commom.MVVM;
-using Calvonia.Modules.Views;
+using Mconsole.Commom.MVVM;
+using Mconsole.Modules.Views;
 
 namespace Calvonia.Modules.Models
 {
     /// <summary>
     /// Identifies one device on the home screen; only DeviceName notifies bindings.
     /// </summary>
-    public class HomeModel : ViewModelBase
+    public partial class HomeModel : ViewModelBase
     {
         private string _deviceName;
 

@@ -1,5 +1,6 @@
 using DevOperate;
 using Calvonia.Controls.Crl;
+using Mconsole.Controls.Crl;
 using Prism.Commands;
 using Prism.Mvvm;
 using System;
