@@ -15,7 +15,7 @@ namespace DevOperate
     /// <summary>
     /// 设备控制数据
     /// </summary>
-    public class DevMess: ICloneable
+    public partial class DevMess: ICloneable
     {
         /// <summary>
         /// These are public fields, not properties. Json.NET serializes public fields by default,
@@ -2185,7 +2185,11 @@ namespace DevOperate
         /// <summary>
         /// 虚拟输出
         /// </summary>
-        Out_Virtual
+        Out_Virtual,
+        /// <summary>
+        /// 标准音频通道
+        /// </summary>
+        AUD_STD
 
     }
     #endregion

@@ -2,15 +2,16 @@ using DevOperate;
 using Mconsole.Commom;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.MVVM;
-using Mconsole.Commom.Thread;
-using Mconsole.Modules.Models;
+using Calvonia.Modules.Models;
 using Mconsole.RBAC;
-using Mconsole.Services;
 using Prism;
 using Prism.Commands;
 using Prism.Common;
 using Prism.Ioc;
 using Prism.Regions;
+using Mconsole.Modules.MVVM;
+using Mconsole.Modules.Views.Wins;
+using Mconsole.Services;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Concurrent;
@@ -20,16 +21,11 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
-using Mconsole.RBAC.MVVM;
-using Mconsole.RBAC.ViewModels;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Timer = System.Timers.Timer;
 using System.Threading;
-using DevOperate.Library;
-using Mconsole.RBAC.Views;
 using System.Diagnostics;
-using Microsoft.Xaml.Behaviors.Core;
 
 namespace Mconsole.Modules.ViewModels;
 
@@ -505,6 +501,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
             // 清除波动期记录
             DevOperateRelevantMethod.DeviceMACDropCount.TryRemove(netDev.MAC, out _);
         }
+        await HandleNewDevice(netDev, mac);
     }
 
     private void HandleExistingDevice(NetDev netDev, DevRelatedInfo related)
@@ -558,7 +555,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         DevRelatedInfo rel = DevOperateRelevantMethod.Instance.GetDevrelatedInfFromMac(mac);
         if (rel is null)
         {
-            rel = new DevRelatedInfo();
+            rel = new DevRelatedInfo { netDev = netDev, ip = netDev.IP };
             NeedAddDetails.TryAdd(rel.MAC, rel);
             AddDevice(rel);
 
@@ -629,6 +626,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
                     HomeVariableExtensions.SetCurrentHome(() => this, false, deviceModel.HomePageGuid);
                     AddAppLog(GetResourceString("Log_Device_ShutDown_All"), hasTimeStamp: true, guid: HomePageGuid);
                     AddAppLogWithoutSource(string.Format(GetResourceString("Log_Device_ShutDownDevice_Delete"), deviceModel.DevInfo_Name, deviceModel.IP), guid: sourceGuid, PrjInfo_Guid_Value: SelectHome.Guid);
+                    HandleSingleConnectDelete(new() { deviceModel.DevRelated });
                 });
                 HomeVariableExtensions.RestoreCurrentHome(() => this, sourceModel);
             }
