@@ -23,6 +23,17 @@ namespace AppHelper
         /// </summary>
         public static byte[] ObjectToByte(object data, byte[] bytes = null)
         {
+            // A bare array of scalars (e.g. a char[24] name) is its elements one after another;
+            // its own properties (SyncRoot is the array itself) are no members to write.
+            if (data is Array scalars && !IsNestedType(data.GetType().GetElementType()))
+            {
+                var elementType = data.GetType().GetElementType();
+                var size = elementType.GetTypeSize();
+                bytes ??= new byte[scalars.Length * size];
+                for (int i = 0; i < scalars.Length; i++)
+                    Array.Copy(objConvert(scalars.GetValue(i), elementType), 0, bytes, i * size, size);
+                return bytes;
+            }
             //反射获取字段属性
             var infos = GetByteProperties(data.GetType());
             var filedinfos = data.GetType().GetFields().ToList();
@@ -490,6 +501,8 @@ namespace AppHelper
         /// </summary>
         public static int GetObjectToBytesLength(object data, int length = 0)
         {
+            if (data is Array scalars && !IsNestedType(data.GetType().GetElementType()))
+                return scalars.Length * data.GetType().GetElementType().GetTypeSize();
             var infos = GetByteProperties(data.GetType());
             var filedinfos = data.GetType().GetFields().ToList();
             return infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) +

@@ -51,5 +51,17 @@ namespace Mconsole.Tests.AppHelper
             Assert.Equal(103, back.Dev[3].Code);
             Assert.Equal(1, back.Dev[3].Online);
         }
+
+        [Fact]
+        public void ABareScalarArrayIsItsElements()
+        {
+            var name = new char[24];
+            "DSP".CopyTo(0, name, 0, 3);
+
+            Assert.Equal(24, ByteSerializeHelper.GetObjectToBytesLength(name));
+            var bytes = ByteSerializeHelper.ObjectToByte(name);
+            Assert.Equal(24, bytes.Length);
+            Assert.Equal((byte)'S', bytes[1]);
+        }
     }
 }

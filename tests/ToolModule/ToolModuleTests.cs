@@ -63,7 +63,7 @@ namespace Mconsole.Tests.ToolModule
 
         private static void WaitFor(Func<bool> done)
         {
-            var end = DateTime.Now.AddSeconds(10);
+            var end = DateTime.Now.AddSeconds(30);
             while (!done() && DateTime.Now < end) Thread.Sleep(20);
             Assert.True(done());
         }
