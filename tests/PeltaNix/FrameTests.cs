@@ -50,5 +50,23 @@ namespace Mconsole.Tests.PeltaNix
             frame[17] ^= 0x40;
             Assert.False(serial.IsFrameIntegrity(frame, 1));
         }
+
+        [Fact]
+        public void AmpLimitRecordsAreRestoredOneByOne()
+        {
+            AMP_V_I_P_Upper first = new AMP_V_I_P_Upper { Workmode = 1, OutMode = 2, Power_Upper = 100f };
+            AMP_V_I_P_Upper second = new AMP_V_I_P_Upper { Workmode = 3, OutMode = 4, Power_Upper = 250f };
+            byte[] payload = new byte[40];
+            global::AppHelper.ByteSerializeHelper.ObjectToByte(first).CopyTo(payload, 0);
+            global::AppHelper.ByteSerializeHelper.ObjectToByte(second).CopyTo(payload, 20);
+            DataFrame reply = DataAnalysis.BuildFrame(new BaseMode(), payload, CFunIndex.FUN_DEV_MODE_LIST);
+
+            var records = new System.Collections.Generic.List<AMP_V_I_P_Upper>();
+            DataAnalysis.RestoreAMP_V_I_P(records, reply.Data, 0, false);
+
+            Assert.Equal(2, records.Count);
+            Assert.Equal(4, records[1].OutMode);
+            Assert.Equal(250f, records[1].Power_Upper);
+        }
     }
 }

@@ -365,7 +365,10 @@ public class DataAnalysis
             //计算当前解析数据的偏移量
             Array.Copy(frame, 16 + isNetIndex + i * 20, fram1, 0, fram1.Length);
             AMP_V_I_P_Upper s = new AMP_V_I_P_Upper();
-            obj.Add((T)AppHelper.ObjSerialize.RawDeserialize(fram1, s));
+            // The record is a class laid out by its [ByteData] members, so it is read by the byte
+            // serializer (Marshal only lays out structs).
+            int index = 0;
+            obj.Add((T)AppHelper.ByteSerializeHelper.BytesToObject(fram1, s, ref index));
         }
     }
     #endregion
