@@ -2,6 +2,8 @@ using System.Windows;
 using DevOperate;
 using Mconsole.Commom.Helper;
 using Mconsole.Commom.Models;
+using System.Collections.Generic;
+using Mconsole.Commom.DAL;
 using Mconsole.Themes.Interface;
 using Prism.Ioc;
 
@@ -61,6 +63,9 @@ namespace Mconsole.Common
         /// </summary>
         public static void LanguageFileCheck()
         {
+            // Only the languages the program ships are kept: cn-zh stays, any other becomes en-us.
+            LanguageSetting language = SettingControl.DefauleParam.LanguageSetting;
+            language.IsoLanguage = AppCfgHelper.LanguageConver(language.IsoLanguage);
         }
 
         /// <summary>
@@ -79,8 +84,7 @@ namespace Mconsole.Common
         }
 
         /// <summary>
-        /// Hands the stored theme's resource (its parameter names the assembly and the path) to the
-        /// program's theme service and applies it.
+        /// Applies the stored theme, whose resource CustomerResouceLoad registered under its code.
         /// </summary>
         private static void ApplyTheme(Themes_DB theme, ThemeParameter_DB par)
         {
@@ -88,9 +92,7 @@ namespace Mconsole.Common
             {
                 return;
             }
-            ITheme themeService = ContainerLocator.Container.Resolve<ITheme>();
-            themeService.RegisterTheme(theme.theme_code, par.names_pace, par.val);
-            themeService.ApplyTheme(theme.theme_code);
+            ContainerLocator.Container.Resolve<ITheme>().ApplyTheme(theme.theme_code);
         }
 
         /// <summary>
@@ -98,6 +100,19 @@ namespace Mconsole.Common
         /// </summary>
         public static void CustomerResouceLoad()
         {
+            // Each stored theme's resource dictionary is handed to the theme service by its code.
+            if (ContainerLocator.Container == null)
+            {
+                return;
+            }
+            ITheme themeService = ContainerLocator.Container.Resolve<ITheme>();
+            foreach (ThemeParameter_DB par in new ThemeParameterDAL().GetData() ?? new List<ThemeParameter_DB>())
+            {
+                if (!string.IsNullOrEmpty(par.val))
+                {
+                    themeService.RegisterTheme(par.theme_code, par.names_pace, par.val);
+                }
+            }
         }
 
         public static void ThemeFileCheck()
