@@ -25,11 +25,13 @@ namespace Mconsole
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterSingleton<ITheme, ThemeService>();
+            Mconsole.Services.LanguageResources.Lookup = key => Current.TryFindResource(key) as string;
         }
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
         {
             moduleCatalog.AddModule<RBACModule>();
+            moduleCatalog.AddModule<ToolModule.ToolModule>();
         }
 
         protected override void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)
