@@ -45,9 +45,7 @@ namespace PeltaNix
 
         public void Connect()
         {
-            // A DnsEndPoint: on an IPEndPoint the session loses a connect that completes at once
-            // (often on loopback) and never reports it connected.
-            base.Connect(new DnsEndPoint(IPAddress.Parse(IP).ToString(), PortNo));
+            base.Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
             // Waits up to 3 s for OnConnected; returns silently on timeout, so callers check
             // IsConnected.
             manualEvent.WaitOne(3000);

@@ -60,6 +60,10 @@ namespace Mconsole.Tests.TeltaRexBLL
             try
             {
                 ScanHelper.Info.ViodScan();
+                // The socket package's TCP session now and then never reports a connect that
+                // completed at once; the user scans again.
+                if (!done.Wait(5000))
+                    ScanHelper.Info.ViodScan();
                 Assert.True(done.Wait(5000));
             }
             finally

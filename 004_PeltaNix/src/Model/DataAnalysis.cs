@@ -321,16 +321,6 @@ public class DataAnalysis
             Array.Copy(arrayGroup, 0, resutl, 0, allLen);
             return resutl;
         }
-        else if (anything is Array && ((Array)anything).GetType().GetElementType().IsPrimitive)
-        {
-            // A bare array (e.g. the 24-char factory name) goes out element after element; a char
-            // takes one byte, as in the byte serializer.
-            if (anything is char[])
-                return Array.ConvertAll((char[])anything, c => (byte)c);
-            byte[] res = new byte[Buffer.ByteLength((Array)anything)];
-            Buffer.BlockCopy((Array)anything, 0, res, 0, res.Length);
-            return res;
-        }
         else if (anything is System.Collections.IList && !(anything is Array))
         {
             // A list block (e.g. the AMP mode list) goes out element after element.
