@@ -9,6 +9,11 @@ namespace DevOperate
     /// </summary>
     public class ProBypass : ProBase, ICloneable, IAudioData<Bypass>
     {
+        /// <summary>
+        /// Lower-cased keyword of the block.
+        /// </summary>
+        public const string Keyword = "bypass";
+
         private Bypass _bypass = new Bypass();
 
         [ByteData(3)]

@@ -13,7 +13,7 @@ using Prism.Unity;
 
 namespace Mconsole
 {
-    public partial class App : PrismApplication
+    public partial class App : Mconsole.Modules.App
     {
         protected override Window CreateShell()
         {

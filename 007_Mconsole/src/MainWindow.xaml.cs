@@ -3,7 +3,7 @@ using Mconsole.Common;
 
 namespace Mconsole
 {
-    public partial class MainWindow : Window
+    public partial class MainWindow : Mconsole.Modules.MainWindow
     {
         public MainWindow()
         {

@@ -13,10 +13,24 @@ namespace Mconsole.Modules.ViewModels
     /// </summary>
     public class FunctionViewModelBase : RegionViewModelBase, IDisposable, ILanguage
     {
+        /// <summary>
+        /// The panel works on the device selected when it is created; a channel picked there is
+        /// handed to DevSelectChannelEvent.
+        /// </summary>
+        public FunctionViewModelBase()
+        {
+            mess = CSysMess.CurMess;
+            devRelatedInfo = CSysMess.CurDevRel;
+            if (mess?.Events != null)
+                mess.Events.SelectChannelEvent += SelectChannelEvent;
+            CloseCommand = new DelegateCommand(CloseClick);
+            MaxCommand = new DelegateCommand(MaxClick);
+            SelectChannelCommand = new DelegateCommand<string>(ViewToChannelSelect);
+        }
+
         private DevMess mess;
         /// <summary>
-        /// Read-only from outside; the backing field is private and never assigned here, so it
-        /// stays null unless set through this class.
+        /// The device the panel was created for.
         /// </summary>
         public DevMess CurMess
         {
@@ -27,7 +41,7 @@ namespace Mconsole.Modules.ViewModels
         }
         private DevRelatedInfo devRelatedInfo;
         /// <summary>
-        /// Read-only like CurMess; stays null unless assigned inside this class.
+        /// Read-only like CurMess.
         /// </summary>
         public DevRelatedInfo CurDevRel { get { return devRelatedInfo; } }
         /// <summary>
@@ -152,12 +166,12 @@ namespace Mconsole.Modules.ViewModels
 
         public virtual void CloseClick()
         {
-
+            Close_Event?.Invoke();
         }
 
         public virtual void MaxClick()
         {
-
+            Max_Event?.Invoke();
         }
 
         #region 窗口按钮事件的命令回调注册

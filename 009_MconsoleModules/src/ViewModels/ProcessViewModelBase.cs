@@ -1,40 +1,17 @@
 using DevOperate;
-using DevOperate.MessageDefine;
-using DevOperate.TargetSelect;
-using Mconsole.Commom;
-using Mconsole.Commom.Author;
-using Mconsole.Commom.Communication;
+using Mconsole.Commom.Helper;
 using Mconsole.Commom.MVVM;
 using Mconsole.Modules.Framework;
-using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Mvvm;
 using System;
-using System.Threading;
-using Mconsole.Controls.Misc;
-using Mconsole.Controls.Const;
-using Prism.Events;
-using Mconsole.Controls.Events;
-using Mconsole.Commom.Manager;
-using Mconsole.Modules.Manager;
-using System.Windows;
-using Mconsole.Modules.View;
-using Mconsole.Modules.Framework.Manager;
-using Mconsole.Controls.MConsole;
-using Mconsole.Modules.Models;
-using Mconsole.Modules.Core.Device;
-using Mconsole.Modules.Models.Device;
 using System.Windows.Media;
-using Mconsole.Modules.Core;
-using Mconsole.Modules.ViewModels.Handler;
-using Prism.Regions;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
     /// 所有子类处理逻辑的公共基类
     /// </summary>
-    public class ProcessViewModelBase :ViewModelBase, IDisposable
+    public partial class ProcessViewModelBase :ViewModelBase, IDisposable
     {
         #region 基本参数
         /// <summary>
@@ -57,29 +34,24 @@ namespace Mconsole.Modules.ViewModels
         Geometry _path;
         public Geometry Path { get { return _path; } set { _path = value; } }
         /// <summary>
-        /// Resolves the current device each time it is read, with no cache. If the helper does not
-        /// return a DlDevice, the as-cast gives null and the property throws.
+        /// Resolves the current device each time it is read, with no cache.
         /// </summary>
         public DevMess CurMess
         {
             get
             {
-                IDevice device = EngineHelper.CreateHelper(StoreConfig.CurrentFile);
-                DlDevice dlDevice = device as DlDevice;
-                var _curmess = dlDevice.defmess;
+                var _curmess = CSysMess.CurMess;
                 return _curmess;
             }
         }
         /// <summary>
-        /// Resolves the device per read in the same way as CurMess, and also needs a DlDevice.
+        /// Resolves the device per read in the same way as CurMess.
         /// </summary>
         public DevRelatedInfo CurDevRel
         {
             get
             {
-                IDevice device = EngineHelper.CreateHelper(StoreConfig.CurrentFile);
-                DlDevice dlDevice = device as DlDevice;
-                var _curdevrel = dlDevice.relatedinfo;
+                var _curdevrel = CSysMess.CurDevRel;
                 return _curdevrel;
             }
         }
@@ -189,9 +161,7 @@ namespace Mconsole.Modules.ViewModels
 
         void GetLockState()
         {
-            // Throws if no lock flag exists for this SpeakerType and Channel. SpeakerType and
-            // Channel must be set before any preset event fires.
-            Lock = WorkModeHelper.Instance.SpeakerPresetLockFlag[SpeakerType][Channel];
+            Lock = PresetLockHelper.GetSpeakerLockState(CurMess, Channel, ChannelType, SpeakerType);
         }
         #endregion
         #region 公共命令

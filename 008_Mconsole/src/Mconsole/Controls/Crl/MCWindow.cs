@@ -7,5 +7,9 @@ namespace Mconsole.Controls.Crl
     /// </summary>
     public class MCWindow : Window
     {
+        /// <summary>
+        /// Key of the device the window shows.
+        /// </summary>
+        public string key { get; set; }
     }
 }

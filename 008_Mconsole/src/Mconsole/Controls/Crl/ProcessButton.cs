@@ -1,4 +1,5 @@
 using System.Windows;
+using DevOperate;
 using System.Windows.Controls;
 
 namespace Mconsole.Controls.Crl
@@ -14,6 +15,21 @@ namespace Mconsole.Controls.Crl
         /// Channel path of the tile.
         /// </summary>
         protected string _channel;
+        /// <summary>
+        /// Channel type of the tile.
+        /// </summary>
+        protected Enum_Channel_Type _devtype;
+
+        public ProcessButton()
+        {
+        }
+
+        public ProcessButton(string code, string channel, Enum_Channel_Type type)
+        {
+            Title = code;
+            _channel = channel;
+            _devtype = type;
+        }
 
         public string Title
         {

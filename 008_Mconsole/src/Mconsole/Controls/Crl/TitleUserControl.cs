@@ -1,4 +1,5 @@
 using System;
+using DevOperate;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -27,6 +28,18 @@ namespace Mconsole.Controls.Crl
         /// Key of the device the panel shows.
         /// </summary>
         protected string key;
+        /// <summary>
+        /// Channel type the panel edits.
+        /// </summary>
+        protected Enum_Channel_Type type;
+
+        /// <summary>
+        /// The shell window; its key names the device shown.
+        /// </summary>
+        protected MCWindow mWindow
+        {
+            get { return Application.Current?.MainWindow as MCWindow; }
+        }
 
         static TitleUserControl()
         {
@@ -40,6 +53,19 @@ namespace Mconsole.Controls.Crl
         public TitleUserControl(Action closeAction)
         {
             this.closeAction = closeAction;
+        }
+
+        public TitleUserControl(Action closeAction, Enum_Channel_Type type)
+        {
+            this.closeAction = closeAction;
+            this.type = type;
+        }
+
+        public TitleUserControl(string key, Enum_Channel_Type type, Brush titlebrush)
+        {
+            this.key = key;
+            this.type = type;
+            Titlebrush = titlebrush;
         }
 
         public string Title

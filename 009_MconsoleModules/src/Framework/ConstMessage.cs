@@ -1,0 +1,10 @@
+namespace Mconsole.Modules.Framework
+{
+    public static class ConstMessage
+    {
+        /// <summary>
+        /// A tile asks for its panel.
+        /// </summary>
+        public const string MsgViewPop = "MsgViewPop";
+    }
+}
