@@ -32,6 +32,7 @@ namespace Mconsole
         {
             moduleCatalog.AddModule<RBACModule>();
             moduleCatalog.AddModule<ToolModule.ToolModule>();
+            moduleCatalog.AddModule<Mconsole.Modules.MainModule>();
         }
 
         protected override void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)

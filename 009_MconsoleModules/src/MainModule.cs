@@ -2,7 +2,6 @@ using Interfaces.DeviceRelated;
 using Mconsole.Modules.Views;
 using Prism.Ioc;
 using Prism.Modularity;
-using Prism.Mvvm;
 using Prism.Regions;
 
 namespace Mconsole.Modules
@@ -15,8 +14,9 @@ namespace Mconsole.Modules
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
-            containerRegistry.RegisterForNavigation<DeviceMenuView>();
-            containerRegistry.RegisterForNavigation<HomeView>();
+            // DeviceMenuView is placed in its region by type (OnInitialized); the name
+            // "DeviceMenuView" stays the tool module's, which its tool window navigates to.
+            containerRegistry.RegisterForNavigation<HomeView>("HomeView");
             containerRegistry.RegisterForNavigation<ALSpeakerView>(ViewKeyMannager.Key_ALSpeakerView);
             containerRegistry.RegisterForNavigation<ALCompressorView>(ViewKeyMannager.Key_ALCompressorView);
             containerRegistry.RegisterForNavigation<ALOutPutView>(ViewKeyMannager.Key_ALOutPutView);

@@ -1,4 +1,3 @@
-using AppHelper.Code;
 using DevOperate;
 using Prism.Common;
 using Prism.Regions;
@@ -7,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Mconsole.Controls.Crl;
-using DevOperate.Command;
 using System.Windows.Input;
 using AppHelper;
 

@@ -1,4 +1,3 @@
-using AppHelper.Code;
 using DevOperate;
 using Prism.Common;
 using Prism.Regions;
@@ -7,9 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Mconsole.Controls.Crl;
-using DevOperate.Command;
 using System.Windows.Input;
-using Mconsole.Modules.Model;
 using AppHelper;
 
 namespace Mconsole.Modules.Views
@@ -51,7 +48,7 @@ namespace Mconsole.Modules.Views
         /// </summary>
         private void MCRadioButton_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var rb = sender as McRadioButton;
+            var rb = sender as MCRadioButton;
             // IsChecked and Checked are tracked separately. Both are brought to true, and then
             // SetBtnState redraws from them.
             if (rb.IsChecked == false && rb.Checked == false)
@@ -73,7 +70,7 @@ namespace Mconsole.Modules.Views
         /// </summary>
         private void MCRadioButton_Click(object sender, RoutedEventArgs e)
         {
-            var rb = sender as McRadioButton;
+            var rb = sender as MCRadioButton;
             if (rb.IsChecked == false && rb.Checked == false)
             {
                 rb.IsChecked = true;

@@ -5,7 +5,6 @@ using AppHelper;
 using System.Windows;
 using DevOperate;
 using Prism.Ioc;
-using Mconsole.Modules.Model;
 using Mconsole.Controls.Crl;
 
 namespace Mconsole.Modules.Views

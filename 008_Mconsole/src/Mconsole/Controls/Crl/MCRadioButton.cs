@@ -37,5 +37,18 @@ namespace Mconsole.Controls.Crl
         public CornerRadius CornerRadius { get => (CornerRadius)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
 
         public bool SelectShowBorderThickness { get => (bool)this.GetValue(SelectShowBorderThicknessProperty); set => this.SetValue(SelectShowBorderThicknessProperty, value); }
+
+        /// <summary>
+        /// Latched state the button keeps apart from IsChecked.
+        /// </summary>
+        public new bool Checked { get; set; }
+
+        /// <summary>
+        /// Shows the latched state.
+        /// </summary>
+        public void SetBtnState()
+        {
+            if (Checked) IsChecked = true;
+        }
     }
 }
