@@ -123,6 +123,14 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public virtual event Action<IDialogResult> RequestClose;
 
+        /// <summary>
+        /// Derived dialogs close through this: an event can be raised only by the class that declares it.
+        /// </summary>
+        protected void RaiseRequestClose(IDialogResult result)
+        {
+            RequestClose?.Invoke(result);
+        }
+
         public virtual bool CanCloseDialog()
         {
             return true;
