@@ -35,6 +35,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterSingleton<IUnit, DevOperate.Mx_43B_Model>();
             containerRegistry.RegisterSingleton<IDeviceQuery, DevOperate.DeviceQuery>();
             containerRegistry.RegisterSingleton<StyleManger>();
+            AdminRegistrations.Register(containerRegistry);
 
         }
 

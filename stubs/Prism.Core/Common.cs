@@ -10,6 +10,7 @@ namespace Prism.Common
     {
         void Add(string key, object value);
         bool ContainsKey(string key);
+        bool Remove(string key);
         int Count { get; }
         IEnumerable<string> Keys { get; }
         T GetValue<T>(string key);
@@ -45,6 +46,7 @@ namespace Prism.Common
 
         public void Add(string key, object value) => _entries.Add(new KeyValuePair<string, object>(key, value));
         public bool ContainsKey(string key) => _entries.Any(e => e.Key == key);
+        public bool Remove(string key) => _entries.RemoveAll(e => e.Key == key) > 0;
 
         public T GetValue<T>(string key)
         {

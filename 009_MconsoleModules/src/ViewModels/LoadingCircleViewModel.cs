@@ -1,7 +1,4 @@
-using Mconsole.Commom.Contants;
-using Mconsole.Commom.EventAggregators;
 using Mconsole.Commom.Resource.Lang;
-using Mconsole.Commom.Utils;
 using Prism.Events;
 using Prism.Regions;
 using Prism.Services.Dialogs;
@@ -35,7 +32,7 @@ namespace Mconsole.Modules.ViewModels
             this.Title = ResourceManager.GetSysResource("关闭中", CurrentLanguage.ResoureceKey, "OperaterResource");
             // Waits half a second off the UI thread after disabling the buttons and showing the
             // closing title, then asks the host to close.
-            Task.Run(() => { Task.Delay(500).Wait(); }).ContinueWith(c => { RequestClose?.Invoke(); });
+            Task.Run(() => { Task.Delay(500).Wait(); }).ContinueWith(c => { RaiseRequestClose(new DialogResult()); });
         }
     }
 }

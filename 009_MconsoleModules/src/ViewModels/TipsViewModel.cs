@@ -6,7 +6,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Timers;
-using Mconsole.Commom.Language;
 
 
 namespace Mconsole.Modules.ViewModels
@@ -17,7 +16,7 @@ namespace Mconsole.Modules.ViewModels
     /// </summary>
     public class TipsViewModel : ViewModelBase, IDialogAware
     {
-        private TipsViewModel()
+        public TipsViewModel()
         {
             _clickCommand = new DelegateCommand<string>(Click);
         }

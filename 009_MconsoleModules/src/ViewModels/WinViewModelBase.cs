@@ -45,6 +45,22 @@ namespace Mconsole.Modules.ViewModels
             get { return _isMask; }
             set { _isMask = value; RaisePropertyChanged(); }
         }
+        private bool _okBtnEnable = true;
+
+        public bool OKBtnEnable
+        {
+            get { return _okBtnEnable; }
+            set { _okBtnEnable = value; RaisePropertyChanged(); }
+        }
+
+        private bool _cancelBtnEnable = true;
+
+        public bool CancelBtnEnable
+        {
+            get { return _cancelBtnEnable; }
+            set { _cancelBtnEnable = value; RaisePropertyChanged(); }
+        }
+
         private bool _isBusy;
 
         public bool IsBusy
@@ -170,6 +186,21 @@ namespace Mconsole.Modules.ViewModels
         }
 
         #endregion
+
+        /// <summary>
+        /// Runs a dialog action; a failure is shown in Message instead of leaving the dialog.
+        /// </summary>
+        protected void Execute(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                Message = ex.Message;
+            }
+        }
 
         public virtual void Dispose()
         {

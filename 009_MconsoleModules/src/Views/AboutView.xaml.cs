@@ -18,5 +18,9 @@ namespace Mconsole.Modules.Views
             // The size handler is attached after InitializeComponent.
             this.SizeChanged += new SizeChangedEventHandler(this.OnSizeChanged);
         } 
+
+        private void OnSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+        }
     }
 }

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Mconsole.Controls.Crl;
-using Mconsole.RBAC.Apis;
-using DevOperate.MCDataCore;
 using AppHelper;
 
 namespace Mconsole.Modules.Views

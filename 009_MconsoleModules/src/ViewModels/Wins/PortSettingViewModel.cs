@@ -61,21 +61,30 @@ namespace Mconsole.Modules.ViewModels.Wins
                 byte channelType = (byte)value;
                 DialogResult dr = new DialogResult(ButtonResult.OK);
                 dr.Parameters.Add("MsgStr", MessageCommonClass.getInstance().GetMessage(DevMsg.Set_Success));
-                RequestClose(dr);
+                RaiseRequestClose(dr);
             });
         }
 
+        /// <summary>
+        /// Lists the baud rates of both ports and preselects the positions the caller passes under
+        /// "RS232"/"RS485" (the form OK returns).
+        /// </summary>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
-
+            Baud232List = new ObservableCollection<ComboxItemStr>(BaudRates.Select(b => new ComboxItemStr { ProName = b, Value = b }));
+            Baud485List = new ObservableCollection<ComboxItemStr>(BaudRates.Select(b => new ComboxItemStr { ProName = b, Value = b }));
+            SelectValue232 = Baud232List[parameters.ContainsKey("RS232") ? parameters.GetValue<int>("RS232") : 0].Value;
+            SelectValue485 = Baud485List[parameters.ContainsKey("RS485") ? parameters.GetValue<int>("RS485") : 0].Value;
         }
+
+        private static readonly string[] BaudRates = { "9600", "19200", "38400", "57600", "115200" };
 
         public override void OKClick(IDialogParameters dp)
         {
             // First throws when the selection does not match any list item, including when nothing
             // is selected, so both values must be set before OK.
-            int rs232Idx = Baud232List.IndexOf(Baud232List.First(d => d.Text == _selectValue232));
-            int rs485Idx = Baud485List.IndexOf(Baud485List.First(d => d.Text == _selectValu4e85));
+            int rs232Idx = Baud232List.IndexOf(Baud232List.First(d => d.Value == _selectValue232));
+            int rs485Idx = Baud485List.IndexOf(Baud485List.First(d => d.Value == _selectValu4e85));
             // Replaces existing keys, because Add would fail on a duplicate; with no caller
             // parameters, a new set is created.
             if (dp != null)
@@ -98,7 +107,7 @@ namespace Mconsole.Modules.ViewModels.Wins
             // The port choice goes back nested under "PortSetings"; readers must use that exact
             // key.
             dr.Parameters.Add("PortSetings", dp);
-            RequestClose(dr);
+            RaiseRequestClose(dr);
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace Calvonia.Modules.ViewModels
 {
-    using Calvonia.Commom.MVVM;
+    using Mconsole.Commom.MVVM;
     using Prism.Mvvm;
     using Prism.Services.Dialogs;
     using AppHelper;
@@ -21,7 +21,7 @@ namespace Calvonia.Modules.ViewModels
         /// Captures the dispatcher of the thread that builds this view model, so SetValueMethod can
         /// marshal updates onto it from a worker thread.
         /// </summary>
-        private ProgressBarViewModel()
+        public ProgressBarViewModel()
         {
             this.currentDispatcher = Dispatcher.CurrentDispatcher;
         }
@@ -69,14 +69,14 @@ namespace Calvonia.Modules.ViewModels
 
         public bool CanCloseDialog()
         {
-            AppLog.Instance.LogInfoAsync("CanCloseDialog");
+            LogHelper.Info.AddLogStr("CanCloseDialog");
             // Always allows closing; CloseNone is not consulted here.
             return true;
         }
 
         public void OnDialogClosed()
         {
-            AppLog.Instance.LogInfoAsync("OnDialogClosed");
+            LogHelper.Info.AddLogStr("OnDialogClosed");
         }
 
         public void OnDialogOpened(IDialogParameters parameters)

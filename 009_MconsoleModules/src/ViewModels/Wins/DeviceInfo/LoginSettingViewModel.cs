@@ -1,8 +1,6 @@
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.Controls.EventClass;
 using Mconsole.Modules.Models.Win;
-using Mconsole.RBAC;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;

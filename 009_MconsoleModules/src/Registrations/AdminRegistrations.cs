@@ -1,0 +1,34 @@
+using Mconsole.Commom.Resource.Lang;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.ViewModels.Wins;
+using Mconsole.Modules.Views;
+using Mconsole.Modules.Views.Wins;
+using Mconsole.Modules.Views.Wins.Tempale;
+using Mconsole.Services;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>
+    /// Device administration, meeting devices and group control (J15-J19, J22, J25-J27): dialogs
+    /// under the names their callers pass, dialog windows, navigation views.
+    /// </summary>
+    internal static class AdminRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            ResourceManager.Lookup = (key, language, resourceName) => LanguageResources.Lookup?.Invoke(key);
+
+            containerRegistry.RegisterDialogWindow<DialogWindow>();
+            containerRegistry.RegisterDialogWindow<DialogWindow>(nameof(DialogWindow));
+            containerRegistry.RegisterDialogWindow<LoadingCircleWindow>(nameof(LoadingCircleWindow));
+            containerRegistry.RegisterDialogWindow<SizeDialogWindow>(nameof(SizeDialogWindow));
+
+            containerRegistry.RegisterDialog<TipsView, TipsViewModel>(nameof(TipsView));
+            containerRegistry.RegisterDialog<AboutView, AboutViewModel>(nameof(AboutView));
+            containerRegistry.RegisterDialog<ToolView, ToolViewModel>(nameof(ToolView));
+            containerRegistry.RegisterDialog<VolumeActionLogView, VolumeActionLogViewModel>(nameof(VolumeActionLogView));
+            containerRegistry.RegisterDialog<ProgressBarView, Calvonia.Modules.ViewModels.ProgressBarViewModel>(nameof(ProgressBarView));
+        }
+    }
+}
