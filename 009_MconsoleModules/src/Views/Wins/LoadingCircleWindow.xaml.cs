@@ -24,9 +24,11 @@ namespace Mconsole.Modules.Views.Wins
         public IDialogResult Result { get; set; }
         protected override void OnSourceInitialized(EventArgs e)
         {
+            base.OnSourceInitialized(e);
         }
         protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
         }
     }
 }

@@ -28,10 +28,12 @@ namespace Mconsole.Modules.Views.Wins.Tempale
         public IDialogResult Result { get; set; }
         protected override void OnSourceInitialized(EventArgs e)
         {
+            base.OnSourceInitialized(e);
         }
 
         protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
         }
     }
 }
