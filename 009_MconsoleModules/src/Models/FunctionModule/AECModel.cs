@@ -1,10 +1,4 @@
 using DevOperate;
-using Mconsole.Commom.Communication;
-using Mconsole.Commom.Helper;
-using Mconsole.Commom.Model;
-using Newtonsoft.Json;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace Mconsole.Modules.Models.FunctionModule
 {

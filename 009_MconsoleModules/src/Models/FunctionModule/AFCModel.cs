@@ -1,10 +1,5 @@
 using DevOperate;
-using Mconsole.Commom.Communication;
-using Mconsole.Commom.Helper;
-using Mconsole.Commom.Model;
-using Newtonsoft.Json;
 using System;
-using System.Windows;
 
 namespace Mconsole.Modules.Models.FunctionModule
 {
