@@ -112,9 +112,8 @@ namespace DeviceStandIn
                 {
                     pending.Write(buf, 0, n);
                     byte[] data = pending.ToArray();
-                    // Wait for the whole frame: 4 + head + 4 + 4 * count + 4 bytes at least.
-                    if (data.Length >= 16 && BitConverter.ToUInt32(data, 0) == Marker
-                        && data.Length < 20 + 4 * (long)Math.Min(BitConverter.ToUInt32(data, 12), 1024u))
+                    // Wait for the whole frame: 4 + head + 4 + 4 * count + 4 bytes at least (head 8 or 12).
+                    if (data.Length >= 16 && BitConverter.ToUInt32(data, 0) == Marker && !Whole(data))
                         continue;
                     pending.SetLength(0);
                     byte[] reply = Answer(data);
@@ -124,6 +123,14 @@ namespace DeviceStandIn
             }
             catch (Exception) { }
             client.Close();
+        }
+
+        static bool Whole(byte[] data)
+        {
+            foreach (int head in new[] { 8, 12 })
+                if (data.Length >= 8 + head && data.Length >= 12 + head + 4 * (long)Math.Min(BitConverter.ToUInt32(data, 4 + head), 1024u))
+                    return true;
+            return false;
         }
 
         void UdpLoop(UdpClient udp, Func<byte[], byte[]> answer)

@@ -1,6 +1,7 @@
 using AppHelper;
 using DevOperate;
 using Mconsole.Commom;
+using Mconsole.Services;
 using Prism.Commands;
 using Prism.Mvvm;
 using System.Collections;
@@ -35,6 +36,12 @@ namespace Mconsole.Modules.ViewModels.AL
         }
         public ALMainGainViewModel()
         {
+            GainValue = CurMess.MainGain;
+            _sliderStack = new Stack();
+            _sliderTime = new System.Timers.Timer(100);
+            _sliderTime.Elapsed += SliderTiemMethod;
+            if (GainValue?.Gain != null)
+                GainValue.Gain.TextChangedEvent += Gain_TextChangedEvent;
         }
         private DelegateCommand<object> _ValueChangedCommand;
         public DelegateCommand<object> ValueChangedCommand
@@ -65,10 +72,9 @@ namespace Mconsole.Modules.ViewModels.AL
         /// <param name="sender"></param>
         public void ExecuteCommandName(object sender)
         {
-            Plugin.WriteOp("GainValue value-changed");
-            this.Dispatcher(() =>
-            {
-            });
+            LogHelper.Info.AddLogStr("GainValue value-changed");
+            _sliderStack.Push(GainValue);
+            _sliderTime.Start();
         }
 
         #region 增益值改变
@@ -78,10 +84,17 @@ namespace Mconsole.Modules.ViewModels.AL
         /// <param name="obj"></param>
         private void Gain_ChangedEvent(string obj)
         {
-
+            DevRelatedInfo rel = CurDevRel;
+            if (rel == null || GainValue?.Gain == null) return;
+            rel.MainGain.Value = GainValue.Gain.Value;
+            rel.MainGain.Mute = GainValue.Gain.Mute;
+            DevOperateRelevantMethod.Instance.SendMainGain(rel);
         }
         private void Gain_TextChangedEvent(string obj)
         {
+            if (!float.TryParse(obj, out float value)) return;
+            GainValue.Gain.Value = value;
+            Gain_ChangedEvent(obj);
         }
         #endregion
         /// <summary>
@@ -94,6 +107,7 @@ namespace Mconsole.Modules.ViewModels.AL
             // Pop takes the newest queued value, and it throws if the stack is already empty when
             // the timer fires.
             ProGain value = (ProGain)_sliderStack.Pop();
+            Gain_ChangedEvent(value.Gain.Value.ToString());
           
             // The timer stops once the stack has no more values, so it only runs while slider
             // values are waiting.

@@ -2,7 +2,6 @@ using AppHelper;
 using DevOperate;
 using Mconsole.Commom;
 using Mconsole.Commom.MVVM;
-using Mconsole.Commom.Utils;
 using Mconsole.Controls;
 using Prism.Events;
 using Prism.Mvvm;
