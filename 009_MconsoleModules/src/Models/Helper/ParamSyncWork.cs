@@ -18,7 +18,7 @@ using System.Windows.Threading;
 using System.Windows.Controls;
 using Prism.Regions;
 using System.Collections;
-using System.Web.UI;
+//X
 
 namespace Mconsole.Modules.Models.Helper
 {
