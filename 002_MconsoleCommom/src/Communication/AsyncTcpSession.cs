@@ -1,11 +1,7 @@
 using System;
 using SuperSocket.ClientEngine;
-using Mconsole.Commom.ConstString;
 using System.Threading;
-using Mconsole.Commom.PublicClass;
-using Mconsole.Commom.DevInfo;
 using DevOperate;
-using Mconsole.Commom.Messenger;
 
 namespace Mconsole.Commom.Communication
 {

@@ -245,6 +245,19 @@ namespace Mconsole.Commom.Communication
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ReadCompleted(IAsyncResult iResult)
         {
+            var arrBuff = (byte[])iResult.AsyncState;
+            try
+            {
+                m_oFile.EndRead(iResult);
+                _inputQueue.Enqueue(arrBuff);
+                var next = new byte[m_nInputReportLength];
+                m_oFile.BeginRead(next, 0, next.Length, ReadCompleted, next);
+            }
+            catch (IOException)
+            {
+                HandleDeviceRemoved();
+                Dispose();
+            }
         }
 
         /// <summary>
@@ -295,6 +308,7 @@ namespace Mconsole.Commom.Communication
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void HandleDeviceRemoved()
         {
+            OnDeviceRemoved?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -6,6 +6,10 @@ namespace Mconsole.Commom.Communication
     /// custom exception class for HIDDevice
     public partial class HIDDeviceException : ApplicationException
     {
+        public HIDDeviceException(string strMessage) : base(strMessage)
+        {
+        }
+
         /// <summary>
         ///  generates an HIDDeviceException using a custom errrostring and
         ///  the windows errorcode (retVal of GetLastError)

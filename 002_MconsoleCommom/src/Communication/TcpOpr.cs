@@ -3,10 +3,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using DevOperate;
-using Mconsole.Commom.ConstString;
-using Mconsole.Commom.DevInfo;
-using Mconsole.Commom.FileOpr;
-using Mconsole.Commom.PublicClass;
 
 namespace Mconsole.Commom.Communication
 {

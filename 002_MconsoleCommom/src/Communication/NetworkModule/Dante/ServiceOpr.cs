@@ -1,4 +1,3 @@
-using Mconsole.Commom.Diagnotics;
 using System;
 using System.Diagnostics;
 using System.IO;
