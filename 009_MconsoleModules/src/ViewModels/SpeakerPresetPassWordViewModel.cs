@@ -1,5 +1,3 @@
-using Mconsole.Commom.Messager;
-using Mconsole.Controls.Message;
 using Mconsole.Modules.Models;
 using Prism.Services.Dialogs;
 

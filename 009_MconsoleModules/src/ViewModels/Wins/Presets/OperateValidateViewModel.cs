@@ -1,5 +1,4 @@
 using Mconsole.Commom;
-using Mconsole.Controls.EventClass;
 using Mconsole.RBAC;
 using Prism.Events;
 using Prism.Mvvm;
