@@ -1,3 +1,4 @@
+using Mconsole.Commom.Messager;
 using Mconsole.Modules.Models;
 using Prism.Services.Dialogs;
 
@@ -35,6 +36,21 @@ namespace Mconsole.Modules.ViewModels
             {
                 SetProperty(ref _tips, value);
             }
+        }
+
+        private bool _isOKEnabled;
+        public bool IsOKEnabled
+        {
+            get { return _isOKEnabled; }
+            set { SetProperty(ref _isOKEnabled, value); }
+        }
+
+        /// <summary>
+        /// OK is enabled only while the typed password matches.
+        /// </summary>
+        private void SetButtonDisplayNameAndIsEnabled(bool isEnabled)
+        {
+            IsOKEnabled = isEnabled;
         }
 
         private string _spkPassword;

@@ -1,4 +1,3 @@
-using Mconsole.Modules.SpeakerData;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;

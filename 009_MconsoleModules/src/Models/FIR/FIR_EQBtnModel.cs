@@ -1,4 +1,3 @@
-using Mconsole.Modules.ViewModels.FIR;
 using System.Collections.ObjectModel;
 
 namespace Mconsole.Modules.Models.FIR

@@ -77,14 +77,11 @@ namespace Mconsole.Modules.Models.FIR
             get { return _mag; }
             set  { _mag = value;RaisePropertyChanged(); }
         }
-        /// <summary>
-        /// Phase always reads 0 and discards writes, so bindings to it never change and never raise
-        /// a notification.
-        /// </summary>
+        private float _phase;
         public float Phase
         {
-            get { return 0; }
-            set { }
+            get { return _phase; }
+            set { _phase = value; RaisePropertyChanged(); }
         }
         /// <summary>
         /// GainMin/GainMax, QMin/QMax and MinFrequency/MaxFrequency are stored as given; nothing
