@@ -303,7 +303,7 @@ namespace Mconsole.Modules.ViewModels
                     {"name",Name},
                     {"Index",_index }
                 }));
-            RequestClose?.Invoke();
+            RaiseRequestClose(new DialogResult(ButtonResult.OK));
         }
         private Func<string, bool> _validateNameFunc;
         public override void OnDialogOpened(IDialogParameters parameters)

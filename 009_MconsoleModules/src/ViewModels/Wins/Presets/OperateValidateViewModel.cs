@@ -51,7 +51,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Presets
             if (vr.IsSuccess)
             {
                 dr.Parameters.Add("MsgStr", MessageCommonClass.getInstance().GetMessage(DevMsg.Success));
-                RequestClose(dr);
+                RaiseRequestClose(dr);
             }
             else
             {
