@@ -18,7 +18,7 @@ using System.Windows.Threading;
 using System.Windows.Controls;
 using Prism.Regions;
 using System.Collections;
-//X
+using System.Web.UI;
 
 namespace Mconsole.Modules.Models.Helper
 {
