@@ -2,10 +2,17 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Mconsole.Commom.Contants;
+using Mconsole.Commom.EventAggregators;
+using Mconsole.Commom.Resource.Lang;
+using Mconsole.Commom.Utils;
 using Mconsole.Modules.Models.Win;
+using Mconsole.RBAC.entitys;
+using Mconsole.RBAC.utils;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
+using ResourceManager = Mconsole.Commom.Resource.Lang.ResourceManager;
 
 namespace Mconsole.Modules.ViewModels
 {

@@ -1,5 +1,10 @@
 using Mconsole.Commom.MVVM;
 using DevOperate;
+using Mconsole.Controls.CustomEventArgs;
+using Mconsole.Controls.MsgBox.Dialogs;
+using Mconsole.Controls.MsgBox.Helper;
+using Mconsole.RBAC.Permission;
+using Mconsole.Commom.Notify;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Regions;

@@ -1,4 +1,5 @@
 using Mconsole.Commom;
+using Mconsole.Controls.EventClass;
 using Mconsole.RBAC;
 using Prism.Events;
 using Prism.Mvvm;
