@@ -1,10 +1,6 @@
 using DevOperate;
-using DevOperate.MessageSend;
 using Mconsole.Commom;
-using Mconsole.Commom.EQ;
 using Mconsole.Commom.Models;
-using Mconsole.Commom.Mvvm;
-using Mconsole.Commom.Tool;
 using Mconsole.Modules.Models;
 using Mconsole.Modules.Models.EQ;
 using Mconsole.Modules.Models.FunctionModule;

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using Mconsole.Views;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Timers;
 using DevOperate;
-using DevOperate.MessageSend;
 using Mconsole.Commom;
-using Mconsole.Commom.Mvvm;
-using Mconsole.Commom.Tool;
 using Mconsole.Modules.Models;
 using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Modules.Views;

@@ -1,7 +1,5 @@
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.Commom.Enums;
-using Mconsole.Modules.Services;
 using Mconsole.Modules.ViewModels.FunctionModule;
 using Prism.Commands;
 using Prism.Events;

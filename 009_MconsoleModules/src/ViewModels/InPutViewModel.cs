@@ -1,7 +1,6 @@
 using DevOperate;
 using Mconsole.Commom.MVVM;
 using Mconsole.Modules.Models.FunctionModule;
-using OperateAPI.Dante;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;
@@ -9,9 +8,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Timers;
-using JilShareDll;
-using Language.Control.Resource;
-using Mconsole.Controls.ControlsTemplate;
 
 namespace Mconsole.Modules.ViewModels {
     public partial class InPutViewModel : FunctionViewModelBase {

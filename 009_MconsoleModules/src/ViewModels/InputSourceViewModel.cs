@@ -1,6 +1,5 @@
 using DevOperate;
 using Mconsole.Commom.MVVM;
-using Mconsole.Controls.ControlsTemplate;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;
 using Prism.Events;

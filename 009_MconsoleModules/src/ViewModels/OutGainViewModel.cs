@@ -1,6 +1,4 @@
 using DevOperate;
-using Mconsole.Commom.Enums;
-using Mconsole.Modules.Services;
 using Mconsole.Modules.ViewModels.FunctionModule;
 using Prism.Commands;
 using System;

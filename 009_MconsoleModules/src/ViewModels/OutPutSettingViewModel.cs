@@ -1,5 +1,4 @@
 using DevOperate;
-using DevOperate.MessageCommand;
 using Mconsole.Commom;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;

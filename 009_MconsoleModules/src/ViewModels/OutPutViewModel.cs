@@ -1,9 +1,6 @@
 using DevOperate;
-using Lib.Net;
-using Lib.Net.DeviceEvent;
 using Mconsole.Commom;
 using Mconsole.Commom.MVVM;
-using Mconsole.Controls.ControlsTemplate;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;
 using Prism.Events;
@@ -14,13 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Mconsole.Commom.Models;
-using Language.Control.Resource;
 using Prism.Ioc;
-using Lib.Tool;
-using Mconsole.Commom.Filter;
-using Mconsole.Commom.View;
-using Mconsole.Controls.View;
-using Mconsole.Controls.ControlsModel;
 
 namespace Mconsole.Modules.ViewModels {
     /// <summary>

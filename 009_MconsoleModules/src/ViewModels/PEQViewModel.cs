@@ -1,7 +1,6 @@
 using AppHelper;
 using AppHelper.Algorithm;
 using DevOperate;
-using Mconsole.Modules.Events;
 using Mconsole.Modules.Models.EQ;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;

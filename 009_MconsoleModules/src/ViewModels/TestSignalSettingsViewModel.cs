@@ -1,6 +1,4 @@
-using Mconsole.Commom.Language;
 using Mconsole.Commom.MVVM;
-using Mconsole.Instruments;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;
 using Prism.Ioc;
@@ -10,10 +8,7 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.Timers;
 using DevOperate;
-using Mconsole.Core.Models;
 using Mconsole.Commom.Models;
-using Mconsole.Statics;
-using Mconsole.Instruments.Utils;
 
 namespace Mconsole.Modules.ViewModels
 {

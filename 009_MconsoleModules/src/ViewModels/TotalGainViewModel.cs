@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Prism.Commands;
 using Mconsole.Commom.MVVM;
-using Mconsole.Commom.Ent;
 using DevOperate;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
-using Mconsole.Commom.Selector;
 using Mconsole.Modules.Models.FunctionModule;
 
 namespace Mconsole.Modules.ViewModels

@@ -2,7 +2,6 @@ using System;
 using DevOperate;
 using Mconsole.Modules.Views.Control;
 using System.Windows.Media;
-using DevOperate.MCDataCore;
 using Mconsole.Controls.Crl;
 
 namespace Mconsole.Modules.Views

@@ -3,7 +3,6 @@ using DevOperate;
 using System.Windows.Input;
 using String = AppHelper.UIText;
 using Mconsole.Controls.Crl;
-using DevOperate.MCDataCore;
 
 namespace Mconsole.Modules.Views
 {

@@ -1,11 +1,6 @@
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.Commom.Convert;
-using Mconsole.CoreService.Service;
-using Mconsole.MainViewToolControl;
-using Mconsole.Modules.ViewModels.Control;
 using Mconsole.RBAC;
-using Prism.Navigation.Regions;
 using Prism.Services.Dialogs;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using Mconsole.Controls.Crl;
 using Mconsole.Modules.Fun;
-using Mconsole.Modules.Models.Desk;
 using Mconsole.Modules.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

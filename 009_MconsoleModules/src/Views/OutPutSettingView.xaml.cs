@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using System.Windows.Media;
 using DevOperate;
-using DevOperate.MCDataCore;
 using Mconsole.Controls.Crl;
 
 namespace Mconsole.Modules.Views

@@ -1,12 +1,6 @@
-using Mconsole.Commom.Entites;
-using Mconsole.Commom.Helpers;
-using Mconsole.Commom.Properties;
 using Mconsole.Commom.Services;
 using Mconsole.Controls.Crl;
-using Mconsole.Controls.Models;
-using Mconsole.Modules.Helpers;
 using Mconsole.Modules.Models.EQ;
-using Mconsole.Modules.Models.Filters;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.Views.Control;
 using Mconsole.Modules.Views.Wins;

@@ -1,5 +1,4 @@
 using Mconsole.Modules.Fun;
-using Mconsole.Modules.Models.Desk;
 using Mconsole.Modules.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -8,7 +8,7 @@ namespace Mconsole.Modules.Models.FunctionModule
     /// Shared base for the function models: name, channel, enabled flag and work mode. Every setter
     /// uses SetProperty, which raises PropertyChanged only when the new value differs.
     /// </summary>
-    public class FunctionModelBase : BindableBase
+    public partial class FunctionModelBase : BindableBase
     {
         private string _proname;
 

@@ -1,5 +1,4 @@
 using DevOperate;
-using DevOperate.JAASystem;
 using Mconsole.Commom;
 using Mconsole.Commom.Models;
 using Mconsole.RBAC.Models;

@@ -1,8 +1,6 @@
 using DevOperate;
-using DevOperate.JAASystem;
 using Mconsole.Commom;
 using Mconsole.Commom.Models;
-using Mconsole.Commom.Models.Skin;
 using Mconsole.RBAC.Models;
 using Prism.Mvvm;
 

@@ -1,7 +1,6 @@
 using DevOperate;
 using Mconsole.Controls.Crl;
 using Mconsole.Modules.Models.EQ;
-using Mconsole.Modules.Models.Event;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

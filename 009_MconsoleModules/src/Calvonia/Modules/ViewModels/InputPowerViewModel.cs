@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using AppHelper;
 using DevOperate;
-using Calvonia.Modules.Commons;
 using Calvonia.Modules.Models.FunctionModule;
 using Prism.Commands;
 using Prism.Mvvm;

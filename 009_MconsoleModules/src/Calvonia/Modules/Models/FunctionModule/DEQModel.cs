@@ -1,11 +1,9 @@
 using DevOperate;
-using Calvonia.Modules.Common;
-using Calvonia.Modules.Graph;
-using Calvonia.Modules.Models.EQ;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
-using static Calvonia.Modules.Models.EQ.EQChartModel;
+using Mconsole.Modules.Models.EQ;
+using Mconsole.Modules.Models.FunctionModule;
 
 namespace Calvonia.Modules.Models.FunctionModule
 {
