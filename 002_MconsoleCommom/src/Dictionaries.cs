@@ -12,5 +12,13 @@ namespace Mconsole.Commom
         public static DevMess curDevMess = new DevMess();
 
         public static Dictionary<string, DevRelatedInfo> curDevRelatedInfo = new Dictionary<string, DevRelatedInfo>();
+
+        /// <summary>
+        /// Linked channel groups of the device (group name, its channels) and the gain limits per
+        /// channel, read by the gain strips.
+        /// </summary>
+        public static Dictionary<string, List<string>> curGroupAPChannel = new Dictionary<string, List<string>>();
+
+        public static Dictionary<string, ProGainLimit> curProGainLimit = new Dictionary<string, ProGainLimit>();
     }
 }

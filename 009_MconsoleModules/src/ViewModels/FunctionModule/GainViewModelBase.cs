@@ -1,4 +1,6 @@
+using Calvonia.Modules.Models.FunctionModule;
 using DevOperate;
+using Mconsole.Commom;
 using Mconsole.Commom.MVVM;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;
@@ -95,12 +97,12 @@ namespace Mconsole.Modules.ViewModels.FunctionModule
                     LinkGroupName = Dictionaries.curGroupAPChannel.Keys.First(x => Dictionaries.curGroupAPChannel[x] == item);
                 }
             }
-            // Without a stored limit entry the previous limits are kept, and the Value reads throw
-            // if either limit is null.
+            // Without a stored limit entry the previous limits are kept, and the reads throw
+            // if the entry holds no Limit.
             if (Dictionaries.curProGainLimit.ContainsKey(channel))
             {
-                MaxGainLimit = Dictionaries.curProGainLimit[channel].MaxGainLimit.Value;
-                MinGainLimit = Dictionaries.curProGainLimit[channel].MinGainLimit.Value;
+                MaxGainLimit = Dictionaries.curProGainLimit[channel].Limit.MaxGainLimit;
+                MinGainLimit = Dictionaries.curProGainLimit[channel].Limit.MinGainLimit;
                 GainLimit = Dictionaries.curProGainLimit[channel];
             }
         }
