@@ -13,7 +13,7 @@ using Prism.Unity;
 
 namespace Mconsole
 {
-    public partial class App : PrismApplication
+    public partial class App : Mconsole.Modules.App
     {
         protected override Window CreateShell()
         {
@@ -32,6 +32,7 @@ namespace Mconsole
         {
             moduleCatalog.AddModule<RBACModule>();
             moduleCatalog.AddModule<ToolModule.ToolModule>();
+            moduleCatalog.AddModule<Mconsole.Modules.MainModule>();
         }
 
         protected override void ConfigureRegionAdapterMappings(RegionAdapterMappings regionAdapterMappings)

@@ -1,0 +1,24 @@
+using DevOperate;
+using System.Collections.Generic;
+
+namespace Mconsole.Commom
+{
+    /// <summary>
+    /// The device the console is working on, read by the amplifier panels: its message and its
+    /// link info keyed by DevGuid.
+    /// </summary>
+    public static class Dictionaries
+    {
+        public static DevMess curDevMess = new DevMess();
+
+        public static Dictionary<string, DevRelatedInfo> curDevRelatedInfo = new Dictionary<string, DevRelatedInfo>();
+
+        /// <summary>
+        /// Linked channel groups of the device (group name, its channels) and the gain limits per
+        /// channel, read by the gain strips.
+        /// </summary>
+        public static Dictionary<string, List<string>> curGroupAPChannel = new Dictionary<string, List<string>>();
+
+        public static Dictionary<string, ProGainLimit> curProGainLimit = new Dictionary<string, ProGainLimit>();
+    }
+}
