@@ -66,8 +66,12 @@ namespace PeltaNix
             this.Received.Enable = true;
 
             //数据接收处理线程
-            ReceivedTask = new Task(Received.ReceiveData);
-            ReceivedTask.Start();
+            // A loop that has not yet seen an earlier CloseThread goes on, so no second one starts.
+            if (ReceivedTask == null || ReceivedTask.IsCompleted)
+            {
+                ReceivedTask = new Task(Received.ReceiveData);
+                ReceivedTask.Start();
+            }
         }
 
         /// <summary>
