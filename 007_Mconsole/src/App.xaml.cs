@@ -1,7 +1,9 @@
+using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using Calvonia.RBAC;
+using Mconsole.Commom.Models;
 using Mconsole.Common;
 using Mconsole.RegionAdapters;
 using Mconsole.Themes.Interface;
@@ -15,6 +17,8 @@ namespace Mconsole
 {
     public partial class App : Mconsole.Modules.App
     {
+        public override ObservableCollection<MenuInfo> MenuList => DataControl.MenuList;
+
         protected override Window CreateShell()
         {
             // Settings, language, theme and the database load before the shell is built.

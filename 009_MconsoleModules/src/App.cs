@@ -1,4 +1,6 @@
+using Mconsole.Commom.Models;
 using Prism.Unity;
+using System.Collections.ObjectModel;
 
 namespace Mconsole.Modules
 {
@@ -12,6 +14,11 @@ namespace Mconsole.Modules
         /// The file the current design works on.
         /// </summary>
         public TargetMess TarMess { get; } = new TargetMess();
+
+        /// <summary>
+        /// The device menu the start builds (the program's DataControl.MenuList).
+        /// </summary>
+        public abstract ObservableCollection<MenuInfo> MenuList { get; }
     }
 
     public class TargetMess

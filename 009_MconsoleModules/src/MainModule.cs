@@ -17,6 +17,7 @@ namespace Mconsole.Modules
             // DeviceMenuView is placed in its region by type (OnInitialized); the name
             // "DeviceMenuView" stays the tool module's, which its tool window navigates to.
             containerRegistry.RegisterForNavigation<HomeView>("HomeView");
+            containerRegistry.RegisterForNavigation<MenuView>("MenuView");
             containerRegistry.RegisterForNavigation<ALSpeakerView>(ViewKeyMannager.Key_ALSpeakerView);
             containerRegistry.RegisterForNavigation<ALCompressorView>(ViewKeyMannager.Key_ALCompressorView);
             containerRegistry.RegisterForNavigation<ALOutPutView>(ViewKeyMannager.Key_ALOutPutView);
@@ -42,6 +43,8 @@ namespace Mconsole.Modules
         public void OnInitialized(IContainerProvider containerProvider)
         {
             containerProvider.Resolve<IRegionManager>().RegisterViewWithRegion("DeviceMenuRegion", typeof(DeviceMenuView));
+            // The menu is navigated to (not just placed) so it fills its list from the start's menu.
+            containerProvider.Resolve<IRegionManager>().RequestNavigate("MenuRegion", "MenuView", result => { });
         }
     }
 }

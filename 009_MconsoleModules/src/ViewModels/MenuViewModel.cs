@@ -1,4 +1,3 @@
-using Language.Control.Resource;
 using Mconsole.Commom.Models;
 using Mconsole.Commom.MVVM;
 using System.Collections.ObjectModel;
@@ -6,17 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Prism.Regions;
 using Prism.Commands;
-using Lib.Net.DeviceEvent;
-using Lib.Tool;
 using Mconsole.Commom;
 using DevOperate;
-using Lib.Net;
-using Lib.User;
 using Mconsole.Controls;
-using Mconsole.Commom.Filter;
-using Mconsole.Controls.View;
-using Mconsole.Commom.View;
-using System.Linq.Dynamic.Core;
 using System.Windows.Controls.Primitives;
 
 namespace Mconsole.Modules.ViewModels
@@ -32,13 +23,33 @@ namespace Mconsole.Modules.ViewModels
         /// replace items inside the collection instead.
         /// </summary>
         public ObservableCollection<MenuInfo> MenuList { get; set; }
-        public override void OnNavigatedTo(NavigationContext navigationContext)
+        public MenuViewModel() : base(Prism.Ioc.ContainerLocator.Container?.Resolve(typeof(IRegionManager)) as IRegionManager)
         {
-
+            ClickCommand = new DelegateCommand<string>(Click);
+            MenuList = new ObservableCollection<MenuInfo>();
         }
 
+        /// <summary>
+        /// Fills MenuList with the menu the start built; each entry's click comes back to Click.
+        /// </summary>
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            MenuList.Clear();
+            foreach (MenuInfo item in (Application.Current as App)?.MenuList ?? new ObservableCollection<MenuInfo>())
+            {
+                item.Click_Event -= Click;
+                item.Click_Event += Click;
+                MenuList.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// Shows the view registered under nameSpace in the details region.
+        /// </summary>
         private void Click(string nameSpace)
         {
+            if (string.IsNullOrEmpty(nameSpace) || RegionManager == null) return;
+            RegionManager.RequestNavigate("DetailsRegion", nameSpace, result => { });
         }
     }
 }

@@ -7,6 +7,10 @@ using System.Windows.Media.Animation;
 using Mconsole.Controls.Crl;
 using Mconsole.Modules.Fun;
 using Calvonia.Modules.Models.Home;
+using Mconsole.Modules.Framework;
+using Mconsole.Modules.ViewModels;
+using System.Linq;
+using System.Windows.Media;
 namespace Mconsole.Modules.Views
 {
     /// <summary>
@@ -18,6 +22,27 @@ namespace Mconsole.Modules.Views
         public HomeView()
         {
             InitializeComponent();
+            Loaded += (s, e) => MessageEvents.MessageEvent += MessageEvents_MessageEvent;
+            Unloaded += (s, e) => MessageEvents.MessageEvent -= MessageEvents_MessageEvent;
+        }
+
+        /// <summary>
+        /// A tile asks for its panel (MsgViewPop): XxxProcessViewModel opens Views.XxxView in its
+        /// own window, with the tile's channel type.
+        /// </summary>
+        private void MessageEvents_MessageEvent(MessageEventArgs args)
+        {
+            if (args.Message?.FirstOrDefault() != ConstMessage.MsgViewPop || !(args.Param is ProcessViewModelBase tile)) return;
+            Dispatcher.Invoke(() =>
+            {
+                Type type = GetType().Assembly.GetType(GetType().Namespace + "." + tile.GetType().Name.Replace("ProcessViewModel", "View"));
+                if (type == null) return;
+                Window win = new Window { Owner = Window.GetWindow(this), SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+                Action closeAction = win.Close;
+                Action maxAction = () => win.WindowState = win.WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
+                win.Content = Activator.CreateInstance(type, closeAction, maxAction, tile.ChannelType, (Brush)Brushes.SteelBlue);
+                win.Show();
+            });
         }
         #region 公有方法
         /// <summary>

@@ -1,0 +1,57 @@
+using System;
+using System.Threading.Tasks;
+using DevOperate;
+using Mconsole.Modules;
+using Mconsole.Modules.Framework;
+using Mconsole.Modules.ViewModels;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// The process tiles of the device home screen: a click asks the home screen for the tile's
+    /// panel, and a tile follows the device's preset lock.
+    /// </summary>
+    public class HomeTileTests
+    {
+        class DelayProcessViewModel : ProcessViewModelBase { }
+
+        [Fact]
+        public async Task TileClickAsksForItsPanel()
+        {
+            var tile = new DelayProcessViewModel { WorkModeJob = new WorkModeModel(new ProWorkMode(), "1") };
+            var asked = new TaskCompletionSource<MessageEventArgs>();
+            Action<MessageEventArgs> handler = a => asked.TrySetResult(a);
+            MessageEvents.MessageEvent += handler;
+            try
+            {
+                tile.ClickCommand.Execute();
+                var args = await asked.Task.WaitAsync(TimeSpan.FromSeconds(5));
+                Assert.Equal(new[] { ConstMessage.MsgViewPop }, args.Message);
+                Assert.Same(tile, args.Param);
+            }
+            finally
+            {
+                MessageEvents.MessageEvent -= handler;
+            }
+        }
+
+        [Fact]
+        public void TileOnALockedPresetReadsLocked()
+        {
+            CSysMess.CurMess = new DevMess { PresetLockParam = new ProPresetLockParam { PresetLockParam = new PresetLockParam { LockObject = 1 << (int)LockType.Input } } };
+            try
+            {
+                var input = new DelayProcessViewModel { ChannelType = Enum_Channel_Type.In };
+                var output = new DelayProcessViewModel { ChannelType = Enum_Channel_Type.Out };
+                ProcessViewModelBase.ValueChangedInvoke(ConstSpeakerPreset.PadoateSpeaerPreset);
+                Assert.True(input.Lock);
+                Assert.False(output.Lock);
+            }
+            finally
+            {
+                CSysMess.CurMess = null;
+            }
+        }
+    }
+}
