@@ -52,6 +52,8 @@ namespace DevOperate
         SendFirwareLiceseBuffer,
         UpdataDev,
         SendUpdataMode,
+        /// <summary>A channel's name block (ProChanel_Name_Set), set from the channel name dialog.</summary>
+        FUN_CHANNEL_NAME_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -2189,7 +2189,17 @@ namespace DevOperate
         /// <summary>
         /// 标准音频通道
         /// </summary>
-        AUD_STD
+        AUD_STD,
+        // The channel groups of the channel name dialog.
+        Mic_Channel,
+        AI,
+        Microphone,
+        Player,
+        Line_In,
+        Auto_Mixing,
+        VOIP_CUE,
+        USB1_1,
+        USB2_1
 
     }
     #endregion

@@ -7,7 +7,7 @@ namespace DevOperate
     /// <summary>
     /// 通道名称参数
     /// </summary>
-    public class ProChanel_Name_Set : ProBase, ICloneable, IAudioData<Chanel_Name_Set>
+    public partial class ProChanel_Name_Set : ProBase, ICloneable, IAudioData<Chanel_Name_Set>
     {
         private Chanel_Name_Set _chanel_Name_Set = new Chanel_Name_Set();
 

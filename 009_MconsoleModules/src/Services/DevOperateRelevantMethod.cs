@@ -254,6 +254,15 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a channel's name block on the device's link.</summary>
+        public bool SendChannelName(DevRelatedInfo rel, ProChanel_Name_Set name)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, name, CFunIndex.FUN_CHANNEL_NAME_SET, true));
+            return true;
+        }
+
         public void Dispose()
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())

@@ -1,7 +1,3 @@
-using Mconsole.Controls.Crl;
-using Mconsole.Modules.ViewModels;
-using Prism.Events;
-using Prism.Ioc;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -18,5 +14,11 @@ namespace Mconsole.Modules.Views
             // The size handler is attached after InitializeComponent.
             this.SizeChanged += new SizeChangedEventHandler(this.OnSizeChanged);
         } 
+
+        /// <summary>The channel list takes the height the view grows to.</summary>
+        private void OnSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            ChannelGrid.MaxHeight = e.NewSize.Height;
+        }
     }
 }

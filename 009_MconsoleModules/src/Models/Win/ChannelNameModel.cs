@@ -38,5 +38,20 @@ namespace Mconsole.Modules.Models.Win
             set { SetProperty(ref _isLock, value); }
         }
 
+        /// <summary>The row's label in the list (the dialog may prefix the group's name).</summary>
+        public string channelName
+        {
+            get { return _channelName; }
+            set { SetProperty(ref _channelName, value, nameof(ChannelName)); }
+        }
+
+        public int ChannelIdx { get; set; }
+        public int NameMax { get; set; }
+        public byte ChannelType { get; set; }
+        public string Processingchannel { get; set; }
+        public string Dante { get; set; }
+        public string AES67 { get; set; }
+        public int MicType { get; set; }
+        public int MicSens { get; set; }
       }
 }

@@ -87,7 +87,7 @@ namespace Mconsole.Modules.ViewModels.Wins
                 Channel_Name_Main.RestoreFromOrigin(_origin);
                 DialogResult dr = new DialogResult(ButtonResult.OK);
                 dr.Parameters.Add("MsgStr", MessageCommonClass.getInstance().GetMessage(DevMsg.Set_Success));
-                RequestClose(dr);
+                RaiseRequestClose(dr);
             });
         }
 
@@ -154,14 +154,29 @@ namespace Mconsole.Modules.ViewModels.Wins
         {
             return new ObservableCollection<ComboxItem>()
             {
-                new ComboxItem() { Text = LanguageUtils.get("lang_All"), Value = 255 },
-                new ComboxItem() { Text = LanguageUtils.get("lang_Mic_input"), Value = (byte)Enum_Channel_Type.Mic_Channel },
-                new ComboxItem() { Text = LanguageUtils.get("lang_AI_input"), Value = (byte)Enum_Channel_Type.AI },
-                new ComboxItem() { Text = LanguageUtils.get("lang_Phantom"), Value = (byte)Enum_Channel_Type.Microphone },
-                new ComboxItem() { Text = LanguageUtils.get("lang_Voice_file"), Value = (byte)Enum_Channel_Type.Player },
-                new ComboxItem() { Text = LanguageUtils.get("lang_Voice_source"), Value = (byte)Enum_Channel_Type.Line_In },
-                new ComboxItem() { Text = LanguageUtils.get("lang_Auto_mix"), Value = (byte)Enum_Channel_Type.Auto_Mixing },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_All"), Value = 255 },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_Mic_input"), Value = (byte)Enum_Channel_Type.Mic_Channel },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_AI_input"), Value = (byte)Enum_Channel_Type.AI },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_Phantom"), Value = (byte)Enum_Channel_Type.Microphone },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_Voice_file"), Value = (byte)Enum_Channel_Type.Player },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_Voice_source"), Value = (byte)Enum_Channel_Type.Line_In },
+                new ComboxItem() { ProName = LanguageUtils.get("lang_Auto_mix"), Value = (byte)Enum_Channel_Type.Auto_Mixing },
             };
+        }
+
+        private IDialogParameters _dp;
+
+        /// <summary>
+        /// Picking a group in the list shows that group's channels of the whole map.
+        /// </summary>
+        private void initSelectList()
+        {
+            _selectCommand = new DelegateCommand<object>(value =>
+            {
+                ComboxItem item = CobList.FirstOrDefault(c => c.Value == Convert.ToByte(value));
+                if (item == null || _origin == null) return;
+                ChannelList = SetChannelList(_origin[255], item.ProName, _dp.GetValue<DevRelatedInfo>("devInfo"));
+            });
         }
 
         private Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> _origin;
@@ -301,7 +316,7 @@ namespace Mconsole.Modules.ViewModels.Wins
                         ComboxItem itme = CobList.FirstOrDefault(c => c.Value == (byte)chanel.Value.chanel_type);
                         string result = "";
                         if (itme != null)
-                            result = string.Format("{0}-{1}", itme.Text, (chanel.Key));
+                            result = string.Format("{0}-{1}", itme.ProName, (chanel.Key));
                         else
                             result = string.Format("{0}", chanel.Key);
 
@@ -327,7 +342,7 @@ namespace Mconsole.Modules.ViewModels.Wins
             {
                 // First throws when no combo item carries this text, so ChannelType must be one of
                 // CobList's labels.
-                byte type = CobList.First(c => c.Text == ChannelType).Value;
+                byte type = CobList.First(c => c.ProName == ChannelType).Value;
 
                 var chanelTypes = Channel_Name_Main.GetEnum_Chanel_Type(type);
                 foreach (var chanel in list)
