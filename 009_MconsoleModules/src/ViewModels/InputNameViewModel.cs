@@ -8,7 +8,6 @@ using Mconsole.Commom.Resource.Lang;
 using Mconsole.Commom.Utils;
 using Mconsole.Modules.Models.Win;
 using Mconsole.RBAC.entitys;
-using Mconsole.RBAC.utils;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
@@ -21,6 +20,21 @@ namespace Mconsole.Modules.ViewModels
     /// </summary>
     public class InputNameViewModel : WinViewModelBase
     {
+        private readonly IEventAggregator _eventAggregator;
+
+        public InputNameViewModel(IEventAggregator eventAggregator)
+        {
+            _eventAggregator = eventAggregator;
+        }
+
+        private string _errMessage;
+        /// <summary>Why the typed name can't be taken ("" when it can).</summary>
+        public string ErrMessage
+        {
+            get { return _errMessage; }
+            set { SetProperty(ref _errMessage, value); }
+        }
+
         string _name;
         public string Name
         {
