@@ -37,6 +37,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterSingleton<IDeviceQuery, DevOperate.DeviceQuery>();
             containerRegistry.RegisterSingleton<StyleManger>();
             AdminRegistrations.Register(containerRegistry);
+            PresetRegistrations.Register(containerRegistry);
 
         }
 
