@@ -1,25 +1,13 @@
-using DevOperat;
 using DevOperate;
-using DevOperate.AppModels;
-using DevOperate.JsonBaseModels;
-using DevOperate.Protocol.Core;
-using DevOperate.Protocol.Model.Request;
-using DevOperate.Protocol.Model.Response;
-using DevOperate.Protocol.Tools;
-using DevOperate.数据结构模型;
-using DevOperate.数据结构模型.Meeting;
 using Mconsole.Commom.Communication.Model;
-using Mconsole.Commom.Model;
-using Mconsole.Commom.Model.SendModels;
-using Mconsole.Core;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
+using AppHelper;
+using PeltaNix.Model;
 
 namespace Mconsole.Commom.Communication
 {
@@ -193,6 +181,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="frame"></param>
         public static void WebReceiveData(string key, byte[] frame)
         {
+            ProcessCacheData(key, frame);
         }
 
         /// <summary>
@@ -663,6 +652,7 @@ namespace Mconsole.Commom.Communication
 
         private static void RestoreObject0<T>(T obj, byte[] frame, int offset)
         {
+            RestoreObject(obj, frame, offset);
         }
 
         /// <summary>
@@ -672,6 +662,9 @@ namespace Mconsole.Commom.Communication
         /// <param name="frame"></param>
         public static void MReceiveData(string key, byte[] frame)
         {
+            if (dictReceiveBuffer.TryAdd(key, new BlockingCollection<byte[]>()))
+                ProcessData(key);
+            dictReceiveBuffer[key].Add(frame);
         }
 
         /// <summary>
@@ -681,6 +674,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="frame"></param>
         public static void WebReceiveData(string key, DataFrame frame)
         {
+            ProcessCacheData(key, FrameBuild.GetByteData(frame.Data, frame.Offset, frame.Size));
         }
 
         /// <summary>
@@ -689,10 +683,18 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static async Task ReceiveTask()
         {
+            while (isAppRunning)
+            {
+                if (DataRecievedList.TryDequeue(out ReceiveModel model))
+                    MReceiveData(model.Key, model.Data);
+                else
+                    await Task.Delay(2);
+            }
         }
 
         public static async Task MReceiveDatas(string key, byte[] frame)
         {
+            await Task.Run(() => MReceiveData(key, frame));
         }
 
         /// <summary>
@@ -705,7 +707,8 @@ namespace Mconsole.Commom.Communication
         {
             // Returns an int and also advances or sets mdindex through ref, so the caller's index
             // changes after the call.
-            return default(int);
+            DataAnalysis.GetBaseMode(bas, ref mdindex, frame, true);
+            return FrameBuild.HeadLength;
         }
 
         /// <summary>
@@ -736,6 +739,9 @@ namespace Mconsole.Commom.Communication
         /// <param name="offset"></param>
         public static void RestoreObject<T>(T obj, byte[] frame, int offset)
         {
+            byte[] res = FrameBuild.GetByteData(frame, offset, frame.Length - offset - 4);
+            int index = 0;
+            ByteSerializeHelper.BytesToObject(res, obj, ref index);
         }
 
         /// <summary>
@@ -744,6 +750,9 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static void RestoreObject<T>(T obj, byte[] frame, int offset, int version)
         {
+            byte[] res = FrameBuild.GetByteData(frame, offset, frame.Length - offset - 4);
+            int index = 0;
+            ByteSerializeHelper.BytesToObject(res, obj, ref index, version);
         }
 
         public static string getMemory(dynamic o)
@@ -838,6 +847,7 @@ namespace Mconsole.Commom.Communication
 
         private static void RestoreAMP_V_I_P<T>(List<T> obj, byte[] frame, int offset)
         {
+            DataAnalysis.RestoreAMP_V_I_P(obj, frame, offset, true);
         }
 
         /// <summary>
@@ -846,7 +856,7 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static int CheckReceiveBuffer(byte[] checkBuffer, int buffSize)
         {
-            return default(int);
+            return FrameBuild.GetHeadIndexUsingKMP(checkBuffer, buffSize, 0);
         }
 
         /// <summary>
@@ -861,7 +871,7 @@ namespace Mconsole.Commom.Communication
             // The out parameter must be assigned on every path before return, even when the frame
             // is rejected.
             funIndex = default(CFunIndex);
-            return default(bool);
+            return CSysMess.GetMessForGUID(key) != null && isPassReceive(frame, headIndex, ref funIndex);
         }
 
         /// <summary>
@@ -871,7 +881,8 @@ namespace Mconsole.Commom.Communication
         /// <param name="headIndex">帧头起始位</param>
         public static bool isPassReceive(byte[] frame, int headIndex)
         {
-            return default(bool);
+            CFunIndex funIndex = default(CFunIndex);
+            return isPassReceive(frame, headIndex, ref funIndex);
         }
 
         /// <summary>
@@ -880,7 +891,13 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static bool isPassReceive(byte[] frame, int headIndex, ref CFunIndex cFunIndex)
         {
-            return default(bool);
+            if (frame.Length < headIndex + FrameBuild.HeadLength + 4 || FrameBuild.getHeadIndexForBuffer(frame, headIndex + 4, headIndex) != headIndex)
+                return false;
+            CFunIndex fun = (CFunIndex)BitConverter.ToUInt16(frame, headIndex + 14);
+            if (!Enum.IsDefined(typeof(CFunIndex), fun))
+                return false;
+            cFunIndex = fun;
+            return true;
         }
 
         /// <summary>
@@ -901,6 +918,24 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static async void ProcessData(string key)
         {
+            await Task.Run(() =>
+            {
+                byte[] cache = new byte[64 * 1024];
+                int cacheLength = 0;
+                foreach (byte[] buffer in dictReceiveBuffer[key].GetConsumingEnumerable())
+                {
+                    try
+                    {
+                        cacheLength = UnpackTheBuffer(key, buffer, cache, cacheLength);
+                    }
+                    catch (Exception ex)
+                    {
+                        Boost = true;
+                        cacheLength = 0;
+                        Debug.WriteLine(ex);
+                    }
+                }
+            });
         }
 
         /// <summary>
@@ -910,11 +945,18 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         private static int UnpackTheBuffer(string key, byte[] buffer, byte[] cache, int cacheLength)
         {
-            return default(int);
+            // 缓存放不下时丢弃未成帧的旧数据
+            if (cacheLength + buffer.Length > cache.Length)
+                cacheLength = 0;
+            Array.Copy(buffer, 0, cache, cacheLength, Math.Min(buffer.Length, cache.Length));
+            return ProcessRemainingData(key, cache, 0, cacheLength + buffer.Length);
         }
 
         private static void ProcessFrame(string key, byte[] cache, int start, int length)
         {
+            byte[] frame = FrameBuild.GetByteData(cache, start, length);
+            if (FrameBuild.IsFrameIntegrity(frame, (uint)(length - FrameBuild.HeadLength - 4) / 4))
+                ProcessCacheData(key, frame);
         }
 
         /// <summary>
@@ -923,15 +965,115 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         private static int ProcessRemainingData(string key, byte[] cache, int start, int cacheLength)
         {
-            return 0;
+            while (true)
+            {
+                int head = FrameBuild.GetHeadIndexUsingKMP(cache, cacheLength, start);
+                if (head < 0)
+                    return 0;
+                int remain = cacheLength - head;
+                if (remain >= FrameBuild.HeadLength)
+                {
+                    long length = FrameBuild.HeadLength + BitConverter.ToUInt32(cache, head + FrameBuild.HeadLength - 4) * 4L + 4;
+                    if (length > cache.Length)
+                    {
+                        // 字数不可能这么大，不是帧头
+                        start = head + 1;
+                        continue;
+                    }
+                    if (remain >= length)
+                    {
+                        ProcessFrame(key, cache, head, (int)length);
+                        start = head + (int)length;
+                        continue;
+                    }
+                }
+                Array.Copy(cache, head, cache, 0, remain);
+                return remain;
+            }
+        }
+
+        /// <summary>
+        /// 新建一个块并以帧数据填充
+        /// </summary>
+        private static T RestoreNew<T>(byte[] frame, int offset) where T : new()
+        {
+            T obj = new T();
+            RestoreObject(obj, frame, offset);
+            return obj;
         }
 
         private static void ProcessCacheData(string key, byte[] buffer)
         {
+            if (!isPassReceive(key, buffer, 0, out CFunIndex funIndex))
+                return;
+            DevMess dm = CSysMess.GetMessForGUID(key);
+            BaseMode bas = new BaseMode();
+            ushort mdindex = 0;
+            int offset = GetBaseMode(bas, ref mdindex, buffer);
+            switch (funIndex)
+            {
+                case CFunIndex.FUN_ACK_GET:
+                case CFunIndex.FUN_TCP_SERVER_CONNECT_ACK:
+                case CFunIndex.FUN_TCP_SERVER_DEV_LIST_GET_ACK:
+                case CFunIndex.FUN_TCP_SERVER_LINK_DEV_ACK:
+                case CFunIndex.FUN_TCP_SERVER_LOGIN_IN_ACK:
+                    Ack ack = new Ack();
+                    RestoreObject(ack, buffer, offset);
+                    CSysMess.GuidAndIP.TryGetValue(key, out string ip);
+                    checkAck(ack, ip, key, buffer);
+                    return;
+                case CFunIndex.FUN_DEV_INFO_GET:
+                    dm.DevInf = dm.DevInf ?? new ProDevInf();
+                    RestoreObject(dm.DevInf, buffer, offset);
+                    OnLineState?.Invoke(key);
+                    return;
+                case CFunIndex.FUN_DEVNAME_GET:
+                    dm.DevName = new ProDevName { DevName = new byte[buffer.Length - offset - 4 - 8] };
+                    RestoreObject(dm.DevName, buffer, offset);
+                    ReadNameEvent?.Invoke(key, dm.DevName.NameText);
+                    return;
+                case CFunIndex.FUN_DEV_MODE_LIST:
+                    List<AMP_V_I_P_Upper> amp_V_I_Ps = new List<AMP_V_I_P_Upper>();
+                    RestoreAMP_V_I_P(amp_V_I_Ps, buffer, offset);
+                    dm.AMP_V_I_P_Upper = amp_V_I_Ps;
+                    ReadWorkModeEvents?.Invoke(key, 0);
+                    return;
+                case CFunIndex.FUN_DEV_SYSSETUP_GET:
+                    dm.AMPProtect = RestoreNew<AMPProtect>(buffer, offset);
+                    ReadAMPFaultStaEvents?.Invoke(key, 0);
+                    return;
+                case CFunIndex.FUN_DEV_TEMPERATURE_GET_STATUE:
+                    dm.TemperatureStatus = RestoreNew<AMPProtect>(buffer, offset);
+                    RefreshTemperatureEvent?.Invoke(key);
+                    return;
+                case CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET:
+                    dm.Dev_Gain = RestoreNew<AMPTempLimit>(buffer, offset);
+                    ReadGGainEvents?.Invoke(key, 0);
+                    return;
+                case CFunIndex.FUN_DEV_WORK_MATCH_INFO_GET:
+                    dm.AMPMatchStatus = RestoreNew<AMPMatchStatus>(buffer, offset);
+                    ReadMainsEvents?.Invoke(key, 0);
+                    return;
+                case CFunIndex.FUN_DEV_VIRTUAL_POWER_GET_STATUE:
+                    dm.AMPVirtual_VI = RestoreNew<AMPVirtual_VI>(buffer, offset);
+                    ReadPowerEvents?.Invoke(key, 0);
+                    return;
+                case CFunIndex.FUN_DEV_DELAY_GET:
+                    dm.Power_Delay = RestoreNew<AMPProtect>(buffer, offset);
+                    ReadStByActEvents?.Invoke(key, 0);
+                    return;
+                case CFunIndex.FUN_DEV_SENSIVITY_GET:
+                    dm.Sensitivity_OnOff = RestoreNew<AMP_Sensitivity_OnOff>(buffer, offset);
+                    ReadSens?.Invoke();
+                    return;
+            }
         }
 
         public static void RecAck(string key)
         {
+            // 发出一帧后等待其应答
+            isRecAck = false;
+            Interlocked.Increment(ref RecAckTimes);
         }
 
         /// <summary>
@@ -940,6 +1082,11 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         private static void checkAck(Ack ack, string ip, string key, byte[] frame)
         {
+            isRecAck = true;
+            Interlocked.Exchange(ref RecAckTimes, 0);
+            RecAckEvents?.Invoke(key, ack.ErrType);
+            if (ack.ErrType == 0)
+                DevWriteBackEvent?.Invoke(key);
         }
     }
 }

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using DevOperate;
+using AppHelper;
+using PeltaNix.Model;
 
 /// <summary>
 /// Tcp通讯的数据帧封装
@@ -32,12 +31,12 @@ namespace Mconsole.Commom.Communication
 
         public static byte[] RawSerialize(object anything)
         {
-            return null;
+            return DataAnalysis.RawSerialize(anything);
         }
 
         public static byte[] RawSerialize(object anything, int version)
         {
-            return null;
+            return ByteSerializeHelper.ObjectToByte(anything, version);
         }
         #endregion 
 
@@ -45,12 +44,12 @@ namespace Mconsole.Commom.Communication
 
         public static int PackageFrame(BaseMode Bas, object data, ref byte[] dOut)
         {
-            return 0;
+            return DataAnalysis.PackageFrame(Bas, data, ref dOut, true);
         }
         
         public static int PackageFrame(BaseMode Bas, object data, ref byte[] dOut, int version)
         {
-            return 0;
+            return PackageFrame(frameHeader_uint, Bas, RawSerialize(data, version), ref dOut);
         }
 
         /// <summary>
@@ -63,12 +62,25 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static int PackageFrame(UInt32 head, BaseMode Bas, object data, ref byte[] dOut)
         {
-            return 0;
+            byte[] payload = data as byte[] ?? RawSerialize(data);
+            byte[] basBytes = RawSerialize(Bas);
+            uint count = (uint)payload.Length / 4;
+            dOut = new byte[4 + basBytes.Length + 4 + payload.Length + 4];
+            int index = 0;
+            foreach (byte[] part in new[] { BitConverter.GetBytes(head), basBytes, BitConverter.GetBytes(count), payload, CalculateCRC(payload, count) })
+            {
+                Array.Copy(part, 0, dOut, index, part.Length);
+                index += part.Length;
+            }
+            return dOut.Length;
         }
 
        private static byte[] CalculateCRC(byte[] frame, uint size)
         {
-            return null;
+            uint uiCRC = size;
+            for (int i = 0; i < size * 4; i += 4)
+                uiCRC += BitConverter.ToUInt32(frame, i);
+            return BitConverter.GetBytes(~uiCRC + 1);
         }
         #endregion
 
@@ -84,13 +96,30 @@ namespace Mconsole.Commom.Communication
         /// <returns>返回帧头索引</returns>
         public static int getHeadIndexForBuffer(byte[] buffer, int bufferLength, int offset)
         {
-            return 0;
+            for (int i = offset; i + frameHeader_byte.Length <= bufferLength; i++)
+            {
+                if (buffer[i] == frameHeader_byte[0] && buffer[i + 1] == frameHeader_byte[1]
+                    && buffer[i + 2] == frameHeader_byte[2] && buffer[i + 3] == frameHeader_byte[3])
+                    return i;
+            }
+            return -1;
         }
         #region KMP检测字节序列
 
         public static int GetHeadIndexUsingKMP(byte[] buffer, int bufferLength, int offset)
         {
-            return 0;
+            int[] lps = ComputeLPSArray(frameHeader_byte);
+            int j = 0;
+            for (int i = offset; i < bufferLength; i++)
+            {
+                while (j > 0 && buffer[i] != frameHeader_byte[j])
+                    j = lps[j - 1];
+                if (buffer[i] == frameHeader_byte[j])
+                    j++;
+                if (j == frameHeader_byte.Length)
+                    return i - j + 1;
+            }
+            return -1;
         }
 
 
@@ -101,7 +130,18 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         private static int[] ComputeLPSArray(byte[] pattern)
         {
-            return null;
+            int[] lps = new int[pattern.Length];
+            int len = 0;
+            for (int i = 1; i < pattern.Length;)
+            {
+                if (pattern[i] == pattern[len])
+                    lps[i++] = ++len;
+                else if (len > 0)
+                    len = lps[len - 1];
+                else
+                    lps[i++] = 0;
+            }
+            return lps;
         }
         #endregion
 
@@ -113,7 +153,8 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static bool IsFrameIntegrity(byte[] buffer, uint Datalen)
         {
-            return true;
+            // 帧头 + 数据(Datalen 个字) + 校验(4)
+            return buffer.Length >= HeadLength + Datalen * 4 + 4 && VerifyCheckSum(buffer, Datalen);
         }
 
         /// <summary>
@@ -123,9 +164,24 @@ namespace Mconsole.Commom.Communication
         /// <param name="starIndex">起始索引</param>
         /// <param name="len">读取几个</param>
         /// <returns></returns>
+        /// <summary>
+        /// 网口帧头长度：标记、ProductID、DevAddr1、DevAddr、功能码、字数
+        /// </summary>
+        public const int HeadLength = 20;
+
+        /// <summary>
+        /// 设备的帧头：ProductID 与地址取自设备相关信息
+        /// </summary>
+        private static BaseMode GetBaseMode(DevRelatedInfo devRelated, CFunIndex funIndex)
+        {
+            return new BaseMode { ProductID = devRelated.proid, DevAddr1 = devRelated.addr1, DevAddr = devRelated.addr, FunIndex = funIndex };
+        }
+
         public static byte[] GetByteData(byte[] frame, int starIndex, int len)
         {
-            return null;
+            byte[] data = new byte[len];
+            Array.Copy(frame, starIndex, data, 0, len);
+            return data;
         }
 
         /// <summary>
@@ -136,6 +192,12 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         private static bool VerifyCheckSum(byte[] frame, uint size)
         {
+            byte[] crc = CalculateCRC(GetByteData(frame, HeadLength, (int)size * 4), size);
+            for (int i = 0; i < 4; i++)
+            {
+                if (frame[HeadLength + size * 4 + i] != crc[i])
+                    return false;
+            }
             return true;
         }
 
@@ -152,6 +214,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="isLast"></param>
         public static void BuildGroupFrame(string key, object dataMode, CFunIndex funIndex, bool isLast)
         {
+            BuildFrame(key, dataMode, funIndex, isLast);
         }
 
 
@@ -164,6 +227,9 @@ namespace Mconsole.Commom.Communication
         /// <param name="isLast"></param>
         public static void BuildFrameByArray(DevRelatedInfo devRelated, byte[] data, CFunIndex funIndex, bool isLast)
         {
+            byte[] frame = null;
+            int len = PackageFrame(frameHeader_uint, GetBaseMode(devRelated, funIndex), data, ref frame);
+            EnqueueDevFrame(devRelated.guid, new DataFrame { Data = frame, Offset = 0, Size = len }, isLast);
         }
 
         /// <summary>
@@ -176,7 +242,7 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static byte[] BuildFrameToByte(DevRelatedInfo devRelated, object dataMode, CFunIndex funIndex, bool isLast)
         {
-            return null;
+            return BuildFrame(devRelated, dataMode, funIndex).Data;
         }
         /// <summary>
         /// 将DataMode 转成 DataFrame，发送到指定的数据dao
@@ -186,7 +252,9 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         /// <param name="isLast"></param>
         public static void BuildFrame(DevRelatedInfo devRelated, object dataMode, CFunIndex funIndex, bool isLast)
-        { }
+        {
+            EnqueueDevFrame(devRelated.guid, BuildFrame(devRelated, dataMode, funIndex), isLast);
+        }
 
         /// <summary>
         /// 将DataMode 转成 DataFrame，发送到指定设备
@@ -196,7 +264,9 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         /// <param name="isLast"></param>
         public static void BuildFrame(string key, object dataMode, CFunIndex funIndex, bool isLast)
-        { }
+        {
+            BuildFrame(CSysMess.GetDevRelatedInfoForGUID(key), dataMode, funIndex, isLast);
+        }
 
         /// <summary>
         /// 将DataMode 转成 DataFrame
@@ -205,7 +275,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         public static DataFrame BuildFrame(object dataMode, CFunIndex funIndex)
         {
-            return null;
+            return DataAnalysis.BuildFrame(dataMode, funIndex, false, true);
         }
 
         /// <summary>
@@ -216,7 +286,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         public static DataFrame BuildFrame(DevRelatedInfo devRelated, object dataMode, CFunIndex funIndex)
         {
-            return null;
+            return DataAnalysis.BuildFrame(GetBaseMode(devRelated, funIndex), dataMode, funIndex, true);
         }
 
         /// <summary>
@@ -226,6 +296,8 @@ namespace Mconsole.Commom.Communication
         /// <param name="frameData"></param>
         public static void EnqueueDevFrame(string key, DataFrame frameData, bool isLast = false, bool isvu = false)
         {
+            if (ContainsKeyForDevFrame(key) > 0)
+                DevConnManage.Manage.SendFrameAdd(key, frameData);
         }
 
         /// <summary>
@@ -235,6 +307,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="frameData"></param>
         public static void EnqueueDevFrame(string key, Queue<DataFrame> frameData)
         {
+            DevConnManage.Manage.SendFrameAdd(key, frameData);
         }
 
         /// <summary>
@@ -244,7 +317,7 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static int GetDevFrameCount(string key)
         {
-            return 0;
+            return ContainsKeyForDevFrame(key) > 0 ? DevConnManage.Manage.SendFrameList[key].Count : 0;
         }
 
         /// <summary>
@@ -254,12 +327,12 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static int ContainsKeyForDevFrame(string key)
         {
-            return 0;
-
+            return key != null && DevConnManage.Manage.SendFrameList.ContainsKey(key) ? 1 : 0;
         }
 
         public static void CreateKeyForDevFrame(string key, int portType)
         {
+            DevConnManage.Manage.SendFrameListAdd(key);
         }
 
         #endregion
