@@ -464,9 +464,9 @@ namespace Mconsole.Commom
         public static event Action<string, DevRelatedInfo, DevMess> PresetChangeEvent;
         public static void PresetChangeInvoke(DevRelatedInfo info, DevMess devMess)
         {
-            // Passes info.Guid as the first argument so handlers can filter by device; a null info
+            // Passes info.guid as the first argument so handlers can filter by device; a null info
             // throws here before any handler runs.
-            PresetChangeEvent?.Invoke(info.Guid, info, devMess);
+            PresetChangeEvent?.Invoke(info.guid, info, devMess);
         }
 
         public static event Action<DevRelatedInfo> APMParameterMatchEvent;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using DevOperate;
 using System.Collections.Concurrent;
-using Mconsole.Commom.PublicClass;
-using Mconsole.Commom.DevInfo;
-using Mconsole.Commom.ConstString;
-using DevOperate.Devmics;
+using PeltaNix.Model;
 
 namespace Mconsole.Commom.Communication
 {
@@ -82,7 +79,13 @@ namespace Mconsole.Commom.Communication
         { }
 
         public static void GetAMPParam(DevRelatedInfo related)
-        { }
+        {
+            // 功放各块的读取：模式列表、保护设置、温度、温度限增益、匹配、虚拟功率、延时、灵敏度
+            foreach (CFunIndex fun in new[] { CFunIndex.FUN_DEV_MODE_LIST, CFunIndex.FUN_DEV_SYSSETUP_GET, CFunIndex.FUN_DEV_TEMPERATURE_GET_STATUE,
+                CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET, CFunIndex.FUN_DEV_WORK_MATCH_INFO_GET, CFunIndex.FUN_DEV_VIRTUAL_POWER_GET_STATUE,
+                CFunIndex.FUN_DEV_DELAY_GET, CFunIndex.FUN_DEV_SENSIVITY_GET })
+                FrameBuild.BuildFrame(related, new EmptyModel(), fun, false);
+        }
 
         /// <summary>
         /// 读取摄像机参数
@@ -192,7 +195,9 @@ namespace Mconsole.Commom.Communication
 
 
         public static void UpdateAm(DevRelatedInfo devRelated, object dataMode, CFunIndex func, bool isLast = false)
-        { }
+        {
+            FrameBuild.BuildFrame(devRelated, dataMode, func, isLast);
+        }
 
         public static void UpdateAm(DevRelatedInfo devRelated, object dataMode, Enum_AM_FUN funKey, bool isLast = false)
         { }
@@ -200,10 +205,10 @@ namespace Mconsole.Commom.Communication
 
         public static void EnqueueDevFrame(DevRelatedInfo devRelated, DataFrame frameData)
         {
-            // The device queue is found by the string form of devRelated.Key, so any other caller
+            // The device queue is found by devRelated.guid, so any other caller
             // that passes a key string must use the same format. A null devRelated throws here
-            // when Key is read. isLast and isvu keep their false defaults on this path.
-            FrameBuild.EnqueueDevFrame(devRelated.Key.ToString(), frameData);
+            // when guid is read. isLast and isvu keep their false defaults on this path.
+            FrameBuild.EnqueueDevFrame(devRelated.guid, frameData);
         }
         
 
