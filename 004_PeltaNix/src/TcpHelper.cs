@@ -3,6 +3,7 @@ using PeltaNix.Helper;
 using SuperSocket.ClientEngine;
 using System;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 
 namespace PeltaNix
@@ -71,6 +72,30 @@ namespace PeltaNix
         }
         #endregion
 
+
+        /// <summary>
+        /// SuperSocket.ClientEngine 0.9.0 loses its connect callback when the socket connects at
+        /// once (as on loopback), leaving the session unconnected. The socket is connected here,
+        /// within the 3 s the callers wait, and handed to the session as the callback would.
+        /// </summary>
+        public override void Connect(EndPoint remoteEndPoint)
+        {
+            Socket socket = new Socket(remoteEndPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+            try
+            {
+                if (!socket.ConnectAsync(remoteEndPoint).Wait(3000))
+                {
+                    throw new SocketException((int)SocketError.TimedOut);
+                }
+            }
+            catch (Exception ex)
+            {
+                socket.Dispose();
+                ProcessConnect(null, null, null, ex is AggregateException agg ? agg.InnerException : ex);
+                return;
+            }
+            ProcessConnect(socket, null, null, null);
+        }
 
         protected override void OnConnected()
         {
