@@ -36,6 +36,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterSingleton<IDeviceQuery, DevOperate.DeviceQuery>();
             containerRegistry.RegisterSingleton<StyleManger>();
             AdminRegistrations.Register(containerRegistry);
+            MenuRegistrations.Register(containerRegistry);
 
         }
 

@@ -1,12 +1,14 @@
 using Calvonia.Modules.Models;
 using DevOperate;
 using DeviceStandIn;
+using Mconsole.Modules.Models.Win;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -103,6 +105,21 @@ namespace Mconsole.Tests.Modules
 
             Assert.Empty(menu.DeviceList);
             Assert.Empty(link.ClientConnectCollection);
+        }
+
+        [Fact]
+        public void AddNetDeviceOpensTheLinkOnceAndRegistersTheDevice()
+        {
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            AddNetDeviceViewModel dialog = new AddNetDeviceViewModel(null, null);
+            dialog.DeviceInfo = new DeviceInfoModel { SerialNumber = "SN-1" };
+            // OpenConnect is the dialog's link step (its OK path shows WPF message boxes).
+            MethodInfo openConnect = typeof(AddNetDeviceViewModel).GetMethod("OpenConnect", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Assert.True((bool)openConnect.Invoke(dialog, new object[] { Enum_ConnectType.TCP, "127.0.0.1", 0 }));
+            Assert.Equal(SocketState.Open, link.GetCurConnectState(Enum_ConnectType.TCP, "127.0.0.1"));
+            Assert.False((bool)openConnect.Invoke(dialog, new object[] { Enum_ConnectType.TCP, "127.0.0.1", 0 }));
+            Assert.True(AppDev.DeviceInfoList.ContainsKey("SN-1"));
         }
     }
 }

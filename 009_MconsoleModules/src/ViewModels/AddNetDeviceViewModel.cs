@@ -1,8 +1,7 @@
 using DevOperate;
-using Microsoft.Win32;
 using Mconsole.Commom;
 using Mconsole.Modules.Models.Win;
-using Mconsole.Modules.Pages;
+using Mconsole.Services;
 using Prism.Events;
 using Prism.Regions;
 using Prism.Services.Dialogs;
@@ -191,7 +190,7 @@ namespace Mconsole.Modules.ViewModels
             //获取连接方式
             Enum_ConnectType connType = Isdevice.GetConnType(DeviceInfo.TrafficWay);
             //获取IP地址
-            string ip = DeviceInfo.IP.ToString().Trim();
+            string ip = DeviceInfo.IP.GetIP().Trim();
             //获取端口号
             uint port = DeviceInfo.Port;
             // Filled in on the worker task; the method returns before the task sets it.
@@ -281,8 +280,16 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         private bool OpenConnect(Enum_ConnectType tppe,string ip,int prot)
         {
-            bool r = true;
-
+            // The link opens over the device route (TCP to the device port); a refused or failed
+            // link gives false.
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
+            link.StartTCP(link.NetIP);
+            bool r = link.GetConnection(ip).Result != null;
+            if (r)
+            {
+                AppDev.DeviceInfoList.TryAdd(DeviceInfo.SerialNumber, new DevMess());
+                DeviceInfo.IsConnected = true;
+            }
             return r;
         }
 

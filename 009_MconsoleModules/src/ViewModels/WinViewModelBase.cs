@@ -205,5 +205,32 @@ namespace Mconsole.Modules.ViewModels
         public virtual void Dispose()
         {
         }
+
+        /// <summary>
+        /// Raised when a dialog's OK has run.
+        /// </summary>
+        public Action OKEvent { get; set; }
+
+        private IDialogParameters _eventParam;
+
+        /// <summary>
+        /// Parameters a dialog shows while it works (e.g. "mess").
+        /// </summary>
+        public IDialogParameters EventParam
+        {
+            get { return _eventParam; }
+            set { _eventParam = value; RaisePropertyChanged(); }
+        }
+
+        private string _upInfo;
+
+        /// <summary>
+        /// Progress text of a running dialog.
+        /// </summary>
+        public string UpInfo
+        {
+            get { return _upInfo; }
+            set { _upInfo = value; RaisePropertyChanged(); }
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace Mconsole.Modules.Models.Win
    /// <summary>
    /// Device identity, version, network and password fields bound to the device information window.
    /// </summary>
-   public class DeviceInfoModel : BindableBase
+   public partial class DeviceInfoModel : BindableBase
     {
         private string _softwareDate;
 
