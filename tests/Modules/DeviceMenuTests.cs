@@ -111,6 +111,7 @@ namespace Mconsole.Tests.Modules
         public void AddNetDeviceOpensTheLinkOnceAndRegistersTheDevice()
         {
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            link.StartTCP("127.0.0.1");
             AddNetDeviceViewModel dialog = new AddNetDeviceViewModel(null, null);
             dialog.DeviceInfo = new DeviceInfoModel { SerialNumber = "SN-1" };
             // OpenConnect is the dialog's link step (its OK path shows WPF message boxes).

@@ -280,11 +280,9 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         private bool OpenConnect(Enum_ConnectType tppe,string ip,int prot)
         {
-            // The link opens over the device route (TCP to the device port); a refused or failed
-            // link gives false.
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
-            link.StartTCP(link.NetIP);
-            bool r = link.GetConnection(ip).Result != null;
+            // The link opens over the device route (TCP to the device port, started by the menu);
+            // a refused or failed link gives false.
+            bool r = DevOperateRelevantMethod.Instance.GetConnection(ip).Result != null;
             if (r)
             {
                 AppDev.DeviceInfoList.TryAdd(DeviceInfo.SerialNumber, new DevMess());
