@@ -83,6 +83,7 @@ namespace Mconsole.Modules.ViewModels
             _eventAggregator = eventAggregator;
             _dialogService = dialogService;
             CobList = CreateComboxItemData();
+            DeviceInfo = new DeviceInfoModel { IP = new IPModel() };
 
         }
 

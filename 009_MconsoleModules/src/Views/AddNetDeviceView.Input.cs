@@ -14,11 +14,10 @@ namespace Mconsole.Modules.Views
         private bool textHasBeenChange;
 
         /// <summary>
-        /// A resize starts the typed-input tracking afresh.
+        /// The plain layout stretches with the dialog; a resize needs no work of its own.
         /// </summary>
         private void OnSizeChanged(object sender, SizeChangedEventArgs e)
         {
-            textHasBeenChange = false;
         }
     }
 }
