@@ -1,5 +1,7 @@
+using Mconsole.Commom;
 using Prism.Ioc;
 using Prism.Modularity;
+using Prism.Services.Dialogs;
 using ToolModule.ViewModels;
 using ToolModule.ViewModels.Home;
 using ToolModule.ViewModels.Win;
@@ -13,6 +15,10 @@ namespace ToolModule
     {
         public void OnInitialized(IContainerProvider containerProvider)
         {
+            // A console screen hands over the devices to update; the tool window opens with them.
+            GlobalEvents.MultiDeviceUpgradeEvent += devices =>
+                containerProvider.Resolve<IDialogService>().ShowDialog(nameof(ToolWinView),
+                    new DialogParameters { { "DeviceList", devices } }, null, nameof(ToolDialogWindow));
         }
 
         /// <summary>
