@@ -792,6 +792,8 @@ namespace Calvonia.RBAC.ViewModels
         /// <param name="parameters">对话框参数</param>
         public void OnDialogOpened(IDialogParameters parameters)
         {
+            // Each opening shows the roles and permissions as they are stored now.
+            LoadRoles();
         }
     }
 
