@@ -54,6 +54,8 @@ namespace DevOperate
         SendUpdataMode,
         /// <summary>A channel's name block (ProChanel_Name_Set), set from the channel name dialog.</summary>
         FUN_CHANNEL_NAME_SET,
+        /// <summary>A channel's delay block (ProDelay), set from the delay panel; appended here, before the aliases.</summary>
+        FUN_DELAY_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
