@@ -66,12 +66,8 @@ namespace PeltaNix
             this.Received.Enable = true;
 
             //数据接收处理线程
-            // A loop that has not yet seen an earlier CloseThread goes on, so no second one starts.
-            if (ReceivedTask == null || ReceivedTask.IsCompleted)
-            {
-                ReceivedTask = new Task(Received.ReceiveData);
-                ReceivedTask.Start();
-            }
+            ReceivedTask = new Task(Received.ReceiveData);
+            ReceivedTask.Start();
         }
 
         /// <summary>
@@ -139,6 +135,9 @@ namespace PeltaNix
             {
                 this.Sends.Enable = false;
                 this.Received.Enable = false;
+                // The receive loop ends within one pass; waiting for it keeps a StartThread right
+                // after from running a second loop beside it.
+                ReceivedTask?.Wait(1000);
                 // Clearing both dictionaries drops every queue; later SendFrameAdd or an incoming
                 // frame for an old key throws until SendFrameListAdd runs again.
                 SendFrameList.Clear();
