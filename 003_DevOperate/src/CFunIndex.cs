@@ -54,6 +54,8 @@ namespace DevOperate
         SendUpdataMode,
         /// <summary>A channel's name block (ProChanel_Name_Set), set from the channel name dialog.</summary>
         FUN_CHANNEL_NAME_SET,
+        /// <summary>A channel's noise-gate block (ProRmsDrc), set from the noise gate panel.</summary>
+        FUN_NOISEGATE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

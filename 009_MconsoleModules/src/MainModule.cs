@@ -39,6 +39,7 @@ namespace Mconsole.Modules
             AdminRegistrations.Register(containerRegistry);
             MenuRegistrations.Register(containerRegistry);
             PresetRegistrations.Register(containerRegistry);
+            DynamicsRegistrations.Register(containerRegistry);
 
         }
 

@@ -19,6 +19,14 @@ namespace Charts
 
         public event PointMovedHandler PointMoved;
 
+        /// <summary>Stroke of the curve, the panel's title colour.</summary>
+        public System.Windows.Media.Brush gradientStroke { get; set; }
+
+        /// <summary>Pin positions by pin index, as the panel sets them from the stored values.</summary>
+        public System.Collections.Generic.Dictionary<int, double> Pins { get; } = new System.Collections.Generic.Dictionary<int, double>();
+
+        public void SetPin(int idx, double value) => Pins[idx] = value;
+
         public DrcChart()
         {
             Background = System.Windows.Media.Brushes.Transparent;

@@ -1,4 +1,7 @@
+using DevOperate;
+using Mconsole.Modules.ViewModels;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.Modules.Fun
 {
@@ -11,10 +14,25 @@ namespace Mconsole.Modules.Fun
         public static double Height { get; set; }
 
         public static List<string> keylist { get; set; } = new List<string>();
+
+        /// <summary>The data of the device the console shows.</summary>
+        public static DevMess deskModel => CSysMess.CurMess;
     }
 
     public static class DataHandle
     {
         public static int GetListCount(List<string> list) => list?.Count ?? 0;
+
+        /// <summary>The first channel key of the given type in the list ("" when there is none).</summary>
+        public static string GetOutputKey(List<string> list, Enum_Channel_Type type) =>
+            list?.FirstOrDefault(key => key.StartsWith(type.ToString())) ?? string.Empty;
+
+        /// <summary>A stored noise-gate threshold by its key ("NoiseGate" + channel + pin suffix); null when the
+        /// device holds no gate for that channel.</summary>
+        public static int? GetNoiseGateSetting(string key, DevMess mess)
+        {
+            string channel = key.Substring("NoiseGate".Length).Replace(NoiseGateViewModel.attackThrd, "").Replace(NoiseGateViewModel.releaseThrd, "");
+            return mess?.NoiseGateList != null && mess.NoiseGateList.TryGetValue(channel, out ProRmsDrc gate) ? (int)gate.RmsDrc.Thrd : null;
+        }
     }
 }

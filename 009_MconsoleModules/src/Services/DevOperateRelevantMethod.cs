@@ -263,6 +263,15 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a channel's noise-gate block on the device's link.</summary>
+        public bool SendNoiseGate(DevRelatedInfo rel, ProRmsDrc gate)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gate, CFunIndex.FUN_NOISEGATE_SET, true));
+            return true;
+        }
+
         public void Dispose()
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())

@@ -1,23 +1,13 @@
 using DevOperate;
-using Lib.Net;
-using Mconsole.Commom.MVVM;
-using Mconsole.Controls.FigureSource;
 using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Services;
 using Prism.Commands;
-using Prism.Events;
-using Prism.Regions;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Timers;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using static Mconsole.Controls.ControlsTemplate.ChartControl;
-using Mconsole.Commom.Filter;
-using JilShareDll;
-using Mconsole.Commom;
-using Lib.Tool;
-using Mconsole.Controls.ControlsModel;
 
 namespace Mconsole.Modules.ViewModels {
     /// <summary>
@@ -26,9 +16,31 @@ namespace Mconsole.Modules.ViewModels {
     /// </summary>
     public class NoiseGateViewModel : FunctionViewModelBase {
         private PointCollection points;
-        private ObservableCollection<FunctionRmsDrcModel> noiseGateList;
-        private FunctionRmsDrcModel selactmodel;
+        private ObservableCollection<NoiseGateModel> noiseGateList;
+        private NoiseGateModel selactmodel;
         private string channelname;
+
+        /// <summary>Key suffixes of the chart's two pins: attack (open) and release (close) threshold.</summary>
+        public const string attackThrd = "AttackThrd";
+        public const string releaseThrd = "ReleaseThrd";
+
+        /// <summary>The panel of the given key ("NoiseGate" + channel key); the title brush colours the view only.</summary>
+        public NoiseGateViewModel(string key, Brush titlebrush) : this(key) { }
+
+        public NoiseGateViewModel(string key)
+        {
+            Key = key;
+            BypassCommand = new DelegateCommand<NoiseGateModel>(Bypass_Click);
+            CreateData();
+        }
+
+        private int attack, release;
+        /// <summary>Thresholds set from the chart's pins; each sends the selected channel's gate. The gate
+        /// block holds one threshold (the attack one, in dB); the release pin stays on the panel.</summary>
+        public int AttackThrd { get => attack; set { attack = value; SliderChangeMethod(SelectModel?.Channal); } }
+        public int ReleaseThrd { get => release; set { release = value; SliderChangeMethod(SelectModel?.Channal); } }
+        public int ChangeAttackThrd { get => attack; set => AttackThrd = value; }
+        public int ChangeReleaseThrd { get => release; set => ReleaseThrd = value; }
 
         /// <summary>
         /// Points is replaced as a whole and raises a change notice, so the chart redraws when a
@@ -38,14 +50,14 @@ namespace Mconsole.Modules.ViewModels {
             get { return points; }
             set { points = value; RaisePropertyChanged(); }
         }
-        public ObservableCollection<FunctionRmsDrcModel> NoiseGateList {
+        public ObservableCollection<NoiseGateModel> NoiseGateList {
             get { return noiseGateList; }
             set { noiseGateList = value; RaisePropertyChanged(); }
         }
         /// <summary>
         /// The selected channel model. The chart and bypass apply to this one channel.
         /// </summary>
-        public FunctionRmsDrcModel SelectModel {
+        public NoiseGateModel SelectModel {
             get { return selactmodel; }
             set { selactmodel = value; RaisePropertyChanged(); }
         }
@@ -61,10 +73,12 @@ namespace Mconsole.Modules.ViewModels {
         /// Receives the channel model as its parameter, so bypass is set for the row that was
         /// clicked, not necessarily SelectModel.
         /// </summary>
-        public DelegateCommand<FunctionRmsDrcModel> BypassCommand { get; }
+        public DelegateCommand<NoiseGateModel> BypassCommand { get; }
 
         public override void CreateData() {
-            
+            NoiseGateList = new ObservableCollection<NoiseGateModel>((CurMess?.NoiseGateList ?? new()).Select(item =>
+                new NoiseGateModel { Channal = item.Key, RmsDrcsValue = item.Value }));
+            SelectChangeEvent(NoiseGateList.FirstOrDefault(item => Key != null && Key.EndsWith(item.Channal)) ?? NoiseGateList.FirstOrDefault());
         }
 
         public override void Dispose() {
@@ -73,10 +87,13 @@ namespace Mconsole.Modules.ViewModels {
 
         // 私有方法及其它
         protected override void DevSelectChannelEvent(string channel) {
-            
+            SelectChangeEvent(NoiseGateList?.FirstOrDefault(item => item.Channal == channel));
         }
-        private void SelectChangeEvent(FunctionRmsDrcModel data) {
-            
+        private void SelectChangeEvent(NoiseGateModel data) {
+            if (data == null) return;
+            SelectModel = data;
+            ChannelName = data.Channal;
+            attack = (int)data.RmsDrcsValue.RmsDrc.Thrd;
         }
 
         /// <summary>
@@ -85,7 +102,10 @@ namespace Mconsole.Modules.ViewModels {
         /// </summary>
         /// <param name="channel"></param>
         private void SliderChangeMethod(string channel) {
-            
+            NoiseGateModel model = NoiseGateList?.FirstOrDefault(item => item.Channal == channel);
+            if (model == null) return;
+            model.RmsDrcsValue.RmsDrc.Thrd = LimitValueCheck(attack, 0, -100);
+            DevOperateRelevantMethod.Instance?.SendNoiseGate(CurDevRel, model.RmsDrcsValue);
         }
         private void SliderTiemMethod(object sender, ElapsedEventArgs e) {
             
@@ -94,8 +114,12 @@ namespace Mconsole.Modules.ViewModels {
         /// Bypass设置
         /// </summary>
         /// <param name="SelectModel"></param>
-        private void Bypass_Click(FunctionRmsDrcModel SelectModel) {
-            
+        private void Bypass_Click(NoiseGateModel SelectModel) {
+            if (SelectModel == null) return;
+            // The channel's bypass block is looked up when it is first switched.
+            SelectModel.BypassValue ??= CurMess?.NgBypassList?.GetValueOrDefault(SelectModel.Channal);
+            if (SelectModel.BypassValue == null) return;
+            SelectModel.BypassValue.Bypass.BpValue = SelectModel.BypassValue.Bypass.BpValue == 0 ? 1u : 0u;
         }
         /// <summary>
         /// 初始化Chart控件的点位置
@@ -111,14 +135,14 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="pos"></param>
         /// <param name="update"></param>
         public void Chart_PointMoved(int idx, Point pos, bool update) {
-            
+            AttackThrd = (int)pos.X;
+            ReleaseThrd = (int)pos.Y;
         }
         /// <summary>
         /// The argument order is value, then max, then min, which is easy to swap by mistake.
         /// </summary>
         private float LimitValueCheck(float value, float max, float min) {
-            
-            return 0;
+            return value > max ? max : value < min ? min : value;
         }
         /// <summary>
         /// Takes a key together with the device RmsDrcModel, so changes can be matched to the

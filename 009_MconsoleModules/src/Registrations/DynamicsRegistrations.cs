@@ -1,0 +1,14 @@
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>Dynamics panels (J6): the noise gate.</summary>
+    internal static class DynamicsRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<NoiseGateView>("NoiseGateView");
+        }
+    }
+}
