@@ -78,7 +78,7 @@ namespace Mconsole.Modules.ViewModels {
         public override void CreateData() {
             NoiseGateList = new ObservableCollection<NoiseGateModel>((CurMess?.NoiseGateList ?? new()).Select(item =>
                 new NoiseGateModel { Channal = item.Key, RmsDrcsValue = item.Value }));
-            SelectChangeEvent(NoiseGateList.FirstOrDefault(item => Key != null && Key.EndsWith(item.Channal)) ?? NoiseGateList.FirstOrDefault());
+            SelectChangeEvent(NoiseGateList.FirstOrDefault(item => Key == "NoiseGate" + item.Channal) ?? NoiseGateList.FirstOrDefault());
         }
 
         public override void Dispose() {
