@@ -56,6 +56,8 @@ namespace DevOperate
         FUN_CHANNEL_NAME_SET,
         /// <summary>A channel's delay block (ProDelay), set from the delay panel; appended here, before the aliases.</summary>
         FUN_DELAY_SET,
+        /// <summary>A channel's noise-gate block (ProRmsDrc), set from the noise gate panel.</summary>
+        FUN_NOISEGATE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
