@@ -46,7 +46,7 @@ namespace PeltaNix
 
         public void Connect()
         {
-            base.Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
+            Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
             // Waits up to 3 s for OnConnected; returns silently on timeout, so callers check
             // IsConnected.
             manualEvent.WaitOne(3000);
@@ -54,7 +54,7 @@ namespace PeltaNix
 
         public void ConnectListen()
         {
-            base.Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
+            Connect(new IPEndPoint(IPAddress.Parse(IP), PortNo));
         }
         public bool Send(byte[] data)
         {
