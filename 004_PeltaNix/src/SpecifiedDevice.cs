@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Win32.SafeHandles;
+using Mconsole.Commom.Communication;
 
 namespace PeltaNix
 {
