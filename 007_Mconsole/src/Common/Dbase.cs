@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using AppHelper;
 using DevOperate;
+using Mconsole.Commom.DAL;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -16,7 +17,6 @@ namespace Mconsole.Common
     /// </summary>
     public static class Dbase
     {
-        public const string ThemeDBName = "ThemeDataBase.db";
         private const string DefaultParamFile = "AppKeyValue.json";
 
         /// <summary>Folder of the program's data files; the program's own folder unless a caller points it elsewhere.</summary>
@@ -68,33 +68,14 @@ namespace Mconsole.Common
         /// <summary>The enabled theme of the theme store, or null when none is enabled.</summary>
         public static Themes_DB GetTheme()
         {
-            var db = new SqliteCtrl(FullPath(ThemeDBName));
-            try
-            {
-                db.Connection.CreateTable<Themes_DB>();
-                return db.Connection.Query<Themes_DB>("SELECT * FROM Themes_DB WHERE enable = ? AND isdelete = 0 ORDER BY \"index\"", 1).FirstOrDefault();
-            }
-            finally
-            {
-                db.Close();
-            }
+            return new ThemesDAL().GetData().FirstOrDefault(t => t.enable == 1);
         }
 
         /// <summary>The first parameter of the enabled theme, or null.</summary>
         public static ThemeParameter_DB GetThemeParamlist()
         {
             var theme = GetTheme();
-            if (theme == null) return null;
-            var db = new SqliteCtrl(FullPath(ThemeDBName));
-            try
-            {
-                db.Connection.CreateTable<ThemeParameter_DB>();
-                return db.Connection.Query<ThemeParameter_DB>("SELECT * FROM ThemeParameter WHERE theme_code = ? AND isdelete = 0 ORDER BY module_index", theme.theme_code).FirstOrDefault();
-            }
-            finally
-            {
-                db.Close();
-            }
+            return theme == null ? null : new ThemeParameterDAL().GetData(theme.theme_code).FirstOrDefault();
         }
 
         /// <summary>
