@@ -1,25 +1,32 @@
 using DevOperate;
-using Mconsole.Commom;
-using Mconsole.Commom.EventBus;
-using Mconsole.Commom.Log;
 using Mconsole.Modules.Models.FunctionModule;
-using Mconsole.Modules.ViewModels.Wins.Group.Crl;
-using Newtonsoft.Json;
+using Mconsole.Services;
 using Prism.Commands;
-using Prism.Common;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Timers;
+using System.Windows.Media;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// Builds one SpeakerModel per speaker of the current device and writes their parameters into
-    /// the active preset as a gain group.
+    /// Builds one SpeakerModel per speaker of the current device; a speaker's gain set on the panel
+    /// is sent to the device.
     /// </summary>
     public class SpeakerViewModel : FunctionViewModelBase
     {
+        /// <summary>The panel of the given key ("Speaker" + channel key); the title brush colours the view only.</summary>
+        public SpeakerViewModel(string key, Brush titlebrush) : this(key) { }
+
+        public SpeakerViewModel(string key)
+        {
+            Key = key;
+            ChannelType = Enum_Channel_Type.Spk;
+            FunctionCommand = new DelegateCommand<object>(FunctionClick);
+            CreateData();
+        }
+
         #region 扬声器列表
         public ObservableCollection<SpeakerModel> SpeakerList { get; set; }
         #endregion
@@ -36,31 +43,21 @@ namespace Mconsole.Modules.ViewModels
         #region 创建数据
         public override void CreateData()
         {
-            if (base.curDevRel == null)
+            if (CurMess?.Gain_Spk_List == null)
             {
                 return;
-            }
-            //预设
-            if (curPreset == null)
-            {
-                // With no preset chosen yet, the first entry of ControlParamPresetInfo is used;
-                // this throws if that list is empty.
-                curPreset = base.curDevRel.ControlParamPresetInfo[0];
             }
             //group
             if (SpeakerList?.FirstOrDefault() == null)
             {
-                SpeakerList = new ObservableCollection<SpeakerModel>();
-                var spkCount = curDevRel.spkCount;
-                for (int i = 0; i < spkCount; i++)
+                // One speaker per entry of the device's speaker gain table, named by its channel name block.
+                SpeakerList = new ObservableCollection<SpeakerModel>(CurMess.Gain_Spk_List.Select(item => new SpeakerModel
                 {
-                    var model = new SpeakerModel(i);
-                    SpeakerList.Add(model);
-                }
-                // The group command runs before the gain reset so that group 0 is selected before
-                // the speaker values are pushed into the preset.
-                GroupCommand.Execute(0);
-                OutGainViewModel_Reset();
+                    Channal = item.Key,
+                    GainValue = item.Value,
+                    Chanel_Name = CurMess.Spk_ChannelNames?.GetValueOrDefault(item.Key),
+                    GroupClickAction = GroupClick,
+                }));
             }
         }
         #endregion
@@ -78,6 +75,9 @@ namespace Mconsole.Modules.ViewModels
 
         private void SliderChangeMethod(string channel)
         {
+            SpeakerModel model = SpeakerList?.FirstOrDefault(item => item.Channal == channel);
+            if (model?.GainValue == null) return;
+            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, model.GainValue);
         }
         #endregion
 
@@ -90,6 +90,8 @@ namespace Mconsole.Modules.ViewModels
         #region 降噪开关
         private void FunctionClick(object sender)
         {
+            // The slider's command: its parameter is the speaker whose gain was set.
+            SliderChangeMethod((sender as SpeakerModel)?.Channal);
         }
         #endregion
 
@@ -118,27 +120,18 @@ namespace Mconsole.Modules.ViewModels
         #region 扬声器滑块变化
 
         /// <summary>
-        /// Collects each speaker's ParamModel in index order and hands the whole list to the preset
-        /// as one group value.
+        /// Sends every speaker's gain, in list order.
         /// </summary>
         private void OutGainViewModel_Reset()
         {
-            if (curDevRel == null)
+            if (SpeakerList == null)
             {
                 return;
             }
-            List<ParamModel> paramList = new List<ParamModel>();
-            // The loop bound is spkCount, not the list size, so SpeakerList must hold at least
-            // spkCount entries or the indexer throws.
-            for (int i = 0; i < curDevRel.spkCount; i++)
+            foreach (SpeakerModel curModel in SpeakerList)
             {
-                SpeakerModel curModel = SpeakerList[i];
-                ParamModel param = curModel.ParamModel;
-                paramList.Add(param);
+                SliderChangeMethod(curModel.Channal);
             }
-
-            // curPreset must already be set, which CreateData ensures before calling this.
-            curPreset.SetGroupValue(paramList);
         }
         #endregion
 

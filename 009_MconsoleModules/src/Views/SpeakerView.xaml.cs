@@ -32,6 +32,14 @@ namespace Mconsole.Modules.Views
             // Key prefix is "Speaker"; a null key throws at Clone.
             DataContext = new SpeakerViewModel("Speaker" + (string)key.Clone(),Titlebrush);
         }
+
+        /// <summary>
+        /// A speaker's slider was let go: the panel sends that speaker's gain.
+        /// </summary>
+        private void Slider_DragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            (DataContext as SpeakerViewModel)?.FunctionCommand.Execute((sender as FrameworkElement)?.DataContext);
+        }
         
     }
 }

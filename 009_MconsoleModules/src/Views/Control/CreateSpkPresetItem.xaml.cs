@@ -1,4 +1,3 @@
-using Mconsole.Commom.ModuleCommom;
 using System.Windows.Controls;
 
 namespace Mconsole.Modules.Views.Control

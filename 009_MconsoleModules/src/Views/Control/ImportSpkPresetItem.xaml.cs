@@ -1,4 +1,3 @@
-using Mconsole.Modules.Helpers;
 using System.Windows.Controls;
 
 namespace Mconsole.Modules.Views.Control
