@@ -14,14 +14,14 @@ namespace Mconsole.Modules.Behaviors
         protected override void OnAttached()
         {
             base.OnAttached();
-            AssociatedObject.Checked += OnClick;
+            ((System.Windows.Controls.RadioButton)AssociatedObject).Checked += OnClick;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnDetaching()
         {
             base.OnDetaching();
             // Unsubscribes so the behaviour holds no handler on a button it has been removed from.
-            AssociatedObject.Checked -= OnClick;
+            ((System.Windows.Controls.RadioButton)AssociatedObject).Checked -= OnClick;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
