@@ -1,0 +1,11 @@
+namespace AppHelper
+{
+    /// <summary>
+    /// Panel titles the views set in their title bars.
+    /// </summary>
+    public static class UIText
+    {
+        public const string Delay = "Delay";
+        public const string DEQ = "DEQ";
+    }
+}
