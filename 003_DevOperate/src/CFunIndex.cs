@@ -58,6 +58,14 @@ namespace DevOperate
         FUN_DELAY_SET,
         /// <summary>A channel's noise-gate block (ProRmsDrc), set from the noise gate panel.</summary>
         FUN_NOISEGATE_SET,
+        /// <summary>A channel's limiter block (ProPeakDrc), set from the limiter panel.</summary>
+        FUN_LIMITER_SET,
+        /// <summary>A channel's compressor block (ProRmsDrc), set from the compressor panel.</summary>
+        FUN_COMPRESSOR_SET,
+        /// <summary>A channel's expander block (ProRmsDrc), set from the extender panel.</summary>
+        FUN_EXTENDER_SET,
+        /// <summary>A channel's AGC block (ProAGC), set from the AGC panel.</summary>
+        FUN_AGC_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -34,5 +34,14 @@ namespace Mconsole.Modules.Fun
             string channel = key.Substring("NoiseGate".Length).Replace(NoiseGateViewModel.attackThrd, "").Replace(NoiseGateViewModel.releaseThrd, "");
             return mess?.NoiseGateList != null && mess.NoiseGateList.TryGetValue(channel, out ProRmsDrc gate) ? (int)gate.RmsDrc.Thrd : null;
         }
+
+        /// <summary>A stored limiter setting by its key ("Limiter" + channel + pin number): the threshold for the
+        /// threshold and attack pins, the release for the release pin; null when the device holds no limiter there.</summary>
+        public static float? GetLimiterSetting(string key, DevMess mess)
+        {
+            string channel = key.Substring("Limiter".Length, key.Length - "Limiter".Length - 1);
+            if (mess?.ClipList == null || !mess.ClipList.TryGetValue(channel, out ProPeakDrc limiter)) return null;
+            return key[^1] - '0' == LimiterViewModel.rel_num ? limiter.PeakDrc.Release : limiter.PeakDrc.Thrd;
+        }
     }
 }

@@ -3,12 +3,13 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Dynamics panels (J6): the noise gate.</summary>
+    /// <summary>Dynamics panels (J6): noise gate, limiter, compressor, extender.</summary>
     internal static class DynamicsRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<NoiseGateView>("NoiseGateView");
+            containerRegistry.RegisterForNavigation<LimiterView>("LimiterView");
         }
     }
 }

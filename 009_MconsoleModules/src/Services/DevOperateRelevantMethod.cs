@@ -281,6 +281,15 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a channel's limiter block on the device's link.</summary>
+        public bool SendLimiter(DevRelatedInfo rel, ProPeakDrc limiter)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, limiter, CFunIndex.FUN_LIMITER_SET, true));
+            return true;
+        }
+
         public void Dispose()
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())

@@ -1,15 +1,17 @@
 using DevOperat;
 using DevOperate;
 using Mconsole.Commom.Models;
-using Mconsole.Controls.CustomControls.ModalDialog;
 using Mconsole.Modules.Common;
 using Mconsole.Modules.Models.FunctionModule;
-using Mconsole.Modules.Users;
+using Mconsole.Services;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Regions;
 using Prism.Services.Dialogs;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows;
@@ -20,6 +22,32 @@ namespace Mconsole.Modules.ViewModels
     //Speaker Limiter
     public class LimiterViewModel : FunctionViewModelBase
     {
+        /// <summary>Pins of the limiter chart (and suffixes of their setting keys): threshold, attack, release.</summary>
+        public const int thrd_num = 1, atk_num = 2, rel_num = 3;
+
+        /// <summary>The panel of the given key ("Limiter" + channel key); the title brush colours the view only.</summary>
+        public LimiterViewModel(string key, Brush titlebrush) : this(key) { }
+
+        public LimiterViewModel(string key)
+        {
+            Key = key;
+            BypassCommand = new DelegateCommand<LimiterModel>(Bypass_Click);
+            CreateData();
+        }
+
+        private int attack, release;
+        /// <summary>The chart's pin last committed.</summary>
+        public int Thrd { get; set; }
+        /// <summary>X of the chart's point: the selected channel's threshold (dB), sent to the device.</summary>
+        public int Attack { get => attack; set { attack = value; SliderChangeMethod(SelectModel?.Channal); } }
+        /// <summary>Y of the chart's point: the selected channel's release time, sent to the device.</summary>
+        public int Release { get => release; set { release = value; SliderChangeMethod(SelectModel?.Channal); } }
+        public int ChangeAttack { get => attack; set => Attack = value; }
+        public int ChangeRelease { get => release; set => Release = value; }
+
+        /// <summary>Amplifier generation of the device, which picks the amplifier panels shown.</summary>
+        public AMPVersion AMPVersion { get; set; }
+
         #region Properties
 
         /// <summary>
@@ -71,7 +99,7 @@ namespace Mconsole.Modules.ViewModels
                 // True for LP2V2 and every later version, so this is the only amplifier panel that
                 // stays visible above the LP2V2 range. Both this and the other version checks read
                 // DevModel.DevInfo on every get, so that object must be set before the view binds.
-                return base.DevModel.DevInfo.AMPVersion >= AMPVersion.LP2V2;
+                return AMPVersion >= AMPVersion.LP2V2;
             }
             // The setter ignores the value on purpose. Visibility is always recomputed from the
             // device's AMPVersion, so a binding that writes here changes nothing. Nothing here
@@ -90,7 +118,7 @@ namespace Mconsole.Modules.ViewModels
             {
                 // Exact match only: LP2V2 and later versions do not show this panel even though
                 // they compare higher.
-                return base.DevModel.DevInfo.AMPVersion == AMPVersion.LP2;
+                return AMPVersion == AMPVersion.LP2;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -107,7 +135,7 @@ namespace Mconsole.Modules.ViewModels
                 // on the AMPVersion enum being ordered so that versions between the two compare as
                 // in range. At LP2 this panel shows together with the LP2-only panel, and at LP2V2
                 // together with the per-channel panel.
-                return AMPVersion.LP2 <= base.DevModel.DevInfo.AMPVersion && base.DevModel.DevInfo.AMPVersion <= AMPVersion.LP2V2;
+                return AMPVersion.LP2 <= AMPVersion && AMPVersion <= AMPVersion.LP2V2;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -240,17 +268,29 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void CreateData()
         {
+            LimiterList = new ObservableCollection<LimiterModel>((CurMess?.ClipList ?? new()).Select(item =>
+                new LimiterModel { Channal = item.Key, PeakDrcValue = item.Value }));
+            SelectChangeEvent(LimiterList.FirstOrDefault(item => Key == "Limiter" + item.Channal) ?? LimiterList.FirstOrDefault());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PeakDrc_ThrdChangedEvent(string channel)
         {
+            LimiterModel model = LimiterList?.FirstOrDefault(item => item.Channal == channel);
+            if (model == null) return;
+            PeakDrc drc = model.PeakDrcValue.PeakDrc;
+            drc.Thrd = LimitValueCheck(drc.Thrd, model.MaxThreshold, model.MinThreshold);
+            DevOperateRelevantMethod.Instance?.SendLimiter(CurDevRel, model.PeakDrcValue);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private float GetAmpGainOffset(string channel)
         {
-            return 0f;
+            // The channel's amplifier gain (dB) lies between the limiter and the amplifier's output;
+            // without a per-channel entry the device's gain counts.
+            if (CurMess?.ChannelAMPParamList != null && CurMess.ChannelAMPParamList.TryGetValue(channel, out ProChanAMPInfo info) && info.AMPInfo != null)
+                return info.AMPInfo.AMPGain;
+            return CurMess?.Dev_Gain?.UpperLimit ?? 0f;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -285,11 +325,19 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void DevSelectChannelEvent(string channel)
         {
+            SelectChangeEvent(LimiterList?.FirstOrDefault(item => item.Channal == channel));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectChangeEvent(LimiterModel data)
         {
+            if (data == null) return;
+            SelectModel = data;
+            ChannelName = data.Channal;
+            data.AMPOutMode ??= CurMess?.AMPOutModeList?.GetValueOrDefault(data.Channal);
+            SetLimitThrdMaximun();
+            attack = (int)data.PeakDrcValue.PeakDrc.Thrd;
+            release = (int)data.PeakDrcValue.PeakDrc.Release;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -300,6 +348,12 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SliderChangeMethod(string channel)
         {
+            LimiterModel model = LimiterList?.FirstOrDefault(item => item.Channal == channel);
+            if (model == null) return;
+            PeakDrc drc = model.PeakDrcValue.PeakDrc;
+            drc.Thrd = attack;
+            drc.Release = (uint)LimitValueCheck(release, drc.MaxRelease, drc.MinRelease);
+            PeakDrc_ThrdChangedEvent(channel);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -310,6 +364,11 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Bypass_Click(LimiterModel SelectModel)
         {
+            if (SelectModel == null) return;
+            // The channel's bypass block is looked up when it is first switched.
+            SelectModel.BypassValue ??= CurMess?.ClipBypassList?.GetValueOrDefault(SelectModel.Channal);
+            if (SelectModel.BypassValue == null) return;
+            SelectModel.BypassValue.Bypass.BpValue = SelectModel.BypassValue.Bypass.BpValue == 0 ? 1u : 0u;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -329,12 +388,15 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Chart_PointMoved(int idx, Point pos, bool update)
         {
+            Thrd = idx;
+            Attack = (int)pos.X;
+            Release = (int)pos.Y;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private float LimitValueCheck(float value, float max, float min)
         {
-            return 0f;
+            return value > max ? max : value < min ? min : value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -360,6 +422,14 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetLimitThrdMaximun()
         {
+            // The highest threshold is the level (dBu) at which the amplifier reaches its voltage
+            // ceiling for the channel's load, less the amplifier's gain; the lowest is the block's own.
+            if (SelectModel == null) return;
+            PeakDrc drc = SelectModel.PeakDrcValue.PeakDrc;
+            SelectModel.Impedance ??= CurMess?.AMPImpedance?.ItemsDict.GetValueOrDefault(LimiterList.IndexOf(SelectModel).ToString());
+            float maxV = GetMaxV(SelectModel.Impedance?.Value ?? 0f);
+            SelectModel.MinThreshold = drc.MinThreshold;
+            SelectModel.MaxThreshold = maxV > 0 ? (float)(20 * Math.Log10(maxV / 0.775)) - GetAmpGainOffset(SelectModel.Channal) : drc.MaxThreshold;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -375,13 +445,19 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Enum_MaxUIType GetOutMode(ProAMPOutMode OutMode, WorkModeModel WorkMode)
         {
-            return new Enum_MaxUIType();
+            // The amplifier's output mode names its load (normal, bridge, parallel); without one the
+            // channel's work mode does.
+            uint mode = OutMode?.Mode?.Mode ?? WorkMode?.WorkMode?.Mode ?? 0;
+            return Enum.IsDefined(typeof(Enum_MaxUIType), (int)mode) ? (Enum_MaxUIType)mode : Enum_MaxUIType.Normal;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private float GetMaxV(float Impedance)
         {
-            return 0f;
+            // The device's voltage ceiling for the selected channel's output mode and this load.
+            byte mode = (byte)GetOutMode(SelectModel?.AMPOutMode, SelectModel?.WorkModeJob);
+            AMP_V_I_P_Upper upper = CurMess?.AMP_V_I_P_Upper?.FirstOrDefault(item => item.OutMode == mode && item.Impedance == Impedance);
+            return upper?.Voltage_Upper ?? 0f;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -439,5 +515,12 @@ namespace Mconsole.Modules.ViewModels
         }
 
         #endregion
+    }
+
+    /// <summary>Amplifier generations, in release order (the panel compares them).</summary>
+    public enum AMPVersion
+    {
+        LP2,
+        LP2V2
     }
 }

@@ -85,6 +85,18 @@ namespace Mconsole.Modules.Views
                 item.MouseLeftButtonDown2 += Item_MouseLeftButtonDown;
             }
         }
+        /// <summary>
+        /// A button of the output-mode list sets the selected channel's output mode (its Tag), which
+        /// moves the threshold's upper bound.
+        /// </summary>
+        private void Item_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            var viewmodel = DataContext as LimiterViewModel;
+            if (viewmodel?.SelectModel?.AMPOutMode?.Mode == null || (sender as GainButton)?.Tag is not string mode) return;
+            viewmodel.SelectModel.AMPOutMode.Mode.Mode = uint.Parse(mode);
+            viewmodel.SetLimitThrdMaximun();
+        }
+
         private void ScrollViewer_MouseLeave(object sender, MouseEventArgs e)
         {
             foreach (GainButton item in gd_OutputModel.Children)

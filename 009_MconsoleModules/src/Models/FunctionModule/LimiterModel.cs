@@ -40,22 +40,12 @@ namespace Mconsole.Modules.Models.FunctionModule
         public ObservableCollection<ComboxItemUInt16> SensitivityList { get => _sensitivityList; set => _sensitivityList = value; }
         public ObservableCollection<ComboxItemFloat> ImpdanceList
         {
-            get
-            {
-                // The impedance choices depend on the selected amplifier: the "KSC" name gets its
-                // own dictionary, and anything else, including no selection or a null name, falls
-                // back to the general list. The getter never reads the backing field, so assigned
-                // values are ignored.
-                if ((SelectChannelAMPInfo?.AmpName??"")=="KSC")
-                    return (ObservableCollection<ComboxItemFloat>)DataDictDefine.GetDictionary(EnumDict.AMP_IMPEDANCE_KSC);
-                else
-                  return  (ObservableCollection<ComboxItemFloat>)DataDictDefine.GetDictionary(EnumDict.AMP_IMPEDANCE);
-            }
+            // The impedance choices of the selected amplifier, as the panel sets them.
+            get => _ImpdanceList;
             set => _ImpdanceList = value;
         }
         /// <summary>
-        /// Because ImpdanceList is computed, call this after changing SelectChannelAMPInfo so bound
-        /// views re-read the list.
+        /// Call this after changing SelectChannelAMPInfo so bound views re-read the list.
         /// </summary>
         public void NotifyImpedance()
         {
