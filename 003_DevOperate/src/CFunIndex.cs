@@ -58,6 +58,10 @@ namespace DevOperate
         FUN_DELAY_SET,
         /// <summary>A channel's noise-gate block (ProRmsDrc), set from the noise gate panel.</summary>
         FUN_NOISEGATE_SET,
+        /// <summary>A channel's gain block (ProGain), set from the input and output panels.</summary>
+        FUN_GAIN_SET,
+        /// <summary>Reads a channel's gain block back; the device answers with the block it keeps.</summary>
+        FUN_GAIN_GET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

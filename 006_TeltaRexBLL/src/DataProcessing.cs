@@ -31,6 +31,10 @@ namespace TeltaRex.BLL
         /// 登录成功广播 （其实就是发送成功）
         /// </summary>
         public event Action SendSuccess_Event;
+        /// <summary>
+        /// A channel block the device read back (e.g. a Gain), for whoever asked for it on that link.
+        /// </summary>
+        public event Action<string, object> ReadBack_Event;
         public void Dispose() { }
         #endregion
         public bool Enable { get; set; } = true;
@@ -251,6 +255,11 @@ namespace TeltaRex.BLL
                     {
                         model7.AMP.Sensitivity_OnOff = sensitivity_OnOff;
                     }
+                    break;
+                case CFunIndex.FUN_GAIN_GET:
+                    Gain gain = new Gain();
+                    DataAnalysis.RestoreObject(gain, frame, offset, IsNet);
+                    ReadBack_Event?.Invoke(key, gain);
                     break;
                 default:
                     return;

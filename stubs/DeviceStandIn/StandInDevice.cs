@@ -33,6 +33,7 @@ namespace DeviceStandIn
             [CFunIndex.FUN_DEV_VIRTUAL_POWER_GET_STATUE] = CFunIndex.AMP_VIRTUAL_VI,
             [CFunIndex.FUN_DEV_DELAY_GET] = CFunIndex.DEVICE_INIT_STATUS,
             [CFunIndex.FUN_DEV_SENSIVITY_GET] = CFunIndex.AMP_SENSITIVITY,
+            [CFunIndex.FUN_GAIN_GET] = CFunIndex.FUN_GAIN_SET,
         };
 
         public uint ProductID { get; set; } = 0x00A10001;

@@ -65,6 +65,7 @@ namespace Mconsole.Services
         public DevOperateRelevantMethod(string pcIp)
         {
             NetIP = pcIp;
+            ReceiveBLL.ReadBack_Event += GainReadBack;
         }
 
         public event Action<DevRelatedInfo> DataReceive_Updata;
@@ -279,6 +280,43 @@ namespace Mconsole.Services
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
             DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gate, CFunIndex.FUN_NOISEGATE_SET, true));
             return true;
+        }
+
+        /// <summary>Gain blocks waiting for the device's read-back, per link key, in the order asked.</summary>
+        private readonly ConcurrentDictionary<string, ConcurrentQueue<ProGain>> gainReads = new ConcurrentDictionary<string, ConcurrentQueue<ProGain>>();
+
+        /// <summary>Queues a channel's gain block (value, mute, phase) on the device's link, in the
+        /// frame layout (no DevAddr1) that the link's dispatcher reads the device's answers in.</summary>
+        public bool SendGain(DevRelatedInfo rel, ProGain gain) => SendGainFrame(rel, gain, CFunIndex.FUN_GAIN_SET);
+
+        /// <summary>Asks the device for a channel's gain block; its answer is copied into gain.Gain
+        /// (kept as the same instance, so what listens to it stays attached) and gain reports the change.</summary>
+        public bool ReadGain(DevRelatedInfo rel, ProGain gain)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            gainReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProGain>()).Enqueue(gain);
+            return SendGainFrame(rel, gain, CFunIndex.FUN_GAIN_GET);
+        }
+
+        private bool SendGainFrame(DevRelatedInfo rel, ProGain gain, CFunIndex fun)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gain, fun));
+            return true;
+        }
+
+        private void GainReadBack(string key, object block)
+        {
+            if (!(block is Gain gain) || !gainReads.TryGetValue(key, out ConcurrentQueue<ProGain> waiting) || !waiting.TryDequeue(out ProGain target))
+                return;
+            if (target.Gain != null)
+            {
+                target.Gain.Value = gain.Value;
+                target.Gain.Mute = gain.Mute;
+                target.Gain.Phase = gain.Phase;
+            }
+            target.Gain = target.Gain ?? gain;
         }
 
         public void Dispose()

@@ -4,7 +4,12 @@ using Mconsole.Modules.Models.FunctionModule;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;
+using Mconsole.Services;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
 using System.Timers;
 
 namespace Mconsole.Modules.ViewModels {
@@ -127,8 +132,38 @@ namespace Mconsole.Modules.ViewModels {
             get { return isdelaybypassvisible; }
             set { isdelaybypassvisible = value; RaisePropertyChanged(); }
         }
+        /// <summary>The panel of the given channel key, on the current device's inputs.</summary>
+        public InputSourceViewModel(string key) {
+            Key = key;
+            ChannelType = Enum_Channel_Type.In;
+            DelayCommand = new DelegateCommand<ProDelay>(DelayTextBoxChange_Click);
+            GainCommand = new DelegateCommand<ProGain>(GainTextBoxChange_Click);
+            SetingModelCommand = new DelegateCommand<ProInSrc>(SetingModel_Click);
+            LostFocusCommand = new DelegateCommand<InPutSourceModel>(LostFocusAction);
+            MouseDoubleCommand = new DelegateCommand<InPutSourceModel>(MouseDoubleAction);
+            CreateData();
+        }
+
+        /// <summary>
+        /// One analog row per input gain of the device, with its name, delay and meter; each row
+        /// asks the device for its gain, and the answer shows in the row's gain text.
+        /// </summary>
         public override void CreateData() {
-            
+            DevMess mess = CurMess ?? new DevMess();
+            AnalogList = new ObservableCollection<InPutSourceModel>((mess.Gain_In_List ?? new Dictionary<string, ProGain>()).Select(item => new InPutSourceModel {
+                ProName = item.Key, GainValue = item.Value, Chanel_Name = mess.In_ChannelNames?.GetValueOrDefault(item.Key),
+                ProDelayValue = mess.Delay_In_List?.GetValueOrDefault(item.Key), ProVuValue = mess.Vu_In_List?.GetValueOrDefault(item.Key),
+                Gain = item.Value.Gain?.Value.ToString(CultureInfo.InvariantCulture), GainUnit = "dB", DelayedUnit = "ms", IsReadNameText = true,
+                Delayed = mess.Delay_In_List?.GetValueOrDefault(item.Key)?.Delay.Time.ToString(CultureInfo.InvariantCulture) }));
+            AES_BUList = new ObservableCollection<InPutSourceModel>();
+            DanteList = new ObservableCollection<InPutSourceModel>();
+            ModelList = new ObservableCollection<ProInSrc>(mess.XLR_In_Sel_List?.Values ?? Enumerable.Empty<ProInSrc>());
+            ModelEnable = ModelList.Count > 0;
+            IsDelayBypassVisible = AnalogList.Any(item => item.ProDelayValue != null);
+            foreach (InPutSourceModel model in AnalogList) {
+                model.GainValue.PropertyChanged += (s, e) => model.Gain = model.GainValue.Gain?.Value.ToString(CultureInfo.InvariantCulture);
+                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, model.GainValue);
+            }
         }
         public override void Dispose() {
             
@@ -138,22 +173,41 @@ namespace Mconsole.Modules.ViewModels {
         /// 双击事件！
         /// </summary>
         /// <param name="model"></param>
-        private void MouseDoubleAction(InPutSourceModel model) { }
+        private void MouseDoubleAction(InPutSourceModel model) {
+            if (model != null) model.IsReadNameText = false;
+        }
 
-        private void LostFocusAction(InPutSourceModel model) { }
+        /// <summary>Leaving the name box ends the edit and sends the channel's name.</summary>
+        private void LostFocusAction(InPutSourceModel model) {
+            if (model == null || model.IsReadNameText) return;
+            model.IsReadNameText = true;
+            if (model.Chanel_Name != null)
+                DevOperateRelevantMethod.Instance?.SendChannelName(CurDevRel, model.Chanel_Name);
+        }
         /// <summary>
         /// 延时设置
         /// </summary>
         /// <param name="value"></param>
         private void DelayTextBoxChange_Click(ProDelay value) {
-            
+            InPutSourceModel model = AnalogList?.FirstOrDefault(item => item.ProDelayValue == value);
+            if (model == null || !float.TryParse(model.Delayed, NumberStyles.Float, CultureInfo.InvariantCulture, out float time)) return;
+            value.Delay.Time = time;
+            DevOperateRelevantMethod.Instance?.SendDelay(CurDevRel, value);
         }
         /// <summary>
         /// 增益设置
         /// </summary>
         /// <param name="value"></param>
         private void GainTextBoxChange_Click(ProGain value) {
-            
+            InPutSourceModel model = AnalogList?.FirstOrDefault(item => item.GainValue == value);
+            if (model == null || !float.TryParse(model.Gain, NumberStyles.Float, CultureInfo.InvariantCulture, out float gain)) return;
+            Gain_Limit limit = CurMess?.Gain_Limit_In_List?.GetValueOrDefault(model.ProName)?.Limit;
+            if (limit != null)
+                gain = Math.Min(Math.Max(gain, limit.MinGainLimit), limit.MaxGainLimit);
+            value.Gain ??= new Gain();
+            value.Gain.Value = gain;
+            model.Gain = gain.ToString(CultureInfo.InvariantCulture);
+            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, value);
         }
         /// <summary>
         /// 标志选择事件
@@ -172,7 +226,8 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="str">字符串</param>
         /// <returns></returns>
         private string StringaToNumber(string str) {
-            return string.Empty;
+            if (string.IsNullOrEmpty(str)) return string.Empty;
+            return Convert.ToInt32(str.Substring(Math.Max(0, str.Length - 2)), 16).ToString();
         }
         private void Timer_Event(object sender, ElapsedEventArgs e) {
         }

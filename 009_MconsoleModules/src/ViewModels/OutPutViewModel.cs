@@ -12,6 +12,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Mconsole.Commom.Models;
 using Prism.Ioc;
+using Mconsole.Services;
+using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.Modules.ViewModels {
     /// <summary>
@@ -38,8 +42,36 @@ namespace Mconsole.Modules.ViewModels {
             }
         }
 
+        /// <summary>The panel of the given channel key, on the current device's outputs.</summary>
+        public OutPutViewModel(string key) {
+            Key = key;
+            ChannelType = Enum_Channel_Type.Out;
+            FunctionCommand = new DelegateCommand<object>(FunctionClick);
+            CreateData();
+        }
+
+        /// <summary>The panel with its close callback and no channel key.</summary>
+        public OutPutViewModel(Action action) : this(string.Empty) {
+            RegisterClose(action);
+        }
+
+        /// <summary>
+        /// One row per output gain of the device; a gain typed into a row is sent, and each row asks
+        /// the device for its gain, whose answer replaces the row's.
+        /// </summary>
         public override void CreateData() {
-            
+            OutPutList = new ObservableCollection<OutPutModel>((CurMess?.Gain_Out_List ?? new Dictionary<string, ProGain>()).Select(item =>
+                new OutPutModel { Channal = item.Key, GainValue = item.Value, GainLimit = CurMess.Gain_Limit_Out_List?.GetValueOrDefault(item.Key),
+                    Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(item.Key), IsSelect = "Gain" + item.Key == Key }));
+            foreach (OutPutModel model in OutPutList) {
+                model.GainValue.Gain ??= new Gain();
+                model.GainValue.Gain.TextChangedEvent += text => {
+                    if (!float.TryParse(text, out float value)) return;
+                    model.GainValue.Gain.Value = value;
+                    SliderChangeMethod(model.Channal);
+                };
+                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, model.GainValue);
+            }
         }
         // 私有方法及其它
         /// <summary>
@@ -48,7 +80,12 @@ namespace Mconsole.Modules.ViewModels {
         /// </summary>
         /// <param name="channel"></param>
         private void SliderChangeMethod(string channel) {
-           
+            OutPutModel model = OutPutList?.FirstOrDefault(item => item.Channal == channel);
+            if (model?.GainValue?.Gain == null) return;
+            Gain_Limit limit = model.GainLimit?.Limit;
+            if (limit != null)
+                model.GainValue.Gain.Value = Math.Min(Math.Max(model.GainValue.Gain.Value, limit.MinGainLimit), limit.MaxGainLimit);
+            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, model.GainValue);
         }
         /// <summary>
         /// 检查写传aadId，接收只改值

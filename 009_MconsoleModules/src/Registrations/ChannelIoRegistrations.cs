@@ -1,0 +1,15 @@
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>Channel panels (J3 input, J10 output and gain).</summary>
+    internal static class ChannelIoRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<InputSourceView>("InputSourceView");
+            containerRegistry.RegisterForNavigation<OutPutView>("OutPutView");
+        }
+    }
+}
