@@ -66,6 +66,10 @@ namespace DevOperate
         FUN_EXTENDER_SET,
         /// <summary>A channel's AGC block (ProAGC), set from the AGC panel.</summary>
         FUN_AGC_SET,
+        /// <summary>A channel's gain block (ProGain), set from the input and output panels.</summary>
+        FUN_GAIN_SET,
+        /// <summary>Reads a channel's gain block back; the device answers with the block it keeps.</summary>
+        FUN_GAIN_GET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
