@@ -1,16 +1,18 @@
 using DevOperate;
 using DeviceStandIn;
 using Mconsole.Commom;
+using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.ViewModels.AL;
 using Mconsole.Services;
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The amplifier's main gain panel against the device stand-in on loopback.
+    /// The amplifier's main gain and info panels against the device stand-in on loopback.
     /// </summary>
     public class AmpPanelTests : IDisposable
     {
@@ -28,24 +30,54 @@ namespace Mconsole.Tests.Modules
             _device.Dispose();
         }
 
-        [Fact]
-        public void TypedMainGainReachesTheDevice()
+        void Link(DevMess mess)
         {
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
             link.StartTCP("127.0.0.1");
             Assert.NotNull(link.GetConnection("127.0.0.1").Result);
             DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "amp", proid = _device.ProductID, addr = _device.DevAddr };
             Dictionaries.curDevRelatedInfo["amp"] = rel;
-            Dictionaries.curDevMess = new DevMess { DevGuid = "amp", MainGain = new ProGain { Gain = new Gain() } };
+            mess.DevGuid = "amp";
+            Dictionaries.curDevMess = mess;
+        }
+
+        byte[] Kept(CFunIndex fun)
+        {
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(fun, out kept); i++)
+                Thread.Sleep(50);
+            return kept;
+        }
+
+        [Fact]
+        public void TypedMainGainReachesTheDevice()
+        {
+            Link(new DevMess { MainGain = new ProGain { Gain = new Gain() } });
 
             ALMainGainViewModel panel = new ALMainGainViewModel();
             panel.GainValue.Gain.TextChangedCommand.Execute("-6.5");
 
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out kept); i++)
-                Thread.Sleep(50);
+            byte[] kept = Kept(CFunIndex.AMP_DEVICE_GAIN);
             Assert.NotNull(kept);
             Assert.Equal(-6.5f, BitConverter.ToSingle(kept, 0));
+        }
+
+        [Fact]
+        public void ChangedLimitReachesTheDeviceAsTheModeList()
+        {
+            List<AMP_V_I_P_Upper> limits = new List<AMP_V_I_P_Upper> { new AMP_V_I_P_Upper { Workmode = 1 }, new AMP_V_I_P_Upper { Workmode = 2, OutMode = 1 } };
+            Link(new DevMess { AMP_V_I_P_Upper = limits });
+
+            AMPInfoViewModel panel = new AMPInfoViewModel();
+            Assert.True(panel.LimitVisible);
+            panel.LimitList[1].AMP_V_I_P_Upper.Voltage_Upper = 70.5f;
+            panel.LimitChangedCommand.Execute(panel.LimitList[1]);
+
+            byte[] kept = Kept(CFunIndex.AMP_V_I_P);
+            Assert.NotNull(kept);
+            Assert.Equal(40, kept.Length);
+            Assert.Equal(2, kept[20]);
+            Assert.Equal(70.5f, BitConverter.ToSingle(kept, 28));
         }
     }
 }

@@ -20,6 +20,8 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.AMP
         private bool _lock;
         public AMPBaseModel()
         {
+            _guid = CurMess?.DevGuid;
+            CreateData();
         }
 
         public DevMess CurMess
