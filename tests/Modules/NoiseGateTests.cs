@@ -47,7 +47,8 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(-100f, in2.RmsDrc.Thrd);
             Assert.Equal(0f, in1.RmsDrc.Thrd);
             byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_NOISEGATE_SET, out kept); i++)
+            // Both changes send a frame; wait for the second (clamped) one.
+            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_NOISEGATE_SET, out kept) && BitConverter.ToSingle(kept, 0) == -100f); i++)
                 Thread.Sleep(50);
             Assert.NotNull(kept);
             Assert.Equal(-100f, BitConverter.ToSingle(kept, 0));
