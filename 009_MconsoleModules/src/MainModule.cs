@@ -41,6 +41,7 @@ namespace Mconsole.Modules
             PresetRegistrations.Register(containerRegistry);
             DynamicsRegistrations.Register(containerRegistry);
             ChannelIoRegistrations.Register(containerRegistry);
+            GroupRegistrations.Register(containerRegistry);
 
         }
 

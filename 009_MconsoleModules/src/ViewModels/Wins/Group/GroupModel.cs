@@ -1,8 +1,6 @@
-using Mconsole.Commom.ApiServices;
 using Mconsole.Commom.Helper;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.MVVM;
-using Mconsole.Commom.Tool.Device;
 using Mconsole.Modules.Models.EQ;
 using Prism.Commands;
 using Prism.Mvvm;
@@ -195,8 +193,9 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         {
             // The result comes from the progress callback, not from the awaited call. If the
             // callback never runs, null is returned.
-            await this._devPresetOperated.OnExecutePreset(this.Preset,
-                index, key, OnPresetExecuteProcess);
+            this._devPresetOperated.ProgressEvent += OnPresetExecuteProcess;
+            try { await Task.Run(() => this._devPresetOperated.ExecutePreset(index, key)); }
+            finally { this._devPresetOperated.ProgressEvent -= OnPresetExecuteProcess; }
 
             // _result is reused across loads and is never reset, so a second load starts from the
             // previous load's state.
@@ -209,7 +208,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         {
         }
 
-        private DevOperate.Result _result;
+        private DevOperate.Result<int> _result;
         private bool _isLoading;
 
         /// <summary>
@@ -219,24 +218,22 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         private void OnPresetExecuteProcess(double value, double max, bool result)
         {
             if (this._result == null)
-                this._result = new DevOperate.Result();
-            // Value holds the upper bound, not the progress. Progress is only in Message.
-            this._result.Value = (int)max;
+                this._result = new DevOperate.Result<int>();
+            // Data holds the upper bound, not the progress. Progress is only in Message.
+            this._result.Data = (int)max;
             this._result.Message = $"({value})/({max})";
-            // A false flag ends the load as success right away, without clearing IsRunning or the
-            // loading flag.
+            // A false flag ends the load as success right away, without clearing the loading flag.
             if (!result)
             {   // 预设同步成功
-                this._result.Success();
+                this._result.Success = true;
                 return;
             }
             // Reaching the upper bound is treated as a timeout, but it is still reported as
-            // Success, with IsRunning cleared.
+            // Success, with the loading flag cleared.
             if (value >= max)
             {   // 超时
                 this._isLoading = false;
-                this._result.IsRunning = false;
-                this._result.Success();
+                this._result.Success = true;
             }
         }
 

@@ -2,13 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.Commom.Common.Helpers;
-using Mconsole.Commom.Enums;
-using Mconsole.Commom.Event;
 using Mconsole.Modules.Models;
-using Mconsole.Modules.UIApi;
-using Mconsole.Mvvm;
-using Mconsole.Mvvm.Mvvm;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

@@ -1,11 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevOperate;
-using Mconsole.Commom.Common.Helpers;
 using Mconsole.Controls.Crl;
-using Mconsole.Modules.UIApi;
-using Mconsole.Mvvm;
-using Mconsole.Mvvm.Mvvm;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

@@ -1,18 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using Mconsole.Commom.Common.Exceptions;
 using Mconsole.Controls.Crl;
-using Mconsole.Controls.ModalDialog;
-using Mconsole.Modules.ViewModels.Fc;
-using Mconsole.Mvvm.Mvvm;
-using Mconsole.Commom.Common.Helpers;
-using Mconsole.Commom.Common.MEF;
-using Mconsole.Controls.Crl.Composite;
-using Mconsole.Modules.UIApi;
-using Mconsole.Modules.ModelApi.Model;
 using Newtonsoft.Json;
-using Mconsole.RuleBase.RuleAttribute;
-using Mconsole.Commom.ViewModel;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevOperate;
-using Mconsole.Commom.Common.Helpers;
-using Mconsole.Commom.Enums.ViewModelEnum;
-using Mconsole.Controls.ModalDialog;
-using Mconsole.Modules.UIApi;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

@@ -19,8 +19,8 @@ namespace Mconsole.Modules.Views.Wins.Group
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only a checked state maps back to parameter; unchecked gives null.
-            return value.Equals(true) ? parameter : null;
+            // Only a checked state maps back to parameter; unchecked leaves the source as it is.
+            return value.Equals(true) ? parameter : Binding.DoNothing;
         }
     }
 }

@@ -2,21 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Mconsole.Commom;
 using Mconsole.Controls.Crl;
-using Mconsole.Modules.UIApi;
-using Mconsole.Mvvm.Mvvm;
-using Mconsole.Commom.Common.Helpers;
 using Mconsole.Modules.Models;
-using Mconsole.Commom.ViewModel;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.ViewModels.Fc;
-using Mconsole.Commom.CommomEnums.CrlEnum;
-using Mconsole.Commom.Common.iLayoutSetting.Interface;
-using Mconsole.Commom.Common.Layout;
 using Mconsole.Controls;
-using Mconsole.Commom.Common.LayoutXML;
-using Mconsole.Commom.Common.Exceptions;
-using LayoutRoot = Mconsole.Commom.LayoutXML.LayoutRoot;
-using Mconsole.Commom.Common.Helpers.Res;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

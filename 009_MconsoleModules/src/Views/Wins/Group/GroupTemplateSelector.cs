@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Mconsole.Modules.ViewModels.Wins.Group;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {
@@ -15,13 +16,13 @@ namespace Mconsole.Modules.Views.Wins.Group
         public DataTemplate DeviceItemTemplate { get; set; }
 
         /// <summary>
-        /// Always returns null for any item, so the container's default template is used.
+        /// A row with member devices (GroupModel.Node) is a group row; any other row is a device row.
         /// </summary>
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
-           
-
-            return null;
+            if (item is GroupModel model)
+                return model.IsNode ? GroupItemTemplate : DeviceItemTemplate;
+            return base.SelectTemplate(item, container);
         }
     }
 }

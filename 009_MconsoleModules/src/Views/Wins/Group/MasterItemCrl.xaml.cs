@@ -1,17 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevOperate;
-using Mconsole.Commom.Common.AudioXProcess;
-using Mconsole.Commom.Common.Exceptions;
-using Mconsole.Commom.Common.Helpers;
-using Mconsole.Commom.Enums.ViewModelEnum;
-using Mconsole.Commom.ViewModel;
 using Mconsole.Modules.Models;
-using Mconsole.Modules.UIApi;
-using Mconsole.Modules.ViewModels.Fc;
-using Mconsole.Mvvm;
-using Mconsole.Mvvm.Mvvm;
-using Mconsole.RuleBase.ControlRules;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

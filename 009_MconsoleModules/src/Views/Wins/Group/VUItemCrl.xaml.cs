@@ -2,9 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.Commom.ViewModel;
 using Mconsole.Modules.Models;
-using Mconsole.Modules.UIApi;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {

@@ -1,5 +1,4 @@
 using DevOperate;
-using Mconsole.Commom.Log;
 using Mconsole.Commom.MVVM;
 using Prism.Common;
 using Prism.Events;

@@ -1,0 +1,16 @@
+using Mconsole.Modules.ViewModels.Wins.Group;
+using Mconsole.Modules.Views.Wins.Group;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>Group control across devices (J22): the group screen and the channel dialog, under their view names.</summary>
+    internal static class GroupRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterDialog<GroupPinView, GroupPinViewModel>(nameof(GroupPinView));
+            containerRegistry.RegisterDialog<ChannelOperaView, ChannelOperaViewModel>(nameof(ChannelOperaView));
+        }
+    }
+}

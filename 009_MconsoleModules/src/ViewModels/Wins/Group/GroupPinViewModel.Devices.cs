@@ -1,0 +1,104 @@
+using Calvonia.Modules.Models;
+using DevOperate;
+using Mconsole.Services;
+using Prism.Services.Dialogs;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace Mconsole.Modules.ViewModels.Wins.Group
+{
+    /// <summary>
+    /// The group screen over this version's device rows; the other copy of this class
+    /// (GroupPinViewModel.cs, written for another version's device store) stays out of the build.
+    /// The "group" parameter hands in the device menu's rows: each row with a DevMess becomes a
+    /// device row (GroupModel), and the devices that share a group number (DevMess.GroupInfo) are
+    /// the Node of one group row. A set on a device row goes to that device, a set on a group row
+    /// to every device of the group, each as the device's main gain over DevOperateRelevantMethod.
+    /// </summary>
+    public partial class GroupPinViewModel : WinViewModelBase
+    {
+        private readonly Dictionary<GroupModel, DevRelatedInfo> _devices = new Dictionary<GroupModel, DevRelatedInfo>();
+
+        public ObservableCollection<GroupModel> Groups { get; } = new ObservableCollection<GroupModel>();
+
+        public override void OnDialogOpened(IDialogParameters parameters)
+        {
+            Groups.Clear();
+            _devices.Clear();
+            if (!parameters.ContainsKey("group"))
+                return;
+            List<GroupModel> devices = parameters.GetValue<IEnumerable<DeviceMenuModel>>("group")
+                .Where(p => p.DevMess != null && p.DevRelated != null).Select(NewDeviceRow).ToList();
+            foreach (IGrouping<byte, GroupModel> members in devices.GroupBy(p => p.GroupInfo?.GroupNo ?? 0))
+            {
+                // Devices without a group number stay rows of their own.
+                if (members.Key == 0)
+                {
+                    members.ToList().ForEach(Groups.Add);
+                    continue;
+                }
+                GroupModel group = new GroupModel(null)
+                {
+                    GroupInfo = members.First().GroupInfo,
+                    MainGain = new ProGain { Gain = new Gain() },
+                    Node = new ObservableCollection<GroupModel>(members),
+                    OnlineCount = members.Count(p => DevOperateRelevantMethod.Instance.ClientConnectCollection.ContainsKey(_devices[p].Ip ?? string.Empty)),
+                };
+                group.GroupTabSetValueEvent += parameter => SetGroup(group, parameter);
+                Groups.Add(group);
+            }
+        }
+
+        private GroupModel NewDeviceRow(DeviceMenuModel row)
+        {
+            DevMess mess = row.DevMess;
+            GroupModel device = new GroupModel(null)
+            {
+                DeviceName = mess.DevName,
+                FactoryName = mess.FactoryName,
+                DeviceMark = mess.AMPDeviceMark,
+                Status = mess.Status,
+                GroupInfo = mess.GroupInfo,
+                Preset = mess.PresetInfo25Q64,
+                MainGain = mess.MainGain?.Gain != null ? mess.MainGain : new ProGain { Gain = new Gain() },
+                IpAddress = row.IP,
+            };
+            _devices[device] = row.DevRelated;
+            device.DeviceTabSetValueEvent += parameter =>
+            {
+                Apply(device.MainGain.Gain, parameter);
+                Send(device);
+            };
+            return device;
+        }
+
+        /// <summary>
+        /// "Mute" toggles the row's mute; any other parameter leaves the row as the view set it.
+        /// </summary>
+        private static void Apply(Gain gain, object parameter)
+        {
+            if ("Mute".Equals(parameter))
+                gain.Mute = (byte)(gain.Mute == 0 ? 1 : 0);
+        }
+
+        private void SetGroup(GroupModel group, object parameter)
+        {
+            Apply(group.MainGain.Gain, parameter);
+            foreach (GroupModel device in group.Node)
+            {
+                device.MainGain.Gain.Value = group.MainGain.Gain.Value;
+                device.MainGain.Gain.Mute = group.MainGain.Gain.Mute;
+                Send(device);
+            }
+        }
+
+        private void Send(GroupModel device)
+        {
+            DevRelatedInfo rel = _devices[device];
+            rel.MainGain.Value = device.MainGain.Gain.Value;
+            rel.MainGain.Mute = device.MainGain.Gain.Mute;
+            DevOperateRelevantMethod.Instance.SendMainGain(rel);
+        }
+    }
+}
