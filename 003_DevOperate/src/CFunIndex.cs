@@ -70,6 +70,10 @@ namespace DevOperate
         FUN_GAIN_SET,
         /// <summary>Reads a channel's gain block back; the device answers with the block it keeps.</summary>
         FUN_GAIN_GET,
+        /// <summary>The test-signal generator blocks (ProSineWave, ProPinkNoise, ProWhiteNoise), set from the test-signal dialog.</summary>
+        FUN_SINE_WAVE_SET,
+        FUN_PINK_NOISE_SET,
+        FUN_WHITE_NOISE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -80,5 +80,20 @@ namespace Mconsole.Tests.Modules
             out1.Gain.TextChangedCommand.Execute("20");
             Assert.Equal(12f, KeptGain());
         }
+
+        [Fact]
+        public void TestSignalSliderMoveReachesTheDeviceOnceTheSliderRests()
+        {
+            CSysMess.CurMess = new DevMess { DevSineWave = new ProSineWave { SineWave = new SineWave() } };
+            TestSignalSettingsViewModel dialog = new TestSignalSettingsViewModel();
+            Prism.Services.Dialogs.DialogParameters parameters = new Prism.Services.Dialogs.DialogParameters();
+            parameters.Add("Channel", "In1");
+            dialog.OnDialogOpened(parameters);
+
+            dialog.Sine.SineWave.Freq = 440;
+            byte[] kept = null;
+            Assert.True(Wait(() => _device.Kept.TryGetValue(CFunIndex.FUN_SINE_WAVE_SET, out kept)));
+            Assert.Equal(440f, BitConverter.ToSingle(kept, 0));
+        }
     }
 }

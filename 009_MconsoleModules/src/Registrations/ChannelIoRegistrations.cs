@@ -10,6 +10,8 @@ namespace Mconsole.Modules
         {
             containerRegistry.RegisterForNavigation<InputSourceView>("InputSourceView");
             containerRegistry.RegisterForNavigation<OutPutView>("OutPutView");
+            containerRegistry.RegisterForNavigation<InputPowerView>("InputPowerView");
+            containerRegistry.RegisterDialog<TestSignalSettingsView, Mconsole.Modules.ViewModels.TestSignalSettingsViewModel>(nameof(TestSignalSettingsView));
         }
     }
 }

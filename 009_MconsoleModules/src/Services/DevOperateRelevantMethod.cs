@@ -291,6 +291,16 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a test-signal generator block (sine, pink or white noise) on the device's link.</summary>
+        public bool SendTestSignal(DevRelatedInfo rel, ProBase generator)
+        {
+            if (rel?.Ip == null || generator == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            CFunIndex fun = generator is ProSineWave ? CFunIndex.FUN_SINE_WAVE_SET : generator is ProPinkNoise ? CFunIndex.FUN_PINK_NOISE_SET : CFunIndex.FUN_WHITE_NOISE_SET;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, generator, fun, true));
+            return true;
+        }
+
         /// <summary>Gain blocks waiting for the device's read-back, per link key, in the order asked.</summary>
         private readonly ConcurrentDictionary<string, ConcurrentQueue<ProGain>> gainReads = new ConcurrentDictionary<string, ConcurrentQueue<ProGain>>();
 

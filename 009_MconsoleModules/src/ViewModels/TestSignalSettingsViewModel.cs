@@ -9,6 +9,8 @@ using System.Collections.ObjectModel;
 using System.Timers;
 using DevOperate;
 using Mconsole.Commom.Models;
+using Mconsole.Commom;
+using Mconsole.Services;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -26,7 +28,7 @@ namespace Mconsole.Modules.ViewModels
         /// Commands are created before CreateData so the bindings exist once the option list is
         /// raised.
         /// </summary>
-        private TestSignalSettingsViewModel()
+        public TestSignalSettingsViewModel()
         {
             _okCommand = new DelegateCommand<string>(OKClick);
             _cancelCommand = new DelegateCommand<string>(CancelClick);
@@ -37,11 +39,11 @@ namespace Mconsole.Modules.ViewModels
 
         public DevMess CurMess
         {
-            get { return null; }
+            get { return CSysMess.CurMess; }
         }
         public DevRelatedInfo CurDevRel
         {
-            get { return null; }
+            get { return CSysMess.CurDevRel; }
         }
 
         bool _switchVisible = true;
@@ -60,9 +62,9 @@ namespace Mconsole.Modules.ViewModels
         private void CreateData()
         {
             this.CobList = new ObservableCollection<ComboxItemUInt>();
-            this.CobList.Add(new ComboxItemUInt() { Item = LangProvider.getStr("PinkNoise"), Value = 0 });
-            this.CobList.Add(new ComboxItemUInt() { Item = LangProvider.getStr("WhiteNoise"), Value = 1 });
-            this.CobList.Add(new ComboxItemUInt() { Item = LangProvider.getStr("SineWaveGenerator"), Value = 2 });
+            this.CobList.Add(new ComboxItemUInt() { ProName = LanguageUtils.get("PinkNoise"), Value = 0 });
+            this.CobList.Add(new ComboxItemUInt() { ProName = LanguageUtils.get("WhiteNoise"), Value = 1 });
+            this.CobList.Add(new ComboxItemUInt() { ProName = LanguageUtils.get("SineWaveGenerator"), Value = 2 });
         }
         public ObservableCollection<ComboxItemUInt> CobList
         {
@@ -253,16 +255,19 @@ namespace Mconsole.Modules.ViewModels
             {
                 _sliderTime.Stop();
                 Sine_sliderStack.Clear();
+                DevOperateRelevantMethod.Instance?.SendTestSignal(CurDevRel, Sine);
             }
             if (PinkNoise_sliderStack != null && PinkNoise_sliderStack.Count > 0)
             {
                 _sliderTime.Stop();
                 PinkNoise_sliderStack.Clear();
+                DevOperateRelevantMethod.Instance?.SendTestSignal(CurDevRel, PinkNoise);
             }
             if (WhiteNoise_sliderStack != null && WhiteNoise_sliderStack.Count > 0)
             {
                 _sliderTime.Stop();
                 WhiteNoise_sliderStack.Clear();
+                DevOperateRelevantMethod.Instance?.SendTestSignal(CurDevRel, WhiteNoise);
             }
 
 
@@ -300,15 +305,32 @@ namespace Mconsole.Modules.ViewModels
             
         }
         /// <summary>
-        /// Cancel closes with ButtonResult.OK, so the caller cannot tell it from OK. RequestClose
-        /// throws if nobody has subscribed.
+        /// Cancel closes with ButtonResult.Cancel.
         /// </summary>
         private void CancelClick(string Key)
         {
-            RequestClose(new DialogResult(ButtonResult.OK));
+            RequestClose?.Invoke(new DialogResult(ButtonResult.Cancel));
         }
+        /// <summary>Opens on the channel the caller names, with the device's generator blocks.</summary>
         public void OnDialogOpened(IDialogParameters parameters)
         {
+            Channel = parameters?.GetValue<string>("Channel");
+            Sine = CurMess?.DevSineWave;
+            PinkNoise = CurMess?.DevPinkNoise;
+            WhiteNoise = CurMess?.DevWhiteNoise;
+            // A slider moved on a generator changes its block; the change is sent once the slider rests.
+            if (Sine?.SineWave != null) Sine.SineWave.PropertyChanged += (s, e) => Sine_SliderChangeMethod(Channel);
+            if (PinkNoise?.PinkNoise != null) PinkNoise.PinkNoise.PropertyChanged += (s, e) => PinkNoise_SliderChangeMethod(Channel);
+            if (WhiteNoise?.WhiteNoise != null) WhiteNoise.WhiteNoise.PropertyChanged += (s, e) => WhiteNoise_SliderChangeMethod(Channel);
+        }
+
+        /// <summary>Stops the pending slider sends.</summary>
+        private void Dispose()
+        {
+            _sliderTime?.Stop();
+            Sine_sliderStack?.Clear();
+            PinkNoise_sliderStack?.Clear();
+            WhiteNoise_sliderStack?.Clear();
         }
     }
 }

@@ -242,7 +242,9 @@ namespace Mconsole.Modules.ViewModels.FunctionModule
         /// </summary>
         public virtual void Group_Click(string parameter)
         {
-
+            // The parameter is the group's index (0 to 3); the group is opened for this channel.
+            if (int.TryParse(parameter, out int index))
+                GroupClickAction?.Invoke(index, channel);
         }
 
     }
