@@ -74,6 +74,8 @@ namespace DevOperate
         FUN_SINE_WAVE_SET,
         FUN_PINK_NOISE_SET,
         FUN_WHITE_NOISE_SET,
+        /// <summary>The input source mode block (ProInSrc), chosen on the input source panel.</summary>
+        FUN_INPUT_SOURCE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

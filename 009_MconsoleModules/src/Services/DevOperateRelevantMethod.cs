@@ -301,6 +301,15 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues the input source mode block on the device's link.</summary>
+        public bool SendInputSource(DevRelatedInfo rel, ProInSrc source)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, source, CFunIndex.FUN_INPUT_SOURCE_SET, true));
+            return true;
+        }
+
         /// <summary>Gain blocks waiting for the device's read-back, per link key, in the order asked.</summary>
         private readonly ConcurrentDictionary<string, ConcurrentQueue<ProGain>> gainReads = new ConcurrentDictionary<string, ConcurrentQueue<ProGain>>();
 

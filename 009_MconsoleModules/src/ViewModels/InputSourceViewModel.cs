@@ -214,10 +214,15 @@ namespace Mconsole.Modules.ViewModels {
         /// </summary>
         /// <param name="value"></param>
         private void SetingModel_Click(ProInSrc value) {
+            if (value?.InSrc == null) return;
+            ModeUpdataToIsItemEable(value.InSrc);
+            DevOperateRelevantMethod.Instance?.SendInputSource(CurDevRel, value);
         }
 
+        /// <summary>The chosen source is the one enabled; the others are not.</summary>
         private void ModeUpdataToIsItemEable(InSrc value) {
-            
+            foreach (ProInSrc item in ModelList ?? new ObservableCollection<ProInSrc>())
+                if (item.InSrc != null) item.InSrc.IsEable = item.InSrc == value;
         }
 
         /// <summary>
