@@ -13,6 +13,15 @@ namespace Prism.Commands
 
         public event EventHandler CanExecuteChanged;
 
+        private bool _isActive;
+        /// <summary>Whether the command is active (IActiveAware); raises IsActiveChanged on change.</summary>
+        public bool IsActive
+        {
+            get => _isActive;
+            set { if (_isActive == value) return; _isActive = value; IsActiveChanged?.Invoke(this, EventArgs.Empty); }
+        }
+        public event EventHandler IsActiveChanged;
+
         public void RaiseCanExecuteChanged()
         {
             var handler = CanExecuteChanged;

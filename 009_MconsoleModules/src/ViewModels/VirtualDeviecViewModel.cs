@@ -1,12 +1,7 @@
 using DevOperate;
-using Mconsole.Commom.Factory;
+using Mconsole.Commom;
 using Mconsole.Commom.Interface;
-using Mconsole.Commom.Models;
-using Mconsole.Foundation.Threads;
-using Mconsole.Instruments;
-using Mconsole.Instruments.Entities;
 using Mconsole.Modules.Models.Win;
-using Mconsole.Statics;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
@@ -14,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -28,6 +24,8 @@ namespace Mconsole.Modules.ViewModels
         public VirtualDeviecViewModel(IDataExecute<DeviceModel> dataExecute)
         {
             _deviceListDAL = dataExecute;
+            _AllCommand = new DelegateCommand(ExecuteAllCommand);
+            _isEnableCommand = new DelegateCommand<VirtualDeviceModel>(Select_Click);
         }
         #region property
         private ObservableCollection<VirtualDeviceModel> _deviceList;
@@ -60,20 +58,34 @@ namespace Mconsole.Modules.ViewModels
         #endregion
         private IEnumerable<DeviceModel> _virtualList;
 
+        /// <summary>
+        /// After a row is toggled the "all" box shows whether every row is enabled.
+        /// </summary>
         private void Select_Click(object value)
         {
+            IsAllEnable = DeviceList != null && DeviceList.Count > 0 && DeviceList.All(p => p.IsEnable);
         }
+        /// <summary>
+        /// Gives every row the state of the "all" box; each row stores its own change.
+        /// </summary>
         private void ExecuteAllCommand()
         {
 
             try
             {
-
+                if (DeviceList == null) return;
+                foreach (var item in DeviceList)
+                    item.IsEnable = IsAllEnable;
             }
             catch (Exception e)
             {
-                MessageBoxFactory.info(e.Message);
+                ShowInfo(e.Message);
             }
+        }
+
+        private void ShowInfo(string message)
+        {
+            XMessageBox.Show(message, Title, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         /// <summary>
@@ -85,45 +97,27 @@ namespace Mconsole.Modules.ViewModels
             this.OKCommand.IsActive = false;
             
             
-            List<DeviceModel> list = new List<DeviceModel>();
-            var _lists= DbOpreateThread.Instance.GetAll();
-            // Rows with a null LANIPAddr are skipped because StartsWith would throw on them.
-            foreach(var item in _lists)
-            {
-                if (item.LANIPAddr == null)
-                {
-                    continue;
-                }
-                if(item.LANIPAddr.StartsWith("Virtual"))
-                {
-                    list.Add(item);
-                }
-            }
-            this._virtualList = list;
             // Falls back to the container when the constructor was given null.
             if (this._deviceListDAL == null)
-                this._deviceListDAL = ContainerFactory.Container.Resolve<IDataExecute<DeviceModel>>();
-            
-            var _models = this._deviceListDAL.getList(item =>
-                item.LANIPAddr.StartsWith("Virtual")==true );
+                this._deviceListDAL = ContainerLocator.Container.Resolve<IDataExecute<DeviceModel>>();
+            // The stored device types (DeviceModel table); a null table gives an empty list.
+            this._virtualList = this._deviceListDAL.GetData() ?? new List<DeviceModel>();
 
-           
-
-            // Keeps one row per LANIPAddr, ordered by port. IsEnable reflects whether the device
-            // is currently registered.
+            // Keeps one row per device type, in display order. IsEnable reflects whether its
+            // virtual device is enabled.
             DeviceList = new ObservableCollection<VirtualDeviceModel>(
-                from p in _models
-                group p by p.LANIPAddr into g
+                from p in _virtualList
+                group p by p.proId into g
                 select g.FirstOrDefault() into p
-                orderby p.ConnectPortNum
+                orderby p.DisplayOrder
                 select new VirtualDeviceModel
                 {
-                    DevName = p.DevName,
-                    ConnectIPAddr = p.ConnectIPAddr,
-                    LanIPAddr = p.LANIPAddr,
-                    ConnectPortNum = p.ConnectPortNum,
-                    IsEnable =StaticInfoUtils.existDeviceModel(p)== true ? true : false
+                    DeviceID = p.proId,
+                    Name = p.devname ?? string.Empty,
+                    VirtualName = p.VirtualName ?? string.Empty,
+                    IsEnable = p.VirtualEnable == 1
                 });
+            Select_Click(null);
 
             // Subscribing after the collection is built means that setting IsEnable inside the
             // initializer does not fire the toggle handler.
@@ -134,30 +128,15 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Finds the matching device by address and port, and the last match wins. If nothing
-        /// matches, model1 stays null and is passed on as null.
+        /// Stores the row's state in its device type (VirtualEnable). A row with no stored type
+        /// changes nothing.
         /// </summary>
         private void Model_EnableEvent(VirtualDeviceModel model)
         {
-            DeviceModel model1 = null;
-                foreach (var item2 in _virtualList)
-                {
-
-                    if (item2.LANIPAddr == model.LanIPAddr
-                        && item2.ConnectPortNum == model.ConnectPortNum)
-                    {
-                        model1 = item2;
-                    
-                    }
-                }
-            if (!model.IsEnable)
-            {
-                StaticInfoUtils.removeDeviceModel(model1);
-            }
-            else
-            {
-                StaticInfoUtils.saveDeviceModel(model1);
-            }
+            DeviceModel model1 = _virtualList.FirstOrDefault(p => p.proId == model.DeviceID);
+            if (model1 == null) return;
+            model1.VirtualEnable = model.IsEnable ? 1 : 0;
+            _deviceListDAL.Updata(model1);
         }
 
         public override void Dispose()
@@ -167,8 +146,8 @@ namespace Mconsole.Modules.ViewModels
 
         public override void OKClick(IDialogParameters dp)
         {
-            this.DialogResult = new DialogResult(ButtonResult.OK);
             ExecuteAllCommand();
+            RaiseRequestClose(new DialogResult(ButtonResult.OK));
         }
 
     }

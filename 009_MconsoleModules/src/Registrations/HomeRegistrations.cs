@@ -1,0 +1,22 @@
+using DevOperate;
+using Mconsole.Commom.DAL;
+using Mconsole.Commom.Interface;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views.Wins;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>
+    /// Device home (J2) and the device menu's virtual device dialog (J1), under the names their
+    /// callers pass.
+    /// </summary>
+    internal static class HomeRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.Register<IDataExecute<DeviceModel>, DeviceListDAL>();
+            containerRegistry.RegisterDialog<VirtualDeviecView, VirtualDeviecViewModel>(nameof(VirtualDeviecView));
+        }
+    }
+}
