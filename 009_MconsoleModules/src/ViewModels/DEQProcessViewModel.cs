@@ -1,12 +1,3 @@
-using DevOperate;
-using System.Windows;
-using Mconsole.Controls;
-using System.Windows.Controls;
-using Prism.Events;
-using Prism.Ioc;
-using Mconsole.Controls.Controls.DEQWindow;
-using Prism.Common;
-using AppHelper;
 
 namespace Mconsole.Modules.ViewModels
 {

@@ -39,9 +39,9 @@ namespace Mconsole.Modules.Views
             this._dataContext = this.Resources["AGCProcessViewModel"] as AGCProcessViewModel;
             if (_dataContext != null)
             {
-                _dataContext.ActivatedNodeCode = code;
-                _dataContext.ActivatedNodePath = channel;
-                _dataContext.ActivatedChannelType = type;
+                _dataContext.Code = code;
+                _dataContext.Channel = channel;
+                _dataContext.ChannelType = type;
                 // Assigned after the three properties, so bindings see the chosen node and channel
                 // when they are first evaluated.
                 this.DataContext = _dataContext;

@@ -37,9 +37,9 @@ namespace Mconsole.Modules.Views
             // Uses the view model declared in this control's XAML resources. A null result here
             // throws on the next line, because there is no null check.
             this._dataContext = this.Resources["AutoMixProcessViewModel"] as AutoMixProcessViewModel;
-            this._dataContext.ActivatedNodeCode = code;
-            this._dataContext.ActivatedNodePath = channel;
-            this._dataContext.ActivatedChannelType = type;
+            this._dataContext.Code = code;
+            this._dataContext.Channel = channel;
+            this._dataContext.ChannelType = type;
             // Assigned last, so bindings see the chosen node and channel when they are first
             // evaluated.
             this.DataContext = _dataContext;

@@ -1,11 +1,5 @@
 using DevOperate;
-using DevOperate.Base;
-using Mconsole.Controls.Modal;
-using Mconsole.Controls.UcAll.Adornwindow;
-using Mconsole.Modules.Models;
-using Mconsole.Modules.VisualHelper;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.Ws;
 using MconsoleExpression.DataModel;
 using System.Windows;
 
@@ -36,9 +30,9 @@ namespace Mconsole.Modules.Views
             // Uses the view model declared in this control's XAML resources. A null result here
             // throws on the next line, because there is no null check.
             this._dataContext = this.Resources["DEQProcessViewModel"] as DEQProcessViewModel;
-            this._dataContext.ActivatedNodeCode = code;
-            this._dataContext.ActivatedNodePath = channel;
-            this._dataContext.ActivatedChannelType = type;
+            this._dataContext.Code = code;
+            this._dataContext.Channel = channel;
+            this._dataContext.ChannelType = type;
             // Assigned last, so bindings see the chosen node and channel when they are first
             // evaluated.
             this.DataContext = _dataContext;

@@ -37,9 +37,9 @@ namespace Mconsole.Modules.Views
             // Reads the view model back from DataContext. It is null if the resource is missing or
             // of another type, and the next line then throws.
             this._dataContext =DataContext as InPutProcessViewModel;
-            this._dataContext.ActivatedNodeCode = code;
-            this._dataContext.ActivatedNodePath = channel;
-            this._dataContext.ActivatedChannelType = type;
+            this._dataContext.Code = code;
+            this._dataContext.Channel = channel;
+            this._dataContext.ChannelType = type;
         }
     }
 }

@@ -39,9 +39,9 @@ namespace Mconsole.Modules.Views
             this._dataContext = this.Resources["InputSourceDanteProcessViewModel"] as InputSourceDanteProcessViewModel;
             if (_dataContext != null) 
             {
-                this._dataContext.ActivatedNodeCode = code;
-                this._dataContext.ActivatedNodePath = channel;
-                this._dataContext.ActivatedChannelType = type;
+                this._dataContext.Code = code;
+                this._dataContext.Channel = channel;
+                this._dataContext.ChannelType = type;
                 // Assigned after the three properties, so bindings see the chosen node and channel
                 // when they are first evaluated.
                 this.DataContext = _dataContext;

@@ -1,5 +1,3 @@
-using Mconsole.Modules.Common.Enums;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -61,15 +59,17 @@ namespace Mconsole.Modules.Views.Control
 
         private void NewSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
+            Value = e.NewValue;
         }
 
         private void VolumeDown_Click(object sender, RoutedEventArgs e)
         {
+            Value = System.Math.Max(MinValue, Value - Step);
         }
 
         private void VolumeUp_Click(object sender, RoutedEventArgs e)
         {
-          
+            Value = System.Math.Min(MaxValue, Value + Step);
         }
 
     }
