@@ -281,6 +281,15 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a channel's DEQ band on the device's link.</summary>
+        public bool SendDeq(DevRelatedInfo rel, ProDeq deq)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, deq, CFunIndex.FUN_DEQ_SET, true));
+            return true;
+        }
+
         public void Dispose()
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())

@@ -1,16 +1,13 @@
+using Calvonia.Modules.Models.FunctionModule;
 using DevOperate;
-using Mconsole.Commom;
 using Mconsole.Commom.Models;
-using Mconsole.Modules.Models;
 using Mconsole.Modules.Models.EQ;
 using Mconsole.Modules.Models.FunctionModule;
-using Microsoft.Win32;
+using Mconsole.Services;
 using Prism.Commands;
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Timers;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -20,6 +17,13 @@ namespace Mconsole.Modules.ViewModels
     /// </summary>
     public class DEQViewModel : FunctionViewModelBase
     {
+        public DEQViewModel(string key, Enum_Channel_Type type)
+        {
+            Key = key;
+            ChannelType = type;
+            CreateData();
+        }
+
         /// <summary>
         /// 列表Model总集合
         /// </summary>
@@ -149,96 +153,73 @@ namespace Mconsole.Modules.ViewModels
             DeqList = GetDeqList();
             DEQList = GetDEQList();
             LineList = GetLineList();
-            // Band 0 is edited first; SelectDeqIndex starts at 0 to match.
-            SelectDeq = devOperate.Speaker_Deq[0];
+            // The panel's channel (or the first) with its band 0 is edited first; SelectDeqIndex
+            // starts at 0 to match.
+            SelectChangeEvent(DEQList.FirstOrDefault(a => a.Key == Key) ?? DEQList.FirstOrDefault());
+            SelectDeq = SelectModel?.Deq.FirstOrDefault()?.Deq.Deq;
             GetMinMaxVal();
-            // Read before GetLineList is called again so the curves use the current point count.
-            ChartPointNum = devOperate.Speaker_ChartPoints.Value;
             ModeList = new ObservableCollection<ComboxItemLangStr>();
-            ModeList.Add(new ComboxItemLangStr() { Text = "Island", Value = "Island" });
-            ModeList.Add(new ComboxItemLangStr() { Text = "Bass", Value = "Bass" });
-            ModeList.Add(new ComboxItemLangStr() { Text = "Parametric", Value = "Parametric" });
+            ModeList.Add(new ComboxItemLangStr() { ProName = "Island", Value = "Island" });
+            ModeList.Add(new ComboxItemLangStr() { ProName = "Bass", Value = "Bass" });
+            ModeList.Add(new ComboxItemLangStr() { ProName = "Parametric", Value = "Parametric" });
 
             SelectValueChangedCommand = new DelegateCommand(SelectValueChanged_Evennt);
             ModeChangeCommand = new DelegateCommand<object>(ExecuteModeChangeCommand);
             ValueChangeCommand = new DelegateCommand<object>(ValueChange_Event);
-            devOperate.Speaker_Deq_ChangedEvent += Deq_ChangedEvent;
-            devOperate.Speaker_ChartPoints_ValueChanged += ChartPointChange;
-            Speaker_Preset_Lock_Flag_LockFlagChanged(null);
         }
 
         /// <summary>
-        /// Reloads only when the changed band is the one last edited (ChangeKey); while ChangeKey
-        /// is null nothing reloads.
+        /// The device's DEQ bands of the panel's channel type, by channel.
         /// </summary>
-        private void Deq_ChangedEvent(int xh)
+        private Dictionary<string, ProDeq[]> GetDeqList()
         {
-            if (ChangeKey == xh)
-            {
-                DeqList = GetDeqList();
-                // SelectDeqIndex is not checked here, unlike in ValueChange_Event.
-                SelectDeq = devOperate.Speaker_Deq[SelectDeqIndex];
-            }
+            return CurMess?.Get_DEQ_For_Type(ChannelType) ?? new Dictionary<string, ProDeq[]>();
         }
 
-
         /// <summary>
-        /// 滑块延时
+        /// One row per channel with its bands; the band's Value is its index.
         /// </summary>
-        private System.Timers.Timer timer;
-        /// <summary>
-        /// 滑块延时执行方法
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void SliderTiemMethod(object sender, ElapsedEventArgs e)
+        private ObservableCollection<DEQModel> GetDEQList()
         {
-            Speaker_Preset_Lock_Flag_LockFlagChanged(null);
+            return new ObservableCollection<DEQModel>(DeqList.Select(item => new DEQModel
+            {
+                Key = item.Key,
+                Channal = item.Key,
+                CapText = item.Key,
+                Deq = new ObservableCollection<ProDeqModel>(item.Value.Select((deq, i) => new ProDeqModel { Key = item.Key, Value = i, Deq = deq }))
+            }));
         }
-        /// <summary>
-        /// 面板信号源通道改变事件
-        /// </summary>
-        /// <param name="channel"></param>
-        public void Speaker_Preset_Lock_Flag_LockFlagChanged(string channel)
-        {
-            var maxVal = Ways.Values.Max(x => x);
-            var allPower = UserConfig.allPower;
-            var channelsel = UserConfig.userInfo.SelectChannel;
-            // Same permission rule as the delay panel: All, or a channel holding the highest Ways
-            // value, enables the sliders; an unknown channel throws.
-            if (channelsel == Enum_User_Channel.All || Ways[channelsel] == maxVal)
-            {
-                allPower = true;
-            }
-            else allPower = false;
 
-            foreach (DEQModel item in DEQList)
-            {
-                item.SliderEnable = allPower;
-            }
+        /// <summary>
+        /// One curve per channel, drawn from its bands.
+        /// </summary>
+        private ObservableCollection<EQChartModel> GetLineList()
+        {
+            return new ObservableCollection<EQChartModel>(DeqList.Select(item => new EQChartModel { Channel = item.Key, Deqs = new ObservableCollection<ProDeq>(item.Value) }));
+        }
+
+        /// <summary>
+        /// Shows band key of the edited channel as the device record holds it now.
+        /// </summary>
+        private void ReadDeqDevState(int? key)
+        {
+            if (key == null || !DeqList.TryGetValue(SelectButton, out ProDeq[] bands) || key < 0 || key >= bands.Length) return;
+            SelectDeq = bands[key.Value].Deq;
+            RaisePropertyChanged(nameof(SelectDeq));
         }
 
         protected override void DevSelectChannelEvent(string channel)
         {
-            // IsMax is true when this channel's Ways value equals the highest, for example values
-            // 1, 2, 2 give true for both channels with 2.
-            IsMax = Ways.Values.Max() == Ways[channel];
+            SelectChangeEvent(DEQList?.FirstOrDefault(a => a.Key == channel));
         }
 
 
         private void MakeVisableLine(string key)
         {
-            // Only the curve whose ID equals key stays visible and gets fresh points; every other
-            // curve is hidden.
+            // Only the curve of channel key stays visible; every other curve is hidden.
             foreach (var item in LineList)
             {
-                item.IsVisable = false;
-                if (item.ID == key)
-                {
-                    item.IsVisable = true;
-                    // Throws if DeqDic has no entry for key.
-                    item.PointList = devOperate.DeqDic[key];
-                }
+                item.LineVisable = item.Channel == key;
             }
         }
 
@@ -249,33 +230,11 @@ namespace Mconsole.Modules.ViewModels
         private void ValueChange_Event(object sender)
         {
             // Guards the indexing below; an index outside 0 to Count-1 ignores the edit.
-            if (SelectDeqIndex < 0 || SelectDeqIndex > (devOperate.Speaker_Deq.Count - 1)) return;
-
-            // The log prefix is the caption text before the first '('; with no selected model it
-            // is empty.
-            var str = SelectModel?.CapText.Split('(');
-            var freq_str = string.Empty;
-            if (str != null && str.Count() > 0) freq_str = str[0];
-            // Remembered so Deq_ChangedEvent only reloads for this band.
-            ChangeKey = devOperate.Speaker_Deq[SelectDeqIndex].Value;
-
-            // The old values are logged before the new ones overwrite them on the lines that
-            // follow.
-            LogManager.WriteEventLog(freq_str + "Frequency", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].Freq.ToString());
-            LogManager.WriteEventLog(freq_str + "MaxGain", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].MaxGain.ToString());
-            LogManager.WriteEventLog(freq_str + "Q", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].Q.ToString());
-            LogManager.WriteEventLog(freq_str + "Thrd", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].Thrd.ToString());
-            LogManager.WriteEventLog(freq_str + "Ratio", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].Ratio.ToString());
-            LogManager.WriteEventLog(freq_str + "Release", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].Release.ToString());
-            LogManager.WriteEventLog(freq_str + "Attack", CallParameterDic, devOperate.Speaker_Deq[SelectDeqIndex].Attack.ToString());
-            // All seven fields are copied every time, not only the one that changed.
-            devOperate.Speaker_Deq[SelectDeqIndex].Freq = SelectDeq.Freq;
-            devOperate.Speaker_Deq[SelectDeqIndex].MaxGain = SelectDeq.MaxGain;
-            devOperate.Speaker_Deq[SelectDeqIndex].Q = SelectDeq.Q;
-            devOperate.Speaker_Deq[SelectDeqIndex].Thrd = SelectDeq.Thrd;
-            devOperate.Speaker_Deq[SelectDeqIndex].Ratio = SelectDeq.Ratio;
-            devOperate.Speaker_Deq[SelectDeqIndex].Release = SelectDeq.Release;
-            devOperate.Speaker_Deq[SelectDeqIndex].Attack = SelectDeq.Attack;
+            if (!DeqList.TryGetValue(SelectButton, out ProDeq[] bands) || SelectDeqIndex < 0 || SelectDeqIndex > (bands.Length - 1)) return;
+            // Remembered so a reload shows this band.
+            ChangeKey = SelectDeqIndex;
+            // The edited band goes to the device whole.
+            DevOperateRelevantMethod.Instance?.SendDeq(CurDevRel, bands[SelectDeqIndex]);
 
             MakeVisableLine(SelectButton);
         }
@@ -327,7 +286,6 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void ChartPointChange()
         {
-            ChartPointNum = devOperate.Speaker_ChartPoints.Value;
             // The old list is emptied, then replaced by a new one with the new point count.
             LineList.Clear();
             LineList = GetLineList();
@@ -339,10 +297,11 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void SelectValueChanged_Evennt()
         {
-            // Throws if SelectLine is null; with no match, model is null and SelectChangeEvent
-            // ignores it.
-            var model = DEQList.FirstOrDefault(a => a.Key == SelectButton && a.CapText == SelectLine.Text);
+            // The chart's line, else the row chosen in the list; with no match, model is null and
+            // SelectChangeEvent ignores it. The band chosen by SelectDeqIndex becomes the edited one.
+            var model = DEQList.FirstOrDefault(a => a.Key == (SelectLine?.Channel ?? SelectModel?.Key));
             SelectChangeEvent(model);
+            ReadDeqDevState(SelectDeqIndex);
         }
 
         /// <summary>
@@ -359,33 +318,32 @@ namespace Mconsole.Modules.ViewModels
             if (model.Mode == "Island") mode = 0;
             if (model.Mode == "Bass") mode = 1;
             if (model.Mode == "Parametric") mode = 2;
-            // ChangeKey must already be set by an edit or reset, or Value throws.
-            var list = MessageSendHelper.ModelChangeSend(ChangeKey.Value, mode);
-
-            LogManager.WriteEventLog("ModeChange_" + mode, CallParameterDic);
-            devOperate.Send_Instruction(list, Enum_Send_Type.Realtime);
+            // The mode is the band's filter type.
+            model.Deq.Deq.Deq_Filter = (uint)mode;
+            ChangeKey = model.Value;
+            DevOperateRelevantMethod.Instance?.SendDeq(CurDevRel, model.Deq);
 
             ReadDeqDevState(ChangeKey);
         }
 
         public override void LanguageSwitching(string Lang)
         {
-            // Only Text is translated; Value stays English because ExecuteModeChangeCommand
+            // Only ProName is translated; Value stays English because ExecuteModeChangeCommand
             // compares against it.
             if (Lang == "CN")
             {
                 ModeList.Clear();
-                ModeList.Add(new ComboxItemLangStr() { Text = "岛屿", Value = "Island" });
-                ModeList.Add(new ComboxItemLangStr() { Text = "低音", Value = "Bass" });
-                ModeList.Add(new ComboxItemLangStr() { Text = "参数", Value = "Parametric" });
+                ModeList.Add(new ComboxItemLangStr() { ProName = "岛屿", Value = "Island" });
+                ModeList.Add(new ComboxItemLangStr() { ProName = "低音", Value = "Bass" });
+                ModeList.Add(new ComboxItemLangStr() { ProName = "参数", Value = "Parametric" });
 
             }
             else
             {
                 ModeList.Clear();
-                ModeList.Add(new ComboxItemLangStr() { Text = "Island", Value = "Island" });
-                ModeList.Add(new ComboxItemLangStr() { Text = "Bass", Value = "Bass" });
-                ModeList.Add(new ComboxItemLangStr() { Text = "Parametric", Value = "Parametric" });
+                ModeList.Add(new ComboxItemLangStr() { ProName = "Island", Value = "Island" });
+                ModeList.Add(new ComboxItemLangStr() { ProName = "Bass", Value = "Bass" });
+                ModeList.Add(new ComboxItemLangStr() { ProName = "Parametric", Value = "Parametric" });
 
             }
         }
@@ -398,39 +356,14 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="model"></param>
         private void SelectShowLine_Click(DEQModel model)
         {
-            // First-position channels (All, M1, S1, FT1) use IsActive and redraw the curve;
-            // second-position ones use IsActive2 without redrawing.
-            switch (UserConfig.userInfo.SelectChannel)
+            foreach (var item in DEQList)
             {
-                case Enum_User_Channel.All:
-                case Enum_User_Channel.M1:
-                case Enum_User_Channel.S1:
-                case Enum_User_Channel.FT1:
-                    foreach (var item in DEQList)
-                    {
-                        item.IsActive = false;
-                    }
-                    if (model != null)
-                    {
-                        model.IsActive = true;
-                        MakeVisableLine(model.Key);
-                    }
-                    break;
-                case Enum_User_Channel.M2:
-                case Enum_User_Channel.S2:
-                case Enum_User_Channel.FT2:
-                    foreach (var item in DEQList)
-                    {
-                        item.IsActive2 = false;
-                    }
-                    if (model != null)
-                    {
-                        model.IsActive2 = true;
-
-                    }
-                    break;
-                default:
-                    break;
+                item.IsActive = false;
+            }
+            if (model != null)
+            {
+                model.IsActive = true;
+                MakeVisableLine(model.Key);
             }
 
 
@@ -470,28 +403,25 @@ namespace Mconsole.Modules.ViewModels
 
             // Maps the band's Value to its index in the key's array; -1 when absent, which the
             // next check rejects.
-            SelectDeqIndex = DeqList[data.Key].ToList().FindIndex(a => a.Value == data.Value);
-            if (SelectDeqIndex < 0 || SelectDeqIndex > (devOperate.Speaker_Deq.Count - 1)) return;
+            SelectDeqIndex = data.Value;
+            if (!DeqList.TryGetValue(data.Key, out ProDeq[] bands) || SelectDeqIndex < 0 || SelectDeqIndex > (bands.Length - 1)) return;
 
-            var str = SelectModel?.CapText.Split('(');
-            var freq_str = string.Empty;
-            if (str != null && str.Count() > 0) freq_str = str[0];
-            LogManager.WriteEventLog(freq_str + "Reset", CallParameterDic);
-            ChangeKey = devOperate.Speaker_Deq[SelectDeqIndex].Value;
-            // The reset is sent, then the band state is read back from the device.
-            devOperate.Send_Instruction(MessageSendHelper.DEQReSend(data.Value), Enum_Send_Type.Normal);
+            ChangeKey = SelectDeqIndex;
+            // The reset (a flat band: gain 0) is sent, then the band state is shown again.
+            bands[SelectDeqIndex].Deq.Deq_Gain = 0;
+            DevOperateRelevantMethod.Instance?.SendDeq(CurDevRel, bands[SelectDeqIndex]);
 
             ReadDeqDevState(ChangeKey);
         }
 
         public override void MaxClick()
         {
-
+            base.MaxClick();
         }
 
         public override void CloseClick()
         {
-
+            base.CloseClick();
         }
     }
 }

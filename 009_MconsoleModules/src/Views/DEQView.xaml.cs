@@ -1,6 +1,8 @@
 using System;
 using DevOperate;
-using Mconsole.Modules.Views.Control;
+using AppHelper;
+using Mconsole.Modules.Fun;
+using Mconsole.Modules.ViewModels;
 using System.Windows.Media;
 using Mconsole.Controls.Crl;
 
@@ -14,120 +16,31 @@ namespace Mconsole.Modules.Views
         public DEQView()
         {
             InitializeComponent();
-            InitDrawing();
         }
         /// <summary>
-        /// This constructor sets no title or brush and reads the key from base.mWindow.
+        /// The panel of the first channel of the type.
         /// </summary>
-        public DEQView(Action action, Enum_Channel_Type type)
+        public DEQView(Action action, Enum_Channel_Type type) : this(action, null, type, null)
         {
-            InitializeComponent();
-            InitDrawing();
-            //获取设备
-            board = new CDeviceEffectParam(base.mWindow.key, type);
-            // The returned buffer pointer is never used; the call is kept for its side effect on
-            // the board.
-            IntPtr ptrDEQBuffer = board.GetDEQ();
-            // The Y axis is reset from Param.DEQPointY before Init_Crl, and the graph must exist
-            // before the curves and control curve are drawn.
-            this.EQChart.DisposePointyAxis(Param.DEQPointY);
-            this.EQChart.Init_Crl();
-            this.EQChart.Display_EQ_Graph();
-            this.EQChart.DrawMultiCurves();
-
-            this.EQChart.UpdateAllState();
-            this.EQChart.Draw_Control_Curve();
-
-            // The chart hands back frequency and gain buffers. The first DEQGainsNum ints of each
-            // are copied into the shared Param arrays, so each buffer must hold at least that many
-            // ints.
-            this.EQChart.UpdateEQ = (freBuffer, gainBuffer) =>
-            {
-                Common.memcopy(Param.DEQGainsPointX, freBuffer, sizeof(int), Param.DEQGainsNum);//频率
-                Common.memcopy(Param.DEQGainsPointY, gainBuffer, sizeof(int), Param.DEQGainsNum);//Q值
-
-                // The copy runs on the caller's thread; only the redraw is marshalled to the UI
-                // thread.
-                this.Dispatcher.Invoke(new Action(() => {
-                    this.EQChart.UpdateAllState(Param.nCrruentScatterIndex);
-                    this.EQChart.Draw_Control_Curve();
-                }));
-            };
         }
+        /// <summary>
+        /// The tile's constructor: the window's close and maximize actions, the channel type and
+        /// the title brush.
+        /// </summary>
         public DEQView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush)
+            : this(DataHandle.GetOutputKey(Global.keylist, type), type, Titlebrush)
         {
-            InitializeComponent();
-
-            base.titleText.Text = UIText.DEQ;
-            base.titleBar_Bg.Fill = Titlebrush;
-            InitDrawing();
-
-
-            //获取设备
-            board = new CDeviceEffectParam(base.mWindow.key, type);
-            // The gains are fetched before GetDEQ and the first drawing, so the curves start from
-            // device values.
-            board.GetFreGain();//获取增益
-
-            IntPtr ptrDEQBuffer = board.GetDEQ();
-            this.EQChart.DisposePointyAxis(Param.DEQPointY);
-            this.EQChart.Init_Crl();
-            this.EQChart.Display_EQ_Graph();
-            this.EQChart.DrawMultiCurves();
-
-            this.EQChart.UpdateAllState();
-            this.EQChart.Draw_Control_Curve();
-
-
-
-            this.EQChart.UpdateEQ = (freBuffer, gainBuffer) =>
-            {
-                Common.memcopy(Param.DEQGainsPointX, freBuffer, sizeof(int), Param.DEQGainsNum);//频率
-                Common.memcopy(Param.DEQGainsPointY, gainBuffer, sizeof(int), Param.DEQGainsNum);//Q值
-
-                this.Dispatcher.Invoke(new Action(() =>
-                {
-                    this.EQChart.UpdateAllState(Param.nCrruentScatterIndex);
-                    this.EQChart.Draw_Control_Curve();
-                }));
-            };
-
+            base.closeAction = closeAction;
+            base.maxAction = maxAction;
         }
-        /// <summary>
-        /// Same setup as the mWindow constructor, with the key passed in.
-        /// </summary>
         public DEQView(string key, Enum_Channel_Type type, Brush Titlebrush)
         {
             InitializeComponent();
 
             base.titleText.Text = UIText.DEQ;
             base.titleBar_Bg.Fill = Titlebrush;
-            InitDrawing();
-
-            //获取设备
-            board = new CDeviceEffectParam(key, type);
-
-            board.GetFreGain();//获取增益
-
-            IntPtr ptrDEQBuffer = board.GetDEQ();
-            this.EQChart.DisposePointyAxis(Param.DEQPointY);
-            this.EQChart.Init_Crl();
-            this.EQChart.Display_EQ_Graph();
-            this.EQChart.DrawMultiCurves();
-
-            this.EQChart.UpdateAllState();
-            this.EQChart.Draw_Control_Curve();
-
-            this.EQChart.UpdateEQ = (freBuffer, gainBuffer) =>
-            {
-                Common.memcopy(Param.DEQGainsPointX, freBuffer, sizeof(int), Param.DEQGainsNum);//频率
-                Common.memcopy(Param.DEQGainsPointY, gainBuffer, sizeof(int), Param.DEQGainsNum);//Q值
-                this.Dispatcher.Invoke(new Action(() =>
-                {
-                    this.EQChart.UpdateAllState(Param.nCrruentScatterIndex);
-                    this.EQChart.Draw_Control_Curve();
-                }));
-            };
+            // The device's DEQ bands of the type; an edited band goes to the device.
+            DataContext = new DEQViewModel(key, type);
         }
     }
 }

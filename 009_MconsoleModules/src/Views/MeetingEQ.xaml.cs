@@ -1,14 +1,8 @@
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.Controls.Window;
-using Mconsole.Interface;
-using Mconsole.MainViewToolControl;
 using Mconsole.Modules.Models;
-using Mconsole.Modules.Models.Control;
 using Mconsole.Modules.Models.EQ;
-using Mconsole.Modules.Models.Meeting;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.ViewModels.Control;
 using Mconsole.RBAC;
 using Microsoft.Xaml.Behaviors;
 using Prism.Events;
@@ -18,7 +12,6 @@ using Prism.Services.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Mconsole.Commom.Convert;
 using Prism.Commands;
 
 namespace Mconsole.Modules.Views

@@ -14,6 +14,13 @@ namespace Mconsole.Modules.Models.FunctionModule
         private ProDeq _Deq;
         private PointCollection _points;
 
+        /// <summary>
+        /// The channel key, the band's index in it and its mode (Island, Bass, Parametric).
+        /// </summary>
+        public string Key { get; set; }
+        public int Value { get; set; }
+        public string Mode { get; set; }
+
         public ProDeq Deq
         {
             get { return _Deq; }

@@ -10,7 +10,7 @@ namespace Mconsole.Modules.Views.Control
 {
   public class DEQControl : UserControl, IComponentConnector
   {
-    internal Charts chart;
+    internal Charts.DrcChart chart;
     private bool _contentLoaded;
 
     public DEQControl()

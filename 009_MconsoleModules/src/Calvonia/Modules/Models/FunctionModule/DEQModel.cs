@@ -22,6 +22,21 @@ namespace Calvonia.Modules.Models.FunctionModule
         }
 
         /// <summary>
+        /// The channel key; CapText is the caption shown for it.
+        /// </summary>
+        public string Key { get; set; }
+        public string CapText { get; set; }
+
+        private bool _isActive, _isActive2;
+        private string _titleColor = "Transparent";
+        /// <summary>
+        /// The row being edited, and the colour of its caption.
+        /// </summary>
+        public bool IsActive { get => _isActive; set => SetProperty(ref _isActive, value); }
+        public bool IsActive2 { get => _isActive2; set => SetProperty(ref _isActive2, value); }
+        public string TitleColor { get => _titleColor; set => SetProperty(ref _titleColor, value); }
+
+        /// <summary>
         /// Declared here but never raised in this class.
         /// </summary>
         public event Action<string, DEQModel> ChangedEvent;

@@ -1,0 +1,52 @@
+using DevOperate;
+using DeviceStandIn;
+using Mconsole.Services;
+using System;
+using System.Threading;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// A DEQ band against the device stand-in on loopback. The panel's view model builds chart
+    /// models (WPF brushes) and can't run here, so the test sends through the link call it makes.
+    /// </summary>
+    public class DeqPanelTests : IDisposable
+    {
+        readonly StandInDevice _device = new StandInDevice();
+
+        public DeqPanelTests()
+        {
+            _device.Start(0, 0, 0);
+            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
+        }
+
+        public void Dispose()
+        {
+            DevOperateRelevantMethod.Instance.Dispose();
+            _device.Dispose();
+        }
+
+        [Fact]
+        public void DeqBandReachesTheDevice()
+        {
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            link.StartTCP("127.0.0.1");
+            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
+            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+            ProDeq band = new ProDeq { Deq = new Deq { Deq_Index = 1, Deq_Ff = 1000, Deq_Gain = -6, Deq_Filter = 2 } };
+
+            Assert.True(link.SendDeq(rel, band));
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_DEQ_SET, out kept); i++)
+                Thread.Sleep(50);
+            Assert.NotNull(kept);
+            // The band is the frame's last ten words: para, index, fs, ff, bw, gain, q, filter, slope, eq.
+            int at = kept.Length - 40;
+            Assert.Equal(1u, BitConverter.ToUInt32(kept, at + 4));
+            Assert.Equal(1000f, BitConverter.ToSingle(kept, at + 12));
+            Assert.Equal(-6f, BitConverter.ToSingle(kept, at + 20));
+            Assert.Equal(2u, BitConverter.ToUInt32(kept, at + 28));
+        }
+    }
+}
