@@ -72,6 +72,8 @@ namespace DevOperate
         FUN_GAIN_GET,
         /// <summary>A channel's DEQ band (ProDeq), set from the DEQ panel.</summary>
         FUN_DEQ_SET,
+        /// <summary>Reads a channel's DEQ band back; the device answers with the band it keeps.</summary>
+        FUN_DEQ_GET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -261,6 +261,11 @@ namespace TeltaRex.BLL
                     DataAnalysis.RestoreObject(gain, frame, offset, IsNet);
                     ReadBack_Event?.Invoke(key, gain);
                     break;
+                case CFunIndex.FUN_DEQ_GET:
+                    Deq deq = new Deq();
+                    DataAnalysis.RestoreObject(deq, frame, offset, IsNet);
+                    ReadBack_Event?.Invoke(key, deq);
+                    break;
                 default:
                     return;
             }

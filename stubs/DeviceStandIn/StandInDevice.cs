@@ -34,6 +34,7 @@ namespace DeviceStandIn
             [CFunIndex.FUN_DEV_DELAY_GET] = CFunIndex.DEVICE_INIT_STATUS,
             [CFunIndex.FUN_DEV_SENSIVITY_GET] = CFunIndex.AMP_SENSITIVITY,
             [CFunIndex.FUN_GAIN_GET] = CFunIndex.FUN_GAIN_SET,
+            [CFunIndex.FUN_DEQ_GET] = CFunIndex.FUN_DEQ_SET,
         };
 
         public uint ProductID { get; set; } = 0x00A10001;

@@ -9,7 +9,7 @@ namespace Mconsole.Tests.Modules
 {
     /// <summary>
     /// A DEQ band against the device stand-in on loopback. The panel's view model builds chart
-    /// models (WPF brushes) and can't run here, so the test sends through the link call it makes.
+    /// models (WPF brushes) and can't run here, so the test goes through the link calls it makes.
     /// </summary>
     public class DeqPanelTests : IDisposable
     {
@@ -28,7 +28,7 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void DeqBandReachesTheDevice()
+        public void DeqBandReachesTheDeviceAndReadsBack()
         {
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
             link.StartTCP("127.0.0.1");
@@ -47,6 +47,14 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(1000f, BitConverter.ToSingle(kept, at + 12));
             Assert.Equal(-6f, BitConverter.ToSingle(kept, at + 20));
             Assert.Equal(2u, BitConverter.ToUInt32(kept, at + 28));
+
+            // The panel's read-back: the device's answer replaces the band's Deq.
+            ProDeq shown = new ProDeq { Deq = new Deq() };
+            Assert.True(link.ReadDeq(rel, shown));
+            for (int i = 0; i < 100 && shown.Deq.Deq_Gain != -6; i++)
+                Thread.Sleep(50);
+            Assert.Equal(-6f, shown.Deq.Deq_Gain);
+            Assert.Equal(1000f, shown.Deq.Deq_Ff);
         }
     }
 }

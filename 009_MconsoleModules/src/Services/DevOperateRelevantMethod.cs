@@ -66,6 +66,7 @@ namespace Mconsole.Services
         {
             NetIP = pcIp;
             ReceiveBLL.ReadBack_Event += GainReadBack;
+            ReceiveBLL.ReadBack_Event += DeqReadBack;
         }
 
         public event Action<DevRelatedInfo> DataReceive_Updata;
@@ -335,6 +336,26 @@ namespace Mconsole.Services
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
             DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, deq, CFunIndex.FUN_DEQ_SET, true));
             return true;
+        }
+
+        /// <summary>DEQ bands waiting for the device's read-back, per link key, in the order asked.</summary>
+        private readonly ConcurrentDictionary<string, ConcurrentQueue<ProDeq>> deqReads = new ConcurrentDictionary<string, ConcurrentQueue<ProDeq>>();
+
+        /// <summary>Asks the device for a channel's DEQ band (in the frame layout its answers are read
+        /// in); the answer replaces deq.Deq, which reports the change.</summary>
+        public bool ReadDeq(DevRelatedInfo rel, ProDeq deq)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            deqReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProDeq>()).Enqueue(deq);
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, deq, CFunIndex.FUN_DEQ_GET));
+            return true;
+        }
+
+        private void DeqReadBack(string key, object block)
+        {
+            if (block is Deq deq && deqReads.TryGetValue(key, out ConcurrentQueue<ProDeq> waiting) && waiting.TryDequeue(out ProDeq target))
+                target.Deq = deq;
         }
 
         public void Dispose()

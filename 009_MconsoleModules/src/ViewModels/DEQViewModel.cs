@@ -7,6 +7,7 @@ using Mconsole.Services;
 using Prism.Commands;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 
 namespace Mconsole.Modules.ViewModels
@@ -199,12 +200,23 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Shows band key of the edited channel as the device record holds it now.
+        /// Shows band key of the edited channel and reads it back from the device; the answer
+        /// replaces the band's Deq and is shown when that band is still the edited one.
         /// </summary>
         private void ReadDeqDevState(int? key)
         {
             if (key == null || !DeqList.TryGetValue(SelectButton, out ProDeq[] bands) || key < 0 || key >= bands.Length) return;
             SelectDeq = bands[key.Value].Deq;
+            RaisePropertyChanged(nameof(SelectDeq));
+            bands[key.Value].PropertyChanged -= DeqReadBack;
+            bands[key.Value].PropertyChanged += DeqReadBack;
+            DevOperateRelevantMethod.Instance?.ReadDeq(CurDevRel, bands[key.Value]);
+        }
+
+        private void DeqReadBack(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(ProDeq.Deq) || !DeqList.TryGetValue(SelectButton, out ProDeq[] bands) || System.Array.IndexOf(bands, sender) != SelectDeqIndex) return;
+            SelectDeq = bands[SelectDeqIndex].Deq;
             RaisePropertyChanged(nameof(SelectDeq));
         }
 
