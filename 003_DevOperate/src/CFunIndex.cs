@@ -76,6 +76,10 @@ namespace DevOperate
         FUN_WHITE_NOISE_SET,
         /// <summary>The input source mode block (ProInSrc), chosen on the input source panel.</summary>
         FUN_INPUT_SOURCE_SET,
+        /// <summary>A channel's DEQ band (ProDeq), set from the DEQ panel.</summary>
+        FUN_DEQ_SET,
+        /// <summary>Reads a channel's DEQ band back; the device answers with the band it keeps.</summary>
+        FUN_DEQ_GET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
