@@ -7,5 +7,7 @@ namespace AppHelper
     {
         public const string Delay = "Delay";
         public const string DEQ = "DEQ";
+        public const string Compressor = "Compressor";
+        public const string Extender = "Expander";
     }
 }

@@ -10,6 +10,8 @@ namespace Mconsole.Modules
         {
             containerRegistry.RegisterForNavigation<NoiseGateView>("NoiseGateView");
             containerRegistry.RegisterForNavigation<LimiterView>("LimiterView");
+            containerRegistry.RegisterForNavigation<CompressorView>("CompressorView");
+            containerRegistry.RegisterForNavigation<ExtenderView>("ExtenderView");
         }
     }
 }

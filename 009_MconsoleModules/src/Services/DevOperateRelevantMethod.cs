@@ -290,6 +290,24 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a channel's compressor block on the device's link.</summary>
+        public bool SendCompressor(DevRelatedInfo rel, ProRmsDrc compressor)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, compressor, CFunIndex.FUN_COMPRESSOR_SET, true));
+            return true;
+        }
+
+        /// <summary>Queues a channel's expander block on the device's link.</summary>
+        public bool SendExtender(DevRelatedInfo rel, ProRmsDrc extender)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, extender, CFunIndex.FUN_EXTENDER_SET, true));
+            return true;
+        }
+
         public void Dispose()
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())

@@ -1,8 +1,6 @@
 using DevOperate;
-using Mconsole.Commom.Enums;
-using Mconsole.Controls;
 using Mconsole.Modules.Models.FunctionModule;
-using Mconsole.Modules.Services;
+using Mconsole.Services;
 using Prism.Commands;
 using System;
 using System.Collections.Generic;
@@ -11,12 +9,26 @@ using System.Windows;
 
 namespace Mconsole.Modules.ViewModels
 {
+    /// <summary>
+    /// RMS dynamics panel of a channel type: the expander (key "Extender" + channel) or the compressor
+    /// (key "Compressor" + channel); the chart's points set the selected channel's block, which goes to the device.
+    /// </summary>
     public class ExtenderViewModel : FunctionViewModelBase
     {
+        public ExtenderViewModel(string key, Enum_Channel_Type type)
+        {
+            Key = key;
+            ChannelType = type;
+            CreateData();
+        }
+
+        /// <summary>The compressor's panel (else the expander's).</summary>
+        public bool IsCompressor => Key != null && Key.StartsWith("Compressor");
+
         /// <summary>
-        /// 图表数据
+        /// 图表数据: the selected channel's curve, drawn from its block when the chart reads it.
         /// </summary>
-        public System.Windows.Media.PointCollection Points { get; set; }
+        public System.Windows.Media.PointCollection Points => Curve(SelectModel?.RmsDrcsValue?.RmsDrc);
         /// <summary>
         /// 扩展器参数
         /// </summary>
@@ -35,10 +47,11 @@ namespace Mconsole.Modules.ViewModels
         public DelegateCommand<FunctionRmsDrcModel> BypassCommand { get; private set; }
         public override void CreateData()
         {
-            ExtenderList = new System.Collections.ObjectModel.ObservableCollection<FunctionRmsDrcModel>();
-            Points = new System.Windows.Media.PointCollection { new System.Windows.Point(0, 0) };
+            Dictionary<string, ProRmsDrc> drcs = (IsCompressor ? CurMess?.Get_Comp_For_Type(ChannelType) : CurMess?.ExtendList) ?? new();
+            ExtenderList = new System.Collections.ObjectModel.ObservableCollection<FunctionRmsDrcModel>(drcs.Select(item =>
+                new FunctionRmsDrcModel { Channal = item.Key, RmsDrcsValue = item.Value, ProName = IsCompressor ? DevConstants.Compressor_Item : DevConstants.Expander_Item }));
             BypassCommand = new DelegateCommand<FunctionRmsDrcModel>(Bypass_Click);
-            base.InitTitle();
+            SelectChangeEvent(ExtenderList.FirstOrDefault(item => Key == (IsCompressor ? "Compressor" : "Extender") + item.Channal) ?? ExtenderList.FirstOrDefault());
         }
 
         /// <summary>
@@ -47,32 +60,21 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="channel"></param>
         protected override void DevSelectChannelEvent(string channel)
         {
-            MainParameterModel.Init(GainLimitModel);
+            SelectChangeEvent(ExtenderList?.FirstOrDefault(item => item.Channal == channel));
         }
         public override void Dispose()
         {
         }
         /// <summary>
-        /// 点击添加或删除扩展器
+        /// 选择通道
         /// </summary>
         /// <param name="data"></param>
         private void SelectChangeEvent(FunctionRmsDrcModel data)
         {
-            bool check = data.IsChecked;
-            if (check)
-            {
-                ExtenderList.Add(data);
-            }
-            else
-            {
-                // On uncheck, the first entry with the same attribute is removed. Checking the
-                // same attribute twice adds a duplicate.
-                var msg = ExtenderList.Where(i => i.AttributeName == data.AttributeName).FirstOrDefault();
-                if (msg != null)
-                {
-                    ExtenderList.Remove(msg);
-                }
-            }
+            if (data == null) return;
+            SelectModel = data;
+            ChannelName = data.Channal;
+            Reset_Chart(data.RmsDrcsValue);
         }
 
         #region 滑块
@@ -82,23 +84,13 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="channel">滑块所在的通道</param>
         private void SliderChangeMethod(string channel)
         {
-            if (string.IsNullOrWhiteSpace(channel) || !channel.Contains("OUT"))
+            var model = ExtenderList?.FirstOrDefault(m => m.Channal == channel);
+            if (model == null)
                 return;
-            var channelC = hardwareAddress + AppConstant.SPLICED_SYMBOL + channel;
-            var extenderViewModels = ExtenderList;
-            if (extenderViewModels.Any())
-            {
-                var model = extenderViewModels.FirstOrDefault(m => m.AttributeName.ToString() == channelC);
-                if (model != null)
-                {
-                    // Only an error count above three arms the alarm, and only for the extender
-                    // whose attribute name equals the address-spliced channel.
-                    if (model.SliderModel.SliderValueErrorTime > 3)
-                    {
-                        model.SliderModel.EnableTimingControl = true;
-                    }
-                }
-            }
+            if (IsCompressor)
+                DevOperateRelevantMethod.Instance?.SendCompressor(CurDevRel, model.RmsDrcsValue);
+            else
+                DevOperateRelevantMethod.Instance?.SendExtender(CurDevRel, model.RmsDrcsValue);
         }
         /// <summary>
         ///处理超时时间
@@ -107,27 +99,6 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="e"></param>
         private void SliderTiemMethod(object sender, System.Timers.ElapsedEventArgs e)
         {
-            var warningModels = ExtenderList.Where(c => c.SliderModel.EnableTimingControl == true);
-            if (warningModels.Any())
-            {
-                AudioHelper.InitIQWave(Audio.GainLimitWarning, false);
-                AudioHelper.Loop = true;
-                AudioHelper.PlaySound();
-                // The looping warning is stopped after about one second on its own thread, and
-                // each armed extender is disarmed after one alert.
-                var thread = new System.Threading.Thread(() =>
-                {
-                    System.Threading.Thread.Sleep(1000);
-                    AudioHelper.Loop = false;
-                    AudioHelper.StopSound();
-                });
-                thread.Start();
-            }
-            foreach (var i in warningModels)
-            {
-                i.SliderModel.TimingControl = true;
-                i.SliderModel.EnableTimingControl = false;
-            }
         }
         #endregion
         #region 功能
@@ -137,30 +108,11 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="SelectModel"></param>
         private void Bypass_Click(FunctionRmsDrcModel SelectModel)
         {
-            // Nothing is sent unless a channel exists. The bypass command uses the Dyn type with
-            // parameter 0.
-            if (CheckChannelExist())
-            {
-                bool check = SelectModel.Bypass;
-                var channel = hardwareAddress + AppConstant.SPLICED_SYMBOL + OutPutGainViewModel.Channel;
-                var lockDB = SelectModel.GroupLockedViewModel.Openlocked;
-                var lockAll = SelectModel.GroupLockAllViewModel.Openlocked;
-                this.GetClient().ObtainApi<IQSC50Provider>(p => p.BypassWrite(changeType: Enum_Bypass_Type.Dyn,
-                channel: channel, parameter: 0,
-                result: SelectModel.Bypass,
-                lockDB, lockAll)).Submit();
-                // Open follows the bypass flag read before the request was submitted.
-                if (check)
-                {
-                    SelectModel.Open = true;
-                    _logService.Debug($"[{SelectModel.Title}]打开");
-                }
-                else
-                {
-                    SelectModel.Open = false;
-                    _logService.Debug($"[{SelectModel.Title}]关闭");
-                }
-            }
+            if (SelectModel == null) return;
+            // The channel's bypass block is looked up when it is first switched.
+            SelectModel.BypassValue ??= (IsCompressor ? CurMess?.Get_Comp_Bypass_For_Type(ChannelType) : CurMess?.ExtendBypassList)?.GetValueOrDefault(SelectModel.Channal);
+            SelectModel.Bypass = SelectModel.BypassValue?.Bypass?.BpValue != 1;
+            Reset_Chart(SelectModel.RmsDrcsValue);
         }
         /// <summary>
         /// 更新图表
@@ -168,36 +120,22 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="data"></param>
         private void Reset_Chart(DevOperate.ProRmsDrc data)
         {
-            if (data.Linearize == Enum_Linearize_Type.Enable)
-            {
-                //计算Data下的扩展增益Gain
-                float GainValue = 0f;
-                switch (data.AttributeName)
-                {
-                    case Enum_RmsDrc_Attribute_Type.Attr_Exp:
-                        //计算扩展增益
-                        GainValue = data.RatioValue >= 0
-                        ? data.RatioValue / GainLimitModel.TransFormOutExtenderRatio : data.RatioValue / Math.Abs(GainLimitModel.TransFormOutLimterRatio);
-                        break;
-                    case Enum_RmsDrc_Attribute_Type.Attr_Limiter:
-                        //计算限制器增益
-                        GainValue = data.RatioValue >= 0
-                        ? data.RatioValue / GainLimitModel.TransFormOutLimterRatio : data.RatioValue / Math.Abs(GainLimitModel.TransFormOutExtenderRatio);
-                        break;
-                    // A DRC curve keeps a gain of 0.
-                    case Enum_RmsDrc_Attribute_Type.Attr_Drc:
-                        break;
-                }
-                data.GainValue = GainValue;
-                var SelectModel = GetSelect<FunctionRmsDrcModel>();
-                if (SelectModel != null && SelectModel.AttributeName == Enum_RmsDrc_Attribute_Type.Attr_Limiter)
-                {
-                    // With the limiter selected, the minimum main input gain becomes (1000 - slope
-                    // threshold - max RMS level) / 10, rounded to one decimal. For example,
-                    // threshold 200 and level 300 give 50.0.
-                    GainLimitModel.MainInGainMin = Math.Round((1000 - GainLimitModel.TransFormSlopeThresholdDb - GainLimitModel.TransFormMaxRMSLevel) / 10, 1);
-                }
-            }
+            if (data != null && data == SelectModel?.RmsDrcsValue)
+                RaisePropertyChanged(nameof(Points));
+        }
+
+        /// <summary>
+        /// The curve from the lowest threshold to 0 dB: unchanged on one side of the threshold,
+        /// scaled by the ratio on the other (above it for the compressor, below it for the expander).
+        /// </summary>
+        private System.Windows.Media.PointCollection Curve(RmsDrc drc)
+        {
+            if (drc == null) return new System.Windows.Media.PointCollection { new Point(0, 0) };
+            float ratio = drc.Ratio > 0 ? drc.Ratio : 1;
+            float low = drc.MinThreshold, thrd = drc.Thrd;
+            return IsCompressor
+                ? new System.Windows.Media.PointCollection { new Point(low, low), new Point(thrd, thrd), new Point(0, thrd - thrd / ratio) }
+                : new System.Windows.Media.PointCollection { new Point(low, thrd + (low - thrd) * ratio), new Point(thrd, thrd), new Point(0, 0) };
         }
         #endregion
         #region
@@ -209,46 +147,40 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="update"></param>
         public void Chart_PointMoved(int idx, System.Windows.Point pos, bool update)
         {
-            SelectModel = GetSelect<FunctionRmsDrcModel>();
-            if (SelectModel != null)
+            if (SelectModel?.RmsDrcsValue?.RmsDrc == null)
+                return;
+            RmsDrc drc = SelectModel.RmsDrcsValue.RmsDrc;
+            switch (idx)
             {
-                switch (SelectModel.AttributeName)
-                {
-                    //延展器
-                    case Enum_RmsDrc_Attribute_Type.Attr_Exp:
-                        switch (idx)
-                        {
-                            //阈值（X轴坐标点）
-                            case 0:
-                                // Expander point 0 moves the threshold, which is stored as X +
-                                // 100. For example, X = -40 stores 60 before clamping.
-                                SelectModel.ThresholdValue = LimitValueCheck((float)(pos.X + 100), GainLimitModel.ExtenderThresholdMax, GainLimitModel.ExtenderThresholdMin);
-                                break;
-                            //增益（Y轴坐标点）
-                            case 1:
-                                // Point 1 sets the gain as the vertical offset Y - X. For example,
-                                // Y = -10 and X = -40 give 30.
-                                SelectModel.GainValue = LimitValueCheck((float)(pos.Y - pos.X), GainLimitModel.ExtenderGainMax, GainLimitModel.ExtenderGainMin);
-                                break;
-                        }
-                        break;
-                    //限制器
-                    case Enum_RmsDrc_Attribute_Type.Attr_Limiter:
-                        switch (idx)
-                        {
-                            //阈值（X轴坐标点）
-                            case 0:
-                                // The limiter threshold is stored as raw X and clamped to the
-                                // limiter bounds.
-                                SelectModel.ThresholdValue = LimitValueCheck((float)pos.X, GainLimitModel.LimteThresholdMax, GainLimitModel.LimteThresholdMin);
-                                break;
-                            //增益（Y轴坐标点）
-                            case 1:
-                                SelectModel.GainValue = LimitValueCheck((float)(pos.Y - pos.X), GainLimitModel.LimitterGainMax, GainLimitModel.LimitterGainMin);
-                                break;
-                        }
-                        break;
-                }
+                //阈值（X轴坐标点）
+                case 0:
+                    Threshold = (float)pos.X;
+                    return;
+                //比率（阈值之外的点）
+                case 1:
+                    // The ratio is the point's input span from the threshold over its output span.
+                    double output = pos.Y - drc.Thrd, input = pos.X - drc.Thrd;
+                    if (output == 0) return;
+                    drc.Ratio = LimitValueCheck((float)(IsCompressor ? input / output : output / input), drc.MaxRatio, drc.MinRatio);
+                    break;
+            }
+            Reset_Chart(SelectModel.RmsDrcsValue);
+            SliderChangeMethod(SelectModel.Channal);
+        }
+        /// <summary>
+        /// The selected channel's threshold (dB), kept within its block's range and sent to the device.
+        /// </summary>
+        public float Threshold
+        {
+            get { return SelectModel?.RmsDrcsValue?.RmsDrc?.Thrd ?? 0; }
+            set
+            {
+                RmsDrc drc = SelectModel?.RmsDrcsValue?.RmsDrc;
+                if (drc == null) return;
+                drc.Thrd = LimitValueCheck(value, drc.MaxThreshold, drc.MinThreshold);
+                RaisePropertyChanged();
+                Reset_Chart(SelectModel.RmsDrcsValue);
+                SliderChangeMethod(SelectModel.Channal);
             }
         }
         /// <summary>
@@ -275,18 +207,8 @@ namespace Mconsole.Modules.ViewModels
         private void RmsDrcChangeMethod(string key, RmsDrcModel data)
         {
             //图表
-            this.UIInvoke(() =>
-            {
-                // The chart updates only when the key equals the hardware address spliced with the
-                // channel cached under the SPLICED_SYMBOL key. The points are cloned so the chart
-                // does not share the source collection.
-                var channel = hardwareAddress + AppConstant.SPLICED_SYMBOL + AppCache.Read<string>(AppConstant.SPLICED_SYMBOL);
-                if (key == channel)
-                {
-                    if (ExtenderList != null)
-                        Points = data.GraphGroupViewModel.Points.Clone();
-                }
-            });
+            if (ExtenderList != null && key == SelectModel?.Channal)
+                Reset_Chart(SelectModel.RmsDrcsValue);
         }
         /// <summary>
         /// 压限器BY功能开关变化
@@ -296,7 +218,7 @@ namespace Mconsole.Modules.ViewModels
         {
             foreach (var extenderModel in ExtenderList)
             {
-                if (channal == extenderModel.AttributeName.ToString())
+                if (channal == extenderModel.Channal)
                 {
                     extenderModel.Bypass = extenderModel.Bypass;
                 }

@@ -21,6 +21,21 @@ namespace Mconsole.Modules.Models.FunctionModule
             get { return _bypasValue; }
             set { SetProperty(ref _bypasValue, value); }
         }
+        private bool _bypass;
+        /// <summary>
+        /// The block is bypassed; setting it switches the bypass block (1 bypassed, 0 not).
+        /// </summary>
+        public bool Bypass
+        {
+            get { return _bypass; }
+            set
+            {
+                _bypass = value;
+                if (BypassValue?.Bypass != null)
+                    BypassValue.Bypass.BpValue = value ? 1u : 0u;
+                RaisePropertyChanged();
+            }
+        }
         public ProChanel_Name_Set Chanel_Name
         {
             get { return _chanel_Name; }

@@ -1,6 +1,6 @@
 using DevOperate;
 using System;
-using System.Windows.Media;
+using Mconsole.Modules.Models.FunctionModule;
 
 namespace Calvonia.Modules.Models.FunctionModule
 {
