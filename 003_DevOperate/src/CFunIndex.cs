@@ -58,6 +58,8 @@ namespace DevOperate
         FUN_DELAY_SET,
         /// <summary>A channel's noise-gate block (ProRmsDrc), set from the noise gate panel.</summary>
         FUN_NOISEGATE_SET,
+        /// <summary>A mixer crosspoint block (ProMixer), set from the matrix panels.</summary>
+        FUN_MIXER_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

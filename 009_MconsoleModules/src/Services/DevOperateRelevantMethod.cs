@@ -47,7 +47,7 @@ namespace Mconsole.Services
     /// The device menu's links and device records. Every link is a 004 ConnHelper on its
     /// ConnManage; replies go to a 006 DataProcessing.
     /// </summary>
-    public class DevOperateRelevantMethod : IDisposable
+    public partial class DevOperateRelevantMethod : IDisposable
     {
         public static DevOperateRelevantMethod Instance { get; set; } = new DevOperateRelevantMethod(string.Empty);
 

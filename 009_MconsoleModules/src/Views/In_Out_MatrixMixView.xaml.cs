@@ -1,19 +1,6 @@
 using DevOperate;
-using Mconsole.Commom;
-using Mconsole.Commom.Convert;
 using Mconsole.Controls.Crl;
-using Mconsole.CoreService.Service;
-using Mconsole.MainViewToolControl;
-using Mconsole.Modules.Models.Control;
-using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.ViewModels.Control;
-using Mconsole.RBAC;
-using Prism.Navigation.Regions;
-using Prism.Services.Dialogs;
 using System;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
 namespace Mconsole.Modules.Views

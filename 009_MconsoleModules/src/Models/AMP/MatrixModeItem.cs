@@ -1,12 +1,7 @@
-using DevOperate;
-using Mconsole.Commom.Helper;
-using Mconsole.Commom.Interface;
 using Mconsole.Commom.Models;
-using Mconsole.Commom.Service;
 using Mconsole.Modules.Models.FunctionModule;
 using Prism.Mvvm;
 using System.Collections.ObjectModel;
-using static DevOperate.DevMCMatrix;
 using DevOp = DevOperate;
 
 namespace Mconsole.Modules.Models.AMP

@@ -1,8 +1,3 @@
-using Mconsole.Commom.IService;
-using Mconsole.Commom.Prism;
-using Mconsole.Modules.Interfaces.IService;
-using Newtonsoft.Json;
-
 namespace Mconsole.Modules.Models.FunctionModule
 {
     /// <summary>

@@ -1,4 +1,6 @@
+using Calvonia.Modules.Generator;
 using DevOperate;
+using System.Collections.ObjectModel;
 
 namespace Mconsole.Modules.Models.FunctionModule
 {
@@ -22,5 +24,8 @@ namespace Mconsole.Modules.Models.FunctionModule
             get { return _Visible; }
             set { SetProperty(ref _Visible, value); }
         }
+
+        /// <summary>The row's crosspoint cells, one per column.</summary>
+        public ObservableCollection<MixerChannelControl> MixerChannelCollection { get; set; }
     }
 }

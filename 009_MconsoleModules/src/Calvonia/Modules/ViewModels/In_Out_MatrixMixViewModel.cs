@@ -1,14 +1,11 @@
-using AppHelper;
-using DevOperate;
 using Calvonia.Modules.Commons;
 using Calvonia.Modules.Generator;
-using Calvonia.Modules.Models.FunctionModule;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Mvvm;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
 
 namespace Calvonia.Modules.ViewModels
 {
@@ -32,6 +29,12 @@ namespace Calvonia.Modules.ViewModels
 
         public DelegateCommand ResetCommand { get; private set; }
         public DelegateCommand ClearCommand { get; private set; }
+
+        /// <summary>The panel opens on the selected device's mixer; with none selected it stays empty.</summary>
+        public In_Out_MatrixMixViewModel()
+        {
+            if (CalvoniaDevice.SelectMixer != null) CreateData();
+        }
         private void ResetClick()
         {
             // With no selected mixer there is nothing to reset. Only In_MatrixMixList is
@@ -97,6 +100,7 @@ namespace Calvonia.Modules.ViewModels
                 {
                     FunctionModelBase _ColumnModel = new FunctionModelBase();
                     int intvalue = Convert.ToInt32(str);
+                    _ColumnModel.Value = intvalue;
                     _ColumnModel.Title = CalvoniaDevice.SelectMixer.ChanNameString(intvalue);
                     TitleList.Add(_ColumnModel);
                 }
@@ -122,7 +126,7 @@ namespace Calvonia.Modules.ViewModels
                    
                 foreach (var temp in tempArray)
                 {
-                    FunctionModelBase _ColumnModel = new FunctionModelBase();
+                    FunctionModelBase _ColumnModel = new FunctionModelBase { Value = temp };
                     // In work mode 2 the output channel number is offset by 256 before the name
                     // lookup, for example channel 3 looks up name 259.
                     if (workMode == 2) _ColumnModel.Title = CalvoniaDevice.SelectMixer.ChanNameString(temp + 256);

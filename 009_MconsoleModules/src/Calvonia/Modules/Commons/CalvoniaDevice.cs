@@ -1,0 +1,15 @@
+using DevOperate;
+
+namespace Calvonia.Modules.Commons
+{
+    /// <summary>
+    /// The device the matrix screens work on: the selected device's mixer (null while no device is
+    /// selected) and the operations on its crosspoints.
+    /// </summary>
+    public static class CalvoniaDevice
+    {
+        public static CalvoniaMixer SelectMixer => CSysMess.CurMess?.MixerList == null ? null : new CalvoniaMixer(CSysMess.CurMess);
+
+        public static MixerDataControl DataControl { get; } = new MixerDataControl();
+    }
+}

@@ -1,0 +1,14 @@
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>Matrix and conference panels (J8, J9).</summary>
+    internal static class MixRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<In_Out_MatrixMixView>("In_Out_MatrixMixView");
+        }
+    }
+}
