@@ -31,7 +31,7 @@ namespace Calvonia.Modules.Commons
                 if (point.Mixer == null) continue;
                 if (mute == 0) point.Mixer.Gain = 0;
                 point.Mixer.Mute = mute;
-                DevOperateRelevantMethod.Instance?.SendMixer(CSysMess.CurDevRel, point);
+                DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, point, CFunIndex.FUN_MIXER_SET);
             }
         }
 
