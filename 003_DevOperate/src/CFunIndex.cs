@@ -72,6 +72,12 @@ namespace DevOperate
         FUN_GAIN_GET,
         /// <summary>A mixer crosspoint block (ProMixer), set from the matrix panels.</summary>
         FUN_MIXER_SET,
+        /// <summary>The echo canceller's detection level block (ProAEC_Level_Set), set from the AEC panel.</summary>
+        FUN_AEC_LEVEL_SET,
+        /// <summary>An echo canceller channel block (ProAEC_Channel_Set), set from the AEC panel.</summary>
+        FUN_AEC_CHANNEL_SET,
+        /// <summary>An AI noise block (ProAI_AFCANS), switched from the conference panels.</summary>
+        FUN_AI_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -11,7 +11,7 @@ namespace Mconsole.Modules.ViewModels
     /// Base for function panels. Subclasses override the empty virtual hooks (CloseClick, MaxClick,
     /// CreateData, channel callbacks, LanguageSwitching, Dispose) to add behaviour.
     /// </summary>
-    public class FunctionViewModelBase : RegionViewModelBase, IDisposable, ILanguage
+    public partial class FunctionViewModelBase : RegionViewModelBase, IDisposable, ILanguage
     {
         /// <summary>
         /// The panel works on the device selected when it is created; a channel picked there is

@@ -1,7 +1,3 @@
-using Mconsole.Modules.Common.Enums;
-using Mconsole.Modules.ViewModels.Control;
-using System.Runtime.CompilerServices;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace Mconsole.Modules.Views.Control

@@ -1,10 +1,10 @@
 using DevOperate;
-using Calvonia.Commom;
-using Calvonia.Modules.Models.FunctionModule;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Services;
 using Prism.Commands;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace Calvonia.Modules.ViewModels
 {
@@ -27,10 +27,9 @@ namespace Calvonia.Modules.ViewModels
         /// </summary>
         public ProAEC_Channel_Set AEC_AutoMix { get { return Dp.Mix_AutoMix_SwitchProxy; } set { } }
         /// <summary>
-        /// Casts the level proxy to ProAEC_Channel_Set to reach its AEC_Level_Set; the cast throws
-        /// if the proxy holds another type.
+        /// The device's AEC detection level block, read through the level proxy.
         /// </summary>
-        public ProAEC_Level_Set Level_Set { get { return ((ProAEC_Channel_Set)Dp.Mix_AutoMix_LevelProxy).AEC_Level_Set; } set { } }
+        public ProAEC_Level_Set Level_Set { get { return Dp.Mix_AutoMix_LevelProxy; } set { } }
 
 
         public DelegateCommand AutoMixClick { get; private set; }
@@ -41,6 +40,12 @@ namespace Calvonia.Modules.ViewModels
         public DelegateCommand<ProMixer> OutClick { get; private set; }
         public DelegateCommand<ProAEC_Channel_Set> RemoteClick { get; private set; }
         #endregion
+
+        /// <summary>The panel works on the device selected when it opens.</summary>
+        public AECViewModel()
+        {
+            CreateData();
+        }
 
         #region Method
         public override void CreateData()
@@ -68,7 +73,11 @@ namespace Calvonia.Modules.ViewModels
             AI_AEC_Click = new DelegateCommand(ExecuteAI_AEC_Click);
             AI_AGC_Click = new DelegateCommand(ExecuteAI_AGC_Click);
 
-
+            // The device's AEC channels as inputs, its AEC mixers as outputs, each under its channel.
+            foreach (var item in CurMess?.AEC_Channel_Set ?? new())
+                Aec_In_List.Add(new AECModel { Channal = item.Key, AEC_Channel_Set = item.Value, Chanel_Name = CurMess.In_ChannelNames?.GetValueOrDefault(item.Key) });
+            foreach (var item in CurMess?.AEC_MixerList ?? new())
+                Aec_Out_List.Add(new AECModel { Channal = item.Key, Mixer = item.Value, Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(item.Key) });
         }
 
         /// <summary>
@@ -77,7 +86,7 @@ namespace Calvonia.Modules.ViewModels
         /// </summary>
         private void Mixer_MuteChangedEvent(Mixer obj)
         {
-            if (obj.Id.ToString() == Dp.Mix_PathSelected)
+            if (obj.Channal == Dp.Mix_PathSelected)
             {
                 RefreshView();
             }
@@ -113,12 +122,12 @@ namespace Calvonia.Modules.ViewModels
             }
         }
         /// <summary>
-        /// Unlike the other handlers, this one does not filter by channel; any path change triggers
-        /// a full Sync.
+        /// Unlike the other handlers, this one does not filter by channel; any path change reads
+        /// the whole panel again.
         /// </summary>
         private void Set_PathChangedEvent(string channel)
         {
-            dm.Sync();
+            RefreshView();
 
         }
         #region Method
@@ -128,26 +137,52 @@ namespace Calvonia.Modules.ViewModels
         /// <param name="obj"></param>
         private void Mixer_AutoPropertyChangedEvent(string obj)
         {
+            RaisePropertyChanged(nameof(AEC_AutoMix));
         }
 
         #endregion
         #region ExecuteCommand
         private void ExecuteAutoMixClick()
         {
+            Send(AEC_AutoMix, CFunIndex.FUN_AEC_CHANNEL_SET);
         }
 
         private void ExecuteAECLevelSelectionChanged()
         {
+            Send(Level_Set, CFunIndex.FUN_AEC_LEVEL_SET);
         }
+        /// <summary>Switches the output mixer's mute and sends it.</summary>
         private void ExecuteOutClick(ProMixer mixer)
         {
+            if (mixer?.Mixer == null) return;
+            mixer.Mixer.Mute = (byte)(mixer.Mixer.Mute == 0 ? 1 : 0);
+            Send(mixer, CFunIndex.FUN_MIXER_SET);
+            Dp.MuteChanged(mixer.Mixer);
         }
         private void ExecuteInputClick(ProAEC_Channel_Set anc)
         {
+            Send(anc, CFunIndex.FUN_AEC_CHANNEL_SET);
         }
 
         private void ExecuteRemoteClick(ProAEC_Channel_Set anc)
         {
+            Send(anc, CFunIndex.FUN_AEC_CHANNEL_SET);
+        }
+
+        /// <summary>Sends a block the view has set to the panel's device.</summary>
+        private void Send(object block, CFunIndex fun)
+        {
+            if (block != null)
+                DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, block, fun);
+        }
+
+        /// <summary>Switches an AI block on or off and sends it.</summary>
+        private void SwitchAI(ProAI_AFCANS ai)
+        {
+            if (ai?.AI_AFCANS == null) return;
+            ai.AI_AFCANS.OnOff = (byte)(ai.AI_AFCANS.OnOff == 0 ? 1 : 0);
+            Send(ai, CFunIndex.FUN_AI_SET);
+            RefreshView();
         }
         #endregion
         #endregion
@@ -177,15 +212,15 @@ namespace Calvonia.Modules.ViewModels
         public DelegateCommand AI_AGC_Click { get; private set; }
         private void ExecuteAI_ANC_Click()
         {
-
+            SwitchAI(AI_ANS);
         }
         private void ExecuteAI_AEC_Click()
         {
-
+            SwitchAI(AI_AEC);
         }
         private void ExecuteAI_AGC_Click()
         {
-
+            SwitchAI(AI_AGC);
         }
         #endregion
     }
