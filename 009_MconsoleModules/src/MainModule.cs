@@ -42,6 +42,7 @@ namespace Mconsole.Modules
             DynamicsRegistrations.Register(containerRegistry);
             ChannelIoRegistrations.Register(containerRegistry);
             HomeRegistrations.Register(containerRegistry);
+            MixRegistrations.Register(containerRegistry);
 
         }
 
