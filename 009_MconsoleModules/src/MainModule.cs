@@ -40,6 +40,7 @@ namespace Mconsole.Modules
             MenuRegistrations.Register(containerRegistry);
             PresetRegistrations.Register(containerRegistry);
             DynamicsRegistrations.Register(containerRegistry);
+            AmpRegistrations.Register(containerRegistry);
 
         }
 

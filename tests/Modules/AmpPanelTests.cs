@@ -1,18 +1,20 @@
 using DevOperate;
 using DeviceStandIn;
 using Mconsole.Commom;
+using Mconsole.Modules.Models.Helper;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.ViewModels.AL;
 using Mconsole.Services;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The amplifier's main gain and info panels against the device stand-in on loopback.
+    /// The amplifier's main gain and info panels and its backup against the device stand-in on loopback.
     /// </summary>
     public class AmpPanelTests : IDisposable
     {
@@ -78,6 +80,24 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(40, kept.Length);
             Assert.Equal(2, kept[20]);
             Assert.Equal(70.5f, BitConverter.ToSingle(kept, 28));
+        }
+        [Fact]
+        public void BackupRestoresTheChosenBlocksOnly()
+        {
+            DevMess mess = new DevMess { AMPProtect = new AMPProtect { OnOff = 1 }, TemperatureStatus = new AMPProtect { OnOff = 1 } };
+            Link(mess);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            Assert.True(AMPBackupWork.Export(mess, new List<string> { "AMPProtect" }, path).Item1);
+            mess.AMPProtect = new AMPProtect();
+            mess.TemperatureStatus = new AMPProtect { OnOff = 2 };
+
+            Assert.True(AMPBackupWork.Import(mess, Dictionaries.curDevRelatedInfo["amp"], path).Item1);
+            File.Delete(path);
+
+            Assert.Equal(1, mess.AMPProtect.OnOff);
+            Assert.Equal(2, mess.TemperatureStatus.OnOff);
+            Assert.Equal(1, Kept(CFunIndex.AMP_PROTECT)[0]);
+            Assert.False(_device.Kept.ContainsKey(CFunIndex.AMP_TEMP));
         }
     }
 }

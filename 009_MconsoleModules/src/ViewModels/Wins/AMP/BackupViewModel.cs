@@ -1,10 +1,10 @@
 using Mconsole.Commom.MVVM;
 using DevOperate;
-using Mconsole.Controls.CustomEventArgs;
 using Mconsole.Controls.MsgBox.Dialogs;
 using Mconsole.Controls.MsgBox.Helper;
-using Mconsole.RBAC.Permission;
 using Mconsole.Commom.Notify;
+using Calvonia.Modules.Models;
+using Mconsole.Modules.Models.Helper;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Regions;
@@ -22,7 +22,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
     /// <summary>
     /// 备份与导出导入
     /// </summary>
-    public class BackupViewModel: RegionViewModelBase
+    public class BackupViewModel: RegionViewModelBase, IDialogAware
     {
         #region 字段
         string title;
@@ -40,6 +40,14 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
 
         #endregion
 
+        public BackupViewModel()
+        {
+            importCommand = new AsyncCommand(ExecuteImport);
+            exportCommand = new AsyncCommand(ExecuteExport);
+            allSelecetedCommand = new DelegateCommand(ExecuteAllSelecetedCommand);
+            itemSelectedCommand = new DelegateCommand(ExecuteItemSelectedCommand);
+        }
+
         #region 公开成员
         public string Title { get => title; set => title = value; }
         public bool IsALLSelected { get => isAllSelected; set => isAllSelected = value; }
@@ -54,6 +62,37 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         #endregion
 
         #region 公开方法
+
+        public event Action<IDialogResult> RequestClose;
+
+        public bool CanCloseDialog() => true;
+
+        public void OnDialogClosed() { }
+
+        /// <summary>
+        /// Opened from the device menu with the device's row ("DeviceInfo").
+        /// </summary>
+        public void OnDialogOpened(IDialogParameters parameters)
+        {
+            DeviceMenuModel model = parameters.GetValue<DeviceMenuModel>("DeviceInfo");
+            curMess = model?.DevMess;
+            curDevRel = model?.DevRelated;
+            title = model?.Text;
+            RefreshData();
+        }
+
+        /// <summary>
+        /// One group of the amplifier's blocks, each a node whose ParamCode is the block's name.
+        /// </summary>
+        private void RefreshData()
+        {
+            NodeItem amp = new NodeItem { Name = "AMP", Langkey = "AMP", ParamCode = "AMP" };
+            int index = 0;
+            foreach (string block in AMPBackupWork.BlockNames)
+                amp.Nodes.Add(new NodeItem { Index = index++, Name = block, Langkey = block, ParamCode = block });
+            BackupList = new ObservableCollection<NodeItem> { amp };
+            IsALLSelected = true;
+        }
 
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
@@ -158,7 +197,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
             {
                 // Runs on a worker thread so the UI stays responsive. Item1 and Item2 of the
                 // result become the dialog's arguments.
-                return GlobalDev.EhsServer.WcfClient.BAmp.ImportAmp(path, 1);
+                return AMPBackupWork.Import(curMess, curDevRel, path);
             });
             MessageDialogService.Show(result.Item1, result.Item2);
         }
@@ -168,7 +207,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
             //远程执行wcf方法
             var result = await Task.Run(() =>
             {
-                return GlobalDev.EhsServer.WcfClient.BAmp.ExportAmp(path, selectedNodes, actname,"全局参数");
+                return AMPBackupWork.Export(curMess, selectedNodes, System.IO.Path.Combine(path, actname + ".json"));
             });
             MessageDialogService.Show(result.Item1, result.Item2);
         }

@@ -1,4 +1,3 @@
-using Mconsole.Modules.Common.Enums;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;

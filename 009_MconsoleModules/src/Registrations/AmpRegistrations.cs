@@ -1,0 +1,14 @@
+using Mconsole.Modules.Views.Wins.AMP;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>Amplifier panels and dialogs (J20) and the amplifier backup (J21).</summary>
+    internal static class AmpRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterDialog<BackupView>("BackupView");
+        }
+    }
+}
