@@ -22,6 +22,16 @@ namespace Mconsole.Modules.Views.AL
     [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
     public void InitializeComponent()
     {
+      if (this._contentLoaded)
+        return;
+      this._contentLoaded = true;
+      Prism.Mvvm.ViewModelLocator.SetAutoWireViewModel(this, true);
+      TextBox box = new TextBox();
+      box.SetBinding(TextBox.TextProperty, "GainValue.Gain.Value");
+      box.LostFocus += (s, e) => (this.DataContext as Mconsole.Modules.ViewModels.AL.ALMainGainViewModel)?.ValueChangedCommand.Execute(box.Text);
+      this.txt_MainGain = new Mconsole.Controls.Crl.NumberTextBox();
+      this.txt_MainGain.Children.Add(box);
+      this.Content = this.txt_MainGain;
     }
 
     [DebuggerNonUserCode]

@@ -1,5 +1,3 @@
-using Mconsole.Modules.Common.Enums;
-using Mconsole.Modules.Events;
 using Mconsole.Modules.Models;
 using Prism.Events;
 using System.Runtime.CompilerServices;
