@@ -43,6 +43,7 @@ namespace Mconsole.Modules
             ChannelIoRegistrations.Register(containerRegistry);
             HomeRegistrations.Register(containerRegistry);
             MixRegistrations.Register(containerRegistry);
+            AmpRegistrations.Register(containerRegistry);
 
         }
 
