@@ -1,8 +1,12 @@
+using Mconsole.Commom.DAL;
+using Mconsole.Commom.Interface;
 using Mconsole.Commom.Resource.Lang;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.ViewModels.Wins;
 using Mconsole.Modules.Views;
 using Mconsole.Modules.Views.Wins;
+using Mconsole.Modules.Views.Wins.AMP;
+using Mconsole.Modules.ViewModels.Wins.AMP;
 using Mconsole.Modules.Views.Wins.Tempale;
 using Mconsole.Services;
 using Prism.Ioc;
@@ -29,6 +33,10 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<ToolView, ToolViewModel>(nameof(ToolView));
             containerRegistry.RegisterDialog<VolumeActionLogView, VolumeActionLogViewModel>(nameof(VolumeActionLogView));
             containerRegistry.RegisterDialog<ProgressBarView, Calvonia.Modules.ViewModels.ProgressBarViewModel>(nameof(ProgressBarView));
+
+            containerRegistry.RegisterDialog<UserConfigView, UserConfigViewModel>(nameof(UserConfigView));
+            containerRegistry.RegisterForNavigation<CustomerVerifyView, CustomerVerifyViewModel>("CustomerVerifyWin");
+            containerRegistry.Register<IDataExecute<DevOperate.SystemConfig_DB>, SystemConfigDAL>();
         }
     }
 }

@@ -222,7 +222,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
 
             try
             {
-                currentDevice = Global.SoftwareDevice;
+                currentDevice = DevOperate.Global.SoftwareDevice;
 
                 // Only WEB and MC go through the server; every other device type only writes the
                 // local cache.
@@ -310,7 +310,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
 
             try
             {
-                currentDevice = Global.SoftwareDevice;
+                currentDevice = DevOperate.Global.SoftwareDevice;
 
                 if ( currentDevice == Enum_Device_Type.WEB || currentDevice == Enum_Device_Type.MC )
                 {
@@ -422,7 +422,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
 
             // Uses the stored device ID, not the bound text, to decide whether the key section is
             // shown.
-            IsDeviceCodeVisible = _verify.EvaluateDeviceIdVisibility(DevOperate.Global.DevicesCustomerID, Global.SoftwareDevice);
+            IsDeviceCodeVisible = _verify.EvaluateDeviceIdVisibility(DevOperate.Global.DevicesCustomerID, DevOperate.Global.SoftwareDevice);
 
             RefreshDeviceMenuStatus();
         }

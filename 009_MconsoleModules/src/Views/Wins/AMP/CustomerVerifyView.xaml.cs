@@ -1,9 +1,3 @@
-using Mconsole.Modules.Common.Tools;
-using Mconsole.Modules.ViewModels.Wins.AMP;
-using Mconsole.Modules.ViewModels.Wins.RBAC;
-using Mconsole.Modules.ViewModels.Wins.Setting;
-using Mconsole.RBAC.Enums;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

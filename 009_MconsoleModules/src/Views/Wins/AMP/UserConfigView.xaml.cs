@@ -1,20 +1,6 @@
-using Prism.Events;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using ViewModelBase = Mconsole.Controls.Common.Base.ViewModelBase;
-using Mconsole.Modules.Events;
-using DevOperate.MessageBox;
-using Mconsole.Modules.Models;
-using Mconsole.Modules.ViewModels.Wins.AMP;
-using Mconsole.Modules.ViewModels.Wins.Setting;
-using Mconsole.RBAC.Enums;
-using Mconsole.Commom.Tool;
-using Newtonsoft.Json;
-using Mconsole.Modules.Common.Helper;
 using System.Collections.Specialized;
-using Mconsole.Modules.Common.Tools;
-using Mconsole.Modules.Common.Enums;
 
 namespace Mconsole.Modules.Views.Wins.AMP
 {
