@@ -70,6 +70,8 @@ namespace DevOperate
         FUN_GAIN_SET,
         /// <summary>Reads a channel's gain block back; the device answers with the block it keeps.</summary>
         FUN_GAIN_GET,
+        /// <summary>The device's auto-standby block (ProAutoStandby), set from the auto-standby page.</summary>
+        FUN_AUTOSTANDBY_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

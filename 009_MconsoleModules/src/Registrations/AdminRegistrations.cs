@@ -6,6 +6,8 @@ using Mconsole.Modules.ViewModels.Wins;
 using Mconsole.Modules.Views;
 using Mconsole.Modules.Views.Wins;
 using Mconsole.Modules.Views.Wins.AMP;
+using Mconsole.Modules.Views.Wins.DeviceInfo;
+using Mconsole.Modules.ViewModels.Wins.DeviceInfo;
 using Mconsole.Modules.ViewModels.Wins.AMP;
 using Mconsole.Modules.Views.Wins.Tempale;
 using Mconsole.Services;
@@ -37,6 +39,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<UserConfigView, UserConfigViewModel>(nameof(UserConfigView));
             containerRegistry.RegisterForNavigation<CustomerVerifyView, CustomerVerifyViewModel>("CustomerVerifyWin");
             containerRegistry.Register<IDataExecute<DevOperate.SystemConfig_DB>, SystemConfigDAL>();
+            containerRegistry.RegisterForNavigation<AutoStandbyView, AutoStandbyViewModel>(nameof(AutoStandbyView));
         }
     }
 }

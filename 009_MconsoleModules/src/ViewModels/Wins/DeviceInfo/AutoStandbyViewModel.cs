@@ -1,6 +1,6 @@
 using DevOperate;
-using Mconsole.Commom.Log;
 using Mconsole.Commom.MVVM;
+using Mconsole.Services;
 using Prism.Commands;
 using Prism.Regions;
 
@@ -13,11 +13,11 @@ namespace Mconsole.Modules.ViewModels.Wins.DeviceInfo
     {
         #region  参数
         /// <summary>
-        /// Both properties query DevManager on every read, so they always reflect whichever device
+        /// Both properties query CSysMess on every read, so they always reflect whichever device
         /// is current.
         /// </summary>
-        public DevMess CurMess { get => DevManager.getCurDevMess(); }
-        public DevRelatedInfo CurDevRel { get => DevManager.getCurDevRelated(); }
+        public DevMess CurMess { get => CSysMess.CurMess; }
+        public DevRelatedInfo CurDevRel { get => CSysMess.CurDevRel; }
         #endregion
 
         #region  属性
@@ -39,8 +39,24 @@ namespace Mconsole.Modules.ViewModels.Wins.DeviceInfo
         /// </summary>
         private void ExecuteCommandName(ProAutoStandby obj)
         {
-            CurDevRel.autoStandby.AutoStandbyTime = obj.AutoStandbyTime;
+            CurMess.AutoStandby.AutoStandbyTime = obj.AutoStandbyTime;
             UpdateDevProAsyn(Enum_Pro.AutoStandby);
+        }
+
+        /// <summary>
+        /// Queues the device's auto-standby block on its link.
+        /// </summary>
+        private void UpdateDevProAsyn(Enum_Pro pro)
+        {
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, CurMess.AutoStandby, CFunIndex.FUN_AUTOSTANDBY_SET);
+        }
+
+        /// <summary>
+        /// The page edits a copy of the device's block; the update copies its time back.
+        /// </summary>
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            AutoStandby = (ProAutoStandby)CurMess?.AutoStandby?.Clone();
         }
         #endregion
     }
