@@ -88,6 +88,8 @@ namespace DevOperate
         FUN_AEC_CHANNEL_SET,
         /// <summary>An AI noise block (ProAI_AFCANS), switched from the conference panels.</summary>
         FUN_AI_SET,
+        /// <summary>The device's auto-standby block (ProAutoStandby), set from the auto-standby page.</summary>
+        FUN_AUTOSTANDBY_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
