@@ -36,7 +36,7 @@ namespace Mconsole.Tests.Modules
             DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             ProDeq band = new ProDeq { Deq = new Deq { Deq_Index = 1, Deq_Ff = 1000, Deq_Gain = -6, Deq_Filter = 2 } };
 
-            Assert.True(link.SendDeq(rel, band));
+            Assert.True(link.SendBlock(rel, band, CFunIndex.FUN_DEQ_SET));
             byte[] kept = null;
             for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_DEQ_SET, out kept); i++)
                 Thread.Sleep(50);

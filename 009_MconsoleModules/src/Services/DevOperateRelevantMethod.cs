@@ -329,15 +329,6 @@ namespace Mconsole.Services
             target.Gain = target.Gain ?? gain;
         }
 
-        /// <summary>Queues a channel's DEQ band on the device's link.</summary>
-        public bool SendDeq(DevRelatedInfo rel, ProDeq deq)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, deq, CFunIndex.FUN_DEQ_SET, true));
-            return true;
-        }
-
         /// <summary>DEQ bands waiting for the device's read-back, per link key, in the order asked.</summary>
         private readonly ConcurrentDictionary<string, ConcurrentQueue<ProDeq>> deqReads = new ConcurrentDictionary<string, ConcurrentQueue<ProDeq>>();
 

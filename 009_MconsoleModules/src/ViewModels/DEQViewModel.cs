@@ -246,7 +246,7 @@ namespace Mconsole.Modules.ViewModels
             // Remembered so a reload shows this band.
             ChangeKey = SelectDeqIndex;
             // The edited band goes to the device whole.
-            DevOperateRelevantMethod.Instance?.SendDeq(CurDevRel, bands[SelectDeqIndex]);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, bands[SelectDeqIndex], CFunIndex.FUN_DEQ_SET);
 
             MakeVisableLine(SelectButton);
         }
@@ -333,7 +333,7 @@ namespace Mconsole.Modules.ViewModels
             // The mode is the band's filter type.
             model.Deq.Deq.Deq_Filter = (uint)mode;
             ChangeKey = model.Value;
-            DevOperateRelevantMethod.Instance?.SendDeq(CurDevRel, model.Deq);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, model.Deq, CFunIndex.FUN_DEQ_SET);
 
             ReadDeqDevState(ChangeKey);
         }
@@ -421,7 +421,7 @@ namespace Mconsole.Modules.ViewModels
             ChangeKey = SelectDeqIndex;
             // The reset (a flat band: gain 0) is sent, then the band state is shown again.
             bands[SelectDeqIndex].Deq.Deq_Gain = 0;
-            DevOperateRelevantMethod.Instance?.SendDeq(CurDevRel, bands[SelectDeqIndex]);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, bands[SelectDeqIndex], CFunIndex.FUN_DEQ_SET);
 
             ReadDeqDevState(ChangeKey);
         }
