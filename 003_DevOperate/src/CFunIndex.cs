@@ -70,10 +70,26 @@ namespace DevOperate
         FUN_GAIN_SET,
         /// <summary>Reads a channel's gain block back; the device answers with the block it keeps.</summary>
         FUN_GAIN_GET,
+        /// <summary>The test-signal generator blocks (ProSineWave, ProPinkNoise, ProWhiteNoise), set from the test-signal dialog.</summary>
+        FUN_SINE_WAVE_SET,
+        FUN_PINK_NOISE_SET,
+        FUN_WHITE_NOISE_SET,
+        /// <summary>The input source mode block (ProInSrc), chosen on the input source panel.</summary>
+        FUN_INPUT_SOURCE_SET,
         /// <summary>A channel's DEQ band (ProDeq), set from the DEQ panel.</summary>
         FUN_DEQ_SET,
         /// <summary>Reads a channel's DEQ band back; the device answers with the band it keeps.</summary>
         FUN_DEQ_GET,
+        /// <summary>A mixer crosspoint block (ProMixer), set from the matrix panels.</summary>
+        FUN_MIXER_SET,
+        /// <summary>The echo canceller's detection level block (ProAEC_Level_Set), set from the AEC panel.</summary>
+        FUN_AEC_LEVEL_SET,
+        /// <summary>An echo canceller channel block (ProAEC_Channel_Set), set from the AEC panel.</summary>
+        FUN_AEC_CHANNEL_SET,
+        /// <summary>An AI noise block (ProAI_AFCANS), switched from the conference panels.</summary>
+        FUN_AI_SET,
+        /// <summary>The device's auto-standby block (ProAutoStandby), set from the auto-standby page.</summary>
+        FUN_AUTOSTANDBY_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

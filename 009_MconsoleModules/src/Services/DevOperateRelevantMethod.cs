@@ -292,6 +292,25 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a test-signal generator block (sine, pink or white noise) on the device's link.</summary>
+        public bool SendTestSignal(DevRelatedInfo rel, ProBase generator)
+        {
+            if (rel?.Ip == null || generator == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            CFunIndex fun = generator is ProSineWave ? CFunIndex.FUN_SINE_WAVE_SET : generator is ProPinkNoise ? CFunIndex.FUN_PINK_NOISE_SET : CFunIndex.FUN_WHITE_NOISE_SET;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, generator, fun, true));
+            return true;
+        }
+
+        /// <summary>Queues the input source mode block on the device's link.</summary>
+        public bool SendInputSource(DevRelatedInfo rel, ProInSrc source)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, source, CFunIndex.FUN_INPUT_SOURCE_SET, true));
+            return true;
+        }
+
         /// <summary>Gain blocks waiting for the device's read-back, per link key, in the order asked.</summary>
         private readonly ConcurrentDictionary<string, ConcurrentQueue<ProGain>> gainReads = new ConcurrentDictionary<string, ConcurrentQueue<ProGain>>();
 
@@ -347,6 +366,24 @@ namespace Mconsole.Services
         {
             if (block is Deq deq && deqReads.TryGetValue(key, out ConcurrentQueue<ProDeq> waiting) && waiting.TryDequeue(out ProDeq target))
                 target.Deq = deq;
+        }
+
+        /// <summary>Queues a channel's compressor block on the device's link.</summary>
+        public bool SendCompressor(DevRelatedInfo rel, ProRmsDrc compressor)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, compressor, CFunIndex.FUN_COMPRESSOR_SET, true));
+            return true;
+        }
+
+        /// <summary>Queues a channel's expander block on the device's link.</summary>
+        public bool SendExtender(DevRelatedInfo rel, ProRmsDrc extender)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, extender, CFunIndex.FUN_EXTENDER_SET, true));
+            return true;
         }
 
         public void Dispose()
