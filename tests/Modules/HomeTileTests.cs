@@ -14,12 +14,10 @@ namespace Mconsole.Tests.Modules
     /// </summary>
     public class HomeTileTests
     {
-        class DelayProcessViewModel : ProcessViewModelBase { }
-
         [Fact]
         public async Task TileClickAsksForItsPanel()
         {
-            var tile = new DelayProcessViewModel { WorkModeJob = new WorkModeModel(new ProWorkMode(), "1") };
+            var tile = new DEQProcessViewModel { WorkModeJob = new WorkModeModel(new ProWorkMode(), "1") };
             var asked = new TaskCompletionSource<MessageEventArgs>();
             Action<MessageEventArgs> handler = a => asked.TrySetResult(a);
             MessageEvents.MessageEvent += handler;
@@ -42,8 +40,8 @@ namespace Mconsole.Tests.Modules
             CSysMess.CurMess = new DevMess { PresetLockParam = new ProPresetLockParam { PresetLockParam = new PresetLockParam { LockObject = 1 << (int)LockType.Input } } };
             try
             {
-                var input = new DelayProcessViewModel { ChannelType = Enum_Channel_Type.In };
-                var output = new DelayProcessViewModel { ChannelType = Enum_Channel_Type.Out };
+                var input = new DEQProcessViewModel { ChannelType = Enum_Channel_Type.In };
+                var output = new DEQProcessViewModel { ChannelType = Enum_Channel_Type.Out };
                 ProcessViewModelBase.ValueChangedInvoke(ConstSpeakerPreset.PadoateSpeaerPreset);
                 Assert.True(input.Lock);
                 Assert.False(output.Lock);
