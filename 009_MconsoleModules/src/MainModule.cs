@@ -42,6 +42,8 @@ namespace Mconsole.Modules
             DynamicsRegistrations.Register(containerRegistry);
             ChannelIoRegistrations.Register(containerRegistry);
             HomeRegistrations.Register(containerRegistry);
+            MixRegistrations.Register(containerRegistry);
+            AmpRegistrations.Register(containerRegistry);
 
         }
 
