@@ -5,6 +5,7 @@ using System.Linq;
 using AppHelper;
 using DevOperate;
 using Mconsole.Commom.DAL;
+using Mconsole.Commom.Models.Database;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -51,6 +52,16 @@ namespace Mconsole.Common
             {
                 db.Close();
             }
+        }
+
+        /// <summary>
+        /// Fills the device store's function table (the device home screen's bars and tiles) from
+        /// Device\FunctionConfiguration.json when it has no rows.
+        /// </summary>
+        public static void ChkFunctionTable()
+        {
+            if (new FunctionDAL().GetData().Count > 0) return;
+            BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<FunctionConfiguration>(FullPath(Path.Combine("Device", "FunctionConfiguration.json"))));
         }
 
         public static AppKeyValue Get_DefaultParam()

@@ -18,6 +18,7 @@ namespace Mconsole.Common
         {
             SysResouceIniti();
             DBIniti();
+            Dbase.ChkFunctionTable();
         }
 
         public static void SysResouceIniti()

@@ -15,8 +15,10 @@ namespace Mconsole.Modules.Models.FunctionModule
         /// row's margin.
         /// </summary>
         ObservableCollection<ProcessModel> _moduleList;
+#if MATRIX_LINES // MatrixLinesView and MatrixMaskLinesView (J8) are not in the build yet.
         MatrixLinesView _moduleView;
         MatrixMaskLinesView _maskmoduleView;
+#endif
         bool _isShow;
         Thickness _margin;
         public ObservableCollection<ProcessModel> ModuleList { get => _moduleList; set => _moduleList = value; }
@@ -24,8 +26,10 @@ namespace Mconsole.Modules.Models.FunctionModule
         /// Keeps WPF view instances inside the model, so it must be created and used on the UI
         /// thread.
         /// </summary>
+#if MATRIX_LINES
         public MatrixLinesView ModuleView { get => _moduleView; set => _moduleView = value; }
         public MatrixMaskLinesView MaskModuleView { get => _maskmoduleView; set => _maskmoduleView = value; }
+#endif
         public bool IsShow { get=>_isShow; set=>_isShow=value; }
         public Thickness Margin { get => _margin; set => _margin = value; }
     }
@@ -37,8 +41,20 @@ namespace Mconsole.Modules.Models.FunctionModule
     {
         Controls.Crl.ProcessButton _moduleView;
         bool _isShow;
-        public Controls.Crl.ProcessButton ModuleView { get => _moduleView; set => _moduleView = value; }
+        /// <summary>
+        /// The tile's view, made from ViewName for ViewModel when first shown.
+        /// </summary>
+        public Controls.Crl.ProcessButton ModuleView { get => _moduleView ??= CreateView(); set => _moduleView = value; }
         public bool IsShow { get => _isShow; set => _isShow = value; }
         public string Key { get; set; }
+        public ViewModels.ProcessViewModelBase ViewModel { get; set; }
+        public string ViewName { get; set; }
+
+        private Controls.Crl.ProcessButton CreateView()
+        {
+            var view = (Controls.Crl.ProcessButton)System.Activator.CreateInstance(GetType().Assembly.GetType("Mconsole.Modules.Views." + ViewName), ViewModel.Code, ViewModel.Channel, ViewModel.ChannelType);
+            view.DataContext = ViewModel;
+            return view;
+        }
     }
 }
