@@ -91,6 +91,11 @@ namespace Mconsole.Tests.Modules
             mess.AMPProtect = new AMPProtect();
             mess.TemperatureStatus = new AMPProtect { OnOff = 2 };
 
+            File.WriteAllText(path + ".bad", "not a backup");
+            Assert.False(AMPBackupWork.Import(mess, Dictionaries.curDevRelatedInfo["amp"], path + ".bad").Item1);
+            File.Delete(path + ".bad");
+            Assert.Equal(0, mess.AMPProtect.OnOff);
+
             Assert.True(AMPBackupWork.Import(mess, Dictionaries.curDevRelatedInfo["amp"], path).Item1);
             File.Delete(path);
 

@@ -1,3 +1,5 @@
+using Mconsole.Commom.Interface;
+using Mconsole.Commom.Services;
 using Mconsole.Modules.Views.Wins.AMP;
 using Prism.Ioc;
 
@@ -9,6 +11,7 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterDialog<BackupView>("BackupView");
+            containerRegistry.RegisterSingleton<IAMPOperate, AMPOperateService>();
         }
     }
 }
