@@ -190,6 +190,7 @@ namespace TeltaRex.BLL
                     {
                         model.AMP.AMP_V_I_P_Upper = amp_V_I_Ps;
                     }
+                    ReadBack_Event?.Invoke(key, amp_V_I_Ps);
                     break;
                 case CFunIndex.FUN_DEV_SYSSETUP_GET:
                     AMPProtect ampProtect = new AMPProtect();

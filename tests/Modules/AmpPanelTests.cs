@@ -65,20 +65,28 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void ChangedLimitReachesTheDeviceAsTheModeList()
+        public void LimitsReadFromTheDeviceGoBackChangedAsTheModeList()
         {
-            List<AMP_V_I_P_Upper> limits = new List<AMP_V_I_P_Upper> { new AMP_V_I_P_Upper { Workmode = 1 }, new AMP_V_I_P_Upper { Workmode = 2, OutMode = 1 } };
-            Link(new DevMess { AMP_V_I_P_Upper = limits });
+            byte[] list = new byte[40];
+            list[0] = 2;
+            list[20] = 1;
+            list[21] = 1;
+            _device.Kept[CFunIndex.AMP_V_I_P] = list;
+            Link(new DevMess());
 
             AMPInfoViewModel panel = new AMPInfoViewModel();
-            Assert.True(panel.LimitVisible);
+            for (int i = 0; i < 100 && !panel.LimitVisible; i++)
+                Thread.Sleep(50);
+            Assert.Equal(2, panel.LimitList.Count);
+            _device.Kept.TryRemove(CFunIndex.AMP_V_I_P, out _);
             panel.LimitList[1].AMP_V_I_P_Upper.Voltage_Upper = 70.5f;
             panel.LimitChangedCommand.Execute(panel.LimitList[1]);
 
             byte[] kept = Kept(CFunIndex.AMP_V_I_P);
             Assert.NotNull(kept);
             Assert.Equal(40, kept.Length);
-            Assert.Equal(2, kept[20]);
+            Assert.Equal(1, kept[20]);
+            Assert.Equal(1, kept[21]);
             Assert.Equal(70.5f, BitConverter.ToSingle(kept, 28));
         }
         [Fact]

@@ -43,9 +43,19 @@ namespace Mconsole.Modules.ViewModels
             _LimitChangedCommand ?? (_LimitChangedCommand = new DelegateCommand<AMP_V_I_P_UpperModel>(ExecuteLimitChanged));
 
         /// <summary>
-        /// Builds the limit rows from the device's mode list (AMP_V_I_P_Upper).
+        /// Shows the limits the device message holds and asks the device for its mode list, which
+        /// replaces them when it comes.
         /// </summary>
         protected override void CreateData()
+        {
+            RefreshLimits();
+            DevOperateRelevantMethod.Instance?.ReadAMPLimits(CurDevRel, CurMess, RefreshLimits);
+        }
+
+        /// <summary>
+        /// One limit row per entry of the device's mode list (AMP_V_I_P_Upper).
+        /// </summary>
+        private void RefreshLimits()
         {
             List<AMP_V_I_P_Upper> limits = CurMess?.AMP_V_I_P_Upper ?? new List<AMP_V_I_P_Upper>();
             LimitList = new ObservableCollection<AMP_V_I_P_UpperModel>(limits.Select(p => new AMP_V_I_P_UpperModel { AMP_V_I_P_Upper = p, Enable = !Lock }));
