@@ -9,9 +9,11 @@ namespace Mconsole.Commom
     /// </summary>
     public static class Dictionaries
     {
-        public static DevMess curDevMess = new DevMess();
+        /// <summary>The device opened in the console (CSysMess.CurMess, which the function panels read too).</summary>
+        public static DevMess curDevMess { get => CSysMess.CurMess; set => CSysMess.CurMess = value; }
 
-        public static Dictionary<string, DevRelatedInfo> curDevRelatedInfo = new Dictionary<string, DevRelatedInfo>();
+        /// <summary>The devices' link info by guid (CSysMess.GuidAndDevRel).</summary>
+        public static IDictionary<string, DevRelatedInfo> curDevRelatedInfo => CSysMess.GuidAndDevRel;
 
         /// <summary>
         /// Linked channel groups of the device (group name, its channels) and the gain limits per

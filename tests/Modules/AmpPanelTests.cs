@@ -28,6 +28,8 @@ namespace Mconsole.Tests.Modules
 
         public void Dispose()
         {
+            CSysMess.CurMess = null;
+            CSysMess.GuidAndDevRel.Clear();
             DevOperateRelevantMethod.Instance.Dispose();
             _device.Dispose();
         }

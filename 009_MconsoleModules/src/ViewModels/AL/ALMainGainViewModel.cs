@@ -29,14 +29,14 @@ namespace Mconsole.Modules.ViewModels.AL
         {
             get
             {
-                if (Dictionaries.curDevMess.DevGuid == null)
+                if (Dictionaries.curDevMess?.DevGuid == null)
                     return null;
                 return Dictionaries.curDevRelatedInfo[Dictionaries.curDevMess.DevGuid];
             }
         }
         public ALMainGainViewModel()
         {
-            GainValue = CurMess.MainGain;
+            GainValue = CurMess?.MainGain;
             _sliderStack = new Stack();
             _sliderTime = new System.Timers.Timer(100);
             _sliderTime.Elapsed += SliderTiemMethod;

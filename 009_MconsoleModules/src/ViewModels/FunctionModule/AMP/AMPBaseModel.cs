@@ -37,7 +37,7 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.AMP
             {
                 // A device with no Guid gives null, and a Guid missing from curDevRelatedInfo
                 // throws on lookup.
-                if (Dictionaries.curDevMess.DevGuid == null)
+                if (Dictionaries.curDevMess?.DevGuid == null)
                     return null;
                 return Dictionaries.curDevRelatedInfo[Dictionaries.curDevMess.DevGuid];
             }
