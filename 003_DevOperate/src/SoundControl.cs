@@ -46,5 +46,29 @@ namespace DevOperate
             if (gate?.RmsDrc != null)
                 gate.RmsDrc.Thrd = db;
         }
+
+        /// <summary>
+        /// Sets the limiter threshold (dB) of the given channel on the device; returns the channel's
+        /// limiter block, null when the device holds none.
+        /// </summary>
+        public ProPeakDrc SetDbLimiter(int studio, int channel, float db)
+        {
+            var limiter = CSysMess.GetMessForGUID(Key)?.ClipList?.Values.ElementAtOrDefault(channel);
+            if (limiter?.PeakDrc != null)
+                limiter.PeakDrc.Thrd = db;
+            return limiter;
+        }
+
+        /// <summary>
+        /// Sets the compressor threshold (dB) of the given channel of the studio's channel type on the
+        /// device; returns the channel's compressor block, null when the device holds none.
+        /// </summary>
+        public ProRmsDrc SetDbCompressor(int studio, int channel, float db)
+        {
+            var comp = CSysMess.GetMessForGUID(Key)?.Get_Comp_For_Type((Enum_Channel_Type)studio)?.Values.ElementAtOrDefault(channel);
+            if (comp?.RmsDrc != null)
+                comp.RmsDrc.Thrd = db;
+            return comp;
+        }
     }
 }

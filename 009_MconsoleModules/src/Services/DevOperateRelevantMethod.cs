@@ -308,6 +308,15 @@ namespace Mconsole.Services
             return true;
         }
 
+        /// <summary>Queues a channel's AGC block on the device's link.</summary>
+        public bool SendAGC(DevRelatedInfo rel, ProAGC agc)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, agc, CFunIndex.FUN_AGC_SET, true));
+            return true;
+        }
+
         public void Dispose()
         {
             foreach (string ip in ClientConnectCollection.Keys.ToList())

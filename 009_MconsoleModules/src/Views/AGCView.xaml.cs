@@ -8,6 +8,8 @@ using System.Windows.Media;
 using Mconsole.Controls.Crl;
 using System.Windows.Input;
 using AppHelper;
+using Calvonia.Modules.ViewModels;
+using Mconsole.Modules.Fun;
 
 namespace Mconsole.Modules.Views
 {
@@ -49,6 +51,7 @@ namespace Mconsole.Modules.Views
             this.TitleTemplate = this.Template_Content;
 
             this.chart.Index = 37;
+            DataContext = new AGCViewModel("AGC" + DataHandle.GetOutputKey(Global.keylist, type), type);
 
             this.chart.PointMoved += chart_PointMoved;
         }
@@ -57,17 +60,22 @@ namespace Mconsole.Modules.Views
         {
             InitializeComponent();
             SoundControl.SetInstance(key, type);
+            DataContext = new AGCViewModel("AGC" + key, type);
+            this.chart.PointMoved += chart_PointMoved;
         }
         #endregion
 
         #region Model 事件
         /// <summary>
-        /// Acts only when update is true. Moves with update false send nothing to the device.
+        /// Acts only when update is true: the panel sets the selected channel's AGC from the point
+        /// and sends it. Moves with update false send nothing to the device.
         /// </summary>
         private void chart_PointMoved(int idx, Point pos, bool update)
         {
             if (update)
-            { }
+            {
+                (DataContext as AGCViewModel)?.Chart_PointMoved(idx, pos, update);
+            }
         }
         #endregion
 

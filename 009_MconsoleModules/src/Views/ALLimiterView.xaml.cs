@@ -8,6 +8,7 @@ using System.Windows.Media;
 using Mconsole.Controls.Crl;
 using System.Windows.Input;
 using AppHelper;
+using Mconsole.Services;
 
 namespace Mconsole.Modules.Views
 {
@@ -64,13 +65,19 @@ namespace Mconsole.Modules.Views
 
         #region Model 事件
         /// <summary>
-        /// Acts only when update is true. Moves with update false change nothing on the device.
+        /// Acts only when update is true: sets the channel's threshold and sends it. Moves with
+        /// update false change nothing on the device.
         /// </summary>
         private void chart_PointMoved(int idx, Point pos, bool update)
         {
             if (update)
             {
-
+                // The point's Y is the threshold with its sign flipped (Y = 30 sets -30 dB); the
+                // block goes to the device the panel shows.
+                ProPeakDrc block = SoundControl.Instance().SetDbLimiter((int)SoundControl.Instance().GetStudio(),
+                SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
+                if (block != null)
+                    DevOperateRelevantMethod.Instance?.SendLimiter(CSysMess.GetDevRelatedInfoForGUID(SoundControl.Instance().Key), block);
             }
         }
         #endregion

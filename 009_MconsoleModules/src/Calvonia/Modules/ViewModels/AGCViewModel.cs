@@ -1,20 +1,29 @@
 using DevOperate;
-using Calvonia.Commom;
-using Calvonia.Modules.Models.FunctionModule;
-using Calvonia.RBAC.Models;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Services;
 using Prism.Commands;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Timers;
 using System.Windows;
-using System.Windows.Controls;
-using Timer = System.Timers.Timer;
 using AGCModel = Calvonia.Modules.Models.FunctionModule.AGCModel;
 
 namespace Calvonia.Modules.ViewModels
 {
+    /// <summary>
+    /// AGC panel (key "AGC" + channel): the device's AGC blocks; the chart's point sets the selected
+    /// channel's thresholds, which go to the device.
+    /// </summary>
     public class AGCViewModel : FunctionViewModelBase
     {
+        public AGCViewModel(string key, Enum_Channel_Type type)
+        {
+            Key = key;
+            ChannelType = type;
+            CreateData();
+        }
+
         #region Property
         public ObservableCollection<AGCModel> AGCList { get; set; } = new ObservableCollection<AGCModel>();
         public AGCModel SelectModel { get; set; } = new AGCModel();
@@ -33,43 +42,58 @@ namespace Calvonia.Modules.ViewModels
 
         public override void CreateData()
         {
-
-
-            // Copies the new values into the existing item so bindings on it stay attached; if no
-            // item has the key, nothing happens.
-            dm.ModelChangeEvent += (a, b) =>
-            {
-                AGCList.FirstOrDefault(item => item.BindingKey == a)?.Copy(b);
-            };
-            dm.SelectChangeEvent += SelectChangeEvent;
-            dm.SliderChangeMethod += SliderChangeMethod;
-            dm.SliderTiemMethod += SliderTiemMethod;
-            // Delayed change-backs from VM go to RmsDrcChangeMethod with the key and the
-            // device-side model.
-            VM.Delay500ChangBack += (a, b) =>
-            {
-                RmsDrcChangeMethod(a, b);
-            };
+            AGCList = new ObservableCollection<AGCModel>((CurMess?.AGCList ?? new()).Select(item => new AGCModel { Channal = item.Key, AGC = item.Value }));
+            SelectChangeEvent(AGCList.FirstOrDefault(item => Key == "AGC" + item.Channal) ?? AGCList.FirstOrDefault());
             BypassCommand = new DelegateCommand<AGCModel>(Bypass_Click);
 
         }
         /// <summary>
-        /// A channel switch reloads through Sync, matching the AFC screen.
+        /// A channel picked on the device selects its AGC.
         /// </summary>
         protected override void DevSelectChannelEvent(string channel)
         {
-            dm.Sync();
+            SelectChangeEvent(AGCList.FirstOrDefault(item => item.Channal == channel));
         }
         //界面数据赋值
         private void SelectChangeEvent(AGCModel data)
         {
-
+            if (data == null) return;
             SelectModel = data;
-
+            ChannelName = data.Channal;
+            RefreshView();
         }
+
+        /// <summary>
+        /// The selected channel's target threshold, kept within its block's range and sent to the device.
+        /// </summary>
+        public float TargetThrd
+        {
+            get { return SelectModel?.AGC?.AGC?.TargetThrd ?? 0; }
+            set
+            {
+                AGC agc = SelectModel?.AGC?.AGC;
+                if (agc == null) return;
+                agc.TargetThrd = LimitValueCheck(value, agc.MaxTargetThrd, agc.MinTargetThrd);
+                SliderChangeMethod(SelectModel.Channal);
+            }
+        }
+
+        /// <summary>
+        /// The panel shows the selected channel's values again.
+        /// </summary>
+        private void RefreshView()
+        {
+            RaisePropertyChanged(nameof(SelectModel));
+            RaisePropertyChanged(nameof(ChannelName));
+            RaisePropertyChanged(nameof(TargetThrd));
+        }
+
         //控件值变化事件
         private void SliderChangeMethod(string channel)
         {
+            AGCModel model = AGCList.FirstOrDefault(item => item.Channal == channel);
+            if (model == null) return;
+            DevOperateRelevantMethod.Instance?.SendAGC(CurDevRel, model.AGC);
             this.RefreshView();
 
         }
@@ -81,6 +105,11 @@ namespace Calvonia.Modules.ViewModels
         #region 对应3个参数的Bypass
         private void Bypass_Click(AGCModel SelectModel)
         {
+            if (SelectModel == null) return;
+            // The channel's bypass block is looked up when it is first switched.
+            SelectModel.BypassValue ??= CurMess?.AGCBypassList?.GetValueOrDefault(SelectModel.Channal);
+            if (SelectModel.BypassValue != null)
+                SelectModel.BypassValue.Bypass.BpValue = SelectModel.BypassValue.Bypass.BpValue == 0 ? 1u : 0u;
             RefreshView();
         }
         #endregion
@@ -88,9 +117,19 @@ namespace Calvonia.Modules.ViewModels
         #region 折点图表操作
         private void Reset_Chart(ProAGC data)
         {
+            if (data != null && data == SelectModel?.AGC)
+                RefreshView();
         }
+        /// <summary>
+        /// The point's X is the level where the AGC starts (attack threshold), its Y the level it
+        /// holds (target threshold).
+        /// </summary>
         public void Chart_PointMoved(int idx, Point pos, bool update)
         {
+            AGC agc = SelectModel?.AGC?.AGC;
+            if (agc == null) return;
+            agc.AttackThrd = LimitValueCheck((float)pos.X, agc.MaxAttackThrd, agc.MinAttackThrd);
+            TargetThrd = (float)pos.Y;
         }
         #region 各控件变化后的参数合法性验证
         /// <summary>
@@ -122,10 +161,14 @@ namespace Calvonia.Modules.ViewModels
 
         private void RmsDrcChangeMethod(string key, DevOperate.AGCModel data)
         {
+            if (key == SelectModel?.Channal)
+                Reset_Chart(SelectModel.AGC);
         }
 
         private void BypassChangeMethod(string channal)
         {
+            if (channal == SelectModel?.Channal)
+                RefreshView();
         }
         #endregion
 

@@ -1,4 +1,5 @@
 using DevOperate;
+using Mconsole.Modules.Models.FunctionModule;
 
 namespace Calvonia.Modules.Models.FunctionModule
 {
