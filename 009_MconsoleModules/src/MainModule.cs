@@ -40,6 +40,10 @@ namespace Mconsole.Modules
             MenuRegistrations.Register(containerRegistry);
             PresetRegistrations.Register(containerRegistry);
             DynamicsRegistrations.Register(containerRegistry);
+            ChannelIoRegistrations.Register(containerRegistry);
+            HomeRegistrations.Register(containerRegistry);
+            MixRegistrations.Register(containerRegistry);
+            AmpRegistrations.Register(containerRegistry);
 
         }
 
