@@ -78,16 +78,6 @@ namespace Calvonia.Modules.ViewModels
             }
         }
 
-        /// <summary>
-        /// The panel shows the selected channel's values again.
-        /// </summary>
-        private void RefreshView()
-        {
-            RaisePropertyChanged(nameof(SelectModel));
-            RaisePropertyChanged(nameof(ChannelName));
-            RaisePropertyChanged(nameof(TargetThrd));
-        }
-
         //控件值变化事件
         private void SliderChangeMethod(string channel)
         {
