@@ -283,15 +283,6 @@ namespace Mconsole.Services
             return true;
         }
 
-        /// <summary>Queues a channel's limiter block on the device's link.</summary>
-        public bool SendLimiter(DevRelatedInfo rel, ProPeakDrc limiter)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, limiter, CFunIndex.FUN_LIMITER_SET, true));
-            return true;
-        }
-
         /// <summary>Queues a test-signal generator block (sine, pink or white noise) on the device's link.</summary>
         public bool SendTestSignal(DevRelatedInfo rel, ProBase generator)
         {
@@ -375,33 +366,6 @@ namespace Mconsole.Services
         {
             if (block is Deq deq && deqReads.TryGetValue(key, out ConcurrentQueue<ProDeq> waiting) && waiting.TryDequeue(out ProDeq target))
                 target.Deq = deq;
-        }
-
-        /// <summary>Queues a channel's compressor block on the device's link.</summary>
-        public bool SendCompressor(DevRelatedInfo rel, ProRmsDrc compressor)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, compressor, CFunIndex.FUN_COMPRESSOR_SET, true));
-            return true;
-        }
-
-        /// <summary>Queues a channel's expander block on the device's link.</summary>
-        public bool SendExtender(DevRelatedInfo rel, ProRmsDrc extender)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, extender, CFunIndex.FUN_EXTENDER_SET, true));
-            return true;
-        }
-
-        /// <summary>Queues a channel's AGC block on the device's link.</summary>
-        public bool SendAGC(DevRelatedInfo rel, ProAGC agc)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, agc, CFunIndex.FUN_AGC_SET, true));
-            return true;
         }
 
         public void Dispose()

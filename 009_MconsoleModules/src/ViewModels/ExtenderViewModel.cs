@@ -87,10 +87,7 @@ namespace Mconsole.Modules.ViewModels
             var model = ExtenderList?.FirstOrDefault(m => m.Channal == channel);
             if (model == null)
                 return;
-            if (IsCompressor)
-                DevOperateRelevantMethod.Instance?.SendCompressor(CurDevRel, model.RmsDrcsValue);
-            else
-                DevOperateRelevantMethod.Instance?.SendExtender(CurDevRel, model.RmsDrcsValue);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, model.RmsDrcsValue, IsCompressor ? CFunIndex.FUN_COMPRESSOR_SET : CFunIndex.FUN_EXTENDER_SET);
         }
         /// <summary>
         ///处理超时时间

@@ -280,7 +280,7 @@ namespace Mconsole.Modules.ViewModels
             if (model == null) return;
             PeakDrc drc = model.PeakDrcValue.PeakDrc;
             drc.Thrd = LimitValueCheck(drc.Thrd, model.MaxThreshold, model.MinThreshold);
-            DevOperateRelevantMethod.Instance?.SendLimiter(CurDevRel, model.PeakDrcValue);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, model.PeakDrcValue, CFunIndex.FUN_LIMITER_SET);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -65,7 +65,7 @@ namespace Mconsole.Modules.Views
                 ProRmsDrc block = SoundControl.Instance().SetDbCompressor((int)SoundControl.Instance().GetStudio(),
                 SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
                 if (block != null)
-                    DevOperateRelevantMethod.Instance?.SendCompressor(CSysMess.GetDevRelatedInfoForGUID(SoundControl.Instance().Key), block);
+                    DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.GetDevRelatedInfoForGUID(SoundControl.Instance().Key), block, CFunIndex.FUN_COMPRESSOR_SET);
             }
         }
         #endregion

@@ -77,7 +77,7 @@ namespace Mconsole.Modules.Views
                 ProPeakDrc block = SoundControl.Instance().SetDbLimiter((int)SoundControl.Instance().GetStudio(),
                 SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
                 if (block != null)
-                    DevOperateRelevantMethod.Instance?.SendLimiter(CSysMess.GetDevRelatedInfoForGUID(SoundControl.Instance().Key), block);
+                    DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.GetDevRelatedInfoForGUID(SoundControl.Instance().Key), block, CFunIndex.FUN_LIMITER_SET);
             }
         }
         #endregion

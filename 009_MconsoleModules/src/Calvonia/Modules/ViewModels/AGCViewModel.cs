@@ -83,7 +83,7 @@ namespace Calvonia.Modules.ViewModels
         {
             AGCModel model = AGCList.FirstOrDefault(item => item.Channal == channel);
             if (model == null) return;
-            DevOperateRelevantMethod.Instance?.SendAGC(CurDevRel, model.AGC);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, model.AGC, CFunIndex.FUN_AGC_SET);
             this.RefreshView();
 
         }
