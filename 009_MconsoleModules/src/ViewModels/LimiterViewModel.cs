@@ -98,7 +98,7 @@ namespace Mconsole.Modules.ViewModels
             {
                 // True for LP2V2 and every later version, so this is the only amplifier panel that
                 // stays visible above the LP2V2 range. Both this and the other version checks read
-                // DevModel.DevInfo on every get, so that object must be set before the view binds.
+                // AMPVersion on every get, so it must be set before the view binds.
                 return AMPVersion >= AMPVersion.LP2V2;
             }
             // The setter ignores the value on purpose. Visibility is always recomputed from the
