@@ -74,7 +74,7 @@ namespace Mconsole.Modules.ViewModels
             if (data == null) return;
             SelectModel = data;
             ChannelName = data.Channal;
-            Reset_Chart(data.RmsDrcsValue);
+            RefreshView();
         }
 
         #region 滑块

@@ -338,6 +338,7 @@ namespace Mconsole.Modules.ViewModels
             SetLimitThrdMaximun();
             attack = (int)data.PeakDrcValue.PeakDrc.Thrd;
             release = (int)data.PeakDrcValue.PeakDrc.Release;
+            RefreshView();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
