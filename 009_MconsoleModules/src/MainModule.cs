@@ -44,6 +44,7 @@ namespace Mconsole.Modules
             HomeRegistrations.Register(containerRegistry);
             MixRegistrations.Register(containerRegistry);
             AmpRegistrations.Register(containerRegistry);
+            GroupRegistrations.Register(containerRegistry);
 
         }
 
