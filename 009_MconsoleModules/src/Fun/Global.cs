@@ -27,20 +27,23 @@ namespace Mconsole.Modules.Fun
         public static string GetOutputKey(List<string> list, Enum_Channel_Type type) =>
             list?.FirstOrDefault(key => key.StartsWith(type.ToString())) ?? string.Empty;
 
-        /// <summary>A stored noise-gate threshold by its key ("NoiseGate" + channel + pin suffix); null when the
-        /// device holds no gate for that channel.</summary>
+        /// <summary>A stored noise-gate threshold by its key ("NoiseGate" + channel + pin suffix); a key naming no
+        /// channel of the device reads its first gate, as the panel opens on it; null when the device holds no gate.</summary>
         public static int? GetNoiseGateSetting(string key, DevMess mess)
         {
             string channel = key.Substring("NoiseGate".Length).Replace(NoiseGateViewModel.attackThrd, "").Replace(NoiseGateViewModel.releaseThrd, "");
-            return mess?.NoiseGateList != null && mess.NoiseGateList.TryGetValue(channel, out ProRmsDrc gate) ? (int)gate.RmsDrc.Thrd : null;
+            ProRmsDrc gate = mess?.NoiseGateList?.GetValueOrDefault(channel) ?? mess?.NoiseGateList?.Values.FirstOrDefault();
+            return gate != null ? (int)gate.RmsDrc.Thrd : null;
         }
 
         /// <summary>A stored limiter setting by its key ("Limiter" + channel + pin number): the threshold for the
-        /// threshold and attack pins, the release for the release pin; null when the device holds no limiter there.</summary>
+        /// threshold and attack pins, the release for the release pin. A key naming no channel of the device reads
+        /// its first limiter, as the panel opens on it; null when the device holds no limiter.</summary>
         public static float? GetLimiterSetting(string key, DevMess mess)
         {
             string channel = key.Substring("Limiter".Length, key.Length - "Limiter".Length - 1);
-            if (mess?.ClipList == null || !mess.ClipList.TryGetValue(channel, out ProPeakDrc limiter)) return null;
+            ProPeakDrc limiter = mess?.ClipList?.GetValueOrDefault(channel) ?? mess?.ClipList?.Values.FirstOrDefault();
+            if (limiter == null) return null;
             return key[^1] - '0' == LimiterViewModel.rel_num ? limiter.PeakDrc.Release : limiter.PeakDrc.Thrd;
         }
     }
