@@ -78,6 +78,10 @@ namespace DevOperate
         FUN_AEC_CHANNEL_SET,
         /// <summary>An AI noise block (ProAI_AFCANS), switched from the conference panels.</summary>
         FUN_AI_SET,
+        /// <summary>A channel's feedback detection block (ProFeedBack), switched from the AFC panel.</summary>
+        FUN_FEEDBACK_SET,
+        /// <summary>A channel's feedback level block (ProFeedBackLevel), set from the AFC panel.</summary>
+        FUN_FEEDBACK_LEVEL_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

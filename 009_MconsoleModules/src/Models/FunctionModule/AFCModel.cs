@@ -20,6 +20,9 @@ namespace Mconsole.Modules.Models.FunctionModule
         /// </summary>
         public event Action<string, AFCModel> ChangedEvent;
 
+        /// <summary>The channel key the panel finds this model under.</summary>
+        public string Bindingkey { get; set; }
+
         private ProChanel_Name_Set _chanel_Name;
         /// <summary>
         /// 通道名称设置

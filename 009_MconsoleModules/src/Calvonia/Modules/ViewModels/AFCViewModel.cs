@@ -1,11 +1,9 @@
-using DevOperate;
-using Calvonia.Commom;
-using Calvonia.Modules.Models.FunctionModule;
+using Calvonia.Modules.Commons;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
 using Prism.Commands;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace Calvonia.Modules.ViewModels
 {
@@ -14,7 +12,21 @@ namespace Calvonia.Modules.ViewModels
         #region Property
         public ObservableCollection<AFCModel> AFCList { get; set; } = new ObservableCollection<AFCModel>();
         public AFCModel SelectModel { get; set; } = new AFCModel();
+
+        /// <summary>The device's feedback channels and the sends of the selected one.</summary>
+        private readonly AFCDataManager dm;
         #endregion
+
+        /// <summary>The panel lists the feedback channels of the device selected when it opens.</summary>
+        public AFCViewModel()
+        {
+            dm = new AFCDataManager(() => SelectModel);
+            CreateData();
+            foreach (AFCModel model in dm.Load())
+                AFCList.Add(model);
+            if (AFCList.Count > 0) dm.Select(AFCList[0]);
+        }
+
         #region Method
         public override void CreateData()
         {
@@ -77,10 +89,12 @@ namespace Calvonia.Modules.ViewModels
         public DelegateCommand Level1Command { get; private set; }
         private void ExecuteLevel1Command()
         {
+            dm.SetLevel(1);
         }
         public DelegateCommand Level2Command { get; private set; }
         private void ExecuteLevel2Command()
         {
+            dm.SetLevel(2);
         }
         /// <summary>
         /// Selecting another channel on the device reloads all data through Sync instead of

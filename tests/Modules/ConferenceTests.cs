@@ -11,13 +11,13 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The echo canceller panel against the device stand-in on loopback.
+    /// The conference panels (echo canceller, feedback) against the device stand-in on loopback.
     /// </summary>
-    public class AECTests : IDisposable
+    public class ConferenceTests : IDisposable
     {
         readonly StandInDevice _device = new StandInDevice();
 
-        public AECTests()
+        public ConferenceTests()
         {
             _device.Start(0, 0, 0);
             DevOperateRelevantMethod.DevicePort = _device.TcpPort;
@@ -68,6 +68,21 @@ namespace Mconsole.Tests.Modules
             byte[] kept = Kept(CFunIndex.FUN_MIXER_SET);
             Assert.Equal(7, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(0, kept[8]);
+        }
+
+        [Fact]
+        public void FeedbackLevelGoesToTheChannelSelectedOnThePanel()
+        {
+            Dictionary<string, ProFeedBackLevel> levels = new[] { "In1", "In2" }.ToDictionary(k => k, k => new ProFeedBackLevel { FeedBackLevel = new FeedBackLevel { Level = 1 } });
+            CSysMess.CurMess = new DevMess { FeedBackList = levels.ToDictionary(l => l.Key, l => new ProFeedBack { FeedBack = new FeedBack() }), FeedBackLevelList = levels };
+
+            AFCViewModel panel = new AFCViewModel();
+            panel.SelectModel = panel.AFCList[1];
+            panel.Level2Command.Execute();
+
+            Assert.Equal(1u, levels["In1"].FeedBackLevel.Level);
+            Assert.True(panel.AFCList[1].IsLevel2Selected);
+            Assert.Equal(2u, BitConverter.ToUInt32(Kept(CFunIndex.FUN_FEEDBACK_LEVEL_SET), 0));
         }
     }
 }
