@@ -94,6 +94,8 @@ namespace DevOperate
         FUN_FEEDBACK_SET,
         /// <summary>A channel's feedback level block (ProFeedBackLevel), set from the AFC panel.</summary>
         FUN_FEEDBACK_LEVEL_SET,
+        /// <summary>A mixer's output mask block (ProMixerMask), set from the mask panel.</summary>
+        FUN_MIXER_MASK_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -11,7 +11,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The input/output matrix panel against the device stand-in on loopback.
+    /// The matrix panels (input/output matrix, output mask) against the device stand-in on loopback.
     /// </summary>
     public class MatrixMixTests : IDisposable
     {
@@ -21,6 +21,18 @@ namespace Mconsole.Tests.Modules
         {
             _device.Start(0, 0, 0);
             DevOperateRelevantMethod.DevicePort = _device.TcpPort;
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            link.StartTCP("127.0.0.1");
+            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
+            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+        }
+
+        byte[] Kept(Func<byte[], bool> done)
+        {
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_MIXER_MASK_SET, out kept) && done(kept)); i++)
+                Thread.Sleep(50);
+            return kept;
         }
 
         public void Dispose()
@@ -37,10 +49,6 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void CrosspointsShowTheDeviceStateAndClearReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             // Two inputs by two outputs; only input 1 to output 2 (crosspoint 1) is routed.
             Dictionary<string, ProMixer> points = Enumerable.Range(0, 4).ToDictionary(n => "M" + n, n =>
                 new ProMixer { DevModule = new DevModule { Index = (ushort)(10 + n) }, Mixer = new Mixer { Gain = -6, Mute = (byte)(n == 1 ? 0 : 1) } });
@@ -60,6 +68,27 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(13, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(-6f, BitConverter.ToSingle(kept, 4));
             Assert.Equal(1, kept[8]);
+        }
+
+        [Fact]
+        public void MaskSlotsShowTheDeviceMaskAndAClickSendsIt()
+        {
+            ProMixerMask mask = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 0, 1, 0, 0 } } };
+            CSysMess.CurMess = new DevMess { DevGuid = "dsp-mask", MixerList = new Dictionary<string, ProMixer>(), MixerMaskList = new Dictionary<string, ProMixerMask> { ["M"] = mask } };
+
+            MixerMaskViewModel panel = new MixerMaskViewModel();
+            Assert.Equal(new[] { "Off", "On", "Off", "Off" }, panel.MixerList.Select(m => m.Mute));
+
+            panel.MuteCommand.Execute(panel.MixerList[2]);
+            Assert.Equal(new byte[] { 0, 1, 1, 0 }, Kept(k => k[2] == 1).Take(4));
+
+            panel.ClearCommand.Execute();
+            Assert.All(panel.MixerList, m => Assert.Equal("Off", m.Mute));
+            Assert.Equal(new byte[4], Kept(k => k[1] == 0).Take(4));
+
+            // The device read again (same device, new mask block): a new panel shows the new mask.
+            CSysMess.CurMess = new DevMess { DevGuid = "dsp-mask", MixerList = new Dictionary<string, ProMixer>(), MixerMaskList = new Dictionary<string, ProMixerMask> { ["M"] = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 1, 0 } } } } };
+            Assert.Equal(new[] { "On", "Off" }, new MixerMaskViewModel().MixerList.Select(m => m.Mute));
         }
     }
 }

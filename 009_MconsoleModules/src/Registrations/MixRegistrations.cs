@@ -9,6 +9,7 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<In_Out_MatrixMixView>("In_Out_MatrixMixView");
+            containerRegistry.RegisterForNavigation<MixerMaskView>("MixerMaskView");
         }
     }
 }

@@ -1,15 +1,7 @@
 using DevOperate;
-using Mconsole.Commom;
 using Mconsole.Controls.Crl;
-using Mconsole.CoreService.Service;
-using Mconsole.MainViewToolControl;
-using Mconsole.Modules.ViewModels.Control;
-using Mconsole.RBAC;
-using Prism.Navigation.Regions;
-using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
-using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -20,5 +20,11 @@ namespace Mconsole.Modules.Models.FunctionModule
         public string BtnName { get; set; }
 
         public Brush SelectedBackground { get => _selectedbackground; set =>_selectedbackground=value; }
+
+        private string _mute;
+        /// <summary>Mask slot number (from 0), its state ("On"/"Off") and whether it is picked.</summary>
+        public int Num { get; set; }
+        public string Mute { get => _mute; set => SetProperty(ref _mute, value); }
+        public bool IsCheck { get; set; }
     }
 }

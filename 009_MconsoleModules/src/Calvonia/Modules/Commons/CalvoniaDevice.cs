@@ -1,3 +1,4 @@
+using AppHelper;
 using DevOperate;
 
 namespace Calvonia.Modules.Commons
@@ -8,6 +9,14 @@ namespace Calvonia.Modules.Commons
     /// </summary>
     public static class CalvoniaDevice
     {
+        /// <summary>Token of the message sent (with the device's guid) when another device is selected.</summary>
+        public const string BroadcastLibrarySelectByID = "BroadcastLibrarySelectByID";
+
+        static CalvoniaDevice()
+        {
+            CSysMess.CurDeviceChanged += (guid, rel, mess) => Messenger.Default.Send(guid, BroadcastLibrarySelectByID);
+        }
+
         public static CalvoniaMixer SelectMixer => CSysMess.CurMess?.MixerList == null ? null : new CalvoniaMixer(CSysMess.CurMess);
 
         public static MixerDataControl DataControl { get; } = new MixerDataControl();

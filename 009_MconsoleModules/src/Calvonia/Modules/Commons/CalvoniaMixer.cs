@@ -1,5 +1,7 @@
 using DevOperate;
+using Mconsole.Modules.Models.FunctionModule;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace Calvonia.Modules.Commons
@@ -15,15 +17,23 @@ namespace Calvonia.Modules.Commons
             Mess = mess;
             Model = new CalvoniaMixerModel
             {
-                ID = mess.DevGuid,
+                ID = mess.DevGuid ?? string.Empty,
                 InMaxCount = mess.In_ChannelNames?.Count ?? 0,
                 OutMaxCount = mess.Out_ChannelNames?.Count ?? 0,
             };
+            byte[] mark = MaskBlock?.Mask?.Mark ?? new byte[0];
+            Model.Mask = new CalvoniaMask { Mutes = Enumerable.Range(0, mark.Length).Where(n => mark[n] == 1).Select(n => (byte)(n + 1)).ToList() };
         }
 
         public DevMess Mess { get; }
 
         public CalvoniaMixerModel Model { get; }
+
+        /// <summary>The mixer's output mask block (the first of the device's mask blocks), or null.</summary>
+        public ProMixerMask MaskBlock => Mess.MixerMaskList?.Values.FirstOrDefault();
+
+        /// <summary>The mask buttons of this mixer, shared with CalvoniaDevice.DataControl.</summary>
+        public ObservableCollection<MixerMaskModel> Mixer_MaskCollection => CalvoniaDevice.DataControl.Mixer_MaskAttributeList[Model.ID];
 
         /// <summary>Crosspoint block of input i to output j, or null outside the mixer.</summary>
         public ProMixer Crosspoint(int i, int j)
@@ -50,5 +60,12 @@ namespace Calvonia.Modules.Commons
         public int InMaxCount { get; set; }
         public int OutMaxCount { get; set; }
         public int WorkMode { get; set; }
+        public CalvoniaMask Mask { get; set; }
+    }
+
+    /// <summary>The mask slots (from 1) that are on.</summary>
+    public class CalvoniaMask
+    {
+        public List<byte> Mutes { get; set; } = new List<byte>();
     }
 }

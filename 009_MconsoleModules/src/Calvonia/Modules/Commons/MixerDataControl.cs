@@ -1,5 +1,9 @@
 using DevOperate;
+using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Services;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Calvonia.Modules.Commons
 {
@@ -33,6 +37,69 @@ namespace Calvonia.Modules.Commons
                 point.Mixer.Mute = mute;
                 DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, point, CFunIndex.FUN_MIXER_SET);
             }
+        }
+
+        private readonly Dictionary<string, ObservableCollection<MixerMaskModel>> masks = new Dictionary<string, ObservableCollection<MixerMaskModel>>();
+        private readonly Dictionary<string, ProMixerMask> maskBlocks = new Dictionary<string, ProMixerMask>();
+
+        /// <summary>
+        /// The mask buttons of each mixer, one per slot of the selected mixer's mask block; a
+        /// mixer's collection is kept while its block stays the same, so the screens share it.
+        /// </summary>
+        public Dictionary<string, ObservableCollection<MixerMaskModel>> Mixer_MaskAttributeList
+        {
+            get
+            {
+                CalvoniaMixer mixer = CalvoniaDevice.SelectMixer;
+                if (mixer != null && (!masks.ContainsKey(mixer.Model.ID) || maskBlocks[mixer.Model.ID] != mixer.MaskBlock))
+                {
+                    maskBlocks[mixer.Model.ID] = mixer.MaskBlock;
+                    masks[mixer.Model.ID] = new ObservableCollection<MixerMaskModel>((mixer.MaskBlock?.Mask?.Mark ?? new byte[0])
+                        .Select((b, n) => new MixerMaskModel { Num = n, Mute = b == 1 ? "On" : "Off" }));
+                }
+                return masks;
+            }
+        }
+
+        /// <summary>The selected mixer's outputs by position, muted ("On") where their output mixer is.</summary>
+        public Dictionary<string, List<OutNameSet>> Mixer_OutAttributeList
+        {
+            get
+            {
+                Dictionary<string, List<OutNameSet>> outs = new Dictionary<string, List<OutNameSet>>();
+                CalvoniaMixer mixer = CalvoniaDevice.SelectMixer;
+                if (mixer != null)
+                    outs[mixer.Model.ID] = (mixer.Mess.MixerOutList?.Values ?? Enumerable.Empty<ProMixer>())
+                        .Select((m, n) => new OutNameSet { Num = n, Mute = m.Mixer?.Mute == 1 ? "On" : "Off" }).ToList();
+                return outs;
+            }
+        }
+
+        /// <summary>
+        /// A display attribute of the mixer; this version's device keeps none, so the screens take
+        /// their defaults (null).
+        /// </summary>
+        public ParamModel GetMixerAttribute(string id, string name) => null;
+
+        /// <summary>Switches mask slot num of the mixer on ("On") or off and sends its mask block.</summary>
+        public void SetMasterMattingState(string id, int num, string mute)
+        {
+            ProMixerMask block = Mixer(id)?.MaskBlock;
+            byte[] mark = block?.Mask?.Mark;
+            if (mark == null || num < 0 || num >= mark.Length) return;
+            mark[num] = (byte)(mute == "On" ? 1 : 0);
+            DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, block, CFunIndex.FUN_MIXER_MASK_SET);
+        }
+
+        /// <summary>Switches every mask slot of the mixer off and sends its mask block.</summary>
+        public void ClearMask(string id)
+        {
+            ProMixerMask block = Mixer(id)?.MaskBlock;
+            if (block?.Mask?.Mark == null) return;
+            System.Array.Clear(block.Mask.Mark);
+            foreach (MixerMaskModel model in Mixer_MaskAttributeList.GetValueOrDefault(id) ?? new ObservableCollection<MixerMaskModel>())
+                model.Mute = "Off";
+            DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, block, CFunIndex.FUN_MIXER_MASK_SET);
         }
 
         private static CalvoniaMixer Mixer(string id)

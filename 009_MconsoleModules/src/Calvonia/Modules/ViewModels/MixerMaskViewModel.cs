@@ -1,10 +1,9 @@
 using AppHelper;
 using DevOperate;
 using Calvonia.Modules.Commons;
-using Calvonia.Modules.Models.FunctionModule;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Mvvm;
-using Prism.Regions;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -31,6 +30,13 @@ namespace Calvonia.Modules.ViewModels
 
         public DelegateCommand<MixerMaskModel> MuteCommand { get; private set; }
 
+        /// <summary>The panel opens on the selected device's mixer and follows the device selection.</summary>
+        public MixerMaskViewModel()
+        {
+            CreateData();
+            ResetButton();
+        }
+
         public override void CreateData()
         {
             ResetCommand = new DelegateCommand(ResetClick);
@@ -41,7 +47,7 @@ namespace Calvonia.Modules.ViewModels
 
         private void Mask_ChangedEvent(string Channel)
         {
-            
+            ResetClick();
         }
 
 
