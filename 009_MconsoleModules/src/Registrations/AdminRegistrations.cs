@@ -40,6 +40,9 @@ namespace Mconsole.Modules
             containerRegistry.RegisterForNavigation<CustomerVerifyView, CustomerVerifyViewModel>("CustomerVerifyWin");
             containerRegistry.Register<IDataExecute<DevOperate.SystemConfig_DB>, SystemConfigDAL>();
             containerRegistry.RegisterForNavigation<AutoStandbyView, AutoStandbyViewModel>(nameof(AutoStandbyView));
+            containerRegistry.RegisterDialog<ValdaniaView, Calvonia.Modules.ViewModels.ValdaniaViewModel>(nameof(ValdaniaView));
+            containerRegistry.Register<IDataAccess<Mconsole.Commom.Models.Database.ValdaniaDataModel>, ValdaniaDataDAL>();
+            containerRegistry.Register<IDataAccess<DevOperate.TypeModel>, TypeListDAL>();
         }
     }
 }

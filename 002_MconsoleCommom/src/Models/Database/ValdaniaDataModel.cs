@@ -4,7 +4,7 @@ namespace Mconsole.Commom.Models.Database;
 /// address occupancy and spells the deletion flag IsDelete. Code that maps both types must use each
 /// spelling.
 /// </summary>
-public class ValdaniaDataModel
+public partial class ValdaniaDataModel
 {
     //
     // 摘要:

@@ -1,8 +1,10 @@
 namespace Calvonia.Modules.ViewModels
 {
     using Calvonia.Commom.Extensions;
-    using Calvonia.Commom.Interface;
-    using Calvonia.Commom.Models.Database;
+    using Mconsole.Commom.Helper;
+    using Mconsole.Commom.Interface;
+    using Mconsole.Commom.Models.Database;
+    using Mconsole.Modules.ViewModels;
     using Calvonia.Commom.Models.Port;
     using Calvonia.Controls.Windows;
     using Calvonia.Modules.Resource;
@@ -20,9 +22,10 @@ namespace Calvonia.Modules.ViewModels
     public partial class ValdaniaViewModel : WinViewModelBase
     {
         IDataAccess<DevOperate.TypeModel> _dataAccess;
-        IDataAccess<Calvonia.Commom.Models.Database.ValdaniaDataModel> _supcondataAccess;
+        IDataAccess<ValdaniaDataModel> _supcondataAccess;
         string _lang;
-        public List<Calvonia.Commom.Models.Database.ValdaniaDataModel> _valdaniaParam;
+        public List<ValdaniaDataModel> _valdaniaParam;
+        byte[] _funcionList;
         ObservableCollection<ItemCategory> _categoryList;
         ItemCategory _selectcategory;
 
@@ -35,9 +38,9 @@ namespace Calvonia.Modules.ViewModels
         {
             _dataAccess = dataAccess;
             _supcondataAccess = supcondataAccess;
-            // Records with ConfigLevel 1 are excluded, and only these four columns are loaded.
+            // Records with ConfigLevel 1 are excluded.
             // This list is the source for every later GetValdaniaParaList call.
-            _valdaniaParam = _supcondataAccess.GetListAsync(p => p.Columns("Name", "Value", "ByType" , "ConfigLevel").Where(x => x.ConfigLevel != 1)).GetResultNoAsync();
+            _valdaniaParam = _supcondataAccess.GetData().Where(x => x.ConfigLevel != 1).ToList();
 
             // SelectOperate is still null here, so this call returns without building a frame. The
             // frame is first built when UpdataOperate assigns an operation.
@@ -241,7 +244,7 @@ namespace Calvonia.Modules.ViewModels
                         valdania.Value = float.Parse(item.Value);
                         valdania.MinValue = item.Min;
                         valdania.MaxValue = item.Max;
-                        valdania.Step = item.Step;
+                        valdania.Step = float.Parse(item.Step);
                         break;
                     case 1:
                         break;
