@@ -41,6 +41,10 @@ namespace Mconsole.Modules
             PresetRegistrations.Register(containerRegistry);
             DynamicsRegistrations.Register(containerRegistry);
             ChannelIoRegistrations.Register(containerRegistry);
+            HomeRegistrations.Register(containerRegistry);
+            MixRegistrations.Register(containerRegistry);
+            AmpRegistrations.Register(containerRegistry);
+            GroupRegistrations.Register(containerRegistry);
 
         }
 
