@@ -2,7 +2,7 @@ using DevOperate;
 using Prism.Mvvm;
 using System.Collections.ObjectModel;
 
-namespace Mconsole.Modules.Models.Meeting
+namespace Calvonia.Modules.Models.Meeting
 {  /// <summary>
    /// 会议基础数据类
    /// </summary>
@@ -11,11 +11,11 @@ namespace Mconsole.Modules.Models.Meeting
         private ObservableCollection<MeetingMenuBase> _items;
 
         /// <summary>
-        /// Both properties read CSysMess on each access, so they always follow
+        /// Both properties read the shared DevManage instance on each access, so they always follow
         /// the device that is current at that moment.
         /// </summary>
-        public DevMess CurMess => CSysMess.CurMess;
-        public DevRelatedInfo CurDevRel => CSysMess.CurDevRel;
+        public DevMess CurMess => DevManage.Ins.CurMess;
+        public DevRelatedInfo CurDevRel => CurMess.DevRelated;
         public ObservableCollection<MeetingMenuBase> Items
         {
             get { return _items; }
