@@ -45,6 +45,7 @@ namespace Mconsole.Modules
             MixRegistrations.Register(containerRegistry);
             AmpRegistrations.Register(containerRegistry);
             GroupRegistrations.Register(containerRegistry);
+            MeetingRegistrations.Register(containerRegistry);
 
         }
 

@@ -1,19 +1,9 @@
-using DevOperate;
-using Mconsole.Commom;
-using Mconsole.CoreService.Service;
-using Mconsole.MainViewToolControl;
-using Mconsole.Modules.Models.Control;
 using Mconsole.Modules.Models.Meeting;
-using Mconsole.Modules.Services;
-using Mconsole.RBAC;
-using Prism.Commands;
 using Prism.Events;
-using Prism.Navigation.Regions;
+using Prism.Ioc;
 using Prism.Services.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Interop;
 using System.Windows.Media;
 
 namespace Mconsole.Modules.Views
@@ -28,12 +18,16 @@ namespace Mconsole.Modules.Views
         /// </summary>
         public static NavigationService navigationService;
         /// <summary>
-        /// The dialog service and event aggregator are accepted but not stored.
+        /// The meeting pages are shown in MeetingFrame; its navigation service is kept in
+        /// MeetingNavigableDic and handed to the pages' view models through the container.
         /// </summary>
         public MeetingView(IDialogService dialogService
            , IEventAggregator eventAggregator)
         {
             InitializeComponent();
+            navigationService = new NavigationService(MeetingFrame, dialogService, eventAggregator);
+            MeetingNavigableDic.nslist[nameof(MeetingView)] = navigationService;
+            ContainerLocator.Current?.RegisterInstance<INavigationService>(navigationService);
         }
 
         private void OpenPopup_Click(object sender, RoutedEventArgs e)

@@ -34,7 +34,6 @@ namespace Mconsole.Modules.Models.Meeting
 
             Page page = GetOrCreatePage(pageKey, parameter);
 
-            // CreatePage always returns null, so the frame is navigated to null.
             _frame.Navigate(page);
         }
 
@@ -57,17 +56,23 @@ namespace Mconsole.Modules.Models.Meeting
 
         private Page GetOrCreatePage(string pageKey, object param = null)
         {
-            // Both branches make the same call, and param is not passed on.
+            // Both branches make the same call.
             if (Equals(pageKey, MeetingPagesResx.Meeting.Presets.ToString()))
             {
-                return CreatePage(pageKey);
+                return CreatePage(pageKey, param);
             }
-            return CreatePage(pageKey);
+            return CreatePage(pageKey, param);
         }
 
+        /// <summary>
+        /// The page registered for navigation under pageKey; an INavigable page is handed the
+        /// parameter.
+        /// </summary>
         private Page CreatePage(string pageKey, object parameter = null)
         {
-            return null;
+            Page page = ContainerLocator.Container.Resolve<object>(pageKey) as Page;
+            (page as INavigable)?.OnNavigatedTo(parameter);
+            return page;
         }
 
         public string GetContent()

@@ -1,4 +1,5 @@
 using DevOperate;
+using Mconsole.Modules.Models.Meeting;
 using Prism.Mvvm;
 using System.Collections.ObjectModel;
 
@@ -11,11 +12,11 @@ namespace Calvonia.Modules.Models.Meeting
         private ObservableCollection<MeetingMenuBase> _items;
 
         /// <summary>
-        /// Both properties read the shared DevManage instance on each access, so they always follow
+        /// Both properties read CSysMess on each access, so they always follow
         /// the device that is current at that moment.
         /// </summary>
-        public DevMess CurMess => DevManage.Ins.CurMess;
-        public DevRelatedInfo CurDevRel => CurMess.DevRelated;
+        public DevMess CurMess => CSysMess.CurMess;
+        public DevRelatedInfo CurDevRel => CSysMess.CurDevRel;
         public ObservableCollection<MeetingMenuBase> Items
         {
             get { return _items; }
