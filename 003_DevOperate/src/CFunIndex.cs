@@ -90,6 +90,8 @@ namespace DevOperate
         FUN_AI_SET,
         /// <summary>The device's auto-standby block (ProAutoStandby), set from the auto-standby page.</summary>
         FUN_AUTOSTANDBY_SET,
+        /// <summary>The wireless microphone pairing block (WirelessMicPair), sent from the pairing dialog.</summary>
+        FUN_WIRELESS_MIC_PAIR_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

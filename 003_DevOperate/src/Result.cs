@@ -5,7 +5,7 @@ namespace DevOperate
     /// <summary>
     /// 响应接口实现类
     /// </summary>
-    public class Result : IResult
+    public partial class Result : IResult
     {
         ///<inheritdoc/>
         public bool Success { get; set; }

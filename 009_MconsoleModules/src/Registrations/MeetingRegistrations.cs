@@ -1,3 +1,4 @@
+using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.Views;
 using Prism.Ioc;
 
@@ -9,6 +10,7 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<MeetingView>(nameof(MeetingView));
+            containerRegistry.RegisterDialog<WirelessMicPairingView, WirelessMicPairingViewModel>("WirelessMicPairingDialog");
         }
     }
 }

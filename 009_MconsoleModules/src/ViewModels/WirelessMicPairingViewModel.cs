@@ -1,10 +1,11 @@
 using DevOperate;
-using Mconsole.Commom;
-using Mconsole.Controls.Prism;
+using Mconsole.Modules.Models.Meeting;
+using Mconsole.Services;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
+using System;
 using System.Threading.Tasks;
 
 namespace Mconsole.Modules.ViewModels
@@ -13,7 +14,7 @@ namespace Mconsole.Modules.ViewModels
     /// Pairing-dialog view model. It animates a progress value and reacts only to the exit,
     /// socket-error and timeout keys.
     /// </summary>
-    public class WirelessMicPairingViewModel : BindableBase
+    public class WirelessMicPairingViewModel : BindableBase, IDialogAware
     {
 
         private DelegateCommand<string> _pairingCommand;
@@ -84,7 +85,7 @@ namespace Mconsole.Modules.ViewModels
                     // Unsubscribed before dismissing so a later notification cannot touch a closed
                     // dialog.
                     MeetingHelper.OnWirelessMicPairing -= MeetingHelper_OnWirelessMicPairing;
-                    DialogService.Instanse.Dismiss("WirelessMicPairingDialog");
+                    RequestClose?.Invoke(new DialogResult(ButtonResult.Cancel));
                 }
                 else if (key == "socketError")
                 {
@@ -108,11 +109,15 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Runs synchronously despite the name. The animation is started fire-and-forget after 1 s
-        /// and is not awaited.
+        /// Sends the pairing act (WirelessMicPair.Act, 0 enters pairing, 1 leaves it) to the current
+        /// device. Runs synchronously despite the name. The animation is started fire-and-forget
+        /// after 1 s and is not awaited.
         /// </summary>
         private void ExecutePairingCommandAsync(string act)
         {
+            WirelessMicPair pair = new WirelessMicPair { Act = byte.Parse(act), Unused = new byte[3] };
+            DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, pair, CFunIndex.FUN_WIRELESS_MIC_PAIR_SET);
+            MeetingHelper.OnWirelessMicPairing -= MeetingHelper_OnWirelessMicPairing;
             MeetingHelper.OnWirelessMicPairing += MeetingHelper_OnWirelessMicPairing;
             ShowPairing = true;
             StopPairing = true;
@@ -123,6 +128,25 @@ namespace Mconsole.Modules.ViewModels
                 await Task.Delay(1000);
                 PairingMethod();
             });
+        }
+
+        public event Action<IDialogResult> RequestClose;
+
+        public string Title { get; set; }
+
+        public bool CanCloseDialog() => true;
+
+        public void OnDialogClosed()
+        {
+            MeetingHelper.OnWirelessMicPairing -= MeetingHelper_OnWirelessMicPairing;
+        }
+
+        /// <summary>
+        /// The menu item that opened the dialog (its name, "mmb") is the dialog's title.
+        /// </summary>
+        public void OnDialogOpened(IDialogParameters parameters)
+        {
+            Title = parameters.GetValue<string>("mmb");
         }
 
         private async Task PairingMethod()
