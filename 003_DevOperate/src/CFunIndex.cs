@@ -96,6 +96,8 @@ namespace DevOperate
         FUN_FEEDBACK_LEVEL_SET,
         /// <summary>A mixer's output mask block (ProMixerMask), set from the mask panel.</summary>
         FUN_MIXER_MASK_SET,
+        /// <summary>The wireless microphone pairing block (WirelessMicPair), sent from the pairing dialog.</summary>
+        FUN_WIRELESS_MIC_PAIR_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
