@@ -90,6 +90,10 @@ namespace DevOperate
         FUN_AI_SET,
         /// <summary>The device's auto-standby block (ProAutoStandby), set from the auto-standby page.</summary>
         FUN_AUTOSTANDBY_SET,
+        /// <summary>An input's priority block (ProPriority_Input: first, second and third choice), set from the input panel.</summary>
+        FUN_PRIORITY_INPUT_SET,
+        /// <summary>A mode block (ProInputMode: an input's mode, the noise source switch), set from the input panel.</summary>
+        FUN_INPUT_MODE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -2,6 +2,7 @@ using DevOperate;
 using Mconsole.Modules.ViewModels;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Media;
 
 namespace Mconsole.Modules.Fun
 {
@@ -26,6 +27,9 @@ namespace Mconsole.Modules.Fun
         /// <summary>The first channel key of the given type in the list ("" when there is none).</summary>
         public static string GetOutputKey(List<string> list, Enum_Channel_Type type) =>
             list?.FirstOrDefault(key => key.StartsWith(type.ToString())) ?? string.Empty;
+
+        /// <summary>The icon of a channel type's panel: no icon ships, so a blank placeholder.</summary>
+        public static Geometry GetBrush(Enum_Channel_Type type) => Geometry.Empty;
 
         /// <summary>A stored noise-gate threshold by its key ("NoiseGate" + channel + pin suffix); null when the
         /// device holds no gate for that channel.</summary>

@@ -1,11 +1,13 @@
 using DevOperate;
+using Mconsole.Commom.Models;
 using Mconsole.Commom.MVVM;
 using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Services;
 using Prism.Commands;
-using Prism.Events;
-using Prism.Regions;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Timers;
 
@@ -55,24 +57,61 @@ namespace Mconsole.Modules.ViewModels {
         }
         public bool ThirdSelVisible { get { return thirdselvisible; } set { thirdselvisible = value; RaisePropertyChanged(); } }
 
+        /// <summary>The panel of the given key ("InputGain" + channel), on the current device's inputs.</summary>
+        public InPutViewModel(string key) {
+            Key = key;
+            ChannelType = Enum_Channel_Type.In;
+            FunctionCommand = new DelegateCommand<object>(FunctionClick);
+            SelectCommand = new DelegateCommand<ProPriority_Input>(Select_Click);
+            TestSignalCommand = new DelegateCommand<object>(TestSignalClick);
+            SelectInModelCommand = new DelegateCommand<ProInputMode>(SelectInMode_Click);
+            CreateData();
+        }
+
+        /// <summary>
+        /// One gain row per input gain of the device (a gain typed into a row is sent; each row
+        /// asks the device for its gain) and one priority row per priority input, with the input
+        /// mode of the same channel.
+        /// </summary>
         public override void CreateData() {
-            
+            DevMess mess = CurMess ?? new DevMess();
+            TestSignal = mess.NoiseMux?.InputMode?.Mode == 1;
+            InGainList = new ObservableCollection<InPutModel>((mess.Gain_In_List ?? new Dictionary<string, ProGain>()).Select(item => new InPutModel {
+                GainValue = item.Value, Chanel_Name = mess.In_ChannelNames?.GetValueOrDefault(item.Key), IsSelect = "InputGain" + item.Key == Key }));
+            InputList = new ObservableCollection<InPutModel>((mess.PriorityInputList ?? new Dictionary<string, ProPriority_Input>()).Select(item => new InPutModel {
+                InputSource = item.Value, InputMode = mess.InputModeList?.GetValueOrDefault(item.Key), SelectMode = mess.InputModeList?.GetValueOrDefault(item.Key),
+                Chanel_Name = mess.In_ChannelNames?.GetValueOrDefault(item.Key), TestSignal = TestSignal, ThirdSelVisible = true }));
+            ModelList = new ObservableCollection<ProInSrc>(mess.XLR_In_Sel_List?.Values ?? Enumerable.Empty<ProInSrc>());
+            foreach (ProInSrc item in ModelList)
+                if (item.InSrc != null) item.InSrc.ModeChangeEvent += ModeUpdataToIsItemEable;
+            ThirdSelVisible = InputList.Count > 0;
+            LanguageSwitching(null);
+            foreach (KeyValuePair<string, ProGain> item in mess.Gain_In_List ?? new Dictionary<string, ProGain>()) {
+                item.Value.Gain ??= new Gain();
+                item.Value.Gain.TextChangedEvent += text => {
+                    if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return;
+                    item.Value.Gain.Value = value;
+                    SliderChangeMethod(item.Key);
+                };
+                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, item.Value);
+            }
         }
 
         public override void LanguageSwitching(string lang) {
-            // Rebuilds every combo box source when the language changes, so each item label
-            // follows the new language. Selections are matched by Addr rather than by item
-            // reference, so they can be found again in the new lists.
-            WbeSelComboBox_ItemSource = CreateComboxItemList("Wbe_sel");
-            SineSelComboBox_ItemSource = CreateComboxItemList("Sine_sel");
-            Glu_PreSel1ComboBox_ItemSource = CreateComboxItemList("Glu_PreSel1");
-            Glu_PreSel2ComboBox_ItemSource = CreateComboxItemList("Glu_PreSel2");
-            // This source takes the bool overload, not a parameter name, unlike the other combo
-            // boxes.
-            SyscomComboBox_ItemSource = CreateComboxItemList(true);
-            VECComboBox_ItemSource = CreateComboxItemList("Vec");
-            Rta_SelComboBox_ItemSource = CreateComboxItemList("Rta_Sel");
-            Priority_Input_SureComboBox_ItemSource = CreateComboxItemList("Priority_sure");
+            // Rebuilds every combo box source, so each item label follows the language; the 2nd
+            // and 3rd lists then block what the rows already chose.
+            foreach (InPutModel input in InputList ?? new ObservableCollection<InPutModel>()) {
+                input.CobList = CreateComboxItemList(true);
+                input.AlternateCobList = CreateComboxItemList(true);
+                input.ThirdSelCobList = CreateComboxItemList(true);
+                InputMode mode = input.InputMode?.InputMode;
+                input.InputModeList = new ObservableCollection<ComboxItemLangUint>((mode?.NameList ?? new string[0]).Select((name, i) =>
+                    new ComboxItemLangUint { ProName = name, Value = mode.ValueList != null && i < mode.ValueList.Length ? Convert.ToUInt32(mode.ValueList[i]) : (uint)i }));
+                Priority_Input sel = input.InputSource?.Priority_Input;
+                if (sel == null) continue;
+                SetComboBoxState(input, null, input.AlternateCobList, 2, sel.PrimarySel, sel.SecondarySel, 0);
+                SetComboBoxState(input, null, input.ThirdSelCobList, 3, sel.PrimarySel, sel.SecondarySel, 0);
+            }
         }
 
         // 私有方法及其它
@@ -81,7 +120,12 @@ namespace Mconsole.Modules.ViewModels {
         /// </summary>
         /// <param name="channel"></param>
         private void SliderChangeMethod(string channel) {
-
+            ProGain gain = CurMess?.Gain_In_List?.GetValueOrDefault(channel);
+            if (gain?.Gain == null) return;
+            Gain_Limit limit = CurMess.Gain_Limit_In_List?.GetValueOrDefault(channel)?.Limit;
+            if (limit != null)
+                gain.Gain.Value = Math.Min(Math.Max(gain.Gain.Value, limit.MinGainLimit), limit.MaxGainLimit);
+            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, gain);
         }
         /// <summary>
         /// 根据传入值创建Combox源
@@ -89,7 +133,12 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="IsOff">是否开启选中</param>
         /// <returns></returns>
         private ObservableCollection<ComboxIsEnableItem> CreateComboxItemList(bool IsOff) {
-            return null;
+            // "Off" (0) first, then the device's inputs (1, 2, ...) by their names.
+            ObservableCollection<ComboxIsEnableItem> list = new ObservableCollection<ComboxIsEnableItem> { new ComboxIsEnableItem { ProName = "Off", Value = 0, IsEnable = true } };
+            byte value = 1;
+            foreach (string channel in (CurMess?.Gain_In_List ?? new Dictionary<string, ProGain>()).Keys)
+                list.Add(new ComboxIsEnableItem { ProName = CurMess.In_ChannelNames?.GetValueOrDefault(channel)?.Chanel_Name_Set?.NameText ?? channel, Value = value++, IsEnable = IsOff });
+            return list;
         }
         /// <summary>
         /// 通过参数名 指定【Yes/No】面板
@@ -97,99 +146,79 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="parameName">参数名</param>
         /// <returns></returns>
         private ObservableCollection<ComboxIsEnableItem> CreateComboxItemList(string parameName) {
-            return null;
+            return new ObservableCollection<ComboxIsEnableItem> {
+                new ComboxIsEnableItem { ProName = parameName + " No", Value = 0, IsEnable = true },
+                new ComboxIsEnableItem { ProName = parameName + " Yes", Value = 1, IsEnable = true } };
         }
         /// <summary>
         /// 检查写传addId，接收只改值
         /// </summary>
         private void SliderTiemMethod(object sender, ElapsedEventArgs e) {
+            foreach (ProGain gain in (CurMess?.Gain_In_List ?? new Dictionary<string, ProGain>()).Values)
+                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, gain);
         }
         /// <summary>
         /// 功能项被点击【输入端子=> 输入设置】 => 【输入模式设置】
         /// </summary>
         /// <param name="sender"></param>
         private void FunctionClick(object sender) {
-            
+            foreach (InPutModel item in (InputList ?? new ObservableCollection<InPutModel>()).Concat(InGainList ?? new ObservableCollection<InPutModel>()))
+                item.IsSelect = item == sender;
         }
         /// <summary>
         /// 优先级设置设置组件开关被选择
         /// </summary>
         /// <param name="value"></param>
         private void Select_Click(ProPriority_Input value) {
-            // Records the chosen label and index under the "I_Priority" tag before the value is
-            // posted to the device, so the record exists even if the post fails.
-            SetBuriedBitPoint("I_Priority", value.SelectIndexModel.Label + " " + value.SelectIndex, OperateType.Select);
-            // Sends the raw Value of the chosen item, not its label, to the address this priority
-            // input carries.
-            Post(value.Addr_SetData, value.SelectIndexModel.Value);
+            // The 2nd and 3rd lists of the row block what it now chooses first and second; the
+            // whole priority block (its three choices) goes to the device.
+            InPutModel input = InputList?.FirstOrDefault(item => item.InputSource == value);
+            Priority_Input sel = value?.Priority_Input;
+            if (sel == null) return;
+            if (input?.AlternateCobList != null) SetComboBoxState(input, null, input.AlternateCobList, 2, sel.PrimarySel, sel.SecondarySel, 0);
+            if (input?.ThirdSelCobList != null) SetComboBoxState(input, null, input.ThirdSelCobList, 3, sel.PrimarySel, sel.SecondarySel, 0);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, value, CFunIndex.FUN_PRIORITY_INPUT_SET);
         }
         /// <summary>
         /// 输入源设置设置组件开关被选择
         /// </summary>
         /// <param name="value"></param>
         private void SelectInMode_Click(ProInputMode value) {
-            // Uses the same "I_Priority" tag as the priority switches, so both kinds of change are
-            // recorded together.
-            SetBuriedBitPoint("I_Priority", value.SelectIndexModel.Label + " " + value.SelectIndex, OperateType.Select);
-            Post(value.Addr_SetData, value.SelectIndexModel.Value);
+            // The chosen mode goes to the device as the channel's input mode block.
+            if (value?.InputMode == null) return;
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, value, CFunIndex.FUN_INPUT_MODE_SET);
         }
         private void TestSignalClick(object sender) {
-            // Convert.ToByte on a bool gives 1 for true and 0 for false, so the device gets the
-            // switch state as a single byte.
-            Post((ushort)0x305C, Convert.ToByte(TestSignal));
+            // Convert.ToByte on a bool gives 1 for true and 0 for false, so the device's noise
+            // source block gets the switch state as its mode.
+            ProInputMode noise = CurMess?.NoiseMux;
+            if (noise?.InputMode == null) return;
+            noise.InputMode.Mode = Convert.ToByte(TestSignal);
+            ModeUpdataToIsItemEable(ModelList?.FirstOrDefault(item => item.InSrc?.IsEable == true)?.InSrc);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, noise, CFunIndex.FUN_INPUT_MODE_SET);
         }
         /// <summary>
         /// 当Text_Signal=Close时，禁止设置Gain、ComboBox、Test_Signal_Level三处，只实现上述功能
         /// </summary>
         /// <param name="value"></param>
         private void ModeUpdataToIsItemEable(InSrc value) {
-            // When the test signal source is Close, only the visibility flags are reset. Gain,
-            // combo box selections and priorities keep their last values.
-            if (value.Text_Signal.Source != InSrc.SetTest_SignalMode.Close) {
-                SsThirdSigButtonVis = System.Windows.Visibility.Visible;
-                // Only a device value of exactly 1 turns the switch on; any other value turns it
-                // off.
-                TestSignal = (value.Test_Signal == 1 ? true : false);
-                // First throws if no item has a matching Addr. The combo box sources must already
-                // be built, by LanguageSwitching, and must cover every address the device can
-                // report.
-                SyscomSelectedItem = SyscomComboBox_ItemSource.First(p => p.Addr == value.SysCOM.Addr);
-                VECSelectedItem = VECComboBox_ItemSource.First(p => p.Addr == value.VEC.Addr);
-                Rta_SelSelectedItem = Rta_SelComboBox_ItemSource.First(p => p.Addr == value.RTA_Sel.Addr);
-                GainValue = value.Gain._60dBto12dB_Label;
-                Test_Signal_LevelValue = value.Test_Signal_Level.Label;
-                // Each priority wrapper is rebuilt from the device data and shares SelectCommand,
-                // so clicking any of them goes through Select_Click.
-                Priority_In1 = new ProPriority_Input(value.Priority_In_1, SelectCommand);
-                // The confirm selection is set between input 1 and input 2, in the same way as the
-                // other combo boxes.
-                Priority_Input_SureSelectedItem = Priority_Input_SureComboBox_ItemSource.First(p => p.Addr == value.Priority_Input_Sure.Addr);
-                Priority_In2 = new ProPriority_Input(value.Priority_In_2, SelectCommand);
-                Priority_In3 = new ProPriority_Input(value.Priority_In_3, SelectCommand);
-                Priority_In4 = new ProPriority_Input(value.Priority_In_4, SelectCommand);
-                Priority_In5 = new ProPriority_Input(value.Priority_In_5, SelectCommand);
-                Priority_In6 = new ProPriority_Input(value.Priority_In_6, SelectCommand);
-                Priority_In7 = new ProPriority_Input(value.Priority_In_7, SelectCommand);
-                Priority_In8 = new ProPriority_Input(value.Priority_In_8, SelectCommand);
-                // The third selector is shown only when the 2nd/3rd mode value is 0.
-                ThirdSelVisible = (value.In_Mode_2nd_3rd_Sel.Value == 0 ? true : false);
-                //信号发生器optional
-                SybComboxSelectVisible = (value.Test_Sc_Select.Value == 1 ? true : false);//自定义白噪音
-                SpecifiedComboxSelectVisible = (value.Test_Sc_Select.Value == 2 ? true : false);//特定噪音
-                SpecfChan = value.FC_Specified;
-            } else {
-                // Hides everything tied to the test signal so no control stays visible while the
-                // source is Close.
-                SsThirdSigButtonVis = System.Windows.Visibility.Collapsed;
-                ThirdSelVisible = false;
-                SybComboxSelectVisible = false;//自定义白噪音
-                SpecifiedComboxSelectVisible = false;//特定噪音
-            }
+            // The source now in use is the one enabled; the rows follow the test signal switch.
+            foreach (ProInSrc item in ModelList ?? new ObservableCollection<ProInSrc>())
+                if (item.InSrc != null) item.InSrc.IsEable = item.InSrc == value;
+            foreach (InPutModel input in InputList ?? new ObservableCollection<InPutModel>())
+                input.TestSignal = TestSignal;
         }
         /// <param name="index">是【2nd】还是【3rd】</param>
         /// <param name="type">若是AES_UB,type有效</param>
         public void SetComboBoxState(InPutModel input, InSrc InModel, ObservableCollection<ComboxIsEnableItem> cobList, byte index, int chan1, int chan2, int type) {
-            
+            // Every item is selectable again first; "Off" (0) always stays selectable. The 2nd
+            // list blocks the first choice (chan1), the 3rd blocks the first and second (chan2).
+            foreach (ComboxIsEnableItem item in cobList)
+                item.IsEnable = item.Value == 0 || (item.Value != chan1 && (index < 3 || item.Value != chan2));
+            // A 2nd choice needs a first one, a 3rd choice a second one.
+            if (index == 2) input.IsSelectEnableSecondarySel = chan1 != 0;
+            else input.IsSelectEnableThirdSel = chan2 != 0;
+            input.IsSelectEnablePrimarySel = true;
         }
         /// <summary>
         /// 16位字符串转数字，（取最后两位）
@@ -197,8 +226,8 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="str">字符串</param>
         /// <returns></returns>
         private string StringaToNumber(string str) {
-           
-            return "";
+            if (string.IsNullOrEmpty(str)) return string.Empty;
+            return Convert.ToInt32(str.Substring(Math.Max(0, str.Length - 2)), 16).ToString();
         }
 
     }

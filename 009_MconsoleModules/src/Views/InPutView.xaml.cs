@@ -26,7 +26,7 @@ namespace Mconsole.Modules.Views
         /// and maximise callbacks.
         /// </summary>
         public InPutView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush) 
-            : this(DataHandle.GetInputKey(Global.keylist,type), type, Titlebrush)
+            : this(DataHandle.GetOutputKey(Global.keylist,type), type, Titlebrush)
         {
             base.closeAction = closeAction;
             base.maxAction = maxAction;
@@ -38,7 +38,7 @@ namespace Mconsole.Modules.Views
             // The view model key is "InputGain" followed by the channel key; a null key throws
             // here.
             DataContext = new InPutViewModel("InputGain" + (string)key.Clone());
-            gc_GainList.ItemsSource = (DataContext as InPutViewModel).GainList;
+            gc_GainList.ItemsSource = (DataContext as InPutViewModel).InGainList;
             pathInput.Data=DataHandle.GetBrush(type);
             pathInput.Fill = Titlebrush;
             cbb.BorderBrush = Titlebrush;
