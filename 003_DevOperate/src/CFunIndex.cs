@@ -90,6 +90,18 @@ namespace DevOperate
         FUN_AI_SET,
         /// <summary>The device's auto-standby block (ProAutoStandby), set from the auto-standby page.</summary>
         FUN_AUTOSTANDBY_SET,
+        /// <summary>A channel's feedback detection block (ProFeedBack), switched from the AFC panel.</summary>
+        FUN_FEEDBACK_SET,
+        /// <summary>A channel's feedback level block (ProFeedBackLevel), set from the AFC panel.</summary>
+        FUN_FEEDBACK_LEVEL_SET,
+        /// <summary>A mixer's output mask block (ProMixerMask), set from the mask panel.</summary>
+        FUN_MIXER_MASK_SET,
+        /// <summary>The wireless microphone pairing block (WirelessMicPair), sent from the pairing dialog.</summary>
+        FUN_WIRELESS_MIC_PAIR_SET,
+        /// <summary>An input's priority block (ProPriority_Input: first, second and third choice), set from the input panel.</summary>
+        FUN_PRIORITY_INPUT_SET,
+        /// <summary>A mode block (ProInputMode: an input's mode, the noise source switch), set from the input panel.</summary>
+        FUN_INPUT_MODE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
