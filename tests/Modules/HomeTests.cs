@@ -6,7 +6,10 @@ using DevOperate;
 using Mconsole.Commom.ConfigHelper;
 using Mconsole.Commom.DAL;
 using Mconsole.Common;
+using Calvonia.Modules.Models;
 using Mconsole.Modules.Framework;
+using Mconsole.Services;
+using Prism.Regions;
 using Mconsole.Modules.ViewModels;
 using Xunit;
 
@@ -30,8 +33,15 @@ namespace Mconsole.Tests.Modules
             Directory.CreateDirectory(_folder);
             BaseDAL.DataPath = _folder;
             Dbase.ChkFunctionTable();
-            CSysMess.GuidAndDevRel[_guid] = new DevRelatedInfo { guid = _guid, proid = 1 };
-            CSysMess.GuidAndMess[_guid] = _mess;
+        }
+
+        /// <summary>The home screen opened as the device menu opens it, with the selected device.</summary>
+        private HomeViewModel OpenHome()
+        {
+            var home = new HomeViewModel();
+            var device = new DeviceMenuModel(new DevRelatedInfo { guid = _guid, proid = 1 }, Enum_ConnectState.Online, "home", "prj") { DevMess = _mess };
+            home.OnNavigatedTo(new NavigationContext(null, new Uri("HomeView", UriKind.Relative), new NavigationParameters { { "DeviceInfo", device } }));
+            return home;
         }
 
         public void Dispose()
@@ -44,10 +54,9 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public async Task CreateData_MakesTheDeviceCurrentWithItsBarsAndTiles()
+        public async Task OpenedForADevice_MakesItCurrentWithItsBarsAndTiles()
         {
-            var home = new HomeViewModel();
-            home.CreateData(_guid);
+            var home = OpenHome();
 
             Assert.Same(_mess, CSysMess.CurMess);
             Assert.Equal(_guid, CSysMess.CurDevRel.guid);
@@ -74,8 +83,7 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void SelectedBar_LockFollowsThePresetLockOfItsChannelType()
         {
-            var home = new HomeViewModel();
-            home.CreateData(_guid);
+            var home = OpenHome();
 
             home.FuncCommand.Execute("IN");
             Assert.True(home.Lock);

@@ -42,13 +42,16 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// The device menu navigates here with the selected device ("DeviceInfo"); the screen is
-        /// built for it.
+        /// The device menu navigates here with the selected device ("DeviceInfo"); its record and
+        /// message are kept under its GUID (CSysMess) and the screen is built for it.
         /// </summary>
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            if (navigationContext.Parameters.TryGetValue("DeviceInfo", out DeviceMenuModel device) && device != null)
-                CreateData(device.Guid);
+            if (!navigationContext.Parameters.TryGetValue("DeviceInfo", out DeviceMenuModel device) || device?.DevRelated == null) return;
+            string guid = device.DevRelated.guid ?? (device.DevRelated.guid = device.Guid);
+            CSysMess.GuidAndDevRel[guid] = device.DevRelated;
+            if (device.DevMess != null) CSysMess.GuidAndMess[guid] = device.DevMess;
+            CreateData(guid);
         }
 
         #region 事件
