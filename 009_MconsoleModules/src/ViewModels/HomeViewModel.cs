@@ -55,9 +55,6 @@ namespace Mconsole.Modules.ViewModels
         }
 
         #region 事件
-        /// <summary>
-        /// 预设模式
-        /// </summary>
         #region Dispose
         public void Dispose()
         {

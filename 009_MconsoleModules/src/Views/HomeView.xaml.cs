@@ -24,6 +24,8 @@ namespace Mconsole.Modules.Views
             InitializeComponent();
             Loaded += (s, e) => MessageEvents.MessageEvent += MessageEvents_MessageEvent;
             Unloaded += (s, e) => MessageEvents.MessageEvent -= MessageEvents_MessageEvent;
+            // The strip scrolls to the bar the view model selects.
+            DataContextChanged += (s, e) => { if (e.NewValue is HomeViewModel vm) vm.FunctionViewScrollMoveEvent += FunctionViewScrollMove; };
         }
 
         /// <summary>
