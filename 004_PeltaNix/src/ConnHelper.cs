@@ -310,9 +310,10 @@ namespace PeltaNix
         /// </summary>
         public void DataRecievedAdd(byte[] data)
         {
-            // Throws if the key's queue was removed, for example after ClearAll while the port
-            // still receives.
-            DataRecievedList[_key].Enqueue(data);
+            // A frame that arrives after the key's queue was removed (ClearAll while the port still
+            // receives) has nowhere to go and is dropped.
+            if (DataRecievedList.TryGetValue(_key, out var queue))
+                queue.Enqueue(data);
         }
 
         /// <summary>

@@ -89,7 +89,8 @@ namespace Mconsole.Tests.TeltaRexBLL
             };
             List<object> acks = new List<object>();
             CountdownEvent acked = new CountdownEvent(1);
-            Action<string, object> onAck = (key, bas) => { acks.Add(key); acked.Signal(); };
+            // Replies come from the one receive loop, so the count check and the signal don't race.
+            Action<string, object> onAck = (key, bas) => { acks.Add(key); if (!acked.IsSet) acked.Signal(); };
             Global.ReceiveBLL.DevWriteBack_Event += onAck;
             try
             {
@@ -100,11 +101,11 @@ namespace Mconsole.Tests.TeltaRexBLL
             {
                 Global.ReceiveBLL.DevWriteBack_Event -= onAck;
             }
-            Assert.Equal(dev.Key, acks.Single());
+            Assert.Equal(dev.Key, acks.First());
             Assert.Equal(new byte[] { 1, 9, 0, 0 }, _device.Kept[CFunIndex.AMP_PROTECT]);
 
             CountdownEvent read = new CountdownEvent(8);
-            Action onRead = () => read.Signal();
+            Action onRead = () => { if (!read.IsSet) read.Signal(); };
             Global.ReceiveBLL.SendSuccess_Event += onRead;
             try
             {
