@@ -41,7 +41,8 @@ namespace Mconsole.Tests.Modules
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = new PortConfigModel { PortType = PortType.TCPCLIENT, IP = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port };
-            page.OKClick(new DialogParameters { { "data", port } });
+            page.OnDialogOpened(new DialogParameters { { "data", port } });
+            page.OKClick(new DialogParameters());
 
             using (var client = listener.AcceptTcpClient())
             using (var received = new MemoryStream())

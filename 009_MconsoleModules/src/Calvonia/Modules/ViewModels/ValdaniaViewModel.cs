@@ -26,6 +26,7 @@ namespace Calvonia.Modules.ViewModels
         string _lang;
         public List<ValdaniaDataModel> _valdaniaParam;
         byte[] _funcionList;
+        PortConfigModel _port;
         ObservableCollection<ItemCategory> _categoryList;
         ItemCategory _selectcategory;
 
@@ -110,7 +111,7 @@ namespace Calvonia.Modules.ViewModels
         /// <param name="parameter"></param>
         public override void OKClick(IDialogParameters parameter)
         {
-            var port = parameter.GetValue<PortConfigModel>("data");
+            var port = parameter?.GetValue<PortConfigModel>("data") ?? _port;
             // The frame is rebuilt just before sending, so it reflects the current address and
             // parameter edits.
             GreateData();
@@ -121,8 +122,12 @@ namespace Calvonia.Modules.ViewModels
 
         }
 
+        /// <summary>
+        /// The opener names the port ("data"); the send button uses it.
+        /// </summary>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
+            _port = parameters.GetValue<PortConfigModel>("data");
         }
 
         /// <summary>
