@@ -29,6 +29,8 @@ namespace Mconsole
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterSingleton<ITheme, ThemeService>();
+            // The customer ID checks go to the verification server, here its refusing stand-in.
+            containerRegistry.RegisterSingleton<Mconsole.Commom.Interface.ICustomerVerify, VerificationStandIn.CustomerVerifyStandIn>();
             Mconsole.Services.LanguageResources.Lookup = key => Current.TryFindResource(key) as string;
         }
 

@@ -1,5 +1,4 @@
 using DevOperate;
-using DevOperate.Interfaces;
 using Mconsole.Commom.DAL;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.Model;
@@ -13,19 +12,6 @@ namespace Mconsole.Tests.Modules
 {
     public class CustomerVerifyTests
     {
-        class Refused : IResult { public bool Success { get; set; } public string Message { get; set; } = "refused"; }
-
-        /// <summary>A verifier that accepts no ID.</summary>
-        class RefusingVerifier : ICustomerVerify
-        {
-            public IResult VerifyForDialogWindow(string softwareId, string deviceId) => new Refused();
-            public IResult FileVerifyForDialogWindow(string deviceId, string path) => new Refused();
-            public IResult FileVerify(INetDev NetDev, string path) => new Refused();
-            public IResult FileVerifyForDialogWindow(INetDev NetDev, string path) => new Refused();
-            public IResult Verify(string softwareId, string deviceId) => new Refused();
-            public IResult Verify(INetDev NetDev, string deviceId) => new Refused();
-        }
-
         [Fact]
         public void DeviceIdRefusedByTheServiceIsNotKept()
         {
@@ -35,7 +21,7 @@ namespace Mconsole.Tests.Modules
             port.Stop();
             global::DevOperate.Global.DevicesCustomerID = "";
 
-            var vm = new CustomerVerifyViewModel(null, new RefusingVerifier(), new SystemConfigDAL());
+            var vm = new CustomerVerifyViewModel(null, new VerificationStandIn.CustomerVerifyStandIn(), new SystemConfigDAL());
             vm.OnNavigatedTo(null);
             Assert.True(vm.IsDeviceCodeVisible);
             vm.DeviceCustomerId = "4711";
