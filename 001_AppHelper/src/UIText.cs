@@ -9,5 +9,6 @@ namespace AppHelper
         public const string DEQ = "DEQ";
         public const string Compressor = "Compressor";
         public const string Extender = "Expander";
+        public const string OutPutSetting = "Output Setting";
     }
 }

@@ -94,6 +94,10 @@ namespace DevOperate
         FUN_PRIORITY_INPUT_SET,
         /// <summary>A mode block (ProInputMode: an input's mode, the noise source switch), set from the input panel.</summary>
         FUN_INPUT_MODE_SET,
+        /// <summary>An output's source selection block (ProSource), set from the output setting panel.</summary>
+        FUN_OUTPUT_SOURCE_SET,
+        /// <summary>An output's mode block (ProInSrc), chosen on the output setting panel.</summary>
+        FUN_OUTPUT_MODE_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -66,5 +66,25 @@ namespace Mconsole.Tests.Modules
             Assert.False(panel.InputList[0].ThirdSelCobList[1].IsEnable);
             Assert.True(panel.InputList[0].IsSelectEnableThirdSel);
         }
+
+        [Fact]
+        public void OutputSourceReachesTheDeviceAndTheSecondOutputCantTakeTheFirstOnesSource()
+        {
+            ProSource out1 = new ProSource { Source = new Source { Sel = 1 } }, out2 = new ProSource { Source = new Source() };
+            CSysMess.CurMess = new DevMess
+            {
+                Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = new ProGain(), ["In2"] = new ProGain(), ["In3"] = new ProGain() },
+                Final_Output_Sel = new Dictionary<string, ProSource> { ["Out1"] = out1, ["Out2"] = out2 },
+            };
+            OutPutSettingViewModel panel = new OutPutSettingViewModel();
+
+            out2.Source.Sel = 2;
+            panel.SelectCommand.Execute(out2);
+            // The source, then three unused bytes.
+            Assert.Equal(new byte[] { 2, 0, 0, 0 }, Kept(CFunIndex.FUN_OUTPUT_SOURCE_SET));
+            Assert.False(panel.AnalogList[1].CobList[1].IsEnable);
+            Assert.True(panel.AnalogList[1].CobList[2].IsEnable);
+            Assert.True(panel.AnalogList[0].CobList[1].IsEnable);
+        }
     }
 }

@@ -1,12 +1,11 @@
 using DevOperate;
-using Mconsole.Commom;
 using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Services;
 using Prism.Commands;
-using Prism.Regions;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Windows;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -35,256 +34,162 @@ namespace Mconsole.Modules.ViewModels
         {
             this.SelectCommand = new DelegateCommand<ProSource>(Select_Click);
             this.SetingModelCommand = new DelegateCommand<ProInSrc>(SetingModel_Click);
+            CreateData();
         }
 
 
+        /// <summary>
+        /// The device's output modes, and one row per output source selection, grouped as analog,
+        /// AES/EBU and Dante by the output's name.
+        /// </summary>
         public override void CreateData()
         {
-            // This takes the shared list itself, not a copy, so changes to either are visible
-            // through both.
-            OutPutSettingList = info.inSrcNumList;
+            OutPutSettingList = new ObservableCollection<ProInSrc>(CurMess?.XLR_Out_Sel_List?.Values ?? Enumerable.Empty<ProInSrc>());
+            ModelEnable = OutPutSettingList.Count > 0;
 
-            //获取analog
             AnalogList.Clear();
-            dataCalcFormViewModel models = new dataCalcFormViewModel();
+            AES_EBUList.Clear();
+            DanteList.Clear();
+            var outputs = (CurMess?.Final_Output_Sel ?? new Dictionary<string, ProSource>()).ToList();
 
+            //aes 与 dante 部分, 其余为 analog
+            var _AES_EBUList = outputs.Where(p => p.Key.ToLower().Contains("aes")).ToList();
+            var _DanteList = outputs.Where(p => p.Key.ToLower().Contains("dante")).ToList();
+            var _analogList = outputs.Except(_AES_EBUList).Except(_DanteList).ToList();
 
-            //analog 部分
-            var _analogList = OutPutSettingList.Where(p => p.name.ToLower().Contains("analog")).ToList();
-
+            // The index is the position inside the group, not in the full list.
             foreach (var item in _analogList)
-            {
-                // The index is the position inside the group, not in the full list; only analog
-                // outputs get the 100f value, the gain and the calc models.
-                AnalogList.Add(new OutPutSettingModel(item.AnaName, _analogList.IndexOf(item), item.curSrcindex, item.srctype, 100f, item.reportedgain, models));
-            }
-
-            //获取aes
-            var _AES_EBUList = OutPutSettingList.Where(p => p.name.ToLower().Contains("aes")).ToList();
+                AnalogList.Add(NewRow(item, _analogList.IndexOf(item)));
             foreach (var item in _AES_EBUList)
-            {
-                AES_EBUList.Add(new OutPutSettingModel(item.AnaName, _AES_EBUList.IndexOf(item), item.curSrcindex, item.srctype));
-            }
-
-            // Only AnalogList is cleared at the start, so running CreateData again adds a second
-            // copy of the AES and Dante entries.
-            if (info.currModel.outPut.inputChanList.Count > 0)
-                for (int i = 0; i < AES_EBUList.Count; i++)
-                {
-                    // The stored source index picks the entry whose channel address is read; the
-                    // value read back then replaces CurSrcIndex and selects the delay limits from
-                    // SRC.
-                    var address = info.currModel.outPut.inputChanList.Find(p => p.type == "AES").itemlist[AES_EBUList[i].CurSrcIndex].Channel;
-                    var srcIndex = Knob.@byte.M_SetReadUrl(address);
-                    AES_EBUList[i].CurSrcIndex = srcIndex;
-
-                    var config = info.outPutAnalogList.SRC[srcIndex];
-                    AES_EBUList[i].EditAESDelay(config.MinValue, config.MaxValue);
-
-                }
-
-
-
-            var _DanteList = OutPutSettingList.Where(p => p.name.ToLower().Contains("dante")).ToList();
+                AES_EBUList.Add(NewRow(item, _AES_EBUList.IndexOf(item)));
             foreach (var item in _DanteList)
+                DanteList.Add(NewRow(item, _DanteList.IndexOf(item)));
+            AnalogEnable = AnalogList.Count > 0;
+            AESEnable = AES_EBUList.Count > 0;
+            DanteEnable = DanteVisible = DanteList.Count > 0;
+
+            ModeUpdataToComboboxEables(OutPutSettingList.FirstOrDefault(p => p.InSrc?.IsEable == true)?.InSrc);
+        }
+
+        /// <summary>An output's row: its source selection and the sources it can choose.</summary>
+        private OutPutSettingModel NewRow(KeyValuePair<string, ProSource> item, int index)
+        {
+            return new OutPutSettingModel
             {
-                DanteList.Add(new OutPutSettingModel(item.AnaName, _DanteList.IndexOf(item), item.curSrcindex, item.srctype));
-            }
-
-
-            if (info.currModel.outPut.inputChanList.Count > 0)
-                for (int i = 0; i < DanteList.Count; i++)
-                {
-                    // Dante works like AES, but takes its limits from IN instead of SRC and needs
-                    // an entry of type "DANTE".
-                    var address = info.currModel.outPut.inputChanList.Find(p => p.type == "DANTE").itemlist[DanteList[i].CurSrcIndex].Channel;
-
-                    var srcIndex = Knob.@byte.M_SetReadUrl(address);
-
-                    DanteList[i].CurSrcIndex = srcIndex;
-                    var config = info.outPutAnalogList.IN[srcIndex];
-                    DanteList[i].EditDanteDelay(config.MinValue, config.MaxValue);
-                }
-
+                ProSourceValue = item.Value, OutPutModel = item.Key, Index = index.ToString(), IsOutPut = true, IsSelectEnable = true,
+                Analog = item.Value?.Source?.SelName, CobList = CreateComboxItemList()
+            };
         }
 
 
+        /// <summary>
+        /// The output's chosen source goes to the device, then the lists show what can still be
+        /// chosen.
+        /// </summary>
         private void Select_Click(ProSource value)
         {
+            if (value?.Source == null) return;
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, value, CFunIndex.FUN_OUTPUT_SOURCE_SET);
 
-            // Pushes one command per item with the source index, the input address, a fixed name
-            // and the model, then refreshes once after the loop.
-            foreach (var item in value.ProList)
-            {
-                //获取index
-                var _itemList = info.outPutAnalogList.SRC.Where(p => p.ShowText == item.colModel.ColA).ToList();
-
-                // The index is taken within the subset of SRC entries that share this item's ColA
-                // text, not within the whole SRC list; it is -1 when CurSrc is not in that subset.
-                var index = _itemList.IndexOf(item.colModel.CurSrc);
-                var command = new SetGetDataCommand();
-                command.SetProperty(index);
-
-                command.SetProperty(item.colModel.IN_address.i_address);
-                command.SetProperty("RioEinstZuweisen");
-                command.SetProperty(value.ItemModel);
-                CommandStackManager.Instance.Push(command);
-            }
-            StandardCmdRefreshMidi();
-
-            ModeUpdataToIsItemEable(value.ItemModel);
-            ModeUpdataToComboboxEables(value.ItemModel);
-        }
-
-        private void SetingModel_Click(ProInSrc value)
-        {
-        }
-
-        private void ModeUpdataToIsItemEable(InSrc value)
-        {
-        }
-
-
-        private string StringaToNumber(string str)
-        {
-            return null;
-        }
-
-        private ObservableCollection<ComboxIsEnableItem> CreateComboxItemList()
-        {
-            return null;
-        }
-
-        private void ModeUpdataToComboboxEables(InSrc value)
-        {
+            InSrc mode = OutPutSettingList.FirstOrDefault(p => p.InSrc?.IsEable == true)?.InSrc;
+            ModeUpdataToIsItemEable(mode);
+            ModeUpdataToComboboxEables(mode);
         }
 
         /// <summary>
-        /// Enables every entry first and then disables the ones that cannot be chosen. For a RIO
-        /// source, index 1 blocks positions chan1 to chan2 inclusive; an Extended2 suffix blocks 0
-        /// to 2 and an Extended4 suffix blocks 0 and 1.
+        /// 标志选择事件: the chosen output mode is the one enabled, and goes to the device.
+        /// </summary>
+        private void SetingModel_Click(ProInSrc value)
+        {
+            if (value?.InSrc == null) return;
+            ModeUpdataToIsItemEable(value.InSrc);
+            ModeUpdataToComboboxEables(value.InSrc);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, value, CFunIndex.FUN_OUTPUT_MODE_SET);
+        }
+
+        /// <summary>The chosen mode is the one enabled; the others are not.</summary>
+        private void ModeUpdataToIsItemEable(InSrc value)
+        {
+            foreach (ProInSrc item in OutPutSettingList)
+                if (item.InSrc != null) item.InSrc.IsEable = item.InSrc == value;
+        }
+
+
+        /// <summary>
+        /// 16位字符串转数字，（取最后两位）
+        /// </summary>
+        private string StringaToNumber(string str)
+        {
+            if (string.IsNullOrEmpty(str)) return string.Empty;
+            return Convert.ToInt32(str.Substring(Math.Max(0, str.Length - 2)), 16).ToString();
+        }
+
+        /// <summary>The sources an output can choose: the device's inputs, by their names, from 0.</summary>
+        private ObservableCollection<ComboxIsEnableItem> CreateComboxItemList()
+        {
+            byte value = 0;
+            return new ObservableCollection<ComboxIsEnableItem>((CurMess?.Gain_In_List ?? new Dictionary<string, ProGain>()).Keys.Select(channel =>
+                new ComboxIsEnableItem { ProName = CurMess.In_ChannelNames?.GetValueOrDefault(channel)?.Chanel_Name_Set?.NameText ?? channel, Value = value++, IsEnable = true }));
+        }
+
+        /// <summary>
+        /// Each output's list is made selectable again under the chosen mode; the second output of
+        /// a group (index 1) can't take the source the first one uses.
+        /// </summary>
+        private void ModeUpdataToComboboxEables(InSrc value)
+        {
+            foreach (var group in new[] { AnalogList, AES_EBUList, DanteList })
+                for (int i = 0; i < group.Count; i++)
+                {
+                    if (group[i].CobList == null) continue;
+                    int chan = i > 0 ? group[i - 1].ProSourceValue?.Source?.Sel ?? -1 : -1;
+                    SetComboBoxState(group[i], value, group[i].CobList, (byte)i, chan, chan);
+                }
+        }
+
+        /// <summary>
+        /// Enables every entry first and then disables the ones that cannot be chosen: index 1
+        /// blocks positions chan1 to chan2 inclusive; an output named ...Extended2 blocks 0 to 2
+        /// and ...Extended4 blocks 0 and 1.
         /// </summary>
         public void SetComboBoxState(OutPutSettingModel ouput, InSrc InModel, ObservableCollection<ComboxIsEnableItem> cobList, byte index, int chan1, int chan2)
         {
-            byte length;
+            int length = cobList.Count;
 
             // Resetting all entries first means no entry stays disabled from a previous call.
-            cobList.ForEach(p => p.ItemIsEnable = true);
+            foreach (ComboxIsEnableItem p in cobList) p.IsEnable = true;
 
-            // The text left after removing "NetworkAudioDante" is read as a number; text that is
-            // not numeric makes Convert.ToInt32 throw.
-            var dantecolC = InModel.ColC.Split(new[] { "NetworkAudioDante" }, StringSplitOptions.RemoveEmptyEntries);
+            // The number after "Dante" in the output's name; a name without one reads 0.
+            string name = ouput.OutPutModel ?? string.Empty;
+            var dantecolC = name.Split(new[] { "Dante", "dante" }, StringSplitOptions.RemoveEmptyEntries);
             ComboxIsEnableItem tmp;
 
-
-            if (InModel.srctype == Mconsole.Commom.JtajEnum.Enum_RIO_TYPE.RIO)
+            for (int i = 0; i < length; i++)
             {
-                if (index == 1)
-                {
-                    // The length is cast to byte, so more than 255 sources wraps around; cobList
-                    // must have at least that many entries.
-                    length = (byte)info.inSrcNumList.Count;
-                    InModel.ComboBoxIsEnableList = cobList;
-
-                    for (byte i = 0; i < length; i++)
-                    {
-                        tmp = InModel.ComboBoxIsEnableList[i];
-
-                        if (i >= chan1 && i < chan2 + 1)
-                            tmp.ItemIsEnable = false;
-
-                    }
-
-
-                }
-                else if (InModel.ColC.EndsWith("AmaninExtended2"))
-                {
-                    length = (byte)info.inSrcNumList.Count;
-                    InModel.ComboBoxIsEnableList = cobList;
-
-                    for (byte i = 0; i < length; i++)
-                    {
-                        tmp = InModel.ComboBoxIsEnableList[i];
-
-                        if (i == 0 || i == 1 || i == 2)
-                            tmp.ItemIsEnable = false;
-
-                    }
-
-                }
-                else if (InModel.ColC.EndsWith("AmaninExtended4"))
-                {
-                    length = (byte)info.inSrcNumList.Count;
-                    InModel.ComboBoxIsEnableList = cobList;
-
-                    for (byte i = 0; i < length; i++)
-                    {
-                        tmp = InModel.ComboBoxIsEnableList[i];
-
-                        if (i == 0 || i == 1)
-                            tmp.ItemIsEnable = false;
-
-                    }
-
-                }
-
+                tmp = cobList[i];
+                if (index == 1 && i >= chan1 && i < chan2 + 1)
+                    tmp.IsEnable = false;
+                else if (name.EndsWith("Extended2") && (i == 0 || i == 1 || i == 2))
+                    tmp.IsEnable = false;
+                else if (name.EndsWith("Extended4") && (i == 0 || i == 1))
+                    tmp.IsEnable = false;
             }
 
-
             //dante
-            if (InModel.srctype == Mconsole.Commom.JtajEnum.Enum_RIO_TYPE.DANTE)
+            if (name.ToLower().Contains("dante"))
             {
-                string dantestr;
-                int Dante_len;
-
-                // This limit counts OutPutSettingList, while the RIO branch counts
-                // info.inSrcNumList; both count the same list when CreateData has run.
-                length = (byte)OutPutSettingList.Count;
-
-                if (dantecolC.Length > 0)
+                int Dante_len = dantecolC.Length > 0 && int.TryParse(dantecolC[dantecolC.Length - 1], out int n) ? n : 0;
+                for (int i = 0; i < length; i++)
                 {
-                    Dante_len = Convert.ToInt32(dantecolC[0]);
-                }
-                else
-                {
-                    Dante_len = 0;
-                }
-
-                InModel.ComboBoxIsEnableList = cobList;
-                for (byte i = 0; i < length; i++)
-                {
-                    tmp = InModel.ComboBoxIsEnableList[i];
-
-                    // Entries whose name contains "Audio" are skipped and stay enabled.
-                    if (OutPutSettingList[i].name.Contains("Audio"))
-                        continue;
-
-                    var namearry = OutPutSettingList[i].name.Split(new[] { "NetworkAudioDante" }, StringSplitOptions.RemoveEmptyEntries);
-
-                    if (namearry.Length > 0)
-                    {
-                        dantestr = namearry[0];
-                    }
-                    else
-                    {
-                        dantestr = "";
-                    }
-
-                    int ch_len = 0;
-
-                    if (dantestr != "")
-                    {
-                        ch_len = Convert.ToInt32(dantestr);
-                    }
-
+                    tmp = cobList[i];
                     // An entry is blocked when its position or its numeric suffix equals the Dante
                     // number; for example, Dante_len 2 blocks position 2 and any entry whose
                     // suffix is 2.
+                    string digits = new string((tmp.ProName ?? string.Empty).Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+                    int ch_len = digits != "" ? Convert.ToInt32(digits) : 0;
                     if (((i == Dante_len) || (ch_len == Dante_len)))
-                        tmp.ItemIsEnable = false;
-
+                        tmp.IsEnable = false;
                 }
-
             }
         }
     }

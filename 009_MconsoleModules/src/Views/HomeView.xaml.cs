@@ -35,7 +35,8 @@ namespace Mconsole.Modules.Views
             if (args.Message?.FirstOrDefault() != ConstMessage.MsgViewPop || !(args.Param is ProcessViewModelBase tile)) return;
             Dispatcher.Invoke(() =>
             {
-                Type type = GetType().Assembly.GetType(GetType().Namespace + "." + tile.GetType().Name.Replace("ProcessViewModel", "View"));
+                // Case aside, as the tiles spell their panels (OutputSettingProcessViewModel: OutPutSettingView).
+                Type type = GetType().Assembly.GetType(GetType().Namespace + "." + tile.GetType().Name.Replace("ProcessViewModel", "View"), false, true);
                 if (type == null) return;
                 Window win = new Window { Owner = Window.GetWindow(this), SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                 Action closeAction = win.Close;

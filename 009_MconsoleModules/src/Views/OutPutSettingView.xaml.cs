@@ -1,8 +1,10 @@
 using System;
-using System.Windows.Controls;
 using System.Windows.Media;
+using AppHelper;
 using DevOperate;
 using Mconsole.Controls.Crl;
+using Mconsole.Modules.Fun;
+using Mconsole.Modules.ViewModels;
 
 namespace Mconsole.Modules.Views
 {
@@ -16,33 +18,22 @@ namespace Mconsole.Modules.Views
             InitializeComponent();
         }
         /// <summary>
-        /// The board is created but no update subscription is made; closeAction and maxAction are
-        /// unused.
+        /// The tile's constructor: the window's close and maximize actions, the channel type and
+        /// the title brush.
         /// </summary>
         public OutPutSettingView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush)
+            : this(DataHandle.GetOutputKey(Global.keylist, type), type, Titlebrush)
         {
-            InitializeComponent();
-            base.titleText.Text = UIText.OutPutSetting;
-            base.titleBar_Bg.Fill = Titlebrush;
-            InitDrawing();
-
-            ///切换模块需要刷新p点
-            McData.Instance.NotifyTabSettingChanged += McData_NotifyTabSettingChanged;
-            //获取设备
-            board = new CDeviceEffectParam(base.mWindow.key, type);
+            base.closeAction = closeAction;
+            base.maxAction = maxAction;
         }
         public OutPutSettingView(string key, Enum_Channel_Type type, Brush Titlebrush)
         {
             InitializeComponent();
             base.titleText.Text = UIText.OutPutSetting;
             base.titleBar_Bg.Fill = Titlebrush;
-            InitDrawing();
-            /// <summary>
-            /// 切换模块需要刷新p点
-            /// </summary>
-            McData.Instance.NotifyTabSettingChanged += McData_NotifyTabSettingChanged;
-            //获取设备
-            board = new CDeviceEffectParam(key, type);
+            //获取设备: the outputs of the current device
+            DataContext = new OutPutSettingViewModel();
         }
     }
 }
