@@ -98,6 +98,8 @@ namespace DevOperate
         FUN_OUTPUT_SOURCE_SET,
         /// <summary>An output's mode block (ProInSrc), chosen on the output setting panel.</summary>
         FUN_OUTPUT_MODE_SET,
+        /// <summary>An input's phantom power block (ProPhantomPower), switched from the input power panel.</summary>
+        FUN_PHANTOM_POWER_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -86,5 +86,28 @@ namespace Mconsole.Tests.Modules
             Assert.True(panel.AnalogList[1].CobList[2].IsEnable);
             Assert.True(panel.AnalogList[0].CobList[1].IsEnable);
         }
+
+        [Fact]
+        public void PhantomPowerReachesTheDeviceAndAMicModeMovesItOffLine()
+        {
+            ProPhantomPower phantom = new ProPhantomPower { PhantomPower = new PhantomPower { Line = 1, Power = 1 } };
+            ProInputMode mode = new ProInputMode { InputMode = new InputMode { NameList = new[] { "LINE", "MIC" }, ValueList = new[] { "0", "1" } } };
+            CSysMess.CurMess = new DevMess
+            {
+                PowerList = new Dictionary<string, ProPhantomPower> { ["In1"] = phantom },
+                InputModeList = new Dictionary<string, ProInputMode> { ["In1"] = mode },
+            };
+            Calvonia.Modules.ViewModels.InputPowerViewModel panel = new Calvonia.Modules.ViewModels.InputPowerViewModel("In1");
+
+            panel.Line_Mic_OnOff.Execute(phantom);
+            // Line (16 bits), sensitivity level (16 bits), power (32 bits).
+            Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0 }, Kept(CFunIndex.FUN_PHANTOM_POWER_SET));
+            _device.Kept.TryRemove(CFunIndex.FUN_PHANTOM_POWER_SET, out _);
+
+            mode.InputMode.Mode = 1;
+            panel.SelectCommand.Execute(mode);
+            Assert.Equal(new byte[] { 1, 0, 0, 0 }, Kept(CFunIndex.FUN_INPUT_MODE_SET));
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 1, 0, 0, 0 }, Kept(CFunIndex.FUN_PHANTOM_POWER_SET));
+        }
     }
 }

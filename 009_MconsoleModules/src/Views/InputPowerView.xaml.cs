@@ -1,6 +1,8 @@
 using DevOperate;
 using Mconsole.Commom;
+using Calvonia.Modules.ViewModels;
 using Mconsole.Controls.Crl;
+using Mconsole.Modules.Fun;
 using Mconsole.RBAC;
 using Prism.Services.Dialogs;
 using System;
@@ -37,17 +39,19 @@ namespace Mconsole.Modules.Views
 
         public InputPowerView(Action closeAction, Action maxAction, Enum_Channel_Type type,
             Brush Titlebrush)
+            : this(DataHandle.GetOutputKey(Global.keylist, type), type, Titlebrush)
         {
-            InitializeComponent();
-
-
+            base.closeAction = closeAction;
+            base.maxAction = maxAction;
         }
         /// <summary>
-        /// The key, channel type and title brush are not read here; only the XAML is loaded.
+        /// The rows are the device's phantom power blocks; the panel starts on the key's channel.
         /// </summary>
         public InputPowerView(string key, Enum_Channel_Type type, Brush Titlebrush)
         {
             InitializeComponent();
+            DataContext = new InputPowerViewModel(key);
+            Unloaded += (s, e) => (DataContext as InputPowerViewModel)?.Dispose();
         }
 
 

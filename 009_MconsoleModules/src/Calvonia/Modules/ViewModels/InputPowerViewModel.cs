@@ -1,18 +1,20 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
+using System.Linq;
 using AppHelper;
 using DevOperate;
-using Calvonia.Modules.Models.FunctionModule;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Services;
 using Prism.Commands;
-using Prism.Mvvm;
+using Prism.Ioc;
 using Prism.Services.Dialogs;
 
 namespace Calvonia.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the selected input's mode and phantom power. It follows library selections by
-    /// ID and writes each change to the device before updating the bound model.
+    /// View model for the selected input's mode and phantom power. It follows the channel chosen
+    /// on the device and writes each change to the device.
     /// </summary>
     public class InputPowerViewModel : FunctionViewModelBase
     {
@@ -27,18 +29,34 @@ namespace Calvonia.Modules.ViewModels
         public DelegateCommand<object> FunctionCommand { get; private set; }
 
         public DelegateCommand<ProPhantomPower> Line_Mic_OnOff { get; private set; }
+
+        /// <summary>The panel of the given channel key, on the current device's inputs.</summary>
+        public InputPowerViewModel(string key)
+        {
+            Key = key;
+            ChannelType = Enum_Channel_Type.In;
+            CreateData();
+        }
+
+        /// <summary>
+        /// One row per phantom power block of the device, with the same channel's input mode, gain
+        /// and name.
+        /// </summary>
         public override void CreateData()
         {
             TestSignalCommand = new DelegateCommand<object>(TestSignalClick);
             SelectCommand = new DelegateCommand<ProInputMode>(Select_Click);
             FunctionCommand = new DelegateCommand<object>(FunctionClick);
             Line_Mic_OnOff = new DelegateCommand<ProPhantomPower>(ExecuteLine_Mic_OnOff);
-            // Selections broadcast by ID replace SelectModel. A null payload is ignored, so the
-            // previous selection stays.
-            Messenger.Default.Register<string, InputPowerModel>(this, CalvoniaDevice.BroadcastLibrarySelectByID, ModelChangeEvent);
-            // Picks up whatever was selected before this view existed. Without it the panel stays
-            // empty until the next broadcast.
-            SelectChangeEvent(CalvoniaDevice.SelectInputPowerModel);
+            DevMess mess = CurMess ?? new DevMess();
+            InputPowerList = new ObservableCollection<InputPowerModel>((mess.PowerList ?? new Dictionary<string, ProPhantomPower>()).Select(item => new InputPowerModel
+            {
+                Channal = item.Key, PhantomPower = item.Value, InputMode = mess.InputModeList?.GetValueOrDefault(item.Key), GainValue = mess.Gain_In_List?.GetValueOrDefault(item.Key),
+                Chanel_Name = mess.In_ChannelNames?.GetValueOrDefault(item.Key), IsEnabledLine = true, IsEnabledMic = item.Value.PhantomPower?.ShowMic ?? true
+            }));
+            // Picks up the panel's channel (or the first). A channel chosen on the device later
+            // replaces SelectModel.
+            SelectChangeEvent(InputPowerList.FirstOrDefault(p => p.Channal == Key) ?? InputPowerList.FirstOrDefault());
         }
 
         private void ModelChangeEvent(string key, InputPowerModel data)
@@ -54,35 +72,39 @@ namespace Calvonia.Modules.ViewModels
             RaisePropertyChanged("SelectModel");
         }
 
+        /// <summary>Opens the test-signal dialog on the selected channel.</summary>
         private void TestSignalClick(object sender)
         {
-
+            IDialogParameters parameters = new DialogParameters();
+            parameters.Add("Channel", SelectModel?.Channal);
+            ContainerLocator.Current?.Resolve<IDialogService>()?.ShowDialog("TestSignalSettingsView", parameters, r => { });
         }
 
 
         private void Select_Click(ProInputMode value)
         {
-            // Only the input module's button tag may change input settings. Any other selection is
+            // Only an input row of this panel may change input settings. Any other block is
             // logged and left untouched.
-            if(SelectModel.Tag != CalvoniaDevice.SelectButton)
+            InputPowerModel row = InputPowerList?.FirstOrDefault(p => p.InputMode == value);
+            if (row == null || value?.InputMode == null)
             {
-                ExceptionLogInfo.exceptionLogInfo("该对象不是输入模块，请重新选择对象");
+                LogHelper.Error("该对象不是输入模块，请重新选择对象");
                 return;
             }
-            // Switching to MIC while phantom power is Lin first moves power to Mic on the device,
-            // then on the model. Other modes leave power as it is.
-            if(value == ProInputMode.MIC)
+            SelectChangeEvent(row);
+            // Switching to MIC while the phantom block is on line first moves it to mic on the
+            // device. Other modes leave it as it is.
+            InputMode mode = value.InputMode;
+            if (mode.NameList != null && mode.ValueList != null && mode.CurrentName.ToUpper() == "MIC")
             {
-                if (SelectModel.Model.PhantomPower.Power == ProPhantomPower.Lin)
+                if (SelectModel.PhantomPower?.PhantomPower != null && SelectModel.PhantomPower.PhantomPower.Line != 0)
                 {
-                    CalvoniaDevice.DataControl.SetLine_Mic_PhantomPower(SelectModel.Model.thisEquipmentChanel, ProPhantomPower.Mic);
-                    SelectModel.Model.PhantomPower.Power = ProPhantomPower.Mic;
+                    SelectModel.PhantomPower.PhantomPower.Line = 0;
+                    DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, SelectModel.PhantomPower, CFunIndex.FUN_PHANTOM_POWER_SET);
                 }
             }
-            // The model is updated before the device call, so the view shows the new mode even if
-            // the write fails.
-            SelectModel.Model.InputMode.InputMode = value;
-            CalvoniaDevice.DataControl.setInputModeObj(SelectModel.Model, value);
+            // The mode (set on the row's block by the view) goes to the device.
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, value, CFunIndex.FUN_INPUT_MODE_SET);
             RaisePropertyChanged("SelectModel");
             
 
@@ -90,39 +112,31 @@ namespace Calvonia.Modules.ViewModels
 
         private void ExecuteLine_Mic_OnOff(ProPhantomPower proPhantomPower)
         {
-            if (SelectModel.Tag != CalvoniaDevice.SelectButton)
+            InputPowerModel row = InputPowerList?.FirstOrDefault(p => p.PhantomPower == proPhantomPower);
+            if (row == null || proPhantomPower?.PhantomPower == null)
             {
-                ExceptionLogInfo.exceptionLogInfo("该对象不是输入模块，请重新选择对象");
+                LogHelper.Error("该对象不是输入模块，请重新选择对象");
                 return;
             }
-            // Device first, then model. The same tag guard as Select_Click applies.
-            CalvoniaDevice.DataControl.SetLine_Mic_PhantomPower(SelectModel.Model.thisEquipmentChanel, proPhantomPower);
-            SelectModel.Model.PhantomPower.Power = proPhantomPower;
+            // The same guard as Select_Click applies; the row's phantom power (set on its block by
+            // the view) goes to the device.
+            SelectChangeEvent(row);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, proPhantomPower, CFunIndex.FUN_PHANTOM_POWER_SET);
             RaisePropertyChanged("SelectModel");
         }
         protected override void DevSelectChannelEvent(string channel)
         {
-            
+            SelectChangeEvent(InputPowerList?.FirstOrDefault(p => p.Channal == channel));
         }
 
+        /// <summary>A row clicked becomes the selected one.</summary>
         private void FunctionClick(object sender)
         {
-            WorkModeDialogForm DialogProperty = new WorkModeDialogForm();
-            DialogProperty.Modes = new List<string>() { "工作", "呼叫" };
-            IDialogParameters DialogParameter = new DialogParameters();
-            // Any Config.Mode value other than "工作" preselects "呼叫", so an unknown or null mode
-            // falls to the second option.
-            DialogProperty.Selected = (SelectModel.Config.Mode == "工作" ? "工作" : "呼叫");
-
-
-            base.App_DialogWindow("WorkModeDialogForm", DialogParameter, r =>
-            {
-
-            }, DialogProperty.Title, 240, 150);
+            SelectChangeEvent(sender as InputPowerModel);
         }
         public override void Dispose()
         {
-            Messenger.Default.UnRegisterAll(this);
+            base.Dispose();
         }
     }
 
