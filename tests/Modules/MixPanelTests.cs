@@ -11,13 +11,14 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The matrix panels (input/output matrix, output mask) against the device stand-in on loopback.
+    /// The matrix panels (input/output matrix, output mask) and the conference panels (echo
+    /// canceller, feedback) against the device stand-in on loopback.
     /// </summary>
-    public class MatrixMixTests : IDisposable
+    public class MixPanelTests : IDisposable
     {
         readonly StandInDevice _device = new StandInDevice();
 
-        public MatrixMixTests()
+        public MixPanelTests()
         {
             _device.Start(0, 0, 0);
             DevOperateRelevantMethod.DevicePort = _device.TcpPort;
@@ -27,20 +28,21 @@ namespace Mconsole.Tests.Modules
             CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
         }
 
-        byte[] Kept(Func<byte[], bool> done)
-        {
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_MIXER_MASK_SET, out kept) && done(kept)); i++)
-                Thread.Sleep(50);
-            return kept;
-        }
-
         public void Dispose()
         {
             CSysMess.CurDevRel = null;
             CSysMess.CurMess = null;
             DevOperateRelevantMethod.Instance.Dispose();
             _device.Dispose();
+        }
+
+        /// <summary>The last block the device kept under fun, once done says it is the awaited one.</summary>
+        byte[] Kept(CFunIndex fun, Func<byte[], bool> done = null)
+        {
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(fun, out kept) && (done == null || done(kept))); i++)
+                Thread.Sleep(50);
+            return kept;
         }
 
         static Dictionary<string, ProChanel_Name_Set> Names(params string[] names) =>
@@ -62,9 +64,7 @@ namespace Mconsole.Tests.Modules
             panel.ClearCommand.Execute();
 
             Assert.All(points.Values, p => Assert.Equal(1, p.Mixer.Mute));
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_MIXER_SET, out kept) && BitConverter.ToUInt16(kept, 0) == 13); i++)
-                Thread.Sleep(50);
+            byte[] kept = Kept(CFunIndex.FUN_MIXER_SET, k => BitConverter.ToUInt16(k, 0) == 13);
             Assert.Equal(13, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(-6f, BitConverter.ToSingle(kept, 4));
             Assert.Equal(1, kept[8]);
@@ -80,15 +80,57 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(new[] { "Off", "On", "Off", "Off" }, panel.MixerList.Select(m => m.Mute));
 
             panel.MuteCommand.Execute(panel.MixerList[2]);
-            Assert.Equal(new byte[] { 0, 1, 1, 0 }, Kept(k => k[2] == 1).Take(4));
+            Assert.Equal(new byte[] { 0, 1, 1, 0 }, Kept(CFunIndex.FUN_MIXER_MASK_SET, k => k[2] == 1).Take(4));
 
             panel.ClearCommand.Execute();
             Assert.All(panel.MixerList, m => Assert.Equal("Off", m.Mute));
-            Assert.Equal(new byte[4], Kept(k => k[1] == 0).Take(4));
+            Assert.Equal(new byte[4], Kept(CFunIndex.FUN_MIXER_MASK_SET, k => k[1] == 0).Take(4));
 
             // The device read again (same device, new mask block): a new panel shows the new mask.
             CSysMess.CurMess = new DevMess { DevGuid = "dsp-mask", MixerList = new Dictionary<string, ProMixer>(), MixerMaskList = new Dictionary<string, ProMixerMask> { ["M"] = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 1, 0 } } } } };
             Assert.Equal(new[] { "On", "Off" }, new MixerMaskViewModel().MixerList.Select(m => m.Mute));
+        }
+
+        [Fact]
+        public void AecLevelSetOnThePanelReachesTheDevice()
+        {
+            CSysMess.CurMess = new DevMess { AEC_Level_Set = new ProAEC_Level_Set { Level = new AEC_Level_Set { Level = 1 } } };
+
+            AECViewModel panel = new AECViewModel();
+            panel.Level_Set.Level.Level = 3;
+            panel.AECLevelSelectionChanged.Execute();
+
+            Assert.Equal((byte?)3, Kept(CFunIndex.FUN_AEC_LEVEL_SET)?[0]);
+        }
+
+        [Fact]
+        public void AnAecOutputClickSwitchesThatMixersMuteOnTheDevice()
+        {
+            ProMixer out2 = new ProMixer { DevModule = new DevModule { Index = 7 }, Mixer = new Mixer { Mute = 1 } };
+            CSysMess.CurMess = new DevMess { AEC_MixerList = new Dictionary<string, ProMixer> { ["Out1"] = new ProMixer { Mixer = new Mixer() }, ["Out2"] = out2 } };
+
+            AECViewModel panel = new AECViewModel();
+            panel.OutClick.Execute(panel.Aec_Out_List.Single(m => m.Channal == "Out2").Mixer);
+
+            Assert.Equal(0, out2.Mixer.Mute);
+            byte[] kept = Kept(CFunIndex.FUN_MIXER_SET);
+            Assert.Equal(7, BitConverter.ToUInt16(kept, 0));
+            Assert.Equal(0, kept[8]);
+        }
+
+        [Fact]
+        public void FeedbackLevelGoesToTheChannelSelectedOnThePanel()
+        {
+            Dictionary<string, ProFeedBackLevel> levels = new[] { "In1", "In2" }.ToDictionary(k => k, k => new ProFeedBackLevel { FeedBackLevel = new FeedBackLevel { Level = 1 } });
+            CSysMess.CurMess = new DevMess { FeedBackList = levels.ToDictionary(l => l.Key, l => new ProFeedBack { FeedBack = new FeedBack() }), FeedBackLevelList = levels };
+
+            AFCViewModel panel = new AFCViewModel();
+            panel.SelectModel = panel.AFCList[1];
+            panel.Level2Command.Execute();
+
+            Assert.Equal(1u, levels["In1"].FeedBackLevel.Level);
+            Assert.True(panel.AFCList[1].IsLevel2Selected);
+            Assert.Equal(2u, BitConverter.ToUInt32(Kept(CFunIndex.FUN_FEEDBACK_LEVEL_SET), 0));
         }
     }
 }
