@@ -64,6 +64,7 @@ namespace Mconsole.Tests.Modules
             panel.ClearCommand.Execute();
 
             Assert.All(points.Values, p => Assert.Equal(1, p.Mixer.Mute));
+            Assert.All(panel.In_MatrixMixList.SelectMany(r => r.MixerChannelCollection), c => Assert.Equal("Off", c.Mute));
             byte[] kept = Kept(CFunIndex.FUN_MIXER_SET, k => BitConverter.ToUInt16(k, 0) == 13);
             Assert.Equal(13, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(-6f, BitConverter.ToSingle(kept, 4));

@@ -37,11 +37,12 @@ namespace Calvonia.Modules.ViewModels
         }
         private void ResetClick()
         {
-            // With no selected mixer there is nothing to reset. Only In_MatrixMixList is
-            // re-raised, so the output grid binding is not notified.
+            // With no selected mixer there is nothing to reset. The cells of both grids read
+            // their state again.
             if (CalvoniaDevice.SelectMixer == null) return;
 
             CalvoniaDevice.DataControl.ResetMixer(CalvoniaDevice.SelectMixer.Model.ID);
+            RefreshStates();
             RaisePropertyChanged("In_MatrixMixList");
         }
 
@@ -50,8 +51,18 @@ namespace Calvonia.Modules.ViewModels
 
             if (CalvoniaDevice.SelectMixer == null) return;
             CalvoniaDevice.DataControl.ClearMixer(CalvoniaDevice.SelectMixer.Model.ID);
+            RefreshStates();
             RaisePropertyChanged("In_MatrixMixList");
 
+        }
+
+        /// <summary>Every cell reads its crosspoint's state again, as GetData first read it.</summary>
+        private void RefreshStates()
+        {
+            foreach (ObservableCollection<MatrixMixModel> list in new[] { In_MatrixMixList, Out_MatrixMixList })
+                for (int i = 0; i < list.Count; i++)
+                    foreach (MixerChannelControl cell in list[i].MixerChannelCollection)
+                        cell.Mute = CalvoniaDevice.DataControl.GetMixingState(CalvoniaDevice.SelectMixer.Model.ID, i, cell.Num);
         }
 
         public override void CreateData()
