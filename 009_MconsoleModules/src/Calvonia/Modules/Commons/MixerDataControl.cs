@@ -8,8 +8,8 @@ using System.Linq;
 namespace Calvonia.Modules.Commons
 {
     /// <summary>
-    /// Reads and sets the crosspoints of the selected device's mixer; each crosspoint changed is
-    /// sent to the device. A mixer id other than the selected device's is ignored.
+    /// Reads and sets the crosspoints and the output mask of the selected device's mixer; each
+    /// block changed is sent to the device. A mixer id other than the selected device's is ignored.
     /// </summary>
     public class MixerDataControl
     {
