@@ -9,5 +9,8 @@ namespace AppHelper
         public const string DEQ = "DEQ";
         public const string Compressor = "Compressor";
         public const string Extender = "Expander";
+        public const string PEQ = "PEQ";
+        /// <summary>Toast of a panel whose change the device's preset lock refuses.</summary>
+        public const string PatchWriteProtected = "Current PATCH is write protected";
     }
 }

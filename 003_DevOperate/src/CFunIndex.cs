@@ -98,6 +98,14 @@ namespace DevOperate
         FUN_MIXER_MASK_SET,
         /// <summary>The wireless microphone pairing block (WirelessMicPair), sent from the pairing dialog.</summary>
         FUN_WIRELESS_MIC_PAIR_SET,
+        /// <summary>A channel's PEQ band (ProPeq), set from the PEQ panel.</summary>
+        FUN_PEQ_SET,
+        /// <summary>Reads a channel's PEQ band back; the device answers with the band it keeps.</summary>
+        FUN_PEQ_GET,
+        /// <summary>A channel's high- or low-pass filter (ProHlpf), set from the PEQ panel.</summary>
+        FUN_HLPF_SET,
+        /// <summary>A channel's EQ bypass (ProBypass of the EQ bypass list), switched from the PEQ panel.</summary>
+        FUN_EQ_BYPASS_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

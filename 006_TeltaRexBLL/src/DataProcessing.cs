@@ -267,6 +267,11 @@ namespace TeltaRex.BLL
                     DataAnalysis.RestoreObject(deq, frame, offset, IsNet);
                     ReadBack_Event?.Invoke(key, deq);
                     break;
+                case CFunIndex.FUN_PEQ_GET:
+                    Peq peq = new Peq();
+                    DataAnalysis.RestoreObject(peq, frame, offset, IsNet);
+                    ReadBack_Event?.Invoke(key, peq);
+                    break;
                 default:
                     return;
             }

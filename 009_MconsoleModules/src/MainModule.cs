@@ -46,6 +46,7 @@ namespace Mconsole.Modules
             AmpRegistrations.Register(containerRegistry);
             GroupRegistrations.Register(containerRegistry);
             MeetingRegistrations.Register(containerRegistry);
+            PeqRegistrations.Register(containerRegistry);
 
         }
 

@@ -35,6 +35,7 @@ namespace DeviceStandIn
             [CFunIndex.FUN_DEV_SENSIVITY_GET] = CFunIndex.AMP_SENSITIVITY,
             [CFunIndex.FUN_GAIN_GET] = CFunIndex.FUN_GAIN_SET,
             [CFunIndex.FUN_DEQ_GET] = CFunIndex.FUN_DEQ_SET,
+            [CFunIndex.FUN_PEQ_GET] = CFunIndex.FUN_PEQ_SET,
         };
 
         public uint ProductID { get; set; } = 0x00A10001;

@@ -67,6 +67,7 @@ namespace Mconsole.Services
             NetIP = pcIp;
             ReceiveBLL.ReadBack_Event += GainReadBack;
             ReceiveBLL.ReadBack_Event += DeqReadBack;
+            ReceiveBLL.ReadBack_Event += PeqReadBack;
         }
 
         public event Action<DevRelatedInfo> DataReceive_Updata;
@@ -357,6 +358,26 @@ namespace Mconsole.Services
         {
             if (block is Deq deq && deqReads.TryGetValue(key, out ConcurrentQueue<ProDeq> waiting) && waiting.TryDequeue(out ProDeq target))
                 target.Deq = deq;
+        }
+
+        /// <summary>PEQ bands waiting for the device's read-back, per link key, in the order asked.</summary>
+        private readonly ConcurrentDictionary<string, ConcurrentQueue<ProPeq>> peqReads = new ConcurrentDictionary<string, ConcurrentQueue<ProPeq>>();
+
+        /// <summary>Asks the device for a channel's PEQ band (in the frame layout its answers are read
+        /// in); the answer replaces peq.Peq, which reports the change.</summary>
+        public bool ReadPeq(DevRelatedInfo rel, ProPeq peq)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            peqReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProPeq>()).Enqueue(peq);
+            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, peq, CFunIndex.FUN_PEQ_GET));
+            return true;
+        }
+
+        private void PeqReadBack(string key, object block)
+        {
+            if (block is Peq peq && peqReads.TryGetValue(key, out ConcurrentQueue<ProPeq> waiting) && waiting.TryDequeue(out ProPeq target))
+                target.Peq = peq;
         }
 
         public void Dispose()

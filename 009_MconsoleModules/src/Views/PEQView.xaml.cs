@@ -1,15 +1,9 @@
-using Mconsole.Commom.Services;
+using AppHelper;
 using Mconsole.Controls.Crl;
-using Mconsole.Modules.Models.EQ;
+using Mconsole.Modules.Fun;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.Views.Control;
-using Mconsole.Modules.Views.Wins;
-using Mconsole.RBAC;
 using DevOperate;
-using Prism.Ioc;
-using Prism.Services.Dialogs;
 using System;
-using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -26,9 +20,15 @@ namespace Mconsole.Modules.Views
             InitializeComponent();
         }
 
-        public PEQView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush) 
+        /// <summary>
+        /// The tile's constructor: the window's close and maximize actions, the channel type and
+        /// the title brush; the panel shows the first channel of the type.
+        /// </summary>
+        public PEQView(Action closeAction, Action maxAction, Enum_Channel_Type type, Brush Titlebrush)
+            : this(DataHandle.GetOutputKey(Global.keylist, type), type, Titlebrush)
         {
-
+            base.closeAction = closeAction;
+            base.maxAction = maxAction;
         }
 
         /// <summary>
@@ -53,6 +53,11 @@ namespace Mconsole.Modules.Views
         public PEQView(string key, Enum_Channel_Type type, Brush Titlebrush)
         {
             InitializeComponent();
+
+            base.titleText.Text = UIText.PEQ;
+            base.titleBar_Bg.Fill = Titlebrush;
+            // The device's PEQ bands of the type; an edited band goes to the device.
+            DataContext = new PEQViewModel(key, type);
         }
 
         /// <summary>

@@ -2,9 +2,9 @@ using DevOperate;
 using Mconsole.Modules.Models.EQ;
 using System;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using System.Web.Script.Serialization;
 using System.Windows.Media;
 
 namespace Mconsole.Modules.Models.FunctionModule
@@ -61,13 +61,33 @@ namespace Mconsole.Modules.Models.FunctionModule
         }
 
         /// <summary>
-        /// Replacing the collection notifies; changes to individual bands do not pass through this
-        /// setter.
+        /// Replacing the collection notifies. A band edited raises ChangedEvent with its index; a
+        /// band read back from the device (its Peq replaced) raises it with "All".
         /// </summary>
         public ObservableCollection<ProPeq> Peq
         {
             get { return _peq; }
-            set { SetProperty(ref _peq, value); }
+            set
+            {
+                SetProperty(ref _peq, value);
+                foreach (ProPeq band in value)
+                {
+                    Watch(band);
+                    band.PropertyChanged += (s, e) => { Watch(band); ProSettingChanged?.Invoke("All", this); };
+                }
+            }
+        }
+
+        private void Watch(ProPeq band)
+        {
+            band.Peq.PropertyChanged -= BandChanged;
+            band.Peq.PropertyChanged += BandChanged;
+        }
+
+        private void BandChanged(object sender, PropertyChangedEventArgs e)
+        {
+            int index = Peq.ToList().FindIndex(b => b.Peq == sender);
+            if (index >= 0) ProSettingChanged?.Invoke(index.ToString(), this);
         }
 
         public ProChanel_Name_Set Chanel_Name
@@ -92,15 +112,12 @@ namespace Mconsole.Modules.Models.FunctionModule
             set { SetProperty(ref _ALLBypass, value); }
         }
         /// <summary>
-        /// True when any of the low-pass, high-pass or whole-EQ bypass names is something other
-        /// than "Defeat". A null or empty filter name counts as not bypassed, but a null
-        /// EQAllByPass name counts as bypassed. Lpf, Hpf, their ProBypass and EQAllByPass must all
-        /// be non-null, or this throws.
+        /// True when the low-pass, the high-pass (Bypass 1) or the whole EQ (bypass bit 0) is
+        /// bypassed; a filter the channel lacks counts as not bypassed.
         /// </summary>
         public bool GetALLBypass()
         {
-            return !string.IsNullOrEmpty(Lpf.ProBypass.ProName) && Lpf.ProBypass.ProName!="Defeat" ||
-                   !string.IsNullOrEmpty(Hpf.ProBypass.ProName) && Hpf.ProBypass.ProName != "Defeat" || EQAllByPass.ProName != "Defeat";
+            return Lpf?.Hlpf?.Bypass == 1 || Hpf?.Hlpf?.Bypass == 1 || EQAllByPass?.Bypass?.GetBypassToBool() == true;
         }
 
         public Brush LineBrush

@@ -1,0 +1,69 @@
+using DevOperate;
+using DeviceStandIn;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Services;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// A PEQ band against the device stand-in on loopback. The panel's view model holds WPF
+    /// visibilities and can't run here, so the test goes through the channel model it listens to
+    /// and the link calls it makes.
+    /// </summary>
+    public class PeqPanelTests : IDisposable
+    {
+        readonly StandInDevice _device = new StandInDevice();
+
+        public PeqPanelTests()
+        {
+            _device.Start(0, 0, 0);
+            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
+        }
+
+        public void Dispose()
+        {
+            DevOperateRelevantMethod.Instance.Dispose();
+            _device.Dispose();
+        }
+
+        [Fact]
+        public void PeqBandEditReachesTheDeviceAndItsAnswerIsShownUnsent()
+        {
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            link.StartTCP("127.0.0.1");
+            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
+            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+            ProPeq[] bands = { new ProPeq { Peq = new Peq { Fc = 100, Q = 1 } }, new ProPeq { Peq = new Peq { Fc = 1000, Q = 1 } } };
+            PEQModel channel = new PEQModel { Channal = "Out1", Peq = new ObservableCollection<ProPeq>(bands) };
+            List<string> changed = new List<string>();
+            channel.ChangedEvent += (key, model) => changed.Add(key);
+
+            // A band edited on the channel names its index (the panel sends that band).
+            bands[1].Peq.Gain = -6;
+            Assert.Equal(new[] { "1" }, changed);
+            Assert.True(link.SendBlock(rel, bands[1], CFunIndex.FUN_PEQ_SET));
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_PEQ_SET, out kept); i++)
+                Thread.Sleep(50);
+            Assert.NotNull(kept);
+            // The band opens the payload: fc, gain, q, then type and bypass bytes.
+            Assert.Equal(1000f, BitConverter.ToSingle(kept, 0));
+            Assert.Equal(-6f, BitConverter.ToSingle(kept, 4));
+
+            // The device's answer replaces band 0 and is reported as "All" (shown, not sent again);
+            // an edit of the new band still names its index.
+            Assert.True(link.ReadPeq(rel, bands[0]));
+            for (int i = 0; i < 100 && bands[0].Peq.Gain != -6; i++)
+                Thread.Sleep(50);
+            Assert.Equal(1000f, bands[0].Peq.Fc);
+            Assert.Equal("All", changed[changed.Count - 1]);
+            bands[0].Peq.Q = 2;
+            Assert.Equal("0", changed[changed.Count - 1]);
+        }
+    }
+}
