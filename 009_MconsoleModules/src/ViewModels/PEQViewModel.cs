@@ -130,6 +130,15 @@ namespace Mconsole.Modules.ViewModels
         }
 
 
+        /// <summary>
+        /// The closed panel no longer sends what its channels report.
+        /// </summary>
+        public override void Dispose()
+        {
+            foreach (PEQModel item in PEQList)
+                item.ChangedEvent -= ModelChangeEvent;
+        }
+
         #region 事件
 
         /// <summary>

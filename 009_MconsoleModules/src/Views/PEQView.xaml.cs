@@ -58,6 +58,7 @@ namespace Mconsole.Modules.Views
             base.titleBar_Bg.Fill = Titlebrush;
             // The device's PEQ bands of the type; an edited band goes to the device.
             DataContext = new PEQViewModel(key, type);
+            Unloaded += (s, e) => (DataContext as PEQViewModel)?.Dispose();
         }
 
         /// <summary>
