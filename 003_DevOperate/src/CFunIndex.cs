@@ -98,6 +98,10 @@ namespace DevOperate
         FUN_MIXER_MASK_SET,
         /// <summary>The wireless microphone pairing block (WirelessMicPair), sent from the pairing dialog.</summary>
         FUN_WIRELESS_MIC_PAIR_SET,
+        /// <summary>An input's priority block (ProPriority_Input: first, second and third choice), set from the input panel.</summary>
+        FUN_PRIORITY_INPUT_SET,
+        /// <summary>A mode block (ProInputMode: an input's mode, the noise source switch), set from the input panel.</summary>
+        FUN_INPUT_MODE_SET,
         /// <summary>A channel's PEQ band (ProPeq), set from the PEQ panel.</summary>
         FUN_PEQ_SET,
         /// <summary>Reads a channel's PEQ band back; the device answers with the band it keeps.</summary>
