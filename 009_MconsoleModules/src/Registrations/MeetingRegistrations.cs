@@ -10,6 +10,8 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<MeetingView>(nameof(MeetingView));
+            containerRegistry.RegisterForNavigation<WirelessMicManagement>(nameof(WirelessMicManagement));
+            containerRegistry.RegisterForNavigation<WirelessHostManagement>(nameof(WirelessHostManagement));
             containerRegistry.RegisterDialog<WirelessMicPairingView, WirelessMicPairingViewModel>("WirelessMicPairingDialog");
         }
     }

@@ -1,7 +1,4 @@
-using Prism.Commands;
-using Prism.Events;
 using Prism.Mvvm;
-using Prism.Regions;
 
 namespace Mconsole.Modules.ViewModels
 {

@@ -17,7 +17,7 @@ namespace Mconsole.Modules.ViewModels
     /// <summary>
     /// Drives wireless-mic pairing from a menu item: links the central controller, pairs each
     /// device code, then polls status and reports every outcome through
-    /// MeetingHelper.OnWirelessMicPairing with cancelled=true and a result key.
+    /// MeetingHelper.WirelessMicPairing with cancelled=true and a result key.
     /// </summary>
     public class WirelessMicManagementViewModel : MeetingDataBase
     {
@@ -32,20 +32,29 @@ namespace Mconsole.Modules.ViewModels
         //配对取消标志位
         private bool _isPairingCancelled;
 
-        public WirelessMicManagementViewModel()
+        private readonly IDialogService _dialogService;
+
+        /// <summary>
+        /// The menu item last clicked; its name is the pairing dialog's parameter.
+        /// </summary>
+        private MeetingMenuBase mmb;
+
+        public WirelessMicManagementViewModel(IDialogService dialogService)
         {
+            _dialogService = dialogService;
         }
 
 
         /// <summary>
-        /// Each click adds another handler to the static event without removing any, so after N
-        /// clicks every notification reaches this handler N times.
+        /// The handler is taken off before it is added, so it stays attached once however often
+        /// the item is clicked.
         /// </summary>
         private async void Click(MeetingMenuBase mmb)
         {
             // The handler reads the stored mmb for the dialog parameter, so it is set before
             // subscribing and starting.
             this.mmb = mmb;
+            MeetingHelper.OnWirelessMicPairing -= MeetingHelper_OnWirelessMicPairing;
             MeetingHelper.OnWirelessMicPairing += MeetingHelper_OnWirelessMicPairing;
             await ExecutePairingCommandAsync(mmb);
         }
@@ -76,7 +85,7 @@ namespace Mconsole.Modules.ViewModels
             else
             {
                 _isPairingCancelled = false;
-                _dialogService.ShowDialog("WirelessMicPairingDialog", new DialogParameters($"mmb={mmb.name}"), result => { });
+                _dialogService.ShowDialog("WirelessMicPairingDialog", new DialogParameters($"mmb={mmb.Name}"), result => { });
              
             }
         }
@@ -122,7 +131,7 @@ namespace Mconsole.Modules.ViewModels
                     cancellationTokenSource.Cancel();
                     if (await mcuLinkTask != Result.socketSuccess)
                     {
-                        MeetingHelper.OnWirelessMicPairing(true, "socketError");
+                        MeetingHelper.WirelessMicPairing(true, "socketError");
                     }
                     else
                     {
@@ -131,7 +140,7 @@ namespace Mconsole.Modules.ViewModels
                         var tempTask = Task.Run(async () =>
                         {
                             await Task.Delay(2000);
-                            MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                            MeetingHelper.WirelessMicPairing(true, "time_out");
                         });
                         //配对开始
                         foreach (var item in mmb.devcode)
@@ -142,12 +151,12 @@ namespace Mconsole.Modules.ViewModels
                             // socketError instead.
                             if (result.Item1 && result.Item2.Any(x => x.result != 0))
                             {
-                                MeetingHelper.OnWirelessMicPairing(true, "PairingFailed");
+                                MeetingHelper.WirelessMicPairing(true, "PairingFailed");
                                 return;
                             }
                             else if (!result.Item1)
                             {
-                                MeetingHelper.OnWirelessMicPairing(true, "socketError");
+                                MeetingHelper.WirelessMicPairing(true, "socketError");
                                 return;
                             }
                         }
@@ -165,31 +174,31 @@ namespace Mconsole.Modules.ViewModels
                                 // the status checks below.
                                 if (result.Item2.Any(x => x?.interfereFreq?.Length > 0 || x?.bleFreq?.Length > 0))
                                 {
-                                    MeetingHelper.OnWirelessMicPairing(true, "interfere");
+                                    MeetingHelper.WirelessMicPairing(true, "interfere");
                                     await Task.Delay(2000);
-                                    MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                                    MeetingHelper.WirelessMicPairing(true, "time_out");
                                     return;
                                 }
                                 //推送完成
                                 if (result.Item2.All(x => x.status == 0))
                                 {
-                                    MeetingHelper.OnWirelessMicPairing(true, "success");
+                                    MeetingHelper.WirelessMicPairing(true, "success");
                                     await Task.Delay(2000);
-                                    MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                                    MeetingHelper.WirelessMicPairing(true, "time_out");
                                     return;
                                 }
                                 else if (result.Item2.Any(x => x.status == 1))
                                 {
-                                    MeetingHelper.OnWirelessMicPairing(true, "push");
+                                    MeetingHelper.WirelessMicPairing(true, "push");
                                     await Task.Delay(2000);
-                                    MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                                    MeetingHelper.WirelessMicPairing(true, "time_out");
                                     return;
                                 }
                                 else if (result.Item2.All(x => x.status == 2))
                                 {
-                                    MeetingHelper.OnWirelessMicPairing(true, "nopush");
+                                    MeetingHelper.WirelessMicPairing(true, "nopush");
                                     await Task.Delay(2000);
-                                    MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                                    MeetingHelper.WirelessMicPairing(true, "time_out");
                                     return;
                                 }
                             }
@@ -203,7 +212,7 @@ namespace Mconsole.Modules.ViewModels
                 var jumpTask = Task.Run(async () =>
                 {
                     await Task.Delay(5000);
-                    MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                    MeetingHelper.WirelessMicPairing(true, "time_out");
                 });
                 // Polls every 3 s until interference, all-success, or cancellation. It relies on
                 // the "time_out" above setting _isPairingCancelled through the handler.
@@ -218,18 +227,18 @@ namespace Mconsole.Modules.ViewModels
                     var result = devOperator.QueryWireMicPairing(mmb.devcode.First());
                     if (result.Item1 && result.Item2?.FirstOrDefault(x => x?.interfereFreq?.Length > 0 || x?.bleFreq?.Length > 0) != null)
                     {
-                        MeetingHelper.OnWirelessMicPairing(true, "interfere");
+                        MeetingHelper.WirelessMicPairing(true, "interfere");
                         await Task.Delay(2000);
-                        MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                        MeetingHelper.WirelessMicPairing(true, "time_out");
                         break;
                     }
                     else
                     {
                         if (result.Item1 && result.Item2?.All(x => x.status == 0) == true)
                         {
-                            MeetingHelper.OnWirelessMicPairing(true, "success");
+                            MeetingHelper.WirelessMicPairing(true, "success");
                             await Task.Delay(2000);
-                            MeetingHelper.OnWirelessMicPairing(true, "time_out");
+                            MeetingHelper.WirelessMicPairing(true, "time_out");
                             break;
                         }
                         else
@@ -242,7 +251,7 @@ namespace Mconsole.Modules.ViewModels
             catch (Exception e)
             {
                 // Any exception, including from devOperator calls, is shown as a pairing failure.
-                MeetingHelper.OnWirelessMicPairing(true, "PairingFailed");
+                MeetingHelper.WirelessMicPairing(true, "PairingFailed");
                 return;
             }
         }

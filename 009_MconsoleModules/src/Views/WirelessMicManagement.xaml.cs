@@ -1,6 +1,4 @@
-using System.Windows;
 using System.Windows.Controls;
-using AppHelper;
 
 namespace Mconsole.Modules.Views
 {
