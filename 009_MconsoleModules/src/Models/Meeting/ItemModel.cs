@@ -1,5 +1,3 @@
-using Mconsole.Commom.Attributes;
-using Prism.Events;
 using Prism.Mvvm;
 using System;
 using System.Windows;

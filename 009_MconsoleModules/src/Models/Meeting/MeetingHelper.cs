@@ -1,5 +1,4 @@
 using DevOperate;
-using DevOperate.数据结构模型.Meeting;
 using System;
 
 namespace Mconsole.Modules.Models.Meeting

@@ -1,7 +1,6 @@
 using DevOperate;
 using Mconsole.Commom.Attributes;
 using Prism.Mvvm;
-using System.Windows;
 using System.Windows.Media;
 
 namespace Mconsole.Modules.Models.Meeting
