@@ -15,6 +15,7 @@ namespace Mconsole.Tests.Modules
     public class WirelessMicPairingTests : IDisposable
     {
         readonly StandInDevice _device = new StandInDevice();
+        readonly DevRelatedInfo _cur = CSysMess.CurDevRel;
 
         public WirelessMicPairingTests()
         {
@@ -25,7 +26,7 @@ namespace Mconsole.Tests.Modules
         public void Dispose()
         {
             DevOperateRelevantMethod.Instance.Dispose();
-            CSysMess.CurDevRel = null;
+            CSysMess.CurDevRel = _cur;
             _device.Dispose();
         }
 
