@@ -41,6 +41,10 @@ namespace Mconsole.Tests.Modules
             return done();
         }
 
+        /// <summary>An opened panel asks the device for its gains; its answers land within moments, and an
+        /// edit typed before then would be overwritten by them (a user types long after).</summary>
+        static void ReadsSettle() => Thread.Sleep(300);
+
         float KeptGain()
         {
             byte[] kept = null;
@@ -54,6 +58,7 @@ namespace Mconsole.Tests.Modules
             ProGain in1 = new ProGain { Gain = new Gain() }, in2 = new ProGain { Gain = new Gain() };
             CSysMess.CurMess = new DevMess { Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = in1, ["In2"] = in2 } };
             InputSourceViewModel panel = new InputSourceViewModel("In2");
+            ReadsSettle();
 
             panel.AnalogList[1].Gain = "-6.5";
             panel.GainCommand.Execute(in2);
@@ -76,6 +81,7 @@ namespace Mconsole.Tests.Modules
                 Gain_Limit_Out_List = new Dictionary<string, ProGainLimit> { ["Out1"] = new ProGainLimit { Limit = new Gain_Limit { MaxGainLimit = 12, MinGainLimit = -80 } } },
             };
             OutPutViewModel panel = new OutPutViewModel("GainOut1");
+            ReadsSettle();
 
             out1.Gain.TextChangedCommand.Execute("20");
             Assert.Equal(12f, KeptGain());
