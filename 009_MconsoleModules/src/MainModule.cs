@@ -47,6 +47,7 @@ namespace Mconsole.Modules
             GroupRegistrations.Register(containerRegistry);
             MeetingRegistrations.Register(containerRegistry);
             PeqRegistrations.Register(containerRegistry);
+            FirmwareRegistrations.Register(containerRegistry);
 
         }
 
