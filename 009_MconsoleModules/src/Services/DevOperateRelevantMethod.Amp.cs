@@ -16,7 +16,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, block, fun, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, block, fun));
             return true;
         }
 

@@ -253,7 +253,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, rel.MainGain, CFunIndex.AMP_DEVICE_GAIN, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, rel.MainGain, CFunIndex.AMP_DEVICE_GAIN));
             return true;
         }
 
@@ -262,7 +262,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, name, CFunIndex.FUN_CHANNEL_NAME_SET, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, name, CFunIndex.FUN_CHANNEL_NAME_SET));
             return true;
         }
 
@@ -271,7 +271,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, delay, CFunIndex.FUN_DELAY_SET, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, delay, CFunIndex.FUN_DELAY_SET));
             return true;
         }
 
@@ -280,7 +280,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gate, CFunIndex.FUN_NOISEGATE_SET, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gate, CFunIndex.FUN_NOISEGATE_SET));
             return true;
         }
 
@@ -290,7 +290,7 @@ namespace Mconsole.Services
             if (rel?.Ip == null || generator == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             CFunIndex fun = generator is ProSineWave ? CFunIndex.FUN_SINE_WAVE_SET : generator is ProPinkNoise ? CFunIndex.FUN_PINK_NOISE_SET : CFunIndex.FUN_WHITE_NOISE_SET;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, generator, fun, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, generator, fun));
             return true;
         }
 
@@ -299,7 +299,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, source, CFunIndex.FUN_INPUT_SOURCE_SET, true));
+            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, source, CFunIndex.FUN_INPUT_SOURCE_SET));
             return true;
         }
 
