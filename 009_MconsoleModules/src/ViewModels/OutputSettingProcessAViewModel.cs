@@ -1,7 +1,5 @@
 using DevOperate;
-using Prism.Regions;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -51,28 +49,16 @@ namespace Mconsole.Modules.ViewModels
         {
             var ctype = new List<ComboxItem>();
             ProInSrc pro_InSrc = null;
-            ParamModel proSpeaker = null;
-            // Without a connected device, Models stays null and every binding to it shows nothing.
-            if (MCClient.MainWin.MCDevice != null)
+            // Without a selected device, Models stays null and every binding to it shows nothing.
+            if (CurMess != null)
             {
-                // FirstOrDefault with an always-true predicate takes the first parameter model or
-                // null when the list is empty; the result is not kept after this method.
-                proSpeaker = ProModel.ProPhysicalDevice.Param_Model_List.FirstOrDefault(p => true);
-                pro_InSrc = MCClient.MainWin.InSrc;
+                pro_InSrc = CurMess.InSrcMode;
             }
             this.Models = pro_InSrc;
         }
 
         public override void Dispose()
         {
-        }
-
-        private string SourceSelectChanged(Source source)
-        {
-            // Throws if Models is null or no mode matches the source, because NAME is read from a
-            // FirstOrDefault result without a check.
-            var str = Models.PARAM_MODE_LIST.FirstOrDefault(p => p.SOURCE == source).NAME;
-            return str;
         }
     }
 }

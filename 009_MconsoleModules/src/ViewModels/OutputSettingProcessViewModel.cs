@@ -1,5 +1,4 @@
 using DevOperate;
-using Prism.Regions;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -33,11 +32,11 @@ namespace Mconsole.Modules.ViewModels
         public override void CreateData()
         {
             ProInSrc pro_InSrc = null;
-            // Models is only filled while a device is connected; otherwise it is set to null so
+            // Models is only filled while a device is selected; otherwise it is set to null so
             // bindings show nothing.
-            if (MCClient.MainWin.MCDevice != null)
+            if (CurMess != null)
             {
-                pro_InSrc = MCClient.MainWin.InSrc;
+                pro_InSrc = CurMess.InSrcMode;
             }
             this.Models = pro_InSrc;
         }

@@ -1,4 +1,3 @@
-using System.Windows.Controls;
 using DevOperate;
 using Mconsole.Modules.ViewModels;
 using Prism.Ioc;
@@ -18,10 +17,6 @@ namespace Mconsole.Modules.Views
 
         public OutputSettingProcessView()
         {
-            // Handlers are attached before InitializeComponent, so they are in place before the
-            // XAML content loads.
-            this.SizeChanged += new System.Windows.SizeChangedEventHandler(this.OnSizeChanged);
-            this.SourceInitialized += new System.EventHandler(this.OnSourceInitialized);
             InitializeComponent();            
         }
 
@@ -31,6 +26,7 @@ namespace Mconsole.Modules.Views
         /// </summary>
         public OutputSettingProcessView(string code, string channel, Enum_Channel_Type type) : base(code, channel, type)
         {
+            InitializeComponent();
             DataContext = _dataContext;
             // DataContext is set before ReInit, so bindings see the reloaded values.
             _dataContext.ReInit(code, channel, type);
