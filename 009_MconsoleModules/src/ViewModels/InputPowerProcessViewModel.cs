@@ -1,10 +1,9 @@
-using System.Windows;
 using DevOperate;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the input power block. It binds each parameter of a gain model; the channel
+    /// View model for the input power block. It holds the channel's gain model; the channel
     /// name is held but not bound here.
     /// </summary>
     public class InputPowerProcessViewModel : ProcessViewModelBase
@@ -37,11 +36,10 @@ namespace Mconsole.Modules.ViewModels
 
         public override void CreateData()
         {
-            // An empty Models creates no properties.
-            foreach (var p in Models)
-            {
-                CreateProperty(p, Analytical);
-            }
+            base.CreateData();
+            // The gain and name of this input channel.
+            Models = ChannelBlock(CurMess?.Gain_In_List);
+            Chanel_Name = ChannelBlock(CurMess?.In_ChannelNames);
         }
     }
 }

@@ -1,4 +1,5 @@
 using DevOperate;
+using System.Collections.Generic;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -14,6 +15,15 @@ namespace Mconsole.Modules.ViewModels
             Channel = channel;
             ChannelType = type;
             CreateData();
+        }
+
+        /// <summary>
+        /// The device block of this tile's channel in a per-channel list of the device, or null
+        /// while the tile has no channel or the device has no such list.
+        /// </summary>
+        protected T ChannelBlock<T>(Dictionary<string, T> list) where T : class
+        {
+            return Channel != null && list != null && list.TryGetValue(Channel, out T block) ? block : null;
         }
     }
 }
