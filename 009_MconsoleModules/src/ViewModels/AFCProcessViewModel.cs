@@ -1,11 +1,9 @@
 using DevOperate;
-using System.Windows;
-using System.Windows.Input;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the feedback block. It binds each parameter of Models and the mixer's Mute.
+    /// View model for the feedback block: the device's feedback block of this channel.
     /// </summary>
     public class AFCProcessViewModel : ProcessViewModelBase
     {
@@ -24,14 +22,8 @@ namespace Mconsole.Modules.ViewModels
 
         public override void CreateData()
         {
-            foreach (var p in Models)
-            {
-                CreateProperty(p, Analytical);
-            }
-            CreateProperty("Mute", Mixer);
-
-            // Registers "Enable" as a key in Accident after the properties have been created.
-            Accident.Add(new Accident_File() { Key = "Enable" });
+            base.CreateData();
+            Models = ChannelBlock(CurMess?.FeedBackList);
         }
     }
 }

@@ -1,10 +1,9 @@
 using DevOperate;
-using System.Windows;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the automix block. It binds each parameter of Models to the analyser.
+    /// View model for the automix block: the device's automix mixer block of this channel.
     /// </summary>
     public class AutoMixProcessViewModel : ProcessViewModelBase
     {
@@ -20,15 +19,10 @@ namespace Mconsole.Modules.ViewModels
                 }
             }
         }
-        /// <summary>
-        /// An empty Models creates no properties.
-        /// </summary>
         public override void CreateData()
         {
-            foreach (var p in Models)
-            {
-                CreateProperty(p, Analytical);
-            }
+            base.CreateData();
+            Models = ChannelBlock(CurMess?.AutoMix_MixerList);
         }
     }
 }
