@@ -6,8 +6,8 @@ using DevOperate;
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for one channel's AGC block. It binds the parameters and the bypass switch, and
-    /// builds the transfer curve.
+    /// View model for one channel's AGC block. It holds the device's AGC block and bypass switch of
+    /// its channel, and builds the transfer curve.
     /// </summary>
     public class AGCProcessViewModel : ProcessViewModelBase
     {
@@ -37,101 +37,26 @@ namespace Mconsole.Modules.ViewModels
         }
         public override void CreateData()
         {
-            foreach (var p in Models)
-            {
-                // This handler is added once per entry in Models, so a single change invokes it
-                // that many times.
-                PropertyAutoChanged += Set__AGC_Channel_Set_PathChangedEvent;
-                CreateProperty(p, Analytical);
-            }
-            // Added once, after the loop, so it runs once per change.
-            PropertyAutoChanged += RmsDrcChangeMethod;
+            base.CreateData();
+            Models = ChannelBlock(CurMess?.AGCList);
+            Bypass = ChannelBlock(CurMess?.AGCBypassList);
 
-            foreach (var p in Bypass)
-            {
-                // Added once per bypass entry, so it runs that many times per change.
-                PropertyAutoChanged += BypassChangeMethod;
-                CreateProperty(p, Analytical);
-            }
-
-            // If there is no compressor data for this channel, the chart values keep whatever they
-            // held before.
-            var model = Models.CompressorObj(Chanel);
-            if (model != null)
-            {
-                ThresholdValue = model.TargetThrd;//门限
-                DenoiseThrdValue = model.DenoiseThrd;//降低噪音门限
-                DefaultRatioValue = model.Ratio;//默认比率
-                MaxGainValue = model.MaxGain;//补偿增益
-                AttackValue = model.Attack;//启动时间
-                ReleaseValue = model.Release;//释放时间
-                OutputNoise = model.OutputNoise;//输出噪音
-
-                // The mouse-down copies start out equal to the values just loaded.
-                ThresholdMouseDownValue = ThresholdValue;
-                DenoiseThrdMouseDownValue = DenoiseThrdValue;
-                DefaultRatioMouseDownValue = DefaultRatioValue;
-                MaxGainMouseDownValue = MaxGainValue;
-                AttackMouseDownValue = AttackValue;
-                ReleaseMouseDownValue = ReleaseValue;
-                OutputNoiseMouseDownValue = OutputNoise;
-
-            }
-
-
-            // With no bypass entry for this channel, the chart flag is false.
-            var channels = BypassModel.Channels(Chanel);
-            if (channels != null)
-                Reset_chart = channels.Switch;
-            else
-                Reset_chart = false;
+            // With no bypass entry for this channel, the bypass state is false.
+            BypassChangeMethod(Channel);
         }
 
         /// <summary>
-        /// Ignores changes for other channels, then reloads every value from the stored compressor
-        /// data.
-        /// </summary>
-        private void RmsDrcChangeMethod(string key, AGCModel data)
-        {
-            if (key != Chanel) return;
-            var model = Models.CompressorObj(Chanel);
-            if (model != null)
-            {
-                ThresholdValue = model.TargetThrd;//门限
-                DenoiseThrdValue = model.DenoiseThrd;//降低噪音门限
-                DefaultRatioValue = model.Ratio;//默认比率
-                MaxGainValue = model.MaxGain;//补偿增益
-                AttackValue = model.Attack;//启动时间
-                ReleaseValue = model.Release;//释放时间
-                OutputNoise = model.OutputNoise;//输出噪音
-
-
-                ThresholdMouseDownValue = ThresholdValue;
-                DenoiseThrdMouseDownValue = DenoiseThrdValue;
-                DefaultRatioMouseDownValue = DefaultRatioValue;
-                MaxGainMouseDownValue = MaxGainValue;
-                AttackMouseDownValue = AttackValue;
-                ReleaseMouseDownValue = ReleaseValue;
-                OutputNoiseMouseDownValue = OutputNoise;
-            }
-
-        }
-
-
-        /// <summary>
-        /// Unlike CreateData, a missing entry here leaves Reset_chart unchanged.
+        /// Follows the bypass switch of this channel; a missing entry reads false.
         /// </summary>
         private void BypassChangeMethod(string channal)
         {
-            if (channal != Chanel) return;
-            var channels = BypassModel.Channels(channal);
-            if (channels != null)
-                Reset_chart = channels.Switch;
+            if (channal != Channel) return;
+            Reset_Chart(Bypass?.Bypass?.GetBypassToBool() ?? false);
         }
 
         private void Reset_Chart(bool state)
         {
-            Reset_chart = state;
+            State = state;
         }
 
         /// <summary>

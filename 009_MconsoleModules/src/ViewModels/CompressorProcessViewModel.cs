@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using DevOperate;
 using System.Windows;
 using System.Windows.Media;
-using Mconsole.Commom.MVVM;
-using Mconsole.Commom.Selector;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -15,24 +13,10 @@ namespace Mconsole.Modules.ViewModels
     public class CompressorProcessViewModel : ProcessViewModelBase
     {
         #region 初始化
-        /// <summary>
-        /// Private constructor, so instances cannot be created with new outside this class.
-        /// </summary>
-        private CompressorProcessViewModel()
+        public CompressorProcessViewModel()
         {
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RmsDrcChangeMethod(string key, RmsDrcModel data)
-        {
-            // Dispatcher callbacks are shared across channels; only data for this instance's
-            // MyName is applied.
-            if (key.Equals(MyName))
-            {
-                Models.RmsDrcModel = data;
-            }
-        }
-
         public ProRmsDrc Models { get; set; }
 
 
@@ -41,9 +25,10 @@ namespace Mconsole.Modules.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void BypassChangeMethod(string channal)
         {
-            if (channal.Equals(MyName))
+            // Follows the bypass switch of this channel; a missing entry reads false.
+            if (channal == Channel)
             {
-                Bypass_ValueChanged(this.Bypass);
+                State = Bypass?.Bypass?.GetBypassToBool() ?? false;
             }
         }
         #endregion
@@ -51,22 +36,22 @@ namespace Mconsole.Modules.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void CreateData()
         {
-            Models = new ProRmsDrc();
-            Bypass = new ProBypass();
+            base.CreateData();
+            Models = ChannelBlock(CurMess?.Get_Comp_For_Type(ChannelType));
+            Bypass = ChannelBlock(CurMess?.Get_Comp_Bypass_For_Type(ChannelType));
             // Initial curve is drawn enabled with threshold 0, ratio 4 and knee -2, before any
             // device data arrives.
-            Models.RangeLine = this.ResetLine(0, 4.0, -2, 18, 28, true);
-            EventDispatcher.CreateRmsDrcData = RmsDrcChangeMethod;
-            EventDispatcher.CreateBypass = BypassChangeMethod;
-            EventDispatcher.CreateLimitthresh = null;
-            ProcessMess.Env_DBChartChanged = Reset_Chart;
-            ProcessMess.Enum_Process_Type = Enum_Process_Type.CompressorProcess;
+            ValueLine = this.ResetLine(0, 4.0, -2, 18, 28, true);
+            BypassChangeMethod(Channel);
+            // The curve of the channel's block, drawn enabled unless the block is bypassed.
+            if (Models?.RmsDrc != null)
+                Reset_Chart(!State);
         }
         private void Reset_Chart(bool state)
         {
-            // Redraws from the current RmsDrcModel; preGain is passed as the threshold argument
+            // Redraws from the channel's RmsDrc block; Thrd is passed as the threshold argument
             // and the max parameter is unused by ResetLine.
-            Models.RangeLine = this.ResetLine(Models.RmsDrcModel.preGain, Models.RmsDrcModel.ratio, Models.RmsDrcModel.knee, 18, 28, state);
+            ValueLine = this.ResetLine(Models.RmsDrc.Thrd, Models.RmsDrc.Ratio, Models.RmsDrc.Knee, 18, 28, state);
         }
         #endregion
         #region 添加绘图相关

@@ -4,8 +4,6 @@ using System.Linq;
 using DevOperate;
 using System.Windows;
 using System.Windows.Media;
-using Mconsole.Commom.MVVM;
-using Mconsole.Commom.Selector;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -20,15 +18,6 @@ namespace Mconsole.Modules.ViewModels
         {
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RmsDrcChangeMethod(string key, RmsDrcModel data)
-        {
-            if (key.Equals(MyName))
-            {
-                Models.RmsDrcModel = data;
-            }
-        }
-
         public ProRmsDrc Models { get; set; }
 
 
@@ -37,9 +26,10 @@ namespace Mconsole.Modules.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void BypassChangeMethod(string channal)
         {
-            if (channal.Equals(MyName))
+            // Follows the bypass switch of this channel; a missing entry reads false.
+            if (channal == Channel)
             {
-                Bypass_ValueChanged(this.Bypass);
+                State = Bypass?.Bypass?.GetBypassToBool() ?? false;
             }
         }
 
@@ -48,19 +38,19 @@ namespace Mconsole.Modules.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void CreateData()
         {
-            Models = new ProRmsDrc();
-            Bypass = new ProBypass();
+            base.CreateData();
+            Models = ChannelBlock(CurMess?.ExtendList);
+            Bypass = ChannelBlock(CurMess?.ExtendBypassList);
             // Initial curve is drawn disabled with threshold 0, ratio 4 and knee 2.
-            Models.RangeLine = this.ResetLine(0, 4.0, 2, 18, 28, false);
-            EventDispatcher.CreateRmsDrcData = RmsDrcChangeMethod;
-            EventDispatcher.CreateBypass = BypassChangeMethod;
-            EventDispatcher.CreateLimitthresh = null;
-            ProcessMess.Env_DBChartChanged = Reset_Chart;
-            ProcessMess.Enum_Process_Type = Enum_Process_Type.ExtenderProcess;
+            ValueLine = this.ResetLine(0, 4.0, 2, 18, 28, false);
+            BypassChangeMethod(Channel);
+            // The curve of the channel's block, drawn enabled unless the block is bypassed.
+            if (Models?.RmsDrc != null)
+                Reset_Chart(!State);
         }
         private void Reset_Chart(bool state)
         {
-            Models.RangeLine = this.ResetLine(Models.RmsDrcModel.preGain, Models.RmsDrcModel.ratio, Models.RmsDrcModel.knee, 18, 28, state);
+            ValueLine = this.ResetLine(Models.RmsDrc.Thrd, Models.RmsDrc.Ratio, Models.RmsDrc.Knee, 18, 28, state);
         }
         #endregion
         #region 添加绘图相关
