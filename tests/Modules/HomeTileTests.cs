@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DevOperate;
 using Mconsole.Modules;
@@ -50,6 +51,17 @@ namespace Mconsole.Tests.Modules
             {
                 CSysMess.CurMess = null;
             }
+        }
+
+        [Fact]
+        public void TilesWhosePanelIsNamedOtherwiseOpenIt()
+        {
+            // The limiter tile's block has a WPF-typed bypass member: the rule is read off the tile
+            // without running its constructor.
+            var limit = (ProcessViewModelBase)RuntimeHelpers.GetUninitializedObject(typeof(LimitProcessViewModel));
+            Assert.Equal(nameof(Mconsole.Modules.Views.LimiterView), limit.PanelName);
+            Assert.Equal(nameof(Mconsole.Modules.Views.InPutView), new GainProcessViewModel { ChannelType = Enum_Channel_Type.In }.PanelName);
+            Assert.Equal(nameof(Mconsole.Modules.Views.OutPutView), new GainProcessViewModel { ChannelType = Enum_Channel_Type.Out }.PanelName);
         }
     }
 }

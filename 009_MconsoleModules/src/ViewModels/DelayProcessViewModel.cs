@@ -1,10 +1,9 @@
 using DevOperate;
-using System.Windows;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the delay block. It binds each delay parameter and the mixer's Mute.
+    /// View model for the delay block: the device's delay block of this channel.
     /// </summary>
     public class DelayProcessViewModel : ProcessViewModelBase
     {
@@ -22,12 +21,8 @@ namespace Mconsole.Modules.ViewModels
         }
         public override void CreateData()
         {
-            foreach (var p in Models)
-            {
-                CreateProperty(p, Analytical);
-            }
-            // Mute is bound to the mixer rather than to the delay model.
-            CreateProperty("Mute", Mixer);
+            base.CreateData();
+            Models = ChannelBlock(CurMess?.Get_Delay_For_Type(ChannelType));
         }
     }
 }

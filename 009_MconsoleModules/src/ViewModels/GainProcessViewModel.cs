@@ -1,11 +1,10 @@
-using System.Windows;
 using DevOperate;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the gain block. It binds each gain parameter; the channel name is held but
-    /// not bound here.
+    /// View model for the gain block. It holds the channel's gain model; the channel name is held
+    /// but not bound here.
     /// </summary>
     public class GainProcessViewModel : ProcessViewModelBase
     {
@@ -37,11 +36,16 @@ namespace Mconsole.Modules.ViewModels
 
         public override void CreateData()
         {
-            // An empty Models creates no properties.
-            foreach (var p in Models)
-            {
-                CreateProperty(p, Analytical);
-            }
+            base.CreateData();
+            // The gain and name of this channel, of the tile's channel type.
+            Models = ChannelBlock(CurMess?.Get_Gain_For_Type(ChannelType));
+            Chanel_Name = ChannelBlock(CurMess?.Get_ChannelNames_For_Type(ChannelType));
         }
+
+        /// <summary>
+        /// The gain panel of the tile's channel type (no GainView exists): OutPutView for an
+        /// output, else InPutView, whose rows hold these same gain and name blocks.
+        /// </summary>
+        public override string PanelName => ChannelType == Enum_Channel_Type.Out ? "OutPutView" : "InPutView";
     }
 }

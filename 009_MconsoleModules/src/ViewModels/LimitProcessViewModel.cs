@@ -6,8 +6,8 @@ using System.Windows;
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for one channel's limiter block. It binds the peak parameters and the bypass
-    /// switch, and builds the transfer curve.
+    /// View model for one channel's limiter block. It holds the device's limiter block and bypass
+    /// switch of its channel, and builds the transfer curve.
     /// </summary>
     public class LimitProcessViewModel : ProcessViewModelBase
     {
@@ -38,118 +38,27 @@ namespace Mconsole.Modules.ViewModels
 
         public override void CreateData()
         {
-            foreach (var p in Models)
-            {
-                // This handler is added once per entry in Models, so a single change invokes it
-                // that many times.
-                PropertyAutoChanged += RmsDrcChangeMethod;
-                CreateProperty(p, Analytical);
-            }
+            base.CreateData();
+            // The device's limiter block and bypass switch of this channel.
+            Models = ChannelBlock(CurMess?.ClipList);
+            Bypass = ChannelBlock(CurMess?.ClipBypassList);
 
-            foreach (var p in Bypass)
-            {
-                // This handler is added once per bypass entry, so it runs that many times per
-                // change.
-                PropertyAutoChanged += BypassChangeMethod;
-                CreateProperty(p, Analytical);
-            }
-
-            // Knee is used as the threshold. If there is no data for this channel, the values keep
-            // whatever they held before.
-            var model = Models.PeakDrcObj(Chanel);
-            if (model != null)
-            {
-                ThresholdValue = model.Knee;//门限
-                DefaultRatioValue = model.Ratio;//默认比率
-                MaxGainValue = model.MaxGain;//补偿增益
-                AttackValue = model.Attack;//启动时间
-                ReleaseValue = model.Release;//释放时间
-                OutputNoise = model.OutputNoise;//输出噪音
-
-
-                // The mouse-down copies start out equal to the values just loaded.
-                ThresholdMouseDownValue = ThresholdValue;
-                DefaultRatioMouseDownValue = DefaultRatioValue;
-                MaxGainMouseDownValue = MaxGainValue;
-                AttackMouseDownValue = AttackValue;
-                ReleaseMouseDownValue = ReleaseValue;
-                OutputNoiseMouseDownValue = OutputNoise;
-            }
-
-
-            // With no bypass entry for this channel, the chart flag is false.
-            var channels = BypassModel.Channels(Chanel);
-            if (channels != null)
-                Reset_chart = channels.Switch;
-            else
-                Reset_chart = false;
+            // With no bypass entry for this channel, the bypass state is false.
+            BypassChangeMethod(Channel);
         }
 
         /// <summary>
-        /// Ignores other channels, then reloads every value from the stored peak data.
+        /// Follows the bypass switch of this channel; a missing entry reads false.
         /// </summary>
-        private void RmsDrcChangeMethod(string key, RmsDrcModel data)
-        {
-            if (key != Chanel) return;
-            var model = Models.PeakDrcObj(Chanel);
-            if (model != null)
-            {
-                ThresholdValue = model.Knee;//门限
-                DefaultRatioValue = model.Ratio;//默认比率
-                MaxGainValue = model.MaxGain;//补偿增益
-                AttackValue = model.Attack;//启动时间
-                ReleaseValue = model.Release;//释放时间
-                OutputNoise = model.OutputNoise;//输出噪音
-
-
-                ThresholdMouseDownValue = ThresholdValue;
-                DefaultRatioMouseDownValue = DefaultRatioValue;
-                MaxGainMouseDownValue = MaxGainValue;
-                AttackMouseDownValue = AttackValue;
-                ReleaseMouseDownValue = ReleaseValue;
-                OutputNoiseMouseDownValue = OutputNoise;
-            }
-
-        }
-        /// <summary>
-        /// Same reload as the overload above, but for events that carry a float instead of a model.
-        /// </summary>
-        private void RmsDrcChangeMethod(string key, float data)
-        {
-            if (key != Chanel) return;
-            var model = Models.PeakDrcObj(Chanel);
-            if (model != null)
-            {
-                ThresholdValue = model.Knee;//门限
-                DefaultRatioValue = model.Ratio;//默认比率
-                MaxGainValue = model.MaxGain;//补偿增益
-                AttackValue = model.Attack;//启动时间
-                ReleaseValue = model.Release;//释放时间
-                OutputNoise = model.OutputNoise;//输出噪音
-
-
-                ThresholdMouseDownValue = ThresholdValue;
-                DefaultRatioMouseDownValue = DefaultRatioValue;
-                MaxGainMouseDownValue = MaxGainValue;
-                AttackMouseDownValue = AttackValue;
-                ReleaseMouseDownValue = ReleaseValue;
-                OutputNoiseMouseDownValue = OutputNoise;
-            }
-
-        }
-
         private void BypassChangeMethod(string channal)
         {
-            // Unlike CreateData, a missing entry here leaves Reset_chart unchanged.
-            if (channal != Chanel) return;
-            var channels = BypassModel.Channels(channal);
-            if (channels != null)
-                Reset_chart = channels.Switch;
+            if (channal != Channel) return;
+            Reset_Chart(Bypass?.Bypass?.GetBypassToBool() ?? false);
         }
 
         private void Reset_Chart(bool state)
         {
-            Reset_chart = state;
+            State = state;
         }
 
         /// <summary>

@@ -1,13 +1,5 @@
 using DevOperate;
-using DevOperate.MessageDefine;
-using Mconsole.Commom.Author;
-using Mconsole.Modules.Framework;
-using Mconsole.Modules.Models;
-using Mconsole.Modules.Models.Device;
-using Prism.Commands;
-using Prism.Mvvm;
 using System;
-using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -28,78 +20,34 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public override void CreateData()
         {
-            //不同芯片
-            string[] keys = new string[1] { ProRmsDrc.Keyword };
-            // Key is the lower-cased keyword. The switch in the base class's CircuitCleaning
-            // handler also lower-cases its key before comparing.
-            Key = keys[0].ToLower();
-            // Both models push changes back through callbacks. The callbacks only queue work
-            // through RunTaskFactory, so no redraw runs inside the model's own notification.
-            Models = new ProRmsDrc(CurMess as DlDevMess, StoreConfig.CurrentFile, guid, keys, (key, data) =>
-            {
-                RmsDrcChangeMethod(key, data);
-            });
-            Bypass = new ProBypass(CurDevRel as DlDevRelatedInfo, StoreConfig.CurrentFile, guid, (channel) =>
-            {
-                BypassChangeMethod(channel);
-            });
-
             // The base class registers its listeners here. It is also called from the base
             // constructor, so those listeners are added again on each CreateData call.
             base.CreateData();
-        }
-        private void RmsDrcChangeMethod(string key, RmsDrcModel data)
-        {
-            Action act = () =>
-            {
-                var param = Models;
-                if (WorkModeJob != null)
-                {
-                    switch (key)
-                    {
-                        case ProRmsDrc.Keyword:
-                            // Only the first channel's ratio and threshold are drawn. The
-                            // threshold's own range (_min.._max) sets the span of the plot.
-                            ValueLine = ResetLine(WorkModeJob.GR_Cell, param.ratio.Value[0], param.thresh.Value[0], param.thresh._min, param.thresh._max, true);
-                            break;
-                    }
-                }
-            };
-            RunTaskFactory(true, act, null);
+            // The device's gate block and bypass switch of this channel.
+            Models = ChannelBlock(CurMess?.NoiseGateList);
+            Bypass = ChannelBlock(CurMess?.NgBypassList);
+            BypassChangeMethod(Channel);
         }
 
+        /// <summary>
+        /// Follows the bypass switch of this channel (bit 0 set: bypassed); a missing entry reads
+        /// false. The curve is drawn again with the new state.
+        /// </summary>
         private void BypassChangeMethod(string channal)
         {
-            Action act = () =>
-            {
-                if (WorkModeJob != null)
-                {
-                    // A stored state of 1 means not bypassed, so State is false. Any other value
-                    // makes State true.
-                    State = Bypass.content.state.Value[0]==1?false:true;
-                    // This redraw uses fixed values (ratio 2, knee 0, min 20), and max comes from
-                    // the current curve's height. ValueLine must already hold a geometry, or this
-                    // line throws.
-                    ValueLine = ResetLine(WorkModeJob.GR_Cell,  2, 0, 20, ValueLine.Bounds.Height, State);
-                }
-            };
-            RunTaskFactory(true, act, null);
+            if (channal != Channel) return;
+            State = Bypass?.Bypass?.GetBypassToBool() ?? false;
+            Reset_Chart(!State);
         }
 
         private void Reset_Chart(bool state)
         {
-            Action a1 = () =>
+            if (Models?.RmsDrc != null)
             {
-                if (WorkModeJob != null)
-                {
-                    var paramm = Models;
-                    var ratio = Models.ratio;
-                    var thresh = paramm.thresh;
-                    ValueLine = ResetLine(WorkModeJob.GR_Cell, ratio.Value[0], thresh.Value[0], thresh._min, thresh._max, state);
-                }
-            };
-            // Uses the breathe task runner, unlike the change handlers, which use RunTaskFactory.
-            RunBreatheTaskFactory(true, a1, null);
+                // The threshold spans -100..0 dB, the range the gate panel allows; this version's
+                // work mode block carries no gain-reduction reading, so none is drawn.
+                ValueLine = ResetLine(0, Models.RmsDrc.Ratio, Models.RmsDrc.Thrd, -100, 0, state);
+            }
         }
         /// <summary>
         /// 记录阈值柱形图高度占比值

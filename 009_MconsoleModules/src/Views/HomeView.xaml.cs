@@ -38,7 +38,7 @@ namespace Mconsole.Modules.Views
             Dispatcher.Invoke(() =>
             {
                 // Case aside, as the tiles spell their panels (OutputSettingProcessViewModel: OutPutSettingView).
-                Type type = GetType().Assembly.GetType(GetType().Namespace + "." + tile.GetType().Name.Replace("ProcessViewModel", "View"), false, true);
+                Type type = GetType().Assembly.GetType(GetType().Namespace + "." + tile.PanelName, false, true);
                 if (type == null) return;
                 Window win = new Window { Owner = Window.GetWindow(this), SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                 Action closeAction = win.Close;

@@ -1,0 +1,11 @@
+namespace Mconsole.Modules.ViewModels
+{
+    public partial class ProcessViewModelBase
+    {
+        /// <summary>
+        /// The panel view the home screen opens for this tile: XxxProcessViewModel opens XxxView,
+        /// the limiter tile its LimiterView.
+        /// </summary>
+        public virtual string PanelName => GetType().Name.Replace("ProcessViewModel", "View").Replace("LimitView", "LimiterView");
+    }
+}
