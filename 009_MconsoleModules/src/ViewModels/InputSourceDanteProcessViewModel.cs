@@ -4,8 +4,8 @@ using System.Linq;
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the networked-audio input source of one channel. It shows and binds the
-    /// channel's name.
+    /// View model for the networked-audio input source of one channel. It shows the channel's
+    /// name from the device's names of its channel type.
     /// </summary>
     public class InputSourceDanteProcessViewModel : ProcessViewModelBase
     {
@@ -18,7 +18,7 @@ namespace Mconsole.Modules.ViewModels
                 if (value != _name)
                 {
                     _name = value;
-                    OnPropertyChanged(() => Name);
+                    RaisePropertyChanged();
                 }
             }
         }
@@ -26,8 +26,8 @@ namespace Mconsole.Modules.ViewModels
         {
             // Reads Value from the pair FirstOrDefault returns, so it gives the default when this
             // channel has no name entry.
-            Name = Inputs.DanteChanName.FirstOrDefault(p => p.Key == Chanel).Value;
-            CreateProperty("Name");
+            base.CreateData();
+            Name = (CurMess?.Get_Names_For_Type(ChannelType))?.FirstOrDefault(p => p.Key == Channel).Value;
         }
     }
 }
