@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using DevOperate;
 using System.Windows;
 using System.Windows.Media;
