@@ -1,16 +1,6 @@
 using DevOperate;
-using Mconsole.Commom;
 using Mconsole.Controls.Crl;
-using Mconsole.MainViewToolControl;
-using Mconsole.Modules.Models.Control;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.ViewModels.Control;
-using Mconsole.RBAC;
-using Prism.Navigation.Regions;
-using Prism.Regions;
-using Prism.Services.Dialogs;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace Mconsole.Modules.Views
 {
@@ -24,10 +14,9 @@ namespace Mconsole.Modules.Views
         public AECProcessView()
         {
             InitializeComponent();
-            this.sw_aec.IsVisibleChanged += PopupBlockOperation_IsVisibleChanged;
         }
         /// <summary>
-        /// Chains to this() so the XAML and the sw_aec visibility handler are set up first; then it
+        /// Chains to this() so the XAML is loaded first; then it
         /// sets the title to the code and stores the channel and device type.
         /// </summary>
         public AECProcessView(string code, string channel, Enum_Channel_Type type) : this()
