@@ -1,19 +1,16 @@
-using AppHelper;
-using AppHelper.Algorithm;
-using Mconsole.Controls.Models;
+using Mconsole.Commom.Helper;
 using Mconsole.Modules.Models.EQ;
 using DevOperate;
-using Prism.Regions;
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using System.Collections.ObjectModel;
 using static AppHelper.Algorithm.EQAlgorithm;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the speaker PEQ screen: builds the chart model and per-channel filter
-    /// dictionaries, then hands them to a PEQControlModel.
+    /// View model for the PEQ tile: the device's PEQ, high/low pass and EQ bypass lists of its
+    /// channel type, and the chart data of its channel.
     /// </summary>
     public class PEQProcessViewModel : ProcessViewModelBase
     {
@@ -45,7 +42,6 @@ namespace Mconsole.Modules.ViewModels
             set
             {
                 _changKey = value;
-                (UIData as PEQControlModel).ChangeKey = value;
             }
             get
             {
@@ -84,7 +80,7 @@ namespace Mconsole.Modules.ViewModels
                 }
                 else
                 {
-                    if (Bypass.All_Bypass == 1)
+                    if (Bypass.Bypass?.GetBypassToBool() == true)
                     {
                         _ALLBypass = true;
                     }
@@ -97,25 +93,21 @@ namespace Mconsole.Modules.ViewModels
             }
             set
             {
-                // The inverse is passed on, so turning ALL BYPASS on calls BypassChange with
-                // false.
                 _ALLBypass = value;
-                BypassChange(!value);
             }
         }
         #endregion
 
         public override void CreateData()
         {
-            // Uses the first chart only; throws if MEQList is empty.
-            this.LineData = ProModel.SourceChartMdel.MEQList[0];
-            this.ChartPointNum = (uint)LineData.PointList.Count;
-
-            // The dictionaries must be filled before PEQControlModel is built, since it receives
-            // them as they are at this point.
+            base.CreateData();
             GetPeqList();
-            // _bypass is still null here unless set elsewhere, so ALLBypass evaluates to false.
-            UIData = new PEQControlModel(PeqList, HpfList, LpfList, _bypass, ALLBypass, "PEQ", ChartPointNum);
+            GetBypass();
+            // The curve data of this channel: its PEQ bands and high/low pass, drawn in as many
+            // points as the PEQ panel's chart.
+            ProPeq[] peqs = ChannelBlock(PeqList);
+            this.LineData = new EQChartModel { Channel = Channel, Peqs = peqs == null ? null : new ObservableCollection<ProPeq>(peqs), Hpf = ChannelBlock(HpfList), Lpf = ChannelBlock(LpfList) };
+            this.ChartPointNum = 200;
 
             MakeVisableLine();
             PeqValueChangeEvent();
@@ -133,8 +125,9 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         bool GetBypass()
         {
-            Bypass = new ProBypass();
-            return true;
+            // The EQ bypass switch of this channel; a missing entry reads not bypassed.
+            Bypass = ChannelBlock(EqAllBypasslist);
+            return Bypass?.Bypass?.GetBypassToBool() ?? false;
         }
 
         /// <summary>
@@ -162,12 +155,11 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void GetPeqList()
         {
-            // ToDictionary throws on a duplicate key; each dictionary keeps the source list's
-            // keys.
-            PeqList = ProModel.ProSource.SPEAKER_PEQ.SourceList.ToDictionary(p => p.Key, t=>t.Value.SpeakerPeq);
-            HpfList = ProModel.ProSource.SPEAKER_HPF.SourceList.ToDictionary(p => p.Key, t => t.Value.SpeakerHpf);
-            LpfList = ProModel.ProSource.SPEAKER_LPF.SourceList.ToDictionary(p => p.Key, t => t.Value.SpeakerLpf);
-            EqAllBypasslist = ProModel.ProSource.SPEAKER_BYPASS.SourceList.ToDictionary(p => p.Key, t => t.Value.SpeakerBypass);
+            // The device's lists of the tile's channel type, keyed by channel.
+            PeqList = CurMess?.Get_PEQ_For_Type(ChannelType);
+            HpfList = CurMess?.Get_Hpf_For_Type(ChannelType);
+            LpfList = CurMess?.Get_Lpf_For_Type(ChannelType);
+            EqAllBypasslist = CurMess?.Get_EQ_Bypass_For_Type(ChannelType);
         }
 
         /// <summary>
@@ -207,13 +199,8 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         private Tuple<double[], double[]> MakePeqLine(ProPeq[] peqs, ProHlpf hpf, ProHlpf lpf, uint chartPointNum, bool allBypass)
         {
-            //peq
-            tHlpfParam[] hlps = new tHlpfParam[4];
-            // Fixed sizes: eight PEQ bands and four high/low-pass slots.
-            tEqParam[] peqlist = new tEqParam[8];
-            ResetEQAndHLP(peqs, hpf, lpf, ref hlps, ref peqlist);
-            // Always returns two empty arrays, so no curve points are produced yet.
-            return Tuple.Create<double[], double[]>(new double[0], new double[0]);
+            // Frequencies and amplitudes at the 48 kHz rate the EQ charts draw at.
+            return PeqLineHelper.MakePeqLine(peqs, hpf, lpf, 48000, chartPointNum, allBypass);
         }
 
         /// <summary>
