@@ -173,7 +173,8 @@ namespace Mconsole.Modules.ViewModels
                     if (device != null)
                     {
                         CSysMess.CurDevRel = device;
-                        CSysMess.CurMess = CSysMess.GetMessForGUID(deviceID);
+                        // The device's blocks, one per module row of its type, are added to its message.
+                        CSysMess.CurMess = CSysMess.GuidAndMess[deviceID] = DevHelper.InlitDevMess(CSysMess.ModuleMap.GetOrAdd(device.proid, id => new Mconsole.Commom.DAL.ModIndexDAL().GetData().Where(m => m.proid == id).ToList()), device, CSysMess.GetMessForGUID(deviceID) ?? new DevMess());
                         //设备版型标准衔接
                         ConfigInit.Model = (int)device.proid;
                         List<FunctionConfiguration> functionConfigurations, processConfigurations;

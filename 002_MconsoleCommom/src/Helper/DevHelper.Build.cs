@@ -1,0 +1,86 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using AppHelper.Attributes;
+using DevOperate;
+using Mconsole.Commom.DAL;
+
+namespace Mconsole.Commom.Helper
+{
+    public partial class DevHelper
+    {
+        /// <summary>
+        /// The DevMess list each module of the device files fills; {0} is the channel type's key
+        /// prefix ("In", "Out", "Spk", ...).
+        /// </summary>
+        private static readonly Dictionary<string, string> ModuleLists = new Dictionary<string, string>
+        {
+            ["Gain"] = "Gain_{0}_List", ["GainLimit"] = "Gain_Limit_{0}_List", ["Delay"] = "Delay_{0}_List",
+            ["PEQ"] = "Peq_{0}_List", ["HPF"] = "Hpf_{0}_List", ["LPF"] = "Lpf_{0}_List", ["EQBypass"] = "EQBypass_{0}_List",
+            ["Compressor"] = "Comp_{0}_List", ["CompBypass"] = "CompBypass_{0}_List", ["ChannelName"] = "{0}_ChannelNames",
+            ["DEQ"] = "DeqList", ["NoiseGate"] = "NoiseGateList", ["NoiseGateBypass"] = "NgBypassList",
+            ["Limiter"] = "ClipList", ["LimiterBypass"] = "ClipBypassList", ["Extender"] = "ExtendList", ["ExtenderBypass"] = "ExtendBypassList",
+            ["AGC"] = "AGCList", ["AGCBypass"] = "AGCBypassList", ["Mixer"] = "MixerList", ["InputMode"] = "InputModeList",
+            ["PhantomPower"] = "PowerList", ["AEC"] = "AEC_Channel_Set", ["AECMixer"] = "AEC_MixerList",
+        };
+
+        /// <summary>Key prefix of each channel type of the device files ("Input" channel 1 is "In1").</summary>
+        private static readonly Dictionary<string, string> ChannelKeys = new Dictionary<string, string>
+        {
+            ["Source"] = "Src", ["Input"] = "In", ["Output"] = "Out", ["Speaker"] = "Spk", ["Final"] = "Final",
+        };
+
+        /// <summary>
+        /// 得到为设备对象: fills, for each module row of the device, the DevMess list its module
+        /// and channel type name with a new block keyed as the panels key it (type prefix and
+        /// channel), its values the defaults of the device's param rows. Rows of one channel of a
+        /// band list (PEQ, DEQ) are its bands; a channel already present is kept as it is.
+        /// </summary>
+        public static DevMess InlitDevMess(List<ModIndexModel> mdDt, DevRelatedInfo curDevRel, DevMess dm)
+        {
+            List<ParamModel> pars = CSysMess.ParamsMap.GetOrAdd(curDevRel.proid, id => new ParamDAL().GetData().Where(p => p.proid == id).ToList());
+            foreach (var rows in mdDt.Where(m => m.enable != "0").GroupBy(m => (m.module, m.channeltype, m.channel)))
+            {
+                if (!ModuleLists.TryGetValue(rows.Key.module ?? "", out string list) || !ChannelKeys.TryGetValue(rows.Key.channeltype ?? "", out string type)) continue;
+                PropertyInfo prop = typeof(DevMess).GetProperty(string.Format(list, type));
+                if (prop == null) continue;
+                IDictionary dic = (IDictionary)(prop.GetValue(dm) ?? Activator.CreateInstance(prop.PropertyType));
+                prop.SetValue(dm, dic);
+                string key = type + rows.Key.channel;
+                if (dic.Contains(key)) continue;
+                Type block = prop.PropertyType.GetGenericArguments()[1];
+                if (!block.IsArray) { dic[key] = NewBlock(block, rows.First(), pars); continue; }
+                Array bands = Array.CreateInstance(block.GetElementType(), rows.Count());
+                rows.Select(m => NewBlock(block.GetElementType(), m, pars)).ToArray().CopyTo(bands, 0);
+                dic[key] = bands;
+            }
+            return dm;
+        }
+
+        /// <summary>
+        /// A block for one module row: its module index and channel, its data object with the
+        /// param rows' default values (matched by preset name or property name).
+        /// </summary>
+        private static object NewBlock(Type type, ModIndexModel row, List<ParamModel> pars)
+        {
+            ProBase pro = (ProBase)Activator.CreateInstance(type);
+            pro.DevModule = new DevModule { Index = row.mdindex, ModuleName = row.module };
+            pro.Index = int.TryParse(row.channel, out int channel) ? channel : 0;
+            foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                         .Where(p => p.CanWrite && p.PropertyType.IsClass && p.PropertyType.Namespace == typeof(ProBase).Namespace && p.PropertyType.GetConstructor(Type.EmptyTypes) != null))
+            {
+                object data = p.GetValue(pro) ?? Activator.CreateInstance(p.PropertyType);
+                foreach (ParamModel par in pars.Where(x => x.module == row.module && (string.IsNullOrEmpty(x.chntype) || x.chntype == row.channeltype) && x.defvalue != null))
+                {
+                    PropertyInfo field = p.PropertyType.GetProperties().FirstOrDefault(f => f.CanWrite && string.Equals(f.GetCustomAttribute<PresetDataAttribute>()?.Name ?? f.Name, par.parmname, StringComparison.OrdinalIgnoreCase));
+                    field?.SetValue(data, Convert.ChangeType(par.defvalue, field.PropertyType, CultureInfo.InvariantCulture));
+                }
+                p.SetValue(pro, data);
+            }
+            return pro;
+        }
+    }
+}
