@@ -82,7 +82,7 @@ namespace DevOperate
         FUN_DEQ_GET,
         /// <summary>A mixer crosspoint block (ProMixer), set from the matrix panels.</summary>
         FUN_MIXER_SET,
-        /// <summary>The echo canceller's detection level block (ProAEC_Level_Set), set from the AEC panel.</summary>
+        /// <summary>The echo or noise canceller's detection level block (ProAEC_Level_Set), set from the AEC and ANC panels.</summary>
         FUN_AEC_LEVEL_SET,
         /// <summary>An echo canceller channel block (ProAEC_Channel_Set), set from the AEC panel.</summary>
         FUN_AEC_CHANNEL_SET,
@@ -116,6 +116,12 @@ namespace DevOperate
         FUN_HLPF_SET,
         /// <summary>A channel's EQ bypass (ProBypass of the EQ bypass list), switched from the PEQ panel.</summary>
         FUN_EQ_BYPASS_SET,
+        /// <summary>A noise canceller channel block (ProANC_Channel_Set), set from the ANC panel.</summary>
+        FUN_ANC_CHANNEL_SET,
+        /// <summary>An auto-mix input block (ProAutoMix_In_Set), switched from the auto-mix panel.</summary>
+        FUN_AUTOMIX_IN_SET,
+        /// <summary>The auto-mix output block (ProAutoMix_Out_Set: slope, gain, response time), set from the auto-mix panel.</summary>
+        FUN_AUTOMIX_OUT_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

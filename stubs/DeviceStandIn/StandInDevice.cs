@@ -48,6 +48,8 @@ namespace DeviceStandIn
         /// Payload of the last set per function code.
         /// </summary>
         public ConcurrentDictionary<CFunIndex, byte[]> Kept { get; } = new ConcurrentDictionary<CFunIndex, byte[]>();
+        /// <summary>How many sets arrived per function code.</summary>
+        public ConcurrentDictionary<CFunIndex, int> SetCount { get; } = new ConcurrentDictionary<CFunIndex, int>();
 
         public int TcpPort { get; private set; }
         public int UdpPort { get; private set; }
@@ -187,6 +189,7 @@ namespace DeviceStandIn
                 return Build(head, fun, kept);
             }
             Kept[fun] = payload;
+            SetCount.AddOrUpdate(fun, 1, (f, n) => n + 1);
             return Build(head, CFunIndex.FUN_ACK_GET, new byte[4]); // Ack.ErrType 0
         }
 

@@ -1,6 +1,7 @@
 using Calvonia.Modules.ViewModels;
 using DevOperate;
 using DeviceStandIn;
+using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
 using System;
 using System.Collections.Generic;
@@ -117,6 +118,37 @@ namespace Mconsole.Tests.Modules
             byte[] kept = Kept(CFunIndex.FUN_MIXER_SET);
             Assert.Equal(7, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(0, kept[8]);
+        }
+
+        [Fact]
+        public void AnAncAfcSwitchReachesTheDeviceOnce()
+        {
+            ProAI_AFCANS afc = new ProAI_AFCANS { AI_AFCANS = new AI_AFCANS { Level = 5 } };
+            CSysMess.CurMess = new DevMess { AI_AFC = afc };
+
+            new ANCViewModel().AI_AFC_Click.Execute();
+
+            Assert.Equal(new byte[] { 1, 5 }, Kept(CFunIndex.FUN_AI_SET)?.Take(2));
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_AI_SET]);
+        }
+
+        [Fact]
+        public void AnAutoMixGainEditReachesTheDeviceOnce()
+        {
+            AutoMix_Out_Set out_Set = new AutoMix_Out_Set { Slope = 2 };
+            CSysMess.CurMess = new DevMess { AutoMixOut = new ProAutoMix_Out_Set { Mixer = out_Set } };
+
+            new AutoMixViewModel().Dispose(); // a panel opened and closed before
+            new AutoMixViewModel();
+            out_Set.Out_Gain = -12;
+            out_Set.ValueChangedCommand.Execute(null);
+
+            byte[] kept = Kept(CFunIndex.FUN_AUTOMIX_OUT_SET);
+            Assert.Equal(2f, BitConverter.ToSingle(kept, 0));
+            Assert.Equal(-12f, BitConverter.ToSingle(kept, 4));
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_AUTOMIX_OUT_SET]);
         }
 
         [Fact]

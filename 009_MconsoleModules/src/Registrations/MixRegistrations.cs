@@ -10,6 +10,8 @@ namespace Mconsole.Modules
         {
             containerRegistry.RegisterForNavigation<In_Out_MatrixMixView>("In_Out_MatrixMixView");
             containerRegistry.RegisterForNavigation<MixerMaskView>("MixerMaskView");
+            containerRegistry.RegisterForNavigation<ANCView>("ANCView");
+            containerRegistry.RegisterForNavigation<AutoMixView>("AutoMixView");
         }
     }
 }

@@ -1,11 +1,12 @@
 namespace Mconsole.Modules.ViewModels
 {
+    using Calvonia.Modules.Models.FunctionModule;
     using DevOperate;
-    using Mconsole.Modules.Models.FunctionModule;
+    using Mconsole.Services;
     using Prism.Commands;
+    using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
-    using System.Windows;
 
     /// <summary>
     /// 自动麦克风混音类的视图模型
@@ -127,6 +128,7 @@ namespace Mconsole.Modules.ViewModels
             AI_AFC_Click = new DelegateCommand(ExecuteAI_AFC_Click);
             AIAFCSelectionChanged = new DelegateCommand(ExecuteAIAFCSelectionChanged);
             AI_AGC_Click = new DelegateCommand(ExecuteAI_AGC_Click);
+            CreateData();
         }
 
         /// <summary>
@@ -137,27 +139,21 @@ namespace Mconsole.Modules.ViewModels
             Anc_In_List = new ObservableCollection<ANCModel>();
             Anc_Out_List = new ObservableCollection<ANCModel>();
             AFC_REF_List = new ObservableCollection<ANCModel>();
-            ANC_AutoMix = Param.ANC_AutoMix;
+            ANC_AutoMix = CurMess?.ANC_AutoMix;
             // Adds a handler each time CreateData runs. It is attached after the three lists are
             // created, so events that arrive during the rest of initialization find empty or
             // partly filled lists, and those events are skipped by the null checks.
-            AIApi.Mixer.PropertyChanegEvent += HandleAutoPropertyChanged;
+            Dp.Mixer_AutoPropertyChangedEvent += HandleAutoPropertyChanged;
+            Dp.Set_PathChangedEvent += HandlePathChanged;
+            Dp.Mixer_MuteChangedEvent += Mixer_MuteChangedEvent;
             InitializeANCInputChannels();
             InitializeANCOutputChannels();
             InitializeANCREFChannels();
-            // LevelSet needs at least four entries. Indices 0 to 3 map to Mic, Hive, Dualc and
-            // Table, the same order ExecuteANCLevelSelectionChanged sends them in.
-            Level_Set = new ProAEC_Level_Set
-            {
-                Mic = Param.ANC_AutoMix.LevelSet[0],
-                Hive = Param.ANC_AutoMix.LevelSet[1],
-                Dualc = Param.ANC_AutoMix.LevelSet[2],
-                Table = Param.ANC_AutoMix.LevelSet[3]
-            };
-            ANC_AutoMix = Param.ANC_AutoMix;
-            aI_ANS = Param.ANC_AutoMix.aI_ANC;
-            aI_AFC = Param.ANC_AutoMix.aI_AFC;
-            AI_AGC = Param.ANC_AutoMix.aI_AGC;
+            // The device's ANC detection level block, the one ExecuteANCLevelSelectionChanged sends.
+            Level_Set = CurMess?.ANC_Level_Set;
+            aI_ANS = CurMess?.AI_ANS_ANC;
+            aI_AFC = CurMess?.AI_AFC;
+            AI_AGC = CurMess?.AI_AGC_ANC;
         }
 
         /// <summary>
@@ -165,21 +161,11 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void InitializeANCInputChannels()
         {
-            // One ANCModel per dicIn entry, in dictionary enumeration order. The key becomes the
-            // channel Path.
-            foreach (var kvp in Param.ANC_AutoMix.dicIn)
+            // One ANCModel per ANC channel block, in dictionary enumeration order. The key becomes
+            // the channel.
+            foreach (var kvp in CurMess?.ANC_Channel_Set ?? new())
             {
-                Anc_In_List.Add(new ANCModel(kvp.Key, kvp.Value));
-            }
-            foreach (var Set in Anc_In_List)
-            {
-                // Matches AutoMix_In by key equal to Path. If several keys match, the last one
-                // wins. With no match, the model keeps its constructor values.
-                foreach (var item in Param.AutoMix_In.Where(kv => kv.Key == Set.Path))
-                {
-                    Set.Model.NumString = item.Value.Num_Model;
-                    Set.Model.Volume = item.Value.Volume;
-                }
+                Anc_In_List.Add(new ANCModel { Channal = kvp.Key, ANC_Channel_Set = kvp.Value, Chanel_Name = CurMess.In_ChannelNames?.GetValueOrDefault(kvp.Key) });
             }
         }
 
@@ -188,9 +174,9 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void InitializeANCOutputChannels()
         {
-            foreach (var kvp in Param.ANC_AutoMix.dicOut)
+            foreach (var kvp in CurMess?.ANC_MixerList ?? new())
             {
-                Anc_Out_List.Add(new ANCModel(kvp.Key, kvp.Value));
+                Anc_Out_List.Add(new ANCModel { Channal = kvp.Key, Mixer = kvp.Value, Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(kvp.Key) });
             }
         }
 
@@ -199,9 +185,9 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void InitializeANCREFChannels()
         {
-            foreach (var kvp in Param.ANCREF_REF_CHA)
+            foreach (var kvp in CurMess?.AFC_REF_CHN_Set ?? new())
             {
-                AFC_REF_List.Add(new ANCModel(kvp.Key, kvp.Value));
+                AFC_REF_List.Add(new ANCModel { Channal = kvp.Key, ANC_Channel_Set = kvp.Value });
             }
         }
 
@@ -211,14 +197,14 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="key"></param>
         private void UpdateInputChannelState(string key)
         {
-            // SingleOrDefault throws if two channels share a Path. It returns null for an unknown
+            // SingleOrDefault throws if two channels share a key. It returns null for an unknown
             // key, and the event is then ignored.
-            var channel = Anc_In_List.SingleOrDefault(m => m.Path == key);
+            var channel = Anc_In_List.SingleOrDefault(m => m.Channal == key);
             if (channel != null)
             {
-                // Reads the current selection from dicIn, so the list follows the shared parameter
-                // store, not the event payload.
-                channel.IsEnabled = Param.ANC_AutoMix.dicIn[channel.Path];
+                // Reads the current selection from the device's block, so the list follows the
+                // device, not the event payload.
+                channel.IsEnabled = channel.ANC_Channel_Set?.Set?.IsEnabled == true;
             }
         }
 
@@ -226,7 +212,7 @@ namespace Mconsole.Modules.ViewModels
         {
             // True only when more than one input is selected. For example, two of four inputs on
             // gives true, and one gives false.
-            return Param.ANC_AutoMix.dicIn.Where(m => m.Value == true).Count() > 1;
+            return Anc_In_List.Where(m => m.ANC_Channel_Set?.Set?.IsEnabled == true).Count() > 1;
         }
 
         /// <summary>
@@ -278,14 +264,14 @@ namespace Mconsole.Modules.ViewModels
                 case "MicAENS.Operation.ANC.Sel.ANC":
                 case "MicAENS.Operation.ANC.Sel.AFC1": //AI60//AI70 AUTOMIX
                 case "MicAENS.Operation.ANC.Sel.AFC": //AI80 AUTOMIX
-                    // Resyncs every input from dicIn. Inputs whose Path has no dicIn entry keep
-                    // their current state.
-                    foreach (var Set in Param.ANC_AutoMix.dicIn)
+                    // Resyncs every input from its device block. Inputs with no block keep their
+                    // current state.
+                    foreach (var Set in CurMess?.ANC_Channel_Set ?? new())
                     {
                         foreach (var item in Anc_In_List)
                         {
-                            if (item.Path == Set.Key && (Set.Value == true)) item.IsEnabled = true;
-                            else if (item.Path == Set.Key && Set.Value == false) item.IsEnabled = false;
+                            if (item.Channal == Set.Key && (Set.Value.Set?.IsEnabled == true)) item.IsEnabled = true;
+                            else if (item.Channal == Set.Key && Set.Value.Set?.IsEnabled == false) item.IsEnabled = false;
                         }
                     }
                     break;
@@ -297,10 +283,12 @@ namespace Mconsole.Modules.ViewModels
 
         private void HandlePathChanged(string channel)
         {
+            RefreshView();
         }
 
         private void HandleMuteChanged(string channel)
         {
+            UpdateOutputChannelsState(EvaluateANCOutputState());
         }
 
         private void UpdateOutputChannelsState(bool isEnabled)
@@ -313,6 +301,7 @@ namespace Mconsole.Modules.ViewModels
 
         private void Mixer_MuteChangedEvent(Mixer obj)
         {
+            RefreshView();
         }
 
         /// <summary>
@@ -321,13 +310,14 @@ namespace Mconsole.Modules.ViewModels
         private void ExecuteAI_ANC_Click()
         {
             // Always sends the OFF value. No local state is toggled here.
-            AIApi.Mixer.SetParameterValue(
-            "AI.Main.Operation.ANC", "MicAENS.Operation.ANC.OFF"
-            );
+            if (aI_ANS?.AI_AFCANS == null) return;
+            aI_ANS.AI_AFCANS.OnOff = 0;
+            Send(aI_ANS, CFunIndex.FUN_AI_SET);
         }
 
         private void ExecuteAutoMixClick()
         {
+            Send(ANC_AutoMix, CFunIndex.FUN_ANC_CHANNEL_SET);
         }
 
         /// <summary>
@@ -335,31 +325,39 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void ExecuteAIANCSelectionChanged()
         {
-            // Sends the slider value as its ToString text.
-            AIApi.Mixer.SetParameterValue(
-                "MicAENS.Operation.ANC.LampH", Param.ANC_AutoMix.aI_ANC.ProMixer.SliderValue.ToString()
-                );
+            // Sends the block with the level the slider set.
+            Send(aI_ANS, CFunIndex.FUN_AI_SET);
         }
 
         private void ExecuteANCLevelSelectionChanged()
         {
-            // The order of LevelSet indices here must match the mapping set up in CreateData.
-            AIApi.Mixer.SetParameterValue("MicAENS.Operation.ANC.Level.Mic", Param.ANC_AutoMix.LevelSet[0].ToString());
-            AIApi.Mixer.SetParameterValue("MicAENS.Operation.ANC.Level.Hive", Param.ANC_AutoMix.LevelSet[1].ToString());
-            AIApi.Mixer.SetParameterValue("MicAENS.Operation.ANC.Level.Dualc", Param.ANC_AutoMix.LevelSet[2].ToString());
-            AIApi.Mixer.SetParameterValue("MicAENS.Operation.ANC.Level.Table", Param.ANC_AutoMix.LevelSet[3].ToString());
+            Send(Level_Set, CFunIndex.FUN_AEC_LEVEL_SET);
         }
 
+        /// <summary>Switches the output mixer's mute and sends it.</summary>
         private void ExecuteOutClick(ProMixer mixer)
         {
+            if (mixer?.Mixer == null) return;
+            mixer.Mixer.Mute = (byte)(mixer.Mixer.Mute == 0 ? 1 : 0);
+            Send(mixer, CFunIndex.FUN_MIXER_SET);
+            Dp.MuteChanged(mixer.Mixer);
         }
 
         private void ExecuteInputClick(ProANC_Channel_Set anc)
         {
+            Send(anc, CFunIndex.FUN_ANC_CHANNEL_SET);
         }
 
         private void REFClickClick(ProANC_Channel_Set anc)
         {
+            Send(anc, CFunIndex.FUN_ANC_CHANNEL_SET);
+        }
+
+        /// <summary>Sends a block the view has set to the panel's device.</summary>
+        private void Send(object block, CFunIndex fun)
+        {
+            if (block != null)
+                DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, block, fun);
         }
 
         /// <summary>
@@ -369,10 +367,9 @@ namespace Mconsole.Modules.ViewModels
         {
             // Flips the local state first and then sends the new state. Nothing rolls the flag
             // back if the send has no effect on the device.
-            aI_AFC.IsEnabled = !aI_AFC.IsEnabled;
-            AIApi.Mixer.SetParameterValue(
-            "AI.Main.Operation.AFC", aI_AFC.IsEnabled ? "MicAENS.Operation.ANC.FeedSelect.ON" : "MicAENS.Operation.ANC.FeedSelect.OFF"
-            );
+            if (aI_AFC?.AI_AFCANS == null) return;
+            aI_AFC.AI_AFCANS.OnOff = (byte)(aI_AFC.AI_AFCANS.OnOff == 0 ? 1 : 0);
+            Send(aI_AFC, CFunIndex.FUN_AI_SET);
         }
 
         /// <summary>
@@ -382,18 +379,15 @@ namespace Mconsole.Modules.ViewModels
         {
             // This is the same object that AI_AGC references after CreateData, so the bound view
             // sees the flip.
-            Param.ANC_AutoMix.aI_AGC.IsEnabled = !Param.ANC_AutoMix.aI_AGC.IsEnabled;
-            AIApi.Mixer.SetParameterValue(
-            "Rx.Main.AI.Operation.AGC", Param.ANC_AutoMix.aI_AGC.IsEnabled ? "MicAENS.Operation.ANC.FeedSelect.ON" : "MicAENS.Operation.ANC.FeedSelect.OFF"
-            );
+            if (AI_AGC?.AI_AFCANS == null) return;
+            AI_AGC.AI_AFCANS.OnOff = (byte)(AI_AGC.AI_AFCANS.OnOff == 0 ? 1 : 0);
+            Send(AI_AGC, CFunIndex.FUN_AI_SET);
         }
 
         private void ExecuteAIAFCSelectionChanged()
         {
-            // Sends the AFC slider value as its ToString text.
-            AIApi.Mixer.SetParameterValue(
-                "AI.Main.Operation.AFC.LampH", Param.ANC_AutoMix.aI_AFC.ProMixer.SliderValue.ToString()
-                );
+            // Sends the AFC block with the level the slider set.
+            Send(aI_AFC, CFunIndex.FUN_AI_SET);
         }
     }
 }
