@@ -285,12 +285,11 @@ namespace Mconsole.Modules.ViewModels
             {
                 string channel = (i + 1).ToString();
                 var model = (ProcessViewModelBase)Activator.CreateInstance(type);
-                model.Code = function.function_code;
-                model.Channel = channel;
-                model.ChannelType = channelType;
                 ProWorkMode mode = null;
                 devMess?.WorkModeList?.TryGetValue(channel, out mode);
                 model.WorkModeJob = new WorkModeModel(mode ?? new ProWorkMode(), channel);
+                // The tile was built without its channel; it reads its blocks once pointed at it.
+                model.ReInit(function.function_code, channel, channelType);
                 processModels.Add(new ProcessModel { Key = function.link_Key + "|" + channel, IsShow = true, ViewModel = model, ViewName = function.view_path });
             }
             return processModels;

@@ -18,12 +18,13 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// The device block of this tile's channel in a per-channel list of the device, or null
-        /// while the tile has no channel or the device has no such list.
+        /// The device block of this tile's channel in a per-channel list of the device (keyed by
+        /// channel type and number, "In1", as the panels key them), or null while the tile has no
+        /// channel or the device has no such list.
         /// </summary>
         protected T ChannelBlock<T>(Dictionary<string, T> list) where T : class
         {
-            return Channel != null && list != null && list.TryGetValue(Channel, out T block) ? block : null;
+            return Channel != null && list != null && list.TryGetValue(ChannelType + Channel, out T block) ? block : null;
         }
     }
 }
