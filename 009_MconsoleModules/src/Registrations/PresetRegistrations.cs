@@ -12,6 +12,10 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterDialog<ChannelNameSettingView, ChannelNameSettingViewModel>(nameof(ChannelNameSettingView));
+            // J11: the speaker panel's preset dialog; its messages and confirmations in the tips dialog.
+            containerRegistry.RegisterDialog<SpeakerPresetView, Mconsole.Modules.ViewModels.SpeakerPresetViewModel>(nameof(SpeakerPresetView));
+            foreach (string name in new[] { "DialogOnlyConfirmView", "DialogOnlyMessageView", "ValidateCancelView", "DialogConfirmView" })
+                containerRegistry.RegisterDialog<TipsView, Mconsole.Modules.ViewModels.TipsViewModel>(name);
         }
     }
 }

@@ -2,6 +2,8 @@ using DevOperate;
 using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Services;
 using Prism.Commands;
+using Prism.Ioc;
+using Prism.Services.Dialogs;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -107,7 +109,7 @@ namespace Mconsole.Modules.ViewModels
 
         private void ExecuteOpenSpkPreset()
         {
-
+            ContainerLocator.Current.Resolve<IDialogService>().ShowDialog(nameof(Views.SpeakerPresetView), new DialogParameters(), r => { });
         }
         #endregion
 

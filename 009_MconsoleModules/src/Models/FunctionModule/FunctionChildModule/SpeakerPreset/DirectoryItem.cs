@@ -82,5 +82,16 @@ namespace Mconsole.Modules.Models.FunctionModule.FunctionChildModule.SpeakerPres
             get { return _editName; }
             set { SetProperty(ref _editName, value); }
         }
+
+        /// <summary>What the preset dialog's file list shows of a preset file.</summary>
+        public string PresetName { get; set; }
+        public string PresetId { get; set; }
+        public string PresetActiveStatus { get; set; }
+        public string PresetDetail { get; set; }
+        public string LastUpdateTime { get; set; }
+        public string SpaceUsed { get; set; }
+        public string PresetNameaddFolderType { get; set; }
+        public string OldName { get; set; }
+        public string FolderType { get; set; }
     }
 }

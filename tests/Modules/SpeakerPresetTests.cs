@@ -1,0 +1,108 @@
+using DevOperate;
+using DeviceStandIn;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Services;
+using Prism.Services.Dialogs;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// The speaker preset dialog: a preset made of the device's speaker blocks, written as a file and
+    /// imported back, reaches the device stand-in on loopback.
+    /// </summary>
+    public class SpeakerPresetTests : IDisposable
+    {
+        readonly StandInDevice _device = new StandInDevice();
+        readonly string _folder = Directory.CreateTempSubdirectory("spkpreset").FullName;
+        readonly List<string> _shown = new List<string>();
+
+        public SpeakerPresetTests()
+        {
+            _device.Start(0, 0, 0);
+            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            link.StartTCP("127.0.0.1");
+            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
+            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+            CSysMess.CurMess = new DevMess
+            {
+                Gain_Spk_List = new Dictionary<string, ProGain> { ["Spk1"] = new ProGain { Gain = new Gain { Value = -3 } }, ["Spk2"] = new ProGain { Gain = new Gain { Value = -6.5f } } },
+                Delay_Spk_List = new Dictionary<string, ProDelay> { ["Spk1"] = new ProDelay { Delay = new Delay { Time = 1 } }, ["Spk2"] = new ProDelay { Delay = new Delay { Time = 2.5f } } },
+            };
+        }
+
+        public void Dispose()
+        {
+            CSysMess.CurDevRel = null;
+            CSysMess.CurMess = null;
+            DevOperateRelevantMethod.Instance.Dispose();
+            _device.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        /// <summary>Opens the dialog, writes the device's two speakers as "Hall.amPreset" and lists it.</summary>
+        private async Task<SpeakerPresetViewModel> WritePreset()
+        {
+            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown), null, null, null);
+            dialog.OnDialogOpened(new DialogParameters());
+            dialog.CurrentFolderPath = _folder;
+            foreach (var channel in dialog.ChannelStatus)
+                dialog.SelectedItems.Add(channel);
+            await Run(dialog, "Config", dialog.SelectedItems.ToList(), _folder, "Hall.amPreset");
+            await Run(dialog, "PC_FileRefresh");
+            dialog.WinSelectedItem = dialog.WinFileList.Single(x => x.Name == "Hall.amPreset");
+            // The device's speakers change before the preset goes back.
+            CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain = new Gain();
+            CSysMess.CurMess.Delay_Spk_List["Spk2"].Delay = new Delay();
+            return dialog;
+        }
+
+        /// <summary>The body of a dialog command (its AsyncCommand raises WPF's requery, which can't run here).</summary>
+        private static Task Run(SpeakerPresetViewModel dialog, string method, params object[] args)
+            => (Task)typeof(SpeakerPresetViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, args);
+
+        [Fact]
+        public async Task APresetWrittenAsAFileAndImportedBackReachesTheDevice()
+        {
+            SpeakerPresetViewModel dialog = await WritePreset();
+            await Run(dialog, "ExecuteImportSpkToDev_Action");
+
+            byte[] gain = null, delay = null;
+            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain) && _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out delay)); i++)
+                Thread.Sleep(50);
+            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
+            Assert.Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)), BitConverter.ToString(delay));
+            Assert.Equal(-6.5f, CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain.Value);
+        }
+
+        [Fact]
+        public async Task TheDevicesPresetLockRefusesTheImport()
+        {
+            SpeakerPresetViewModel dialog = await WritePreset();
+            CSysMess.CurMess.PresetLockParam = new ProPresetLockParam { PresetLockParam = new PresetLockParam { LockObject = 1 << (int)LockType.Output } };
+            await Run(dialog, "ExecuteImportSpkToDev_Action");
+
+            Thread.Sleep(300);
+            Assert.False(_device.Kept.ContainsKey(CFunIndex.FUN_GAIN_SET));
+            Assert.Equal(new[] { "DialogOnlyConfirmView" }, _shown);
+        }
+
+        class Dialogs : IDialogService
+        {
+            readonly List<string> _shown;
+            public Dialogs(List<string> shown) => _shown = shown;
+            public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
+            public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback) => _shown.Add(name);
+        }
+    }
+}
