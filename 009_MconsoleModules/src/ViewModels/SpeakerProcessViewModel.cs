@@ -1,14 +1,9 @@
 using DevOperate;
-using Mconsole.Controls.Models;
-using Mconsole.Modules.Models.TabModels;
-using Prism.Regions;
-using static AppHelper.Algorithm.SpeakerAlgorithm;
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for speaker gain, channel names and preset names, wrapped in a ChannelFilter for
-    /// the view.
+    /// View model for speaker gain, channel names and preset names of its channel.
     /// </summary>
     public class SpeakerProcessViewModel : ProcessViewModelBase
     {
@@ -37,17 +32,12 @@ namespace Mconsole.Modules.ViewModels
 
         public override void CreateData()
         {
-            ProSource pro_source = null;
-            pro_source = MCClient.MainWin.Source;
-            // With no source, the three properties keep their earlier values, possibly null, and
-            // ChannelFilter is built from those.
-            if (pro_source != null)
-            {
-                this.Name = pro_source.CHANNEL_NAME_SET;
-                this.Models = pro_source.GAIN;
-                this.PresetName = pro_source.SPEAKER_PRESET_NAME;
-            }
-            UIData = new ChannelFilter(this.Models, this.Name, this.PresetName);
+            base.CreateData();
+            // The device's gain, name and speaker preset name of this channel (null while the
+            // device has none).
+            this.Name = ChannelBlock(CurMess?.Get_ChannelNames_For_Type(ChannelType));
+            this.Models = ChannelBlock(CurMess?.Get_Gain_For_Type(ChannelType));
+            this.PresetName = ChannelBlock(CurMess?.SPEAKER_PRESET_NAME_List);
 
         }
 
@@ -58,10 +48,8 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public override void PresetLockParam_LockObjectChanged()
         {
-            // The base handler runs first, and only then is the lock icon refreshed from the gain
-            // model.
+            // The base handler refreshes the tile's Lock.
             base.PresetLockParam_LockObjectChanged();
-            (UIData as ChannelFilter).Updata(this.Models);
         }
 
         /// <summary>
@@ -69,10 +57,7 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public override void Speaker_Preset_Lock_Flag_LockFlagChanged(string channel)
         {
-            // Same order as the preset lock change: base handling first, then the refresh from
-            // Models.
             base.Speaker_Preset_Lock_Flag_LockFlagChanged(channel);
-            (UIData as ChannelFilter).Updata(this.Models);
         }
 
         #endregion

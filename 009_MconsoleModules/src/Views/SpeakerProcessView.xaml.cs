@@ -3,7 +3,6 @@ using Mconsole.Modules.ViewModels;
 using Prism.Ioc;
 using System;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace Mconsole.Modules.Views
 {
@@ -20,10 +19,6 @@ namespace Mconsole.Modules.Views
                 
         public SpeakerProcessView()
         {
-            // Handlers are attached before InitializeComponent, so they are in place before the
-            // XAML content loads.
-            this.SizeChanged += new System.Windows.SizeChangedEventHandler(this.OnSizeChanged);
-            this.SourceInitialized += new System.EventHandler(this.OnSourceInitialized);
             InitializeComponent();            
         }
 
@@ -33,6 +28,7 @@ namespace Mconsole.Modules.Views
         /// </summary>
         public SpeakerProcessView(string code, string channel, Enum_Channel_Type type) : base(code, channel, type)
         {
+            InitializeComponent();
             DataContext = _dataContext;
             _dataContext.ReInit(code, channel, type);
         }
