@@ -1,8 +1,3 @@
-using Prism.Ioc;
-using System;
-using System.Windows;
-using System.Windows.Controls;
-
 namespace Mconsole.Modules.Views
 {
     /// <summary>
@@ -12,10 +7,7 @@ namespace Mconsole.Modules.Views
     {
         public SourceProcessView()
         {
-            // Handlers are attached before InitializeComponent. This view sets no DataContext in
-            // code.
-            this.SizeChanged += new System.Windows.SizeChangedEventHandler(this.OnSizeChanged);
-            this.SourceInitialized += new System.EventHandler(this.OnSourceInitialized);
+            // This view sets no DataContext in code.
             InitializeComponent();
         }
     }
