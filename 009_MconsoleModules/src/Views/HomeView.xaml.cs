@@ -29,8 +29,8 @@ namespace Mconsole.Modules.Views
         }
 
         /// <summary>
-        /// A tile asks for its panel (MsgViewPop): XxxProcessViewModel opens Views.XxxView in its
-        /// own window, with the tile's channel type.
+        /// A tile asks for its panel (MsgViewPop): the view its PanelName names (XxxProcessViewModel:
+        /// Views.XxxView) opens in its own window, with the tile's channel type.
         /// </summary>
         private void MessageEvents_MessageEvent(MessageEventArgs args)
         {
