@@ -12,28 +12,8 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The input source and output panels' gains against the device stand-in on loopback.
     /// </summary>
-    public class ChannelIoTests : IDisposable
+    public class ChannelIoTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public ChannelIoTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         static bool Wait(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++)

@@ -12,31 +12,11 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The compressor panel (the RMS dynamics panel the expander shares) against the device stand-in on loopback.
     /// </summary>
-    public class CompressorTests : IDisposable
+    public class CompressorTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public CompressorTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void ThresholdSetOnThePanelReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             ProRmsDrc out1 = new ProRmsDrc { RmsDrc = new RmsDrc() }, out2 = new ProRmsDrc { RmsDrc = new RmsDrc() };
             CSysMess.CurMess = new DevMess
             {

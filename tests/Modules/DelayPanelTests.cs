@@ -13,24 +13,8 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The delay panel against the device stand-in on loopback.
     /// </summary>
-    public class DelayPanelTests : IDisposable
+    public class DelayPanelTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public DelayPanelTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         bool Kept(byte[] bytes)
         {
             return _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out byte[] kept)
@@ -40,10 +24,6 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void DelayEditAndResetOnThePanelReachTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             ProDelay in1 = new ProDelay(), out1 = new ProDelay();
             CSysMess.CurMess = new DevMess { Delay_In_List = new Dictionary<string, ProDelay> { ["In1"] = in1 }, Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = out1 } };
 

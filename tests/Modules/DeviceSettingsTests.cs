@@ -11,31 +11,11 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The device settings pages against the device stand-in on loopback.
     /// </summary>
-    public class DeviceSettingsTests : IDisposable
+    public class DeviceSettingsTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public DeviceSettingsTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void AutoStandbyTimeSetOnThePageReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             CSysMess.CurMess = new DevMess { AutoStandby = new ProAutoStandby { AutoStandbyTime = 5 } };
 
             var page = new AutoStandbyViewModel();

@@ -13,28 +13,8 @@ namespace Mconsole.Tests.Modules
     /// The input panel's priority and mode, the output setting and the phantom power against the
     /// device stand-in on loopback.
     /// </summary>
-    public class InputOutputSettingTests : IDisposable
+    public class InputOutputSettingTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public InputOutputSettingTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         byte[] Kept(CFunIndex fun)
         {
             byte[] kept = null;

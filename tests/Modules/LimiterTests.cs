@@ -14,33 +14,13 @@ namespace Mconsole.Tests.Modules
     /// The limiter panel: its threshold reaches the device stand-in on loopback, and its value check keeps the
     /// threshold within the amplifier's range.
     /// </summary>
-    public class LimiterTests : IDisposable
+    public class LimiterTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public LimiterTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         static ProPeakDrc Limiter() => new ProPeakDrc { PeakDrc = new PeakDrc() };
 
         [Fact]
         public void ThresholdSetOnThePanelReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             ProPeakDrc spk1 = Limiter(), spk2 = Limiter();
             CSysMess.CurMess = new DevMess { ClipList = new Dictionary<string, ProPeakDrc> { ["Spk1"] = spk1, ["Spk2"] = spk2 } };
 

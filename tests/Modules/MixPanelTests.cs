@@ -15,28 +15,8 @@ namespace Mconsole.Tests.Modules
     /// The matrix panels (input/output matrix, output mask) and the conference panels (echo
     /// canceller, feedback) against the device stand-in on loopback.
     /// </summary>
-    public class MixPanelTests : IDisposable
+    public class MixPanelTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public MixPanelTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         /// <summary>The last block the device kept under fun, once done says it is the awaited one.</summary>
         byte[] Kept(CFunIndex fun, Func<byte[], bool> done = null)
         {

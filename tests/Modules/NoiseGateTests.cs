@@ -12,31 +12,11 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The noise gate panel against the device stand-in on loopback.
     /// </summary>
-    public class NoiseGateTests : IDisposable
+    public class NoiseGateTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public NoiseGateTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void ThresholdSetOnThePanelReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             ProRmsDrc in1 = new ProRmsDrc { RmsDrc = new RmsDrc() }, in2 = new ProRmsDrc { RmsDrc = new RmsDrc() };
             CSysMess.CurMess = new DevMess { NoiseGateList = new Dictionary<string, ProRmsDrc> { ["In1"] = in1, ["In2"] = in2 } };
 

@@ -12,31 +12,11 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The speaker panel against the device stand-in on loopback.
     /// </summary>
-    public class SpeakerPanelTests : IDisposable
+    public class SpeakerPanelTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public SpeakerPanelTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void ASpeakersGainSetOnThePanelReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             ProGain spk1 = new ProGain { Gain = new Gain { Value = -3 } }, spk2 = new ProGain { Gain = new Gain() };
             CSysMess.CurMess = new DevMess { Gain_Spk_List = new Dictionary<string, ProGain> { ["Spk1"] = spk1, ["Spk2"] = spk2 } };
 
