@@ -249,66 +249,33 @@ namespace Mconsole.Services
         /// <summary>
         /// Queues the device's gain block (value, mute) on its link.
         /// </summary>
-        public bool SendMainGain(DevRelatedInfo rel)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, rel.MainGain, CFunIndex.AMP_DEVICE_GAIN));
-            return true;
-        }
+        public bool SendMainGain(DevRelatedInfo rel) => SendBlock(rel, rel?.MainGain, CFunIndex.AMP_DEVICE_GAIN);
 
         /// <summary>Queues a channel's name block on the device's link.</summary>
-        public bool SendChannelName(DevRelatedInfo rel, ProChanel_Name_Set name)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, name, CFunIndex.FUN_CHANNEL_NAME_SET));
-            return true;
-        }
+        public bool SendChannelName(DevRelatedInfo rel, ProChanel_Name_Set name) => SendBlock(rel, name, CFunIndex.FUN_CHANNEL_NAME_SET);
 
         /// <summary>Queues a channel's delay block on the device's link.</summary>
-        public bool SendDelay(DevRelatedInfo rel, ProDelay delay)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, delay, CFunIndex.FUN_DELAY_SET));
-            return true;
-        }
+        public bool SendDelay(DevRelatedInfo rel, ProDelay delay) => SendBlock(rel, delay, CFunIndex.FUN_DELAY_SET);
 
         /// <summary>Queues a channel's noise-gate block on the device's link.</summary>
-        public bool SendNoiseGate(DevRelatedInfo rel, ProRmsDrc gate)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gate, CFunIndex.FUN_NOISEGATE_SET));
-            return true;
-        }
+        public bool SendNoiseGate(DevRelatedInfo rel, ProRmsDrc gate) => SendBlock(rel, gate, CFunIndex.FUN_NOISEGATE_SET);
 
         /// <summary>Queues a test-signal generator block (sine, pink or white noise) on the device's link.</summary>
         public bool SendTestSignal(DevRelatedInfo rel, ProBase generator)
         {
-            if (rel?.Ip == null || generator == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            CFunIndex fun = generator is ProSineWave ? CFunIndex.FUN_SINE_WAVE_SET : generator is ProPinkNoise ? CFunIndex.FUN_PINK_NOISE_SET : CFunIndex.FUN_WHITE_NOISE_SET;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, generator, fun));
-            return true;
+            if (generator == null) return false;
+            return SendBlock(rel, generator, generator is ProSineWave ? CFunIndex.FUN_SINE_WAVE_SET : generator is ProPinkNoise ? CFunIndex.FUN_PINK_NOISE_SET : CFunIndex.FUN_WHITE_NOISE_SET);
         }
 
         /// <summary>Queues the input source mode block on the device's link.</summary>
-        public bool SendInputSource(DevRelatedInfo rel, ProInSrc source)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, source, CFunIndex.FUN_INPUT_SOURCE_SET));
-            return true;
-        }
+        public bool SendInputSource(DevRelatedInfo rel, ProInSrc source) => SendBlock(rel, source, CFunIndex.FUN_INPUT_SOURCE_SET);
 
         /// <summary>Gain blocks waiting for the device's read-back, per link key, in the order asked.</summary>
         private readonly ConcurrentDictionary<string, ConcurrentQueue<ProGain>> gainReads = new ConcurrentDictionary<string, ConcurrentQueue<ProGain>>();
 
         /// <summary>Queues a channel's gain block (value, mute, phase) on the device's link, in the
         /// frame layout (no DevAddr1) that the link's dispatcher reads the device's answers in.</summary>
-        public bool SendGain(DevRelatedInfo rel, ProGain gain) => SendGainFrame(rel, gain, CFunIndex.FUN_GAIN_SET);
+        public bool SendGain(DevRelatedInfo rel, ProGain gain) => SendBlock(rel, gain, CFunIndex.FUN_GAIN_SET);
 
         /// <summary>Asks the device for a channel's gain block; its answer is copied into gain.Gain
         /// (kept as the same instance, so what listens to it stays attached) and gain reports the change.</summary>
@@ -316,15 +283,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             gainReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProGain>()).Enqueue(gain);
-            return SendGainFrame(rel, gain, CFunIndex.FUN_GAIN_GET);
-        }
-
-        private bool SendGainFrame(DevRelatedInfo rel, ProGain gain, CFunIndex fun)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, gain, fun));
-            return true;
+            return SendBlock(rel, gain, CFunIndex.FUN_GAIN_GET);
         }
 
         private void GainReadBack(string key, object block)
@@ -349,9 +308,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             deqReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProDeq>()).Enqueue(deq);
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, deq, CFunIndex.FUN_DEQ_GET));
-            return true;
+            return SendBlock(rel, deq, CFunIndex.FUN_DEQ_GET);
         }
 
         private void DeqReadBack(string key, object block)
@@ -369,9 +326,7 @@ namespace Mconsole.Services
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
             peqReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProPeq>()).Enqueue(peq);
-            BaseMode bas = new BaseMode { ProductID = rel.proid, DevAddr = rel.addr };
-            DevConn.SendFrameAdd(link.Conn._key, DataAnalysis.BuildFrame(bas, peq, CFunIndex.FUN_PEQ_GET));
-            return true;
+            return SendBlock(rel, peq, CFunIndex.FUN_PEQ_GET);
         }
 
         private void PeqReadBack(string key, object block)
