@@ -3,7 +3,8 @@
 // code, word count, payload, two's-complement checksum over count and words) over TCP and UDP,
 // acks a set with FUN_ACK_GET/ErrType 0 and keeps its payload, answers a get with what it keeps,
 // answers the info and name requests with its own info, and answers the CH9121 search
-// (cmd 0x04 -> 0x84, 0x02 -> 0x82).
+// (cmd 0x04 -> 0x84, 0x02 -> 0x82) and configuration write (0x01 -> 0x81, keeping the address it
+// is given as data only: it always answers on loopback).
 using DevOperate;
 using System;
 using System.Collections.Concurrent;
@@ -43,6 +44,10 @@ namespace DeviceStandIn
         public string Name { get; set; } = "DeviceStandIn";
         public byte[] Version { get; set; } = { 1, 2, 3, 0 };
         public byte[] MAC { get; set; } = { 0x02, 0x00, 0x00, 0x00, 0x00, 0x01 };
+        /// <summary>Address, gateway and mask of the module's configuration (a 0x01 write sets them).</summary>
+        public byte[] NetIP { get; private set; } = IPAddress.Loopback.GetAddressBytes();
+        public byte[] NetGateway { get; private set; } = IPAddress.Loopback.GetAddressBytes();
+        public byte[] NetMask { get; private set; } = { 255, 0, 0, 0 };
 
         /// <summary>
         /// Payload of the last set per function code.
@@ -280,20 +285,28 @@ namespace DeviceStandIn
         #region CH9121 search
         /// <summary>
         /// 285-byte CH9121 packet: "CH9121_CFG_FLAG\0", cmd, module MAC(6), PC MAC(6), data length,
-        /// data(255). 0x04 is answered 0x84 (IP, name), 0x02 is answered 0x82 (configuration).
+        /// data(255). 0x04 is answered 0x84 (IP, name), 0x02 is answered 0x82 (configuration),
+        /// 0x01 (a configuration write) is kept and answered 0x81.
         /// </summary>
         public byte[] AnswerSearch(byte[] data)
         {
             if (data.Length != 285 || Encoding.ASCII.GetString(data, 0, 15) != "CH9121_CFG_FLAG")
                 return null;
             byte cmd = data[16];
-            if (cmd != 0x04 && cmd != 0x02)
+            if (cmd != 0x04 && cmd != 0x02 && cmd != 0x01)
                 return null;
+            if (cmd == 0x01)
+            {
+                // The data is laid out as ConfigBody writes it.
+                NetIP = data.AsSpan(30 + 11, 4).ToArray();
+                NetGateway = data.AsSpan(30 + 15, 4).ToArray();
+                NetMask = data.AsSpan(30 + 19, 4).ToArray();
+            }
             byte[] reply = (byte[])data.Clone();
             reply[16] = (byte)(cmd | 0x80);
             Array.Copy(MAC, 0, reply, 17, 6);
             Array.Clear(reply, 30, 255);
-            byte[] body = cmd == 0x04 ? SearchBody() : ConfigBody();
+            byte[] body = cmd == 0x04 ? SearchBody() : cmd == 0x02 ? ConfigBody() : new byte[0];
             reply[29] = (byte)body.Length;
             Array.Copy(body, 0, reply, 30, body.Length);
             return reply;
@@ -319,9 +332,9 @@ namespace DeviceStandIn
             BinaryWriter w = new BinaryWriter(ms);
             w.Write(new byte[5]);
             w.Write(MAC);
-            w.Write(IPAddress.Loopback.GetAddressBytes());
-            w.Write(IPAddress.Loopback.GetAddressBytes());
-            w.Write(new byte[] { 255, 0, 0, 0 });
+            w.Write(NetIP);
+            w.Write(NetGateway);
+            w.Write(NetMask);
             w.Write((byte)0);
             w.Write((uint)TcpPort);
             w.Write(115200u);

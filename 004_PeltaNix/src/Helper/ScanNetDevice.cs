@@ -289,6 +289,7 @@ public class ScanNetDevice : IDisposable
                 dev.BaudRate = Convert.ToInt32(info.devicePort1.dBaudRate);
                 dev.PortNo = (uint)info.devicePort1.NetPort;
 
+                DevManager.AddDevice(dev);
                 GetNetDeviceParaEvents?.Invoke(dev);
             }
         }

@@ -4,18 +4,14 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DevOperate;
-using System.Net.NetworkInformation;
 using Prism.Services.Dialogs;
 using System.Windows;
 using Prism.Events;
-using Prism.Mvvm;
-using Mconsole.Commom.Contants;
 using Mconsole.Modules.Models.Win;
 using Mconsole.Commom.Resource.Lang;
 using Mconsole.Commom.EventAggregators;
 using Mconsole.Modules.Dialog;
-using Mconsole.Commom.Utils;
-using Mconsole.Commom.Models.GlobalModel;
+using Mconsole.Commom.Models;
 using Mconsole.Commom.Communication.NetworkModule;
 
 
@@ -31,20 +27,20 @@ namespace Mconsole.Modules.ViewModels
 
         private readonly IDialogService _dialogService;
         private readonly IEventAggregator _eventAggregator;
-        private System.Collections.ObjectModel.ObservableCollection<DevOperate.ComboxItem> _cobList;
-        public System.Collections.ObjectModel.ObservableCollection<DevOperate.ComboxItem> CobList
+        private System.Collections.ObjectModel.ObservableCollection<ComboxItemLangStr> _cobList;
+        public System.Collections.ObjectModel.ObservableCollection<ComboxItemLangStr> CobList
         {
             get { return _cobList; }
             set { SetProperty(ref _cobList, value); }
         }
 
-        private DevOperate.ComboxItem _selectMode;
-        public DevOperate.ComboxItem SelectMode
+        private ComboxItemLangStr _selectMode;
+        public ComboxItemLangStr SelectMode
         {
             get { return _selectMode; }
             set { SetProperty(ref _selectMode, value); }
         }
-        private DeviceInfoModel _deviceInfo;
+        private DeviceInfoModel _deviceInfo = new DeviceInfoModel();
         public DeviceInfoModel DeviceInfo
         {
             get { return _deviceInfo; }
@@ -54,11 +50,7 @@ namespace Mconsole.Modules.ViewModels
         private bool isupdate;
         private DevOperate.NetDev currentNetDev;
         private IPUpdateOpr _ipUpdateHelper;
-        /// <summary>
-        /// Private constructor, so instances only come from a container that can reach non-public
-        /// constructors.
-        /// </summary>
-        private IPSettingViewModel(IDialogService dialogService, IEventAggregator eventAggregator)
+        public IPSettingViewModel(IDialogService dialogService, IEventAggregator eventAggregator)
         {
             _dialogService = dialogService;
             _eventAggregator = eventAggregator;
@@ -68,16 +60,16 @@ namespace Mconsole.Modules.ViewModels
         /// 创建下拉框内容
         /// </summary>
         /// <returns></returns>
-        private ObservableCollection<ComboxItem> CreateComboxItemData()
+        private ObservableCollection<ComboxItemLangStr> CreateComboxItemData()
         {
-            ObservableCollection<ComboxItem> comboxItems = new ObservableCollection<ComboxItem>();
+            ObservableCollection<ComboxItemLangStr> comboxItems = new ObservableCollection<ComboxItemLangStr>();
             if (DevOperate.DevManager.GetDevices() != null)
             {
                 foreach (var d in DevOperate.DevManager.GetDevices())
                 {
-                    comboxItems.Add(new ComboxItem()
+                    comboxItems.Add(new ComboxItemLangStr()
                     {
-                        Key = d.DeviceName + " (" + d.Param.ip.V4.SN_IP.Address + ")",
+                        Key = d.DeviceName + " (" + d.IP + ")",
                         Value = d.DeviceName
                     });
                 }
@@ -96,7 +88,7 @@ namespace Mconsole.Modules.ViewModels
                 // Gives the loading dialog two seconds on screen before this dialog closes.
                 await Task.Run(() => { Thread.Sleep(TimeSpan.FromSeconds(2)); });
                 _eventAggregator.GetEvent<PopRequestEvent>().Publish(new DialogResult(ButtonResult.OK, parameter));
-                RequestClose?.Invoke();
+                RaiseRequestClose(new DialogResult(ButtonResult.OK, parameter));
 
 
                 if (await UpdataIP())
@@ -131,9 +123,8 @@ namespace Mconsole.Modules.ViewModels
             CobList = CreateComboxItemData();
         }
         /// <summary>
-        /// Callback from IPUpdateOpr. On success it writes the new address into the DHCP or static
-        /// fields of the cached device, matching its current mode. On failure it stops the progress
-        /// thread.
+        /// Callback from IPUpdateOpr. On success it writes the new address into the cached device.
+        /// On failure it stops the progress thread.
         /// </summary>
         void IpSettingResultEvent(bool result, DevOperate.IPParam data)
         {
@@ -141,21 +132,9 @@ namespace Mconsole.Modules.ViewModels
             {
                 if (result == true)
                 {
-                    if (currentNetDev.Param.ip.V4.DHCP_Enable == DevOperate.EnableType.Enable)
-                    {
-                        currentNetDev.Param.ip.V4.DHCP_IP.Address = data.IPAdrees;
-                        currentNetDev.Param.ip.V4.DHCP_Mask.Address = data.Subnet;
-                        currentNetDev.Param.ip.V4.DHCP_GateWay.Address = data.Dgatway;
-                    }
-                    else
-                    {
-                        currentNetDev.Param.ip.V4.SN_IP.Address = data.IPAdrees;
-                        currentNetDev.Param.ip.V4.SN_Mask.Address = data.Subnet;
-                        currentNetDev.Param.ip.V4.SN_Gateway.Address = data.Dgatway;
-                        currentNetDev.Param.ip.V4.Manual_IP.Address = data.IPAdrees;
-                        currentNetDev.Param.ip.V4.Manual_Mask.Address = data.Subnet;
-                        currentNetDev.Param.ip.V4.Manual_GateWay.Address = data.Dgatway;
-                    }
+                    currentNetDev.IP = data.IPAdrees;
+                    currentNetDev.SubnetMask = data.Subnet;
+                    currentNetDev.Gateway = data.Dgatway;
 
                 }
                 else
@@ -197,7 +176,8 @@ namespace Mconsole.Modules.ViewModels
 
                     }
                 }).Start();
-                var result = await _ipUpdateHelper.UpdateIp(SelectMode.Value, new Commom.Models.GlobalModel.IPParam()
+                currentNetDev ??= DevOperate.DevManager.GetDevices().FirstOrDefault(d => d.DeviceName == SelectMode.Value);
+                var result = await _ipUpdateHelper.UpdateIp(SelectMode.Value, new DevOperate.IPParam()
                 {
                     Dgatway = DeviceInfo.Dgatway,
                     IPAdrees = DeviceInfo.IPAdrees,

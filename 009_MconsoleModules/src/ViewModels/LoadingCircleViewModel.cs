@@ -15,6 +15,26 @@ namespace Mconsole.Modules.ViewModels
         public int Max { get; set; }
 
         public int value { get; set; }
+
+        private int _currentValue;
+        /// <summary>
+        /// Progress in percent, written by the running operation (from any thread).
+        /// </summary>
+        public int CurrentValue
+        {
+            get { return _currentValue; }
+            set { _currentValue = value; RaisePropertyChanged(); }
+        }
+
+        private string _printText;
+        /// <summary>
+        /// The step or outcome shown under the bar.
+        /// </summary>
+        public string printText
+        {
+            get { return _printText; }
+            set { _printText = value; RaisePropertyChanged(); }
+        }
         #endregion
 
         private readonly IEventAggregator _eventAggregator;

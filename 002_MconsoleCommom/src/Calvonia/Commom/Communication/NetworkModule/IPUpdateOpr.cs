@@ -1,12 +1,20 @@
+using AppHelper;
 using DevOperate;
-using Calvonia.Commom.Communication.ToolsConn;
+using PeltaNix;
+using PeltaNix.Helper;
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 
-namespace Calvonia.Commom.Communication.NetworkModule
+namespace Mconsole.Commom.Communication.NetworkModule
 {
+    /// <summary>
+    /// Sets a found network module's address over the CH9121 configuration exchange: search (0x04),
+    /// read its configuration (0x02), write it back with the new address (0x01), acknowledged 0x81.
+    /// </summary>
     public class IPUpdateOpr : IDisposable
     {
         private NetDev _netDev;
@@ -14,21 +22,70 @@ namespace Calvonia.Commom.Communication.NetworkModule
         private int _ch9121;
 
         private System.Threading.ManualResetEvent manual;
+        private IPParam _param;
+
+        /// <summary>How long the exchange may take before it counts as failed (ms).</summary>
+        public static int TimeOut { get; set; } = 5000;
+
         public IPUpdateOpr(NetDev netDev)
         {
+            _netDev = netDev;
+        }
+
+        public IPUpdateOpr(Action<bool, IPParam> settingResult)
+        {
+            SettingResult_Event += settingResult;
         }
 
         public void Dispose()
         {
+            IsOpen = false;
+            UDP?.Dispose();
+            UDP = null;
+        }
+
+        /// <summary>
+        /// Sets the address of the found device of that name; the result and the address go to
+        /// SettingResult_Event as well.
+        /// </summary>
+        public async Task<IPUpdateResult> UpdateIp(string deviceName, IPParam param)
+        {
+            NetDev netDev = DevManager.GetDevices().FirstOrDefault(d => d.DeviceName == deviceName);
+            if (netDev == null)
+                return new IPUpdateResult { Result = EnumErrorCode.Failed };
+            _param = param;
+            await UpdateIPInfo(netDev);
+            return new IPUpdateResult { Result = _sendResult ? EnumErrorCode.Success : EnumErrorCode.Failed };
         }
 
         public async Task UpdateIPInfo(NetDev netDev)
         {
-
-           
-
+            _netDev = netDev;
+            _sendResult = false;
+            manual = new System.Threading.ManualResetEvent(false);
+            ModulType = netDev.netModuleType;
+            UDP = new UDPHelper(netDev.LoactionIP, 0);
+            IsOpen = true;
+            ThreadRecevi();
+            CH9121_NetDataBaseModel search = new CH9121_NetDataBaseModel { Cmd = 0x04 };
+            byte[] flag = Encoding.ASCII.GetBytes("CH9121_CFG_FLAG");
+            Buffer.BlockCopy(flag, 0, search.ConnHeader, 0, flag.Length);
+            byte[] data = ByteSerializeHelper.ObjectToByte(search);
+            _ = Task.Run(() => UDP?.Send(data, Target));
+            bool answered = await Task.Run(() => manual.WaitOne(TimeOut));
+            Dispose();
+            if (!answered)
+                SettingResult_Event?.Invoke(false, _param);
         }
 
+        /// <summary>
+        /// The module's configuration port, at the search address (a setting; loopback in tests).
+        /// </summary>
+        private IPEndPoint Target => new IPEndPoint(ScanNetDevice.SearchAddress, _netDev.RemotePort > 0 ? _netDev.RemotePort : ScanNetDevice.SearchPort);
+
+#if NET_DEV_COMMAND
+        // The module command builder (NetDevCommand) and the NetDev members these read exist
+        // nowhere in this version; the exchange above builds its packets from the CH9121 models.
         private byte[] ScanNetData()
         {
             // Same scan command that BroadcastPortCofig builds, then passed through ChageCMD with
@@ -105,6 +162,7 @@ namespace Calvonia.Commom.Communication.NetworkModule
             // not passed back to the caller.
             return numArray;
         }
+#endif
 
         public UDPHelper UDP { get; set; }
 
@@ -116,9 +174,54 @@ namespace Calvonia.Commom.Communication.NetworkModule
 
         public NetDev.NetModuleType ModulType { get; set; }
 
+        /// <summary>
+        /// Answers from the module being set (by its address): found -> read its configuration;
+        /// configuration -> write it back with the new address; written -> done.
+        /// </summary>
         private void CH9121_Recevi(byte[] data, IPEndPoint IPandPoint)
         {
-            
+            Recevi_Event?.Invoke(data, IPandPoint);
+            if (data.Length != 285 || IPandPoint.Address.ToString() != _netDev.IP)
+                return;
+            CH9121_NetDataBaseModel head = new CH9121_NetDataBaseModel();
+            int len = 0;
+            ByteSerializeHelper.BytesToObject(data, head, ref len);
+            if (head.Cmd == 0x84)
+            {
+                head.Cmd = 0x02;
+                head.DataLen = 0;
+                Array.Clear(head.Data);
+            }
+            else if (head.Cmd == 0x82)
+            {
+                // The address arrays take their size from what they hold before the read.
+                CH9121_DeviceInfoModels info = new CH9121_DeviceInfoModels { deviceHW = new Devicehw_Config { bDevMAC = new byte[6], devIP = new byte[4], devGWIP = new byte[4], devIPMask = new byte[4] } };
+                int len1 = 0;
+                ByteSerializeHelper.BytesToObject(head.Data, info, ref len1);
+                info.deviceHW.devIP = IPAddress.Parse(_param.IPAdrees).GetAddressBytes();
+                info.deviceHW.devIPMask = IPAddress.Parse(_param.Subnet).GetAddressBytes();
+                info.deviceHW.devGWIP = IPAddress.Parse(_param.Dgatway).GetAddressBytes();
+                byte[] body = ByteSerializeHelper.ObjectToByte(info);
+                head.Cmd = 0x01;
+                head.DataLen = (byte)Math.Min(body.Length, head.Data.Length);
+                Array.Clear(head.Data);
+                Array.Copy(body, head.Data, head.DataLen);
+            }
+            else
+            {
+                if (head.Cmd == 0x81)
+                {
+                    _sendResult = true;
+                    IsOpen = false;
+                    SettingResult_Event?.Invoke(true, _param);
+                    manual.Set();
+                }
+                return;
+            }
+            byte[] reply = ByteSerializeHelper.ObjectToByte(head);
+            // Sent from another task: Send waits for the next datagram, which this receive loop
+            // reads only once the handler has returned.
+            Task.Run(() => UDP?.Send(reply, Target));
         }
 
         /// <summary>
@@ -131,7 +234,7 @@ namespace Calvonia.Commom.Communication.NetworkModule
             try
             {
                 // UDP must already be set before this is called.
-                UdpReceiveResult udpReceiveResult = await this.UDP.UdpClient.ReceiveAsync();
+                UdpReceiveResult udpReceiveResult = await this.UDP.ReceiveAsync();
                 this.CH9121_Recevi(udpReceiveResult.Buffer, udpReceiveResult.RemoteEndPoint);
                 if (!this.IsOpen)
                     return;
@@ -147,5 +250,13 @@ namespace Calvonia.Commom.Communication.NetworkModule
         {
 
         }
+    }
+
+    /// <summary>
+    /// Outcome of an address change.
+    /// </summary>
+    public class IPUpdateResult
+    {
+        public EnumErrorCode Result { get; set; }
     }
 }

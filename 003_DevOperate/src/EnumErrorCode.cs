@@ -1,0 +1,11 @@
+namespace DevOperate
+{
+    /// <summary>
+    /// Outcome of a device operation.
+    /// </summary>
+    public enum EnumErrorCode
+    {
+        Success,
+        Failed
+    }
+}

@@ -1,0 +1,18 @@
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>
+    /// Device settings and security (J18) and GPIO (J25): nothing opens these dialogs by another
+    /// name, so each is registered under its view's name.
+    /// </summary>
+    internal static class SecurityRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterDialog<IPSettingView, IPSettingViewModel>(nameof(IPSettingView));
+        }
+    }
+}

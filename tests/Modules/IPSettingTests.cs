@@ -1,0 +1,48 @@
+using DevOperate;
+using DeviceStandIn;
+using Mconsole.Commom.Communication.NetworkModule;
+using PeltaNix.Helper;
+using PeltaNix.Model;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// The IP setting dialog's address change against the device stand-in on loopback.
+    /// </summary>
+    public class IPSettingTests
+    {
+        [Fact]
+        public void AddressSetForAFoundDeviceReachesTheDevice()
+        {
+            using (StandInDevice device = new StandInDevice())
+            {
+                device.Start(0, 0, 0);
+                using (UdpClient probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                    ScanNetDevice.LocalPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+                ScanNetDevice.SearchAddress = IPAddress.Loopback;
+                ScanNetDevice.SearchPort = device.SearchPort;
+                ManualResetEventSlim found = new ManualResetEventSlim();
+                NetDev dev = null;
+                ScanNetDevice scan = new ScanNetDevice();
+                scan.GetNetDeviceParaEvents += d => { dev = d; found.Set(); };
+                scan.Scan(ConnType.TCP);
+                Assert.True(found.Wait(5000));
+                scan.Dispose();
+
+                bool? reported = null;
+                IPUpdateOpr opr = new IPUpdateOpr((ok, p) => reported = ok);
+                IPUpdateResult result = opr.UpdateIp(dev.DeviceName, new IPParam { IPAdrees = "127.0.0.2", Subnet = "255.255.0.0", Dgatway = "127.0.0.1" }).Result;
+
+                Assert.Equal(EnumErrorCode.Success, result.Result);
+                Assert.True(reported);
+                Assert.Equal(new byte[] { 127, 0, 0, 2 }, device.NetIP);
+                Assert.Equal(new byte[] { 255, 255, 0, 0 }, device.NetMask);
+                Assert.Same(dev, DevManager.GetDevice(dev.Key));
+            }
+        }
+    }
+}
