@@ -49,6 +49,7 @@ namespace Mconsole.Modules
             PeqRegistrations.Register(containerRegistry);
             FirmwareRegistrations.Register(containerRegistry);
             SecurityRegistrations.Register(containerRegistry);
+            ViewRegistrations.Register(containerRegistry);
 
         }
 
