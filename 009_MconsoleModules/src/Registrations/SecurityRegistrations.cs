@@ -13,6 +13,7 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterDialog<IPSettingView, IPSettingViewModel>(nameof(IPSettingView));
+            containerRegistry.RegisterDialog<DeviceLockView, ViewModel.DeviceLockViewModel>(nameof(DeviceLockView));
         }
     }
 }

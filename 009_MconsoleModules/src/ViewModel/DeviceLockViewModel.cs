@@ -14,7 +14,7 @@ namespace Mconsole.Modules.ViewModel
     /// Unlock dialog: the credentials are checked over HTTP first, then an unlock is sent to the
     /// device and its acknowledgement is awaited with a timeout.
     /// </summary>
-    public class DeviceLockViewModel : WinViewModelBase
+    public partial class DeviceLockViewModel : WinViewModelBase
     {
         readonly IDialogService _dialogService;
         readonly IEventAggregator _eventAggregator;
