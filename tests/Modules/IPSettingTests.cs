@@ -42,6 +42,31 @@ namespace Mconsole.Tests.Modules
                 Assert.Equal(new byte[] { 127, 0, 0, 2 }, device.NetIP);
                 Assert.Equal(new byte[] { 255, 255, 0, 0 }, device.NetMask);
                 Assert.Same(dev, DevManager.GetDevice(dev.Key));
+                DevManager.HanldDevConnect(EnumDevConnectState.Disconnect, dev);
+            }
+        }
+
+        [Fact]
+        public void AModuleThatDoesNotAnswerFailsTheSetting()
+        {
+            int silentPort;
+            using (UdpClient probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                silentPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            ScanNetDevice.SearchAddress = IPAddress.Loopback;
+            NetDev dev = new NetDev { IP = "127.0.0.3", LoactionIP = "127.0.0.1", RemotePort = silentPort };
+            DevManager.AddDevice(dev);
+            IPUpdateOpr.TimeOut = 300;
+            bool? reported = null;
+            try
+            {
+                IPUpdateResult result = new IPUpdateOpr((ok, p) => reported = ok).UpdateIp(dev.DeviceName, new IPParam { IPAdrees = "127.0.0.2", Subnet = "255.0.0.0", Dgatway = "127.0.0.1" }).Result;
+                Assert.Equal(EnumErrorCode.Failed, result.Result);
+                Assert.False(reported);
+            }
+            finally
+            {
+                IPUpdateOpr.TimeOut = 5000;
+                DevManager.HanldDevConnect(EnumDevConnectState.Disconnect, dev);
             }
         }
     }

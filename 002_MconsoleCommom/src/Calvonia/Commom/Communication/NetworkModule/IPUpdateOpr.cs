@@ -23,6 +23,7 @@ namespace Mconsole.Commom.Communication.NetworkModule
 
         private System.Threading.ManualResetEvent manual;
         private IPParam _param;
+        private byte[] _ip, _mask, _gateway;
 
         /// <summary>How long the exchange may take before it counts as failed (ms).</summary>
         public static int TimeOut { get; set; } = 5000;
@@ -60,6 +61,10 @@ namespace Mconsole.Commom.Communication.NetworkModule
 
         public async Task UpdateIPInfo(NetDev netDev)
         {
+            // Read before the exchange, so a malformed address fails here and not in the receive loop.
+            _ip = IPAddress.Parse(_param.IPAdrees).GetAddressBytes();
+            _mask = IPAddress.Parse(_param.Subnet).GetAddressBytes();
+            _gateway = IPAddress.Parse(_param.Dgatway).GetAddressBytes();
             _netDev = netDev;
             _sendResult = false;
             manual = new System.Threading.ManualResetEvent(false);
@@ -198,9 +203,9 @@ namespace Mconsole.Commom.Communication.NetworkModule
                 CH9121_DeviceInfoModels info = new CH9121_DeviceInfoModels { deviceHW = new Devicehw_Config { bDevMAC = new byte[6], devIP = new byte[4], devGWIP = new byte[4], devIPMask = new byte[4] } };
                 int len1 = 0;
                 ByteSerializeHelper.BytesToObject(head.Data, info, ref len1);
-                info.deviceHW.devIP = IPAddress.Parse(_param.IPAdrees).GetAddressBytes();
-                info.deviceHW.devIPMask = IPAddress.Parse(_param.Subnet).GetAddressBytes();
-                info.deviceHW.devGWIP = IPAddress.Parse(_param.Dgatway).GetAddressBytes();
+                info.deviceHW.devIP = _ip;
+                info.deviceHW.devIPMask = _mask;
+                info.deviceHW.devGWIP = _gateway;
                 byte[] body = ByteSerializeHelper.ObjectToByte(info);
                 head.Cmd = 0x01;
                 head.DataLen = (byte)Math.Min(body.Length, head.Data.Length);
@@ -226,8 +231,8 @@ namespace Mconsole.Commom.Communication.NetworkModule
 
         /// <summary>
         /// Each call awaits one datagram, handles it, then starts the next receive only while
-        /// IsOpen is true. Closing the client ends the loop through ObjectDisposedException; other
-        /// exceptions are not caught and escape the async void method.
+        /// IsOpen is true. Closing the client ends the loop (ObjectDisposedException, or the
+        /// pending receive aborted).
         /// </summary>
         public async void ThreadRecevi()
         {
@@ -240,7 +245,7 @@ namespace Mconsole.Commom.Communication.NetworkModule
                     return;
                 this.ThreadRecevi();
             }
-            catch (ObjectDisposedException ex)
+            catch (Exception ex) when (ex is ObjectDisposedException || ex is SocketException && !IsOpen)
             {
 
             }
