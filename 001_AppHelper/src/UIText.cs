@@ -11,6 +11,7 @@ namespace AppHelper
         public const string Extender = "Expander";
         public const string OutPutSetting = "Output Setting";
         public const string PEQ = "PEQ";
+        public const string FIR = "FIR";
         /// <summary>Toast of a panel whose change the device's preset lock refuses.</summary>
         public const string PatchWriteProtected = "Current PATCH is write protected";
     }

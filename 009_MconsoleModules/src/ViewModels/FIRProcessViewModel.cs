@@ -4,6 +4,7 @@ namespace Mconsole.Modules.ViewModels
     using AppHelper;
     using DevOperate;
     using System.Linq;
+    using Mconsole.Commom.Communication;
     using System.Windows;
 
     /// <summary>
@@ -59,69 +60,44 @@ namespace Mconsole.Modules.ViewModels
                 if (value != taps)
                 {
                     taps = value;
-                    OnPropertyChanged(() => Taps);
+                    OnPropertyChanged(nameof(Taps));
                 }
             }
         }
         public override void CreateData()
         {
-            // The bypass properties are bound only when this channel already has an entry.
-            // Otherwise an entry with Switch false is added, and nothing is bound for it in this
-            // pass.
-            var itms = Bypass.Distribute.Where(o => o.Channel == Channal).FirstOrDefault();
-            if (itms != null)
-            {
-                foreach (var p in Bypass.Distribute)
-                {
-                    CreateProperty(p, Analytical);
-                }
-            }
-            else
-            {
-                Bypass.Distribute.Add(new BypassModel() { Channel = Channal, Switch = false });
-            }
-
-            foreach (var p in Fir.Channels)
-            {
-                CreateProperty(p, Analytical);
-            }
-
-            // Taps falls back to an empty string when the filter has no entry for this channel.
-            var cls = Fir.Channels.Where(o => o.Channel == Chanel).FirstOrDefault();
-            if (cls != null)
-            {
-                Taps = cls.Taps;
-            }
-            else
-            {
-                Taps = "";
-            }
-            CreateProperty("Taps");
+            base.CreateData();
+            // The device's FIR bypass switch and FIR filter of this channel; the tile shows the
+            // filter's length.
+            Bypass = ChannelBlock(CurMess?.Get_FIRBps_For_Type(ChannelType));
+            Fir = ChannelBlock(CurMess?.Get_FIRParam_For_Dict_Type(ChannelType));
+            State = Bypass?.Bypass?.GetBypassToBool() ?? false;
+            Taps = "";
+            TapsCount();
 
             // The subscription is on a shared helper, so Dispose must remove it or the instance
             // stays referenced.
-            HelperFactory.Instance.DataReceive.FIRReadEndEvent += DataReceive_FIRReadEndEvent;
+            DataReceive.FIRReadEndEvent += DataReceive_FIRReadEndEvent;
         }
 
         private void DataReceive_FIRReadEndEvent(string arg1, string arg2)
         {
              // Only a read that finishes for this channel refreshes the tap count.
-             if (arg1 == Chanel)
+             if (arg1 == Channel)
                 TapsCount();
         }
 
         private void TapsCount()
         {
-            var cls = Fir.Channels.Where(o => o.Channel == Chanel).FirstOrDefault();
             // If no entry is found, the previous Taps value is kept.
-            if (cls != null)
+            if (Fir != null)
             {
-                Taps = cls.Taps;
+                Taps = Fir.Order.ToString();
             }
         }
         public override void Dispose()
         {
-            HelperFactory.Instance.DataReceive.FIRReadEndEvent -= DataReceive_FIRReadEndEvent;
+            DataReceive.FIRReadEndEvent -= DataReceive_FIRReadEndEvent;
             // This clears every recipient of the default messenger, not only this view model's.
             Messenger.Default.ClearRecipients();
             base.Dispose();

@@ -1,14 +1,7 @@
 using DevOperate;
-using DevOperate.Base;
-using Mconsole.Controls.Modal;
-using Mconsole.Controls.UcAll.Adornwindow;
-using Mconsole.Modules.Models;
-using Mconsole.Modules.VisualHelper;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.Ws;
 using MconsoleExpression.DataModel;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace Mconsole.Modules.Views
 {

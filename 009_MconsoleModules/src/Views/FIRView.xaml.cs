@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Media;
+using AppHelper;
 using DevOperate;
 using Mconsole.Controls.Crl;
 

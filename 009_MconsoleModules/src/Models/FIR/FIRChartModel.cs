@@ -8,7 +8,7 @@ namespace Mconsole.Modules.Models.FIR
     /// Plain data holder for one chart series; it raises no change notifications, so replacing a
     /// property after binding does not refresh the view.
     /// </summary>
-    public class FIRChartModel
+    public partial class FIRChartModel
     {
         /// <summary>
         /// 数据主键

@@ -12,6 +12,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using Mconsole.Modules.Models.FIR;
+using Calvonia.Modules.Views.Control;
 
 namespace Mconsole.Modules.Views.Control
 {

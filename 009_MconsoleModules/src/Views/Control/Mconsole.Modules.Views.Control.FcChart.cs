@@ -1,6 +1,7 @@
 using DevOperate;
 using Mconsole.Controls.Crl;
 using Mconsole.Modules.Models.EQ;
+using Calvonia.Modules.Views.Control;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

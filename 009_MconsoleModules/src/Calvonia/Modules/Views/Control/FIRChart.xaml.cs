@@ -1,4 +1,4 @@
-using Calvonia.Modules.Models.FIR;
+using Mconsole.Modules.Models.FIR;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
