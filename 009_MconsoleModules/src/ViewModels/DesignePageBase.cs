@@ -10,6 +10,7 @@ using Prism.Commands;
 using Prism.Regions;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -183,7 +184,17 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public System.Data.DataTable SpeakerPoint(System.Data.DataTable dtTarget, System.Data.DataTable dtSpeaker)
         {
-            return null;
+            // Each row of the empty table takes the speaker's magnitude and phase at its
+            // frequency, read off the speaker rows by linear interpolation.
+            var mag = TableLine(dtSpeaker, "Magnitude");
+            var pha = TableLine(dtSpeaker, "Phase");
+            foreach (System.Data.DataRow row in dtTarget.Rows)
+            {
+                float freq = Convert.ToSingle(row["Frequency"]);
+                row["Magnitude"] = ValueAt(mag, freq);
+                row["Phase"] = ValueAt(pha, freq);
+            }
+            return dtTarget;
         }
         /// <summary>
         /// 生成数据为汇总数据 2020-03-31
@@ -193,7 +204,12 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public static List<FirLineItem> SumData(List<FirLineItem> dtTarget, List<FirLineItem> dtSpeaker, MagnitudeOrPhase magOrPha, bool isOn, double minMagFreq = 20, double maxMagFreq = 22000)
         {
-            return null;
+            // Switched off, the target curve stands alone.
+            if (!isOn)
+            {
+                return dtTarget.Select(p => new FirLineItem { AxleX = p.AxleX, AxleY = p.AxleY }).ToList();
+            }
+            return SumData(dtTarget, dtSpeaker, magOrPha, minMagFreq, maxMagFreq);
         }
         /// <summary>
         /// 生成数据为汇总数据 2020-03-30
@@ -203,7 +219,24 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public static List<FirLineItem> SumData(List<FirLineItem> dtTarget, List<FirLineItem> dtSpeaker, MagnitudeOrPhase magOrPha, double minFreq = 0, double maxFreq = 24000)
         {
-            return null;
+            // The speaker curve is read at each target frequency and added: dB to dB for the
+            // magnitude, degrees to degrees (folded back into -180..180) for the phase. Outside
+            // minFreq..maxFreq the target point is kept as it is.
+            var result = new List<FirLineItem>();
+            foreach (var point in dtTarget)
+            {
+                float value = point.AxleY;
+                if (point.AxleX >= minFreq && point.AxleX <= maxFreq && dtSpeaker != null && dtSpeaker.Count > 0)
+                {
+                    value += ValueAt(dtSpeaker, point.AxleX);
+                    if (magOrPha == MagnitudeOrPhase.Phase)
+                    {
+                        value = (float)(value - 360 * Math.Floor((value + 180) / 360));
+                    }
+                }
+                result.Add(new FirLineItem { AxleX = point.AxleX, AxleY = value });
+            }
+            return result;
         }
         /// <summary>
         /// 生成数据为汇总数据 2020-03-30
@@ -213,7 +246,8 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public List<FirLineItem> SumData(List<FirLineItem> dtTarget, List<FirLineItem> dtSpeaker, Mconsole.Modules.Models.FIR.FIR_EQModel Freq, MagnitudeOrPhase magOrPha)
         {
-            return null;
+            // The band's frequency range bounds the sum.
+            return SumData(dtTarget, dtSpeaker, magOrPha, Freq.MinFrequency, Freq.MaxFrequency);
         }
         /// <summary>
         /// 镜像响应 2020-04-01
@@ -222,7 +256,39 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public static List<FirLineItem> MirrorMagnitude(List<FirLineItem> dtTarget)
         {
-            return null;
+            // The mirror of a magnitude curve about 0 dB: the correction that flattens it.
+            return dtTarget.Select(p => new FirLineItem { AxleX = p.AxleX, AxleY = -p.AxleY }).ToList();
+        }
+        /// <summary>
+        /// One column of a Frequency/Magnitude/Phase table as a curve.
+        /// </summary>
+        private static List<FirLineItem> TableLine(System.Data.DataTable dt, string column)
+        {
+            var line = new List<FirLineItem>();
+            foreach (System.Data.DataRow row in dt.Rows)
+            {
+                line.Add(new FirLineItem { AxleX = Convert.ToSingle(row["Frequency"]), AxleY = Convert.ToSingle(row[column]) });
+            }
+            return line;
+        }
+        /// <summary>
+        /// The curve's value at freq, by linear interpolation between the two points around it
+        /// (the first or last value outside the curve's range); 0 for an empty curve.
+        /// </summary>
+        private static float ValueAt(List<FirLineItem> line, float freq)
+        {
+            if (line.Count == 0) return 0;
+            if (freq <= line[0].AxleX) return line[0].AxleY;
+            for (int i = 1; i < line.Count; i++)
+            {
+                if (freq <= line[i].AxleX)
+                {
+                    var a = line[i - 1];
+                    var b = line[i];
+                    return b.AxleX == a.AxleX ? b.AxleY : a.AxleY + (b.AxleY - a.AxleY) * (freq - a.AxleX) / (b.AxleX - a.AxleX);
+                }
+            }
+            return line[line.Count - 1].AxleY;
         }
 
 
