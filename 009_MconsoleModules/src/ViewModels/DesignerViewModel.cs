@@ -56,7 +56,7 @@ namespace Mconsole.Modules.ViewModels
         public FirDesignerImportViewModel ImportVM { get; set; } = null;
         public FIR_EQViewModel FIR_EQ_VM { get; set; } = null;
         public MagCheckViewModel MagCheckVM { get; set; } = null;
-        public Mconsole.Modules.ViewModel.PhaseCheckViewModel PhaseCheckVM { get; set; } = null;
+        public MagCheckViewModel PhaseCheckVM { get; set; } = null;
         public FIRProduceViewModel FIRProduce { get; set; } = null;
         void ChartInit()
         {
