@@ -15,6 +15,22 @@ namespace Mconsole.Modules.Models.FIR
 
         public Color LineColor => (LineBrush as SolidColorBrush)?.Color ?? Colors.White;
 
-        public List<EQPoint> PointList => Points?.Select(p => new EQPoint { X = p.X, Y = p.Y, Key = Key }).ToList();
+        /// <summary>
+        /// Built once per Points array (the chart reads it point by point).
+        /// </summary>
+        public List<EQPoint> PointList
+        {
+            get
+            {
+                if (!ReferenceEquals(_pointListOf, Points))
+                {
+                    _pointListOf = Points;
+                    _pointList = Points?.Select(p => new EQPoint { X = p.X, Y = p.Y, Key = Key }).ToList();
+                }
+                return _pointList;
+            }
+        }
+        private System.Windows.Point[] _pointListOf;
+        private List<EQPoint> _pointList;
     }
 }
