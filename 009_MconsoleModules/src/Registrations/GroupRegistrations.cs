@@ -4,13 +4,15 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Group control across devices (J22): the group screen and the channel dialog, under their view names.</summary>
+    /// <summary>Group control across devices (J22): the group screen and the channel dialog, under their view names;
+    /// the device channel tabs (DeviceTabView) under "CommonView", which the channel dialog navigates its ContentRegion to.</summary>
     internal static class GroupRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterDialog<GroupPinView, GroupPinViewModel>(nameof(GroupPinView));
             containerRegistry.RegisterDialog<ChannelOperaView, ChannelOperaViewModel>(nameof(ChannelOperaView));
+            containerRegistry.RegisterForNavigation<DeviceTabView>("CommonView");
         }
     }
 }
