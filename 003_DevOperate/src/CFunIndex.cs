@@ -122,6 +122,14 @@ namespace DevOperate
         FUN_AUTOMIX_IN_SET,
         /// <summary>The auto-mix output block (ProAutoMix_Out_Set: slope, gain, response time), set from the auto-mix panel.</summary>
         FUN_AUTOMIX_OUT_SET,
+        /// <summary>Saves the device's current settings as a preset slot (ProDevPreset: slot, name), from the device preset window.</summary>
+        FUN_PRESET_SAVE,
+        /// <summary>Recalls a preset slot (ProDevPreset), from the device preset window.</summary>
+        FUN_PRESET_CALL,
+        /// <summary>Deletes the preset slots whose Valid flag is set (ProPresetInfo25Q64Delete).</summary>
+        FUN_PRESET_DELETE,
+        /// <summary>Locks the presets (ProPresetLockParam: slot, lock object, password), from the preset lock dialog.</summary>
+        FUN_PRESET_LOCK,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -3,7 +3,7 @@ namespace DevOperate
     /// <summary>
     /// 一帧收发数据
     /// </summary>
-    public class DataFrame
+    public partial class DataFrame
     {
         /// <summary>
         /// 帧数据

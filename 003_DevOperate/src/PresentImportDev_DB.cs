@@ -1,6 +1,6 @@
 namespace DevOperate;
 
-public class PresentImportDev_DB
+public partial class PresentImportDev_DB
 {
     public uint proId { get; set; }
 

@@ -11,7 +11,7 @@ namespace DevOperate
     /// Clone deep-copies the PresetLockParam payload, so a copy can be edited without changing the
     /// original.
     /// </summary>
-    public class ProPresetLockParam : ProBase,ICloneable, IAudioData<PresetLockParam>
+    public partial class ProPresetLockParam : ProBase,ICloneable, IAudioData<PresetLockParam>
     {
         private PresetLockParam _presetLockParam;
         [ByteData(3)]

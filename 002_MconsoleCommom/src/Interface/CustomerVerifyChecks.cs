@@ -22,5 +22,22 @@ namespace Mconsole.Commom.Interface
         {
             return !verify.IsDeviceCustomerId(deviceId);
         }
+
+        extension(ICustomerVerify verify)
+        {
+            /// <summary>
+            /// True when the verifier accepts this software's customer ID with the devices' one.
+            /// </summary>
+            public bool IsLogin => verify.Verify(Global.SoftwareCustomerID, Global.DevicesCustomerID).Success;
+        }
+
+        /// <summary>
+        /// The function, when the verifier does not accept this software (its fields are then not
+        /// available); null when they are.
+        /// </summary>
+        public static string GetLimitedFunction(this ICustomerVerify verify, string function, System.Collections.Generic.IEnumerable<string> fields)
+        {
+            return verify.IsLogin ? null : function;
+        }
     }
 }

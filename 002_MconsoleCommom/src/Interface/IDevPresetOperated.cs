@@ -40,5 +40,22 @@ namespace Mconsole.Commom.Interface
         /// 通过加入这个绑定消息,能解决这个问题![考虑消息订阅中加入特殊标志,使得发布订阅时消息得到指定响应? ]
         /// </summary>
         event Action PresetUpdateEvent;
+
+        /// <summary>
+        /// The device preset window's operations: save the device's settings as the slot the info
+        /// names, recall a slot, clear all slots, reload the slots, and import or export the preset
+        /// package (the slots' file) from or to a path.
+        /// </summary>
+        void Save(DevOperate.DevCacheInfo info);
+
+        void Invoke(int index);
+
+        void Reset();
+
+        void Load();
+
+        bool ImportPackage(string path, string filePath);
+
+        bool ExportPackage(string path, string filePath);
     }
 }

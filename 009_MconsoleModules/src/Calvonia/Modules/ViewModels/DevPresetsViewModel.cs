@@ -1,7 +1,7 @@
 using DevOperate;
 using DevOperate.Interfaces;
-using Calvonia.Commom.Event;
-using Calvonia.Commom.Interface;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Commom.Interface;
 using Calvonia.Controls.Crl;
 using System;
 using System.Collections.Generic;
@@ -52,7 +52,7 @@ namespace Calvonia.Modules.ViewModels
         /// <summary>
         /// 构造函数
         /// </summary>
-        private DevPresetsViewModel(IDialogService dialogService,
+        public DevPresetsViewModel(IDialogService dialogService,
              IEventAggregator eventAggregator,
              IDataAccess<DevOperate.PresentImportDev_DB> PresentImportDataAccess, IDevPresetOperated devPresetOperated, ICustomerVerify verify)
         {
@@ -538,7 +538,7 @@ namespace Calvonia.Modules.ViewModels
                                                   { "Message", result } }, r => { });
                     return;
                 }
-                if (IoHelper.SaveFileX(saveFileDialog.FileName, result) > 0)
+                if (IoHelper.SaveFileX(saveFileDialog.FileName, JsonConvert.SerializeObject(devConfigPresents)) > 0)
                 {
                     _dialogService.ShowDialog("ThreeButtonDialog", new DialogParameters() {
                                               { "Message", "设备预置信息导出成功" },
@@ -1004,7 +1004,7 @@ namespace Calvonia.Modules.ViewModels
                                             }, r => { });
                     return;
                 }
-                bool obj = IoHelper.SaveFileX(path, result) > 0;
+                bool obj = IoHelper.SaveFileX(path, JsonConvert.SerializeObject(devConfigPresents)) > 0;
 
                 if (obj)
                 {

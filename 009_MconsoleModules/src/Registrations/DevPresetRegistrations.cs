@@ -1,0 +1,28 @@
+using Calvonia.Modules;
+using Calvonia.Modules.ViewModels;
+using DevOperate;
+using Mconsole.Commom.DAL;
+using Mconsole.Commom.Interface;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>
+    /// Device presets (J12, issue 13): the device preset window under its view name (nothing opens
+    /// it by another), its message dialogs under the names it passes, and what it is handed.
+    /// </summary>
+    internal static class DevPresetRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterDialog<DevPresetsView, DevPresetsViewModel>(nameof(DevPresetsView));
+            containerRegistry.RegisterDialog<SetPresetsDialogView, PresetButtonDialogViewModel>("SetPresetsDialog");
+            foreach (string name in new[] { "TwoButtonDialog", "ThreeButtonDialog", "AcceptCancelDialog", "TwoButtonDialog30WithoutLogo" })
+                containerRegistry.RegisterDialog<PresetButtonDialogView, PresetButtonDialogViewModel>(name);
+            containerRegistry.RegisterSingleton<IDevPresetOperated, DevPresetOperated>();
+            containerRegistry.Register<IDataAccess<PresentImportDev_DB>, PresentImportDevDAL>();
+        }
+    }
+}
