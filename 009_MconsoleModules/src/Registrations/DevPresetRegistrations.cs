@@ -22,6 +22,10 @@ namespace Mconsole.Modules
             foreach (string name in new[] { "TwoButtonDialog", "ThreeButtonDialog", "AcceptCancelDialog", "TwoButtonDialog30WithoutLogo" })
                 containerRegistry.RegisterDialog<PresetButtonDialogView, PresetButtonDialogViewModel>(name);
             containerRegistry.RegisterSingleton<IDevPresetOperated, DevPresetOperated>();
+            // The preset lock dialog (nothing opens it by another name), its tips and its password entry.
+            containerRegistry.RegisterDialog<PresetLockView, PresetLockViewModel>(nameof(PresetLockView));
+            containerRegistry.RegisterDialog<PresetButtonDialogView, PopupTipViewModel>("PopupTip");
+            containerRegistry.RegisterDialog<NumKeyboardView, NumKeyboardViewModel>("NumKeyboard");
             containerRegistry.Register<IDataAccess<PresentImportDev_DB>, PresentImportDevDAL>();
         }
     }

@@ -1,6 +1,4 @@
 using DevOperate;
-using Mconsole.Controls.Prism;
-using Mconsole.RBAC.ViewModels;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
@@ -14,7 +12,7 @@ namespace Mconsole.Modules.ViewModels
     /// Dialog for locking presets. It validates the password and the lock types, sends the lock to
     /// the device and reports the per-preset results.
     /// </summary>
-    public class PresetLockViewModel : WinViewModelBase
+    public partial class PresetLockViewModel : WinViewModelBase
     {
         /// <summary>
         /// 预设点锁定参数
