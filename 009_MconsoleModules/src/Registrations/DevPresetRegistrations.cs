@@ -26,6 +26,8 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<PresetLockView, PresetLockViewModel>(nameof(PresetLockView));
             containerRegistry.RegisterDialog<PresetButtonDialogView, PopupTipViewModel>("PopupTip");
             containerRegistry.RegisterDialog<NumKeyboardView, NumKeyboardViewModel>("NumKeyboard");
+            // The operate check (the signed-in user's password; nothing opens it by another name).
+            containerRegistry.RegisterDialog<Mconsole.Modules.Views.Wins.Presets.OperateValidateView, Mconsole.Modules.ViewModels.Wins.Presets.OperateValidateViewModel>("OperateValidateView");
             containerRegistry.Register<IDataAccess<PresentImportDev_DB>, PresentImportDevDAL>();
         }
     }

@@ -67,6 +67,8 @@ namespace Calvonia.Modules
             {
                 byte[] valid = new byte[12];
                 valid[index] = 1;
+                CacheDev.names[index] = null;
+                CacheDev.status[index] = CacheDev.locks[index] = false;
                 return Send(new ProPresetInfo25Q64Delete { Valid = valid }, CFunIndex.FUN_PRESET_DELETE);
             }
             return Send(new ProDevPreset(index, CacheDev.names[index]), CFunIndex.FUN_PRESET_SAVE);
@@ -127,7 +129,6 @@ namespace Calvonia.Modules
             if (package == null)
                 return false;
             CacheDev = package.Slots;
-            Array.Copy(package.Ids, DevConfig.Current.DevPresets, Math.Min(12, package.Ids.Length));
             return true;
         }
 
@@ -137,7 +138,7 @@ namespace Calvonia.Modules
         public bool ExportPackage(string path, string filePath)
         {
             string file = Path.Combine(path, Utilities.GetStringFormRes("PresetPackNameX") + ".db");
-            File.WriteAllText(file, JsonConvert.SerializeObject(new PresetPackage { Slots = CacheDev, Ids = DevConfig.Current.DevPresets }));
+            File.WriteAllText(file, JsonConvert.SerializeObject(new PresetPackage { Slots = CacheDev }));
             return true;
         }
 
@@ -179,12 +180,11 @@ namespace Calvonia.Modules
     }
 
     /// <summary>
-    /// A package file: the slots and the stored id of each.
+    /// A package file: the slots.
     /// </summary>
     public class PresetPackage
     {
         public PresetCache Slots { get; set; }
-        public uint[] Ids { get; set; }
     }
 
     public static class PackageX
@@ -196,7 +196,7 @@ namespace Calvonia.Modules
             try
             {
                 PresetPackage package = JsonConvert.DeserializeObject<PresetPackage>(File.ReadAllText(path));
-                return package?.Slots == null || package.Ids == null ? null : package;
+                return package?.Slots == null ? null : package;
             }
             catch (Exception)
             {

@@ -1,13 +1,11 @@
 using Mconsole.Commom;
-using Mconsole.Controls.EventClass;
-using Mconsole.RBAC;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
 
 namespace Mconsole.Modules.ViewModels.Wins.Presets
 {
-    public class OperateValidateViewModel : WinViewModelBase
+    public partial class OperateValidateViewModel : WinViewModelBase
     {
         #region 属性
 
@@ -70,7 +68,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Presets
 
         public override void OnDialogOpened(IDialogParameters parameters)
         {
-            
+            ResetMessageAciton();
         }
 
         /// <summary>
