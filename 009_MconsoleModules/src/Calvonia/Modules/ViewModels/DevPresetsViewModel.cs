@@ -710,9 +710,9 @@ namespace Calvonia.Modules.ViewModels
         {
             foreach (ColorItem item in Preset)
             {
-                item.IsLock = true;
+                item.IsLock = DevPresetOperated.CacheDev.locks[item.Index] = true;
             }
-            (SelectedItem as ColorItem).IsLock = false;
+            (SelectedItem as ColorItem).IsLock = DevPresetOperated.CacheDev.locks[Index] = false;
             if (DevOperate.DevConfig.Current.DevPresets[Index] != 0)
             {
                 DevOperate.DevConfig.Current.DevLastUsePreset = (ushort)Index;
@@ -747,9 +747,9 @@ namespace Calvonia.Modules.ViewModels
         {
             foreach (ColorItem item in Preset)
             {
-                item.IsLock = false;
+                item.IsLock = DevPresetOperated.CacheDev.locks[item.Index] = false;
             }
-            (SelectedItem as ColorItem).IsLock = true;
+            (SelectedItem as ColorItem).IsLock = DevPresetOperated.CacheDev.locks[Index] = true;
             UpdatePresetState();
         }
         #endregion
