@@ -32,7 +32,7 @@ namespace DevOperate
         #endregion
     }
     [Serializable]
-    public class WorkMode :BindableBase, ICloneable
+    public partial class WorkMode :BindableBase, ICloneable
     {
         #region 字段
 

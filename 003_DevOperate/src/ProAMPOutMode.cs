@@ -7,7 +7,7 @@ namespace DevOperate
     /// <summary>
     /// Wraps one AMPOutMode block, tagged for presets under "AMPOUTMODE" as well as ByteData 3.
     /// </summary>
-    public class ProAMPOutMode : ProBase, ICloneable, IAudioData<AMPOutMode>
+    public partial class ProAMPOutMode : ProBase, ICloneable, IAudioData<AMPOutMode>
     {
         private AMPOutMode _bp = null;
         [PresetData("AMPOUTMODE")]

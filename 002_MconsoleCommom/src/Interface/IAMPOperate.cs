@@ -16,5 +16,11 @@ namespace Mconsole.Commom.Interface
         List<float> GetImpdanceList(DevRelatedInfo devRelated, DevMess devMess, Enum_MaxUIType Utype);
 
         Enum_MaxUIType GetOutMode(DevRelatedInfo devRelated, DevMess devMess, string Channel);
+
+        /// <summary>The current device's amplifier limit parameters.</summary>
+        List<ParamModel> ParamModelList { get; }
+
+        /// <summary>The preset lock of the amplifier's parameters.</summary>
+        Services.AMPPreSet PreSet { get; }
     }
 }

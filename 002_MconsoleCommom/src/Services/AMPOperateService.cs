@@ -1,5 +1,6 @@
 using DevOperate;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Mconsole.Commom.Services
 {
@@ -9,6 +10,22 @@ namespace Mconsole.Commom.Services
     /// </summary>
     public class AMPOperateService: Interface.IAMPOperate
     {
+        /// <summary>
+        /// One parameter per entry of the current device's mode list (AMP_P0, AMP_P1, ...), at low
+        /// and at high sensitivity, up to the entry's voltage limit.
+        /// </summary>
+        public List<ParamModel> ParamModelList
+        {
+            get
+            {
+                List<AMP_V_I_P_Upper> limits = Dictionaries.curDevMess?.AMP_V_I_P_Upper ?? new List<AMP_V_I_P_Upper>();
+                return limits.SelectMany((p, i) => new[] { false, true }.Select(high =>
+                    new ParamModel { parmname = "AMP_P" + i, PostIndex = i, IsHighSensitivity = high, maxvalue = p.Voltage_Upper })).ToList();
+            }
+        }
+
+        public AMPPreSet PreSet { get; } = new AMPPreSet();
+
         public float GetMaxU(DevRelatedInfo devRelated, DevMess devMess, float Imdance, float Value,Enum_MaxUIType Utype)
         {
             return 0;

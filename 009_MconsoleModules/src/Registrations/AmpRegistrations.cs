@@ -12,6 +12,7 @@ namespace Mconsole.Modules
         {
             containerRegistry.RegisterDialog<BackupView>("BackupView");
             containerRegistry.RegisterSingleton<IAMPOperate, AMPOperateService>();
+            containerRegistry.RegisterForNavigation<Views.AMPLimitView>("AMPLimitView");
         }
     }
 }

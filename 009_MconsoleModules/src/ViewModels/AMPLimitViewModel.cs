@@ -24,7 +24,7 @@ namespace Mconsole.Modules.ViewModels
     /// Builds the limit rows (work mode, low and high sensitivity, output mode) for the device's
     /// OBJ_TYPE. The row order matters, because other code reads rows by index.
     /// </summary>
-    public class AMPLimitViewModel : AMPBaseModel
+    public partial class AMPLimitViewModel : AMPBaseModel
     {
         #region 字段
         private IAMPOperate _AMPOperate;
@@ -49,6 +49,9 @@ namespace Mconsole.Modules.ViewModels
         public AMPLimitViewModel(IAMPOperate ampOperate) : base()
         {
             _AMPOperate = ampOperate;
+            // The base built nothing without the service; the rows are built again when the device's mode list comes.
+            CreateData();
+            Mconsole.Services.DevOperateRelevantMethod.Instance?.ReadAMPLimits(CurDevRel, CurMess, PresetLockParam_LockObjectChanged);
         }
         #endregion
 
@@ -124,7 +127,7 @@ namespace Mconsole.Modules.ViewModels
             this.ViewVisible = new AmpViewVisible();
 
             var amp = this._AMPOperate;
-            if(amp != null)
+            if(amp?.ParamModelList?.Count > 0)
             {
                 List<ParamModel> ParamModelList = amp.ParamModelList;
 
@@ -499,9 +502,6 @@ namespace Mconsole.Modules.ViewModels
                                     valuebak = viv.Number;
                                     if (this.IsValueChange(value, Model.LimitInfo.MaxVValue))
                                         viv.SetValue(Model.LimitInfo.MaxVValue);
-                                    // IsValueChange always returns true, so the displayed maximum
-                                    // is always the model maximum, and the value + 0.5 branch is
-                                    // never taken.
                                     this.AmpMaxDisplayDictionary["V"] = this.IsValueChange(valuebak, Model.LimitInfo.MaxVValue)
                                         ? Model.LimitInfo.MaxVValue : value + 0.5f;
                                     break;
@@ -583,9 +583,12 @@ namespace Mconsole.Modules.ViewModels
             }
         }
 
+        /// <summary>
+        /// A value above the highest one allowed must change to it.
+        /// </summary>
         private bool IsValueChange(float old, float value)
         {
-            return true;
+            return old > value;
         }
 
         private float GetAmpGainOffset(string channel)
@@ -697,6 +700,13 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="Item"></param>
         private void SettinglimetValue(AMPLimitStateModel Item)
         {
+            // The row's limits are those of the mode-list entry its first parameter stands for.
+            if (!(Item is ProAMPLimitModel row) || !(row.NewDevParam.FirstOrDefault() is ParamModel pm)
+                || !(CurMess?.AMP_V_I_P_Upper?.ElementAtOrDefault(pm.PostIndex) is AMP_V_I_P_Upper entry))
+                return;
+            Item.LimitInfo.Mode = entry.Workmode;
+            Item.LimitInfo.MaxVValue = entry.Voltage_Upper;
+            Item.LimitInfo.MaxCValue = entry.Current_Upper;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Mconsole.Modules.Models.FunctionModule.AMP
     /// bindings only when the new value differs from the stored one; for reference types this means
     /// only when a different object is assigned.
     /// </summary>
-    public class AMPLimitStateModel : BindableBase
+    public partial class AMPLimitStateModel : BindableBase
     {
         #region Private
         private ProChanel_Name_Set _chanel_Name;

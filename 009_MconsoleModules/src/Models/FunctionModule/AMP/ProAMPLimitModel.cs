@@ -10,7 +10,7 @@ namespace Mconsole.Modules.Models.FunctionModule.AMP
     /// AMPStateModel also holds. The two classes are separate, so a value set on one is not copied
     /// to the other.
     /// </summary>
-    public class ProAMPLimitModel : AMPLimitStateModel
+    public partial class ProAMPLimitModel : AMPLimitStateModel
     {
         #region Private
         private ProAMPImpedance _AMPImpedance;
