@@ -1,6 +1,8 @@
 using DevOperate;
 using DeviceStandIn;
 using Mconsole.Commom;
+using Mconsole.Commom.Params;
+using DevOperate.Interfaces;
 using Mconsole.Modules.Models.Helper;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.ViewModels.AL;
@@ -30,6 +32,7 @@ namespace Mconsole.Tests.Modules
         {
             CSysMess.CurMess = null;
             CSysMess.GuidAndDevRel.Clear();
+            CSysMess.GuidAndMess.Clear();
             DevOperateRelevantMethod.Instance.Dispose();
             _device.Dispose();
         }
@@ -113,6 +116,25 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(2, mess.TemperatureStatus.OnOff);
             Assert.Equal(1, Kept(CFunIndex.AMP_PROTECT)[0]);
             Assert.False(_device.Kept.ContainsKey(CFunIndex.AMP_TEMP));
+        }
+
+        [Fact]
+        public void BatchBackupRestoresTheDeviceByItsGuid()
+        {
+            DevMess mess = new DevMess { AMPProtect = new AMPProtect { OnOff = 1 } };
+            Link(mess);
+            CSysMess.GuidAndMess["amp"] = mess;
+            BackupDeviceParam batch = new BackupDeviceParam();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+            Assert.Equal(ResultCode.Success, batch.ExportBackupParams(new RelayParameters { Path = path, SerialPort = "amp" }).Result.Code);
+            mess.AMPProtect = new AMPProtect();
+
+            Assert.Equal(ResultCode.OperationFailed, batch.ImportBackupParams(new RelayParameters { Path = path, SerialPort = "other" }).Result.Code);
+            Assert.Equal(ResultCode.Success, batch.ImportBackupParams(new RelayParameters { Path = path, SerialPort = "amp" }).Result.Code);
+            File.Delete(path);
+
+            Assert.Equal(1, mess.AMPProtect.OnOff);
+            Assert.Equal(1, Kept(CFunIndex.AMP_PROTECT)[0]);
         }
     }
 }

@@ -12,5 +12,7 @@ namespace Mconsole.Commom.Interface
     {
         Task<IResult> ImportWeb(string key, string path);
         Task<IResult> ExportWeb(string key, string path, List<string> parameters);
+        Task<OResult> ExportBackupParams(Params.RelayParameters parameters);
+        Task<OResult> ImportBackupParams(Params.RelayParameters parameters);
     }
 }

@@ -1,14 +1,12 @@
 using DevOperate;
 using DevOperate.Interfaces;
-using Mconsole.Commom.CommomDevice;
 using Mconsole.Commom.Events;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.MVVM;
 using Mconsole.Commom.Params;
-using Mconsole.Commom.Resources;
-using Mconsole.Commom.Statped;
-using Mconsole.Modules.Models.Wins;
-using Microsoft.Win32;
+using Calvonia.Modules.Models;
+using Mconsole.Controls.MsgBox.Helper;
+using Mconsole.Modules.Models.Helper;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Common;
@@ -65,6 +63,17 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             ICustomerVerify verify
             )
         {
+            _eventAggregator = eventAggregator;
+            _dialogService = dialogService;
+            _regionManager = regionManager;
+            _backupService = backupDeviceParam;
+            _firmwareUpdate = firmwareUpdate;
+            _container = container;
+            _verify = verify;
+            ExportBackupCommand = new AsyncCommand(OnExportBackup, CanExecuteMethod);
+            ImportBackupCommand = new AsyncCommand(OnImportBackup, CanExecuteMethod);
+            SelectFileCommand = new DelegateCommand(OnSelectFile);
+            BatchUpdateCommand = new AsyncCommand(OnBatchUpdate, CanExecuteMethod);
         }
 
         // 导出命令
@@ -87,19 +96,81 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         /// </summary>
         private void OnSelectFile()
         {
-           
+            string path = "";
+            FileDialogHelper.OpenFileDialog(ref path, "bin文件(*.bin)|*.bin");
+            if (string.IsNullOrEmpty(path)) return;
+            SelectedFirmwarePath = path;
+            GetUpdateFile(path);
         }
         public override void CancelClick(string Key)
         {
+            _cts?.Cancel();
+            base.CancelClick(Key);
         }
         public override void Dispose()
         {
+            _cts?.Cancel();
+            _backupService?.Dispose();
+            _firmwareUpdate?.Dispose();
+            base.Dispose();
         }
+        /// <summary>
+        /// The chosen firmware goes to each ticked device in turn over its web address; each
+        /// device's row shows its progress and result.
+        /// </summary>
         private async Task OnBatchUpdate()
         {
+            if (_binData == null || _firmwareUpdate == null) return;
+            _cts = new CancellationTokenSource();
+            await RunOnSelected(async (guid, node) =>
+            {
+                DevRelatedInfo rel = CSysMess.GetDevRelatedInfoForGUID(guid);
+                IProgress<int> progress = new Progress<int>(p => node.OperationMessage = p + "%");
+                return await _firmwareUpdate.UpDate_Web(SelectedFirmwarePath, "Resource", $"http://{rel?.Ip}", progress, _cts.Token);
+            });
         }
+        /// <summary>
+        /// Each ticked device is written to its own file in the chosen folder, a network device
+        /// through its web backup, a local one through the local backup.
+        /// </summary>
         private async Task OnExportBackup()
         {
+            string path = "";
+            FileDialogHelper.SaveFileDialog(ref path, "bak文件(*.bak)|*.bak");
+            if (string.IsNullOrEmpty(path)) return;
+            string folder = Path.GetDirectoryName(path);
+            await RunOnSelected((guid, node) =>
+            {
+                string file = GenerateUniqueFileName(folder, node.Name.Split(' ').Last());
+                return IsWebDevice(guid) ? ExportWebBackup(guid, file) : ExportLocalBackup(guid, file);
+            });
+        }
+
+        private static bool IsWebDevice(string guid) => CSysMess.GetDevRelatedInfoForGUID(guid)?.DevType == Enum_Device_Type.WEB;
+
+        /// <summary>
+        /// Runs the work on each ticked device one after another, the buttons off meanwhile.
+        /// </summary>
+        private async Task RunOnSelected(Func<string, GroupNode, Task<IResult>> work)
+        {
+            IsEnable = false;
+            try
+            {
+                foreach (string guid in GetSelectedDevices(GroupNodes))
+                {
+                    GroupNode node = FindDeviceNode(GroupNodes, guid);
+                    node.IsLoading = true;
+                    node.OperationStatus = GetStatus(null);
+                    IResult result = await work(guid, node);
+                    node.OperationStatus = GetStatus(result?.Success ?? false);
+                    node.OperationMessage = result?.Message;
+                    node.IsLoading = false;
+                }
+            }
+            finally
+            {
+                IsEnable = true;
+            }
         }
 
         /// <summary>
@@ -121,19 +192,25 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
             return filePath;
         }
+        /// <summary>One backup file is restored into every ticked device.</summary>
         private async Task OnImportBackup()
         {
+            string path = "";
+            FileDialogHelper.OpenFileDialog(ref path, "bak文件(*.bak)|*.bak");
+            if (string.IsNullOrEmpty(path)) return;
+            await RunOnSelected((guid, node) => IsWebDevice(guid) ? ImportWebBackup(guid, path) : ImportLocalBackup(guid, path));
         }
+        /// <summary>Running (null), done (true) or failed (false).</summary>
         public string GetStatus(bool? state)
         {
-            return null;
+            return state == null ? "进行中" : state.Value ? "成功" : "失败";
         }
         /// <summary>
         /// 导出网络设备备份
         /// </summary>
         private async Task<IResult> ExportWebBackup(string deviceGuid, string path)
         {
-            return null;
+            return await _backupService.ExportWeb(deviceGuid, path, AMPBackupWork.BlockNames.ToList());
         }
 
         /// <summary>
@@ -141,7 +218,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         /// </summary>
         private async Task<IResult> ImportWebBackup(string deviceGuid, string path)
         {
-            return null;
+            return await _backupService.ImportWeb(deviceGuid, path);
         }
         /// <summary>
         /// 导出本地设备备份
@@ -194,6 +271,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         public void GetUpdateFile(string path)
         {
+            _binData = _firmwareUpdate?.ReadUpdateFile(path, out uint proid);
         }
         /// <summary>
         /// Walks the tree depth first and returns the guids of devices whose IsChecked is exactly
@@ -376,8 +454,18 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             set => SetProperty(ref _groupNodes, value);
         }
 
+        /// <summary>
+        /// The "group" parameter hands in the device menu's rows, as for the group screen; each row
+        /// with a device becomes a device of its group.
+        /// </summary>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
+            base.OnDialogOpened(parameters);
+            Dictionary<string, GroupModel> groups = new Dictionary<string, GroupModel>();
+            if (parameters.ContainsKey("group"))
+                foreach (DeviceMenuModel row in parameters.GetValue<IEnumerable<DeviceMenuModel>>("group").Where(p => p.DevMess != null && p.Guid != null))
+                    groups[row.Guid] = new GroupModel { DeviceName = row.DevMess.DevName, GroupInfo = row.DevMess.GroupInfo, IpAddress = row.IP };
+            BuildGroupNodes(groups);
         }
 
         /// <summary>
@@ -385,11 +473,22 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         /// </summary>
         private void BuildGroupNodes(Dictionary<string, GroupModel> groups)
         {
+            GroupNodes.Clear();
+            foreach (IGrouping<byte, KeyValuePair<string, GroupModel>> group in groups.GroupBy(p => p.Value.GroupInfo?.GroupNo ?? 0))
+            {
+                GroupNode node = new GroupNode { Name = group.First().Value.GroupInfo?.NameText ?? "", IsExpanded = true, IsChecked = false };
+                int index = 0;
+                foreach (KeyValuePair<string, GroupModel> device in group)
+                    node.Children.Add(new GroupNode { IsDevice = true, DeviceGuid = device.Key, IsChecked = false, Name = GenerateDeviceDisplayName(++index, device.Value, device.Key) });
+                GroupNodes.Add(node);
+            }
         }
 
+        /// <summary>"1 192.168.1.20 Amp", the device's place, address and name.</summary>
         private string GenerateDeviceDisplayName(int index, GroupModel model, string deviceGuid)
         {
-            return "";
+            string name = model.DeviceName?.NameText;
+            return $"{index} {model.IpAddress} {(string.IsNullOrEmpty(name) ? deviceGuid : name)}";
         }
     }
 }

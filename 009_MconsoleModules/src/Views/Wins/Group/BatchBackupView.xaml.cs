@@ -1,26 +1,13 @@
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Forms;
 using Mconsole.Commom;
-using Mconsole.Commom.ViewModel;
 using Mconsole.Controls;
 using Mconsole.Controls.Crl;
-using Mconsole.Controls.ModalDialog;
-using Mconsole.Controls.UService;
-using Mconsole.Mvvm;
-using Mconsole.Mvvm.Mvvm;
-using Mconsole.Commom.Common.Exceptions;
-using Mconsole.Commom.Common.Helpers;
-using Mconsole.Controls.Crl.ButtonModal;
 using Mconsole.Modules.Models;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.ViewModels.Fc;
-using Mconsole.ModuleServices;
+using Mconsole.Modules.ViewModels.Wins.Group;
 using System.Windows.Threading;
-using Mconsole.RuleBase.RuleAttribute;
-using Mconsole.Modules.UIApi;
-using static Mconsole.Controls.Crl.BackupType;
 
 namespace Mconsole.Modules.Views.Wins.Group
 {
@@ -35,21 +22,25 @@ namespace Mconsole.Modules.Views.Wins.Group
         }
 
         /// <summary>
-        /// The XAML wires this handler in; checking the box runs no code here, so the checked state
-        /// reaches the bindings unchanged.
+        /// Ticking or clearing a group ticks or clears each of its devices.
         /// </summary>
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-           
+            if (FindAncestor<TreeViewItem>(sender as DependencyObject)?.DataContext is BatchBackupViewModel.GroupNode node
+                && !node.IsDevice && node.IsChecked.HasValue)
+                foreach (BatchBackupViewModel.GroupNode child in node.Children)
+                    child.IsChecked = node.IsChecked;
         }
 
         /// <summary>
-        /// Every call returns null for any input, so callers have to handle a null result.
+        /// The nearest element of type T above current in the visual tree, or null.
         /// </summary>
         private T FindAncestor<T>(DependencyObject current)
     where T : DependencyObject
         {
-            return null;
+            while (current != null && !(current is T))
+                current = System.Windows.Media.VisualTreeHelper.GetParent(current);
+            return current as T;
         }
     }
 }
