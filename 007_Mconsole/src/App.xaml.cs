@@ -31,6 +31,8 @@ namespace Mconsole
             containerRegistry.RegisterSingleton<ITheme, ThemeService>();
             // The customer ID checks go to the verification server, here its refusing stand-in.
             containerRegistry.RegisterSingleton<Mconsole.Commom.Interface.ICustomerVerify, VerificationStandIn.CustomerVerifyStandIn>();
+            // The batch dialog's web upgrade goes to the firmware resource server, here its refusing stand-in.
+            containerRegistry.Register<Mconsole.Commom.Interface.IFirmwareUpdate, VerificationStandIn.FirmwareServerStandIn>();
             Mconsole.Services.LanguageResources.Lookup = key => Current.TryFindResource(key) as string;
         }
 
