@@ -13,6 +13,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<BackupView>("BackupView");
             containerRegistry.RegisterSingleton<IAMPOperate, AMPOperateService>();
             containerRegistry.RegisterForNavigation<Views.AMPLimitView>("AMPLimitView");
+            containerRegistry.RegisterForNavigation<Views.InPutSettingView>("InPutSettingView");
             containerRegistry.RegisterDialog<Views.Wins.Group.BatchBackupView>("BatchBackupView");
             containerRegistry.Register<IBackupDeviceParam, Models.Helper.BackupDeviceParam>();
         }

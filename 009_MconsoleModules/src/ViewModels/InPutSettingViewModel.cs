@@ -10,10 +10,12 @@ using Prism.Commands;
 using System.Collections;
 using static System.Net.Mime.MediaTypeNames;
 using DevOperate;
+using Mconsole.Services;
+using System.Collections.Generic;
 
 namespace Mconsole.Modules.ViewModels
 {
-    public class InPutSettingViewModel : AMPBaseModel
+    public partial class InPutSettingViewModel : AMPBaseModel
     {
         private Timer _sliderTime;
         private Stack _sliderStack;
@@ -60,8 +62,18 @@ namespace Mconsole.Modules.ViewModels
             set { SetProperty(ref _InputList, value); }
         }
 
+        /// <summary>
+        /// The device's main gain, sent when typed or, after the slider rests, when slid.
+        /// </summary>
         public InPutSettingViewModel()
         {
+            _sliderStack = new Stack();
+            _sliderTime = new Timer(100);
+            _sliderTime.Elapsed += SliderTiemMethod;
+            GainValue = CurMess?.MainGain;
+            MainGainVisible = GainValue?.Gain != null;
+            if (GainValue?.Gain != null)
+                GainValue.Gain.TextChangedEvent += Gain_TextChangedEvent;
         }
 
         private DelegateCommand<object> _ValueChangedCommand;
@@ -70,10 +82,16 @@ namespace Mconsole.Modules.ViewModels
 
         public void ExecuteCommandName(object sender)
         {
+            _sliderStack.Push(GainValue);
+            _sliderTime.Enabled = true;
         }
 
+        /// <summary>One row per input of the device, with its gain.</summary>
         protected override void CreateData()
         {
+            Dictionary<string, ProGain> inputs = CurMess?.Gain_In_List ?? new Dictionary<string, ProGain>();
+            InputList = new ObservableCollection<AMPInputSettingModel>(inputs.Select((p, i) => new AMPInputSettingModel { SDK_Guid = p.Key, GainValue = p.Value, ModuleAddr = i + 1 }));
+            InputVisibility = InputList.Count > 0;
         }
 
         private void SensitivitySourceUpdateAction(string guid)
@@ -118,20 +136,25 @@ namespace Mconsole.Modules.ViewModels
 
         private void Gain_TextChangedEvent(string obj)
         {
-             
+            if (!float.TryParse(obj, out float value)) return;
+            GainValue.Gain.Value = value;
+            Gain_ChangedEvent(obj);
         }
 
         private void Gain_ChangedEvent(string obj)
         {
-            
-            Console.WriteLine("1sdd");
+            DevRelatedInfo rel = CurDevRel;
+            if (rel == null || GainValue?.Gain == null) return;
+            rel.MainGain.Value = GainValue.Gain.Value;
+            rel.MainGain.Mute = GainValue.Gain.Mute;
+            DevOperateRelevantMethod.Instance?.SendMainGain(rel);
         }
 
         private void SliderTiemMethod(object sender, ElapsedEventArgs e)
         {
             if (_sliderStack.Count > 0)
             {
-                _sliderStack.Pop();
+                Gain_ChangedEvent(((ProGain)_sliderStack.Pop())?.Gain?.Value.ToString());
             }
             else
             {

@@ -9,7 +9,7 @@ namespace Mconsole.Modules.Models.FunctionModule.AMP
    /// Bindable input settings for one amplifier channel: gain, meter, name, input mode and phantom
    /// power, each paired with the choice list it is picked from.
    /// </summary>
-   public class AMPInputSettingModel: BindableBase
+   public partial class AMPInputSettingModel: BindableBase
     {
         private ProGain _gainValue;
         private ProVu _Vu;
