@@ -122,6 +122,12 @@ namespace DevOperate
         FUN_AUTOMIX_IN_SET,
         /// <summary>The auto-mix output block (ProAutoMix_Out_Set: slope, gain, response time), set from the auto-mix panel.</summary>
         FUN_AUTOMIX_OUT_SET,
+        /// <summary>A meeting device's network block (DevNetSet: DHCP, IP, mask, gateway, DNS), set from the meeting device page.</summary>
+        FUN_DEV_NET_SET,
+        /// <summary>Removes a meeting device from its host (DevRemoveAndReset), the meeting device page's "clear".</summary>
+        FUN_DEV_REMOVE_SET,
+        /// <summary>A meeting device's EQ block (MeetingEQ), set from the meeting device page's EQ dialog.</summary>
+        FUN_MEETING_EQ_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -1,10 +1,11 @@
+using Mconsole.Modules.Dialogs;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.Views;
 using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Meeting devices (J16) and wireless (J17): the meeting view and the pages its frame shows, by view name.</summary>
+    /// <summary>Meeting devices (J16) and wireless (J17): the meeting view, the pages its frame shows by view name, and the dialogs they open.</summary>
     internal static class MeetingRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)
@@ -13,6 +14,11 @@ namespace Mconsole.Modules
             containerRegistry.RegisterForNavigation<WirelessMicManagement>(nameof(WirelessMicManagement));
             containerRegistry.RegisterForNavigation<WirelessHostManagement>(nameof(WirelessHostManagement));
             containerRegistry.RegisterDialog<WirelessMicPairingView, WirelessMicPairingViewModel>("WirelessMicPairingDialog");
+            containerRegistry.RegisterForNavigation<DevManagementView>(nameof(DevManagementView));
+            containerRegistry.RegisterForNavigation<DevBatchManagementView>(nameof(DevBatchManagementView));
+            containerRegistry.RegisterDialog<Confirm, TipsViewModel>(nameof(Confirm));
+            containerRegistry.RegisterDialog<Messager, TipsViewModel>(nameof(Messager));
+            containerRegistry.RegisterDialog<EQWindow, EQWindowViewModel>(nameof(EQWindow));
         }
     }
 }

@@ -1,11 +1,12 @@
-using AppHelper.Helpers;
 using DevOperate;
-using Mconsole.Modules.Common.UI.Window;
 using Mconsole.Modules.Models.Common;
 using Mconsole.Modules.Models.Meeting;
 using Mconsole.Modules.ViewModels;
 using Prism.Commands;
 using Prism.Ioc;
+using Calvonia.Modules.Models;
+using Mconsole.Services;
+using Mconsole.Modules.Views;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
 using System.Collections.ObjectModel;
@@ -18,6 +19,7 @@ namespace Mconsole.Modules.ViewModels
     {
         #region property
         private readonly INavigationService _navigationService;
+        private readonly IDialogService _dialogService;
         /// <summary>
         /// 这些属性为只读，与设备列表的数据绑定（父界面）
         /// </summary>
@@ -49,8 +51,9 @@ namespace Mconsole.Modules.ViewModels
 
 
         #region ctor
-        public DevBatchManagementViewModel(INavigationService navigationService)
+        public DevBatchManagementViewModel(INavigationService navigationService, IDialogService dialogService)
         {
+            _dialogService = dialogService;
 
             //初始化按钮事件
             _closeCommand = new DelegateCommand(ExecuteCloseCommand);
@@ -66,7 +69,7 @@ namespace Mconsole.Modules.ViewModels
 
         private void ExecuteCloseCommand()
         {
-            _navigationService.Back();
+            _navigationService.GoBack();
         }
 
         /// <summary>
@@ -86,7 +89,7 @@ namespace Mconsole.Modules.ViewModels
             foreach (var item in DevList)
             {
                 item.SelectMessage = "";
-                item.IsSelected = false;
+                item.IsChecked = false;
                 item.IsDisable = false;
             }
 
@@ -96,50 +99,36 @@ namespace Mconsole.Modules.ViewModels
         {
             foreach (var item in DevList)
             {
-                if (item.IsSelected)
+                if (item.IsChecked)
                 {
-                    // The reset command itself is handed to the settings window.
-                    new WinModelSetting().Config(item.Esperon, _factoryResetCommand);
+                    Dipr.OperateDev.factoryReset(item.ID.ToString(), done => item.SelectMessage = "完成");
                 }
             }
         }
 
         /// <summary>
-        /// All selected devices are opened first; each is then upgraded, closed and reopened, then
-        /// marked done.
+        /// Each selected device is upgraded in turn through the upgrade dialog on its host's link,
+        /// then marked done.
         /// </summary>
         private void ExecuteBatchUpgrade()
         {
             foreach (var item in DevList)
             {
-                if (item.IsSelected)
+                if (item.IsChecked)
                 {
-                    item.Esperon.Open();
-                }
-            }
-            MCommandHandler handler = new MCommandHandler();
-            foreach (var item in DevList)
-            {
-                if (item.IsSelected)
-                {
-                    UpgradeRollback.Upgrade(item.Esperon, handler);
-                    item.Esperon.Close();
-                    item.Esperon.Open();
                     item.IsDisable = true;
+                    _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, null, null) } }, r => { });
                     item.SelectMessage = "完成";
-                    // Blocks the calling thread for 500 ms per device; from the UI thread the
-                    // window freezes for the whole batch.
-                    Task.Delay(500).Wait();
                 }
             }
             // Only after all upgrades are devices re-enabled and deselected, so nothing can be
             // re-picked mid-batch.
             foreach (var item in DevList)
             {
-                if (item.IsSelected)
+                if (item.IsChecked)
                 {
                     item.IsDisable = false;
-                    item.IsSelected = false;
+                    item.IsChecked = false;
                 }
             }
         }

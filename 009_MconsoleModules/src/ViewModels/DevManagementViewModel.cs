@@ -13,10 +13,12 @@ using Prism.Services.Dialogs;
 using Mconsole.Modules.Dialogs;
 using Prism.Ioc;
 using System.Threading;
-using Microsoft.Win32;
 using DevOperate.数据结构模型.Meeting;
 using System.Threading.Tasks;
 using System.Net;
+using Mconsole.Services;
+using Calvonia.Modules.Models;
+using Mconsole.Modules.Views;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -295,7 +297,7 @@ namespace Mconsole.Modules.ViewModels
 
         private void ExecuteCloseCommand()
         {
-            _navigationService.Close(Controls.Windows.Single);
+            _navigationService.GoBack();
         }
 
         /// <summary>
@@ -311,28 +313,14 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Sends a .code file picked from the Upgrade\V4 folder next to the executable. Cancelling
-        /// the dialog sends nothing.
+        /// Opens the firmware upgrade dialog on the host's link. Cancelling the dialog sends nothing.
         /// </summary>
         private void ExecuteUpdateCodeCommand()
         {
-            OpenFileDialog ofd = new OpenFileDialog();
-            ofd.InitialDirectory = LocationHelper.EXE_PATH + @"\Upgrade\V4";
-            ofd.Filter = "XPC固件文件(*.code)|*.code";
-            ofd.RestoreDirectory = true;
-            if (ofd.ShowDialog() != true) { return; };
-            string name = ofd.FileName;
-            // The callback runs once the device layer reports back. It tells the user to wait for
-            // the reboot and logs the device code.
-            Dipr.OperateDev.updateCode(CurDevCode, name, (type) =>
+            // The upgrade dialog picks the file and sends it over the host's link.
+            _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(CurDevRel, Enum_ConnectState.Online, null, null) } }, r =>
             {
-                _dialogService.ShowDialog(
-                nameof(Messager),
-                new DialogParameters
-                {
-                    {Manager.ConstantHelper.MESSAGER_TEXT,"请等待设备重启后再进行操作"}
-                }, r => { });
-                LogHelper.Firmware.WriteLog("Dev Update Device:" + CurDevCode);
+                LoggerHelper.Info("Dev Update Device:" + CurDevCode);
             });
         }
 
@@ -358,7 +346,7 @@ namespace Mconsole.Modules.ViewModels
                                 {
                                     {Manager.ConstantHelper.MESSAGER_TEXT,"请等待设备重启后再进行操作"}
                                 }, res => { });
-                                LogHelper.Firmware.WriteLog("Dev Clear Device:" + CurDevCode);
+                                LoggerHelper.Info("Dev Clear Device:" + CurDevCode);
                             });
                         }
                         else
@@ -390,7 +378,7 @@ namespace Mconsole.Modules.ViewModels
                                {
                                     {Manager.ConstantHelper.MESSAGER_TEXT,"请等待设备重启后再进行操作"}
                                }, res => { });
-                               LogHelper.Firmware.WriteLog("Dev Reset Dev:" + CurDevCode);
+                               LoggerHelper.Info("Dev Reset Dev:" + CurDevCode);
                            });
                        }
                        else
@@ -423,7 +411,7 @@ namespace Mconsole.Modules.ViewModels
                           });
                           // This log line is written right after the task is queued, before
                           // recovery() has run.
-                          LogHelper.Firmware.WriteLog("Re generate");
+                          LoggerHelper.Info("Re generate");
                       }
                       else
                       {
@@ -433,7 +421,7 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// DHCP mode sends only the MAC with dhcp = true. Static mode hands off to SetIP, which
+        /// DHCP mode checks the MAC and sends dhcp = 1. Static mode hands off to SetIP, which
         /// validates every address field first.
         /// </summary>
         private void ExecuteUpdateIPCommand()
@@ -453,13 +441,8 @@ namespace Mconsole.Modules.ViewModels
                               }, r => { });
                     return;
                 }
-                // Empty parts from doubled colons are dropped. Each remaining part is parsed as
-                // hex.
-                string[] arr = MAC.ToUpper().Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-                // The byte order is reversed before sending. For example, "AA:BB:CC:DD:EE:FF"
-                // becomes FF,EE,DD,CC,BB,AA.
-                byte[] bytes = arr.Reverse().Select(x => Convert.ToByte($"0x{x}", 16)).ToArray();
-                Dipr.OperateDev.setIpInfo(new DeviceDetail { networkInfo = new DipermissInfo.NetworkInfo { dhcp = true, mac = bytes } }, CurDevCode, (type) =>
+                // The device is named by its type and code; the network block carries no MAC.
+                Dipr.OperateDev.setIpInfo(new DevNetSet { Aes_mdl_dhcp = 1 }, CurDevCode, (type) =>
                  {
                      _dialogService.ShowDialog(
                                    nameof(Messager),
@@ -467,7 +450,7 @@ namespace Mconsole.Modules.ViewModels
                                  {
                                        {Manager.ConstantHelper.MESSAGER_TEXT,"设置成功"}
                                  }, r => { });
-                     LogHelper.Firmware.WriteLog("Set Dev IP:" + CurDevCode);
+                     LoggerHelper.Info("Set Dev IP:" + CurDevCode);
                  });
             }
             else
@@ -576,7 +559,7 @@ namespace Mconsole.Modules.ViewModels
             }
 
             // All four addresses are sent as raw bytes in a single request with dhcp = false.
-            Dipr.OperateDev.setIpInfo(new DeviceDetail { networkInfo = new DipermissInfo.NetworkInfo { dhcp = false, ip = IP.Address_bytes, netmask = Mask.Address_bytes, gateway = Gateway.Address_bytes, dns = DNS.Address_bytes } }, CurDevCode, (type) =>
+            Dipr.OperateDev.setIpInfo(new DevNetSet { Aes_mdl_dhcp = 0, Aes_mdl_ip = IP.Address_bytes, Aes_mdl_mask = Mask.Address_bytes, Aes_mdl_gw = Gateway.Address_bytes, Aes_mdl_dns = DNS.Address_bytes }, CurDevCode, (type) =>
             {
                 _dialogService.ShowDialog(
                               nameof(Messager),
@@ -584,39 +567,18 @@ namespace Mconsole.Modules.ViewModels
                             {
                                   {Manager.ConstantHelper.MESSAGER_TEXT,"设置成功,如需APP控制请修改server.conf下的IP配置"}
                             }, r => { });
-                // The cached device entry is updated only inside the callback, so it changes once
-                // the device layer reports back. Info.Dev must already hold an entry for
-                // CurDevCode.
-                Info.Dev[CurDevCode].IP = IP;
-                Info.Dev[CurDevCode].Mask = Mask;
-                Info.Dev[CurDevCode].Gateway = Gateway;
-                Info.Dev[CurDevCode].Dns = DNS;
-                LogHelper.Firmware.WriteLog("Set Dev IP:" + CurDevCode);
+                // The device's row is updated only inside the callback, once the block is queued.
+                Info.IP = IP.ToString();
+                LoggerHelper.Info("Set Dev IP:" + CurDevCode);
             });
         }
 
         /// <summary>
-        /// Same flow as ExecuteUpdateCodeCommand, but it offers .bin files from the Upgrade folder.
-        /// Both commands call updateCode.
+        /// Same flow as ExecuteUpdateCodeCommand: both open the firmware upgrade dialog.
         /// </summary>
         private void ExecuteFirmwareUpgradeCommand()
         {
-            OpenFileDialog ofd = new OpenFileDialog();
-            ofd.InitialDirectory = LocationHelper.EXE_PATH + @"\Upgrade";
-            ofd.Filter = "GFC固件文件(*.bin)|*.bin";
-            ofd.RestoreDirectory = true;
-            if (ofd.ShowDialog() != true) { return; };
-            string name = ofd.FileName;
-            Dipr.OperateDev.updateCode(CurDevCode, name, (type) =>
-            {
-                _dialogService.ShowDialog(
-                nameof(Messager),
-                new DialogParameters
-                {
-                    {Manager.ConstantHelper.MESSAGER_TEXT,"请等待设备重启后再进行操作"}
-                }, r => { });
-                LogHelper.Firmware.WriteLog("Dev Update Device:" + CurDevCode);
-            });
+            ExecuteUpdateCodeCommand();
         }
 
         /// <summary>
@@ -628,26 +590,20 @@ namespace Mconsole.Modules.ViewModels
             if (CurDevCode == null)
                 return;
 
-            // The mode is shown in the dialog but is not among the values written back below.
+            // The dialog edits the bands of the device's EQ in place.
             Dipr.OperateDev.getEQInfo(CurDevCode, out Dev_EQ info);
             IDialogParameters p = new DialogParameters
             {
-                {Manager.ConstantHelper.EQ_MODE,info.Mode },
-                {Manager.ConstantHelper.EQ_L,info.Low  },
-                {Manager.ConstantHelper.EQ_M,info.Mid  },
-                {Manager.ConstantHelper.EQ_H,info.High  },
-                {Manager.ConstantHelper.EQ_IN,info.Input_gain }
+                {Manager.ConstantHelper.EQ_MODE,info }
             };
             _dialogService.ShowDialog(
                 nameof(EQWindow), p, r =>
                 {
                     if (r.Result == ButtonResult.OK)
                     {
-                        // The dialog must return each band and the input gain as byte, because
-                        // GetValue<byte> reads them with that type. Nothing is written unless the
-                        // result is OK.
-                        Dipr.OperateDev.setEQInfo(CurDevCode, r.Parameters.GetValue<byte>(Manager.ConstantHelper.EQ_L), r.Parameters.GetValue<byte>(Manager.ConstantHelper.EQ_M), r.Parameters.GetValue<byte>(Manager.ConstantHelper.EQ_H), r.Parameters.GetValue<byte>(Manager.ConstantHelper.EQ_IN));
-                        LogHelper.Firmware.WriteLog("Dev EQ Setting");
+                        // Nothing is written unless the result is OK.
+                        Dipr.OperateDev.setEQInfo(CurDevCode, info);
+                        LoggerHelper.Info("Dev EQ Setting");
                     }
                 });
         }

@@ -1,13 +1,9 @@
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.CoreService.Service;
-using Mconsole.CoreService.Service.Models;
-using Mconsole.MainViewToolControl;
 using Mconsole.Modules.Models.Meeting;
-using Mconsole.Modules.Services;
+using Mconsole.Modules.ViewModels;
 using Mconsole.RBAC;
 using Prism.Events;
-using Prism.Navigation.Regions;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -27,10 +23,11 @@ namespace Mconsole.Modules.Views
         }
 
         /// <summary>
-        /// Navigation hook required by INavigable; nothing is refreshed on arrival.
+        /// Navigation hook required by INavigable: the view model takes the parameter.
         /// </summary>
         public void OnNavigatedTo(object parameter)
         {
+            (DataContext as DevBatchManagementViewModel)?.Initialize(parameter);
         }
     }
 }

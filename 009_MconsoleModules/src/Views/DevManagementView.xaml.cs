@@ -1,14 +1,9 @@
 using DevOperate;
 using Mconsole.Commom;
-using Mconsole.CoreService.Service;
-using Mconsole.CoreService.Service.Models;
-using Mconsole.Interface;
 using Mconsole.Modules.Models.Meeting;
-using Mconsole.Modules.Services;
-using Mconsole.Modules.ViewModels.Control;
+using Mconsole.Modules.ViewModels;
 using Mconsole.RBAC;
 using Prism.Events;
-using Prism.Navigation.Regions;
 using Prism.Services.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
@@ -32,6 +27,7 @@ namespace Mconsole.Modules.Views
 
         public void OnNavigatedTo(object parameter)
         {
+            (DataContext as DevManagementViewModel)?.Initialize(parameter);
         }
 
         /// <summary>

@@ -115,6 +115,18 @@ namespace Mconsole.Modules.Models.Meeting
         /// </summary>
         public bool IsChecked { get => _ischecked; set => SetProperty(ref _ischecked, value); }
 
+        string _selectMessage;
+        /// <summary>
+        /// 批量操作结果
+        /// </summary>
+        public string SelectMessage { get => _selectMessage; set => SetProperty(ref _selectMessage, value); }
+
+        bool _isDisable;
+        /// <summary>
+        /// 批量操作中，不可选
+        /// </summary>
+        public bool IsDisable { get => _isDisable; set => SetProperty(ref _isDisable, value); }
+
         bool _onlieStatus;
 
         /// <summary>

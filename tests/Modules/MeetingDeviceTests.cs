@@ -1,0 +1,128 @@
+using DevOperate;
+using DevOperate.数据结构模型.Meeting;
+using Mconsole.Modules.Models.Common;
+using Mconsole.Modules.Models.Meeting;
+using Mconsole.Modules.Models.Win;
+using Mconsole.Modules.ViewModels;
+using Prism.Services.Dialogs;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// The meeting device page (J16): its operations reach the host, here the device stand-in, as
+    /// blocks naming the meeting device by type and code.
+    /// </summary>
+    public class MeetingDeviceTests : LinkedPanelTest
+    {
+        /// <summary>Answers every dialog with the given button and records the names shown.</summary>
+        class Dialogs : IDialogService
+        {
+            public ButtonResult Answer = ButtonResult.OK;
+            public List<string> Shown { get; } = new List<string>();
+            public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
+            public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
+            {
+                Shown.Add(name);
+                callback?.Invoke(new DialogResult(Answer));
+            }
+        }
+
+        class Pages : INavigationService
+        {
+            public void Navigate(string pageKey, object param) { }
+            public void Navigate(string pageKey) { }
+            public void GoBack() { }
+            public string GetContent() => null;
+        }
+
+        readonly Dialogs _dialogs = new Dialogs();
+        readonly MeetingDevInfo _row = new MeetingDevInfo { ID = 7, TypeID = DevType_Enum.WirelessMic };
+        readonly DevManagementViewModel _page;
+
+        public MeetingDeviceTests()
+        {
+            MainData.DevList.Add(_row);
+            _page = new DevManagementViewModel(new Pages(), _dialogs);
+            _page.Initialize("7");
+        }
+
+        public override void Dispose()
+        {
+            MainData.DevList.Clear();
+            base.Dispose();
+        }
+
+        static IPModel Address(string text)
+        {
+            IPModel ip = new IPModel();
+            if (text != null)
+                ip.SetIP(text);
+            return ip;
+        }
+
+        byte[] Arrived(CFunIndex fun)
+        {
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(fun, out kept); i++)
+                Thread.Sleep(50);
+            return kept;
+        }
+
+        [Fact]
+        public void IpSetReachesTheDeviceWithItsCodeAndAddress()
+        {
+            _page.IP = Address("192.168.0.20");
+            _page.Mask = Address("255.255.255.0");
+            _page.Gateway = Address(null);
+            _page.DNS = Address(null);
+
+            _page.UpdateIPCommand.Execute();
+
+            byte[] kept = Arrived(CFunIndex.FUN_DEV_NET_SET);
+            Assert.NotNull(kept);
+            Assert.Equal((byte)DevType_Enum.WirelessMic, kept[0]);
+            Assert.Equal(7, BitConverter.ToUInt16(kept, 4));
+            Assert.Equal(0, kept[6]);
+            Assert.Equal(new byte[] { 192, 168, 0, 20, 255, 255, 255, 0, 0, 0, 0, 0 }, kept.Skip(8).Take(12).ToArray());
+            Assert.Equal("192.168.0.20", _row.IP);
+        }
+
+        [Fact]
+        public void AWrongGatewayIsRefusedAndNothingIsSent()
+        {
+            _page.IP = Address("192.168.0.20");
+            _page.Mask = Address("255.255.255.0");
+            _page.Gateway = Address("192.168.0.");
+            _page.DNS = Address(null);
+
+            _page.UpdateIPCommand.Execute();
+
+            Assert.Equal(new[] { nameof(Mconsole.Modules.Dialogs.Messager) }, _dialogs.Shown);
+            Thread.Sleep(300);
+            Assert.False(_device.Kept.ContainsKey(CFunIndex.FUN_DEV_NET_SET));
+        }
+
+        [Fact]
+        public void FactoryResetIsSentOnlyWhenConfirmed()
+        {
+            _dialogs.Answer = ButtonResult.Cancel;
+            _page.FactoryResetCommand.Execute();
+            Thread.Sleep(300);
+            Assert.False(_device.Kept.ContainsKey(CFunIndex.RestAll));
+
+            _dialogs.Answer = ButtonResult.OK;
+            _page.FactoryResetCommand.Execute();
+
+            byte[] kept = Arrived(CFunIndex.RestAll);
+            Assert.NotNull(kept);
+            Assert.Equal(7, BitConverter.ToUInt16(kept, 2));
+        }
+    }
+}
