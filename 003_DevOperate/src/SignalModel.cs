@@ -458,6 +458,9 @@ namespace DevOperate
     [Serializable]
     public class devcode : BindableBase
     {
+        /// <summary>The code of the central controller (the host itself, 主机).</summary>
+        public const ushort Center_Ctrl = 0;
+
         private byte[] _mac;
 
         [AppHelper.Attributes.ByteData(1)]

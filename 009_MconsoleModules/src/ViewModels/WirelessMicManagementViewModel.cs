@@ -1,7 +1,7 @@
 using DevOperate;
 using Mconsole.Commom;
 using Mconsole.Modules.Models.Meeting;
-using Mconsole.Modules.ViewModels.Interfaces;
+using Calvonia.Modules.Models.Meeting;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
@@ -19,7 +19,7 @@ namespace Mconsole.Modules.ViewModels
     /// device code, then polls status and reports every outcome through
     /// MeetingHelper.WirelessMicPairing with cancelled=true and a result key.
     /// </summary>
-    public class WirelessMicManagementViewModel : MeetingDataBase
+    public partial class WirelessMicManagementViewModel : MeetingDataBase
     {
 
         private DelegateCommand<MeetingMenuBase> _clickCommand;
@@ -76,7 +76,7 @@ namespace Mconsole.Modules.ViewModels
                 // Set before the dialog is dismissed so the polling loop in
                 // ExecutePairingCommandAsync stops at its next pass.
                 _isPairingCancelled = true;
-                _dialogService.Dismiss("WirelessMicPairingDialog");
+                DialogService.Instanse.Dismiss("WirelessMicPairingDialog");
                 if (key != "ExitPairing")
                 {
                     await _dialogService.ShowDialogAsync("PopupTip", new DialogParameters($"title={Result.GetName(key)}$msgs={Result.GetMsg(key)}"), result => { });               
@@ -85,7 +85,7 @@ namespace Mconsole.Modules.ViewModels
             else
             {
                 _isPairingCancelled = false;
-                _dialogService.ShowDialog("WirelessMicPairingDialog", new DialogParameters($"mmb={mmb.Name}"), result => { });
+                _dialogService.Show("WirelessMicPairingDialog", new DialogParameters($"mmb={mmb.Name}"), result => { });
              
             }
         }
@@ -143,6 +143,7 @@ namespace Mconsole.Modules.ViewModels
                             MeetingHelper.WirelessMicPairing(true, "time_out");
                         });
                         //配对开始
+                        MeetingHelper.WirelessMicPairing(false, Result.socketSuccess);
                         foreach (var item in mmb.devcode)
                         {
                             var result = devOperator.PairingWirelessMic(item);

@@ -139,6 +139,7 @@ namespace Mconsole.Modules.ViewModels
         public void OnDialogClosed()
         {
             MeetingHelper.OnWirelessMicPairing -= MeetingHelper_OnWirelessMicPairing;
+            DialogService.Instanse.Closed("WirelessMicPairingDialog");
         }
 
         /// <summary>
@@ -147,6 +148,8 @@ namespace Mconsole.Modules.ViewModels
         public void OnDialogOpened(IDialogParameters parameters)
         {
             Title = parameters.GetValue<string>("mmb");
+            // The management page closes it (Dismiss) when pairing ends, from any thread.
+            DialogService.Instanse.Opened("WirelessMicPairingDialog", () => System.Windows.Application.Current?.Dispatcher.Invoke(() => RequestClose?.Invoke(new DialogResult(ButtonResult.Cancel))));
         }
 
         private async Task PairingMethod()

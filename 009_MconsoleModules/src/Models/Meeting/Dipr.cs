@@ -20,7 +20,7 @@ namespace Mconsole.Modules.Models.Meeting
     /// MainData.DevList) and queues it on the link of its host, the current device; done runs
     /// once the block is queued.
     /// </summary>
-    public class MeetingDevOperate
+    public partial class MeetingDevOperate
     {
         public void setIpInfo(DevNetSet net, string code, Action<bool> done)
         {

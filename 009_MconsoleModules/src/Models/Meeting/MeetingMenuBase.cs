@@ -1,6 +1,7 @@
 using DevOperate;
 using Mconsole.Commom.Attributes;
 using Prism.Mvvm;
+using System.Collections.Generic;
 using System.Windows.Media;
 
 namespace Mconsole.Modules.Models.Meeting
@@ -123,6 +124,9 @@ namespace Mconsole.Modules.Models.Meeting
 
         #endregion
 
-
+        /// <summary>
+        /// 菜单所对应的设备编码
+        /// </summary>
+        public List<devcode> devcode { get; set; } = new List<devcode>();
     }
 }
