@@ -124,5 +124,23 @@ namespace Mconsole.Tests.Modules
             Assert.NotNull(kept);
             Assert.Equal(7, BitConverter.ToUInt16(kept, 2));
         }
+
+        [Fact]
+        public void BatchClearRemovesOnlyTheSelectedDevicesAndFreesTheList()
+        {
+            MainData.DevList.Add(new MeetingDevInfo { ID = 9, TypeID = DevType_Enum.WirelessMic });
+            _row.IsChecked = true;
+            DevBatchManagementViewModel batch = new DevBatchManagementViewModel(new Pages(), _dialogs);
+            batch.Initialize(null);
+
+            batch.ClearDevCommand.Execute();
+
+            byte[] kept = Arrived(CFunIndex.FUN_DEV_REMOVE_SET);
+            Assert.NotNull(kept);
+            Assert.Equal(7, BitConverter.ToUInt16(kept, 2));
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_DEV_REMOVE_SET]);
+            Assert.All(MainData.DevList, d => Assert.False(d.IsChecked));
+        }
     }
 }

@@ -82,12 +82,15 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Resets every device, selected or not, so all can be picked again.
+        /// Clears each selected device, then resets every device, selected or not, so all can be
+        /// picked again.
         /// </summary>
         private void ExecuteClearDevCommand()
         {
             foreach (var item in DevList)
             {
+                if (item.IsChecked)
+                    Dipr.OperateDev.clearDev(item.ID.ToString(), null);
                 item.SelectMessage = "";
                 item.IsChecked = false;
                 item.IsDisable = false;
