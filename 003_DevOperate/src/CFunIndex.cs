@@ -126,7 +126,7 @@ namespace DevOperate
         FUN_DEV_NET_SET,
         /// <summary>Removes a meeting device from its host (DevRemoveAndReset), the meeting device page's "clear".</summary>
         FUN_DEV_REMOVE_SET,
-        /// <summary>A meeting device's EQ block (MeetingEQ), set from the meeting device page's EQ dialog.</summary>
+        /// <summary>A meeting device's EQ (Dev_EQ: its code, bands, high and low pass), set from the meeting device page's EQ dialog.</summary>
         FUN_MEETING_EQ_SET,
         /// <summary>Saves the device's current settings as a preset slot (ProDevPreset: slot, name), from the device preset window.</summary>
         FUN_PRESET_SAVE,

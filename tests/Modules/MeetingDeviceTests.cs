@@ -4,6 +4,8 @@ using Mconsole.Modules.Models.Common;
 using Mconsole.Modules.Models.Meeting;
 using Mconsole.Modules.Models.Win;
 using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views;
+using Calvonia.Modules.Models;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
@@ -24,12 +26,14 @@ namespace Mconsole.Tests.Modules
         {
             public ButtonResult Answer = ButtonResult.OK;
             public List<string> Shown { get; } = new List<string>();
+            public List<IDialogParameters> Given { get; } = new List<IDialogParameters>();
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
                 Shown.Add(name);
+                Given.Add(parameters);
                 callback?.Invoke(new DialogResult(Answer));
             }
         }
@@ -123,6 +127,21 @@ namespace Mconsole.Tests.Modules
             byte[] kept = Arrived(CFunIndex.RestAll);
             Assert.NotNull(kept);
             Assert.Equal(7, BitConverter.ToUInt16(kept, 2));
+        }
+
+        [Fact]
+        public void EqConfirmedReachesTheDeviceAndUpgradeOpensTheDialogOnTheHostsLink()
+        {
+            _page.EQCommand.Execute();
+
+            byte[] kept = Arrived(CFunIndex.FUN_MEETING_EQ_SET);
+            Assert.NotNull(kept);
+            Assert.Equal(7, BitConverter.ToUInt16(kept, 0));
+            Assert.Equal(250f, BitConverter.ToSingle(kept, 2));
+
+            _page.FirmwareUpgradeCommand.Execute();
+            Assert.Equal(nameof(FirmwareUpgradeView), _dialogs.Shown.Last());
+            Assert.Equal("127.0.0.1", _dialogs.Given.Last().GetValue<DeviceMenuModel>("DeviceInfo").IP);
         }
 
         [Fact]

@@ -48,7 +48,8 @@ namespace Mconsole.Modules.Models.Meeting
                 ?? new Dev_EQ { Code = c, EQList = Enumerable.Range(0, 3).Select(i => new DevOperate.数据结构模型.Meeting.EQ { Fc = 250 * (float)Math.Pow(8, i), Q = 1 }).ToArray(), HPF = new HLPF { Fc = 20 }, LPF = new HLPF { Fc = 20000 } };
         }
 
-        public void setEQInfo(string code, Dev_EQ info) => Send(new MeetingEQ { Dev_Type = DevType(code), Reserved = new byte[3], Dev_EQ = new[] { info } }, CFunIndex.FUN_MEETING_EQ_SET, null);
+        /// <summary>Sends the device's EQ (its code, bands, high and low pass) to the host.</summary>
+        public void setEQInfo(string code, Dev_EQ info) => Send(info, CFunIndex.FUN_MEETING_EQ_SET, null);
 
         private static byte DevType(string code) => (byte)(MainData.DevList.FirstOrDefault(d => d.ID.ToString() == code)?.TypeID ?? 0);
 
