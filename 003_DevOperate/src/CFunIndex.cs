@@ -128,6 +128,8 @@ namespace DevOperate
         FUN_DEV_REMOVE_SET,
         /// <summary>A meeting device's EQ (Dev_EQ: its code, bands, high and low pass), set from the meeting device page's EQ dialog.</summary>
         FUN_MEETING_EQ_SET,
+        /// <summary>A locked device's unlock request (DevLock_UnLockSend), sent from the device lock dialog.</summary>
+        FUN_DEVICE_UNLOCK_SET,
         /// <summary>Saves the device's current settings as a preset slot (ProDevPreset: slot, name), from the device preset window.</summary>
         FUN_PRESET_SAVE,
         /// <summary>Recalls a preset slot (ProDevPreset), from the device preset window.</summary>
