@@ -138,6 +138,10 @@ namespace DevOperate
         FUN_PRESET_DELETE,
         /// <summary>Locks the presets (ProPresetLockParam: slot, lock object, password), from the preset lock dialog.</summary>
         FUN_PRESET_LOCK,
+        /// <summary>Writes a gain chip register (ChipNOPack), from the channel amplifier dialog.</summary>
+        FUN_CHIP_NO_SET,
+        /// <summary>Reads a gain chip register back; the device answers with the pack holding its value.</summary>
+        FUN_CHIP_NO_GET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

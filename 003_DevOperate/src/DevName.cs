@@ -230,7 +230,7 @@ namespace DevOperate
     /// <summary>
     /// 设备类型
     /// </summary>
-    public class DevType : BindableBase
+    public partial class DevType : BindableBase
     {
         private byte _dev_type;
 

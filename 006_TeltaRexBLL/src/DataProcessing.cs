@@ -272,6 +272,11 @@ namespace TeltaRex.BLL
                     DataAnalysis.RestoreObject(peq, frame, offset, IsNet);
                     ReadBack_Event?.Invoke(key, peq);
                     break;
+                case CFunIndex.FUN_CHIP_NO_GET:
+                    ChipNOPack chip = new ChipNOPack();
+                    DataAnalysis.RestoreObject(chip, frame, offset, IsNet);
+                    ReadBack_Event?.Invoke(key, chip);
+                    break;
                 default:
                     return;
             }

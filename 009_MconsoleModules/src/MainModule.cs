@@ -51,6 +51,7 @@ namespace Mconsole.Modules
             SecurityRegistrations.Register(containerRegistry);
             ViewRegistrations.Register(containerRegistry);
             DevPresetRegistrations.Register(containerRegistry);
+            ChannelAmpRegistrations.Register(containerRegistry);
 
         }
 

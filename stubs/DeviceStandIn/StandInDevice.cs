@@ -4,7 +4,8 @@
 // acks a set with FUN_ACK_GET/ErrType 0 and keeps its payload, answers a get with what it keeps,
 // answers the info and name requests with its own info, and answers the CH9121 search
 // (cmd 0x04 -> 0x84, 0x02 -> 0x82) and configuration write (0x01 -> 0x81, keeping the address it
-// is given as data only: it always answers on loopback).
+// is given as data only: it always answers on loopback), and keeps the gain chips' registers
+// (FUN_CHIP_NO_SET/GET).
 using DevOperate;
 using System;
 using System.Collections.Concurrent;
@@ -53,6 +54,8 @@ namespace DeviceStandIn
         /// Payload of the last set per function code.
         /// </summary>
         public ConcurrentDictionary<CFunIndex, byte[]> Kept { get; } = new ConcurrentDictionary<CFunIndex, byte[]>();
+        /// <summary>The gain chips' registers: (chip type, register) -> value.</summary>
+        public ConcurrentDictionary<(byte, byte), ushort> Registers { get; } = new ConcurrentDictionary<(byte, byte), ushort>();
         /// <summary>How many sets arrived per function code.</summary>
         public ConcurrentDictionary<CFunIndex, int> SetCount { get; } = new ConcurrentDictionary<CFunIndex, int>();
 
@@ -185,6 +188,15 @@ namespace DeviceStandIn
                 case CFunIndex.FUN_DEVNAME_GET:
                     return Build(head, CFunIndex.FUN_DEVNAME_GET, NamePayload(head));
             }
+            if (fun == CFunIndex.FUN_CHIP_NO_GET && payload.Length >= 4)
+            {
+                // A chip register read: the pack asked for, with the register's value (0 until written).
+                byte[] pack = (byte[])payload.Clone();
+                BitConverter.GetBytes(Registers.TryGetValue((payload[0], payload[1]), out ushort value) ? value : (ushort)0).CopyTo(pack, 2);
+                return Build(head, fun, pack);
+            }
+            if (fun == CFunIndex.FUN_CHIP_NO_SET && payload.Length >= 4)
+                Registers[(payload[0], payload[1])] = BitConverter.ToUInt16(payload, 2);
             if (GetToSet.TryGetValue(fun, out CFunIndex setFun))
             {
                 // Nothing (or an empty block) set yet: the block the device starts with, all zeros (one word at least).

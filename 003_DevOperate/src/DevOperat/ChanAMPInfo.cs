@@ -11,7 +11,7 @@ namespace DevOperat
     /// Per-channel amplifier settings. Clone gives the copy its own Sensitivity, Name and
     /// SensitivityValue arrays.
     /// </summary>
-    public class ChanAMPInfo : ChanAMPInfoBese, System.ICloneable
+    public partial class ChanAMPInfo : ChanAMPInfoBese, System.ICloneable
     {
         byte _index;
         [PresetData("id")]

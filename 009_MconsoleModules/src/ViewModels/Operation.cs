@@ -9,5 +9,6 @@ namespace Mconsole.Modules.ViewModels
         update = 1,
         delete = 2,
         clear = 3,
+        Read = 4,
     }
 }

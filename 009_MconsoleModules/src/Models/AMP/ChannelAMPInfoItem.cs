@@ -6,7 +6,7 @@ namespace Mconsole.Modules.Models.AMP
     /// <summary>
     /// 用于绘制界面展示的通道数据,设备问题集合，或者设备负载设置集合
     /// </summary>
-    public class ChannelAMPInfoItem : Prism.Mvvm.BindableBase
+    public partial class ChannelAMPInfoItem : Prism.Mvvm.BindableBase
     {
         /// <summary>
         /// amp信息

@@ -38,6 +38,15 @@ namespace Mconsole.Modules.Views.Wins
         public static T FindChild<T>(this DependencyObject parent, string childName = null)    
             where T : DependencyObject
         {
+            for (int i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                DependencyObject child = System.Windows.Media.VisualTreeHelper.GetChild(parent, i);
+                if (child is T found && (childName == null || (child as FrameworkElement)?.Name == childName))
+                    return found;
+                T inner = FindChild<T>(child, childName);
+                if (inner != null)
+                    return inner;
+            }
             return null;
         }
     }
