@@ -7,7 +7,7 @@ namespace DevOperate
     /// <summary>
     /// 电平表
     /// </summary>
-    public class ProVu : ProBase, ICloneable, IAudioData<DspVu>
+    public partial class ProVu : ProBase, ICloneable, IAudioData<DspVu>
     {
         private DspVu _vu = new DspVu();
 

@@ -1,5 +1,4 @@
 using DevOperate;
-using Mconsole.Modules.Common.Utilis;
 using Mconsole.Modules.Models.Common;
 using Prism.Ioc;
 using Prism.Regions;
@@ -17,18 +16,17 @@ namespace Mconsole.Modules.ViewModels
         #endregion
         public override void CreateData()
         {
-            // The second delegate always returns 0.
+            // The second delegate gives how many of them the device has (the bar's value).
             VU = new ProVu(() =>
             {
                 List<ParamModel> pms = null;
-                DevOperate.DevOperate devOperate = new DevOperate.DevOperate(ParamModels);
-                devOperate.GetCurrentDevInfo(curMess, curDevRel, ref pms);
+                GetCurrentDevInfo(curMess, curDevRel, ref pms);
                 // The filter keeps every entry, so this only copies the list; pms must be filled
                 // by GetCurrentDevInfo or this throws.
                 return pms.Where(p => { return true; }).ToList();
             }, () =>
             {
-                return 0;
+                return VU.ParamModels.Count;
             });
         }
     }

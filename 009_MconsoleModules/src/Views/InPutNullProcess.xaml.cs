@@ -2,14 +2,11 @@ using DevOperate;
 using Mconsole.Controls.Crl;
 using Mconsole.Modules.Models.InPuts;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.ViewModels.Control;
-using Prism.Navigation.Regions;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
 using Mconsole.Commom;
-using Mconsole.MainViewToolControl;
 using Mconsole.RBAC;
 
 namespace Mconsole.Modules.Views
