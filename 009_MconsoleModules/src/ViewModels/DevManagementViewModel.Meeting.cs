@@ -1,6 +1,5 @@
 using DevOperate;
 using Mconsole.Modules.Models.Common;
-using Mconsole.Services;
 using System.Collections.Generic;
 using System.Linq;
 
