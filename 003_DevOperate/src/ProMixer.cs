@@ -5,7 +5,7 @@ using Prism.Mvvm;
 
 namespace DevOperate
 {
-    public class ProMixer : ProBase, ICloneable, IAudioData<Mixer>
+    public partial class ProMixer : ProBase, ICloneable, IAudioData<Mixer>
     {
         private Mixer _mixer;
 

@@ -7,7 +7,7 @@ namespace DevOperate
     /// <summary>
     /// 工作模式参数
     /// </summary>
-    public class ProWorkMode : ProBase, ICloneable, IAudioData<WorkMode>
+    public partial class ProWorkMode : ProBase, ICloneable, IAudioData<WorkMode>
     {
         private WorkMode _workMode = new WorkMode();
 

@@ -1,13 +1,4 @@
-using DevOperate;
-using DevOperate.Base;
-using Mconsole.Controls.Modal;
-using Mconsole.Controls.UcAll.Adornwindow;
-using Mconsole.Modules.Models;
-using Mconsole.Modules.VisualHelper;
-using Mconsole.Modules.ViewModels;
-using Mconsole.Modules.Ws;
-using MconsoleExpression.DataModel;
-using System.Windows;
+using Calvonia.Modules.ViewModels;
 
 namespace Mconsole.Modules.Views
 {

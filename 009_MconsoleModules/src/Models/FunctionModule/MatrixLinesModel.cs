@@ -5,7 +5,7 @@ namespace Mconsole.Modules.Models.FunctionModule
     /// <summary>
     /// One line in the matrix drawing, from (X1, Y1) to (X2, Y2), tagged with its channel.
     /// </summary>
-    public class MatrixLinesModel : BindableBase
+    public partial class MatrixLinesModel : BindableBase
     {
         bool _isShow;
         double _x1;

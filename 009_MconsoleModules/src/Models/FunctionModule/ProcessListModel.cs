@@ -1,6 +1,7 @@
 using Mconsole.Modules.Views;
 using Prism.Mvvm;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 
 namespace Mconsole.Modules.Models.FunctionModule
@@ -15,10 +16,8 @@ namespace Mconsole.Modules.Models.FunctionModule
         /// row's margin.
         /// </summary>
         ObservableCollection<ProcessModel> _moduleList;
-#if MATRIX_LINES // MatrixLinesView and MatrixMaskLinesView (J8) are not in the build yet.
         MatrixLinesView _moduleView;
         MatrixMaskLinesView _maskmoduleView;
-#endif
         bool _isShow;
         Thickness _margin;
         public ObservableCollection<ProcessModel> ModuleList { get => _moduleList; set => _moduleList = value; }
@@ -26,10 +25,10 @@ namespace Mconsole.Modules.Models.FunctionModule
         /// Keeps WPF view instances inside the model, so it must be created and used on the UI
         /// thread.
         /// </summary>
-#if MATRIX_LINES
-        public MatrixLinesView ModuleView { get => _moduleView; set => _moduleView = value; }
-        public MatrixMaskLinesView MaskModuleView { get => _maskmoduleView; set => _maskmoduleView = value; }
-#endif
+        public MatrixLinesView ModuleView { get => _moduleView ??= new MatrixLinesView(Row?.Code, Row?.ChannelType ?? default); set => _moduleView = value; }
+        public MatrixMaskLinesView MaskModuleView { get => _maskmoduleView ??= new MatrixMaskLinesView(Row?.Code, Row?.ChannelType ?? default); set => _maskmoduleView = value; }
+        /// <summary>The row's first tile: the line views are made for its function code and channel type when first shown.</summary>
+        private ViewModels.ProcessViewModelBase Row => ModuleList?.FirstOrDefault()?.ViewModel;
         public bool IsShow { get=>_isShow; set=>_isShow=value; }
         public Thickness Margin { get => _margin; set => _margin = value; }
     }

@@ -37,6 +37,41 @@ namespace Calvonia.Modules.Commons
                 point.Mixer.Mute = mute;
                 DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, point, CFunIndex.FUN_MIXER_SET);
             }
+            AppHelper.Messenger.Default.Send(CalvoniaDevice.SelectMixer, CalvoniaDevice.BroadcastVisibleMuteChange);
+        }
+
+        /// <summary>
+        /// The inputs that reach output outindex: one byte per input, '1' where its crosspoint is
+        /// on, else '0'.
+        /// </summary>
+        public byte[] GetMixingState(string id, int outindex)
+        {
+            CalvoniaMixer mixer = Mixer(id);
+            if (mixer == null) return new byte[0];
+            return Enumerable.Range(0, mixer.Model.InMaxCount).Select(i => (byte)(GetMixingState(id, i, outindex) == "On" ? '1' : '0')).ToArray();
+        }
+
+        /// <summary>Whether output outindex's mask line shows: its mask slot is on.</summary>
+        public bool GetMatteLineState(string id, int outindex)
+        {
+            byte[] mark = Mixer(id)?.MaskBlock?.Mask?.Mark;
+            return mark != null && outindex < mark.Length && mark[outindex] == 1;
+        }
+
+        /// <summary>The mask attribute of a mixer; this version's device keeps none (null).</summary>
+        public ProMixer GetMixerMask_Attribute(string id) => null;
+
+        /// <summary>The selected mixer's output names by its id.</summary>
+        public Dictionary<string, List<string>> Mixer_OutAttributeNameDic
+        {
+            get
+            {
+                Dictionary<string, List<string>> names = new Dictionary<string, List<string>>();
+                CalvoniaMixer mixer = CalvoniaDevice.SelectMixer;
+                if (mixer != null)
+                    names[mixer.Model.ID] = ChanModel.GetSelectChanData(mixer).Outs.Select(n => mixer.ChanNameString(int.Parse(n))).ToList();
+                return names;
+            }
         }
 
         private readonly Dictionary<string, ObservableCollection<MixerMaskModel>> masks = new Dictionary<string, ObservableCollection<MixerMaskModel>>();

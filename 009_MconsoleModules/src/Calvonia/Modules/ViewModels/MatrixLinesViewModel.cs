@@ -1,10 +1,12 @@
 using AppHelper;
 using DevOperate;
 using Calvonia.Modules.Commons;
-using Calvonia.Modules.Models.FunctionModule;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Mvvm;
+using Prism.Ioc;
 using Prism.Regions;
+using Mixer = Calvonia.Modules.Commons.CalvoniaMixer;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,9 +24,18 @@ namespace Calvonia.Modules.ViewModels
 
         public DelegateCommand ClickCommand { get; private set; }
 
+        /// <summary>The panel draws from the selected device's mixer as it opens.</summary>
+        public MatrixLinesViewModel()
+        {
+            ClickCommand = new DelegateCommand(Click);
+            CreateData();
+            VisibleSetting(CalvoniaDevice.SelectMixer);
+        }
+
+        /// <summary>A click on the lines opens the panel they stand for (In_Out_MatrixMixView) in the details region.</summary>
         private void Click()
         {
-
+            ContainerLocator.Container?.Resolve<IRegionManager>()?.RequestNavigate("DetailsRegion", "In_Out_MatrixMixView");
         }
 
         public ObservableCollection<MatrixLinesModel> Lines { get; set; }
@@ -36,7 +47,7 @@ namespace Calvonia.Modules.ViewModels
         {
             Messenger.Default.Register<WorkMode>(this, CalvoniaDevice.BroadcastWorkMode, WorkModeChanged);
             Messenger.Default.Register<Mixer>(this ,CalvoniaDevice.BroadcastLibrarySelectByModel, VisibleSetting);
-            Messenger.Default.Register<string[], bool>(this, CalvoniaDevice.SelectBridgeLine, SetBridgeLine);
+            Messenger.Default.Register<string[], bool>(this, CalvoniaDevice.BroadcastBridgeLine, SetBridgeLine);
             // Requires a selected mixer when the view is created.
             Key = CalvoniaDevice.SelectMixer.Model.MatrixLineKey;
             Messenger.Default.Register<Mixer>(this, CalvoniaDevice.BroadcastVisibleMuteChange, MuteChangeMethod);

@@ -1,9 +1,11 @@
 using AppHelper;
 using DevOperate;
 using Calvonia.Modules.Commons;
-using Calvonia.Modules.Models.FunctionModule;
+using Mconsole.Modules.Models.FunctionModule;
+using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Mvvm;
+using Prism.Regions;
+using Prism.Ioc;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -20,9 +22,18 @@ namespace Calvonia.Modules.ViewModels
 
         public DelegateCommand ClickCommand { get; private set; }
 
+        /// <summary>The panel draws from the selected device's mixer as it opens.</summary>
+        public MatrixMaskLinesViewModel()
+        {
+            ClickCommand = new DelegateCommand(Click);
+            CreateData();
+            Mask_ChangedEvent(null);
+        }
+
+        /// <summary>A click on the lines opens the panel they stand for (MixerMaskView) in the details region.</summary>
         private void Click()
         {
-
+            ContainerLocator.Container?.Resolve<IRegionManager>()?.RequestNavigate("DetailsRegion", "MixerMaskView");
         }
 
         public ObservableCollection<MatrixLinesModel> Lines { get; set; }
