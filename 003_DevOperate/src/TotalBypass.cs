@@ -6,7 +6,7 @@ namespace DevOperate
     /// Every switch starts true, so a new instance reports all bypass, mute and phase switches as
     /// on until a caller clears them.
     /// </summary>
-    public class TotalBypass: BindableBase
+    public partial class TotalBypass: BindableBase
     {
         /// <summary>
         /// SetProperty raises PropertyChanged only when the new value differs from the stored one.

@@ -6,6 +6,7 @@ using DevOperate;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
 using Mconsole.Modules.Models.FunctionModule;
+using Calvonia.Modules.Models.FunctionModule;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -51,11 +52,13 @@ namespace Mconsole.Modules.ViewModels
 
         }
         private string guid { get; set; }
+        private readonly DevMess _curMess = CSysMess.CurMess;
+        private readonly DevRelatedInfo _curDevRel = CSysMess.CurDevRel;
         private readonly IDialogService _dialogService;
         private Enum_Channel_Type In_ChannelType;
         private Enum_Channel_Type Out_ChannelType;
-        public List<Mconsole.Modules.Models.FunctionModule.ChannelFunctionModel> InFunList { get; set; } = new List<Mconsole.Modules.Models.FunctionModule.ChannelFunctionModel>();
-        public List<Mconsole.Modules.Models.FunctionModule.ChannelFunctionModel> OutFunList { get; set; } = new List<Mconsole.Modules.Models.FunctionModule.ChannelFunctionModel>();
+        public List<ChannelFunctionModel> InFunList { get; set; } = new List<ChannelFunctionModel>();
+        public List<ChannelFunctionModel> OutFunList { get; set; } = new List<ChannelFunctionModel>();
         public DevMess CurMess { get => _curMess; }
         public DevRelatedInfo CurDevRel { get => _curDevRel; }
 
@@ -176,6 +179,14 @@ namespace Mconsole.Modules.ViewModels
         }
         private void CreateData()
         {
+            SyncData();
+        }
+
+        /// <summary>The input and output totals (the device's all-channel switches) as the device holds them.</summary>
+        private void SyncData()
+        {
+            InModel = CurMess?.In_TotalBypas ?? new TotalBypass();
+            OutModel = CurMess?.Out_TotalBypas ?? new TotalBypass();
         }
         /// <summary>
         /// Every preset, input, output or plugin change triggers a full SyncData.

@@ -6,7 +6,7 @@ namespace Calvonia.Modules.Models.FunctionModule
     /// <summary>
     /// 功能项
     /// </summary>
-    public  class ChannelFunctionModel:FunctionModelBase
+    public partial class ChannelFunctionModel:FunctionModelBase
     {
         /// <summary>
         /// Uses the parameterless Changed, so no key or value goes with this report.

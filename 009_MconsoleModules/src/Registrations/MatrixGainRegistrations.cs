@@ -1,0 +1,16 @@
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>Total gain panel and its total settings dialog (J10).</summary>
+    internal static class MatrixGainRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<TotalGainView>("TotalGainView");
+            containerRegistry.RegisterDialog<SetTotalView, SetTotalViewModel>(NameList.SetTotalView);
+        }
+    }
+}
