@@ -4,12 +4,13 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Total gain panel and its total settings dialog (J10).</summary>
+    /// <summary>Total gain panel and its total settings dialog, the output gain view (J10).</summary>
     internal static class MatrixGainRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<TotalGainView>("TotalGainView");
+            containerRegistry.RegisterForNavigation<OutGainView>("OutGainView");
             containerRegistry.RegisterDialog<SetTotalView, SetTotalViewModel>(NameList.SetTotalView);
         }
     }

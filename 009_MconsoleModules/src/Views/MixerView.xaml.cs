@@ -1,7 +1,4 @@
-using DevOperate;
 using Mconsole.Commom;
-using Mconsole.RBAC;
-using Prism.Services.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
