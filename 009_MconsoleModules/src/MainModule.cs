@@ -48,7 +48,9 @@ namespace Mconsole.Modules
             MeetingRegistrations.Register(containerRegistry);
             PeqRegistrations.Register(containerRegistry);
             FirmwareRegistrations.Register(containerRegistry);
+            SecurityRegistrations.Register(containerRegistry);
             ViewRegistrations.Register(containerRegistry);
+            DevPresetRegistrations.Register(containerRegistry);
             MatrixGainRegistrations.Register(containerRegistry);
 
         }
