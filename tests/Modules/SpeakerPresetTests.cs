@@ -84,6 +84,19 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public async Task PresetsTickedInTheImportDialogReachTheDevice()
+        {
+            SpeakerPresetViewModel dialog = await WritePreset();
+            dialog.ImportSpkPreset.Execute("Win");
+
+            byte[] gain = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain); i++)
+                Thread.Sleep(50);
+            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
+            Assert.Equal(new[] { "ImportSpkPresetView", "DialogConfirmView" }, _shown.Take(2));
+        }
+
+        [Fact]
         public async Task TheDevicesPresetLockRefusesTheImport()
         {
             SpeakerPresetViewModel dialog = await WritePreset();
@@ -102,7 +115,19 @@ namespace Mconsole.Tests.Modules
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
-            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback) => _shown.Add(name);
+            /// <summary>The import dialog runs for real and is answered with its Import button; a confirmation is answered OK.</summary>
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
+            {
+                _shown.Add(name);
+                if (name == "DialogConfirmView")
+                    callback(new DialogResult(ButtonResult.OK));
+                if (name != "ImportSpkPresetView")
+                    return;
+                var import = new ImportSpkPresetViewModel(null, this);
+                import.RequestClose += callback;
+                import.OnDialogOpened(parameters);
+                import.OKClick(null);
+            }
         }
     }
 }

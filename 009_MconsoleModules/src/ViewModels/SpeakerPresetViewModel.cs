@@ -487,7 +487,7 @@ namespace Mconsole.Modules.ViewModels
                 {
                     _dialogService.ShowDialog("ImportSpkPresetView", new DialogParameters()
                 {
-                    {"type","Win" }
+                    {"typeParam","localfile" }, {"fileList", PresetFileList() }
                 }, (r) =>
                 {
                     if (r.Result == ButtonResult.OK)
@@ -500,7 +500,7 @@ namespace Mconsole.Modules.ViewModels
                 {
                     _dialogService.ShowDialog("ImportSpkPresetView", new DialogParameters()
                 {
-                    {"type","USB" }
+                    {"typeParam","USB" }, {"presetList", new SpeakerPresetList { PresetName = WinSelectedItem?.PresetName } }
                 }, (r) =>
                 {
                     if (r.Result == ButtonResult.OK)
@@ -615,6 +615,12 @@ namespace Mconsole.Modules.ViewModels
 
         public override DevMess CurMess => CSysMess.CurMess;
         public override DevRelatedInfo CurDevRel => CSysMess.CurDevRel;
+
+        /// <summary>The import dialog's list: one row per preset file of the current folder, under its preset name.</summary>
+        private SpeakerPresetList PresetFileList() => new SpeakerPresetList
+        {
+            ChannelList = new ObservableCollection<SpeakerPresetList>(WinFileList.Where(x => !string.IsNullOrEmpty(x.PresetName)).Select(x => new SpeakerPresetList { PresetName = x.EditName }))
+        };
 
         /// <summary>A preset goes to or from a device only while one is current.</summary>
         private bool CheckDevice() => CurMess != null;
