@@ -56,7 +56,7 @@ namespace Mconsole.Tests.Modules
             dialog.CurrentFolderPath = _folder;
             foreach (var channel in dialog.ChannelStatus)
                 dialog.SelectedItems.Add(channel);
-            await Run(dialog, "Config", dialog.SelectedItems.ToList(), _folder, "Hall.amPreset");
+            await Run(dialog, "Config", dialog.SelectedItems.ToList(), _folder, "Hall.amPreset", null);
             await Run(dialog, "PC_FileRefresh");
             dialog.WinSelectedItem = dialog.WinFileList.Single(x => x.Name == "Hall.amPreset");
             // The device's speakers change before the preset goes back.
@@ -84,16 +84,24 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public async Task PresetsTickedInTheImportDialogReachTheDevice()
+        public async Task APresetCreatedWithAPasswordImportsThroughTheImportDialogOnceThePasswordIsGiven()
         {
-            SpeakerPresetViewModel dialog = await WritePreset();
+            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown), null, null, null);
+            dialog.OnDialogOpened(new DialogParameters());
+            dialog.CurrentFolderPath = _folder;
+            dialog.SelectedItems.Add(dialog.ChannelStatus[0]);
+            dialog.CreateSpkPreset.Execute();
+            // The dialog lists the folder again once the file is written.
+            for (int i = 0; i < 100 && !dialog.WinFileList.ToList().Any(x => x.Name == "Hall.amPreset"); i++)
+                Thread.Sleep(50);
+            CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain = new Gain();
             dialog.ImportSpkPreset.Execute("Win");
 
             byte[] gain = null;
             for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain); i++)
                 Thread.Sleep(50);
             Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
-            Assert.Equal(new[] { "ImportSpkPresetView", "DialogConfirmView" }, _shown.Take(2));
+            Assert.Equal(new[] { "CreateSpkPresetView", "ImportSpkPresetView", "DialogConfirmView", "SpeakerPresetPassWordView" }, _shown.Take(4));
         }
 
         [Fact]
@@ -115,18 +123,42 @@ namespace Mconsole.Tests.Modules
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
-            /// <summary>The import dialog runs for real and is answered with its Import button; a confirmation is answered OK.</summary>
+            /// <summary>
+            /// The create, import and password dialogs run for real, answered as a user would: Spk2
+            /// ticked as "Hall" with password 1234, the import ticked as listed, the password given;
+            /// a confirmation is answered OK.
+            /// </summary>
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
                 _shown.Add(name);
                 if (name == "DialogConfirmView")
                     callback(new DialogResult(ButtonResult.OK));
-                if (name != "ImportSpkPresetView")
-                    return;
-                var import = new ImportSpkPresetViewModel(null, this);
-                import.RequestClose += callback;
-                import.OnDialogOpened(parameters);
-                import.OKClick(null);
+                else if (name == "CreateSpkPresetView")
+                {
+                    var create = new CreateSpkPresetViewModel();
+                    create.RequestClose += callback;
+                    create.OnDialogOpened(parameters);
+                    foreach (var channel in create.SelectedItems)
+                        channel.Checked = channel.ChannelName == "Spk2";
+                    create.PresetName = "Hall";
+                    create.PassWord = create.ConfirmPassWord = "1234";
+                    create.SaveSpkPreset.Execute();
+                }
+                else if (name == "ImportSpkPresetView")
+                {
+                    var import = new ImportSpkPresetViewModel(null, this);
+                    import.RequestClose += callback;
+                    import.OnDialogOpened(parameters);
+                    import.OKClick(null);
+                }
+                else if (name == "SpeakerPresetPassWordView")
+                {
+                    var password = new SpeakerPresetPassWordViewModel();
+                    password.RequestClose += callback;
+                    password.OnDialogOpened(parameters);
+                    password.PassWord = "1234";
+                    password.OKClick(null);
+                }
             }
         }
     }

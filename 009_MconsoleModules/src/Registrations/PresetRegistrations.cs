@@ -15,6 +15,8 @@ namespace Mconsole.Modules
             // J11: the speaker panel's preset dialog; its messages and confirmations in the tips dialog.
             containerRegistry.RegisterDialog<SpeakerPresetView, Mconsole.Modules.ViewModels.SpeakerPresetViewModel>(nameof(SpeakerPresetView));
             containerRegistry.RegisterDialog<ImportSpkPresetView, Mconsole.Modules.ViewModels.ImportSpkPresetViewModel>(nameof(ImportSpkPresetView));
+            containerRegistry.RegisterDialog<CreateSpkPresetView, Mconsole.Modules.ViewModels.CreateSpkPresetViewModel>(nameof(CreateSpkPresetView));
+            containerRegistry.RegisterDialog<SpeakerPresetPassWordView, Mconsole.Modules.ViewModels.SpeakerPresetPassWordViewModel>(nameof(SpeakerPresetPassWordView));
             foreach (string name in new[] { "DialogOnlyConfirmView", "DialogOnlyMessageView", "ValidateCancelView", "DialogConfirmView" })
                 containerRegistry.RegisterDialog<TipsView, Mconsole.Modules.ViewModels.TipsViewModel>(name);
         }

@@ -635,21 +635,36 @@ namespace Mconsole.Modules.ViewModels
         /// The preset file of the listed channels: their current speaker gain and delay blocks. With
         /// a folder as savePath (several presets), the file is written there under name.
         /// </summary>
-        private async Task<(string, bool)> Config(List<SpeakerPreset_ChannelState> list, string savePath, string name)
+        private async Task<(string, bool)> Config(List<SpeakerPreset_ChannelState> list, string savePath, string name, string password = null)
         {
             if (CurMess == null || list.Any(x => x == null)) return (null, false);
             // The fields of SpeakerPresetModel that a speaker preset carries, under its names.
             string data = JsonConvert.SerializeObject(SpkPresetFile(new SpeakerPresetFileType { FileType = "SpeakerPreset" },
                 list.Select(x => new SpeakPresetChannel { ModuleName = x.ChannelName }).ToList(),
                 list.Select(x => CurMess.Gain_Spk_List[x.ChannelName].Gain).ToList(),
-                list.Select(x => CurMess.Delay_Spk_List[x.ChannelName].Delay).ToList()));
+                list.Select(x => CurMess.Delay_Spk_List[x.ChannelName].Delay).ToList(), password));
             if (Directory.Exists(savePath))
                 await File.WriteAllTextAsync(Path.Combine(savePath, Path.GetFileName(name)), data);
             return (data, true);
         }
 
-        private static object SpkPresetFile(SpeakerPresetFileType type, List<SpeakPresetChannel> channels, List<Gain> gains, List<Delay> delays)
-            => new { FileType = type, Presets = new { PresetChannels = channels, Gains = gains, Delay = delays } };
+        private static object SpkPresetFile(SpeakerPresetFileType type, List<SpeakPresetChannel> channels, List<Gain> gains, List<Delay> delays, string password)
+            => new { FileType = type, Password = password, Presets = new { PresetChannels = channels, Gains = gains, Delay = delays } };
+
+        /// <summary>
+        /// A preset file created with a password imports only once the password dialog accepts
+        /// it; a file that can't be read is left to the import, which reports it.
+        /// </summary>
+        private bool PasswordAccepted(DirectoryItem item)
+        {
+            string password;
+            try { password = JsonConvert.DeserializeAnonymousType(File.ReadAllText(Path.Combine(CurrentFolderPath, item.Name)), new { Password = "" }).Password; }
+            catch (Exception) { return true; }
+            if (string.IsNullOrEmpty(password)) return true;
+            bool accepted = false;
+            _dialogService.ShowDialog("SpeakerPresetPassWordView", new DialogParameters { { "password", password } }, r => accepted = r.Result == ButtonResult.OK);
+            return accepted;
+        }
 
         //打开选中文件
         private void ExecuteOpenSpkPreset()
@@ -658,7 +673,13 @@ namespace Mconsole.Modules.ViewModels
         }
         private void ShowCreateSpkPresetView()
         {
-            _dialogService.ShowDialog("CreateSpkPresetView", new DialogParameters() { }, (r) => { });
+            _dialogService.ShowDialog("CreateSpkPresetView", new DialogParameters() { { "Mode", "Add" }, { "SelectedItems", ChannelStatus } }, async (r) =>
+            {
+                // The created preset is written as a file of the current folder.
+                if (r.Result != ButtonResult.OK) return;
+                await Config(r.Parameters.GetValue<List<SpeakerPreset_ChannelState>>("Channels"), CurrentFolderPath, r.Parameters.GetValue<string>("PresetName") + ".amPreset", r.Parameters.GetValue<string>("PassWord"));
+                await PC_FileRefresh();
+            });
         }
         //恢复命令
         private async Task ExecuteResetToDefault(string type)
@@ -848,7 +869,8 @@ namespace Mconsole.Modules.ViewModels
         }
         private void ExecuteImportSpkToDev()
         {
-            ImportPresetToDevice(WinSelectedItem, CurMess, CurDevRel);
+            if (PasswordAccepted(WinSelectedItem))
+                ImportPresetToDevice(WinSelectedItem, CurMess, CurDevRel);
         }
         private async Task BatchImportPresetPCToDevice_MC(List<PresetItemModel> SelectedList)
         {
@@ -864,6 +886,8 @@ namespace Mconsole.Modules.ViewModels
                     // The name is cut at its first dot. For example, "a.b.amPreset" gives "a".
                     tempName = WinSelectedItem.Name.Split('.')[0];
                     (DevMess model, DevRelatedInfo devInfo) = (CurMess, CurDevRel);
+                    if (!PasswordAccepted(WinSelectedItem))
+                        continue;
                     // Each import runs on a worker task, and each one is awaited before the next
                     // file starts.
                     await Task.Factory.StartNew(() => { ImportPresetToDevice(WinSelectedItem, model, devInfo); });

@@ -432,6 +432,14 @@ namespace Mconsole.Modules.Models.FunctionModule.FunctionChildModule
             set { SetProperty(ref _isLock, value); }
         }
 
+        private bool? _checked;
+        /// <summary>Ticked in the create preset dialog: the channel is part of the new preset.</summary>
+        public bool? Checked
+        {
+            get { return _checked; }
+            set { SetProperty(ref _checked, value); }
+        }
+
 
         /// <summary>
         /// Shallow copy: masks, flags and strings are copied by value, but WorkModeJob, Chanel_Name
