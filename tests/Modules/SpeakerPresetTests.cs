@@ -76,7 +76,8 @@ namespace Mconsole.Tests.Modules
             await Run(dialog, "ExecuteImportSpkToDev_Action");
 
             byte[] gain = null, delay = null;
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain) && _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out delay)); i++)
+            // Spk1's frames come first; the device keeps the last of each.
+            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain) && BitConverter.ToSingle(gain, 0) == -6.5f && _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out delay) && BitConverter.ToString(delay).Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)))); i++)
                 Thread.Sleep(50);
             Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
             Assert.Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)), BitConverter.ToString(delay));

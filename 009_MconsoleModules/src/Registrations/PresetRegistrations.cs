@@ -17,6 +17,8 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<ImportSpkPresetView, Mconsole.Modules.ViewModels.ImportSpkPresetViewModel>(nameof(ImportSpkPresetView));
             containerRegistry.RegisterDialog<CreateSpkPresetView, Mconsole.Modules.ViewModels.CreateSpkPresetViewModel>(nameof(CreateSpkPresetView));
             containerRegistry.RegisterDialog<SpeakerPresetPassWordView, Mconsole.Modules.ViewModels.SpeakerPresetPassWordViewModel>(nameof(SpeakerPresetPassWordView));
+            // Nothing in this version opens the preset slot picker: under its own name.
+            containerRegistry.RegisterDialog<Mconsole.Modules.Views.FunctionModule.FunctionChildModule.SpeakerPreset.PresetSelectView, Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.SpeakerPreset.PresetSelectViewModel>("PresetSelectView");
             foreach (string name in new[] { "DialogOnlyConfirmView", "DialogOnlyMessageView", "ValidateCancelView", "DialogConfirmView" })
                 containerRegistry.RegisterDialog<TipsView, Mconsole.Modules.ViewModels.TipsViewModel>(name);
         }

@@ -1,14 +1,14 @@
 using DevOperate;
 using Mconsole.Commom;
 using Mconsole.Commom.MVVM;
-using Mconsole.Controls;
+using HandyControl.Controls;
+using Mconsole.Services;
 using Mconsole.Modules.Models.Win;
 using Prism.Commands;
 using Prism.Services.Dialogs;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Windows;
 
 namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.SpeakerPreset
 {
@@ -68,6 +68,8 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
+            // The opener's slot bytes: a slot whose byte is not 0 holds a preset.
+            parameters.TryGetValue("Id", out byte[] idControl);
             // The list is built on a worker thread, so PresetList can still be null or partly
             // filled while the rest of this method runs and just after it.
             Task.Run(() =>
@@ -81,8 +83,8 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
                     PresetList.Add(new PresetItemModel()
                     {
                         Index = index,
-                        Name = "Preset" + index,
-                        IsSelected = DevOperate.PresetLibrary.XmlKeys.Contains(index),
+                        ProjectName = "Preset" + index,
+                        Select = idControl != null && i < idControl.Length && idControl[i] != 0,
                     });
                 }
             });
@@ -94,7 +96,7 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
                 _operateType = operateType;
             }
 
-            if (parameters.TryGetValue("Id", out byte[] idControl))
+            if (idControl != null)
             {
                 AllSelected = false;
             }
@@ -111,12 +113,12 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
             {
                 if (SelectItem == null)
                 {
-                    Growls.Warning(Application.Current.TryFindResource("WarningSelectedTxt").ToString());
+                    Growl.Warning(LanguageResources.Lookup?.Invoke("WarningSelectedTxt") ?? "WarningSelectedTxt");
                     return;
                 }
-                if (SelectItem.IsSelected)
+                if (SelectItem.Select)
                 {
-                    DialogShower.ShowDialogView(ShowDialog);
+                    ShowDialog = true;
                     return;
                 }
             }
@@ -132,15 +134,12 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
         /// <returns></returns>
         private int FindFirstAvailableCount(byte[] idControl)
         {
-            string devId = null;
-
             int firstCount = 0;
             // Returns the first index from 0 to 27 with no library entry, or 0 when all are taken,
             // so 0 is also what a full library gives.
             for (int i = 0; i < 28; i++)//预设
             {
-                var lib = PresetLibrary.Read(devId);
-                if (lib == null || !lib.Keys.Contains(i))
+                if (idControl[i] == 0)
                 {
                     firstCount = i;
                     break;
@@ -159,9 +158,9 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
             {
                 foreach (var item in this.PresetList)
                 {
-                    item.IsSelected = false;
+                    item.Select = false;
                 }
-                model.IsSelected = true;
+                model.Select = true;
                 this.SelectItem = model;
             }
         }
@@ -181,13 +180,37 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
             return !ShowDialog;
         }
 
+        private bool _showDialog;
+        /// <summary>The overwrite question is showing over the slots.</summary>
+        public bool ShowDialog
+        {
+            get { return _showDialog; }
+            set { this.SetProperty(ref _showDialog, value); }
+        }
+
+        private DelegateCommand<string> _overwriteCommand;
+        /// <summary>The overwrite question's answer: "Yes" saves into the used slot, any other keeps the dialog open.</summary>
+        public DelegateCommand<string> OverwriteCommand
+        {
+            get
+            {
+                return _overwriteCommand ?? (_overwriteCommand = new DelegateCommand<string>(answer =>
+                {
+                    ShowDialog = false;
+                    if (answer != "Yes") return;
+                    AllCommand.Execute();
+                    base.OKClick(null);
+                }));
+            }
+        }
+
         private void ExecuteAllCommand()
         {
             // Items already selected are skipped, so setting AllSelected to false never clears
             // them.
-            foreach (var item in PresetList.Where(p => p.IsSelected == false))
+            foreach (var item in PresetList.Where(p => p.Select == false))
             {
-                item.IsSelected = AllSelected;
+                item.Select = AllSelected;
             }
         }
     }
