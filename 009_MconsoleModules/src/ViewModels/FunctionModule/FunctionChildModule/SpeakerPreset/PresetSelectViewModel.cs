@@ -1,6 +1,3 @@
-using DevOperate;
-using Mconsole.Commom;
-using Mconsole.Commom.MVVM;
 using HandyControl.Controls;
 using Mconsole.Services;
 using Mconsole.Modules.Models.Win;
