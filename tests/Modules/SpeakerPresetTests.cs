@@ -84,10 +84,10 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(-6.5f, CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain.Value);
         }
 
-        [Fact]
-        public async Task APresetCreatedWithAPasswordImportsThroughTheImportDialogOnceThePasswordIsGiven()
+        /// <summary>Creates "Hall" (Spk2, password 1234) in the dialog, then imports it from the import dialog, the password answered with the given one.</summary>
+        private void CreateAndImport(string password)
         {
-            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown), null, null, null);
+            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown) { Password = password }, null, null, null);
             dialog.OnDialogOpened(new DialogParameters());
             dialog.CurrentFolderPath = _folder;
             dialog.SelectedItems.Add(dialog.ChannelStatus[0]);
@@ -97,12 +97,28 @@ namespace Mconsole.Tests.Modules
                 Thread.Sleep(50);
             CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain = new Gain();
             dialog.ImportSpkPreset.Execute("Win");
+        }
+
+        [Fact]
+        public void APresetCreatedWithAPasswordImportsThroughTheImportDialogOnceThePasswordIsGiven()
+        {
+            CreateAndImport("1234");
 
             byte[] gain = null;
             for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain); i++)
                 Thread.Sleep(50);
             Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
             Assert.Equal(new[] { "CreateSpkPresetView", "ImportSpkPresetView", "DialogConfirmView", "SpeakerPresetPassWordView" }, _shown.Take(4));
+        }
+
+        [Fact]
+        public void AWrongPasswordKeepsThePresetFromTheDevice()
+        {
+            CreateAndImport("4321");
+
+            Thread.Sleep(300);
+            Assert.False(_device.Kept.ContainsKey(CFunIndex.FUN_GAIN_SET));
+            Assert.Contains("SpeakerPresetPassWordView", _shown);
         }
 
         [Fact]
@@ -120,6 +136,8 @@ namespace Mconsole.Tests.Modules
         class Dialogs : IDialogService
         {
             readonly List<string> _shown;
+            /// <summary>What the user types into the password dialog.</summary>
+            public string Password = "1234";
             public Dialogs(List<string> shown) => _shown = shown;
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
@@ -157,8 +175,11 @@ namespace Mconsole.Tests.Modules
                     var password = new SpeakerPresetPassWordViewModel();
                     password.RequestClose += callback;
                     password.OnDialogOpened(parameters);
-                    password.PassWord = "1234";
-                    password.OKClick(null);
+                    password.PassWord = Password;
+                    if (password.IsOKEnabled)
+                        password.OKClick(null);
+                    else
+                        password.CancelClick(null);
                 }
             }
         }
