@@ -63,6 +63,8 @@ namespace Mconsole.Modules.ViewModels
         {
 
             var param = parameters.GetValue<string>("typeParam");
+            // The import type the OK button reads.
+            _ImportType = param;
 
             if (param != null && param.Equals("localfile"))
             {
