@@ -14,6 +14,11 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<ChannelNameSettingView, ChannelNameSettingViewModel>(nameof(ChannelNameSettingView));
             // J11: the speaker panel's preset dialog; its messages and confirmations in the tips dialog.
             containerRegistry.RegisterDialog<SpeakerPresetView, Mconsole.Modules.ViewModels.SpeakerPresetViewModel>(nameof(SpeakerPresetView));
+            containerRegistry.RegisterDialog<ImportSpkPresetView, Mconsole.Modules.ViewModels.ImportSpkPresetViewModel>(nameof(ImportSpkPresetView));
+            containerRegistry.RegisterDialog<CreateSpkPresetView, Mconsole.Modules.ViewModels.CreateSpkPresetViewModel>(nameof(CreateSpkPresetView));
+            containerRegistry.RegisterDialog<SpeakerPresetPassWordView, Mconsole.Modules.ViewModels.SpeakerPresetPassWordViewModel>(nameof(SpeakerPresetPassWordView));
+            // Nothing in this version opens the preset slot picker: under its own name.
+            containerRegistry.RegisterDialog<Mconsole.Modules.Views.FunctionModule.FunctionChildModule.SpeakerPreset.PresetSelectView, Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.SpeakerPreset.PresetSelectViewModel>("PresetSelectView");
             foreach (string name in new[] { "DialogOnlyConfirmView", "DialogOnlyMessageView", "ValidateCancelView", "DialogConfirmView" })
                 containerRegistry.RegisterDialog<TipsView, Mconsole.Modules.ViewModels.TipsViewModel>(name);
         }
