@@ -122,6 +122,10 @@ namespace DevOperate
         FUN_AUTOMIX_IN_SET,
         /// <summary>The auto-mix output block (ProAutoMix_Out_Set: slope, gain, response time), set from the auto-mix panel.</summary>
         FUN_AUTOMIX_OUT_SET,
+        /// <summary>A channel's FIR setting (FIRParam: channel, order), sent by the FIR-based EQ preset dialog.</summary>
+        FUN_FIR_PARAM_SET,
+        /// <summary>A channel's FIR coefficients (FIRDataSet), sent by the FIR-based EQ preset dialog.</summary>
+        FUN_FIR_DATA_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -2199,7 +2199,11 @@ namespace DevOperate
         Auto_Mixing,
         VOIP_CUE,
         USB1_1,
-        USB2_1
+        USB2_1,
+        // The source device kinds of the channel copy dialog.
+        NETWORK_IV,
+        LD,
+        DI
 
     }
     #endregion

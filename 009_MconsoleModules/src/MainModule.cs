@@ -48,6 +48,7 @@ namespace Mconsole.Modules
             MeetingRegistrations.Register(containerRegistry);
             PeqRegistrations.Register(containerRegistry);
             FirmwareRegistrations.Register(containerRegistry);
+            EqPresetRegistrations.Register(containerRegistry);
 
         }
 

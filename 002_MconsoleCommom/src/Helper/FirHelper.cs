@@ -1,7 +1,8 @@
 using DevOperate;
-using DevOperate.API;
-using Newtonsoft.Json;
+using AppHelper.Algorithm;
+using Hlp = DevOperate.Hlpf;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 
@@ -53,14 +54,13 @@ namespace Mconsole.Commom.Helper
         /// <param name="data"></param>
         public static void GetFirFromArray(DevMess dm, string chan, Enum_Channel_Type chanType, float[] data)
         {/*改为手动将设置放入传入的参数实现*/
-            // Devices whose mode has no FIR parameter leave data untouched.
-            if (!Model.ModelItemParamHelper.ContainItemParam(Model.EModelItemParam.FirPara, dm.Mix.BaseMode))
-            {/*当设备类不支持FIR系数时返回*/
+            // Channels with no FIR coefficients leave data untouched; the chunks fill it in order.
+            var curdev = FirDataOf(dm, chanType, create: false);
+            if (curdev == null || !curdev.TryGetValue(chan, out List<FIRDataSet> chunks))
                 return;
-            }
-            var curdev = dm.GetChannelConfig(chanType, chan, DevCfg.Enum_ModelDataType.Active);
-            if (curdev == null)
-                return;
+            int i = 0;
+            foreach (float v in chunks.OrderBy(c => c.ChunkNo).SelectMany(c => c.Data ?? new float[0]).Take(data.Length))
+                data[i++] = v;
         }
         /// <summary>
         /// Fir阶参数组装与导出
@@ -76,9 +76,24 @@ namespace Mconsole.Commom.Helper
         /// <param name="fc">采样率,默认48000HZ</param>
         public static void Firwin(DevMess dm, string chan, Enum_Channel_Type chanType, int n, ushort filterType, uint lowFreq, uint highFreq, ushort winType, ushort bandStopAs,int fc)
         {
-            var curdev = dm.GetChannelConfig(chanType, chan, DevCfg.Enum_ModelDataType.Active);
-            if (curdev == null)
+            var curdev = FirDataOf(dm, chanType, create: true);
+            if (curdev == null || filterType == 0)
                 return;
+            FirGenerate.SampleRate = fc;
+            float[] taps = FirGenerate.Firwin(n, filterType - 1, lowFreq, highFreq, winType == 1 ? FirGenerate.KAISER : FirGenerate.HANMMING, bandStopAs);
+            curdev[chan] = new List<FIRDataSet> { new FIRDataSet { Channel = byte.TryParse(chan, out byte c) ? c : (byte)0, Data = taps } };
+        }
+
+        /// <summary>
+        /// The device's FIR coefficients of a channel type (input or speaker FIR), per channel.
+        /// </summary>
+        private static Dictionary<string, List<FIRDataSet>> FirDataOf(DevMess dm, Enum_Channel_Type chanType, bool create)
+        {
+            if (chanType == Enum_Channel_Type.In)
+                return create ? dm.FirData_In ??= new Dictionary<string, List<FIRDataSet>>() : dm.FirData_In;
+            if (chanType == Enum_Channel_Type.FIRHPF && create)
+                dm.FirData_Spk_Clone ??= new Dictionary<string, List<FIRDataSet>>();
+            return dm.Get_FIRData_For_Type(chanType);
         }
         //此功能为了解析MagAndPhagse
         public static double[] mathfirAsync(int taps, double[] magnitude, double[] phase, int windowType, float alt)

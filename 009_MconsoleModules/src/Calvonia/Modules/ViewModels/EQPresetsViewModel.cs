@@ -1,9 +1,9 @@
 using DevOperate;
 using Calvonia.Commom.Extensions;
-using Calvonia.Commom.Interface;
-using Calvonia.Commom.Services;
+using Mconsole.Commom.Interface;
+using Mconsole.Commom.Events;
+using Mconsole.Modules.ViewModels;
 using Calvonia.Controls.Crl;
-using Calvonia.Modules.Views;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Services.Dialogs;
@@ -15,6 +15,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Media;
 using Color = System.Windows.Media.Color;
+using Enum_DevType = DevOperate.Enum_Device_Type;
 
 namespace Calvonia.Modules.ViewModels
 {
@@ -23,7 +24,7 @@ namespace Calvonia.Modules.ViewModels
     /// "Preset" folder under the current directory, and applying one sends a queue of frames to the
     /// device, one frame per acknowledgement.
     /// </summary>
-    public class EQPresetsViewModel : WinViewModelBase
+    public partial class EQPresetsViewModel : WinViewModelBase
     {
         private readonly IDialogService _dialogService;
         private readonly IEventAggregator _eventAggregator;
@@ -78,13 +79,20 @@ namespace Calvonia.Modules.ViewModels
             _useCommand ?? (_useCommand = new DelegateCommand(ExecuteUseCommand));
         private DelegateCommand _reNameCommand;
         public DelegateCommand ReNameCommand =>
-            _reNameCommand ?? (_reNameCommand = new DelegateCommand(ExecuteReNameCommand));
+            _reNameCommand ?? (_reNameCommand = new DelegateCommand(ShowRenameDialog));
         private DelegateCommand<string> _functionCommand;
         public DelegateCommand<string> FunctionCommand =>
             _functionCommand ?? (_functionCommand = new DelegateCommand<string>(ExecuteFunctionCommand));
 
         private void ExecuteFunctionCommand(string key)
         {
+            switch (key)
+            {
+                case "Save": ExecuteSaveCommand(); break;
+                case "ReName": ShowRenameDialog(); break;
+                case "Delete": ExecuteDeleteCommand(); break;
+                case "Use": ExecuteUseCommand(); break;
+            }
         }
 
         private object _selecteditem;
@@ -104,14 +112,13 @@ namespace Calvonia.Modules.ViewModels
             }
             set
             {
-                // Setting ChannelType also rewrites Channel, and the Channel setter can set
-                // ChannelType back; the equality checks in both setters are what stop the two from
-                // looping.
+                // Setting ChannelType also rewrites Channel, and the Channel setter sets
+                // ChannelType back; the field is set first, so the equality check stops the loop.
                 if (this._channelType != value)
                 {
+                    _channelType = value;
                     string text = EnumHelper.DESCRIPTION<Enum_Channel_Type>(value);
                     Channel = $"{Language.Get("Calvonia.Modules:Fir_Based_Eq")}---{text}";
-                    _channelType = value;
                     RaisePropertyChanged(nameof(ChannelType));
 
                 }
@@ -189,9 +196,9 @@ namespace Calvonia.Modules.ViewModels
             _verify = verify;
 
             _ext = "*.feq";
-            // Relative to the process working directory rather than the executable folder;
-            // Directory.GetFiles throws if the folder does not exist.
+            // Relative to the process working directory rather than the executable folder.
             _directory = Path.Combine(System.IO.Directory.GetCurrentDirectory(), "Preset");
+            Directory.CreateDirectory(_directory);
             Loaded();
         }
 

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+namespace DevOperate
+{
+    /// <summary>
+    /// What the FIR-based EQ preset dialog reads of a device: the channel it works on, whether the
+    /// device is a web device, and the channels that each take their own FIR setting.
+    /// </summary>
+    public partial class DevMess
+    {
+        /// <summary>
+        /// The channel the FIR-based EQ works on; its number is also its Enum_Channel_Type.
+        /// </summary>
+        public int ChannelID { get; set; }
+
+        /// <summary>
+        /// The device's kind (MC or WEB), from its DevRelatedInfo.
+        /// </summary>
+        public Enum_Device_Type DevType => CSysMess.GetDevRelatedInfoForGUID(DevGuid)?.DevType ?? Enum_Device_Type.MC;
+
+        /// <summary>
+        /// How many channels take the FIR setting: 1 when one setting frame serves the device,
+        /// otherwise one frame goes to each of Channels.
+        /// </summary>
+        public int QtyCommon { get; set; } = 1;
+
+        /// <summary>
+        /// The channels (each with its ChannelID) that take their own FIR setting.
+        /// </summary>
+        public List<DevMess> Channels { get; set; } = new List<DevMess>();
+
+        /// <summary>
+        /// The device's mode type; a channel's DevMess copies it from its device.
+        /// </summary>
+        public uint _devModeType;
+    }
+}

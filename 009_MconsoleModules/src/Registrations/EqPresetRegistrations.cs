@@ -1,0 +1,20 @@
+using Calvonia.Modules.ViewModels;
+using Calvonia.Modules.Views;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>
+    /// EQ preset files (J13) and channel copy (J23): dialogs under the names their callers pass,
+    /// or their own view names where nothing opens them.
+    /// </summary>
+    internal static class EqPresetRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.Register<Mconsole.Commom.Interface.IEQPreset, Mconsole.Commom.Services.EQPresetSevice>();
+            containerRegistry.RegisterDialog<EQPresetsView, EQPresetsViewModel>(nameof(EQPresetsView));
+            containerRegistry.RegisterDialog<EQPresetsRenameWindow, EQPresetsRenameWindowViewModel>(nameof(EQPresetsRenameWindow));
+        }
+    }
+}
