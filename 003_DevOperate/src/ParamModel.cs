@@ -7,7 +7,7 @@ namespace DevOperate
     /// One parameter definition row; SQLite-net maps each property to the column of the same name,
     /// so a rename leaves existing column values unread.
     /// </summary>
-    public class ParamModel
+    public partial class ParamModel
     {
         private int _proid;
 

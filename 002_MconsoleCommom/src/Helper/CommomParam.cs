@@ -8,5 +8,7 @@ namespace Mconsole.Commom
         public const string ArgOK = "ArgOK";
         public const string ArgCancel = "ArgCancel";
         public const string ArgOperate = "ArgOperate";
+        public const string OperateChannelCopy = "OperateChannelCopy";
+        public const string OperateDeviceCopy = "OperateDeviceCopy";
     }
 }

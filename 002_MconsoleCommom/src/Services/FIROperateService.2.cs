@@ -1,5 +1,4 @@
 using DevOperate;
-using DevOperate.Operate;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.Util;
 
@@ -10,7 +9,7 @@ using System.Linq;
 
 namespace  Mconsole.Commom.Services
 {
-    public class FIROperateService : IFIROperated
+    public partial class FIROperateService : IFIROperated
     {
        
 
@@ -18,7 +17,7 @@ namespace  Mconsole.Commom.Services
         /// Returns the frames built for the write as a queue, in the order produced by the
         /// multi-write helper.
         /// </summary>
-        public Queue<DataFrame> WriteFirParam(DevRelatedInfo devInfo, string channel,  FIRParam firParam, List<FIRDataSet> fIRData)
+        Queue<DataFrame> IFIROperated.WriteFirParam(DevRelatedInfo devInfo, string channel,  FIRParam firParam, List<FIRDataSet> fIRData)
         {
             // An empty list is rejected like null, so the device is never sent a write with no FIR
             // data.

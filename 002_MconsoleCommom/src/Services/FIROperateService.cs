@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace Mconsole.Commom.Services
 {
-    public class FIROperateService : IFIROperated
+    public partial class FIROperateService : IFIROperated
     {
         /// <summary>
         /// 写入FIR参数

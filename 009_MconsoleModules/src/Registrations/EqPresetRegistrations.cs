@@ -14,6 +14,8 @@ namespace Mconsole.Modules
         {
             containerRegistry.Register<Mconsole.Commom.Interface.IEQPreset, Mconsole.Commom.Services.EQPresetSevice>();
             containerRegistry.RegisterDialog<EQPresetsView, EQPresetsViewModel>(nameof(EQPresetsView));
+            containerRegistry.Register<Mconsole.Commom.Interface.IFIROperated, Mconsole.Commom.Services.FIROperateService>();
+            containerRegistry.RegisterDialog<Mconsole.Modules.Views.ChannelCopyView, Mconsole.Modules.ViewModels.ChannelCopyViewModel>(nameof(Mconsole.Modules.Views.ChannelCopyView));
             containerRegistry.RegisterDialog<EQPresetsRenameWindow, EQPresetsRenameWindowViewModel>(nameof(EQPresetsRenameWindow));
         }
     }

@@ -19,7 +19,7 @@ namespace Mconsole.Modules.ViewModels
     /// View model for the dialog that copies either one source channel's settings to selected
     /// target channels, or a whole device's settings, from a source device to a target device.
     /// </summary>
-    public class ChannelCopyViewModel : WinViewModelBase
+    public partial class ChannelCopyViewModel : WinViewModelBase
     {
 
         #region 全局参数
@@ -36,7 +36,7 @@ namespace Mconsole.Modules.ViewModels
         public bool ParamAll
         {
             get { return _paramAll; }
-            set { _paramAll = value; }
+            set { SetProperty(ref _paramAll, value); }
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace Mconsole.Modules.ViewModels
         public bool ChannelAll
         {
             get { return _channelAll; }
-            set { _channelAll = value; }
+            set { SetProperty(ref _channelAll, value); }
         }
 
 
@@ -108,7 +108,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<ComboxItemStr> SourceChannelList
         {
             get { return _sourceChannelList; }
-            set { _sourceChannelList = value; }
+            set { SetProperty(ref _sourceChannelList, value); }
         }
         private ComboxItemStr _sourceChannel;
         /// <summary>
@@ -126,7 +126,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<CheckBoxItem> TargetChannelist
         {
             get { return _targetChannelist; }
-            set { _targetChannelist = value; }
+            set { SetProperty(ref _targetChannelist, value); }
         }
         private ComboxItemStr _targetChannel;
         /// <summary>
@@ -164,7 +164,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<CheckBoxItem> ParamterList
         {
             get { return _paramterList; }
-            set { _paramterList = value; }
+            set { SetProperty(ref _paramterList, value); }
         }
 
         #endregion
@@ -563,7 +563,7 @@ namespace Mconsole.Modules.ViewModels
             SourceDeviceList = new ObservableCollection<ComboxItemStrInfo>();
             for (int i = 0; i < AppDev.DeviceInfoList.Count; i++)
             {
-                SourceDeviceList.Add(new ComboxItemStrInfo { ProName = AppDev.DeviceInfoList.Keys.ElementAt(i), Value = AppDev.DeviceInfoList.Values.ElementAt(i).DeviceSerial, DeviceInfo = AppDev.DeviceInfoList.Values.ElementAt(i) });
+                SourceDeviceList.Add(new ComboxItemStrInfo { ProName = AppDev.DeviceInfoList.Keys.ElementAt(i), Value = AppDev.DeviceInfoList.Values.ElementAt(i).DeviceSerial, DeviceInfo = CSysMess.GetDevRelatedInfoForGUID(AppDev.DeviceInfoList.Values.ElementAt(i).DevGuid) });
             }
             ChannelTypeList = new ObservableCollection<ComboxItemStr>();
             // All three entries share the same display text and differ only in Value, which holds
