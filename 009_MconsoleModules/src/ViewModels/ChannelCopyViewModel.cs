@@ -1,11 +1,7 @@
 using DevOperate;
-using Microsoft.Win32;
 using Mconsole.Commom;
 using Mconsole.Commom.Interface;
 using Prism.Commands;
-using Prism.Events;
-using Prism.Mvvm;
-using Prism.Regions;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
@@ -571,6 +567,7 @@ namespace Mconsole.Modules.ViewModels
             ChannelTypeList.Add(new ComboxItemStr { ProName = _lang_ChannelType, Value = Enum_Channel_Type.NETWORK_IV.ToString() });
             ChannelTypeList.Add(new ComboxItemStr { ProName = _lang_ChannelType, Value = Enum_Channel_Type.LD.ToString() });
             ChannelTypeList.Add(new ComboxItemStr { ProName = _lang_ChannelType, Value = Enum_Channel_Type.DI.ToString() });
+            ChannelType = ChannelTypeList[0];
 
             TargetDeviceList = new ObservableCollection<ComboxItemStrInfo>();
             ParamterList = new ObservableCollection<CheckBoxItem>();
