@@ -2,7 +2,6 @@ using DevOperate;
 using Mconsole.Services;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -34,7 +33,7 @@ namespace Mconsole.Tests.Modules
                 Thread.Sleep(50);
             Assert.NotNull(kept);
             Assert.Equal(11, BitConverter.ToUInt16(kept, 0));
-            Assert.True(Enumerable.Range(0, kept.Length - 3).Any(i => kept.Skip(i).Take(4).SequenceEqual(time)));
+            Assert.Contains(BitConverter.ToString(time), BitConverter.ToString(kept));
         }
     }
 }

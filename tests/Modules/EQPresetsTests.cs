@@ -68,7 +68,7 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(new[] { 0.5f, -0.25f, 0f }, MathCommon.ReadPreset(Preset("Warm.feq")).Take(3));
             Assert.False(File.Exists(Preset("Eq1.feq")));
 
-            _vm.SelectedItem = new ColorItem { Text = "Warm.feq" };
+            _vm.SelectedItem = Assert.Single(_vm.Preset, p => p.Text == "Warm.feq");
             _dialogs.Names.Enqueue("Cool.feq");
             _vm.ReNameCommand.Execute();
             Assert.False(File.Exists(Preset("Warm.feq")));

@@ -490,11 +490,11 @@ namespace Calvonia.Modules.ViewModels
                         ColorString = "#BCB2D9"
                     };
                     Preset.Add(colorItem);
-                    ReadFiles();
                     // Throws if a file with that name already exists; the temporary file would
                     // then be left behind.
                     File.Copy(savePath, text);
                     File.Delete(savePath);
+                    ReadFiles();
                     HandyControl.Controls.Growl.Success(Language.Get("Calvonia.Modules:CalibrateExport_7"));
                 }
             });
