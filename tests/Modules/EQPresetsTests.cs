@@ -35,6 +35,7 @@ namespace Mconsole.Tests.Modules
         readonly string _home = Directory.GetCurrentDirectory();
         readonly string _dir = Path.Combine(Path.GetTempPath(), "feq-" + Guid.NewGuid().ToString("N"));
         readonly NameDialogs _dialogs = new NameDialogs();
+        readonly Func<string, string, bool> _ask = Messagebox.Answer;
         readonly EQPresetsViewModel _vm;
 
         public EQPresetsTests()
@@ -54,7 +55,7 @@ namespace Mconsole.Tests.Modules
         {
             Directory.SetCurrentDirectory(_home);
             Directory.Delete(_dir, true);
-            Messagebox.Answer = null;
+            Messagebox.Answer = _ask;
             base.Dispose();
         }
 
