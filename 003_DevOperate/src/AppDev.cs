@@ -17,12 +17,12 @@ namespace DevOperate
         public static int CurrentDevIndex => DeviceInfoList.Values.ToList().IndexOf(CSysMess.CurMess);
 
         /// <summary>
-        /// One parameter model (Name = its module) per module of the device with this GUID.
+        /// One parameter model per module of the device with this GUID, named (parmname) after the module.
         /// </summary>
         public static List<ParamModel> GetParamModels(string guid)
         {
             List<ModIndexModel> rows = CSysMess.GetDevRelatedInfoForGUID(guid)?.ModuleRows ?? new List<ModIndexModel>();
-            return rows.Where(m => m.enable != "0").Select(m => m.module).Distinct().Select(m => new ParamModel { module = m }).ToList();
+            return rows.Where(m => m.enable != "0").Select(m => m.module).Distinct().Select(m => new ParamModel { module = m, parmname = m }).ToList();
         }
     }
 }

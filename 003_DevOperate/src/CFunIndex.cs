@@ -122,8 +122,22 @@ namespace DevOperate
         FUN_AUTOMIX_IN_SET,
         /// <summary>The auto-mix output block (ProAutoMix_Out_Set: slope, gain, response time), set from the auto-mix panel.</summary>
         FUN_AUTOMIX_OUT_SET,
+        /// <summary>A meeting device's network block (DevNetSet: DHCP, IP, mask, gateway, DNS), set from the meeting device page.</summary>
+        FUN_DEV_NET_SET,
+        /// <summary>Removes a meeting device from its host (DevRemoveAndReset), the meeting device page's "clear".</summary>
+        FUN_DEV_REMOVE_SET,
+        /// <summary>A meeting device's EQ (Dev_EQ: its code, bands, high and low pass), set from the meeting device page's EQ dialog.</summary>
+        FUN_MEETING_EQ_SET,
         /// <summary>A locked device's unlock request (DevLock_UnLockSend), sent from the device lock dialog.</summary>
         FUN_DEVICE_UNLOCK_SET,
+        /// <summary>Saves the device's current settings as a preset slot (ProDevPreset: slot, name), from the device preset window.</summary>
+        FUN_PRESET_SAVE,
+        /// <summary>Recalls a preset slot (ProDevPreset), from the device preset window.</summary>
+        FUN_PRESET_CALL,
+        /// <summary>Deletes the preset slots whose Valid flag is set (ProPresetInfo25Q64Delete).</summary>
+        FUN_PRESET_DELETE,
+        /// <summary>Locks the presets (ProPresetLockParam: slot, lock object, password), from the preset lock dialog.</summary>
+        FUN_PRESET_LOCK,
         /// <summary>A channel's FIR setting (FIRParam: channel, order), sent by the FIR-based EQ preset dialog.</summary>
         FUN_FIR_PARAM_SET,
         /// <summary>A channel's FIR coefficients (FIRDataSet), sent by the FIR-based EQ preset dialog.</summary>

@@ -1,4 +1,5 @@
 using Calvonia.Controls.Crl;
+using Calvonia.Modules;
 using Calvonia.Modules.ViewModels;
 using DevOperate;
 using Prism.Events;
