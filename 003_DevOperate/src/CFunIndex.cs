@@ -138,6 +138,10 @@ namespace DevOperate
         FUN_PRESET_DELETE,
         /// <summary>Locks the presets (ProPresetLockParam: slot, lock object, password), from the preset lock dialog.</summary>
         FUN_PRESET_LOCK,
+        /// <summary>A channel's FIR setting (FIRParam: channel, order), sent by the FIR-based EQ preset dialog.</summary>
+        FUN_FIR_PARAM_SET,
+        /// <summary>A channel's FIR coefficients (FIRDataSet), sent by the FIR-based EQ preset dialog.</summary>
+        FUN_FIR_DATA_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

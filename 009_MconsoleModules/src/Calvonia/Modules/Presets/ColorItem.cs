@@ -4,7 +4,7 @@ namespace Calvonia.Modules
 {
     /// <summary>
     /// One slot of the device preset window: its number, colour, name, whether it holds a preset,
-    /// whether it is locked, and the time its preset keeps.
+    /// whether it is locked, and the time its preset keeps; also one file of a preset file list.
     /// </summary>
     public class ColorItem : BindableBase
     {
@@ -40,5 +40,19 @@ namespace Calvonia.Modules
         }
 
         public uint LightTime { get; set; }
+
+        /// <summary>The text a preset file list shows: the name.</summary>
+        public string Text
+        {
+            get => Name;
+            set => Name = value;
+        }
+
+        /// <summary>The colour ("#RRGGBB") a preset file list shows it in.</summary>
+        public string ColorString
+        {
+            get => Color;
+            set => Color = value;
+        }
     }
 }
