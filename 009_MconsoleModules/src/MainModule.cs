@@ -51,6 +51,8 @@ namespace Mconsole.Modules
             SecurityRegistrations.Register(containerRegistry);
             ViewRegistrations.Register(containerRegistry);
             DevPresetRegistrations.Register(containerRegistry);
+            MatrixGainRegistrations.Register(containerRegistry);
+            EqPresetRegistrations.Register(containerRegistry);
             ChannelAmpRegistrations.Register(containerRegistry);
 
         }
