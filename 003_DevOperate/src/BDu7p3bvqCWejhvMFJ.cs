@@ -468,7 +468,7 @@ namespace DevOperate
     /// <summary>
     /// 信号源设置
     /// </summary>
-    public class Source : SourceModel, ICloneable
+    public partial class Source : SourceModel, ICloneable
     {
         private byte _sel;
         private string _selName;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DevOperate;
 
@@ -7,7 +8,7 @@ namespace Mconsole.Modules.ViewModels
     /// View model for networked-audio output routing. It lists the processing outputs that belong
     /// to this channel's half and keeps the routing records in step.
     /// </summary>
-    public class OutputSettingDanteProcessViewModel : ProcessViewModelBase
+    public partial class OutputSettingDanteProcessViewModel : ProcessViewModelBase
     {
         private string _name;
         public string Name
@@ -23,8 +24,8 @@ namespace Mconsole.Modules.ViewModels
             }
         }
 
-        private ProSource _dante;
-        public ProSource Dante
+        private Dictionary<string, DanteMap> _dante;
+        public Dictionary<string, DanteMap> Dante
         {
             get { return _dante; }
             set
@@ -38,13 +39,15 @@ namespace Mconsole.Modules.ViewModels
 
         public override void CreateData()
         {
+            // The tile is built before ReInit gives it its channel: nothing to offer until then.
+            if (Chanel == null) return;
             // Reads Value from the pair FirstOrDefault returns, so it gives the default when this
             // channel has no name entry.
             Name = DevOperate.Outputs.DanteChanName.FirstOrDefault(p => p.Key == Chanel).Value;
             // Only maps flagged as processing are offered.
             Items = DevOperate.Outputs.DanteMaps.Where(p => p.Value.IsProcessing == true).ToList();
 
-            this.Dante = new ProSource();
+            this.Dante = new Dictionary<string, DanteMap>();
             foreach (var key in this.Items)
             {
                 // Keys 0 to 15 go to channels 0 to 15, and keys 16 to 31 go to channels above 15.
