@@ -1,7 +1,7 @@
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// Kind of change applied to a collection.
+    /// Kind of change applied to a collection, or a read of it from the device.
     /// </summary>
     internal enum Operation
     {
