@@ -456,7 +456,7 @@ namespace DevOperate
         }
     }
     [Serializable]
-    public class devcode : BindableBase
+    public partial class devcode : BindableBase
     {
         /// <summary>The code of the central controller (the host itself, 主机).</summary>
         public const ushort Center_Ctrl = 0;

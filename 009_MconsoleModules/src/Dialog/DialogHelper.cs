@@ -7,7 +7,7 @@ namespace Mconsole.Modules.Dialog
     /// <summary>
     /// Result messages of the dialogs: a notice by its resource key, or an error text.
     /// </summary>
-    public static class DialogHelper
+    public partial class DialogHelper
     {
         public static void ShowDialog(string key)
         {

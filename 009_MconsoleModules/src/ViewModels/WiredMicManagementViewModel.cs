@@ -1,10 +1,11 @@
+using Calvonia.Modules.Models.Meeting;
 using DevOperate;
 using HandyControl.Controls;
-using Mconsole.Modules.Common;
+using Mconsole.Commom;
+using Mconsole.Modules.Dialog;
 using Mconsole.Modules.Models.Meeting;
 using Prism.Commands;
 using Prism.Events;
-using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -186,7 +187,7 @@ namespace Mconsole.Modules.ViewModels
             {
                 Growl.ErrorGlobal("ExecutePairingCommandAsync：" + ex.Message);
                 Console.WriteLine($"[ERROR] ExecutePairingCommandAsync: {ex}");
-                Logs.Error("ExecutePairingCommandAsync：" + ex.Message);
+                AppHelper.LogHelper.Error("ExecutePairingCommandAsync：" + ex.Message);
             }
         }
 

@@ -1,7 +1,8 @@
+using Calvonia.Modules.Models.Meeting;
 using DevOperate;
-using DevOperate.HttpApi.Models.Devices;
 using HandyControl.Controls;
-using HrLib;
+using Mconsole.Commom;
+using Mconsole.Commom.Utils;
 using Mconsole.Modules.Models.Meeting;
 using Prism.Commands;
 using Prism.Events;
@@ -17,7 +18,7 @@ namespace Mconsole.Modules.ViewModels
     /// View model for one wireless host's menu and group number, kept in step with port-change,
     /// mode-change and meeting-data events.
     /// </summary>
-    public class WirelessHostManagementViewModel : MeetingDataBase
+    public partial class WirelessHostManagementViewModel : MeetingDataBase
     {
         #region 属性
 
@@ -158,7 +159,7 @@ namespace Mconsole.Modules.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Logs.Error(ex.ToString());
+                    AppHelper.LogHelper.Error(ex.ToString());
                 }
             }
         }
@@ -244,6 +245,7 @@ namespace Mconsole.Modules.ViewModels
 
                 //把字符串数组转换为字节数组
                 devcode[] codes = leaders.Select(x => new devcode(x)).ToArray();
+                devcode code = new devcode(guid);
 
                 // 更新/恢复菜单项文本
                 mmb.IsSelected = !mmb.IsSelected;
@@ -295,7 +297,7 @@ namespace Mconsole.Modules.ViewModels
                     case "SEAT DOWN__false":
                     case "WIRELESS UP__false":
                     case "MOVEABLE WIRELESS UP__false":
-                        var code = devManageAPI.pairMode(guid, codes, PairMode.Different);//多显示
+                        devManageAPI.pairMode(guid, codes, PairMode.Different);//多显示
                         // For SEAT DOWN only, another online receiver host in Different mode with
                         // no username sends the flow to the LogOffice2 dialog instead of the
                         // pairing check.
@@ -331,7 +333,7 @@ namespace Mconsole.Modules.ViewModels
             {
                 Growl.ErrorGlobal("ExecutePairingCommandAsync：" + ex.Message);
                 Console.WriteLine($"[ERROR] ExecutePairingCommandAsync: {ex}");
-                Logs.Error("ExecutePairingCommandAsync：" + ex.Message);
+                AppHelper.LogHelper.Error("ExecutePairingCommandAsync：" + ex.Message);
             }
         }
 

@@ -10,7 +10,7 @@ namespace Mconsole.Modules.Models.Meeting
     /// Bindable state of the menu bar: title, tips, button text, pair mode, progress bar and preset
     /// group.
     /// </summary>
-    public class MeetingMenuBase:BindableBase
+    public partial class MeetingMenuBase:BindableBase
     {
 
 

@@ -7,7 +7,7 @@ namespace Calvonia.Modules.Models.Meeting
 {  /// <summary>
    /// 会议基础数据类
    /// </summary>
-    public class MeetingDataBase : BindableBase
+    public partial class MeetingDataBase : BindableBase
     {
         private ObservableCollection<MeetingMenuBase> _items;
 

@@ -1,0 +1,31 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using static Calvonia.Modules.Models.Meeting.MeetingDataBase;
+
+namespace Mconsole.Modules.Models.Meeting
+{
+    /// <summary>The menus of the meeting devices' management views, set for the display pairing.</summary>
+    public class MeetingMenuHelpers
+    {
+        public ObservableCollection<MeetingMenuBase> WiredMicManagementViewModel(PairMode mode, ObservableCollection<MeetingMenuBase> menus) =>
+            Menus(mode, menus, "无线连接", "SEAT DOWN");
+
+        public ObservableCollection<MeetingMenuBase> WirelessHostManagementViewModel(PairMode mode, ObservableCollection<MeetingMenuBase> menus) =>
+            Menus(mode, menus, "绑定", "SEAT DOWN", "WIRELESS UP", "MOVEABLE WIRELESS UP");
+
+        /// <summary>
+        /// The items (made once, from names) are bound in Single mode (selected, offering 解绑) and
+        /// unbound in Different mode (offering bindText).
+        /// </summary>
+        private static ObservableCollection<MeetingMenuBase> Menus(PairMode mode, ObservableCollection<MeetingMenuBase> menus, string bindText, params string[] names)
+        {
+            menus ??= new ObservableCollection<MeetingMenuBase>(names.Select(n => new MeetingMenuBase { Name = n, IsEnabled = true }));
+            foreach (MeetingMenuBase item in menus)
+            {
+                item.IsSelected = mode == PairMode.Single;
+                item.MenuText = item.IsSelected ? "解绑" : bindText;
+            }
+            return menus;
+        }
+    }
+}

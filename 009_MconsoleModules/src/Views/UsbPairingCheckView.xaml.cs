@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+namespace Mconsole.Modules.Views
+{
+    /// <summary>The USB pairing dialog (UsbPairingCheckViewModel).</summary>
+    public partial class UsbPairingCheckView : UserControl
+    {
+        public UsbPairingCheckView()
+        {
+            InitializeComponent();
+        }
+    }
+}
