@@ -52,6 +52,7 @@ namespace Mconsole.Modules
             ViewRegistrations.Register(containerRegistry);
             DevPresetRegistrations.Register(containerRegistry);
             MatrixGainRegistrations.Register(containerRegistry);
+            EqPresetRegistrations.Register(containerRegistry);
 
         }
 

@@ -56,7 +56,7 @@ namespace Mconsole.Tests.Modules
             dialog.CurrentFolderPath = _folder;
             foreach (var channel in dialog.ChannelStatus)
                 dialog.SelectedItems.Add(channel);
-            await Run(dialog, "Config", dialog.SelectedItems.ToList(), _folder, "Hall.amPreset");
+            await Run(dialog, "Config", dialog.SelectedItems.ToList(), _folder, "Hall.amPreset", null);
             await Run(dialog, "PC_FileRefresh");
             dialog.WinSelectedItem = dialog.WinFileList.Single(x => x.Name == "Hall.amPreset");
             // The device's speakers change before the preset goes back.
@@ -76,11 +76,49 @@ namespace Mconsole.Tests.Modules
             await Run(dialog, "ExecuteImportSpkToDev_Action");
 
             byte[] gain = null, delay = null;
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain) && _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out delay)); i++)
+            // Spk1's frames come first; the device keeps the last of each.
+            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain) && BitConverter.ToSingle(gain, 0) == -6.5f && _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out delay) && BitConverter.ToString(delay).Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)))); i++)
                 Thread.Sleep(50);
             Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
             Assert.Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)), BitConverter.ToString(delay));
             Assert.Equal(-6.5f, CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain.Value);
+        }
+
+        /// <summary>Creates "Hall" (Spk2, password 1234) in the dialog, then imports it from the import dialog, the password answered with the given one.</summary>
+        private void CreateAndImport(string password)
+        {
+            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown) { Password = password }, null, null, null);
+            dialog.OnDialogOpened(new DialogParameters());
+            dialog.CurrentFolderPath = _folder;
+            dialog.SelectedItems.Add(dialog.ChannelStatus[0]);
+            dialog.CreateSpkPreset.Execute();
+            // The dialog lists the folder again once the file is written.
+            for (int i = 0; i < 100 && !dialog.WinFileList.ToList().Any(x => x.Name == "Hall.amPreset"); i++)
+                Thread.Sleep(50);
+            CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain = new Gain();
+            dialog.ImportSpkPreset.Execute("Win");
+        }
+
+        [Fact]
+        public void APresetCreatedWithAPasswordImportsThroughTheImportDialogOnceThePasswordIsGiven()
+        {
+            CreateAndImport("1234");
+
+            byte[] gain = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain); i++)
+                Thread.Sleep(50);
+            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
+            Assert.Equal(new[] { "CreateSpkPresetView", "ImportSpkPresetView", "DialogConfirmView", "SpeakerPresetPassWordView" }, _shown.Take(4));
+        }
+
+        [Fact]
+        public void AWrongPasswordKeepsThePresetFromTheDevice()
+        {
+            CreateAndImport("4321");
+
+            Thread.Sleep(300);
+            Assert.False(_device.Kept.ContainsKey(CFunIndex.FUN_GAIN_SET));
+            Assert.Contains("SpeakerPresetPassWordView", _shown);
         }
 
         [Fact]
@@ -98,11 +136,52 @@ namespace Mconsole.Tests.Modules
         class Dialogs : IDialogService
         {
             readonly List<string> _shown;
+            /// <summary>What the user types into the password dialog.</summary>
+            public string Password = "1234";
             public Dialogs(List<string> shown) => _shown = shown;
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
-            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback) => _shown.Add(name);
+            /// <summary>
+            /// The create, import and password dialogs run for real, answered as a user would: Spk2
+            /// ticked as "Hall" with password 1234, the import ticked as listed, the password given;
+            /// a confirmation is answered OK.
+            /// </summary>
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
+            {
+                _shown.Add(name);
+                if (name == "DialogConfirmView")
+                    callback(new DialogResult(ButtonResult.OK));
+                else if (name == "CreateSpkPresetView")
+                {
+                    var create = new CreateSpkPresetViewModel();
+                    create.RequestClose += callback;
+                    create.OnDialogOpened(parameters);
+                    foreach (var channel in create.SelectedItems)
+                        channel.Checked = channel.ChannelName == "Spk2";
+                    create.PresetName = "Hall";
+                    create.PassWord = create.ConfirmPassWord = "1234";
+                    create.SaveSpkPreset.Execute();
+                }
+                else if (name == "ImportSpkPresetView")
+                {
+                    var import = new ImportSpkPresetViewModel(null, this);
+                    import.RequestClose += callback;
+                    import.OnDialogOpened(parameters);
+                    import.OKClick(null);
+                }
+                else if (name == "SpeakerPresetPassWordView")
+                {
+                    var password = new SpeakerPresetPassWordViewModel();
+                    password.RequestClose += callback;
+                    password.OnDialogOpened(parameters);
+                    password.PassWord = Password;
+                    if (password.IsOKEnabled)
+                        password.OKClick(null);
+                    else
+                        password.CancelClick(null);
+                }
+            }
         }
     }
 }
