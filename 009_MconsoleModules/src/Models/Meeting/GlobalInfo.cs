@@ -59,10 +59,13 @@ namespace Mconsole.Modules.Models.Meeting
             GlobalEvents.MeetingDataChange(guid);
         }
 
-        /// <summary>Relays a group chosen in the management view by its index in groups (99: none) for the host guid.</summary>
+        /// <summary>
+        /// Relays a group chosen in the management view by its index in the view's groups (99, or
+        /// -1 when the choice is not among them: none) for the host guid.
+        /// </summary>
         public void RelayDeviceManageGrouping(int index, List<string> groups, string guid = null)
         {
-            RelayDeviceGrouping(guid ?? string.Empty, index >= 0 && index < groups.Count ? index.ToString() : "invalid", null);
+            RelayDeviceGrouping(guid ?? string.Empty, index < 0 || index == 99 ? "invalid" : index.ToString(), null);
         }
     }
 
