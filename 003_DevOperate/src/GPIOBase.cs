@@ -9,7 +9,7 @@ namespace DevOperate
 	/// Common header for every trigger: orders 1 to 5, a 4-byte GpioNo followed by four single
 	/// bytes, which is 8 bytes by type size. Subclasses continue their own fields from order 6.
 	/// </summary>
-	public class GPIOBase : ICloneable
+	public partial class GPIOBase : ICloneable
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private uint _gpioNo;

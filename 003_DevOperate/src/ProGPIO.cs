@@ -6,7 +6,7 @@ namespace DevOperate
     /// <summary>
     /// GPIO设置（17）
     /// </summary>
-    public class ProGPIO : System.ICloneable
+    public partial class ProGPIO : System.ICloneable
     {
         /// <summary>
         /// Starts null; assigning it raises no change notification.

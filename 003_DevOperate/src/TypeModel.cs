@@ -4,7 +4,7 @@ namespace DevOperate
     /// Here index is a string, unlike the int index on the theme records, so sorting by it compares
     /// text.
     /// </summary>
-    public class TypeModel : DatabaseModel
+    public partial class TypeModel : DatabaseModel
 	{
 		/// <summary>
 		/// 编号主键

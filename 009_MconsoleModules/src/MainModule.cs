@@ -50,6 +50,7 @@ namespace Mconsole.Modules
             FirmwareRegistrations.Register(containerRegistry);
             SecurityRegistrations.Register(containerRegistry);
             ViewRegistrations.Register(containerRegistry);
+            GpioRegistrations.Register(containerRegistry);
 
         }
 

@@ -2,7 +2,7 @@ using DevOperate;
 using Mconsole.Commom;
 using Mconsole.Commom.Communication;
 using Mconsole.Commom.Models.Database;
-using Mconsole.Commom.Models.GlobalModel;
+using Mconsole.Commom.Models.Win;
 using Prism.Mvvm;
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace Mconsole.Modules.ViewModels
     /// One configurable pin row: the selection list, a numeric box and a text field, with
     /// ControlType and IsVisibility deciding which the view shows.
     /// </summary>
-    public class GPIOItemModel : BindableBase
+    public partial class GPIOItemModel : BindableBase
     {
         /// <summary>
         /// 按键名称

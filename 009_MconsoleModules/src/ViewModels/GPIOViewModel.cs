@@ -13,11 +13,11 @@ using Mconsole.Commom;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
-using AppHelper.Log;
+using GpioStandIn;
 
 namespace Mconsole.Modules.ViewModels
 {
-    public class GPIOViewModel : WinViewModelBase
+    public partial class GPIOViewModel : WinViewModelBase
     {
         private IDataAccess<TypeModel> _dataAccess;
         private IDataAccess<GPIOParamModel> _GPIOParamdataAccess;
@@ -45,7 +45,7 @@ namespace Mconsole.Modules.ViewModels
         public GPIOItem SelectGPIO
         {
             get { return _selectGPIO; }
-            set { _selectGPIO = value; RaisePropertyChanged(); }
+            set { _selectGPIO = value; RaisePropertyChanged(); SelectGPIOChanged(); }
         }
         private ObservableCollection<ComboxItemInt> _gpioSides;
 
@@ -69,6 +69,7 @@ namespace Mconsole.Modules.ViewModels
             {
                 _selectGPIOSide = value;
                 RaisePropertyChanged();
+                GPIOSideChanged();
             }
         }
         private ObservableCollection<ItemOperate> _gpioTypes;
@@ -173,17 +174,18 @@ namespace Mconsole.Modules.ViewModels
             try
             {
 
-                _lang = ApplicationState.Current.LastCculture.Name;
+                _lang = System.Globalization.CultureInfo.CurrentUICulture.Name;
 
-                _typelist = _dataAccess.DataAccesser.Where(x => x.TypeName.Equals(typeof(EnumEEPromOperation).Name));
+                _typelist = _dataAccess.DataAccesser.Where(x => x.TypeName.Equals(typeof(EnumEEPromOperation).Name)).ToList();
                 GPIOParams = _GPIOParamdataAccess.DataAccesser.ToDictionary(x => x.GPIONO, y => y.GPIOParameter.BidirectionalMapper<ProGPIO>());
+                _GPIOParams = _GPIOParamdataAccess.DataAccesser;
 
                 GreateData();
               
             }
             catch (System.Exception e)
             {
-                Log.Error(e, "GPIOViewModel");
+                LogHelper.WriteLog("GPIOViewModel", e);
                 throw;
             }
         }
@@ -192,6 +194,7 @@ namespace Mconsole.Modules.ViewModels
         {
             GPIOList = new ObservableCollection<GPIOItem>();
             var sides = _dataAccess.DataAccesser.Where(x => x.TypeName.Equals(typeof(EnumLRSelect).Name));
+            GPIOSides = new ObservableCollection<ComboxItemInt>(sides.Select(x => new ComboxItemInt { ProName = x.Type, Value = x.Value }));
             var enumGpioType = _dataAccess.DataAccesser.Where(x => x.TypeName.Equals(nameof(EnumGpioType))).OrderBy(x => x.Value)
                 .Select(x => new TypeModel
                 {
@@ -214,7 +217,7 @@ namespace Mconsole.Modules.ViewModels
             foreach (var t in enumGpioType)
             {
                 var model = new GPIOItem(_dataAccess, t, IsOn);
-                model.GPIOSide = new ObservableCollection<ItemOperate>(sides);
+                model.GPIOSide = new ObservableCollection<ItemOperate>(sides.Select(x => new ItemOperate { ProName = x.Type, Id = x.Value }));
                 GPIOList.Add(model);
             }
             SelectGPIO = GPIOList.FirstOrDefault();
@@ -258,7 +261,12 @@ namespace Mconsole.Modules.ViewModels
 
         private void GPIOSideChanged()
         {
-
+            if (SelectGPIO == null || SelectGPIOSide == null) return;
+            var no = SelectGPIO.GpioTypeModel.Value;
+            if (!GPIOParams.ContainsKey(no)) GPIOParams[no] = new ProGPIO();
+            GPIOParams[no].LRSelect = SelectGPIOSide.Value;
+            if (IsOn)
+                HardwareDevices.Instance.mixer.I2cDevice.SetGPIOs(new GPIOBase(GPIOParams[no].GPIOValuesWrite()[0]));
         }
 
 
@@ -302,7 +310,7 @@ namespace Mconsole.Modules.ViewModels
         {
 
             var gpio = _dataAccess.DataAccesser.Where(x => x.TypeName.Equals(SelectGPIO.GpioTypeModel.TypeName)
-            && SelectGPIO.GpioTypeModel.Note.ToArray().Any(y => y.Equals(x.Value.ToString()))).OrderBy(x=>x.Value).ToList();
+            && SelectGPIO.GpioTypeModel.Note.ToArray().Any(y => y.Equals(x.Value.ToString()))).OrderBy(x=>x.Value).Select(x => new GPIOItemModel(x, SelectGPIO.GpioTypeModel.Value)).ToList();
             if (gpio == null || gpio.Count == 0) return new ObservableCollection<GPIOItemModel>();
             var listM = list.FirstOrDefault(x => x.GPIONO == SelectGPIO.GpioTypeModel.Value);
 

@@ -4,7 +4,7 @@ namespace Mconsole.Commom.Models.Database;
 /// step, is held as a string, so callers parse them according to Type. isDelete is an int flag
 /// rather than a bool.
 /// </summary>
-public class GPIOParamModel
+public partial class GPIOParamModel
 {
     //
     // 摘要:

@@ -6,7 +6,7 @@ namespace Mconsole.Modules.Models.Win
     /// <summary>
     /// Combo box entry that also carries the GPIO it stands for.
     /// </summary>
-    public class GPIOItem: ComboxItemInt
+    public partial class GPIOItem: ComboxItemInt
     {
         private ProGPIO _gPIO;
 

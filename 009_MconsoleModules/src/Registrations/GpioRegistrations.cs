@@ -1,0 +1,22 @@
+using Mconsole.Modules.ViewModels;
+using Mconsole.Modules.Views;
+using Mconsole.Commom.DAL;
+using Mconsole.Commom.Interface;
+using Mconsole.Commom.Models.Database;
+using Prism.Ioc;
+
+namespace Mconsole.Modules
+{
+    /// <summary>
+    /// GPIO (J25) and device info settings (J18): nothing opens these dialogs by another name, so
+    /// each is registered under its view's name.
+    /// </summary>
+    internal static class GpioRegistrations
+    {
+        public static void Register(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.Register<IDataAccess<GPIOParamModel>, GPIOParamDAL>();
+            containerRegistry.RegisterDialog<GPIOView, GPIOViewModel>(nameof(GPIOView));
+        }
+    }
+}
