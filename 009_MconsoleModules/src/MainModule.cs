@@ -51,6 +51,7 @@ namespace Mconsole.Modules
             SecurityRegistrations.Register(containerRegistry);
             ViewRegistrations.Register(containerRegistry);
             GpioRegistrations.Register(containerRegistry);
+            DevPresetRegistrations.Register(containerRegistry);
 
         }
 
