@@ -132,6 +132,8 @@ namespace DevOperate
         FUN_PRESET_DELETE,
         /// <summary>Locks the presets (ProPresetLockParam: slot, lock object, password), from the preset lock dialog.</summary>
         FUN_PRESET_LOCK,
+        /// <summary>Locks (1) or unlocks (2) the device (DeviceLockAck), from the device settings dialog.</summary>
+        FUN_DEVICE_LOCK_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -3,7 +3,7 @@ namespace DevOperate
     /// <summary>
     /// 搜索到的网络模块
     /// </summary>
-    public class NetDev
+    public partial class NetDev
     {
         public enum NetModuleType
         {

@@ -5,7 +5,7 @@ namespace Mconsole.Modules.Framework
     /// <summary>
     /// Application-wide switches the tiles follow.
     /// </summary>
-    public class AppInstance
+    public partial class AppInstance
     {
         public static AppInstance Instance { get; } = new AppInstance();
 

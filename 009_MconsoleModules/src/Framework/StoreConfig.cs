@@ -5,7 +5,7 @@ namespace Mconsole.Modules.Framework
     /// <summary>
     /// Notices about the stored circuit of the current device.
     /// </summary>
-    public static class StoreConfig
+    public static partial class StoreConfig
     {
         /// <summary>
         /// A block (its keyword) of a channel was cleared.

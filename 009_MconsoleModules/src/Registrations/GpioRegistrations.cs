@@ -17,6 +17,9 @@ namespace Mconsole.Modules
         {
             containerRegistry.Register<IDataAccess<GPIOParamModel>, GPIOParamDAL>();
             containerRegistry.RegisterDialog<GPIOView, GPIOViewModel>(nameof(GPIOView));
+            containerRegistry.RegisterDialog<DeviceInfoSettingView, DeviceInfoSettingViewModel>(nameof(DeviceInfoSettingView));
+            containerRegistry.RegisterSingleton<Framework.DataStore>();
+            containerRegistry.Register<Framework.DevReferEntity, Framework.DevReferEntity>("DevReferEntity");
         }
     }
 }

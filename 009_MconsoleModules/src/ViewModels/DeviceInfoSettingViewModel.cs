@@ -1,12 +1,9 @@
 using DevOperate;
 using Mconsole.Commom.Communication.NetworkModule;
 using Mconsole.Commom.MVVM;
-using Mconsole.Modules.Framework.Manager;
-using Mconsole.Modules.Framework.ModuleSwitch;
-using Mconsole.Modules.Manager;
+using Mconsole.Modules.Framework;
 using Mconsole.Modules.Models;
 using Mconsole.Modules.Models.Win;
-using Mconsole.Modules.View;
 using Newtonsoft.Json;
 using Prism.Ioc;
 using Prism.Mvvm;
@@ -26,9 +23,9 @@ namespace Mconsole.Modules.ViewModels
     /// Device settings dialog: account password, operation-lock reset, panel lock, remote device
     /// lock, and IP change. The requests go to the device of StoreConfig.CurrentFile.
     /// </summary>
-    public class DeviceInfoSettingViewModel : WinViewModelBase
+    public partial class DeviceInfoSettingViewModel : WinViewModelBase
     {
-        private DeviceInfoSettingViewModel()
+        public DeviceInfoSettingViewModel()
         {
         }
         DeviceInfoModel _deviceInfo;
@@ -123,7 +120,7 @@ namespace Mconsole.Modules.ViewModels
             dict["ipaddr"] = HttpHelper.Instance.GetIP(StoreConfig.CurrentFile);
             try
             {
-                DevOperate.HttpResult httpResult = new DevOperate.HttpResult();
+                Mconsole.Commom.Model.HttpResult httpResult = new Mconsole.Commom.Model.HttpResult();
                 string jsonResponse = await httpResult.HttpSend(StoreConfig.CurrentFile, dict);
                 // A null response means no usable reply. Only the exact literal success body below
                 // counts as success, so any change in spacing or field order counts as failure.
@@ -173,7 +170,7 @@ namespace Mconsole.Modules.ViewModels
             dict["ipaddr"] = HttpHelper.Instance.GetIP(StoreConfig.CurrentFile);
             try
             {
-                DevOperate.HttpResult httpResult = new DevOperate.HttpResult();
+                Mconsole.Commom.Model.HttpResult httpResult = new Mconsole.Commom.Model.HttpResult();
                 string jsonResponse = await httpResult.HttpSend(StoreConfig.CurrentFile, dict);
                 // Any body other than the exact success literal fails. PanelLock is then set back
                 // to the state before the request.
@@ -297,12 +294,12 @@ namespace Mconsole.Modules.ViewModels
             if (Islock)
             {
                 //保存锁定
-                Message.Instance.DeviceLockSetInfoSend(StoreConfig.CurrentFile, 0x01);
+                Framework.Message.Instance.DeviceLockSetInfoSend(StoreConfig.CurrentFile, 0x01);
             }
             else
             {
                 //保存解锁
-                Message.Instance.DeviceLockSetInfoSend(StoreConfig.CurrentFile, 0x02);
+                Framework.Message.Instance.DeviceLockSetInfoSend(StoreConfig.CurrentFile, 0x02);
             }
             var device = DevEditData.SwitchDevice(StoreConfig.CurrentFile);
             if (device.isONLine)
@@ -316,9 +313,9 @@ namespace Mconsole.Modules.ViewModels
                     // The download is skipped if the matching Stop flag was set in the meantime,
                     // for example by an ack with an error.
                     if (Islock && !StoreConfig.StopLock)
-                        Message.Instance.DataDownloadTransfer(StoreConfig.CurrentFile);
+                        Framework.Message.Instance.DataDownloadTransfer(StoreConfig.CurrentFile);
                     else if (!Islock && !StoreConfig.StopUnLock)
-                        Message.Instance.DataDownloadTransfer(StoreConfig.CurrentFile);
+                        Framework.Message.Instance.DataDownloadTransfer(StoreConfig.CurrentFile);
                     StoreConfig.DeviceLockSetAckEvents -= DataReceive_DeviceLockSetAckEvents;
                 }
                 catch(SystemException ex)
@@ -344,6 +341,7 @@ namespace Mconsole.Modules.ViewModels
             netDev.ip = DeviceInfo.IP;
             netDev.mask = DeviceInfo.NetMask;
             netDev.gw = DeviceInfo.GateWay;
+            netDev.MAC = DeviceInfo.MAC;
             _ipUpdateHelper = new IPUpdateOpr();
             _ipUpdateHelper.IsLocked = true;
             // A new helper and a new handler are made on each call. Earlier helpers keep their own
@@ -502,7 +500,8 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public override void OnDialogClosed()
         {
-
+            StoreConfig.DeviceLockSetAckEvents -= DataReceive_DeviceLockSetAckEvents;
+            _ipUpdateHelper?.Dispose();
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Mconsole.Modules.Models.Win
     /// <summary>
     /// IP地址模式
     /// </summary>
-    public class IPModel : BindableBase
+    public partial class IPModel : BindableBase
     {
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Mconsole.Commom.Communication.NetworkModule
     /// Sets a found network module's address over the CH9121 configuration exchange: search (0x04),
     /// read its configuration (0x02), write it back with the new address (0x01), acknowledged 0x81.
     /// </summary>
-    public class IPUpdateOpr : IDisposable
+    public partial class IPUpdateOpr : IDisposable
     {
         private NetDev _netDev;
         private bool _sendResult;
