@@ -122,6 +122,12 @@ namespace DevOperate
         FUN_AUTOMIX_IN_SET,
         /// <summary>The auto-mix output block (ProAutoMix_Out_Set: slope, gain, response time), set from the auto-mix panel.</summary>
         FUN_AUTOMIX_OUT_SET,
+        /// <summary>A meeting device's network block (DevNetSet: DHCP, IP, mask, gateway, DNS), set from the meeting device page.</summary>
+        FUN_DEV_NET_SET,
+        /// <summary>Removes a meeting device from its host (DevRemoveAndReset), the meeting device page's "clear".</summary>
+        FUN_DEV_REMOVE_SET,
+        /// <summary>A meeting device's EQ (Dev_EQ: its code, bands, high and low pass), set from the meeting device page's EQ dialog.</summary>
+        FUN_MEETING_EQ_SET,
         /// <summary>A locked device's unlock request (DevLock_UnLockSend), sent from the device lock dialog.</summary>
         FUN_DEVICE_UNLOCK_SET,
         /// <summary>Saves the device's current settings as a preset slot (ProDevPreset: slot, name), from the device preset window.</summary>

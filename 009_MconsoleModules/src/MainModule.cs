@@ -52,6 +52,7 @@ namespace Mconsole.Modules
             ViewRegistrations.Register(containerRegistry);
             GpioRegistrations.Register(containerRegistry);
             DevPresetRegistrations.Register(containerRegistry);
+            MatrixGainRegistrations.Register(containerRegistry);
 
         }
 
