@@ -31,11 +31,6 @@ namespace Mconsole.Modules.Framework
         /// <summary>The device (its key) answered a lock (1), an unlock (2) or failed (3).</summary>
         public static event Action<string, byte> DeviceLockSetAckEvents;
 
-        public static void DeviceLockSetAckInvoke(string key, byte result)
-        {
-            DeviceLockSetAckEvents?.Invoke(key, result);
-        }
-
         /// <summary>What is being written to the device, and the notice of how it ended.</summary>
         public static string BurnContent { get; set; }
         public static Action<string, string, DataBackState, string> BurnEndCallback { get; set; }
