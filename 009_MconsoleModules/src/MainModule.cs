@@ -53,6 +53,7 @@ namespace Mconsole.Modules
             GpioRegistrations.Register(containerRegistry);
             DevPresetRegistrations.Register(containerRegistry);
             MatrixGainRegistrations.Register(containerRegistry);
+            EqPresetRegistrations.Register(containerRegistry);
 
         }
 
