@@ -142,6 +142,8 @@ namespace DevOperate
         FUN_FIR_PARAM_SET,
         /// <summary>A channel's FIR coefficients (FIRDataSet), sent by the FIR-based EQ preset dialog.</summary>
         FUN_FIR_DATA_SET,
+        /// <summary>Locks (1) or unlocks (2) the device (DeviceLockAck), from the device settings dialog.</summary>
+        FUN_DEVICE_LOCK_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }
