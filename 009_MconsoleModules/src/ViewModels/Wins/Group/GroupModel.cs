@@ -79,6 +79,8 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         public ObservableCollection<GroupChannel> Inlist { get => _inList; set => SetProperty(ref _inList, value); }
         private ObservableCollection<GroupChannel> _outList;
         public ObservableCollection<GroupChannel> Outlist { get => _outList; set => SetProperty(ref _outList, value); }
+        /// <summary>A group row's channel delay controls.</summary>
+        public ObservableCollection<Crl.CrlViewModelBase> Delays { get; } = new ObservableCollection<Crl.CrlViewModelBase>();
 
         /// <summary>
         /// 节点列表

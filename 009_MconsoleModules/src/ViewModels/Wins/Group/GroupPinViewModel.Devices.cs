@@ -1,5 +1,6 @@
 using Calvonia.Modules.Models;
 using DevOperate;
+using Mconsole.Modules.ViewModels.Wins.Group.Crl;
 using Mconsole.Services;
 using Prism.Services.Dialogs;
 using System.Collections.Generic;
@@ -14,16 +15,18 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
     /// The "group" parameter hands in the device menu's rows: each row with a DevMess becomes a
     /// device row (GroupModel), and the devices that share a group number (DevMess.GroupInfo) are
     /// the Node of one group row. A set on a device row goes to that device, a set on a group row
-    /// to every device of the group, each as the device's main gain over DevOperateRelevantMethod.
+    /// to every device of the group, each as the device's main gain over DevOperateRelevantMethod;
+    /// a group row's delay controls (DelayCrlViewModel) send a channel's delay to every device of the group.
     /// </summary>
     public partial class GroupPinViewModel : WinViewModelBase
     {
-        private readonly Dictionary<GroupModel, DevRelatedInfo> _devices = new Dictionary<GroupModel, DevRelatedInfo>();
+        private readonly Dictionary<GroupModel, DeviceMenuModel> _devices = new Dictionary<GroupModel, DeviceMenuModel>();
 
         public ObservableCollection<GroupModel> Groups { get; } = new ObservableCollection<GroupModel>();
 
         public override void OnDialogOpened(IDialogParameters parameters)
         {
+            Groups.SelectMany(p => p.Delays).ToList().ForEach(p => p.Dispose());
             Groups.Clear();
             _devices.Clear();
             if (!parameters.ContainsKey("group"))
@@ -43,8 +46,16 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
                     GroupInfo = members.First().GroupInfo,
                     MainGain = new ProGain { Gain = new Gain() },
                     Node = new ObservableCollection<GroupModel>(members),
-                    OnlineCount = members.Count(p => DevOperateRelevantMethod.Instance.ClientConnectCollection.ContainsKey(_devices[p].Ip ?? string.Empty)),
+                    OnlineCount = members.Count(p => DevOperateRelevantMethod.Instance.ClientConnectCollection.ContainsKey(_devices[p].DevRelated.Ip ?? string.Empty)),
                 };
+                // One delay control per channel of the group's first device, set on every device of the group.
+                foreach (Enum_Channel_Type type in new[] { Enum_Channel_Type.In, Enum_Channel_Type.Out })
+                    foreach (string channel in _devices[members.First()].DevMess.Get_Delay_For_Type(type)?.Keys ?? Enumerable.Empty<string>())
+                    {
+                        DelayCrlViewModel delay = new DelayCrlViewModel(members.Select(p => _devices[p]), type, channel);
+                        delay.CreateData(null);
+                        group.Delays.Add(delay);
+                    }
                 group.GroupTabSetValueEvent += parameter => SetGroup(group, parameter);
                 Groups.Add(group);
             }
@@ -64,7 +75,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
                 MainGain = mess.MainGain?.Gain != null ? mess.MainGain : new ProGain { Gain = new Gain() },
                 IpAddress = row.IP,
             };
-            _devices[device] = row.DevRelated;
+            _devices[device] = row;
             device.DeviceTabSetValueEvent += parameter =>
             {
                 Apply(device.MainGain.Gain, parameter);
@@ -95,7 +106,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         private void Send(GroupModel device)
         {
-            DevRelatedInfo rel = _devices[device];
+            DevRelatedInfo rel = _devices[device].DevRelated;
             rel.MainGain.Value = device.MainGain.Gain.Value;
             rel.MainGain.Mute = device.MainGain.Gain.Mute;
             DevOperateRelevantMethod.Instance.SendMainGain(rel);

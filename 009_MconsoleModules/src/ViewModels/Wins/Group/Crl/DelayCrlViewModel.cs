@@ -1,12 +1,11 @@
+using Calvonia.Modules.Models;
 using DevOperate;
-using Mconsole.Commom;
-using Mconsole.Commom.Log;
-using Mconsole.Commom.QtyControl;
+using Mconsole.Services;
 using Prism.Commands;
 using Prism.Common;
-using Prism.Ioc;
-using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Timers;
 
 namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
@@ -68,6 +67,24 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
 
         #endregion
 
+        /// <summary>
+        /// The devices of the group (the first is the one shown) and the channel key of their
+        /// delay stores (DevMess.Get_Delay_For_Type) this control sets.
+        /// </summary>
+        private readonly List<DeviceMenuModel> _devices;
+        private readonly Timer _sliderTime = new Timer(200) { AutoReset = false };
+
+        public DelayCrlViewModel(IEnumerable<DeviceMenuModel> devices, Enum_Channel_Type channelType, string channel)
+        {
+            _devices = devices.ToList();
+            ChannelType = channelType;
+            guid = channel;
+        }
+
+        public string Channel => guid;
+        public override DevRelatedInfo CurDevRel => _devices[0].DevRelated;
+        public override DevMess CurMess => _devices[0].DevMess;
+
         #region 方法重载
         public override void CreateData(IParameters parameter)
         {
@@ -75,31 +92,45 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
             // device's stored value until it is sent.
             if (_delay == null)
             {
-                _delay = CurDevRel.delay[(int)this.ChannelType].Clone();
-                IsOnALL = DevExtManager.IsEnableDevExt(Enum_DevExtent.Delay_ALL, CurMess.b_sDevType, CurDevRel.devExts);
+                _delay = (ProDelay)CurMess.Get_Delay_For_Type(ChannelType)[guid].Clone();
+                IsOnALL = _delay.Delay.Bypass != 0;
             }
             // Each call subscribes again, and Dispose removes the subscriptions, so every
             // CreateData must be paired with a Dispose.
-            this.EventAggregator.GetEvent<ModulChangeByChangeDevEvent>().Subscribe(SliderChangeMethod);
-            this.EventAggregator.GetEvent<SlideUpEvent>().Subscribe(SliderTiemMethod);
+            _delay.Delay.PropertyChanged += Delay_PropertyChanged;
+            _sliderTime.Elapsed += SliderTiemMethod;
         }
 
         public override void Dispose()
         {
-            this.EventAggregator.GetEvent<ModulChangeByChangeDevEvent>().Unsubscribe(SliderChangeMethod);
-            this.EventAggregator.GetEvent<SlideUpEvent>().Unsubscribe(SliderTiemMethod);
+            _delay.Delay.PropertyChanged -= Delay_PropertyChanged;
+            _sliderTime.Elapsed -= SliderTiemMethod;
+            _sliderTime.Stop();
+        }
+
+        private void Delay_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(DevOperate.Delay.Time) || e.PropertyName == nameof(DevOperate.Delay.Bypass) || e.PropertyName == nameof(DevOperate.Delay.Unit))
+                SliderChangeMethod(guid);
         }
         #endregion
 
         #region 滑块变化
+        /// <summary>
+        /// A change of the shown delay (re)starts a short timer, so a slider drag is sent to the
+        /// group once it rests.
+        /// </summary>
         private void SliderChangeMethod(string channel)
         {
+            _sliderTime.Stop();
+            _sliderTime.Start();
         }
         #endregion
 
         #region 滑块赋值
         private void SliderTiemMethod(object sender, ElapsedEventArgs e)
         {
+            GroupSetValue();
         }
         #endregion
 
@@ -108,6 +139,9 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
         /// </summary>
         private void DelayBypass_Click(ProDelay value)
         {
+            if (value == null) return;
+            // Bypass 1 means delay Off; the change is sent to the group.
+            value.Delay.Bypass = value.Delay.Bypass == 0 ? (byte)1 : (byte)0;
         }
         /// <summary>
         /// 复位 
@@ -116,75 +150,38 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
         {
             // The delay is reset first and then copied to every grouped device, so the others
             // receive the reset value.
-            ResetDelay(value, this.ChannelType, curPreset.GetChannel(this.ChannelType).paramInfos);
+            ResetDelay(value);
             GroupSetValue();
         }
         /// <summary>
         /// 复位
         /// </summary>
-        private void ResetDelay(ProDelay model, Enum_Channel_Type channelType, List<ParamModel> paramList)
+        private void ResetDelay(ProDelay model)
         {
-            List<ParamModel> enParams = new List<ParamModel>();
-
-            // Only parameters that IsModelChanged reports are sent to the device; if nothing
-            // changed, nothing is sent.
-            if (model.IsModelChanged(ref enParams))
-            {
-                // 放可通信数据同步
-                DevManager.SetProAsync(enParams);
-            }
-            // Delay is replaced with a fresh clone of the device's stored delay, which raises a
-            // change notification for the view.
-            Delay = CurDevRel.delay[(int)channelType].Clone();
+            // The delay is set Off with value 0.
+            model.Delay.Bypass = 1;
+            model.Delay.Time = 0;
         }
         /// <summary>
         /// 当前滑块值给全部
         /// </summary>
         private void GroupSetValue()
         {
-            // Copies this channel's stored delay to every device that GetGuids returns for this
-            // guid, and then saves them all to the database.
-            var _delDefDBModel = CurDevRel.delay[(int)this.ChannelType];
-            Dictionary<string, List<DevOperate.ParamModel>> datas = new Dictionary<string, List<DevOperate.ParamModel>>();
-            OnlySaveAsync onlySaveAsync = new OnlySaveAsync();
-            onlySaveAsync.AddList(CurMess, Enum_AsyncType.SaveDatabase);
-            foreach (var item in DBManager.dBManager.GetGuids(CurMess, Enum_Pro.Delay, guid))
+            // Copies the shown delay into this channel's stored delay of every device of the
+            // group and sends it to that device.
+            _sliderTime.Stop();
+            foreach (DeviceMenuModel item in _devices)
             {
-                // datas holds one entry per loop pass; it is cleared so that the previous device's
-                // parameters do not carry over.
-                datas.Clear();
-                var oldBasePar = _delDefDBModel.BaseParamEx();
-                datas[item.Item1] = oldBasePar;
-                List<DevOperate.ParamModel> ports = new List<ParamModel>();
-                var _preset = SingleCommon.GetCombinePreset(CurMess, item.Item2, item.Item1, Layers_Type.Combine_Preset_Info);
-                // Devices that have no combined preset are skipped, so they are neither set nor
-                // saved.
-                if (_preset == null)
+                // Devices that have no such channel are skipped.
+                if (item.DevMess?.Get_Delay_For_Type(ChannelType)?.TryGetValue(guid, out ProDelay tempDelay) != true)
                 {
                     continue;
                 }
-                ProDelay tempDelay = new ProDelay(this.ChannelType);
-                // The temp delay starts from the target device's preset values, is reset, and is
-                // then loaded with this device's base values, so ports lists only the values that
-                // differ.
-                tempDelay.GetBaseParamEx(_preset.AllParams());
-                ResetDelay(tempDelay, ChannelType, _preset.GetChannel(this.ChannelType).paramInfos);
-                tempDelay.GetBaseParamEx(datas[item.Item1]);
-                tempDelay.IsModelChanged(ref ports);
-
-                if (ports.Count > 0)
-                {
-                    DevManager.SetPro(item.Item2, ports);
-                }
-
-                // ports is added even when empty, so every device that reaches this line is
-                // included in the save.
-                onlySaveAsync.AddList(item.Item2, ports);
+                tempDelay.Delay.Time = _delay.Delay.Time;
+                tempDelay.Delay.Bypass = _delay.Delay.Bypass;
+                tempDelay.Delay.Unit = _delay.Delay.Unit;
+                DevOperateRelevantMethod.Instance?.SendDelay(item.DevRelated, tempDelay);
             }
-
-
-            //保存数据库
-            onlySaveAsync.ShartSave();
         }
     }
 }
