@@ -24,9 +24,15 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         public ObservableCollection<GroupModel> Groups { get; } = new ObservableCollection<GroupModel>();
 
-        public override void OnDialogOpened(IDialogParameters parameters)
+        /// <summary>The delay controls stop listening when the screen closes.</summary>
+        public override void OnDialogClosed()
         {
             Groups.SelectMany(p => p.Delays).ToList().ForEach(p => p.Dispose());
+        }
+
+        public override void OnDialogOpened(IDialogParameters parameters)
+        {
+            OnDialogClosed();
             Groups.Clear();
             _devices.Clear();
             if (!parameters.ContainsKey("group"))
