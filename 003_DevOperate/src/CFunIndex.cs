@@ -142,6 +142,8 @@ namespace DevOperate
         FUN_FIR_PARAM_SET,
         /// <summary>A channel's FIR coefficients (FIRDataSet), sent by the FIR-based EQ preset dialog.</summary>
         FUN_FIR_DATA_SET,
+        /// <summary>Locks (1) or unlocks (2) the device (DeviceLockAck), from the device settings dialog.</summary>
+        FUN_DEVICE_LOCK_SET,
         /// <summary>Writes a gain chip register (ChipNOPack), from the channel amplifier dialog.</summary>
         FUN_CHIP_NO_SET,
         /// <summary>Reads a gain chip register back; the device answers with the pack holding its value.</summary>
