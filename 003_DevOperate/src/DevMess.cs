@@ -1011,10 +1011,10 @@ namespace DevOperate
         /// <returns></returns>
         public Dictionary<string, ProDeq[]> Get_DEQ_For_Type(Enum_Channel_Type type)
         {
-            // Only FIRHPF is mapped, and it returns DeqList rather than Deq_Spk_List or its
-            // _Clone.
+            // The input DEQ blocks and FIRHPF share DeqList (not Deq_Spk_List or its _Clone).
             switch (type)
             {
+                case Enum_Channel_Type.In:
                 case Enum_Channel_Type.FIRHPF: return DeqList;
             }
             return null;
