@@ -1,5 +1,4 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Modules.ViewModels.Wins;
 using Mconsole.Services;
 using Prism.Services.Dialogs;
@@ -15,31 +14,14 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The channel name dialog against the device stand-in on loopback.
     /// </summary>
-    public class ChannelNameTests : IDisposable
+    public class ChannelNameTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public ChannelNameTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            CSysMess.CurDevRel = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
 
         [Fact]
         public void RenamedChannelReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr, inputnum = 8 };
-            CSysMess.CurDevRel = rel;
+            DevRelatedInfo rel = CSysMess.CurDevRel;
+            rel.inputnum = 8;
             ProChanel_Name_Set in1 = new ProChanel_Name_Set { channel_name = "In1", chanel_Idx = 3, chanel_type = Enum_Channel_Type.Mic_Channel };
             var names = new Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> { [255] = new Dictionary<string, ProChanel_Name_Set> { ["In1"] = in1 } };
 

@@ -1,5 +1,4 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Services;
 using System;
 using System.Linq;
@@ -11,29 +10,13 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// A channel's delay block against the device stand-in on loopback.
     /// </summary>
-    public class DelayTests : IDisposable
+    public class DelayTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public DelayTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void DelaySetReachesTheDevice()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
+            DevRelatedInfo rel = CSysMess.CurDevRel;
             ProDelay delay = new ProDelay();
             delay.Delay.Time = 12.5f;
 

@@ -1,5 +1,4 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Services;
 using System;
 using System.Threading;
@@ -11,29 +10,13 @@ namespace Mconsole.Tests.Modules
     /// A DEQ band against the device stand-in on loopback. The panel's view model builds chart
     /// models (WPF brushes) and can't run here, so the test goes through the link calls it makes.
     /// </summary>
-    public class DeqPanelTests : IDisposable
+    public class DeqPanelTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public DeqPanelTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void DeqBandReachesTheDeviceAndReadsBack()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
+            DevRelatedInfo rel = CSysMess.CurDevRel;
             ProDeq band = new ProDeq { Deq = new Deq { Deq_Index = 1, Deq_Ff = 1000, Deq_Gain = -6, Deq_Filter = 2 } };
 
             Assert.True(link.SendBlock(rel, band, CFunIndex.FUN_DEQ_SET));

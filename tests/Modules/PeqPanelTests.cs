@@ -1,5 +1,4 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Services;
 using System;
@@ -15,29 +14,13 @@ namespace Mconsole.Tests.Modules
     /// visibilities and can't run here, so the test goes through the channel model it listens to
     /// and the link calls it makes.
     /// </summary>
-    public class PeqPanelTests : IDisposable
+    public class PeqPanelTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
-
-        public PeqPanelTests()
-        {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-        }
-
-        public void Dispose()
-        {
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
-        }
-
         [Fact]
         public void PeqBandEditReachesTheDeviceAndItsAnswerIsShownUnsent()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
+            DevRelatedInfo rel = CSysMess.CurDevRel;
             ProPeq[] bands = { new ProPeq { Peq = new Peq { Fc = 100, Q = 1 } }, new ProPeq { Peq = new Peq { Fc = 1000, Q = 1 } } };
             PEQModel channel = new PEQModel { Channal = "Out1", Peq = new ObservableCollection<ProPeq>(bands) };
             List<string> changed = new List<string>();

@@ -1,5 +1,4 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
 using Prism.Services.Dialogs;
@@ -18,20 +17,13 @@ namespace Mconsole.Tests.Modules
     /// The speaker preset dialog: a preset made of the device's speaker blocks, written as a file and
     /// imported back, reaches the device stand-in on loopback.
     /// </summary>
-    public class SpeakerPresetTests : IDisposable
+    public class SpeakerPresetTests : LinkedPanelTest
     {
-        readonly StandInDevice _device = new StandInDevice();
         readonly string _folder = Directory.CreateTempSubdirectory("spkpreset").FullName;
         readonly List<string> _shown = new List<string>();
 
         public SpeakerPresetTests()
         {
-            _device.Start(0, 0, 0);
-            DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.1", guid = "dsp", proid = _device.ProductID, addr = _device.DevAddr };
             CSysMess.CurMess = new DevMess
             {
                 Gain_Spk_List = new Dictionary<string, ProGain> { ["Spk1"] = new ProGain { Gain = new Gain { Value = -3 } }, ["Spk2"] = new ProGain { Gain = new Gain { Value = -6.5f } } },
@@ -39,12 +31,9 @@ namespace Mconsole.Tests.Modules
             };
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            CSysMess.CurDevRel = null;
-            CSysMess.CurMess = null;
-            DevOperateRelevantMethod.Instance.Dispose();
-            _device.Dispose();
+            base.Dispose();
             Directory.Delete(_folder, true);
         }
 

@@ -1,0 +1,87 @@
+using Calvonia.Modules.Models;
+using DevOperate;
+using DeviceStandIn;
+using Mconsole.Modules.ViewModels.Wins.Group;
+using Mconsole.Services;
+using Prism.Services.Dialogs;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// The group screen (J22): a gain or delay set on a group row reaches every device of the group,
+    /// here two device stand-ins on loopback (one linked as 127.0.0.1, the other as 127.1).
+    /// </summary>
+    public class GroupControlTests : IDisposable
+    {
+        readonly StandInDevice[] _devices = { new StandInDevice(), new StandInDevice() };
+
+        public void Dispose()
+        {
+            DevOperateRelevantMethod.Instance.Dispose();
+            foreach (StandInDevice device in _devices)
+                device.Dispose();
+        }
+
+        /// <summary>Links both stand-ins and opens the group screen on them, each device with its own DevMess.</summary>
+        private GroupPinViewModel OpenGroup(Func<DevMess> mess, out List<DeviceMenuModel> rows)
+        {
+            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+            link.StartTCP("127.0.0.1");
+            rows = new List<DeviceMenuModel>();
+            string[] ips = { "127.0.0.1", "127.1" };
+            for (int i = 0; i < 2; i++)
+            {
+                _devices[i].Start(0, 0, 0);
+                DevOperateRelevantMethod.DevicePort = _devices[i].TcpPort;
+                Assert.NotNull(link.GetConnection(ips[i]).Result);
+                DevRelatedInfo rel = new DevRelatedInfo { ip = ips[i], guid = "dsp" + i, proid = _devices[i].ProductID, addr = _devices[i].DevAddr };
+                rows.Add(new DeviceMenuModel(rel, Enum_ConnectState.Online, "home", "prj") { DevMess = mess() });
+            }
+            GroupPinViewModel screen = new GroupPinViewModel();
+            screen.OnDialogOpened(new DialogParameters { { "group", rows } });
+            return screen;
+        }
+
+        /// <summary>Waits until every stand-in holds a frame that passes arrived, then asserts it.</summary>
+        private void AssertEveryDevice(Func<StandInDevice, bool> arrived)
+        {
+            for (int i = 0; i < 100 && !_devices.All(arrived); i++)
+                Thread.Sleep(50);
+            Assert.All(_devices, d => Assert.True(arrived(d)));
+        }
+
+        [Fact]
+        public void GroupGainReachesEveryDeviceOfTheGroup()
+        {
+            GroupPinViewModel screen = OpenGroup(() => new DevMess { GroupInfo = new ProGroup { GroupNo = 3, NameText = "G3" } }, out _);
+
+            GroupModel group = Assert.Single(screen.Groups);
+            Assert.Equal(2, group.Node.Count);
+            group.MainGain.Gain.Value = -9.5f;
+            group.GroupSetValueCommand.Execute(null);
+
+            AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) && BitConverter.ToSingle(kept, 0) == -9.5f);
+        }
+
+        [Fact]
+        public void GroupDelayReachesEveryDeviceOfTheGroup()
+        {
+            GroupPinViewModel screen = OpenGroup(() => new DevMess { GroupInfo = new ProGroup { GroupNo = 3 }, Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = new ProDelay() } },
+                out List<DeviceMenuModel> rows);
+
+            // The group row's control shows the first device's Out1 delay; the view edits its time.
+            Assert.Single(Assert.Single(screen.Groups).Delays);
+            rows[0].DevMess.Delay_Out_List["Out1"].Delay.Time = 12.5f;
+
+            byte[] time = BitConverter.GetBytes(12.5f);
+            AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out byte[] kept)
+                && Enumerable.Range(0, kept.Length - 3).Any(i => kept.Skip(i).Take(4).SequenceEqual(time)));
+            Assert.Equal(12.5f, rows[1].DevMess.Delay_Out_List["Out1"].Delay.Time);
+        }
+    }
+}
