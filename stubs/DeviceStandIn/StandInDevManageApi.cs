@@ -2,20 +2,15 @@
 // can't be had here). On loopback only: GET /api/devices lists the devices it holds (type=USB_RELAY:
 // the hosts); POST /api/devices/pair_mode sets a device's display pairing (errcode 1 when it holds no
 // such device); POST /api/devices/stop_usb and /api/devices/group are kept in the order they come.
-using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.Json;
-using System.Threading;
 
 namespace DeviceStandIn
 {
-    public class StandInDevManageApi : IDisposable
+    public class StandInDevManageApi : StandInHttp
     {
         public class Device
         {
@@ -32,59 +27,30 @@ namespace DeviceStandIn
         public List<Device> Devices { get; } = new List<Device>();
         /// <summary>The stop_usb and group commands: path, then the request body.</summary>
         public ConcurrentQueue<string> Commands { get; } = new ConcurrentQueue<string>();
-        public int Port { get; private set; }
 
-        HttpListener _listener;
-
-        public void Start()
+        protected override (int code, string reply) Answer(HttpListenerRequest request, string body)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _listener = new HttpListener();
-            _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
-            _listener.Start();
-            new Thread(Loop) { IsBackground = true }.Start();
-        }
-
-        void Loop()
-        {
-            while (_listener.IsListening)
+            string path = request.Url.AbsolutePath;
+            string reply;
+            lock (Devices)
             {
-                HttpListenerContext context;
-                try { context = _listener.GetContext(); }
-                catch (Exception) { return; }
-                string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                string path = context.Request.Url.AbsolutePath;
-                string reply;
-                lock (Devices)
+                if (request.HttpMethod == "GET" && path == "/api/devices")
+                    reply = JsonSerializer.Serialize(Devices.Where(d => request.QueryString["type"] != "USB_RELAY" || d.type == "host"));
+                else if (path == "/api/devices/pair_mode")
                 {
-                    if (context.Request.HttpMethod == "GET" && path == "/api/devices")
-                        reply = JsonSerializer.Serialize(Devices.Where(d => context.Request.QueryString["type"] != "USB_RELAY" || d.type == "host"));
-                    else if (path == "/api/devices/pair_mode")
-                    {
-                        JsonElement set = JsonDocument.Parse(body).RootElement;
-                        Device device = Devices.FirstOrDefault(d => d.dev_guid == set.GetProperty("dev_guid").GetString());
-                        if (device != null)
-                            device.pair_mode = set.GetProperty("pair_mode").GetInt32();
-                        reply = "{\"errcode\":" + (device == null ? 1 : 0) + "}";
-                    }
-                    else
-                    {
-                        Commands.Enqueue(path + " " + body);
-                        reply = "{\"errcode\":0}";
-                    }
+                    JsonElement set = JsonDocument.Parse(body).RootElement;
+                    Device device = Devices.FirstOrDefault(d => d.dev_guid == set.GetProperty("dev_guid").GetString());
+                    if (device != null)
+                        device.pair_mode = set.GetProperty("pair_mode").GetInt32();
+                    reply = "{\"errcode\":" + (device == null ? 1 : 0) + "}";
                 }
-                byte[] data = Encoding.UTF8.GetBytes(reply);
-                context.Response.OutputStream.Write(data, 0, data.Length);
-                context.Response.Close();
+                else
+                {
+                    Commands.Enqueue(path + " " + body);
+                    reply = "{\"errcode\":0}";
+                }
             }
-        }
-
-        public void Dispose()
-        {
-            _listener?.Close();
+            return (200, reply);
         }
     }
 }
