@@ -13,21 +13,8 @@ namespace Mconsole.Tests.Commom
     /// The DALs of Mconsole.Commom on database files in a fresh temporary folder per test.
     /// </summary>
     [Collection("BaseDAL")]
-    public class DALTests : IDisposable
+    public class DALTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"dal_{Guid.NewGuid():N}");
-
-        public DALTests()
-        {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void GpioRows_InsertFilterUpdateDelete()
         {

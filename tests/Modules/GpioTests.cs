@@ -5,29 +5,13 @@ using Mconsole.Commom.Models.Database;
 using Mconsole.Modules.ViewModels;
 using Prism.Services.Dialogs;
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
-    public class GpioTests : IDisposable
+    public class GpioTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"gpio_{Guid.NewGuid():N}");
-        private readonly string _dataPath = BaseDAL.DataPath;
-
-        public GpioTests()
-        {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
-        }
-
-        public void Dispose()
-        {
-            BaseDAL.DataPath = _dataPath;
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void SideChosenForAPinReachesThePinsWithItsSavedSettings()
         {

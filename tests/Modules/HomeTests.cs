@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using DevOperate;
@@ -22,16 +21,13 @@ namespace Mconsole.Tests.Modules
     /// the device's preset lock.
     /// </summary>
     [Collection("BaseDAL")]
-    public class HomeTests : IDisposable
+    public class HomeTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"home_{Guid.NewGuid():N}");
         private readonly string _guid = Guid.NewGuid().ToString();
         private readonly DevMess _mess = new DevMess { PresetLockParam = new ProPresetLockParam { PresetLockParam = new PresetLockParam { LockObject = 1 << (int)LockType.Input } } };
 
         public HomeTests()
         {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
             Dbase.ChkFunctionTable();
         }
 
@@ -44,13 +40,12 @@ namespace Mconsole.Tests.Modules
             return home;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             CSysMess.RemoveGuidParam(_guid);
             CSysMess.CurMess = null;
             CSysMess.CurDevRel = null;
-            BaseDAL.DataPath = AppDomain.CurrentDomain.BaseDirectory;
-            Directory.Delete(_folder, true);
+            base.Dispose();
         }
 
         [Fact]

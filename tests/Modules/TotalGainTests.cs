@@ -5,7 +5,6 @@ using Mconsole.Modules.ViewModels;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -13,21 +12,14 @@ namespace Mconsole.Tests.Modules
 {
     /// <summary>The total gain panel: the stored channel functions, each opening the total settings of its side.</summary>
     [Collection("BaseDAL")]
-    public class TotalGainTests : IDisposable
+    public class TotalGainTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"total_{Guid.NewGuid():N}");
         private readonly List<(string Name, IDialogParameters Parameters)> _shown = new List<(string, IDialogParameters)>();
 
-        public TotalGainTests()
-        {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             CSysMess.CurMess = null;
-            Directory.Delete(_folder, true);
+            base.Dispose();
         }
 
         [Fact]

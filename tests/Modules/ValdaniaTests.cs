@@ -12,23 +12,8 @@ using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
-    public class ValdaniaTests : IDisposable
+    public class ValdaniaTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"valdania_{Guid.NewGuid():N}");
-        private readonly string _dataPath = BaseDAL.DataPath;
-
-        public ValdaniaTests()
-        {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
-        }
-
-        public void Dispose()
-        {
-            BaseDAL.DataPath = _dataPath;
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void ControllerFrameIsWrittenToThePortItNames()
         {

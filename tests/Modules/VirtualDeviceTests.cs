@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using DevOperate;
 using Mconsole.Commom.DAL;
@@ -14,21 +13,8 @@ namespace Mconsole.Tests.Modules
     /// row's switch in its type (VirtualEnable).
     /// </summary>
     [Collection("BaseDAL")]
-    public class VirtualDeviceTests : IDisposable
+    public class VirtualDeviceTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"vdev_{Guid.NewGuid():N}");
-
-        public VirtualDeviceTests()
-        {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_folder, true);
-        }
-
         [Fact]
         public void SwitchesAreStoredInTheDeviceTypes()
         {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using DevOperate;
 using Mconsole.Commom.Config;
@@ -15,18 +14,8 @@ namespace Mconsole.Tests.Themes
     /// a fresh temporary folder).
     /// </summary>
     [Collection("BaseDAL")]
-    public class ThemeAddTests : IDisposable
+    public class ThemeAddTests : TempDatabaseTest
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"theme_{Guid.NewGuid():N}");
-
-        public ThemeAddTests()
-        {
-            Directory.CreateDirectory(_folder);
-            BaseDAL.DataPath = _folder;
-        }
-
-        public void Dispose() => Directory.Delete(_folder, true);
-
         [Fact]
         public void AddDialog_RefusesStoredNameOrCode_NewThemeIsStored()
         {
