@@ -34,6 +34,15 @@ namespace Mconsole.Services
             _eventAggregator = eventAggregator;
         }
 
+        /// <summary>A request to the web API of the device at ip, with body as JSON when given.</summary>
+        internal static Task<HttpResponseMessage> Send(System.Net.Http.HttpMethod method, string ip, string path, object body)
+        {
+            HttpRequestMessage request = new HttpRequestMessage(method, "http://" + ip + ":" + WebPort + path);
+            if (body != null)
+                request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
+            return _http.SendAsync(request);
+        }
+
         /// <summary>
         /// Sends a request with a JSON body; Code is the HTTP status (500 when the device does not
         /// answer), Data the reply's text.
@@ -42,11 +51,9 @@ namespace Mconsole.Services
         {
             try
             {
-                string url = "http://" + CSysMess.CurDevRel?.ip + ":" + WebPort + path;
-                HttpRequestMessage request = new HttpRequestMessage(method == DevOperate.HttpMethod.POST ? System.Net.Http.HttpMethod.Post : System.Net.Http.HttpMethod.Get, url);
-                if (method == DevOperate.HttpMethod.POST)
-                    request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await _http.SendAsync(request);
+                HttpResponseMessage response = method == DevOperate.HttpMethod.POST
+                    ? await Send(System.Net.Http.HttpMethod.Post, CSysMess.CurDevRel?.ip, path, body)
+                    : await Send(System.Net.Http.HttpMethod.Get, CSysMess.CurDevRel?.ip, path, null);
                 return new HttpResult { Code = (int)response.StatusCode, Success = response.IsSuccessStatusCode, Data = await response.Content.ReadAsStringAsync() };
             }
             catch (Exception ex)

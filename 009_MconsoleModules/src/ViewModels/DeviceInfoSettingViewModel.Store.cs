@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 using Mconsole.Modules.Framework;
 using Mconsole.Modules.Models.Win;
 using Mconsole.Services;
-using Newtonsoft.Json;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -29,12 +27,9 @@ namespace Mconsole.Modules.ViewModels
     /// </summary>
     public static class DeviceSettingRequest
     {
-        private static readonly HttpClient _http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-
         public static async Task<string> HttpSend(this Mconsole.Commom.Model.HttpResult result, string key, Dictionary<string, object> body)
         {
-            string url = "http://" + HttpHelper.Instance.GetIP(key) + ":" + DeviceProxy.WebPort + "/api/setting";
-            HttpResponseMessage response = await _http.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
+            HttpResponseMessage response = await DeviceProxy.Send(HttpMethod.Post, HttpHelper.Instance.GetIP(key), "/api/setting", body);
             result.Code = (int)response.StatusCode;
             result.Success = response.IsSuccessStatusCode;
             string text = await response.Content.ReadAsStringAsync();
