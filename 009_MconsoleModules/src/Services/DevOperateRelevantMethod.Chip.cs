@@ -1,5 +1,4 @@
 using DevOperate;
-using System.Collections.Concurrent;
 using System.Threading;
 
 namespace Mconsole.Services
@@ -9,15 +8,6 @@ namespace Mconsole.Services
     /// </summary>
     public partial class DevOperateRelevantMethod
     {
-        /// <summary>Chip register reads waiting for the device's answer, per link key, in the order asked.</summary>
-        private readonly ConcurrentDictionary<string, ConcurrentQueue<ChipRead>> chipReads = new ConcurrentDictionary<string, ConcurrentQueue<ChipRead>>();
-
-        private class ChipRead
-        {
-            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
-            public ushort Value;
-        }
-
         /// <summary>Queues a chip register pack on the device's link.</summary>
         public bool SendChipNO(DevRelatedInfo rel, ChipNOPack pack) => SendBlock(rel, pack, CFunIndex.FUN_CHIP_NO_SET);
 
@@ -27,22 +17,12 @@ namespace Mconsole.Services
         /// </summary>
         public ushort ReadChipNO(DevRelatedInfo rel, byte type, byte register, int timeout = 1000)
         {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return 0;
-            ReceiveBLL.ReadBack_Event -= ChipReadBack;
-            ReceiveBLL.ReadBack_Event += ChipReadBack;
-            ChipRead read = new ChipRead();
-            chipReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ChipRead>()).Enqueue(read);
-            SendBlock(rel, new ChipNOPack { Type = type, Register = register }, CFunIndex.FUN_CHIP_NO_GET);
-            return read.Done.Wait(timeout) ? read.Value : (ushort)0;
-        }
-
-        private void ChipReadBack(string key, object block)
-        {
-            if (block is ChipNOPack pack && chipReads.TryGetValue(key, out ConcurrentQueue<ChipRead> waiting) && waiting.TryDequeue(out ChipRead read))
-            {
-                read.Value = pack.Value;
-                read.Done.Set();
-            }
+            ushort value = 0;
+            // Not disposed: an answer that comes after the wait still sets it.
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            if (!ReadBack<ChipNOPack>(rel, new ChipNOPack { Type = type, Register = register }, CFunIndex.FUN_CHIP_NO_GET, pack => { value = pack.Value; done.Set(); }))
+                return 0;
+            return done.Wait(timeout) ? value : (ushort)0;
         }
     }
 }

@@ -65,9 +65,7 @@ namespace Mconsole.Services
         public DevOperateRelevantMethod(string pcIp)
         {
             NetIP = pcIp;
-            ReceiveBLL.ReadBack_Event += GainReadBack;
-            ReceiveBLL.ReadBack_Event += DeqReadBack;
-            ReceiveBLL.ReadBack_Event += PeqReadBack;
+            ReceiveBLL.ReadBack_Event += AnswerRead;
         }
 
         public event Action<DevRelatedInfo> DataReceive_Updata;
@@ -270,8 +268,28 @@ namespace Mconsole.Services
         /// <summary>Queues the input source mode block on the device's link.</summary>
         public bool SendInputSource(DevRelatedInfo rel, ProInSrc source) => SendBlock(rel, source, CFunIndex.FUN_INPUT_SOURCE_SET);
 
-        /// <summary>Gain blocks waiting for the device's read-back, per link key, in the order asked.</summary>
-        private readonly ConcurrentDictionary<string, ConcurrentQueue<ProGain>> gainReads = new ConcurrentDictionary<string, ConcurrentQueue<ProGain>>();
+        /// <summary>
+        /// Reads waiting for the device's answer, per link key and answer type, in the order asked:
+        /// each applies the answer to what asked for it.
+        /// </summary>
+        private readonly ConcurrentDictionary<(string key, Type answer), ConcurrentQueue<Action<object>>> reads = new ConcurrentDictionary<(string, Type), ConcurrentQueue<Action<object>>>();
+
+        /// <summary>
+        /// Queues block under its get code on the device's link; the device's answer (a TAnswer) is
+        /// handed to apply, answers of one type going to the reads in the order they were asked.
+        /// </summary>
+        public bool ReadBack<TAnswer>(DevRelatedInfo rel, object block, CFunIndex fun, Action<TAnswer> apply)
+        {
+            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
+            reads.GetOrAdd((link.Conn._key, typeof(TAnswer)), _ => new ConcurrentQueue<Action<object>>()).Enqueue(answer => apply((TAnswer)answer));
+            return SendBlock(rel, block, fun);
+        }
+
+        private void AnswerRead(string key, object block)
+        {
+            if (block != null && reads.TryGetValue((key, block.GetType()), out ConcurrentQueue<Action<object>> waiting) && waiting.TryDequeue(out Action<object> apply))
+                apply(block);
+        }
 
         /// <summary>Queues a channel's gain block (value, mute, phase) on the device's link, in the
         /// frame layout (no DevAddr1) that the link's dispatcher reads the device's answers in.</summary>
@@ -279,61 +297,24 @@ namespace Mconsole.Services
 
         /// <summary>Asks the device for a channel's gain block; its answer is copied into gain.Gain
         /// (kept as the same instance, so what listens to it stays attached) and gain reports the change.</summary>
-        public bool ReadGain(DevRelatedInfo rel, ProGain gain)
+        public bool ReadGain(DevRelatedInfo rel, ProGain gain) => ReadBack<Gain>(rel, gain, CFunIndex.FUN_GAIN_GET, answer =>
         {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            gainReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProGain>()).Enqueue(gain);
-            return SendBlock(rel, gain, CFunIndex.FUN_GAIN_GET);
-        }
-
-        private void GainReadBack(string key, object block)
-        {
-            if (!(block is Gain gain) || !gainReads.TryGetValue(key, out ConcurrentQueue<ProGain> waiting) || !waiting.TryDequeue(out ProGain target))
-                return;
-            if (target.Gain != null)
+            if (gain.Gain != null)
             {
-                target.Gain.Value = gain.Value;
-                target.Gain.Mute = gain.Mute;
-                target.Gain.Phase = gain.Phase;
+                gain.Gain.Value = answer.Value;
+                gain.Gain.Mute = answer.Mute;
+                gain.Gain.Phase = answer.Phase;
             }
-            target.Gain = target.Gain ?? gain;
-        }
-
-        /// <summary>DEQ bands waiting for the device's read-back, per link key, in the order asked.</summary>
-        private readonly ConcurrentDictionary<string, ConcurrentQueue<ProDeq>> deqReads = new ConcurrentDictionary<string, ConcurrentQueue<ProDeq>>();
+            gain.Gain = gain.Gain ?? answer;
+        });
 
         /// <summary>Asks the device for a channel's DEQ band (in the frame layout its answers are read
         /// in); the answer replaces deq.Deq, which reports the change.</summary>
-        public bool ReadDeq(DevRelatedInfo rel, ProDeq deq)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            deqReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProDeq>()).Enqueue(deq);
-            return SendBlock(rel, deq, CFunIndex.FUN_DEQ_GET);
-        }
-
-        private void DeqReadBack(string key, object block)
-        {
-            if (block is Deq deq && deqReads.TryGetValue(key, out ConcurrentQueue<ProDeq> waiting) && waiting.TryDequeue(out ProDeq target))
-                target.Deq = deq;
-        }
-
-        /// <summary>PEQ bands waiting for the device's read-back, per link key, in the order asked.</summary>
-        private readonly ConcurrentDictionary<string, ConcurrentQueue<ProPeq>> peqReads = new ConcurrentDictionary<string, ConcurrentQueue<ProPeq>>();
+        public bool ReadDeq(DevRelatedInfo rel, ProDeq deq) => ReadBack<Deq>(rel, deq, CFunIndex.FUN_DEQ_GET, answer => deq.Deq = answer);
 
         /// <summary>Asks the device for a channel's PEQ band (in the frame layout its answers are read
         /// in); the answer replaces peq.Peq, which reports the change.</summary>
-        public bool ReadPeq(DevRelatedInfo rel, ProPeq peq)
-        {
-            if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            peqReads.GetOrAdd(link.Conn._key, _ => new ConcurrentQueue<ProPeq>()).Enqueue(peq);
-            return SendBlock(rel, peq, CFunIndex.FUN_PEQ_GET);
-        }
-
-        private void PeqReadBack(string key, object block)
-        {
-            if (block is Peq peq && peqReads.TryGetValue(key, out ConcurrentQueue<ProPeq> waiting) && waiting.TryDequeue(out ProPeq target))
-                target.Peq = peq;
-        }
+        public bool ReadPeq(DevRelatedInfo rel, ProPeq peq) => ReadBack<Peq>(rel, peq, CFunIndex.FUN_PEQ_GET, answer => peq.Peq = answer);
 
         public void Dispose()
         {
