@@ -4,6 +4,17 @@ namespace DevOperate
 {
     public class ComboxItem : BindableBase
     {
+        public ComboxItem()
+        {
+        }
+
+        /// <summary>A choice of a mode list: its stored value ("0" to "255") and the text that labels it.</summary>
+        public ComboxItem(string value, string proName)
+        {
+            Value = byte.Parse(value);
+            ProName = proName;
+        }
+
         public string ProName
         {
             get => _proname;

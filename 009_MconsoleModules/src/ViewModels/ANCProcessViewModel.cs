@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DevOperate;
 
 namespace Mconsole.Modules.ViewModels
@@ -20,8 +21,19 @@ namespace Mconsole.Modules.ViewModels
             }
         }
 
+        /// <summary>The tile's mode choices: the keys "0", "1" and "2" are the stored values; the text only labels them.</summary>
+        public List<ComboxItem> Items { get; set; }
+
         public override void CreateData()
         {
+            Items = new List<ComboxItem>();
+            ComboxItem Mode0 = new ComboxItem("0", "Pass Through");
+            Items.Add(Mode0);
+            ComboxItem Mode1 = new ComboxItem("1", "Process");
+            Items.Add(Mode1);
+            ComboxItem Mode2 = new ComboxItem("2", "Mute");
+            Items.Add(Mode2);
+
             base.CreateData();
             Models = ChannelBlock(CurMess?.ANC_Channel_Set);
         }

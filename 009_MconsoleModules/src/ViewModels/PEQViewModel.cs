@@ -406,6 +406,31 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
+        /// Picks a default frequency for a channel from the (virtual or real) Fc list, using the
+        /// two entries stored for that channel in inFrequencyMap.
+        /// </summary>
+        private float GetDefaultValue(Dictionary<string, List<int>> inFrequencyMap, string[] InVirFcList, string[] InFcList,bool isVirtual,string channel,int fcindex)
+        {
+            int keyfront = inFrequencyMap[channel][0];
+            int keyback = inFrequencyMap[channel][1];
+            // 0xff in both map slots means no default exists for this channel, so zero is returned
+            // before any list is touched.
+            if (keyfront == 0xff && keyback == 0xff)
+                return 0;
+            List<string> defaultlist = new(isVirtual?InVirFcList:InFcList);
+            // The band's own Fc index is removed first, so the positions that keyfront and keyback
+            // select refer to the list without it.
+            if (fcindex != -1 && defaultlist.Contains(fcindex.ToString()))
+                defaultlist.Remove(fcindex.ToString());
+            if (keyback != 0xff)
+                return float.Parse(defaultlist.Count - 1 >= (keyback >= 0x200 ? Convert.ToSByte($"-{((keyback - (keyfront != 0xff ? keyback : 0x0e)) % 0x100 + 1) % 4}") : (keyfront != 0xff ? keyfront < keyback ? (keyback - keyfront) % 0x100 + keyfront : (keyfront - keyback) % 0x100 + keyback : keyback)) ? defaultlist[(int)(keyback >= 0x200 ? Convert.ToSByte($"-{((keyback - (keyfront != 0xff ? keyback : 0x0e)) % 0x100 + 1) % 4}") : (keyfront != 0xff ? keyfront < keyback ? (keyback - keyfront) % 0x100 + keyfront : (keyfront - keyback) % 0x100 + keyback : keyback))] : "0");
+            // Reached only when keyback is 0xff. It falls back to InFcList when the filtered list
+            // is too short, and to "0" when both are too short, so float.Parse never sees a
+            // missing entry.
+            return float.Parse(defaultlist.Count - 1 >= keyfront ? defaultlist[keyfront] : InFcList.Count() - 1 >= keyfront?InFcList[keyfront]:"0");
+        }
+
+        /// <summary>
         /// peq图表切换命令
         /// ＜————效果为更改了datapanel的显示界面: the channel becomes the edited one and its band
         /// SelectPeqIndex is shown.

@@ -441,6 +441,16 @@ namespace Calvonia.Modules.ViewModels
             link.ReceiveBLL.DevWriteBack_Event += DevDataWrite;
             return _link != null;
         }
+        public void GetHostIP(ref AppHelper.NetworkInfo info)
+        {
+            info.HostName = System.Net.Dns.GetHostName();
+            System.Net.IPHostEntry ips = System.Net.Dns.GetHostEntry(info.HostName);
+            foreach (var item in ips.AddressList)
+            {
+                info.IPAddress = item;
+                return;
+            }
+        }
 
         /// <summary>
         /// Text of a language resource key.
