@@ -690,6 +690,28 @@ namespace Mconsole.Modules.ViewModels
                 await LoadDeviceSpeakerPreset();
             }
         }
+
+        /// <summary>
+        /// This scans in blocks of 256 bytes and returns the index of the first byte that is not
+        /// 0xFF, meaning a byte with a free slot. The array length is expected to be a multiple of
+        /// 256. For example, with bytes 0 to 2 at 0xFF and byte 3 at 0x7F, it returns 3.
+        /// </summary>
+        private int FindFirstAvailableId(byte[] idControl)
+        {
+            // Find the first '0' in the bit array
+            for (int i = 0; i < idControl.Length; i += 256)
+            {
+                for (int j = 0; j < 256; j++)
+                {
+                    if (idControl[j + i] != 255)
+                    {
+                        return j + i;
+                    }
+                }
+            }
+            // A result of -1 means every byte is 0xFF.
+            return -1; // No available ID
+        }
         #endregion Command
         #region 文件操作
         /// <summary>
@@ -733,7 +755,7 @@ namespace Mconsole.Modules.ViewModels
             {
 
                 var saveFileDialog = new SaveFileDialog();
-                saveFileDialog.Filter = "Amplifierpr_s_ms_";
+                saveFileDialog.Filter = LanguageResources.Lookup?.Invoke("Amplifierpr_s_ms_");
                 saveFileDialog.RestoreDirectory = true;
                 // The suggested file name is the preset name plus ".amPreset".
                 saveFileDialog.FileName = SelectedItems.First().PresetName + ".amPreset";
@@ -771,7 +793,7 @@ namespace Mconsole.Modules.ViewModels
                 //操作文件夹
                 var saveFileDialog = new Microsoft.Win32.SaveFileDialog
                 {
-                    Filter = "Amplifierpr_s_ms_",
+                    Filter = LanguageResources.Lookup?.Invoke("Amplifierpr_s_ms_"),
                     FileName = "SpeakerPresets.amPreset"
                 };
                 if (saveFileDialog.ShowDialog() == true)
