@@ -148,6 +148,8 @@ namespace DevOperate
         FUN_CHIP_NO_SET,
         /// <summary>Reads a gain chip register back; the device answers with the pack holding its value.</summary>
         FUN_CHIP_NO_GET,
+        /// <summary>A speaker channel's preset name (ProSPEAKER_PRESET_NAME), written by the speaker preset dialog's import and delete.</summary>
+        FUN_SPEAKER_PRESET_NAME_SET,
         YF_BROADCAST = GET_BroadCast,
         YF_WriteSingleCaliPoint = SET_PROTO
     }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -28,6 +29,12 @@ namespace Mconsole.Tests.Modules
             {
                 Gain_Spk_List = new Dictionary<string, ProGain> { ["Spk1"] = new ProGain { Gain = new Gain { Value = -3 } }, ["Spk2"] = new ProGain { Gain = new Gain { Value = -6.5f } } },
                 Delay_Spk_List = new Dictionary<string, ProDelay> { ["Spk1"] = new ProDelay { Delay = new Delay { Time = 1 } }, ["Spk2"] = new ProDelay { Delay = new Delay { Time = 2.5f } } },
+                // The speaker preset names the device holds per channel.
+                SPEAKER_PRESET_NAME_List = new Dictionary<string, ProSPEAKER_PRESET_NAME>
+                {
+                    ["Spk1"] = new ProSPEAKER_PRESET_NAME { Spk_Preset_Name = new SPEAKER_PRESET_NAME { Name = Encoding.UTF8.GetBytes("Office") } },
+                    ["Spk2"] = new ProSPEAKER_PRESET_NAME { Spk_Preset_Name = new SPEAKER_PRESET_NAME { Name = new byte[64] } },
+                },
             };
         }
 
@@ -58,6 +65,24 @@ namespace Mconsole.Tests.Modules
         private static Task Run(SpeakerPresetViewModel dialog, string method, params object[] args)
             => (Task)typeof(SpeakerPresetViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, args);
 
+        /// <summary>The name block the device last kept, as text.</summary>
+        private string KeptName()
+        {
+            byte[] name = null;
+            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_SPEAKER_PRESET_NAME_SET, out name); i++)
+                Thread.Sleep(50);
+            return name == null ? null : Encoding.UTF8.GetString(name);
+        }
+
+        [Fact]
+        public void OpeningThePresetsShowsTheNamesTheDeviceHoldsPerChannel()
+        {
+            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown), null, null, null);
+            dialog.OnDialogOpened(new DialogParameters());
+
+            Assert.Equal(new[] { "Office", "" }, dialog.ChannelStatus.Select(x => x.PresetName));
+        }
+
         [Fact]
         public async Task APresetWrittenAsAFileAndImportedBackReachesTheDevice()
         {
@@ -71,6 +96,21 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
             Assert.Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)), BitConverter.ToString(delay));
             Assert.Equal(-6.5f, CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain.Value);
+            // The preset's name is written to each of its channels on the device and shown there.
+            Assert.Contains("Hall", KeptName());
+            Assert.Equal(new[] { "Hall", "Hall" }, dialog.ChannelStatus.Select(x => x.PresetName));
+        }
+
+        [Fact]
+        public void DeletingOnTheDeviceClearsTheChannelsNameThere()
+        {
+            var dialog = new SpeakerPresetViewModel(new Dialogs(_shown), null, null, null);
+            dialog.OnDialogOpened(new DialogParameters());
+            dialog.SelectedItems.Add(dialog.ChannelStatus[0]);
+            dialog.DeleteSpkPreset.Execute();
+
+            Assert.Equal("", KeptName()?.Trim('\0'));
+            Assert.Equal("", dialog.ChannelStatus[0].PresetName);
         }
 
         /// <summary>Creates "Hall" (Spk2, password 1234) in the dialog, then imports it from the import dialog, the password answered with the given one.</summary>
@@ -134,12 +174,12 @@ namespace Mconsole.Tests.Modules
             /// <summary>
             /// The create, import and password dialogs run for real, answered as a user would: Spk2
             /// ticked as "Hall" with password 1234, the import ticked as listed, the password given;
-            /// a confirmation is answered OK.
+            /// a confirmation or question is answered OK.
             /// </summary>
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
                 _shown.Add(name);
-                if (name == "DialogConfirmView")
+                if (name == "DialogConfirmView" || name == "DialogOnlyMessageView" || name == "ValidateCancelView")
                     callback(new DialogResult(ButtonResult.OK));
                 else if (name == "CreateSpkPresetView")
                 {

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using Mconsole.Modules.Models.FunctionModule.FunctionChildModule.SpeakerPreset;
@@ -227,10 +228,12 @@ namespace Mconsole.Modules.ViewModels
         private void DeleteAllDevSpkPreset()
         {
             // The selection is copied before it is cleared, so the blanking loop does not run over
-            // a list that is changing.
+            // a list that is changing. Each channel's name is cleared on the device; a channel
+            // whose name doesn't reach the device keeps it.
             SelectedItems.ToList().ForEach(i =>
             {
-                i.PresetName = "";
+                if (SendPresetName(CurMess, CurDevRel, i.ChannelName, ""))
+                    i.PresetName = "";
             });
             SelectedItems?.Clear();
         }
@@ -416,6 +419,7 @@ namespace Mconsole.Modules.ViewModels
                                 // before it is shown.
                                 presetName = RemovExtension(presetName);
                                 file_info.PresetNameaddFolderType = string.Join(".", temp2);
+                                file_info.FolderType = ".amPreset";
                             }
                             file_info.PresetName = presetName;
                             file_info.EditName = presetName;
@@ -465,6 +469,7 @@ namespace Mconsole.Modules.ViewModels
             // earlier load.
             SelectedItems?.Clear();
             SpeakerPresetList.Clear();
+            ShowDevicePresetNames();
 
             // This shows the selected count over the speaker channel count. For example, 2
             // selected of 8 channels shows "(2/8)".
@@ -602,7 +607,7 @@ namespace Mconsole.Modules.ViewModels
                     {"Message","SpkPresetMsg2"},
                 }, async (r) =>
                 {
-                    // This version keeps no preset list on the device: the columns are read again.
+                    // The columns are read again from the names the device holds.
                     SpeakerStatusReset();
                     await LoadDeviceSpeakerPreset();
                 });
@@ -664,6 +669,31 @@ namespace Mconsole.Modules.ViewModels
             bool accepted = false;
             _dialogService.ShowDialog("SpeakerPresetPassWordView", new DialogParameters { { "password", password } }, r => accepted = r.Result == ButtonResult.OK);
             return accepted;
+        }
+
+        /// <summary>Each channel shows the speaker preset name the device holds for it (blank while it holds none).</summary>
+        private void ShowDevicePresetNames()
+        {
+            foreach (SpeakerPreset_ChannelState item in ChannelStatus)
+            {
+                byte[] name = CurMess?.SPEAKER_PRESET_NAME_List?.GetValueOrDefault(item.ChannelName)?.Spk_Preset_Name?.Name;
+                item.PresetName = name == null ? "" : Encoding.UTF8.GetString(name).Split('\0')[0];
+            }
+        }
+
+        /// <summary>
+        /// Writes name into the channel's speaker preset name block of the device (64 bytes, zero
+        /// padded) and sends the block on the device's link; false when the device has no such
+        /// block for the channel or no link.
+        /// </summary>
+        private static bool SendPresetName(DevMess devMess, DevRelatedInfo devInfo, string channel, string name)
+        {
+            if (devMess?.SPEAKER_PRESET_NAME_List == null || !devMess.SPEAKER_PRESET_NAME_List.TryGetValue(channel, out ProSPEAKER_PRESET_NAME block))
+                return false;
+            byte[] text = (name ?? "").ToHexBytes();
+            (block.Spk_Preset_Name ??= new SPEAKER_PRESET_NAME()).Name = new byte[64];
+            Array.Copy(text, block.Spk_Preset_Name.Name, Math.Min(text.Length, 64));
+            return DevOperateRelevantMethod.Instance.SendBlock(devInfo, block, CFunIndex.FUN_SPEAKER_PRESET_NAME_SET);
         }
 
         //打开选中文件
@@ -952,7 +982,9 @@ namespace Mconsole.Modules.ViewModels
                         delay.Delay = jsonfile.Presets.Delay[i];
                         DevOperateRelevantMethod.Instance.SendDelay(devInfo, delay);
                     }
+                    SendPresetName(devMess, devInfo, key, selectItem.PresetName);
                 }
+                ShowDevicePresetNames();
             }
             catch (Exception ex)
             {

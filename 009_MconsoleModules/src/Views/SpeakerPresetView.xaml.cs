@@ -1,4 +1,5 @@
 using Mconsole.Modules.Models.FunctionModule.FunctionChildModule;
+using Mconsole.Modules.Models.FunctionModule.FunctionChildModule.SpeakerPreset;
 using Mconsole.Modules.ViewModels;
 using System.Linq;
 using System.Windows.Controls;
@@ -23,6 +24,12 @@ namespace Mconsole.Modules.Views
             selected?.Clear();
             foreach (SpeakerPreset_ChannelState item in ChannelList.SelectedItems.Cast<SpeakerPreset_ChannelState>().ToList())
                 selected?.Add(item);
+        }
+
+        /// <summary>A click on a file of the list is handed to the dialog as that file.</summary>
+        private void FileList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as SpeakerPresetViewModel)?.ClickListBoxFile.Execute(FileList.SelectedItem as DirectoryItem);
         }
 
         /// <summary>A folder opens on double click.</summary>
