@@ -456,15 +456,22 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         /// <summary>
         /// The "group" parameter hands in the device menu's rows, as for the group screen; each row
-        /// with a device becomes a device of its group.
+        /// with a device becomes a device of its group. Each device is kept under its guid as the
+        /// home screen keeps an opened one (its record and message from the row), so the backup
+        /// and upgrade find a device that was never opened.
         /// </summary>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
             Dictionary<string, GroupModel> groups = new Dictionary<string, GroupModel>();
             if (parameters.ContainsKey("group"))
-                foreach (DeviceMenuModel row in parameters.GetValue<IEnumerable<DeviceMenuModel>>("group").Where(p => p.DevMess != null && p.Guid != null))
-                    groups[row.Guid] = new GroupModel { DeviceName = row.DevMess.DevName, GroupInfo = row.DevMess.GroupInfo, IpAddress = row.IP };
+                foreach (DeviceMenuModel row in parameters.GetValue<IEnumerable<DeviceMenuModel>>("group").Where(p => p.DevMess != null && p.DevRelated != null))
+                {
+                    string guid = row.DevRelated.guid ?? (row.DevRelated.guid = row.Guid);
+                    CSysMess.GuidAndDevRel[guid] = row.DevRelated;
+                    CSysMess.GuidAndMess[guid] = row.DevMess;
+                    groups[guid] = new GroupModel { DeviceName = row.DevMess.DevName, GroupInfo = row.DevMess.GroupInfo, IpAddress = row.IP };
+                }
             BuildGroupNodes(groups);
         }
 
