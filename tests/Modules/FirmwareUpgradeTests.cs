@@ -2,6 +2,9 @@ using Calvonia.Modules.Models;
 using Calvonia.Modules.ViewModels;
 using DevOperate;
 using DeviceStandIn;
+using Mconsole.Common;
+using Mconsole.Modules.Models.Common;
+using Mconsole.Modules.Models.Meeting;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
 using Prism.Services.Dialogs;
@@ -21,6 +24,7 @@ namespace Mconsole.Tests.Modules
     {
         readonly StandInDevice _device = new StandInDevice();
         readonly string _table = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+        readonly string _settings = Path.Combine(Path.GetTempPath(), "mconsole-settings-" + Guid.NewGuid().ToString("N"));
         static readonly byte[] Boot = Image(2500), App = Image(1100), BootUpdate = Image(10), AppUpdate = Image(20);
 
         /// <summary>
@@ -45,7 +49,11 @@ namespace Mconsole.Tests.Modules
             _device.Start(0, 0, 0);
             NetDeviceScanner.PcAddress = "127.0.0.1";
             DevOperateRelevantMethod.DevicePort = _device.TcpPort;
-            FirmwareUpgradeViewModel.DefaultIP = "127.0.0.1";
+            // The factory address is a setting of AppKeyValue.json, here this machine.
+            Directory.CreateDirectory(_settings);
+            Dbase.DataPath = _settings;
+            File.WriteAllText(Path.Combine(_settings, "AppKeyValue.json"), "{ \"DefaultIP\": \"127.0.0.1\" }");
+            SystemManage.LoadAppConfig();
             string b64(byte[] data) => Convert.ToBase64String(data);
             File.WriteAllLines(_table, new[] { "ProductId,BootFW_path,BootUpdate_path,AppFW_path,AppUpdate_path,", $"{_device.ProductID},{b64(Boot)},{b64(BootUpdate)},{b64(App)},{b64(AppUpdate)}," });
         }
@@ -55,6 +63,8 @@ namespace Mconsole.Tests.Modules
             DevOperateRelevantMethod.Instance.Dispose();
             _device.Dispose();
             File.Delete(_table);
+            Dbase.DataPath = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.Delete(_settings, true);
         }
 
         static byte[] Image(int size) => Enumerable.Range(0, size).Select(i => (byte)(i * 7 + size)).ToArray();
@@ -85,8 +95,8 @@ namespace Mconsole.Tests.Modules
                 if (acked.Count == 0 || acked[^1] != (len, block)) acked.Add((len, block));
                 onBlock?.Invoke(block);
             };
+            // The table's path as typed in the box; the upgrade reads it.
             dialogs.Opened.FilePath = _table;
-            dialogs.Opened.OpenFileCommand.Execute();
             return dialogs.Opened;
         }
 
@@ -125,6 +135,68 @@ namespace Mconsole.Tests.Modules
             Assert.Equal((2500, 1), acked[^1]);
             Assert.Equal(1u, BitConverter.ToUInt32(_device.Kept[CFunIndex.SendData1024], 0));
             Assert.Equal(0u, BitConverter.ToUInt32(_device.Kept[CFunIndex.UpgradeRequest], 0));
+        }
+
+        /// <summary>
+        /// Runs each upgrade dialog the batch opens as its user does: the table's path in the box,
+        /// Upgrade, then Cancel once the upgrade has ended (unless the dialog closed itself).
+        /// </summary>
+        class UpgradeDialogs : IDialogService
+        {
+            public string Table;
+            public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
+            public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
+            public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
+            {
+                FirmwareUpgradeViewModel vm = new FirmwareUpgradeViewModel();
+                IDialogResult closed = null;
+                ((IDialogAware)vm).RequestClose += r => closed ??= r;
+                vm.OnDialogOpened(parameters);
+                vm.FilePath = Table;
+                vm.OKCommand.Execute(null);
+                WaitFor(() => closed != null || vm.BarRatio == 1 || vm.BarRatio == -1);
+                if (closed == null)
+                    vm.CancelCommand.Execute("Close");
+                vm.OnDialogClosed();
+                callback(closed);
+            }
+        }
+
+        [Fact]
+        public void BatchUpgradeSendsEachRowsBlocksToItsOwnDeviceAndShowsItsOwnResult()
+        {
+            // Two stand-ins on loopback, linked as 127.0.0.1 and 127.1; no device answers on 127.0.0.3.
+            StandInDevice other = new StandInDevice();
+            other.Start(0, 0, 0);
+            try
+            {
+                DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
+                link.StartTCP("127.0.0.1");
+                Assert.NotNull(link.GetConnection("127.0.0.1").Result);
+                DevOperateRelevantMethod.DevicePort = other.TcpPort;
+                Assert.NotNull(link.GetConnection("127.1").Result);
+                MeetingDevInfo[] rows = { new MeetingDevInfo { ID = 1, IP = "127.0.0.1", IsChecked = true }, new MeetingDevInfo { ID = 2, IP = "127.1", IsChecked = true }, new MeetingDevInfo { ID = 3, IP = "127.0.0.3", IsChecked = true } };
+                foreach (MeetingDevInfo row in rows)
+                    MainData.DevList.Add(row);
+                DevBatchManagementViewModel batch = new DevBatchManagementViewModel(null, new UpgradeDialogs { Table = _table });
+                batch.Initialize(null);
+
+                batch.BatchUpgradeCommand.Execute();
+
+                Assert.Equal(new[] { "完成", "完成", "失败" }, rows.Select(r => r.SelectMessage));
+                // Each device got the 3 + 2 + 1 + 1 blocks of the table once, the last one its app update.
+                foreach (StandInDevice device in new[] { _device, other })
+                {
+                    Assert.Equal(7, device.SetCount[CFunIndex.SendData1024]);
+                    Assert.Equal(AppUpdate.Concat(Enumerable.Repeat((byte)0xFF, 1024 - 20)), device.Kept[CFunIndex.SendData1024].Skip(4));
+                }
+            }
+            finally
+            {
+                MainData.DevList.Clear();
+                other.Dispose();
+            }
         }
     }
 }

@@ -99,6 +99,20 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void DhcpIsSentWithTheDevicesCodeOnceTheMacChecks()
+        {
+            _page.IsDHCP = true;
+            _page.MAC = "02:00:00:00:00:01";
+
+            _page.UpdateIPCommand.Execute();
+
+            byte[] kept = Arrived(CFunIndex.FUN_DEV_NET_SET);
+            Assert.NotNull(kept);
+            Assert.Equal(7, BitConverter.ToUInt16(kept, 4));
+            Assert.Equal(1, kept[6]);
+        }
+
+        [Fact]
         public void AWrongGatewayIsRefusedAndNothingIsSent()
         {
             _page.IP = Address("192.168.0.20");
@@ -130,7 +144,7 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void EqConfirmedReachesTheDeviceAndUpgradeOpensTheDialogOnTheHostsLink()
+        public void EqConfirmedReachesTheDeviceAndUpgradeOpensTheDialogOnTheDevicesAddress()
         {
             _page.EQCommand.Execute();
 
@@ -139,9 +153,10 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(7, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(250f, BitConverter.ToSingle(kept, 2));
 
+            _row.IP = "127.0.0.7";
             _page.FirmwareUpgradeCommand.Execute();
             Assert.Equal(nameof(FirmwareUpgradeView), _dialogs.Shown.Last());
-            Assert.Equal("127.0.0.1", _dialogs.Given.Last().GetValue<DeviceMenuModel>("DeviceInfo").IP);
+            Assert.Equal("127.0.0.7", _dialogs.Given.Last().GetValue<DeviceMenuModel>("DeviceInfo").IP);
         }
 
         [Fact]

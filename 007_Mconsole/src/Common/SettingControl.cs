@@ -44,6 +44,8 @@ namespace Mconsole.Common
     {
         public LanguageSetting LanguageSetting { get; set; } = new LanguageSetting();
         public CustomasSetting CustomasSetting { get; set; } = new CustomasSetting();
+        /// <summary>The address a device answers on after a firmware upgrade resets it (its factory address).</summary>
+        public string DefaultIP { get; set; } = "192.168.1.10";
     }
 
     public class LanguageSetting

@@ -49,6 +49,7 @@ namespace Mconsole.Common
         public static void LoadAppConfig()
         {
             SettingControl.DefauleParam = Dbase.Get_DefaultParam();
+            Calvonia.Modules.ViewModels.FirmwareUpgradeViewModel.DefaultIP = SettingControl.DefauleParam.DefaultIP;
         }
 
         /// <summary>

@@ -110,8 +110,8 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Each selected device is upgraded in turn through the upgrade dialog on its host's link,
-        /// then marked done.
+        /// Each selected device is upgraded in turn through the upgrade dialog on its own address;
+        /// its row shows the dialog's result (OK once the upgrade is done).
         /// </summary>
         private void ExecuteBatchUpgrade()
         {
@@ -120,8 +120,8 @@ namespace Mconsole.Modules.ViewModels
                 if (item.IsChecked)
                 {
                     item.IsDisable = true;
-                    _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, null, null) } }, r => { });
-                    item.SelectMessage = "完成";
+                    _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(new DevRelatedInfo { ip = item.IP }, Enum_ConnectState.Online, null, null) } },
+                        r => item.SelectMessage = r.Result == ButtonResult.OK ? "完成" : "失败");
                 }
             }
             // Only after all upgrades are devices re-enabled and deselected, so nothing can be

@@ -1,5 +1,6 @@
 using DevOperate;
 using Calvonia.Modules.Models;
+using Mconsole.Controls.MsgBox.Helper;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
 using PeltaNix.Model;
@@ -25,7 +26,7 @@ namespace Calvonia.Modules.ViewModels
     {
         #region Commands
         private DelegateCommand _openFileCommand;
-        public DelegateCommand OpenFileCommand => _openFileCommand ?? (_openFileCommand = new DelegateCommand(this.LoadUpdateFile));
+        public DelegateCommand OpenFileCommand => _openFileCommand ?? (_openFileCommand = new DelegateCommand(this.SelectUpdateFile));
         private DelegateCommand _cancelUpdataCommand;
         public DelegateCommand _CancelUpdataCommand => _cancelUpdataCommand ?? (_cancelUpdataCommand = new DelegateCommand(this.CancelUpdata_Click));
         private string _filePath;
@@ -130,9 +131,10 @@ namespace Calvonia.Modules.ViewModels
         #endregion
 
         /// <summary>
-        /// The address a device answers on after an upgrade that resets it (its factory address).
+        /// The address a device answers on after an upgrade that resets it (its factory address):
+        /// a setting of AppKeyValue.json, handed in by the start.
         /// </summary>
-        public static string DefaultIP { get; set; } = "192.168.1.10";
+        public static string DefaultIP { get; set; }
 
         /// <summary>
         /// 打开窗体时需要传入的参数
@@ -160,6 +162,8 @@ namespace Calvonia.Modules.ViewModels
             }
             _isUpdata = true;
             _cts = new CancellationTokenSource();
+            // The table is read from the path in the box, picked or typed.
+            LoadUpdateFile();
             try
             {
                 await Updata();
@@ -173,6 +177,17 @@ namespace Calvonia.Modules.ViewModels
         private void LoadUpdateFile()
         {
             OpenFile();
+        }
+
+        /// <summary>
+        /// The "..." button: the upgrade table is picked in a file dialog, then read.
+        /// </summary>
+        private void SelectUpdateFile()
+        {
+            string path = FilePath;
+            FileDialogHelper.OpenFileDialog(ref path, "csv(*.csv)|*.csv");
+            FilePath = path;
+            LoadUpdateFile();
         }
 
         private  void CancelUpdata_Click()
@@ -202,12 +217,16 @@ namespace Calvonia.Modules.ViewModels
 
         #region 点击命令
         /// <summary>
-        /// Cancel stops a running upgrade, then closes the dialog.
+        /// Cancel stops a running upgrade, then closes the dialog: with OK once the upgrade is
+        /// done, so the opener (a batch row) shows its own result.
         /// </summary>
         public override void CancelClick(string Key)
         {
             CancelUpdata_Click();
-            base.CancelClick(Key);
+            if (BarRatio == 1)
+                RaiseRequestClose(new DialogResult(ButtonResult.OK));
+            else
+                base.CancelClick(Key);
         }
         private void OpenFile()
         {
