@@ -19,7 +19,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<Confirm, TipsViewModel>(nameof(Confirm));
             containerRegistry.RegisterDialog<Messager, TipsViewModel>(nameof(Messager));
             containerRegistry.RegisterDialog<EQWindow, EQWindowViewModel>(nameof(EQWindow));
-            containerRegistry.RegisterForNavigation<WiredMicManagementView>(nameof(WiredMicManagementView));
+            containerRegistry.RegisterDialog<WiredMicManagementView, WiredMicManagementViewModel>(nameof(WiredMicManagementView));
             containerRegistry.RegisterDialog<UsbPairingCheckView, UsbPairingCheckViewModel>(nameof(UsbPairingCheckView));
             containerRegistry.RegisterDialog<UsbPairingCheckView, UsbPairingCheckViewModel>("LogOffice2View");
         }

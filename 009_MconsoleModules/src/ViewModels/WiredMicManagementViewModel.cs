@@ -2,10 +2,10 @@ using Calvonia.Modules.Models.Meeting;
 using DevOperate;
 using HandyControl.Controls;
 using Mconsole.Commom;
-using Mconsole.Modules.Dialog;
 using Mconsole.Modules.Models.Meeting;
 using Prism.Commands;
 using Prism.Events;
+using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,9 +15,10 @@ namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
     /// View model for one wired microphone's menu; it follows the host whose id is in guid and
-    /// keeps the menu in step with that host's single/multiple display mode.
+    /// keeps the menu in step with that host's single/multiple display mode. A dialog: its opener
+    /// hands the host's guid in ("guid").
     /// </summary>
-    public class WiredMicManagementViewModel : MeetingDataBase
+    public class WiredMicManagementViewModel : MeetingDataBase, IDialogAware
     {
         #region 属性
 
@@ -41,6 +42,7 @@ namespace Mconsole.Modules.ViewModels
         public string guid { get; set; }
 
         private readonly IEventAggregator _eventAggregator;
+        private readonly SubscriptionToken _pairModeToken;
 
         #endregion
 
@@ -56,7 +58,7 @@ namespace Mconsole.Modules.ViewModels
             _clickCommand = new DelegateCommand<MeetingMenuBase>(Click);
 
             // 事件-单显示/多显示改变
-            _eventAggregator
+            _pairModeToken = _eventAggregator
                 .GetEvent<Events.PairModeChangedEvent>()
                 .Subscribe(MeetingHelper_PairModeChangedEvent);
 
@@ -172,7 +174,6 @@ namespace Mconsole.Modules.ViewModels
                         if (item.Name == "SEAT DOWN")
                             item.IsSelected = false;
                     }
-                    new DialogHelper().ShowDialogAsHandyControl("WiredMicManagementView"); //绑定
                 }
                 else
                 {
@@ -180,7 +181,6 @@ namespace Mconsole.Modules.ViewModels
                     // the leaders gathered above.
                     devManageAPI.stopUsb(guid, MeetingMenuList.FirstOrDefault(x => x.Name == "SEAT DOWN")?.Name);
                     devManageAPI.pairMode(guid, codes, PairMode.Different);//多显示
-                    new DialogHelper().ShowDialogAsHandyControl("WiredMicManagementView"); //绑定
                 }
             }
             catch (Exception ex)
@@ -195,6 +195,29 @@ namespace Mconsole.Modules.ViewModels
 
         #region 公共方法
 
+        public string Title => "WiredMicManagementView";
+
+        public event Action<IDialogResult> RequestClose;
+
+        public bool CanCloseDialog() => true;
+
+        /// <summary>
+        /// The host's guid is handed in; the menu is built from that host's display mode.
+        /// </summary>
+        public void OnDialogOpened(IDialogParameters parameters)
+        {
+            guid = parameters.GetValue<string>("guid");
+            DataReceive_PairModeChangeEvent();
+        }
+
+        /// <summary>
+        /// The handlers the constructor added are released.
+        /// </summary>
+        public void OnDialogClosed()
+        {
+            _eventAggregator.GetEvent<Events.PairModeChangedEvent>().Unsubscribe(_pairModeToken);
+            GlobalEvents.MeetingDataChangeEvent -= GlobalEvents_MeetingDataChangeEvent;
+        }
 
         #endregion
 
