@@ -35,6 +35,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterDialog<ToolView, ToolViewModel>(nameof(ToolView));
             containerRegistry.RegisterDialog<VolumeActionLogView, VolumeActionLogViewModel>(nameof(VolumeActionLogView));
             containerRegistry.RegisterDialog<ProgressBarView, Calvonia.Modules.ViewModels.ProgressBarViewModel>(nameof(ProgressBarView));
+            containerRegistry.RegisterDialog<PortSettingView, PortSettingViewModel>(nameof(PortSettingView));
 
             containerRegistry.RegisterDialog<UserConfigView, UserConfigViewModel>(nameof(UserConfigView));
             containerRegistry.RegisterForNavigation<CustomerVerifyView, CustomerVerifyViewModel>("CustomerVerifyWin");

@@ -4,6 +4,7 @@ using Mconsole.Modules.Models.Win;
 using Prism.Services.Dialogs;
 using Mconsole.Commom.Events;
 using AppHelper;
+using System.Reflection;
 using System.Windows.Interop;
 
 namespace Mconsole.Modules.ViewModels
@@ -17,13 +18,19 @@ namespace Mconsole.Modules.ViewModels
         public DeviceInfoModel DeviceInfo
         {
             get {return _deviceInfo; }
-            set { _deviceInfo = value; }
+            set { SetProperty(ref _deviceInfo, value); }
         }
         public override void OnDialogOpened(IDialogParameters parameters)
         {
-            // A fresh DeviceInfoModel is made on every open, so values from an earlier open are
-            // not kept.
-            DeviceInfo = new DeviceInfoModel();
+            // Made on every open from the current device as it reported itself, and this program's version.
+            DevMess mess = CSysMess.CurMess;
+            DevVer ver = mess?.DevInf?.DevVer;
+            DeviceInfo = new DeviceInfoModel
+            {
+                DeviceName = mess?.DevName?.NameText ?? CSysMess.CurDevRel?.devname,
+                FirmwareVersion = ver == null ? null : $"{ver.Rev1}.{ver.Rev2}.{ver.Rev3}",
+                SoftwareVersion = Assembly.GetEntryAssembly()?.GetName().Version?.ToString(),
+            };
         }
     }
 }

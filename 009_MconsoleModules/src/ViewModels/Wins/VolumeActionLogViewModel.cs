@@ -1,3 +1,4 @@
+using DevOperate;
 using DevOperate.数据结构模型;
 using Mconsole.Commom;
 using Prism.Commands;
@@ -12,8 +13,8 @@ using System.Collections.Generic;
 namespace Mconsole.Modules.ViewModels.Wins
 {
     /// <summary>
-    /// Implements IDialogAware directly rather than through WinViewModelBase. VolumeActionLogList
-    /// raises no change notification, so replacing the list does not refresh bindings.
+    /// Implements IDialogAware directly rather than through WinViewModelBase. The log lists the
+    /// volume changes the current device's message holds.
     /// </summary>
     public class VolumeActionLogViewModel : BindableBase, IDialogAware
     {   
@@ -26,7 +27,7 @@ namespace Mconsole.Modules.ViewModels.Wins
         public List<VolumeActionLogProperties> VolumeActionLogList
         {
             get { return _volumeActionLogList; }
-            set { _volumeActionLogList = value; }
+            set { SetProperty(ref _volumeActionLogList, value); }
         }
 
 
@@ -64,7 +65,8 @@ namespace Mconsole.Modules.ViewModels.Wins
 
         public void OnDialogOpened(IDialogParameters parameters)
         {
-            
+            VolumeActionLogList = CSysMess.CurMess?.VolumeActionLogModel?.VolumeActionLogProperties ?? new List<VolumeActionLogProperties>();
+            IsNullText = VolumeActionLogList.Count == 0;
         }
     }
 }

@@ -1,15 +1,22 @@
 namespace Calvonia.Modules.ViewModels
 {
     using Mconsole.Commom.MVVM;
+    using Prism.Events;
     using Prism.Mvvm;
     using Prism.Services.Dialogs;
     using AppHelper;
     using System;
     using System.Windows.Threading;
 
+    /// <summary>
+    /// The progress of a long device operation: it follows the progress event the operation
+    /// publishes (upper bound, value, done) while the dialog is open.
+    /// </summary>
     public class ProgressBarViewModel : ViewModelBase, IDialogAware
     {
         private Dispatcher currentDispatcher;
+        private readonly IEventAggregator _eventAggregator;
+        private SubscriptionToken _progressToken;
         private double _max = 100;
         private bool _closeNone = false;
         private double _value = 0;
@@ -21,12 +28,13 @@ namespace Calvonia.Modules.ViewModels
         /// Captures the dispatcher of the thread that builds this view model, so SetValueMethod can
         /// marshal updates onto it from a worker thread.
         /// </summary>
-        public ProgressBarViewModel()
+        public ProgressBarViewModel(IEventAggregator eventAggregator)
         {
             this.currentDispatcher = Dispatcher.CurrentDispatcher;
+            _eventAggregator = eventAggregator;
         }
 
-        public double Max { get => _max; set => _max = value; }
+        public double Max { get => _max; set => SetProperty(ref _max, value); }
 
         /// <summary>
         /// 禁止对话框关闭
@@ -36,7 +44,7 @@ namespace Calvonia.Modules.ViewModels
         {
             get => _value; set
             {
-                _value = value;
+                SetProperty(ref _value, value);
             }
         }
 
@@ -64,8 +72,8 @@ namespace Calvonia.Modules.ViewModels
             }));
         }
 
-        public double Percentage { get => _percentage; set => _percentage = value; }
-        public string Title { get => _title; set => _title = value; }
+        public double Percentage { get => _percentage; set => SetProperty(ref _percentage, value); }
+        public string Title { get => _title; set => SetProperty(ref _title, value); }
 
         public bool CanCloseDialog()
         {
@@ -77,10 +85,21 @@ namespace Calvonia.Modules.ViewModels
         public void OnDialogClosed()
         {
             LogHelper.Info.AddLogStr("OnDialogClosed");
+            _eventAggregator.GetEvent<PubSubEvent<Tuple<double, double, bool>>>().Unsubscribe(_progressToken);
         }
 
+        /// <summary>
+        /// The opener names the title; each progress the operation publishes moves the bar, and
+        /// the dialog closes once it is done.
+        /// </summary>
         public void OnDialogOpened(IDialogParameters parameters)
         {
+            Title = parameters.GetValue<string>("Title");
+            _progressToken = _eventAggregator.GetEvent<PubSubEvent<Tuple<double, double, bool>>>().Subscribe(p =>
+            {
+                Max = p.Item1;
+                SetValueMethod(p.Item2, p.Item3);
+            });
         }
 
 
