@@ -85,6 +85,8 @@ namespace Mconsole.Modules.ViewModels.Wins
             // is selected, so both values must be set before OK.
             int rs232Idx = Baud232List.IndexOf(Baud232List.First(d => d.Value == _selectValue232));
             int rs485Idx = Baud485List.IndexOf(Baud485List.First(d => d.Value == _selectValu4e85));
+            // The RS232 rate is the program's serial rate, which the raw-frame page sends at.
+            CSysMess.BaudRate = int.Parse(_selectValue232);
             // Replaces existing keys, because Add would fail on a duplicate; with no caller
             // parameters, a new set is created.
             if (dp != null)

@@ -123,11 +123,12 @@ namespace Calvonia.Modules.ViewModels
         }
 
         /// <summary>
-        /// The opener names the port ("data"); the send button uses it.
+        /// The opener names the port ("data"); else it is the program's serial port (CSysMess.Port,
+        /// at the rate the port settings dialog chose). The send button uses it.
         /// </summary>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
-            _port = parameters.GetValue<PortConfigModel>("data");
+            _port = parameters.GetValue<PortConfigModel>("data") ?? new PortConfigModel { PortType = PortType.SERIAL, PortName = CSysMess.Port, BaudRate = CSysMess.BaudRate };
         }
 
         /// <summary>
