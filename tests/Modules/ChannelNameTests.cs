@@ -20,7 +20,9 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void RenamedChannelReachesTheDevice()
         {
+            // The dialog is handed the stand-in; the current device is another one.
             DevRelatedInfo rel = CSysMess.CurDevRel;
+            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.9", guid = "other" };
             rel.inputnum = 8;
             ProChanel_Name_Set in1 = new ProChanel_Name_Set { channel_name = "In1", chanel_Idx = 3, chanel_type = Enum_Channel_Type.Mic_Channel };
             var names = new Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> { [255] = new Dictionary<string, ProChanel_Name_Set> { ["In1"] = in1 } };

@@ -449,8 +449,7 @@ namespace Mconsole.Modules.ViewModels
                 else if (key.Equals(CommomParam.OperateDeviceCopy))
                 {
                     // A whole-device copy can take long, so it runs only after the user confirms
-                    // with OK; if cancelled, the "操作已完成" message still shows and the dialog
-                    // closes.
+                    // with OK; if cancelled, the dialog closes without a completion message.
                     if(XMessageBox.Show("设备复制过程可能会花费较长时间，是否确定执行？","提示", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
                     {
                         DevRelatedInfo sourceDevice = SourceDevice.DeviceInfo;
@@ -481,15 +480,14 @@ namespace Mconsole.Modules.ViewModels
                         }
                         //数据拷贝
                         DevCopy(sourceData.FIRData, targetData.FIRData, sourceDevice, targetData, Type);
-                        
+                        XMessageBox.Show("操作已完成", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 }
                 else
                 {
                     OKEvent?.Invoke();
+                    XMessageBox.Show("操作已完成", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                // Shown after every OK path, so a channel copy reports completion twice.
-                XMessageBox.Show("操作已完成", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
                 // Passes "Close", the key for which CancelClick refuses to close while an
                 // operation is running.
                 CancelClick("Close");

@@ -19,12 +19,12 @@ namespace Mconsole.Modules.Models.Win
             return new[] { (Enum_Channel_Type)type };
         }
 
-        /// <summary>Keeps the edited map and sends every name block in it to the current device.</summary>
-        public static void RestoreFromOrigin(Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> origin)
+        /// <summary>Keeps the edited map and sends every name block in it to the device the dialog was handed.</summary>
+        public static void RestoreFromOrigin(Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> origin, DevRelatedInfo devInfo)
         {
             Origin = origin;
             foreach (ProChanel_Name_Set name in origin.Values.SelectMany(g => g.Values).Distinct())
-                DevOperateRelevantMethod.Instance.SendChannelName(CSysMess.CurDevRel, name);
+                DevOperateRelevantMethod.Instance.SendChannelName(devInfo, name);
         }
     }
 }

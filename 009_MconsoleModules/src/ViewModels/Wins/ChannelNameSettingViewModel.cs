@@ -84,7 +84,7 @@ namespace Mconsole.Modules.ViewModels.Wins
                     DevOperate.ProChanel_Name_Set channelModel = channel.Value;
                     _origin[channelType][channel.Key] = channelModel;
                 }
-                Channel_Name_Main.RestoreFromOrigin(_origin);
+                Channel_Name_Main.RestoreFromOrigin(_origin, _dp.GetValue<DevRelatedInfo>("devInfo"));
                 DialogResult dr = new DialogResult(ButtonResult.OK);
                 dr.Parameters.Add("MsgStr", MessageCommonClass.getInstance().GetMessage(DevMsg.Set_Success));
                 RaiseRequestClose(dr);
