@@ -23,17 +23,19 @@ namespace ToolModule
 
         /// <summary>
         /// Registers the views navigated to and the dialogs under their type names, so
-        /// RequestNavigate and ShowDialog can resolve them by those strings. The device tree and the
-        /// home view model are single instances: the tool window changes the ones the views show.
+        /// RequestNavigate and ShowDialog can resolve them by those strings ("HomeView" is the
+        /// console's; the tool's home view is part of its main view). The device tree, the home view
+        /// model and the upgrade tool (which listens to the link's send results) are single
+        /// instances: the tool window changes the ones the views show.
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
-            containerRegistry.RegisterForNavigation<HomeView, HomeViewModel>();
             containerRegistry.RegisterForNavigation<ConnSettingView, ConnSettingViewModel>();
             containerRegistry.RegisterForNavigation<FirmwareUpgradeToolView, FirmwareUpgradeToolViewModel>();
             containerRegistry.RegisterForNavigation<AMPConfigView, AMPConfigViewModel>();
             containerRegistry.RegisterSingleton<DeviceMenuViewModel>();
             containerRegistry.RegisterSingleton<HomeViewModel>();
+            containerRegistry.RegisterSingleton<FirmwareUpgradeToolViewModel>();
             containerRegistry.RegisterDialog<ToolWinView, ToolWinViewModel>();
             containerRegistry.RegisterDialog<SelectUpdateDeviceView, SelectUpdateDeviceViewModel>();
             containerRegistry.RegisterDialogWindow<ToolDialogWindow>(nameof(ToolDialogWindow));

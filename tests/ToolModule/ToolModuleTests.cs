@@ -151,6 +151,24 @@ namespace Mconsole.Tests.ToolModule
         }
 
         [Fact]
+        public void AnAmFileReachesTheSelectedDevicesWithNoCurrentDevice()
+        {
+            DeviceInfo dev = Scan();
+            var ampFile = new AMPConfigModel();
+            ampFile.AMPProtect.OnOff = 1;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".Am");
+            Assert.True(AMPFileHelper.Info.Export(ampFile, path));
+            Global.Info.CurrentDevice = null;
+            Func<List<string>> selected = () => new List<string> { dev.Key };
+            TooLEventHelper.GetSelectItemEvent += selected;
+            var vm = new AMPConfigViewModel(new EventAggregator()) { FilePath = path };
+            typeof(AMPConfigViewModel).GetMethod("Import", Private).Invoke(vm, null);
+            TooLEventHelper.GetSelectItemEvent -= selected;
+            File.Delete(path);
+            WaitFor(() => _device.Kept.TryGetValue(CFunIndex.AMP_PROTECT, out byte[] kept) && kept[0] == 1);
+        }
+
+        [Fact]
         public void FirmwareGoesOverInBlocksInOrder()
         {
             DeviceInfo dev = Scan();

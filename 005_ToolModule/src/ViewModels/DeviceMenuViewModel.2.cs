@@ -358,13 +358,12 @@ namespace ToolModule.ViewModels
         #region 设备操作
 
         /// <summary>
-        /// 扫描设备
+        /// 扫描设备: the one scanner, whose search socket is bound again by each scan.
         /// </summary>
         private void OnClick()
         {
 
-            ScanHelper scanHelper = new ScanHelper();
-            Task t = new Task(scanHelper.ViodScan);
+            Task t = new Task(ScanHelper.Info.ViodScan);
             t.Start();
             _eventAggregator.GetEvent<LoadingEvent>().Publish(true);
         }

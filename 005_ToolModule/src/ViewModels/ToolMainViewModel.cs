@@ -10,7 +10,7 @@ namespace ToolModule.ViewModels
    /// Main view state: a busy flag that clears itself three seconds after it is shown, a progress
    /// bar flag, and a local IP text line.
    /// </summary>
-   public class ToolMainViewModel : Prism.Mvvm.BindableBase
+   public class ToolMainViewModel : Prism.Mvvm.BindableBase, IDisposable
     {
         private readonly Prism.Events.IEventAggregator _eventAggregator;
         public ToolMainViewModel(Prism.Events.IEventAggregator eventAggregator)
@@ -40,6 +40,7 @@ namespace ToolModule.ViewModels
         }
         private readonly System.Timers.Timer timer;
         private readonly System.Timers.Timer _IPtimer;
+        private bool _closed;
         private async void IPTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             try
@@ -64,7 +65,8 @@ namespace ToolModule.ViewModels
             }
             finally
             {
-                _IPtimer.Start();
+                if (!_closed)
+                    _IPtimer.Start();
             }
          
 
@@ -87,6 +89,18 @@ namespace ToolModule.ViewModels
 
             IsLoading = isShow;
         }
+        /// <summary>
+        /// The main view closed (its Unloaded): the timers stop and the event handlers are released.
+        /// </summary>
+        public void Dispose()
+        {
+            _closed = true;
+            timer.Stop();
+            _IPtimer.Stop();
+            _eventAggregator.GetEvent<LoadingEvent>().Unsubscribe(SetLoadingView);
+            _eventAggregator.GetEvent<ProgressBarEvent>().Unsubscribe(SetProgessBarView);
+        }
+
         public void SetProgessBarView(ProgressBarParam param)
         {
             IsProgressBar = param.IsShow;

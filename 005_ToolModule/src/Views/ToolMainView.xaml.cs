@@ -16,6 +16,8 @@ namespace ToolModule.Views
         public ToolMainView()
         {
             InitializeComponent();
+            // The window holding the view closed: its model's timers and handlers are released.
+            Unloaded += (s, e) => (DataContext as ViewModels.ToolMainViewModel)?.Dispose();
         }
     }
 }

@@ -311,7 +311,7 @@ namespace ToolModule.ViewModels.Home
                                                               //发送同时更新到当前；
                 _updateParamList.Add(item, imM);
             }
-            if (Global.Info.CurrentDevice.Key != null)
+            if (Global.Info.CurrentDevice?.Key != null)
             {
 
             }
