@@ -86,12 +86,12 @@ namespace DevOperate
         /// <summary>
         /// 网络模块进行网络连接的端口2的配置信息
         /// </summary>
-        [ByteData(3)]
+        [ByteData(4)]
         public DevicePort_Config devicePort2 { get; set; }
         /// <summary>
         /// 网络模块进行网络连接的端口1的配置信息
         /// </summary>
-        [ByteData(4)]
+        [ByteData(3)]
         public DevicePort_Config devicePort1 { get; set; }
 
         /// <summary>

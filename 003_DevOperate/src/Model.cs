@@ -22,12 +22,12 @@ namespace DevOperate
         public byte bNetMode { get; set; }
         [ByteData(4)]
         public byte bRandSportFlag { get; set; }
-        [ByteData(5)]
+        [ByteData(5), Length(2)]
         public byte[] wNetPort { get; set; }
         public ushort NetPort => PresetTextAttribute.GetPresetText<ushort>(this, "WNETPORT");
-        [ByteData(7)]
+        [ByteData(7), Length(4)]
         public byte[] bDesIP { get; set; }
-        [ByteData(8)]
+        [ByteData(8), Length(2)]
         public byte[] wDesPort { get; set; }
         public ushort DesPort => PresetTextAttribute.GetPresetText<ushort>(this, "WDESPORT");
         [ByteData(10)]
@@ -42,7 +42,7 @@ namespace DevOperate
         public byte bPHYChangeHandle { get; set; }
         [ByteData(15)]
         public uint dRxPktlength { get; set; }
-        [ByteData(6)]
+        [ByteData(16)]
         public uint dRxPktTimeout { get; set; }
         [ByteData(17)]
         public byte bTCPCRetryTime { get; set; }
@@ -50,14 +50,14 @@ namespace DevOperate
         public byte bResetCtrl { get; set; }
         [ByteData(19)]
         public byte bDNSFlag { get; set; }
-        [ByteData(20)]
+        [ByteData(20), Length(20)]
         public char[] szDomainname { get; set; }
         public string szDomainnameText => new string(szDomainname);
-        [ByteData(22)]
+        [ByteData(22), Length(4)]
         public byte[] bDNSIp { get; set; }
         [ByteData(23)]
         public short DNSPort { get; set; }
-        [ByteData(24)]
+        [ByteData(24), Length(8)]
         public byte[] breserved { get; set; }
         #region 设置网络广播的相关参数
         public void SetUDPBroadcastParam()

@@ -182,7 +182,7 @@ namespace DevOperate
         [ByteData(14)]
         public byte devSoftwareVer { get; set; }
 
-        [ByteData(15)]
+        [ByteData(15), Length(21)]
         public char[] szModulename { get; set; }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace DevOperate
         /// <summary>
         /// 控制器的MAC地址
         /// </summary>
-        [ByteData(17)]
+        [ByteData(17), Length(6)]
         public byte[] bDevMAC { get; set; }
 
         public string bDevMACText { get { return Utils.Bytes2hex(this.bDevMAC); } }
@@ -202,7 +202,7 @@ namespace DevOperate
         /// <summary>
         /// 控制器自身IP，设置TCP模式下，控制器的IP
         /// </summary>
-        [ByteData(19)]
+        [ByteData(19), Length(4)]
         public byte[] devIP { get; set; }
 
         public string devIPText { get { return Utils.Bytes2IpStr(this.devIP); } }
@@ -210,7 +210,7 @@ namespace DevOperate
         /// <summary>
         /// 控制器的网关IP
         /// </summary>
-        [ByteData(21)]
+        [ByteData(21), Length(4)]
         public byte[] devGWIP { get; set; }
 
         public string devGWIPText { get { return Utils.Bytes2IpStr(this.devGWIP); } }
@@ -218,7 +218,7 @@ namespace DevOperate
         /// <summary>
         /// 控制器的网关子网掩码
         /// </summary>
-        [ByteData(23)]
+        [ByteData(23), Length(4)]
         public byte[] devIPMask { get; set; }
 
         public string devIPMaskText { get { return Utils.Bytes2IpStr(this.devIPMask); } }
@@ -232,13 +232,13 @@ namespace DevOperate
         /// <summary>
         /// 预留
         /// </summary>
-        [ByteData(26)]
+        [ByteData(26), Length(2)]
         public byte[] breserved1 { get; set; }
 
         /// <summary>
         /// 显示模块控制器操作员用户名（目前最大长度为 128）
         /// </summary>
-        [ByteData(27)]
+        [ByteData(27), Length(8)]
         public char[] userName { get; set; }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace DevOperate
         [ByteData(29)]
         public byte passEnable { get; set; }
 
-        [ByteData(30)]
+        [ByteData(30), Length(8)]
         public char[] passWord { get; set; }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace DevOperate
         /// <summary>
         /// 预留保留
         /// </summary>
-        [ByteData(34)]
+        [ByteData(34), Length(8)]
         public byte[] breserved6 { get; set; }
 
         /// <summary>

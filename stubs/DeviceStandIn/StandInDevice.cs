@@ -310,9 +310,9 @@ namespace DeviceStandIn
             if (cmd == 0x01)
             {
                 // The data is laid out as ConfigBody writes it.
-                NetIP = data.AsSpan(30 + 11, 4).ToArray();
-                NetGateway = data.AsSpan(30 + 15, 4).ToArray();
-                NetMask = data.AsSpan(30 + 19, 4).ToArray();
+                NetIP = data.AsSpan(30 + ConfigIP, 4).ToArray();
+                NetGateway = data.AsSpan(30 + ConfigIP + 4, 4).ToArray();
+                NetMask = data.AsSpan(30 + ConfigIP + 8, 4).ToArray();
             }
             byte[] reply = (byte[])data.Clone();
             reply[16] = (byte)(cmd | 0x80);
@@ -334,22 +334,37 @@ namespace DeviceStandIn
             return ms.ToArray();
         }
 
+        /// <summary>Where the address starts in the configuration: after the type bytes (5), the name (21) and the MAC (6).</summary>
+        const int ConfigIP = 5 + 21 + 6;
+
         /// <summary>
-        /// Module configuration: type bytes, MAC, IP, gateway, mask, DHCP off, then port 1 in
-        /// TCP server mode on the frame port with 115200 baud.
+        /// Module configuration in the CH9121 layout: the hardware block (type bytes, name, MAC, IP,
+        /// gateway, mask, DHCP off, web port, user name, password flag and password, update and serial
+        /// configuration flags, reserved: 74 bytes), then port 1 (TCP server on the frame port, 115200
+        /// baud, 8 data bits, 1 stop bit) and port 2 (off), 65 bytes each.
         /// </summary>
         byte[] ConfigBody()
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter w = new BinaryWriter(ms);
             w.Write(new byte[5]);
+            byte[] name = new byte[21];
+            Encoding.ASCII.GetBytes(Name, 0, Math.Min(Name.Length, 20), name, 0);
+            w.Write(name);
             w.Write(MAC);
             w.Write(NetIP);
             w.Write(NetGateway);
             w.Write(NetMask);
-            w.Write((byte)0);
-            w.Write((uint)TcpPort);
-            w.Write(115200u);
+            w.Write(new byte[1 + 2 + 8 + 1 + 8 + 1 + 1 + 8]);
+            foreach (byte port in new byte[] { 0, 1 })
+            {
+                w.Write(new byte[] { port, (byte)(port == 0 ? 1 : 0), 0, 0 }); // index, enabled, TCP server, fixed source port
+                w.Write((ushort)(port == 0 ? TcpPort : 0));
+                w.Write(new byte[4 + 2]); // destination address and port
+                w.Write(port == 0 ? 115200u : 0u);
+                w.Write(new byte[] { 8, 1, 0, 0 }); // data bits, stop bits, parity, link-down handling
+                w.Write(new byte[4 + 4 + 3 + 20 + 4 + 2 + 8]); // packing, retries, DNS, reserved
+            }
             return ms.ToArray();
         }
         #endregion

@@ -33,6 +33,9 @@ namespace Mconsole.Tests.PeltaNix
                 Assert.True(done.Wait(5000));
                 Assert.Equal("127.0.0.1", found.IP);
                 Assert.Equal(NetDev.NetWorkType.TCPServer, found.workType);
+                Assert.Equal("020000000001", found.MAC);
+                Assert.Equal((uint)device.TcpPort, found.PortNo);
+                Assert.Equal("255.0.0.0", found.SubnetMask);
             }
         }
     }
