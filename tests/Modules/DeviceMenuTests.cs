@@ -1,14 +1,21 @@
 using Calvonia.Modules.Models;
 using DevOperate;
 using DeviceStandIn;
+using Mconsole.Commom.Models;
 using Mconsole.Modules.Models.Win;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
+using PeltaNix.Helper;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -22,7 +29,8 @@ namespace Mconsole.Tests.Modules
         readonly StandInDevice _device = new StandInDevice();
 
         /// <summary>
-        /// Answers every question with the given button and records the dialog names.
+        /// Records the dialog names and answers each as the tips dialog does: its view model, with
+        /// the button its view shows for the buttons asked (Yes for a question, else OK).
         /// </summary>
         class AnswerDialogs : IDialogService
         {
@@ -33,7 +41,11 @@ namespace Mconsole.Tests.Modules
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
                 Shown.Add(name);
-                callback?.Invoke(new DialogResult(ButtonResult.Yes));
+                TipsViewModel tips = new TipsViewModel();
+                tips.RequestClose += r => callback?.Invoke(r);
+                if (parameters.ContainsKey("Btn_Visibility"))
+                    tips.Btn_Visibility = parameters.GetValue<Enum_BtnShow>("Btn_Visibility");
+                tips.ClickCommand.Execute(tips.Btn_Visibility == Enum_BtnShow.YesAnNo ? "Yes" : "OK");
             }
         }
 
@@ -42,6 +54,10 @@ namespace Mconsole.Tests.Modules
             _device.Start(0, 0, 0);
             NetDeviceScanner.PcAddress = "127.0.0.1";
             DevOperateRelevantMethod.DevicePort = _device.TcpPort;
+            ScanNetDevice.SearchAddress = IPAddress.Loopback;
+            ScanNetDevice.SearchPort = _device.SearchPort;
+            using (UdpClient probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                ScanNetDevice.LocalPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
         }
 
         public void Dispose()
@@ -53,6 +69,30 @@ namespace Mconsole.Tests.Modules
         static DeviceMenuModel Row(string ip)
         {
             return new DeviceMenuModel(new DevRelatedInfo { ip = ip, devname = "stand-in" }, Enum_ConnectState.Offline, "home", "prj");
+        }
+
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        static T Until<T>(Func<T> get) where T : class
+        {
+            T value = null;
+            for (int i = 0; i < 200 && (value = get()) == null; i++)
+                Thread.Sleep(50);
+            return value;
+        }
+
+        /// <summary>
+        /// The menu's search (the steps after the licence check of its add button) up to the found
+        /// device's row going online.
+        /// </summary>
+        static DeviceMenuModel Search(DeviceMenuViewModel menu)
+        {
+            menu.DevOperateRelevantMethod = DevOperateRelevantMethod.Instance;
+            Call(menu, "StartDeviceProcessor");
+            return Until(() => menu.DeviceList.ToList().FirstOrDefault(item => item.ConnectState == ConnectState.Online));
         }
 
         [Fact]
@@ -84,6 +124,43 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void FoundDeviceGoesOnlineAndMuteReachesItAlone()
+        {
+            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());
+            DeviceMenuModel row = Search(menu);
+
+            Assert.NotNull(row);
+            Assert.Equal(_device.ProductID, row.DevRelated.proid);
+            Assert.Equal(_device.DevAddr, row.DevRelated.addr);
+            Assert.Equal(_device.Name, row.DevInfo_Name);
+
+            DevRelatedInfo other = new DevRelatedInfo { ip = "127.0.0.2" };
+            DevOperateRelevantMethod.Instance.DevRelatedList["other"] = other;
+            menu.MuteCommand.Execute(row);
+
+            byte[] gain = Until(() => _device.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) ? kept : null);
+            Assert.NotNull(gain);
+            Assert.Equal(1, gain[4]);
+            Assert.True(row.Mute);
+            Assert.Equal(0, other.MainGain.Mute);
+        }
+
+        [Fact]
+        public void IPChangeWritesTheModuleConfigurationAndMovesTheRow()
+        {
+            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());
+            DeviceMenuModel row = Search(menu);
+            Assert.NotNull(row);
+
+            // The IP window's apply (it is a WPF window): the row's guid and the new address.
+            Call(menu, "IpUpdateMethod", row.Guid, "127.0.0.9");
+
+            Assert.NotNull(Until(() => row.IP == "127.0.0.9" ? row.IP : null));
+            Assert.Equal(new byte[] { 127, 0, 0, 9 }, _device.NetIP);
+            Assert.Equal(new byte[] { 255, 0, 0, 0 }, _device.NetMask);
+        }
+
+        [Fact]
         public void RemovingOneAndAllDevicesClosesTheirLinks()
         {
             AnswerDialogs dialogs = new AnswerDialogs();
@@ -91,7 +168,10 @@ namespace Mconsole.Tests.Modules
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
             DeviceMenuModel row = Row("127.0.0.1");
             menu.DeviceList.Add(row);
-            Assert.NotNull(link.GetConnection("127.0.0.1").Result);
+            link.DevRelatedList["stand-in"] = row.DevRelated;
+            // The connect button's step after its licence check.
+            ((Task)Call(menu, "ConnectDevice", row, false)).Wait(5000);
+            Assert.NotNull(Until(() => row.ConnectState == ConnectState.Online ? row : null));
 
             menu.DeleteCommand.Execute(row);
 

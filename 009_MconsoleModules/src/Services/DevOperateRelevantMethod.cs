@@ -66,6 +66,42 @@ namespace Mconsole.Services
         {
             NetIP = pcIp;
             ReceiveBLL.ReadBack_Event += AnswerRead;
+            ReceiveBLL.Broadcast_Event += DevInfoReply;
+            ReceiveBLL.AddDevice_Event += DevNameReply;
+        }
+
+        /// <summary>
+        /// The record of the device on the link with this key.
+        /// </summary>
+        private DevRelatedInfo GetDevrelatedInfFromKey(string key)
+        {
+            string ip = ClientConnectCollection.FirstOrDefault(item => item.Value.Conn._key == key).Key;
+            return ip != null ? GetDevrelatedInfFromIp(ip) : null;
+        }
+
+        /// <summary>
+        /// The device's info reply: its record takes the product id and address, then the device is
+        /// asked for its name (in that product id and address).
+        /// </summary>
+        private void DevInfoReply(string key, object baseMode, object devInfo)
+        {
+            DevRelatedInfo rel = GetDevrelatedInfFromKey(key);
+            if (rel == null) return;
+            ProDevInf info = (ProDevInf)devInfo;
+            rel.proid = info.ProId;
+            rel.addr = info.DevAddr;
+            SendBlock(rel, null, CFunIndex.FUN_DEVNAME_GET);
+        }
+
+        /// <summary>
+        /// The device's name reply completes its record, which is then reported (DataReceive_Updata).
+        /// </summary>
+        private void DevNameReply(string key, string name, BaseMode baseMode)
+        {
+            DevRelatedInfo rel = GetDevrelatedInfFromKey(key);
+            if (rel == null) return;
+            rel.devname = name;
+            DataReceive_Updata?.Invoke(rel);
         }
 
         public event Action<DevRelatedInfo> DataReceive_Updata;

@@ -69,6 +69,10 @@ namespace Mconsole.Modules.ViewModels
         public override event Action<IDialogResult> RequestClose;
         private Timer _timer;
         /// <summary>
+        /// The device the dialog linked, handed to the menu when it closes.
+        /// </summary>
+        private DevRelatedInfo _device;
+        /// <summary>
         /// Tick counter for the progress dots; it is reset to 0 whenever the timer is stopped, so
         /// the next connection starts from no dots.
         /// </summary>
@@ -176,7 +180,7 @@ namespace Mconsole.Modules.ViewModels
         /// <summary>
         /// 连接设备
         /// </summary>
-        private void ConnectDevice()
+        private async void ConnectDevice()
         {
             
             //判断设备是否已检测连接
@@ -194,7 +198,7 @@ namespace Mconsole.Modules.ViewModels
             string ip = DeviceInfo.IP.GetIP().Trim();
             //获取端口号
             uint port = DeviceInfo.Port;
-            // Filled in on the worker task; the method returns before the task sets it.
+            // Set once the link has opened or failed.
             string key = "";
             IDialogParameters dp = new DialogParameters();
             // A new timer is made for each attempt, and both the timer callback and the worker
@@ -207,13 +211,12 @@ namespace Mconsole.Modules.ViewModels
             // Sets the initial progress message before the background work begins.
             EventParam = dp;
 
-            // Runs on a thread-pool thread, so RequestClose and the UpInfo updates are raised off
-            // the UI thread.
+            // The link opens on a thread-pool thread; the dialog then closes back on the UI thread.
+            //并获取设备基本参数
+            result = await Task.Run(() => OpenConnect(connType, ip, (int)port));
             Action bss = () =>
             {
                 IDialogParameters r = new DialogParameters();
-                //并获取设备基本参数
-                result = OpenConnect(connType, ip, (int)port);
                 if (result)
                 {
                     // Takes the device object registered under this serial number; the indexer
@@ -226,6 +229,7 @@ namespace Mconsole.Modules.ViewModels
                     key = "OK";
                     r.Add(CommomParam.ArgOK, key);
                     r.Add(CommomParam.ArgOperate, OperateType.Open);
+                    r.Add(nameof(DevRelatedInfo), _device);
                     OnDialogClosed();
                     // On success the dialog closes with ButtonResult.No but carries ArgOK = "OK"
                     // and OperateType.Open, so callers must read the parameters, not the button
@@ -245,7 +249,7 @@ namespace Mconsole.Modules.ViewModels
                     this.RequestClose(new DialogResult(ButtonResult.Abort, r));
                 }
             };
-            Task.Run(bss);
+            bss();
         }
 
         /// <summary>
@@ -286,7 +290,10 @@ namespace Mconsole.Modules.ViewModels
             bool r = DevOperateRelevantMethod.Instance.GetConnection(ip).Result != null;
             if (r)
             {
-                AppDev.DeviceInfoList.TryAdd(DeviceInfo.SerialNumber, new DevMess());
+                // The dialog's device: its record (at that address, with a guid of its own) and its
+                // data under its serial number.
+                _device = new DevRelatedInfo { guid = Guid.NewGuid().ToString(), ip = ip };
+                AppDev.DeviceInfoList.TryAdd(DeviceInfo.SerialNumber, new DevMess { DevGuid = _device.guid });
                 DeviceInfo.IsConnected = true;
             }
             return r;

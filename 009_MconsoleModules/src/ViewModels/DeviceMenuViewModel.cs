@@ -1,5 +1,7 @@
 using Calvonia.Modules.Models;
 using DevOperate;
+using Mconsole.Commom.Interface;
+using Mconsole.Commom.Models;
 using Mconsole.Services;
 using Prism.Commands;
 using Mconsole.Commom.MVVM;
@@ -14,6 +16,7 @@ using System.ComponentModel;
 using System.Net.NetworkInformation;
 using Mconsole.Modules.MVVM;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Mconsole.Modules.ViewModels;
@@ -47,7 +50,7 @@ public partial class DeviceMenuViewModel
         OpenWebServiceCommad = new AsyncCommand<DeviceMenuModel>(ExecuteOpenWebServiceCommad);
         LocationActionCommand = new DelegateCommand<DeviceMenuModel>(Navigate);
         DeleteDeviceCommand = new DelegateCommand(DeleteDeviceALL_Click);
-        SettingCommand = new DelegateCommand(() => _dialogService.ShowDialog("VirtualDeviecView", new DialogParameters(), null));
+        SettingCommand = new DelegateCommand(() => _dialogService.ShowDialog("VirtualDeviecView", new DialogParameters(), r => ShowVirtualDevices()));
         RefreshALLCommand = new DelegateCommand(AddNetDevice_Click);
         GroupCommand = new DelegateCommand(ExecuteGroupCommand);
         GainCommand = new DelegateCommand<object>(ExecuteGainCommand);
@@ -119,6 +122,11 @@ public partial class DeviceMenuViewModel
     public event Action<string, string> ErrorRaised;
 
     public List<string> Logs { get; } = new List<string>();
+
+    /// <summary>
+    /// The UI thread's context (the one the menu is made on), where rows join the list.
+    /// </summary>
+    private SynchronizationContext UIContext { get; } = SynchronizationContext.Current;
 
     public void LanguageSwitching(string lang)
     {
@@ -227,7 +235,7 @@ public partial class DeviceMenuViewModel
     private void DataReceive_Updata(DevRelatedInfo info)
     {
         DeviceMenuModel model = DeviceList.FirstOrDefault(item => item.DevRelated == info);
-        if (model != null)
+        if (model != null && model.ConnectState != ConnectState.Online)
             ConnnetSuccess(model, false);
     }
 
@@ -242,21 +250,41 @@ public partial class DeviceMenuViewModel
     }
 
     /// <summary>
-    /// Registers a found device's record so later scans find it by MAC.
+    /// Registers a device's record so later scans find it by MAC (one added by its address, by
+    /// that address).
     /// </summary>
     private Task AppAddRelevantInf(NetDev netDev, DevRelatedInfo rel)
     {
-        if (rel.MAC != null)
-            DevOperateRelevantMethod.Instance.DevRelatedList[rel.MAC] = rel;
+        DevOperateRelevantMethod.Instance.DevRelatedList[rel.MAC ?? rel.Ip] = rel;
         return Task.CompletedTask;
     }
 
     /// <summary>
-    /// Opens the dialog that adds a device by its address.
+    /// Opens the dialog that adds a device by its address; the device it linked gets its row and
+    /// record, and is asked for its information.
     /// </summary>
     private void AppAddIpAddressDevice()
     {
-        _dialogService.ShowDialog("AddNetDevice", new DialogParameters(), null);
+        _dialogService.ShowDialog("AddNetDevice", new DialogParameters(), r =>
+        {
+            if (r?.Parameters == null || !r.Parameters.TryGetValue(nameof(DevRelatedInfo), out DevRelatedInfo rel)) return;
+            AddDevice(rel);
+            AppAddRelevantInf(null, rel);
+            DeviceParam.GetInstance().ReqDeviceParam(rel);
+        });
+    }
+
+    /// <summary>
+    /// After the virtual device dialog: each device type switched on there (VirtualEnable) has its
+    /// virtual row, each switched off none.
+    /// </summary>
+    private void ShowVirtualDevices()
+    {
+        IEnumerable<DeviceModel> types = (_container.Resolve<IDataExecute<DeviceModel>>().GetData() ?? new List<DeviceModel>()).Where(type => type.VirtualEnable == 1).ToList();
+        foreach (DeviceMenuModel row in DeviceList.Where(item => item.IsVirtualtDev && !types.Any(type => type.proId == item.DevRelated.proid)).ToList())
+            DeleteDeviceLogic(row);
+        foreach (DeviceModel type in types.Where(type => !DeviceList.Any(item => item.IsVirtualtDev && item.DevRelated.proid == type.proId)))
+            AddDevice(new DevRelatedInfo { proid = type.proId, devname = type.VirtualName ?? type.devname }, true);
     }
 
     private void AppMainStateChange(Enum_DEVSTATE state)
@@ -269,7 +297,7 @@ public partial class DeviceMenuViewModel
     /// </summary>
     private void MessageBoxResult3(string message, Action<IDialogResult> func = null, DeviceMenuModel model = null)
     {
-        _dialogService.ShowDialog("TipsView", new DialogParameters { { "Message", message }, { "DeviceInfo", model } }, r => func?.Invoke(r));
+        _dialogService.ShowDialog("TipsView", new DialogParameters { { "Message", message }, { "DeviceInfo", model }, { "Btn_Visibility", Enum_BtnShow.YesAnNo } }, r => func?.Invoke(r));
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using DevOperate;
 using Mconsole.Commom;
+using Mconsole.Commom.Communication.NetworkModule;
 using Mconsole.Commom.Interface;
 using Mconsole.Commom.MVVM;
 using Calvonia.Modules.Models;
@@ -167,6 +168,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
             return;
         }
         //在扫描设备返回之前连接失败不会导致设备从菜单界面下掉，只是将界面上设备的状态刷新成中断状态
+        await DevOperateRelevantMethod.Instance.GetConnection(model.IP);
         if (!OpenConnect(Enum_ConnectType.TCP, model.DevRelated))
         {
             // When the TCP socket does not report Open, IsConnectDevice is reset before returning,
@@ -232,7 +234,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         model.DevHeart = new HeartMess(MCommandCallBack.DeviceHeartEvent);
         model.WirelesInformation = new WirelesInformation(MCommandCallBack.DeviceGetWirelessInfoEvent);
         model.DevMess.DevPartModel = model.DevBaseMode?.DevPartModel;
-        var conn = await DevOperateRelevantMethod.Instance.GetConnection(info.Ip);
+        var conn = model.DevConnect;
 
         // When no connection exists for this IP, the method returns before the finally block, so
         // IsConnectDevice is left as it was.
@@ -555,9 +557,11 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         DevRelatedInfo rel = DevOperateRelevantMethod.Instance.GetDevrelatedInfFromMac(mac);
         if (rel is null)
         {
-            rel = new DevRelatedInfo { netDev = netDev, ip = netDev.IP };
+            rel = new DevRelatedInfo { netDev = netDev, ip = netDev.IP, guid = Guid.NewGuid().ToString() };
             NeedAddDetails.TryAdd(rel.MAC, rel);
             AddDevice(rel);
+            // Registered before its link opens, so the device's info reply finds its record.
+            await AppAddRelevantInf(netDev, rel);
 
             DevOperateRelevantMethod.Instance.RequestUpgradeState(netDev);
             // Outside a rescan, a new device is connected and its read timer started at once.
@@ -571,7 +575,6 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
             {
                 rel.IP = netDev.IP;
             }
-            await AppAddRelevantInf(netDev, rel);
         }
         else
         {
@@ -590,8 +593,13 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
     /// <param name="rel"></param>
     private void AddDevice(DevRelatedInfo rel, bool IsVirtualtDev = false)
     {
-        DeviceMenuModel model = new(rel, Enum_ConnectState.Offline, HomePageGuid, SelectHome.ProjectInfo.PrjInfo_Guid);
-        this.DevMenu.Add(model);
+        DeviceMenuModel model = new(rel, Enum_ConnectState.Offline, HomePageGuid, SelectHome.ProjectInfo.PrjInfo_Guid) { IsVirtualtDev = IsVirtualtDev };
+        // Found devices come from the search's worker thread: the row joins the list the view binds
+        // on the UI thread (the context the menu was made on; where there is none, here).
+        if (UIContext is null)
+            this.DevMenu.Add(model);
+        else
+            UIContext.Send(_ => this.DevMenu.Add(model), null);
         this.SelectDevice = model;
         // A virtual device connects straight away and skips the gain-mode sync.
         if (IsVirtualtDev)
@@ -1098,28 +1106,31 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         DevOperateRelevantMethod.Instance.DataReceive_InfRead -= DataReceive_InfRead;
         DevOperateRelevantMethod.Instance.CloseConnection(devInfo.Ip);
     }
-    private void IpUpdateMethod(string guid, string ip)
+    /// <summary>
+    /// The IP window's new address for the row of that guid: the device's CH9121 configuration is
+    /// written (IPUpdateOpr, mask and gateway kept), then the row takes the address.
+    /// </summary>
+    private async void IpUpdateMethod(string guid, string ip)
     {
-        ConcurrentDictionary<string, DeviceMenuModel> deviceMenus = HomeDevicesDico.GetValueOrDefault(guid);
-        if (deviceMenus is null) return;
-        ConcurrentDictionary<string, DevOperate.DevPartModel> dicky = new ConcurrentDictionary<string, DevOperate.DevPartModel>();
-        // If any device on this page already has the new IP, nothing changes, so two entries never
-        // end up with the same address.
-        foreach (var item in deviceMenus)
+        DeviceMenuModel model = DeviceList.FirstOrDefault(item => item.Guid == guid);
+        NetDev netDev = model?.DevRelated?.netDev;
+        if (netDev is null) return;
+        // If any device already has the new IP, nothing changes, so two entries never end up with
+        // the same address.
+        if (DeviceList.Any(item => ip.Equals(item.IP)))
+            return;
+        bool written = false;
+        await new IPUpdateOpr((result, param) => written = result).ModifyDeviceIP(new NetDev { MAC = netDev.MAC, ip = ip, mask = netDev.SubnetMask, gw = netDev.Gateway });
+        if (!written)
         {
-            if (item.Value.IP.Equals(ip))
-                return;
+            HandleError($"{model.DevInfo_Name}({model.IP}):" + GetResourceString("IpSetting_UpdateIpEndErr"));
+            return;
         }
-        // Every device on the page gets the new IP. Each part model is re-keyed under that IP into
-        // one shared dictionary, which is then assigned to each device's base model.
-        foreach (var item in deviceMenus)
-        {
-            var temp = item.Value;
-            temp.IP = ip;
-            temp.DevRelated.IP = ip;
-            dicky.TryAdd(temp.IP, temp.DevRelated.DevBaseMode.DevPartModel[temp.IP]);
-            temp.DevRelated.DevBaseMode.DevPartModel = dicky;
-        }
+        // The device's part model moves to the new address with it.
+        string old = model.IP;
+        model.IP = netDev.IP = ip;
+        if (model.DevRelated.DevBaseMode.DevPartModel.TryRemove(old, out DevOperate.DevPartModel part))
+            model.DevRelated.DevBaseMode.DevPartModel[ip] = part;
     }
     /// <summary>
     /// 设备解锁

@@ -60,9 +60,12 @@ namespace Mconsole.Modules.ViewModels
                 return _clickCommand;
             }
         }
+        /// <summary>
+        /// Answers with the button pressed (its key: OK, Yes, No).
+        /// </summary>
         private void Click(string Key)
         {
-            RequestClose(new DialogResult(ButtonResult.OK));
+            RequestClose(new DialogResult(Enum.TryParse(Key, out ButtonResult result) ? result : ButtonResult.OK));
         }
 
         public string Title { get; set; }
