@@ -27,8 +27,8 @@ namespace Mconsole.Tests.Modules
                 device.Dispose();
         }
 
-        /// <summary>Links both stand-ins and opens the group screen on them, each device with its own DevMess.</summary>
-        private GroupPinViewModel OpenGroup(Func<DevMess> mess, out List<DeviceMenuModel> rows)
+        /// <summary>Links both stand-ins and opens the group screen on them, each device with its own DevMess (by its index).</summary>
+        private GroupPinViewModel OpenGroup(Func<int, DevMess> mess, out List<DeviceMenuModel> rows)
         {
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
             link.StartTCP("127.0.0.1");
@@ -40,9 +40,9 @@ namespace Mconsole.Tests.Modules
                 DevOperateRelevantMethod.DevicePort = _devices[i].TcpPort;
                 Assert.NotNull(link.GetConnection(ips[i]).Result);
                 DevRelatedInfo rel = new DevRelatedInfo { ip = ips[i], guid = "dsp" + i, proid = _devices[i].ProductID, addr = _devices[i].DevAddr };
-                rows.Add(new DeviceMenuModel(rel, Enum_ConnectState.Online, "home", "prj") { DevMess = mess() });
+                rows.Add(new DeviceMenuModel(rel, Enum_ConnectState.Online, "home", "prj") { DevMess = mess(i) });
             }
-            GroupPinViewModel screen = new GroupPinViewModel();
+            GroupPinViewModel screen = new GroupPinViewModel(null, null, null, null);
             screen.OnDialogOpened(new DialogParameters { { "group", rows } });
             return screen;
         }
@@ -56,32 +56,39 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void GroupGainReachesEveryDeviceOfTheGroup()
+        public void GroupGainMovesEveryDeviceOfTheGroupFromItsOwnGain()
         {
-            GroupPinViewModel screen = OpenGroup(() => new DevMess { GroupInfo = new ProGroup { GroupNo = 3, NameText = "G3" } }, out _);
+            float[] own = { -10, -4 };
+            GroupPinViewModel screen = OpenGroup(i => new DevMess { GroupInfo = new ProGroup { GroupNo = 3, NameText = "G3" }, MainGain = new ProGain { Gain = new Gain { Value = own[i] } } }, out _);
 
+            // The group row starts from its first device's gain; raised by 3 dB, each device goes up
+            // 3 dB from its own gain.
             GroupModel group = Assert.Single(screen.Groups);
             Assert.Equal(2, group.Node.Count);
-            group.MainGain.Gain.Value = -9.5f;
+            float start = group.MainGain.Gain.Value;
+            Assert.Equal(group.Node[0].MainGain.Gain.Value, start);
+            group.MainGain.Gain.Value = start + 3;
             group.GroupSetValueCommand.Execute(null);
 
-            AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) && BitConverter.ToSingle(kept, 0) == -9.5f);
+            AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) && BitConverter.ToSingle(kept, 0) == own[Array.IndexOf(_devices, d)] + 3);
         }
 
         [Fact]
         public void GroupDelayReachesEveryDeviceOfTheGroup()
         {
-            GroupPinViewModel screen = OpenGroup(() => new DevMess { GroupInfo = new ProGroup { GroupNo = 3 }, Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = new ProDelay() } },
+            GroupPinViewModel screen = OpenGroup(_ => new DevMess { GroupInfo = new ProGroup { GroupNo = 3 }, Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = new ProDelay() } },
                 out List<DeviceMenuModel> rows);
 
-            // The group row's control shows the first device's Out1 delay; the view edits its time.
-            Assert.Single(Assert.Single(screen.Groups).Delays);
-            rows[0].DevMess.Delay_Out_List["Out1"].Delay.Time = 12.5f;
+            // The group row's control shows its first device's Out1 delay; the view edits its time.
+            GroupModel group = Assert.Single(screen.Groups);
+            Assert.Single(group.Delays);
+            DeviceMenuModel first = rows.Single(p => p.Guid == group.Node[0].Guid);
+            first.DevMess.Delay_Out_List["Out1"].Delay.Time = 12.5f;
 
             byte[] time = BitConverter.GetBytes(12.5f);
             AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out byte[] kept)
                 && Enumerable.Range(0, kept.Length - 3).Any(i => kept.Skip(i).Take(4).SequenceEqual(time)));
-            Assert.Equal(12.5f, rows[1].DevMess.Delay_Out_List["Out1"].Delay.Time);
+            Assert.Equal(12.5f, rows.Single(p => p != first).DevMess.Delay_Out_List["Out1"].Delay.Time);
         }
     }
 }

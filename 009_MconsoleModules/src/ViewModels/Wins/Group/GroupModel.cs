@@ -81,6 +81,22 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         public ObservableCollection<GroupChannel> Outlist { get => _outList; set => SetProperty(ref _outList, value); }
         /// <summary>A group row's channel delay controls.</summary>
         public ObservableCollection<Crl.CrlViewModelBase> Delays { get; } = new ObservableCollection<Crl.CrlViewModelBase>();
+        /// <summary>A group row's EQ controls, one per channel direction.</summary>
+        public ObservableCollection<Crl.CrlViewModelBase> EQs { get; } = new ObservableCollection<Crl.CrlViewModelBase>();
+
+        /// <summary>A device row's key: the guid of the device menu row it shows.</summary>
+        public string Guid { get; set; }
+        private bool _isCheck;
+        /// <summary>A ticked device row takes the channel gains the group screen sets.</summary>
+        public bool IsCheck { get => _isCheck; set => SetProperty(ref _isCheck, value); }
+        private bool _isOnline;
+        /// <summary>The device has an open link.</summary>
+        public bool IsOnline { get => _isOnline; set => SetProperty(ref _isOnline, value); }
+        /// <summary>The group number the row belongs to (0: none).</summary>
+        public byte GroupingNumber => GroupInfo?.GroupNo ?? 0;
+        private bool _isNavigation = true;
+        /// <summary>True: the row shows its input channels; false: its output channels.</summary>
+        public bool IsNavigation { get => _isNavigation; set => SetProperty(ref _isNavigation, value); }
 
         /// <summary>
         /// 节点列表

@@ -2,7 +2,6 @@ using Calvonia.Modules.Models;
 using DevOperate;
 using Mconsole.Modules.ViewModels.Wins.Group.Crl;
 using Mconsole.Services;
-using Prism.Services.Dialogs;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -10,84 +9,78 @@ using System.Linq;
 namespace Mconsole.Modules.ViewModels.Wins.Group
 {
     /// <summary>
-    /// The group screen over this version's device rows; the other copy of this class
-    /// (GroupPinViewModel.cs, written for another version's device store) stays out of the build.
-    /// The "group" parameter hands in the device menu's rows: each row with a DevMess becomes a
-    /// device row (GroupModel), and the devices that share a group number (DevMess.GroupInfo) are
-    /// the Node of one group row. A set on a device row goes to that device, a set on a group row
-    /// to every device of the group, each as the device's main gain over DevOperateRelevantMethod;
-    /// a group row's delay controls (DelayCrlViewModel) send a channel's delay to every device of the group.
+    /// What the group screen does in this version beyond GroupPinViewModel.cs: the device menu's
+    /// rows it was handed (by guid), the main gain of a device row and of a group row (the devices
+    /// that share a group number, DevMess.GroupInfo), and a group row's delay and EQ controls, which
+    /// set a channel on every device of the group.
     /// </summary>
-    public partial class GroupPinViewModel : WinViewModelBase
+    public partial class GroupPinViewModel
     {
-        private readonly Dictionary<GroupModel, DeviceMenuModel> _devices = new Dictionary<GroupModel, DeviceMenuModel>();
+        private readonly Dictionary<string, DeviceMenuModel> _devices = new Dictionary<string, DeviceMenuModel>();
 
-        public ObservableCollection<GroupModel> Groups { get; } = new ObservableCollection<GroupModel>();
+        /// <summary>Per group row, the gain its members were last moved from.</summary>
+        private readonly Dictionary<GroupModel, float> _groupGains = new Dictionary<GroupModel, float>();
 
-        /// <summary>The delay controls stop listening when the screen closes.</summary>
+        /// <summary>The delay and EQ controls stop listening when the screen closes.</summary>
         public override void OnDialogClosed()
         {
-            Groups.SelectMany(p => p.Delays).ToList().ForEach(p => p.Dispose());
+            ReleaseGroupRows();
         }
 
-        public override void OnDialogOpened(IDialogParameters parameters)
+        private void ReleaseGroupRows()
         {
-            OnDialogClosed();
-            Groups.Clear();
-            _devices.Clear();
-            if (!parameters.ContainsKey("group"))
-                return;
-            List<GroupModel> devices = parameters.GetValue<IEnumerable<DeviceMenuModel>>("group")
-                .Where(p => p.DevMess != null && p.DevRelated != null).Select(NewDeviceRow).ToList();
-            foreach (IGrouping<byte, GroupModel> members in devices.GroupBy(p => p.GroupInfo?.GroupNo ?? 0))
-            {
-                // Devices without a group number stay rows of their own.
-                if (members.Key == 0)
-                {
-                    members.ToList().ForEach(Groups.Add);
-                    continue;
-                }
-                GroupModel group = new GroupModel(null)
-                {
-                    GroupInfo = members.First().GroupInfo,
-                    MainGain = new ProGain { Gain = new Gain() },
-                    Node = new ObservableCollection<GroupModel>(members),
-                    OnlineCount = members.Count(p => DevOperateRelevantMethod.Instance.ClientConnectCollection.ContainsKey(_devices[p].DevRelated.Ip ?? string.Empty)),
-                };
-                // One delay control per channel of the group's first device, set on every device of the group.
-                foreach (Enum_Channel_Type type in new[] { Enum_Channel_Type.In, Enum_Channel_Type.Out })
-                    foreach (string channel in _devices[members.First()].DevMess.Get_Delay_For_Type(type)?.Keys ?? Enumerable.Empty<string>())
-                    {
-                        DelayCrlViewModel delay = new DelayCrlViewModel(members.Select(p => _devices[p]), type, channel);
-                        delay.CreateData(null);
-                        group.Delays.Add(delay);
-                    }
-                group.GroupTabSetValueEvent += parameter => SetGroup(group, parameter);
-                Groups.Add(group);
-            }
+            Groups?.SelectMany(p => p.Delays.Concat(p.EQs)).ToList().ForEach(p => p.Dispose());
+            _groupGains.Clear();
         }
 
-        private GroupModel NewDeviceRow(DeviceMenuModel row)
+        /// <summary>A set on a device row sends that device's main gain ("Mute" toggles it first).</summary>
+        private void WatchDeviceRow(GroupModel device)
         {
-            DevMess mess = row.DevMess;
-            GroupModel device = new GroupModel(null)
-            {
-                DeviceName = mess.DevName,
-                FactoryName = mess.FactoryName,
-                DeviceMark = mess.AMPDeviceMark,
-                Status = mess.Status,
-                GroupInfo = mess.GroupInfo,
-                Preset = mess.PresetInfo25Q64,
-                MainGain = mess.MainGain?.Gain != null ? mess.MainGain : new ProGain { Gain = new Gain() },
-                IpAddress = row.IP,
-            };
-            _devices[device] = row;
             device.DeviceTabSetValueEvent += parameter =>
             {
                 Apply(device.MainGain.Gain, parameter);
                 Send(device);
             };
-            return device;
+        }
+
+        /// <summary>
+        /// A group row over its member rows: its gain starts from the first member's, and a change of
+        /// it moves every member's own gain by as much. It holds one delay control per channel of its
+        /// first device and one EQ control per channel direction, each set on every device of the group.
+        /// </summary>
+        private GroupModel NewGroupRow(List<GroupModel> members)
+        {
+            Gain first = members[0].MainGain.Gain;
+            GroupModel group = new GroupModel(null)
+            {
+                GroupInfo = members[0].GroupInfo,
+                MainGain = new ProGain { Gain = new Gain { Value = first.Value, Mute = first.Mute } },
+                Node = new ObservableCollection<GroupModel>(members),
+                OnlineCount = members.Count(p => p.IsOnline),
+            };
+            _groupGains[group] = first.Value;
+            List<DeviceMenuModel> devices = members.Select(p => _devices[p.Guid]).ToList();
+            foreach (Enum_Channel_Type type in new[] { Enum_Channel_Type.In, Enum_Channel_Type.Out })
+            {
+                foreach (string channel in devices[0].DevMess.Get_Delay_For_Type(type)?.Keys ?? Enumerable.Empty<string>())
+                {
+                    DelayCrlViewModel delay = new DelayCrlViewModel(devices, type, channel);
+                    delay.CreateData(null);
+                    group.Delays.Add(delay);
+                }
+                if (devices[0].DevMess.Get_PEQ_For_Type(type)?.Count > 0)
+                    AddEQChart(group, devices, type);
+            }
+            group.GroupTabSetValueEvent += parameter => SetGroup(group, parameter);
+            return group;
+        }
+
+        /// <summary>The group's EQ control of one channel direction (a WPF-bound view model, so made only here).</summary>
+        private static void AddEQChart(GroupModel group, List<DeviceMenuModel> devices, Enum_Channel_Type type)
+        {
+            EQChartCrlViewModel eq = new EQChartCrlViewModel(devices, type);
+            eq.CreateData(null);
+            group.EQs.Add(eq);
         }
 
         /// <summary>
@@ -102,9 +95,11 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         private void SetGroup(GroupModel group, object parameter)
         {
             Apply(group.MainGain.Gain, parameter);
+            float change = group.MainGain.Gain.Value - _groupGains[group];
+            _groupGains[group] = group.MainGain.Gain.Value;
             foreach (GroupModel device in group.Node)
             {
-                device.MainGain.Gain.Value = group.MainGain.Gain.Value;
+                device.MainGain.Gain.Value += change;
                 device.MainGain.Gain.Mute = group.MainGain.Gain.Mute;
                 Send(device);
             }
@@ -112,7 +107,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         private void Send(GroupModel device)
         {
-            DevRelatedInfo rel = _devices[device].DevRelated;
+            DevRelatedInfo rel = GetRelatedInfo(device.Guid);
             rel.MainGain.Value = device.MainGain.Gain.Value;
             rel.MainGain.Mute = device.MainGain.Gain.Mute;
             DevOperateRelevantMethod.Instance.SendMainGain(rel);
