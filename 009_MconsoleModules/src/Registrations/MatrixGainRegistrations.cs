@@ -10,7 +10,7 @@ namespace Mconsole.Modules
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterForNavigation<TotalGainView>("TotalGainView");
-            containerRegistry.RegisterForNavigation<OutGainView>("OutGainView");
+            containerRegistry.RegisterForNavigation<OutGainView, OutGainViewModel>("OutGainView");
             containerRegistry.RegisterDialog<SetTotalView, SetTotalViewModel>(NameList.SetTotalView);
         }
     }
