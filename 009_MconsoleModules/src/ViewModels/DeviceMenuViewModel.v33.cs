@@ -1250,10 +1250,15 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
     #endregion
 
     #region 功能区-群控
+    /// <summary>
+    /// The group control: the linked devices chosen, the home page left, and the group screen
+    /// opened on the chosen devices.
+    /// </summary>
     private void ExecuteGroupCommand()
     {
         GroupCommand_Actons();
         NavigateToHome(new NavigationParameters());
+        _dialogService.ShowDialog(nameof(Views.Wins.Group.GroupPinView), new DialogParameters { { "group", DeviceList.Where(item => item.DevTelated?.IsChoice == true).ToList() } }, null);
     }
     #endregion
 
