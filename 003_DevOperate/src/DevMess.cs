@@ -1011,10 +1011,12 @@ namespace DevOperate
         /// <returns></returns>
         public Dictionary<string, ProDeq[]> Get_DEQ_For_Type(Enum_Channel_Type type)
         {
-            // The input DEQ blocks and FIRHPF share DeqList (not Deq_Spk_List or its _Clone).
+            // The input and output DEQ blocks (keyed In1, Out1) and FIRHPF share DeqList (not
+            // Deq_Spk_List or its _Clone); an input or output panel gets the channels of its type.
             switch (type)
             {
                 case Enum_Channel_Type.In:
+                case Enum_Channel_Type.Out: return DeqList?.Where(p => p.Key.StartsWith(type.ToString())).ToDictionary(p => p.Key, p => p.Value);
                 case Enum_Channel_Type.FIRHPF: return DeqList;
             }
             return null;

@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using DevOperate;
 using Mconsole.Commom.Helper;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Mconsole.Tests.Commom
@@ -49,6 +52,38 @@ namespace Mconsole.Tests.Commom
             finally
             {
                 CSysMess.ParamsMap.TryRemove(9001, out _);
+            }
+        }
+    
+
+        [Fact]
+        public void TheDefinitionBuildsEveryBlockThePanelsRead()
+        {
+            string folder = Path.Combine(AppContext.BaseDirectory, "Device", "Ethernet");
+            // Bypass blocks hold a WPF type, which doesn't load here.
+            var rows = JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(folder, "DSP_Module.json"))).Where(m => !m.module.EndsWith("Bypass")).ToList();
+            uint proid = rows[0].proid;
+            CSysMess.ParamsMap[proid] = JsonConvert.DeserializeObject<List<ParamModel>>(File.ReadAllText(Path.Combine(folder, "DSP_Param.json")));
+            try
+            {
+                DevMess dm = DevHelper.InlitDevMess(rows, new DevRelatedInfo { proid = proid }, new DevMess());
+
+                string[] ins = { "In1", "In2" }, outs = { "Out1", "Out2" };
+                Assert.Equal(ins, dm.XLR_In_Sel_List.Keys);
+                Assert.Equal(ins, dm.PriorityInputList.Keys);
+                Assert.Equal(ins, dm.FIRName_In_List.Keys);
+                Assert.Equal(outs, dm.Final_Output_Sel.Keys);
+                Assert.Equal(outs, dm.XLR_Out_Sel_List.Keys);
+                Assert.Equal(outs, dm.Get_DEQ_For_Type(Enum_Channel_Type.Out).Keys);
+                Assert.Equal(ins, dm.Get_DEQ_For_Type(Enum_Channel_Type.In).Keys);
+                Assert.Equal(new byte[] { 0, 0 }, Assert.Single(dm.MixerMaskList).Value.Mask.Mark);
+                Assert.All(new ProBase[] { dm.NoiseMux, dm.DevSineWave, dm.DevPinkNoise, dm.DevWhiteNoise, dm.AEC_AutoMix, dm.AEC_Level_Set, dm.AI_AGC_AEC, dm.InSrcMode },
+                    block => Assert.NotNull(block?.DevModule));
+                Assert.NotEqual(dm.AEC_AutoMix.DevModule.Index, dm.AEC_Level_Set.DevModule.Index);
+            }
+            finally
+            {
+                CSysMess.ParamsMap.TryRemove(proid, out _);
             }
         }
     }

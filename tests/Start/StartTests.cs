@@ -70,7 +70,7 @@ namespace Mconsole.Tests.Start
             Assert.Equal("more", DataControl.MenuList.Last().Header);
             using var db = new SQLiteConnection(Path.Combine(Bin, "system.db"));
             var rows = db.Query<ModIndexModel>("SELECT * FROM ModIndexModel WHERE Key = ?", "DSPZWDSP#DSP_Module.json");
-            Assert.Equal(132, rows.Count);
+            Assert.Equal(183, rows.Count);
         }
     }
 }

@@ -25,6 +25,10 @@ namespace Mconsole.Commom.Helper
             ["Limiter"] = "ClipList", ["LimiterBypass"] = "ClipBypassList", ["Extender"] = "ExtendList", ["ExtenderBypass"] = "ExtendBypassList",
             ["AGC"] = "AGCList", ["AGCBypass"] = "AGCBypassList", ["Mixer"] = "MixerList", ["InputMode"] = "InputModeList",
             ["PhantomPower"] = "PowerList", ["AEC"] = "AEC_Channel_Set", ["AECMixer"] = "AEC_MixerList",
+            ["InputSource"] = "XLR_In_Sel_List", ["PriorityInput"] = "PriorityInputList", ["OutputSource"] = "Final_Output_Sel",
+            ["OutputMode"] = "XLR_Out_Sel_List", ["MixerMask"] = "MixerMaskList", ["FIRBypass"] = "FIRBps_{0}_List", ["FIRName"] = "FIRName_{0}_List",
+            ["FeedBack"] = "FeedBackList", ["FeedBackLevel"] = "FeedBackLevelList", ["ANC"] = "ANC_Channel_Set", ["ANCMixer"] = "ANC_MixerList",
+            ["AFCReference"] = "AFC_REF_CHN_Set", ["AutoMixIn"] = "AutoMixInList", ["AutoMixMixer"] = "AutoMix_MixerList",
         };
 
         /// <summary>Key prefix of each channel type of the device files ("Input" channel 1 is "In1").</summary>
@@ -37,16 +41,24 @@ namespace Mconsole.Commom.Helper
         /// 得到为设备对象: fills, for each module row of the device, the DevMess list its module
         /// and channel type name with a new block keyed as the panels key it (type prefix and
         /// channel), its values the defaults of the device's param rows. Rows of one channel of a
-        /// band list (PEQ, DEQ) are its bands; a channel already present is kept as it is.
+        /// band list (PEQ, DEQ) are its bands; a channel already present is kept as it is. A module
+        /// the list map does not name is the DevMess block of that name the device holds once
+        /// (NoiseMux, DevSineWave, AEC_AutoMix, ...), made when the device has none.
         /// </summary>
         public static DevMess InlitDevMess(List<ModIndexModel> mdDt, DevRelatedInfo curDevRel, DevMess dm)
         {
             List<ParamModel> pars = CSysMess.ParamsMap.GetOrAdd(curDevRel.proid, id => new ParamDAL().GetData().Where(p => p.proid == id).ToList());
             foreach (var rows in mdDt.Where(m => m.enable != "0").GroupBy(m => (m.module, m.channeltype, m.channel)))
             {
-                if (!ModuleLists.TryGetValue(rows.Key.module ?? "", out string list) || !ChannelKeys.TryGetValue(rows.Key.channeltype ?? "", out string type)) continue;
+                string list = ModuleLists.GetValueOrDefault(rows.Key.module ?? "") ?? rows.Key.module;
+                if (list == null || !ChannelKeys.TryGetValue(rows.Key.channeltype ?? "", out string type)) continue;
                 PropertyInfo prop = typeof(DevMess).GetProperty(string.Format(list, type));
                 if (prop == null) continue;
+                if (typeof(ProBase).IsAssignableFrom(prop.PropertyType))
+                {
+                    if (prop.GetValue(dm) == null) prop.SetValue(dm, NewBlock(prop.PropertyType, rows.First(), pars));
+                    continue;
+                }
                 IDictionary dic = (IDictionary)(prop.GetValue(dm) ?? Activator.CreateInstance(prop.PropertyType));
                 prop.SetValue(dm, dic);
                 string key = type + rows.Key.channel;
@@ -62,7 +74,8 @@ namespace Mconsole.Commom.Helper
 
         /// <summary>
         /// A block for one module row: its module index and channel, its data object with the
-        /// param rows' default values (matched by preset name or property name).
+        /// param rows' default values (matched by preset name or property name; an array's
+        /// default lists its items, "0,0").
         /// </summary>
         private static object NewBlock(Type type, ModIndexModel row, List<ParamModel> pars)
         {
@@ -76,7 +89,13 @@ namespace Mconsole.Commom.Helper
                 foreach (ParamModel par in pars.Where(x => x.module == row.module && (string.IsNullOrEmpty(x.chntype) || x.chntype == row.channeltype) && x.defvalue != null))
                 {
                     PropertyInfo field = p.PropertyType.GetProperties().FirstOrDefault(f => f.CanWrite && string.Equals(f.GetCustomAttribute<PresetDataAttribute>()?.Name ?? f.Name, par.parmname, StringComparison.OrdinalIgnoreCase));
-                    field?.SetValue(data, Convert.ChangeType(par.defvalue, field.PropertyType, CultureInfo.InvariantCulture));
+                    if (field == null) continue;
+                    Type item = field.PropertyType.GetElementType();
+                    if (item == null) { field.SetValue(data, Convert.ChangeType(par.defvalue, field.PropertyType, CultureInfo.InvariantCulture)); continue; }
+                    string[] items = par.defvalue.Split(',');
+                    Array array = Array.CreateInstance(item, items.Length);
+                    for (int i = 0; i < items.Length; i++) array.SetValue(Convert.ChangeType(items[i], item, CultureInfo.InvariantCulture), i);
+                    field.SetValue(data, array);
                 }
                 p.SetValue(pro, data);
             }

@@ -204,10 +204,9 @@ namespace Calvonia.Modules.ViewModels
         public bool EnableAIBtn { get; set; } = true;
 
         /// <summary>
-        /// Unlike AI_ANS and AI_AEC, this is a plain auto-property with no backing proxy, so it
-        /// stays null unless assigned.
+        /// The device's AI gain block of the AEC, read as AI_ANS and AI_AEC are.
         /// </summary>
-        public ProAI_AFCANS AI_AGC { get; set; }
+        public ProAI_AFCANS AI_AGC { get { return CurMess?.AI_AGC_AEC; } set { } }
 
         public DelegateCommand AI_AGC_Click { get; private set; }
         private void ExecuteAI_ANC_Click()
