@@ -15,6 +15,7 @@ using Calvonia.Modules.Models;
 using Calvonia.Modules.Models.Home;
 using Mconsole.Commom.Models.Mediator;
 using Mconsole.Services;
+using Mconsole.Modules.Fun;
 
 namespace Mconsole.Modules.ViewModels
 {
@@ -84,7 +85,9 @@ namespace Mconsole.Modules.ViewModels
         public Control MaxView { get; set; }
         public Control MinView { get; set; }
         public Control Meeting { get; set; }
-        public FunctionViewModel View { get; set; }
+        private FunctionViewModel _view;
+        /// <summary>The bar picked; its panel shows below the tiles.</summary>
+        public FunctionViewModel View { get => _view; set => SetProperty(ref _view, value); }
         public bool IsMax { get; set; } = true;
         public bool EnableMeeting { get; set; } = true;
         public double ViewHeigth { get; set; }
@@ -92,11 +95,13 @@ namespace Mconsole.Modules.ViewModels
         /// <summary>
         /// 功能条代码实例
         /// </summary>
-        public ObservableCollection<FunctionViewModel> FunctionList { get; set; }
+        public ObservableCollection<FunctionViewModel> FunctionList { get => _functionList; set => SetProperty(ref _functionList, value); }
+        private ObservableCollection<FunctionViewModel> _functionList;
         /// <summary>
         /// 工艺代码实例
         /// </summary>
-        public ObservableCollection<ProcessListModel> ProcessList { get; set; }
+        public ObservableCollection<ProcessListModel> ProcessList { get => _processList; set => SetProperty(ref _processList, value); }
+        private ObservableCollection<ProcessListModel> _processList;
 
         public ScrollViewer BtnScrollViewer { get; set; }
 
@@ -185,6 +190,8 @@ namespace Mconsole.Modules.ViewModels
                         // Function groups are built before process groups; both are given the
                         // device's message.
                         this.GreateFuncGroup(functionConfigurations, CurMess);
+                        // The channel of each tile (its PanelKey), in tile order: a bar's panel opens on the first of its type.
+                        Global.keylist = processConfigurations.SelectMany(row => Enumerable.Range(1, row.Process_count).Select(n => row.process_name + n)).ToList();
                         this.GreateMedFunGroup(processConfigurations, CurMess);
                         // Searches from the last bar backwards and selects the first one.
                         if (FunctionList.Count > 0)
@@ -228,7 +235,7 @@ namespace Mconsole.Modules.ViewModels
             foreach (FunctionConfiguration func in Functionlist)
             {
                 Enum.TryParse(func.process_name, out Enum_Channel_Type channelType);
-                model.Add(new FunctionViewModel { Key = func.function_code, Code = func.function_code, BtnContent = func.function_name, ColorType = func.title_color, ChannelType = channelType });
+                model.Add(new FunctionViewModel { Key = func.function_code, Code = func.function_code, BtnContent = func.function_name, ColorType = func.title_color, ChannelType = channelType, ViewName = func.view_path });
             }
             return model;
         }

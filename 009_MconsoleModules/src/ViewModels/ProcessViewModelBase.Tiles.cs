@@ -24,7 +24,7 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         protected T ChannelBlock<T>(Dictionary<string, T> list) where T : class
         {
-            return Channel != null && list != null && list.TryGetValue(ChannelType + Channel, out T block) ? block : null;
+            return Channel != null && list != null && list.TryGetValue(PanelKey, out T block) ? block : null;
         }
     }
 }

@@ -7,5 +7,11 @@ namespace Mconsole.Modules.ViewModels
         /// the limiter tile its LimiterView.
         /// </summary>
         public virtual string PanelName => GetType().Name.Replace("ProcessViewModel", "View").Replace("LimitView", "LimiterView");
+
+        /// <summary>
+        /// The channel the panel opens on: the tile's own (channel type and number, "In2", as the
+        /// device lists key it).
+        /// </summary>
+        public string PanelKey => ChannelType + Channel;
     }
 }

@@ -23,5 +23,11 @@ namespace Mconsole.Modules.Views
             this.Titlebrush = Titlebrush;
             this.Title = "降噪";
         }
+
+        public ANCView(string key, Enum_Channel_Type type, Brush Titlebrush) : base(key, type, Titlebrush)
+        {
+            InitializeComponent();
+            this.Title = "降噪";
+        }
     }
 }

@@ -25,5 +25,12 @@ namespace Mconsole.Modules.Views
             // The panel's window closed: its view model stops sending the device block's edits.
             Unloaded += (s, e) => (DataContext as IDisposable)?.Dispose();
         }
+
+        public AutoMixView(string key, Enum_Channel_Type type, Brush Titlebrush) : base(key, type, Titlebrush)
+        {
+            InitializeComponent();
+            this.Title = "自动混音";
+            Unloaded += (s, e) => (DataContext as IDisposable)?.Dispose();
+        }
     }
 }

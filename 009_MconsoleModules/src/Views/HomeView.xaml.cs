@@ -11,6 +11,7 @@ using Mconsole.Modules.Framework;
 using Mconsole.Modules.ViewModels;
 using System.Linq;
 using System.Windows.Media;
+using DevOperate;
 namespace Mconsole.Modules.Views
 {
     /// <summary>
@@ -21,30 +22,44 @@ namespace Mconsole.Modules.Views
         double scrollDistance = 0;
         public HomeView()
         {
+            // The view model comes with the XAML (AutoWireViewModel): the picked bar shows its panel
+            // and the strip scrolls to it.
+            DataContextChanged += (s, e) =>
+            {
+                if (e.NewValue is not HomeViewModel vm) return;
+                vm.FunctionViewScrollMoveEvent += (bar, list) => bar.FunctionView ??= Panel(bar.ViewName, DataHandle.GetOutputKey(Global.keylist, bar.ChannelType), bar.ChannelType);
+                vm.FunctionViewScrollMoveEvent += FunctionViewScrollMove;
+            };
             InitializeComponent();
             Loaded += (s, e) => MessageEvents.MessageEvent += MessageEvents_MessageEvent;
             Unloaded += (s, e) => MessageEvents.MessageEvent -= MessageEvents_MessageEvent;
-            // The strip scrolls to the bar the view model selects.
-            DataContextChanged += (s, e) => { if (e.NewValue is HomeViewModel vm) vm.FunctionViewScrollMoveEvent += FunctionViewScrollMove; };
         }
 
         /// <summary>
-        /// A tile asks for its panel (MsgViewPop): the view its PanelName names (XxxProcessViewModel:
-        /// Views.XxxView) opens in its own window, with the tile's channel type.
+        /// A panel by its name, case aside as the tiles spell theirs (OutputSettingProcessViewModel:
+        /// OutPutSettingView), on the channel key given; a panel that takes no channel opens plain.
+        /// Null when no such view exists.
+        /// </summary>
+        private System.Windows.Controls.Control Panel(string name, string key, Enum_Channel_Type type)
+        {
+            Type view = name == null ? null : GetType().Assembly.GetType(GetType().Namespace + "." + name, false, true);
+            if (view == null) return null;
+            if (view.GetConstructor(new[] { typeof(string), typeof(Enum_Channel_Type), typeof(Brush) }) == null) return (System.Windows.Controls.Control)Activator.CreateInstance(view);
+            return (System.Windows.Controls.Control)Activator.CreateInstance(view, key, type, (Brush)Brushes.SteelBlue);
+        }
+
+        /// <summary>
+        /// A tile asks for its panel (MsgViewPop): the view its PanelName names opens in its own
+        /// window on the tile's own channel (PanelKey).
         /// </summary>
         private void MessageEvents_MessageEvent(MessageEventArgs args)
         {
             if (args.Message?.FirstOrDefault() != ConstMessage.MsgViewPop || !(args.Param is ProcessViewModelBase tile)) return;
             Dispatcher.Invoke(() =>
             {
-                // Case aside, as the tiles spell their panels (OutputSettingProcessViewModel: OutPutSettingView).
-                Type type = GetType().Assembly.GetType(GetType().Namespace + "." + tile.PanelName, false, true);
-                if (type == null) return;
-                Window win = new Window { Owner = Window.GetWindow(this), SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
-                Action closeAction = win.Close;
-                Action maxAction = () => win.WindowState = win.WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
-                win.Content = Activator.CreateInstance(type, closeAction, maxAction, tile.ChannelType, (Brush)Brushes.SteelBlue);
-                win.Show();
+                var panel = Panel(tile.PanelName, tile.PanelKey, tile.ChannelType);
+                if (panel == null) return;
+                new Window { Owner = Window.GetWindow(this), SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner, Content = panel }.Show();
             });
         }
         #region 公有方法

@@ -107,6 +107,8 @@ namespace Calvonia.Modules.Models.Home
             set { SetProperty(ref _isShow, value); }
         }
         public string Key { get; set; }
+        /// <summary>The panel the bar shows when picked (its row's view_path).</summary>
+        public string ViewName { get; set; }
         private string _code = "";
         public string Code
         {
