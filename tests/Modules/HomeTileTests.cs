@@ -1,17 +1,26 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DevOperate;
+using Mconsole.Commom.Models.Database;
 using Mconsole.Modules;
 using Mconsole.Modules.Framework;
 using Mconsole.Modules.ViewModels;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
     /// The process tiles of the device home screen: a click asks the home screen for the tile's
-    /// panel, and a tile follows the device's preset lock.
+    /// panel, a tile follows the device's preset lock, and the function rows give every tile kind
+    /// a row whose panel exists.
     /// </summary>
     public class HomeTileTests
     {
@@ -62,6 +71,35 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(nameof(Mconsole.Modules.Views.LimiterView), limit.PanelName);
             Assert.Equal(nameof(Mconsole.Modules.Views.InPutView), new GainProcessViewModel { ChannelType = Enum_Channel_Type.In }.PanelName);
             Assert.Equal(nameof(Mconsole.Modules.Views.OutPutView), new GainProcessViewModel { ChannelType = Enum_Channel_Type.Out }.PanelName);
+        }
+
+        [Fact]
+        public void EveryTileKindHasARowOnItsDeviceChannelsAndEveryRowNamesAPanelThatExists()
+        {
+            string device = Path.Combine(AppContext.BaseDirectory, "Device");
+            var rows = JsonConvert.DeserializeObject<List<FunctionConfiguration>>(File.ReadAllText(Path.Combine(device, "FunctionConfiguration.json")));
+            var modules = JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(device, "Ethernet", "DSP_Module.json")));
+            Assembly assembly = typeof(ProcessViewModelBase).Assembly;
+            // The views are WPF types, which don't load here: their names are read from the assembly's metadata.
+            using var pe = new PEReader(File.OpenRead(assembly.Location));
+            MetadataReader md = pe.GetMetadataReader();
+            var views = md.TypeDefinitions.Select(h => md.GetTypeDefinition(h)).Where(t => md.GetString(t.Namespace) == "Mconsole.Modules.Views")
+                .Select(t => md.GetString(t.Name)).ToHashSet(StringComparer.OrdinalIgnoreCase);
+            var channelTypes = new Dictionary<string, string> { ["In"] = "Input", ["Out"] = "Output", ["Spk"] = "Speaker" };
+            Type[] types;
+            try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+
+            Assert.All(types.Where(t => t.IsSubclassOf(typeof(ProcessViewModelBase))), kind => Assert.Contains(rows, r => r.function_type == 1 && r.view_path + "Model" == kind.Name));
+            foreach (var row in rows)
+            {
+                Assert.Contains(row.view_path, views);
+                if (row.function_type == 0) continue;
+                var tile = (ProcessViewModelBase)RuntimeHelpers.GetUninitializedObject(assembly.GetType("Mconsole.Modules.ViewModels." + row.view_path + "Model", true));
+                tile.ChannelType = Enum.Parse<Enum_Channel_Type>(row.process_name);
+                Assert.Contains(tile.PanelName, views);
+                if (row.device_code == modules[0].proid)
+                    Assert.Equal(modules.Count(m => m.module == "ChannelName" && m.channeltype == channelTypes[row.process_name]), row.Process_count);
+            }
         }
     }
 }

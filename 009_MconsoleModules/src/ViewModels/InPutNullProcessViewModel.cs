@@ -29,5 +29,8 @@ namespace Mconsole.Modules.ViewModels
                 return VU.ParamModels.Count;
             });
         }
+
+        /// <summary>The input panel: the level tile has no panel of its own (no InPutNullView exists).</summary>
+        public override string PanelName => "InPutView";
     }
 }

@@ -29,5 +29,8 @@ namespace Mconsole.Modules.ViewModels
             base.CreateData();
             Name = (CurMess?.Get_Names_For_Type(ChannelType))?.FirstOrDefault(p => p.Key == Channel).Value;
         }
+
+        /// <summary>The input source panel, which lists every source of the channel (no InputSourceDanteView exists).</summary>
+        public override string PanelName => "InputSourceView";
     }
 }

@@ -131,5 +131,8 @@ namespace Mconsole.Modules.ViewModels
             // Always returns null; the handler works only through its side effects.
             return null;
         }
+
+        /// <summary>The output setting panel, whose Dante group holds these outputs (no OutputSettingDanteView exists).</summary>
+        public override string PanelName => "OutPutSettingView";
     }
 }

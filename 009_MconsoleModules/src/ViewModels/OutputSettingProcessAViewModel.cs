@@ -60,5 +60,8 @@ namespace Mconsole.Modules.ViewModels
         public override void Dispose()
         {
         }
+
+        /// <summary>The output setting panel, over the same source selection block (InSrcMode).</summary>
+        public override string PanelName => "OutPutSettingView";
     }
 }
