@@ -1,5 +1,5 @@
 // Stand-in for HandyControl's Growl (not served by the registry): shows the notice in a message box
-// on the UI thread, and keeps the last one for a reader without a window.
+// on the UI thread.
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -9,8 +9,6 @@ namespace HandyControl.Controls
 {
     public static class Growl
     {
-        public static string LastMessage { get; private set; }
-
         public static void Success(string message) => Show(message, 0);
         public static void Warning(string message) => Show(message, 1);
         public static void Error(string message) => Show(message, 2);
@@ -18,7 +16,6 @@ namespace HandyControl.Controls
 
         private static void Show(string message, int kind)
         {
-            LastMessage = message;
             // Without WPF loaded in the process there is no window to show it in.
             if (AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework"))
                 ShowBox(message, kind);

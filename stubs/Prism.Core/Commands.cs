@@ -13,14 +13,8 @@ namespace Prism.Commands
 
         public event EventHandler CanExecuteChanged;
 
-        private bool _isActive;
-        /// <summary>Whether the command is active (IActiveAware); raises IsActiveChanged on change.</summary>
-        public bool IsActive
-        {
-            get => _isActive;
-            set { if (_isActive == value) return; _isActive = value; IsActiveChanged?.Invoke(this, EventArgs.Empty); }
-        }
-        public event EventHandler IsActiveChanged;
+        /// <summary>Whether the command is active (IActiveAware).</summary>
+        public bool IsActive { get; set; }
 
         public void RaiseCanExecuteChanged()
         {
@@ -79,13 +73,6 @@ namespace Prism.Commands
             ObservesPropertyInternal(propertyExpression);
             return this;
         }
-
-        public DelegateCommand ObservesCanExecute(Expression<Func<bool>> canExecuteExpression)
-        {
-            _canExecute = canExecuteExpression.Compile();
-            ObservesPropertyInternal(canExecuteExpression);
-            return this;
-        }
     }
 
     public class DelegateCommand<T> : DelegateCommandBase
@@ -116,14 +103,6 @@ namespace Prism.Commands
         public DelegateCommand<T> ObservesProperty<TP>(Expression<Func<TP>> propertyExpression)
         {
             ObservesPropertyInternal(propertyExpression);
-            return this;
-        }
-
-        public DelegateCommand<T> ObservesCanExecute(Expression<Func<bool>> canExecuteExpression)
-        {
-            var compiled = canExecuteExpression.Compile();
-            _canExecute = _ => compiled();
-            ObservesPropertyInternal(canExecuteExpression);
             return this;
         }
     }

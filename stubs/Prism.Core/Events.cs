@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 
 namespace Prism.Events
@@ -45,18 +46,50 @@ namespace Prism.Events
         internal sealed class Subscription
         {
             public SubscriptionToken Token;
-            public Delegate Action;
+            public Reference Action;
             public ThreadOption Option;
-            public Delegate Filter;
+            public Reference Filter;
+        }
+
+        /// <summary>
+        /// A subscriber's delegate, as Prism's DelegateReference: held by a weak reference to its
+        /// target unless the subscriber keeps it alive, so a collected subscriber is no longer called.
+        /// </summary>
+        internal sealed class Reference
+        {
+            private readonly Delegate _strong;
+            private readonly WeakReference _target;
+            private readonly MethodInfo _method;
+            private readonly Type _type;
+
+            public Reference(Delegate d, bool keepAlive)
+            {
+                if (keepAlive || d.Target == null) { _strong = d; return; }
+                _target = new WeakReference(d.Target);
+                _method = d.Method;
+                _type = d.GetType();
+            }
+
+            /// <summary>The delegate, or null once its target is collected.</summary>
+            public Delegate Get()
+            {
+                if (_strong != null) return _strong;
+                object target = _target.Target;
+                return target == null ? null : _method.CreateDelegate(_type, target);
+            }
         }
 
         private readonly List<Subscription> _subscriptions = new List<Subscription>();
 
         public SynchronizationContext SynchronizationContext { get; set; }
 
-        internal SubscriptionToken Add(Delegate action, ThreadOption option, Delegate filter)
+        internal SubscriptionToken Add(Delegate action, ThreadOption option, bool keepSubscriberReferenceAlive, Delegate filter)
         {
-            var s = new Subscription { Token = new SubscriptionToken(), Action = action, Option = option, Filter = filter };
+            var s = new Subscription
+            {
+                Token = new SubscriptionToken(), Action = new Reference(action, keepSubscriberReferenceAlive), Option = option,
+                Filter = filter == null ? null : new Reference(filter, keepSubscriberReferenceAlive),
+            };
             lock (_subscriptions) _subscriptions.Add(s);
             return s.Token;
         }
@@ -68,7 +101,7 @@ namespace Prism.Events
 
         internal void RemoveAction(Delegate action)
         {
-            lock (_subscriptions) _subscriptions.RemoveAll(s => Equals(s.Action, action));
+            lock (_subscriptions) _subscriptions.RemoveAll(s => Equals(s.Action.Get(), action));
         }
 
         public bool Contains(SubscriptionToken token)
@@ -78,17 +111,25 @@ namespace Prism.Events
 
         internal bool ContainsAction(Delegate action)
         {
-            lock (_subscriptions) return _subscriptions.Any(s => Equals(s.Action, action));
+            lock (_subscriptions) return _subscriptions.Any(s => Equals(s.Action.Get(), action));
         }
 
         internal void PublishCore(Func<Delegate, bool> filter, Action<Delegate> invoke)
         {
-            Subscription[] current;
-            lock (_subscriptions) current = _subscriptions.ToArray();
-            foreach (var s in current)
+            var current = new List<(Subscription, Delegate, Delegate)>();
+            lock (_subscriptions)
             {
-                if (s.Filter != null && !filter(s.Filter)) continue;
-                var action = s.Action;
+                foreach (var s in _subscriptions.ToArray())
+                {
+                    Delegate action = s.Action.Get(), test = s.Filter?.Get();
+                    // A subscriber that was collected is dropped, as Prism prunes it.
+                    if (action == null || (s.Filter != null && test == null)) _subscriptions.Remove(s);
+                    else current.Add((s, action, test));
+                }
+            }
+            foreach (var (s, action, test) in current)
+            {
+                if (test != null && !filter(test)) continue;
                 switch (s.Option)
                 {
                     case ThreadOption.UIThread when SynchronizationContext != null && SynchronizationContext.Current != SynchronizationContext:
@@ -110,7 +151,7 @@ namespace Prism.Events
         public SubscriptionToken Subscribe(Action action) => Subscribe(action, ThreadOption.PublisherThread, false);
         public SubscriptionToken Subscribe(Action action, ThreadOption threadOption) => Subscribe(action, threadOption, false);
         public SubscriptionToken Subscribe(Action action, bool keepSubscriberReferenceAlive) => Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
-        public SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) => Add(action, threadOption, null);
+        public SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) => Add(action, threadOption, keepSubscriberReferenceAlive, null);
         public void Unsubscribe(Action subscriber) => RemoveAction(subscriber);
         public bool Contains(Action subscriber) => ContainsAction(subscriber);
         public void Publish() => PublishCore(_ => true, a => ((Action)a)());
@@ -122,7 +163,7 @@ namespace Prism.Events
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption) => Subscribe(action, threadOption, false, null);
         public SubscriptionToken Subscribe(Action<TPayload> action, bool keepSubscriberReferenceAlive) => Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive, null);
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) => Subscribe(action, threadOption, keepSubscriberReferenceAlive, null);
-        public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Predicate<TPayload> filter) => Add(action, threadOption, filter);
+        public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Predicate<TPayload> filter) => Add(action, threadOption, keepSubscriberReferenceAlive, filter);
         public void Unsubscribe(Action<TPayload> subscriber) => RemoveAction(subscriber);
         public bool Contains(Action<TPayload> subscriber) => ContainsAction(subscriber);
 

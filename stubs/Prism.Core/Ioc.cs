@@ -64,7 +64,6 @@ namespace Prism.Ioc
         public static IContainerProvider Container => _current;
 
         public static void SetContainerExtension(Func<IContainerExtension> factory) => _current = factory();
-        public static void ResetContainer() => _current = null;
     }
 
     public static class ContainerExtensions

@@ -60,16 +60,9 @@ namespace Prism.Regions
         bool KeepAlive { get; }
     }
 
-    public interface IRegionNavigationJournal
-    {
-        bool CanGoBack { get; }
-        void GoBack();
-    }
-
     public interface IRegionNavigationService
     {
         IRegion Region { get; }
-        IRegionNavigationJournal Journal { get; }
         void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters);
     }
 
@@ -83,7 +76,6 @@ namespace Prism.Regions
         string Name { get; set; }
         IViewsCollection Views { get; }
         IViewsCollection ActiveViews { get; }
-        object Context { get; set; }
         IRegionManager RegionManager { get; set; }
         IRegionNavigationService NavigationService { get; }
         IRegionManager Add(object view);
@@ -92,7 +84,6 @@ namespace Prism.Regions
         void RemoveAll();
         void Activate(object view);
         void Deactivate(object view);
-        object GetView(string viewName);
         void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters);
     }
 

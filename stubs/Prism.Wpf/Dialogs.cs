@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Data;
 using Prism.Ioc;
 using Prism.Regions;
 
@@ -29,17 +30,11 @@ namespace Prism.Services.Dialogs
         {
             SizeToContent = SizeToContent.WidthAndHeight;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            // As Prism's dialog window: the title is the view model's.
+            SetBinding(TitleProperty, new Binding("Title"));
         }
 
         public IDialogResult Result { get; set; }
-    }
-
-    public static class Dialog
-    {
-        public static readonly DependencyProperty WindowStyleProperty = DependencyProperty.RegisterAttached(
-            "WindowStyle", typeof(Style), typeof(Dialog), new PropertyMetadata(null));
-        public static Style GetWindowStyle(DependencyObject d) => (Style)d.GetValue(WindowStyleProperty);
-        public static void SetWindowStyle(DependencyObject d, Style value) => d.SetValue(WindowStyleProperty, value);
     }
 
     public class DialogService : IDialogService
@@ -63,13 +58,10 @@ namespace Prism.Services.Dialogs
             var aware = content.DataContext as IDialogAware
                 ?? throw new InvalidOperationException($"The view model of the dialog '{name}' must implement IDialogAware.");
 
-            var style = Dialog.GetWindowStyle(content);
-            if (style != null) window.Style = style;
             window.Content = content;
             window.DataContext = aware;
             if (window.Owner == null && Application.Current?.MainWindow != window && Application.Current?.MainWindow?.IsLoaded == true)
                 window.Owner = Application.Current.MainWindow;
-            if (window is Window w && string.IsNullOrEmpty(w.Title)) w.Title = aware.Title;
 
             Action<IDialogResult> requestClose = r => { window.Result = r; window.Close(); };
             System.ComponentModel.CancelEventHandler closing = (s, e) => { if (!aware.CanCloseDialog()) e.Cancel = true; };
@@ -84,6 +76,8 @@ namespace Prism.Services.Dialogs
             };
 
             aware.OnDialogOpened(parameters);
+            // A title the view model sets on opening shows (the window binds it, as Prism's does).
+            if (window is Window w) BindingOperations.GetBindingExpression(w, Window.TitleProperty)?.UpdateTarget();
             if (modal) window.ShowDialog(); else window.Show();
         }
 

@@ -24,7 +24,6 @@ namespace Prism.Regions
         public string Name { get; set; }
         public IViewsCollection Views => _views;
         public IViewsCollection ActiveViews => _active;
-        public object Context { get; set; }
         public IRegionManager RegionManager { get; set; }
         public IRegionNavigationService NavigationService { get; }
 
@@ -60,8 +59,6 @@ namespace Prism.Regions
 
         public void Deactivate(object view) => _active.Remove(view);
 
-        public object GetView(string viewName) => _names.FirstOrDefault(p => p.Value == viewName).Key;
-
         public void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters) =>
             NavigationService.RequestNavigate(target, navigationCallback, navigationParameters);
     }
@@ -88,41 +85,12 @@ namespace Prism.Regions
         }
     }
 
-    public class RegionNavigationJournal : IRegionNavigationJournal
-    {
-        private readonly Stack<(Uri, NavigationParameters)> _back = new Stack<(Uri, NavigationParameters)>();
-        internal IRegionNavigationService Service;
-        internal (Uri, NavigationParameters)? Current;
-        public bool CanGoBack => _back.Count > 0;
-
-        internal void Record(Uri uri, NavigationParameters p)
-        {
-            if (Current.HasValue) _back.Push(Current.Value);
-            Current = (uri, p);
-        }
-
-        public void GoBack()
-        {
-            if (!CanGoBack) return;
-            var (uri, p) = _back.Pop();
-            Current = null;
-            Service.RequestNavigate(uri, null, p);
-        }
-    }
-
     /// <summary>Navigation inside a region: finds a view that accepts the target or creates the one registered under its name.</summary>
     public class RegionNavigationService : IRegionNavigationService
     {
-        private readonly RegionNavigationJournal _journal = new RegionNavigationJournal();
-
-        public RegionNavigationService(IRegion region)
-        {
-            Region = region;
-            _journal.Service = this;
-        }
+        public RegionNavigationService(IRegion region) { Region = region; }
 
         public IRegion Region { get; }
-        public IRegionNavigationJournal Journal => _journal;
 
         private static T As<T>(object view) where T : class =>
             view as T ?? (view as FrameworkElement)?.DataContext as T;
@@ -156,13 +124,12 @@ namespace Prism.Regions
                 }
                 Region.Activate(view);
                 As<INavigationAware>(view)?.OnNavigatedTo(context);
-                _journal.Record(target, navigationParameters);
                 navigationCallback?.Invoke(new NavigationResult(context, true));
             }
             catch (Exception ex)
             {
-                if (navigationCallback == null) throw;
-                navigationCallback(new NavigationResult(context, ex));
+                // Prism reports a failed navigation only to its callback.
+                navigationCallback?.Invoke(new NavigationResult(context, ex));
             }
         }
     }
@@ -249,8 +216,6 @@ namespace Prism.Regions
         private readonly Dictionary<Type, IRegionAdapter> _mappings = new Dictionary<Type, IRegionAdapter>();
 
         public void RegisterMapping(Type controlType, IRegionAdapter adapter) => _mappings[controlType] = adapter;
-        public void RegisterMapping<TControl, TAdapter>() where TAdapter : IRegionAdapter =>
-            RegisterMapping(typeof(TControl), ContainerLocator.Container.Resolve<TAdapter>());
 
         public IRegionAdapter GetMapping(Type controlType)
         {

@@ -7,6 +7,5 @@ namespace System.Web.Script.Serialization
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class ScriptIgnoreAttribute : Attribute
     {
-        public bool ApplyToOverrides { get; set; }
     }
 }

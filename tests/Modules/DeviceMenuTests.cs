@@ -22,17 +22,20 @@ namespace Mconsole.Tests.Modules
         readonly StandInDevice _device = new StandInDevice();
 
         /// <summary>
-        /// Answers every question with the given button and records the dialog names.
+        /// Answers every question with the given button and records the dialog names and the
+        /// messages of the tips dialog.
         /// </summary>
         class AnswerDialogs : IDialogService
         {
             public List<string> Shown { get; } = new List<string>();
+            public List<string> Tips { get; } = new List<string>();
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
                 Shown.Add(name);
+                if (name == "TipsView") Tips.Add(parameters.GetValue<string>("Message"));
                 callback?.Invoke(new DialogResult(ButtonResult.Yes));
             }
         }
@@ -58,16 +61,16 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void ConnectAndAddEndAtTheLicenceRefusal()
         {
-            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());
-            List<string> errors = new List<string>();
-            menu.ErrorRaised += (text, title) => errors.Add(text);
+            AnswerDialogs dialogs = new AnswerDialogs();
+            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, dialogs);
             DeviceMenuModel row = Row("127.0.0.1");
             menu.DeviceList.Add(row);
 
             menu.ConnectCommand.Execute(row);
             menu.AddDeviceCommand.Execute();
 
-            Assert.Equal(new[] { "Message_DeviceNumOverLimit", "Message_DeviceNumOverLimit" }, errors);
+            // The user is told in the tips dialog (with no language loaded, a text reads as its key).
+            Assert.Equal(new[] { "Message_DeviceNumOverLimit", "Message_DeviceNumOverLimit" }, dialogs.Tips);
             Assert.Equal(ConnectState.Offline, row.ConnectState);
             Assert.Empty(DevOperateRelevantMethod.Instance.ClientConnectCollection);
         }

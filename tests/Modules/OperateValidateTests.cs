@@ -21,7 +21,7 @@ namespace Mconsole.Tests.Modules
 
         public void Dispose()
         {
-            ContainerLocator.ResetContainer();
+            ContainerLocator.SetContainerExtension(() => null);
             File.Delete(_dbPath);
         }
 

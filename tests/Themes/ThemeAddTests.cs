@@ -1,7 +1,4 @@
-using System;
-using System.Linq;
 using DevOperate;
-using Mconsole.Commom.Config;
 using Mconsole.Commom.DAL;
 using Mconsole.Themes.ViewModels;
 using Prism.Services.Dialogs;
@@ -10,14 +7,14 @@ using Xunit;
 namespace Mconsole.Tests.Themes
 {
     /// <summary>
-    /// H1: a theme added through the add dialog and kept in the theme store (ThemeDataBase.db in
-    /// a fresh temporary folder).
+    /// H1: the add dialog refuses a name or code the theme store (ThemeDataBase.db in a fresh
+    /// temporary folder) holds, and hands a new one back to its opener.
     /// </summary>
     [Collection("BaseDAL")]
     public class ThemeAddTests : TempDatabaseTest
     {
         [Fact]
-        public void AddDialog_RefusesStoredNameOrCode_NewThemeIsStored()
+        public void AddDialog_RefusesStoredNameOrCode_HandsBackANewOne()
         {
             new ThemesDAL().Insert(new Themes_DB { theme_code = "T1", theme_name = "Blue" });
             var dialog = new ThemeAddViewModel();
@@ -32,9 +29,8 @@ namespace Mconsole.Tests.Themes
             dialog.Name = "Green";
             dialog.OKClick(new DialogParameters());
             Assert.Equal(ButtonResult.OK, closed.Result);
-
-            new ThemesDAL().Insert(new Themes_DB { theme_code = closed.Parameters.GetValue<string>("Code"), theme_name = closed.Parameters.GetValue<string>("Name") });
-            Assert.Equal(new[] { "Blue", "Green" }, ConfigOperate.ThemeOperate().Themes_Select().Select(t => t.theme_name).OrderBy(n => n));
+            Assert.Equal("Green", closed.Parameters.GetValue<string>("Name"));
+            Assert.Equal("T2", closed.Parameters.GetValue<string>("Code"));
         }
     }
 }

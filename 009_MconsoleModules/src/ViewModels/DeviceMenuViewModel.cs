@@ -113,11 +113,6 @@ public partial class DeviceMenuViewModel
         }
     }
 
-    /// <summary>
-    /// Raised with the text and title of an error the menu reports.
-    /// </summary>
-    public event Action<string, string> ErrorRaised;
-
     public List<string> Logs { get; } = new List<string>();
 
     public void LanguageSwitching(string lang)
@@ -143,10 +138,13 @@ public partial class DeviceMenuViewModel
         return LicenseStore.DeviceLicenseCount();
     }
 
+    /// <summary>
+    /// Logs the error and tells the user in the tips dialog, as the menu's other messages are shown.
+    /// </summary>
     private void AppError(string message, string title = null, int code = 0, bool warning = true)
     {
         LoggerHelper.Info($"{code} {title}: {message}");
-        ErrorRaised?.Invoke(message, title);
+        _dialogService.ShowDialog("TipsView", new DialogParameters { { "Message", message }, { "title", title } }, null);
     }
 
     private void HandleError(string message, bool warning = false)
