@@ -5,7 +5,7 @@ namespace Mconsole.Commom.Contants
     /// </summary>
     public static class LanguageType
     {
-        public const string CN = "zh-cn";
+        public const string CN = "cn-zh";
         public const string US = "en-us";
     }
 }

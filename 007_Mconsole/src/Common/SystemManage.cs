@@ -1,9 +1,13 @@
+using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Windows;
+using System.Windows.Media;
 using DevOperate;
 using Mconsole.Commom.Helper;
 using Mconsole.Commom.Models;
 using System.Collections.Generic;
 using Mconsole.Commom.DAL;
+using Mconsole.Commom.Resource.Lang;
 using Mconsole.Themes.Interface;
 using Prism.Ioc;
 
@@ -58,6 +62,17 @@ namespace Mconsole.Common
         {
             LanguageFileCheck();
             SettingControl.Themes.LanguageSelectedItem = SettingControl.DefauleParam.LanguageSetting.IsoLanguage;
+            // The screens show the texts of this language (the App merges its dictionary).
+            CurrentLanguage.ResoureceKey = SettingControl.Themes.LanguageSelectedItem;
+        }
+
+        /// <summary>
+        /// Keeps the language chosen in the language dialog as the setting the next start reads.
+        /// </summary>
+        public static void LanguageSave()
+        {
+            SettingControl.DefauleParam.LanguageSetting.IsoLanguage = SettingControl.Themes.LanguageSelectedItem = CurrentLanguage.ResoureceKey;
+            Dbase.Set_DefaultParam(SettingControl.DefauleParam);
         }
         /// <summary>
         /// 语言文件完整性检测
@@ -81,15 +96,15 @@ namespace Mconsole.Common
             ThemeParameter_DB par = Dbase.GetThemeParamlist();
             SettingControl.Themes.ThemeSelectedItem = theme;
             SettingControl.Themes.SelectItem = par;
-            ApplyTheme(theme, par);
+            ApplyTheme(theme);
         }
 
         /// <summary>
-        /// Applies the stored theme, whose resource CustomerResouceLoad registered under its code.
+        /// Applies the stored theme, which CustomerResouceLoad registered under its code.
         /// </summary>
-        private static void ApplyTheme(Themes_DB theme, ThemeParameter_DB par)
+        private static void ApplyTheme(Themes_DB theme)
         {
-            if (theme == null || par == null || string.IsNullOrEmpty(par.val) || ContainerLocator.Container == null)
+            if (theme == null || ContainerLocator.Container == null)
             {
                 return;
             }
@@ -101,19 +116,36 @@ namespace Mconsole.Common
         /// </summary>
         public static void CustomerResouceLoad()
         {
-            // Each stored theme's resource dictionary is handed to the theme service by its code.
-            if (ContainerLocator.Container == null)
+            // The stored theme's parameter rows, all of them, make its resources under its code.
+            Themes_DB theme = Dbase.GetTheme();
+            if (theme == null || ContainerLocator.Container == null)
             {
                 return;
             }
-            ITheme themeService = ContainerLocator.Container.Resolve<ITheme>();
-            foreach (ThemeParameter_DB par in new ThemeParameterDAL().GetData() ?? new List<ThemeParameter_DB>())
+            RegisterTheme(ContainerLocator.Container.Resolve<ITheme>(), theme.theme_code, new ThemeParameterDAL().GetData(theme.theme_code));
+        }
+
+        /// <summary>
+        /// One dictionary of a theme's rows: each row's key holds its value, read as the row's type
+        /// (the types a theme item has: Color, CornerRadius, double, integer, char, else text).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void RegisterTheme(ITheme themeService, string themeCode, List<ThemeParameter_DB> rows)
+        {
+            ResourceDictionary resources = new ResourceDictionary();
+            foreach (ThemeParameter_DB par in rows)
             {
-                if (!string.IsNullOrEmpty(par.val))
+                resources[par.key] = par.resource_type switch
                 {
-                    themeService.RegisterTheme(par.theme_code, par.names_pace, par.val);
-                }
+                    "Color" => ColorConverter.ConvertFromString(par.val),
+                    "CornerRadius" => new CornerRadiusConverter().ConvertFromInvariantString(par.val),
+                    "double" => double.Parse(par.val, CultureInfo.InvariantCulture),
+                    "integer" => int.Parse(par.val, CultureInfo.InvariantCulture),
+                    "char" => par.val[0],
+                    _ => par.val,
+                };
             }
+            themeService.RegisterTheme(themeCode, resources);
         }
 
         public static void ThemeFileCheck()

@@ -13,6 +13,7 @@ namespace Mconsole.Modules
             containerRegistry.RegisterForNavigation<ChannelLinkView>(nameof(ChannelLinkView));
             containerRegistry.RegisterForNavigation<CommunicationView>(nameof(CommunicationView));
             containerRegistry.RegisterForNavigation<CameraSettingView>(nameof(CameraSettingView));
+            containerRegistry.RegisterForNavigation<LanguageSettingsView, ViewModels.LanguageSettingsViewModel>(nameof(LanguageSettingsView));
         }
     }
 }

@@ -19,9 +19,16 @@ namespace Mconsole.Themes.Service
             RegisterTheme(themeName, new ResourceDictionary { Source = source });
         }
 
+        /// <summary>
+        /// Every resource registered under a theme is merged into that theme's one dictionary.
+        /// </summary>
         public void RegisterTheme(string themeName, ResourceDictionary resource)
         {
-            _themes[themeName] = resource;
+            if (!_themes.TryGetValue(themeName, out var theme))
+            {
+                _themes[themeName] = theme = new ResourceDictionary();
+            }
+            theme.MergedDictionaries.Add(resource);
         }
 
         public void ApplyTheme(string themeName)
