@@ -53,6 +53,8 @@ namespace Mconsole.Tests.Modules
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
+                // A virtual row's connect ends at the licence refusal, shown in the tips dialog.
+                if (name == "TipsView") return;
                 Assert.Equal("VirtualDeviecView", name);
                 var vm = new VirtualDeviecViewModel(_dal);
                 vm.OnDialogOpened(parameters);
