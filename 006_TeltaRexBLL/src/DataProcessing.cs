@@ -258,19 +258,16 @@ namespace TeltaRex.BLL
                     }
                     break;
                 case CFunIndex.FUN_GAIN_GET:
-                    Gain gain = new Gain();
-                    DataAnalysis.RestoreObject(gain, frame, offset, IsNet);
-                    ReadBack_Event?.Invoke(key, gain);
+                    ProGain gain = new ProGain { Gain = new Gain() };
+                    ReadBack_Event?.Invoke(key, RestoreBlock(gain, gain.Gain, frame, IsNet));
                     break;
                 case CFunIndex.FUN_DEQ_GET:
-                    Deq deq = new Deq();
-                    DataAnalysis.RestoreObject(deq, frame, offset, IsNet);
-                    ReadBack_Event?.Invoke(key, deq);
+                    ProDeq deq = new ProDeq { Deq = new Deq() };
+                    ReadBack_Event?.Invoke(key, RestoreBlock(deq, deq.Deq, frame, IsNet));
                     break;
                 case CFunIndex.FUN_PEQ_GET:
-                    Peq peq = new Peq();
-                    DataAnalysis.RestoreObject(peq, frame, offset, IsNet);
-                    ReadBack_Event?.Invoke(key, peq);
+                    ProPeq peq = new ProPeq { Peq = new Peq() };
+                    ReadBack_Event?.Invoke(key, RestoreBlock(peq, peq.Peq, frame, IsNet));
                     break;
                 case CFunIndex.FUN_CHIP_NO_GET:
                     ChipNOPack chip = new ChipNOPack();
@@ -282,6 +279,19 @@ namespace TeltaRex.BLL
             }
             // A block read back counts as one frame done for whoever waits on the sends.
             SendSuccess_Event?.Invoke();
+        }
+        /// <summary>
+        /// A channel block the device answered, whole: its module (the module index every block
+        /// the program sends starts with) and then its data.
+        /// </summary>
+        private static T RestoreBlock<T>(T block, object data, byte[] frame, bool IsNet) where T : ProBase
+        {
+            int start = IsNet ? 20 : 16, index = 0;
+            byte[] payload = new byte[frame.Length - start - 4];
+            Array.Copy(frame, start, payload, 0, payload.Length);
+            block.DevModule = (DevModule)AppHelper.ByteSerializeHelper.BytesToObject(payload, new DevModule(), ref index);
+            AppHelper.ByteSerializeHelper.BytesToObject(payload, data, ref index);
+            return block;
         }
         /// <summary>
         /// 设置设备回复

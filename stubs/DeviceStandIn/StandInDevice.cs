@@ -1,7 +1,9 @@
 // Plain stand-in for the DSP device (a host that can't be had here). On loopback only it takes the
 // frames the console builds (marker 0x5A1AA1A5, ProductID, [DevAddr1,] DevAddr, 16-bit function
 // code, word count, payload, two's-complement checksum over count and words) over TCP and UDP,
-// acks a set with FUN_ACK_GET/ErrType 0 and keeps its payload, answers a get with what it keeps,
+// for its own product id and address (or the broadcast ones) only; it acks a set with
+// FUN_ACK_GET/ErrType 0 and keeps its payload per function code and module index (a block's first
+// two bytes; the amplifier's blocks per code), answers a get with what was set for that block,
 // answers the info and name requests with its own info, and answers the CH9121 search
 // (cmd 0x04 -> 0x84, 0x02 -> 0x82) and configuration write (0x01 -> 0x81, keeping the address it
 // is given as data only: it always answers on loopback), and keeps the gain chips' registers
@@ -40,6 +42,13 @@ namespace DeviceStandIn
             [CFunIndex.FUN_PEQ_GET] = CFunIndex.FUN_PEQ_SET,
         };
 
+        /// <summary>The amplifier's blocks: one each per device, with no module index.</summary>
+        static readonly HashSet<CFunIndex> DeviceBlocks = new HashSet<CFunIndex>
+        {
+            CFunIndex.AMP_V_I_P, CFunIndex.AMP_PROTECT, CFunIndex.AMP_TEMP, CFunIndex.AMP_DEVICE_GAIN,
+            CFunIndex.MATCH_STATUS, CFunIndex.AMP_VIRTUAL_VI, CFunIndex.DEVICE_INIT_STATUS, CFunIndex.AMP_SENSITIVITY,
+        };
+
         public uint ProductID { get; set; } = 0x00A10001;
         public ushort DevAddr { get; set; } = 1;
         public string Name { get; set; } = "DeviceStandIn";
@@ -54,6 +63,8 @@ namespace DeviceStandIn
         /// Payload of the last set per function code.
         /// </summary>
         public ConcurrentDictionary<CFunIndex, byte[]> Kept { get; } = new ConcurrentDictionary<CFunIndex, byte[]>();
+        /// <summary>Payload of each block set: (function code, module index) -> payload.</summary>
+        public ConcurrentDictionary<(CFunIndex, ushort), byte[]> Blocks { get; } = new ConcurrentDictionary<(CFunIndex, ushort), byte[]>();
         /// <summary>The gain chips' registers: (chip type, register) -> value.</summary>
         public ConcurrentDictionary<(byte, byte), ushort> Registers { get; } = new ConcurrentDictionary<(byte, byte), ushort>();
         /// <summary>How many sets arrived per function code.</summary>
@@ -170,7 +181,8 @@ namespace DeviceStandIn
 
         #region frames
         /// <summary>
-        /// Answers one frame, or null for a frame with a bad marker or checksum.
+        /// Answers one frame, or null for a frame with a bad marker or checksum, or one for another
+        /// product id or address (0xFFFFFFFF/0xEEEEEEEE and 0xFFFF are the broadcast ones).
         /// </summary>
         public byte[] Answer(byte[] frame)
         {
@@ -179,6 +191,10 @@ namespace DeviceStandIn
                 Console.WriteLine("bad frame: " + BitConverter.ToString(frame));
                 return null;
             }
+            uint product = BitConverter.ToUInt32(frame, 4);
+            ushort addr = BitConverter.ToUInt16(frame, head);
+            if ((product != ProductID && product != 0xFFFFFFFF && product != 0xEEEEEEEE) || (addr != DevAddr && addr != 0xFFFF))
+                return null;
             switch (fun)
             {
                 case CFunIndex.GET_BroadCast:
@@ -199,13 +215,21 @@ namespace DeviceStandIn
                 Registers[(payload[0], payload[1])] = BitConverter.ToUInt16(payload, 2);
             if (GetToSet.TryGetValue(fun, out CFunIndex setFun))
             {
-                // Nothing (or an empty block) set yet: the block the device starts with, all zeros (one word at least).
+                // Nothing (or an empty block) set yet: the block the device starts with, all zeros
+                // but its module index (one word at least).
                 byte[] kept;
-                if (!Kept.TryGetValue(setFun, out kept) || kept.Length == 0)
+                bool block = !DeviceBlocks.Contains(setFun) && payload.Length >= 2;
+                if (!(block ? Blocks.TryGetValue((setFun, BitConverter.ToUInt16(payload, 0)), out kept) : Kept.TryGetValue(setFun, out kept)) || kept.Length == 0)
+                {
                     kept = new byte[Math.Max(4, payload.Length)];
+                    if (block)
+                        Array.Copy(payload, kept, 2);
+                }
                 return Build(head, fun, kept);
             }
             Kept[fun] = payload;
+            if (!DeviceBlocks.Contains(fun) && payload.Length >= 2)
+                Blocks[(fun, BitConverter.ToUInt16(payload, 0))] = payload;
             SetCount.AddOrUpdate(fun, 1, (f, n) => n + 1);
             return Build(head, CFunIndex.FUN_ACK_GET, new byte[4]); // Ack.ErrType 0
         }

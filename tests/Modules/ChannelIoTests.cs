@@ -25,36 +25,44 @@ namespace Mconsole.Tests.Modules
         /// edit typed before then would be overwritten by them (a user types long after).</summary>
         static void ReadsSettle() => Thread.Sleep(300);
 
-        float KeptGain()
+        /// <summary>A channel's gain block as the device definition builds it: its module index first.</summary>
+        static ProGain Gain(ushort module) => new ProGain { DevModule = new DevModule { Index = module }, Gain = new Gain() };
+
+        /// <summary>The gain the device keeps for the block of the given module, once it is the awaited one.</summary>
+        float KeptGain(ushort module, float awaited)
         {
             byte[] kept = null;
-            Assert.True(Wait(() => _device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out kept)));
-            return BitConverter.ToSingle(kept, 0);
+            Wait(() => _device.Blocks.TryGetValue((CFunIndex.FUN_GAIN_SET, module), out kept) && BitConverter.ToSingle(kept, 4) == awaited);
+            Assert.NotNull(kept);
+            return BitConverter.ToSingle(kept, 4);
         }
 
         [Fact]
-        public void InputGainReachesTheDeviceAndItsReadBackShowsOnThePanel()
+        public void InputGainsReachTheDeviceAndEachChannelReadsBackItsOwn()
         {
-            ProGain in1 = new ProGain { Gain = new Gain() }, in2 = new ProGain { Gain = new Gain() };
+            ProGain in1 = Gain(2), in2 = Gain(3);
             CSysMess.CurMess = new DevMess { Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = in1, ["In2"] = in2 } };
             InputSourceViewModel panel = new InputSourceViewModel("In2");
             ReadsSettle();
 
+            panel.AnalogList[0].Gain = "-3";
+            panel.GainCommand.Execute(in1);
             panel.AnalogList[1].Gain = "-6.5";
             panel.GainCommand.Execute(in2);
-            Assert.Equal(-6.5f, KeptGain());
-            Assert.Equal(0f, in1.Gain.Value);
+            Assert.Equal(-3f, KeptGain(2, -3));
+            Assert.Equal(-6.5f, KeptGain(3, -6.5f));
 
-            in2.Gain.Value = 3;
+            in1.Gain.Value = in2.Gain.Value = 9;
             panel.CreateData();
-            Assert.True(Wait(() => panel.AnalogList[1].Gain == "-6.5"));
+            Assert.True(Wait(() => panel.AnalogList[1].Gain == "-6.5" && panel.AnalogList[0].Gain == "-3"));
             Assert.Equal(-6.5f, in2.Gain.Value);
+            Assert.Equal(-3f, in1.Gain.Value);
         }
 
         [Fact]
         public void OutputGainAboveTheChannelLimitReachesTheDeviceAsTheLimit()
         {
-            ProGain out1 = new ProGain { Gain = new Gain() };
+            ProGain out1 = Gain(4);
             CSysMess.CurMess = new DevMess
             {
                 Gain_Out_List = new Dictionary<string, ProGain> { ["Out1"] = out1 },
@@ -64,7 +72,7 @@ namespace Mconsole.Tests.Modules
             ReadsSettle();
 
             out1.Gain.TextChangedCommand.Execute("20");
-            Assert.Equal(12f, KeptGain());
+            Assert.Equal(12f, KeptGain(4, 12));
         }
 
         [Fact]

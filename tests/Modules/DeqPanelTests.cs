@@ -17,7 +17,7 @@ namespace Mconsole.Tests.Modules
         {
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
             DevRelatedInfo rel = CSysMess.CurDevRel;
-            ProDeq band = new ProDeq { Deq = new Deq { Deq_Index = 1, Deq_Ff = 1000, Deq_Gain = -6, Deq_Filter = 2 } };
+            ProDeq band = new ProDeq { DevModule = new DevModule { Index = 21 }, Deq = new Deq { Deq_Index = 1, Deq_Ff = 1000, Deq_Gain = -6, Deq_Filter = 2 } };
 
             Assert.True(link.SendBlock(rel, band, CFunIndex.FUN_DEQ_SET));
             byte[] kept = null;
@@ -31,8 +31,8 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(-6f, BitConverter.ToSingle(kept, at + 20));
             Assert.Equal(2u, BitConverter.ToUInt32(kept, at + 28));
 
-            // The panel's read-back: the device's answer replaces the band's Deq.
-            ProDeq shown = new ProDeq { Deq = new Deq() };
+            // The panel's read-back: the device's answer (that band's) replaces the band's Deq.
+            ProDeq shown = new ProDeq { DevModule = new DevModule { Index = 21 }, Deq = new Deq() };
             Assert.True(link.ReadDeq(rel, shown));
             for (int i = 0; i < 100 && shown.Deq.Deq_Gain != -6; i++)
                 Thread.Sleep(50);

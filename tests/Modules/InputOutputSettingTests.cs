@@ -30,7 +30,7 @@ namespace Mconsole.Tests.Modules
             ProPriority_Input prio = new ProPriority_Input { Priority_Input = new Priority_Input() };
             CSysMess.CurMess = new DevMess
             {
-                Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = new ProGain { Gain = new Gain() }, ["In2"] = new ProGain { Gain = new Gain() } },
+                Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = new ProGain { DevModule = new DevModule { Index = 2 }, Gain = new Gain() }, ["In2"] = new ProGain { DevModule = new DevModule { Index = 3 }, Gain = new Gain() } },
                 PriorityInputList = new Dictionary<string, ProPriority_Input> { ["In1"] = prio },
             };
             InPutViewModel panel = new InPutViewModel("InputGainIn1");

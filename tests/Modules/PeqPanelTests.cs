@@ -21,7 +21,7 @@ namespace Mconsole.Tests.Modules
         {
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance;
             DevRelatedInfo rel = CSysMess.CurDevRel;
-            ProPeq[] bands = { new ProPeq { Peq = new Peq { Fc = 100, Q = 1 } }, new ProPeq { Peq = new Peq { Fc = 1000, Q = 1 } } };
+            ProPeq[] bands = { new ProPeq { DevModule = new DevModule { Index = 60 }, Peq = new Peq { Fc = 100, Q = 1 } }, new ProPeq { DevModule = new DevModule { Index = 61 }, Peq = new Peq { Fc = 1000, Q = 1 } } };
             PEQModel channel = new PEQModel { Channal = "Out1", Peq = new ObservableCollection<ProPeq>(bands) };
             List<string> changed = new List<string>();
             channel.ChangedEvent += (key, model) => changed.Add(key);
@@ -31,22 +31,23 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(new[] { "1" }, changed);
             Assert.True(link.SendBlock(rel, bands[1], CFunIndex.FUN_PEQ_SET));
             byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_PEQ_SET, out kept); i++)
+            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_PEQ_SET, 61), out kept); i++)
                 Thread.Sleep(50);
             Assert.NotNull(kept);
-            // The band opens the payload: fc, gain, q, then type and bypass bytes.
-            Assert.Equal(1000f, BitConverter.ToSingle(kept, 0));
-            Assert.Equal(-6f, BitConverter.ToSingle(kept, 4));
+            // The module index, then the band: fc, gain, q, then type and bypass bytes.
+            Assert.Equal(1000f, BitConverter.ToSingle(kept, 4));
+            Assert.Equal(-6f, BitConverter.ToSingle(kept, 8));
 
-            // The device's answer replaces band 0 and is reported as "All" (shown, not sent again);
-            // an edit of the new band still names its index.
-            Assert.True(link.ReadPeq(rel, bands[0]));
-            for (int i = 0; i < 100 && bands[0].Peq.Gain != -6; i++)
+            // The device's answer replaces the band and is reported as "All" (shown, not sent
+            // again); an edit of the new band still names its index.
+            bands[1].Peq.Gain = 3;
+            Assert.True(link.ReadPeq(rel, bands[1]));
+            for (int i = 0; i < 100 && bands[1].Peq.Gain != -6; i++)
                 Thread.Sleep(50);
-            Assert.Equal(1000f, bands[0].Peq.Fc);
+            Assert.Equal(-6f, bands[1].Peq.Gain);
             Assert.Equal("All", changed[changed.Count - 1]);
-            bands[0].Peq.Q = 2;
-            Assert.Equal("0", changed[changed.Count - 1]);
+            bands[1].Peq.Q = 2;
+            Assert.Equal("1", changed[changed.Count - 1]);
         }
     }
 }

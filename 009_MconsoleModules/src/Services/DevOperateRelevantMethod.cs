@@ -269,27 +269,30 @@ namespace Mconsole.Services
         public bool SendInputSource(DevRelatedInfo rel, ProInSrc source) => SendBlock(rel, source, CFunIndex.FUN_INPUT_SOURCE_SET);
 
         /// <summary>
-        /// Reads waiting for the device's answer, per link key and answer type, in the order asked:
-        /// each applies the answer to what asked for it.
+        /// Reads waiting for the device's answer, per link key, answer type and module index (the
+        /// block asked for), in the order asked: each applies the answer to what asked for it.
         /// </summary>
-        private readonly ConcurrentDictionary<(string key, Type answer), ConcurrentQueue<Action<object>>> reads = new ConcurrentDictionary<(string, Type), ConcurrentQueue<Action<object>>>();
+        private readonly ConcurrentDictionary<(string key, Type answer, ushort module), ConcurrentQueue<Action<object>>> reads = new ConcurrentDictionary<(string, Type, ushort), ConcurrentQueue<Action<object>>>();
 
         /// <summary>
         /// Queues block under its get code on the device's link; the device's answer (a TAnswer) is
-        /// handed to apply, answers of one type going to the reads in the order they were asked.
+        /// handed to apply, an answer going to the read of the block of its module index.
         /// </summary>
         public bool ReadBack<TAnswer>(DevRelatedInfo rel, object block, CFunIndex fun, Action<TAnswer> apply)
         {
             if (rel?.Ip == null || !ClientConnectCollection.TryGetValue(rel.Ip, out DevConnection link)) return false;
-            reads.GetOrAdd((link.Conn._key, typeof(TAnswer)), _ => new ConcurrentQueue<Action<object>>()).Enqueue(answer => apply((TAnswer)answer));
+            reads.GetOrAdd((link.Conn._key, typeof(TAnswer), ModuleIndex(block)), _ => new ConcurrentQueue<Action<object>>()).Enqueue(answer => apply((TAnswer)answer));
             return SendBlock(rel, block, fun);
         }
 
         private void AnswerRead(string key, object block)
         {
-            if (block != null && reads.TryGetValue((key, block.GetType()), out ConcurrentQueue<Action<object>> waiting) && waiting.TryDequeue(out Action<object> apply))
+            if (block != null && reads.TryGetValue((key, block.GetType(), ModuleIndex(block)), out ConcurrentQueue<Action<object>> waiting) && waiting.TryDequeue(out Action<object> apply))
                 apply(block);
         }
+
+        /// <summary>The module index a block starts with (0 for a block without one).</summary>
+        private static ushort ModuleIndex(object block) => (block as ProBase)?.DevModule?.Index ?? 0;
 
         /// <summary>Queues a channel's gain block (value, mute, phase) on the device's link, in the
         /// frame layout (no DevAddr1) that the link's dispatcher reads the device's answers in.</summary>
@@ -297,24 +300,24 @@ namespace Mconsole.Services
 
         /// <summary>Asks the device for a channel's gain block; its answer is copied into gain.Gain
         /// (kept as the same instance, so what listens to it stays attached) and gain reports the change.</summary>
-        public bool ReadGain(DevRelatedInfo rel, ProGain gain) => ReadBack<Gain>(rel, gain, CFunIndex.FUN_GAIN_GET, answer =>
+        public bool ReadGain(DevRelatedInfo rel, ProGain gain) => ReadBack<ProGain>(rel, gain, CFunIndex.FUN_GAIN_GET, answer =>
         {
             if (gain.Gain != null)
             {
-                gain.Gain.Value = answer.Value;
-                gain.Gain.Mute = answer.Mute;
-                gain.Gain.Phase = answer.Phase;
+                gain.Gain.Value = answer.Gain.Value;
+                gain.Gain.Mute = answer.Gain.Mute;
+                gain.Gain.Phase = answer.Gain.Phase;
             }
-            gain.Gain = gain.Gain ?? answer;
+            gain.Gain = gain.Gain ?? answer.Gain;
         });
 
         /// <summary>Asks the device for a channel's DEQ band (in the frame layout its answers are read
         /// in); the answer replaces deq.Deq, which reports the change.</summary>
-        public bool ReadDeq(DevRelatedInfo rel, ProDeq deq) => ReadBack<Deq>(rel, deq, CFunIndex.FUN_DEQ_GET, answer => deq.Deq = answer);
+        public bool ReadDeq(DevRelatedInfo rel, ProDeq deq) => ReadBack<ProDeq>(rel, deq, CFunIndex.FUN_DEQ_GET, answer => deq.Deq = answer.Deq);
 
         /// <summary>Asks the device for a channel's PEQ band (in the frame layout its answers are read
         /// in); the answer replaces peq.Peq, which reports the change.</summary>
-        public bool ReadPeq(DevRelatedInfo rel, ProPeq peq) => ReadBack<Peq>(rel, peq, CFunIndex.FUN_PEQ_GET, answer => peq.Peq = answer);
+        public bool ReadPeq(DevRelatedInfo rel, ProPeq peq) => ReadBack<ProPeq>(rel, peq, CFunIndex.FUN_PEQ_GET, answer => peq.Peq = answer.Peq);
 
         public void Dispose()
         {
