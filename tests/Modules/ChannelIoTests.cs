@@ -4,6 +4,7 @@ using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 using Xunit;
 
@@ -60,6 +61,21 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void AnInputPanelOpenedTwiceSendsOneFramePerChange()
+        {
+            ProGain in1 = Gain(2);
+            CSysMess.CurMess = new DevMess { Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = in1 } };
+            new InPutViewModel("InputGainIn1").Dispose(); // opened and closed before
+            new InPutViewModel("InputGainIn1");
+            ReadsSettle();
+
+            in1.Gain.TextChangedCommand.Execute("-4");
+            Assert.Equal(-4f, KeptGain(2, -4));
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_GAIN_SET]);
+        }
+
+        [Fact]
         public void OutputGainAboveTheChannelLimitReachesTheDeviceAsTheLimit()
         {
             ProGain out1 = Gain(4);
@@ -73,6 +89,13 @@ namespace Mconsole.Tests.Modules
 
             out1.Gain.TextChangedCommand.Execute("20");
             Assert.Equal(12f, KeptGain(4, 12));
+
+            // Typed as the input panel reads it, whatever the machine's culture.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { out1.Gain.TextChangedCommand.Execute("-6.5"); }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(-6.5f, KeptGain(4, -6.5f));
         }
 
         [Fact]

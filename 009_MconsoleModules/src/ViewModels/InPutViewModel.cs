@@ -23,6 +23,7 @@ namespace Mconsole.Modules.ViewModels {
         public DelegateCommand<ProPriority_Input> SelectCommand { get; }
         public DelegateCommand<object> TestSignalCommand { get; }
         public DelegateCommand<ProInputMode> SelectInModelCommand { get; }
+        public DelegateCommand<ProInSrc> SetingModelCommand { get; }
 
         public ObservableCollection<InPutModel> InputList {
             get {
@@ -65,6 +66,7 @@ namespace Mconsole.Modules.ViewModels {
             SelectCommand = new DelegateCommand<ProPriority_Input>(Select_Click);
             TestSignalCommand = new DelegateCommand<object>(TestSignalClick);
             SelectInModelCommand = new DelegateCommand<ProInputMode>(SelectInMode_Click);
+            SetingModelCommand = new DelegateCommand<ProInSrc>(SetingModel_Click);
             CreateData();
         }
 
@@ -88,13 +90,27 @@ namespace Mconsole.Modules.ViewModels {
             LanguageSwitching(null);
             foreach (KeyValuePair<string, ProGain> item in mess.Gain_In_List ?? new Dictionary<string, ProGain>()) {
                 item.Value.Gain ??= new Gain();
-                item.Value.Gain.TextChangedEvent += text => {
+                Action<string> typed = text => {
                     if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return;
                     item.Value.Gain.Value = value;
                     SliderChangeMethod(item.Key);
                 };
+                item.Value.Gain.TextChangedEvent += typed;
+                gainHandlers.Add((item.Value.Gain, typed));
                 DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, item.Value);
             }
+        }
+
+        /// <summary>The handlers this panel added to the device's gains, removed when it closes.</summary>
+        private readonly List<(Gain gain, Action<string> typed)> gainHandlers = new List<(Gain, Action<string>)>();
+
+        /// <summary>The closed panel no longer sends what is typed into the device's gains, nor follows its sources.</summary>
+        public override void Dispose() {
+            foreach ((Gain gain, Action<string> typed) in gainHandlers)
+                gain.TextChangedEvent -= typed;
+            gainHandlers.Clear();
+            foreach (ProInSrc item in ModelList ?? new ObservableCollection<ProInSrc>())
+                if (item.InSrc != null) item.InSrc.ModeChangeEvent -= ModeUpdataToIsItemEable;
         }
 
         public override void LanguageSwitching(string lang) {
@@ -187,6 +203,12 @@ namespace Mconsole.Modules.ViewModels {
             // The chosen mode goes to the device as the channel's input mode block.
             if (value?.InputMode == null) return;
             DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, value, CFunIndex.FUN_INPUT_MODE_SET);
+        }
+        /// <summary>The source chosen in the list is the one in use, sent as the input source block.</summary>
+        private void SetingModel_Click(ProInSrc value) {
+            if (value?.InSrc == null) return;
+            ModeUpdataToIsItemEable(value.InSrc);
+            DevOperateRelevantMethod.Instance?.SendInputSource(CurDevRel, value);
         }
         private void TestSignalClick(object sender) {
             // Convert.ToByte on a bool gives 1 for true and 0 for false, so the device's noise

@@ -18,6 +18,8 @@ namespace Mconsole.Modules.Views
         public InPutView()
         {
             InitializeComponent();
+            // The panel closes with its window: it stops sending for the device's gains.
+            Unloaded += (s, e) => (DataContext as InPutViewModel)?.Dispose();
 
         }
 
@@ -42,6 +44,12 @@ namespace Mconsole.Modules.Views
             pathInput.Data=DataHandle.GetBrush(type);
             pathInput.Fill = Titlebrush;
             cbb.BorderBrush = Titlebrush;
+        }
+
+        /// <summary>A source picked in the list goes to the view model's source step.</summary>
+        private void cbb_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as InPutViewModel)?.SetingModelCommand.Execute(cbb.SelectedItem as ProInSrc);
         }
     }
 }

@@ -20,6 +20,8 @@ namespace Mconsole.Modules.Views
         public OutPutView()
         {
             InitializeComponent();
+            // The panel closes with its window: it stops sending for the device's gains.
+            Unloaded += (s, e) => (DataContext as OutPutViewModel)?.Dispose();
         }
 
         /// <summary>
