@@ -30,10 +30,11 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public ObservableCollection<DEQModel> DEQList { get; set; }
 
+        private DEQModel selectModel;
         /// <summary>
-        /// 选中的View
+        /// 选中的View: the channel picked in the view's list becomes the edited one.
         /// </summary>
-        public DEQModel SelectModel { get; set; }
+        public DEQModel SelectModel { get => selectModel; set { selectModel = value; SelectValueChanged_Evennt(); } }
 
 
         /// <summary>
@@ -75,10 +76,11 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public DelegateCommand<object> ValueChangeCommand { get; private set; }
 
+        private int selectDeqIndex;
         /// <summary>
-        /// 编辑DEQ数组下标
+        /// 编辑DEQ数组下标: the band picked in the view's list becomes the edited one.
         /// </summary>
-        public int SelectDeqIndex { get; set; }
+        public int SelectDeqIndex { get => selectDeqIndex; set { selectDeqIndex = value; SelectValueChanged_Evennt(); } }
 
         /// <summary>
         /// 编辑DEQ数组key
@@ -205,9 +207,12 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void ReadDeqDevState(int? key)
         {
-            if (key == null || !DeqList.TryGetValue(SelectButton, out ProDeq[] bands) || key < 0 || key >= bands.Length) return;
-            SelectDeq = bands[key.Value].Deq;
+            ProDeq[] bands = null;
+            bool shown = key != null && DeqList.TryGetValue(SelectButton, out bands) && key >= 0 && key < bands.Length;
+            // No band of the channel picked: none is shown (nor sent).
+            SelectDeq = shown ? bands[key.Value].Deq : null;
             RaisePropertyChanged(nameof(SelectDeq));
+            if (!shown) return;
             bands[key.Value].PropertyChanged -= DeqReadBack;
             bands[key.Value].PropertyChanged += DeqReadBack;
             DevOperateRelevantMethod.Instance?.ReadDeq(CurDevRel, bands[key.Value]);
@@ -393,7 +398,8 @@ namespace Mconsole.Modules.ViewModels
             if (data.Key != SelectButton)
             {
                 SelectButton = data.Key;
-                SelectModel = data;
+                selectModel = data;
+                RaisePropertyChanged(nameof(SelectModel));
                 MakeVisableLine(SelectButton);
             }
             // Stops at the first active row, so only one previously active row is cleared.
