@@ -109,6 +109,7 @@ namespace Mconsole.Modules.ViewModels
             // The channel's bypass block is looked up when it is first switched.
             SelectModel.BypassValue ??= (IsCompressor ? CurMess?.Get_Comp_Bypass_For_Type(ChannelType) : CurMess?.ExtendBypassList)?.GetValueOrDefault(SelectModel.Channal);
             SelectModel.Bypass = SelectModel.BypassValue?.Bypass?.BpValue != 1;
+            BypassChangeMethod(SelectModel.Channal);
             Reset_Chart(SelectModel.RmsDrcsValue);
         }
         /// <summary>
@@ -208,7 +209,7 @@ namespace Mconsole.Modules.ViewModels
                 Reset_Chart(SelectModel.RmsDrcsValue);
         }
         /// <summary>
-        /// 压限器BY功能开关变化
+        /// 压限器BY功能开关变化: the channel's bypass block goes to the device in its block's set frame.
         /// </summary>
         /// <param name="channal"></param>
         private void BypassChangeMethod(string channal)
@@ -218,6 +219,8 @@ namespace Mconsole.Modules.ViewModels
                 if (channal == extenderModel.Channal)
                 {
                     extenderModel.Bypass = extenderModel.Bypass;
+                    if (extenderModel.BypassValue != null)
+                        DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, extenderModel.BypassValue, IsCompressor ? CFunIndex.FUN_COMPRESSOR_SET : CFunIndex.FUN_EXTENDER_SET);
                 }
             }
         }

@@ -370,6 +370,7 @@ namespace Mconsole.Modules.ViewModels
             SelectModel.BypassValue ??= CurMess?.ClipBypassList?.GetValueOrDefault(SelectModel.Channal);
             if (SelectModel.BypassValue == null) return;
             SelectModel.BypassValue.Bypass.BpValue = SelectModel.BypassValue.Bypass.BpValue == 0 ? 1u : 0u;
+            BypassChangeMethod(SelectModel.Channal);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -405,9 +406,13 @@ namespace Mconsole.Modules.ViewModels
         {
         }
 
+        /// <summary>The channel's bypass block goes to the device in the limiter's set frame.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BypassChangeMethod(string channal)
         {
+            ProBypass bypass = LimiterList?.FirstOrDefault(item => item.Channal == channal)?.BypassValue;
+            if (bypass != null)
+                DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, bypass, CFunIndex.FUN_LIMITER_SET);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

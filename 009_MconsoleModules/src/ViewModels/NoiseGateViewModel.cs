@@ -120,6 +120,7 @@ namespace Mconsole.Modules.ViewModels {
             SelectModel.BypassValue ??= CurMess?.NgBypassList?.GetValueOrDefault(SelectModel.Channal);
             if (SelectModel.BypassValue == null) return;
             SelectModel.BypassValue.Bypass.BpValue = SelectModel.BypassValue.Bypass.BpValue == 0 ? 1u : 0u;
+            BypassChangeMethod(SelectModel.Channal);
         }
         /// <summary>
         /// 初始化Chart控件的点位置
@@ -151,8 +152,11 @@ namespace Mconsole.Modules.ViewModels {
         private void RmsDrcChangeMethod(string key, DevOperate.RmsDrcModel data) {
             
         }
+        /// <summary>The channel's bypass block goes to the device in the gate's set frame.</summary>
         private void BypassChangeMethod(string channal) {
-            
+            ProBypass bypass = NoiseGateList?.FirstOrDefault(item => item.Channal == channal)?.BypassValue;
+            if (bypass != null)
+                DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, bypass, CFunIndex.FUN_NOISEGATE_SET);
         }
     }
 }

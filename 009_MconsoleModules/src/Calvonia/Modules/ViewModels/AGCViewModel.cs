@@ -100,7 +100,7 @@ namespace Calvonia.Modules.ViewModels
             SelectModel.BypassValue ??= CurMess?.AGCBypassList?.GetValueOrDefault(SelectModel.Channal);
             if (SelectModel.BypassValue != null)
                 SelectModel.BypassValue.Bypass.BpValue = SelectModel.BypassValue.Bypass.BpValue == 0 ? 1u : 0u;
-            RefreshView();
+            BypassChangeMethod(SelectModel.Channal);
         }
         #endregion
 
@@ -155,10 +155,13 @@ namespace Calvonia.Modules.ViewModels
                 Reset_Chart(SelectModel.AGC);
         }
 
+        /// <summary>The channel's bypass block goes to the device in the AGC's set frame.</summary>
         private void BypassChangeMethod(string channal)
         {
-            if (channal == SelectModel?.Channal)
-                RefreshView();
+            ProBypass bypass = AGCList.FirstOrDefault(item => item.Channal == channal)?.BypassValue;
+            if (bypass != null)
+                DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, bypass, CFunIndex.FUN_AGC_SET);
+            RefreshView();
         }
         #endregion
 
