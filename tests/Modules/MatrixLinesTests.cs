@@ -1,6 +1,9 @@
 using Calvonia.Modules.Commons;
 using Calvonia.Modules.ViewModels;
 using DevOperate;
+using Mconsole.Modules.Framework;
+using Mconsole.Modules.ViewModels;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -34,6 +37,21 @@ namespace Mconsole.Tests.Modules
 
             CalvoniaDevice.DataControl.ClearMixer("dsp");
             Assert.Equal(new[] { "Mute", "Mute" }, lines.Lines.Select(l => l.Title));
+        }
+
+        [Fact]
+        public void AClickOnTheLinesAsksForTheMatrixPanelAsATileDoes()
+        {
+            CSysMess.CurMess = new DevMess { DevGuid = "dsp", MixerList = new Dictionary<string, ProMixer>(), In_ChannelNames = Names("Mic1"), Out_ChannelNames = Names("Spk1") };
+            MatrixLinesViewModel lines = new MatrixLinesViewModel();
+            MessageEventArgs asked = null;
+            Action<MessageEventArgs> handler = args => asked ??= args;
+            MessageEvents.MessageEvent += handler;
+            try { lines.ClickCommand.Execute(); }
+            finally { MessageEvents.MessageEvent -= handler; }
+
+            Assert.Equal(new[] { ConstMessage.MsgViewPop }, asked.Message);
+            Assert.Equal(nameof(Mconsole.Modules.Views.In_Out_MatrixMixView), Assert.IsAssignableFrom<ProcessViewModelBase>(asked.Param).PanelName);
         }
     }
 }

@@ -53,6 +53,27 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void AMatrixCellClickSendsThatCrosspoint()
+        {
+            // Two inputs by two outputs, none routed; crosspoint n is input n / 2 to output n % 2.
+            Dictionary<string, ProMixer> points = Enumerable.Range(0, 4).ToDictionary(n => "M" + n, n =>
+                new ProMixer { DevModule = new DevModule { Index = (ushort)(10 + n) }, Mixer = new Mixer { Mute = 1 } });
+            CSysMess.CurMess = new DevMess { DevGuid = "dsp", MixerList = points, In_ChannelNames = Names("Mic1", "Mic2"), Out_ChannelNames = Names("Spk1", "Spk2") };
+
+            In_Out_MatrixMixViewModel panel = new In_Out_MatrixMixViewModel();
+            // The output grid's row Spk1, column Mic2: input 2 to output 1.
+            panel.MuteCommand.Execute(panel.Out_MatrixMixList[0].MixerChannelCollection[1]);
+
+            Assert.Equal(0, points["M2"].Mixer.Mute);
+            Assert.Equal(new[] { "Off", "Off", "On", "Off" }, panel.In_MatrixMixList.SelectMany(r => r.MixerChannelCollection).Select(c => c.Mute));
+            byte[] kept = null;
+            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_MIXER_SET, 12), out kept); i++)
+                Thread.Sleep(50);
+            Assert.NotNull(kept);
+            Assert.Equal(0, kept[8]);
+        }
+
+        [Fact]
         public void MaskSlotsShowTheDeviceMaskAndAClickSendsIt()
         {
             ProMixerMask mask = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 0, 1, 0, 0 } } };

@@ -1,5 +1,7 @@
 using Calvonia.Modules.Commons;
 using Calvonia.Modules.Generator;
+using DevOperate;
+using Mconsole.Services;
 using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Modules.ViewModels;
 using Prism.Commands;
@@ -29,6 +31,7 @@ namespace Calvonia.Modules.ViewModels
 
         public DelegateCommand ResetCommand { get; private set; }
         public DelegateCommand ClearCommand { get; private set; }
+        public DelegateCommand<MixerChannelControl> MuteCommand { get; private set; }
 
         /// <summary>The panel opens on the selected device's mixer; with none selected it stays empty.</summary>
         public In_Out_MatrixMixViewModel()
@@ -56,19 +59,34 @@ namespace Calvonia.Modules.ViewModels
 
         }
 
-        /// <summary>Every cell reads its crosspoint's state again, as GetData first read it.</summary>
+        /// <summary>
+        /// A cell clicked switches its crosspoint (routed "On" or muted), which goes to the device;
+        /// both grids and the lines follow.
+        /// </summary>
+        private void Mute_Click(MixerChannelControl cell)
+        {
+            if (cell?.Crosspoint?.Mixer == null || CalvoniaDevice.SelectMixer == null) return;
+            cell.Crosspoint.Mixer.Mute = (byte)(cell.Mute == "On" ? 1 : 0);
+            DevOperateRelevantMethod.Instance?.SendBlock(CurDevRel, cell.Crosspoint, CFunIndex.FUN_MIXER_SET);
+            RefreshStates();
+            AppHelper.Messenger.Default.Send(CalvoniaDevice.SelectMixer, CalvoniaDevice.BroadcastVisibleMuteChange);
+        }
+
+        /// <summary>Every cell reads its crosspoint's state again, as GetData first read it (the output grid's rows are the outputs).</summary>
         private void RefreshStates()
         {
             foreach (ObservableCollection<MatrixMixModel> list in new[] { In_MatrixMixList, Out_MatrixMixList })
                 for (int i = 0; i < list.Count; i++)
                     foreach (MixerChannelControl cell in list[i].MixerChannelCollection)
-                        cell.Mute = CalvoniaDevice.DataControl.GetMixingState(CalvoniaDevice.SelectMixer.Model.ID, i, cell.Num);
+                        cell.Mute = list == In_MatrixMixList ? CalvoniaDevice.DataControl.GetMixingState(CalvoniaDevice.SelectMixer.Model.ID, i, cell.Num)
+                            : CalvoniaDevice.DataControl.GetMixingState(CalvoniaDevice.SelectMixer.Model.ID, cell.Num, i);
         }
 
         public override void CreateData()
         {
             ResetCommand = new DelegateCommand(ResetClick);
             ClearCommand = new DelegateCommand(ClearClick);
+            MuteCommand = new DelegateCommand<MixerChannelControl>(Mute_Click);
             In_ColumnTitleList = new ObservableCollection<FunctionModelBase>();
             In_RowTitleList = new ObservableCollection<FunctionModelBase>();
             In_MatrixMixList = new ObservableCollection<MatrixMixModel>();
@@ -148,7 +166,9 @@ namespace Calvonia.Modules.ViewModels
             }
 
             // Row i reads TitleList[i], so TitleList must hold at least `rows` entries or this
-            // throws. Each cell is filled from GetMixingState(id, row, column).
+            // throws. Each cell is filled from its crosspoint: input row to output column, in the
+            // output grid input column to output row.
+            CalvoniaMixer mixer = CalvoniaDevice.SelectMixer;
             for (int i = 0; i < rows; i++)
             {
                 MatrixMixModel matrixMixModel = new MatrixMixModel();
@@ -157,8 +177,10 @@ namespace Calvonia.Modules.ViewModels
                 for (int j = 0; j < columns; j++)
                 {
                     MixerChannelControl mixerChannelControl = new MixerChannelControl();
-                    mixerChannelControl.Mute = CalvoniaDevice.DataControl.GetMixingState(id, i, j);
+                    int input = type == "IN" ? i : j, output = type == "IN" ? j : i;
+                    mixerChannelControl.Mute = CalvoniaDevice.DataControl.GetMixingState(id, input, output);
                     mixerChannelControl.Num = j;
+                    mixerChannelControl.Crosspoint = mixer.Crosspoint(input, output);
                     matrixMixModel.MixerChannelCollection.Add(mixerChannelControl);
                 }
 

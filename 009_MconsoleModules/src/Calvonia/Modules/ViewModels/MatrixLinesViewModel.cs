@@ -4,8 +4,7 @@ using Calvonia.Modules.Commons;
 using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Ioc;
-using Prism.Regions;
+using Mconsole.Modules.Framework;
 using Mixer = Calvonia.Modules.Commons.CalvoniaMixer;
 using System;
 using System.Collections.Generic;
@@ -32,10 +31,18 @@ namespace Calvonia.Modules.ViewModels
             VisibleSetting(CalvoniaDevice.SelectMixer);
         }
 
-        /// <summary>A click on the lines opens the panel they stand for (In_Out_MatrixMixView) in the details region.</summary>
+        /// <summary>The tile the lines stand for on the home screen: it names the matrix panel.</summary>
+        private class MatrixTile : ProcessViewModelBase
+        {
+            public override string PanelName => "In_Out_MatrixMixView";
+        }
+        private MatrixTile tile;
+
+        /// <summary>A click on the lines opens the panel they stand for (In_Out_MatrixMixView) as a tile opens its panel.</summary>
         private void Click()
         {
-            ContainerLocator.Container?.Resolve<IRegionManager>()?.RequestNavigate("DetailsRegion", "In_Out_MatrixMixView");
+            tile ??= new MatrixTile { Code = ActivatedNodeCode, ChannelType = ActivatedChannelType };
+            MessageEvents.EventPublish(new MessageEventArgs { Message = new[] { ConstMessage.MsgViewPop }, Param = tile });
         }
 
         public ObservableCollection<MatrixLinesModel> Lines { get; set; }
