@@ -4,8 +4,9 @@ namespace Mconsole.Modules.ViewModels
     {
         /// <summary>
         /// The panel view the home screen opens for this tile: XxxProcessViewModel opens XxxView,
-        /// the limiter tile its LimiterView.
+        /// the limiter tile its LimiterView; a tile made for another panel (the matrix lines') names it.
         /// </summary>
-        public virtual string PanelName => GetType().Name.Replace("ProcessViewModel", "View").Replace("LimitView", "LimiterView");
+        public virtual string PanelName { get => panelName ?? GetType().Name.Replace("ProcessViewModel", "View").Replace("LimitView", "LimiterView"); set => panelName = value; }
+        private string panelName;
     }
 }

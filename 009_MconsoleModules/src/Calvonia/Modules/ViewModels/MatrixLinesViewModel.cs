@@ -32,16 +32,12 @@ namespace Calvonia.Modules.ViewModels
         }
 
         /// <summary>The tile the lines stand for on the home screen: it names the matrix panel.</summary>
-        private class MatrixTile : ProcessViewModelBase
-        {
-            public override string PanelName => "In_Out_MatrixMixView";
-        }
-        private MatrixTile tile;
+        private ProcessViewModelBase tile;
 
         /// <summary>A click on the lines opens the panel they stand for (In_Out_MatrixMixView) as a tile opens its panel.</summary>
         private void Click()
         {
-            tile ??= new MatrixTile { Code = ActivatedNodeCode, ChannelType = ActivatedChannelType };
+            tile ??= new ProcessViewModelBase { PanelName = "In_Out_MatrixMixView", Code = ActivatedNodeCode, ChannelType = ActivatedChannelType };
             MessageEvents.EventPublish(new MessageEventArgs { Message = new[] { ConstMessage.MsgViewPop }, Param = tile });
         }
 
