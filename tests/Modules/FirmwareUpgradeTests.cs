@@ -176,6 +176,9 @@ namespace Mconsole.Tests.Modules
                 Assert.NotNull(link.GetConnection("127.0.0.1").Result);
                 DevOperateRelevantMethod.DevicePort = other.TcpPort;
                 Assert.NotNull(link.GetConnection("127.1").Result);
+                // The devices' records, as their info replies fill them.
+                link.DevRelatedList["a"] = new DevRelatedInfo { ip = "127.0.0.1", proid = _device.ProductID, addr = _device.DevAddr };
+                link.DevRelatedList["b"] = new DevRelatedInfo { ip = "127.1", proid = other.ProductID, addr = other.DevAddr };
                 MeetingDevInfo[] rows = { new MeetingDevInfo { ID = 1, IP = "127.0.0.1", IsChecked = true }, new MeetingDevInfo { ID = 2, IP = "127.1", IsChecked = true }, new MeetingDevInfo { ID = 3, IP = "127.0.0.3", IsChecked = true } };
                 foreach (MeetingDevInfo row in rows)
                     MainData.DevList.Add(row);

@@ -110,7 +110,8 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Each selected device is upgraded in turn through the upgrade dialog on its own address;
+        /// Each selected device is upgraded in turn through the upgrade dialog on its own record (its
+        /// product id and address as its info reply gave them), found by its address;
         /// its row shows the dialog's result (OK once the upgrade is done).
         /// </summary>
         private void ExecuteBatchUpgrade()
@@ -120,7 +121,7 @@ namespace Mconsole.Modules.ViewModels
                 if (item.IsChecked)
                 {
                     item.IsDisable = true;
-                    _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(new DevRelatedInfo { ip = item.IP }, Enum_ConnectState.Online, null, null) } },
+                    _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(DevOperateRelevantMethod.Instance.GetDevrelatedInfFromIp(item.IP) ?? new DevRelatedInfo { ip = item.IP }, Enum_ConnectState.Online, null, null) } },
                         r => item.SelectMessage = r.Result == ButtonResult.OK ? "完成" : "失败");
                 }
             }
