@@ -40,18 +40,21 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void AClickOnTheLinesAsksForTheMatrixPanelAsATileDoes()
+        public void AClickOnTheLinesAsksForTheirPanelAsATileDoes()
         {
-            CSysMess.CurMess = new DevMess { DevGuid = "dsp", MixerList = new Dictionary<string, ProMixer>(), In_ChannelNames = Names("Mic1"), Out_ChannelNames = Names("Spk1") };
+            CSysMess.CurMess = new DevMess { DevGuid = "dsp", MixerList = new Dictionary<string, ProMixer> { ["M0"] = new ProMixer { DevModule = new DevModule(), Mixer = new Mixer() } }, In_ChannelNames = Names("Mic1"), Out_ChannelNames = Names("Spk1"),
+                MixerMaskList = new Dictionary<string, ProMixerMask> { ["M"] = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 1 } } } } };
             MatrixLinesViewModel lines = new MatrixLinesViewModel();
-            MessageEventArgs asked = null;
-            Action<MessageEventArgs> handler = args => asked ??= args;
+            MatrixMaskLinesViewModel mask = new MatrixMaskLinesViewModel();
+            List<MessageEventArgs> asked = new List<MessageEventArgs>();
+            Action<MessageEventArgs> handler = asked.Add;
             MessageEvents.MessageEvent += handler;
-            try { lines.ClickCommand.Execute(); }
+            try { lines.ClickCommand.Execute(); mask.ClickCommand.Execute(); }
             finally { MessageEvents.MessageEvent -= handler; }
 
-            Assert.Equal(new[] { ConstMessage.MsgViewPop }, asked.Message);
-            Assert.Equal(nameof(Mconsole.Modules.Views.In_Out_MatrixMixView), Assert.IsAssignableFrom<ProcessViewModelBase>(asked.Param).PanelName);
+            Assert.All(asked, a => Assert.Equal(new[] { ConstMessage.MsgViewPop }, a.Message));
+            Assert.Equal(new[] { nameof(Mconsole.Modules.Views.In_Out_MatrixMixView), nameof(Mconsole.Modules.Views.MixerMaskView) },
+                asked.Select(a => Assert.IsAssignableFrom<ProcessViewModelBase>(a.Param).PanelName));
         }
     }
 }

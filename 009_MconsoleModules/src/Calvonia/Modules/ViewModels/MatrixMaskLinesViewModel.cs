@@ -4,8 +4,7 @@ using Calvonia.Modules.Commons;
 using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Modules.ViewModels;
 using Prism.Commands;
-using Prism.Regions;
-using Prism.Ioc;
+using Mconsole.Modules.Framework;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -30,10 +29,14 @@ namespace Calvonia.Modules.ViewModels
             Mask_ChangedEvent(null);
         }
 
-        /// <summary>A click on the lines opens the panel they stand for (MixerMaskView) in the details region.</summary>
+        /// <summary>The tile the lines stand for on the home screen: it names the mask panel.</summary>
+        private ProcessViewModelBase tile;
+
+        /// <summary>A click on the lines opens the panel they stand for (MixerMaskView) as a tile opens its panel.</summary>
         private void Click()
         {
-            ContainerLocator.Container?.Resolve<IRegionManager>()?.RequestNavigate("DetailsRegion", "MixerMaskView");
+            tile ??= new ProcessViewModelBase { PanelName = "MixerMaskView", Code = ActivatedNodeCode, ChannelType = ActivatedChannelType };
+            MessageEvents.EventPublish(new MessageEventArgs { Message = new[] { ConstMessage.MsgViewPop }, Param = tile });
         }
 
         public ObservableCollection<MatrixLinesModel> Lines { get; set; }
