@@ -77,6 +77,10 @@ namespace Mconsole.Tests.Commom
                 Assert.Equal(outs, dm.Get_DEQ_For_Type(Enum_Channel_Type.Out).Keys);
                 Assert.Equal(ins, dm.Get_DEQ_For_Type(Enum_Channel_Type.In).Keys);
                 Assert.Equal(new byte[] { 0, 0 }, Assert.Single(dm.MixerMaskList).Value.Mask.Mark);
+                // The speaker preset dialog's channels: their gains, delays and preset names.
+                string[] spks = { "Spk1", "Spk2" };
+                Assert.Equal(spks, dm.Delay_Spk_List.Keys);
+                Assert.Equal(spks, dm.SPEAKER_PRESET_NAME_List.Keys);
                 Assert.All(new ProBase[] { dm.NoiseMux, dm.DevSineWave, dm.DevPinkNoise, dm.DevWhiteNoise, dm.AEC_AutoMix, dm.AEC_Level_Set, dm.AI_AGC_AEC, dm.InSrcMode },
                     block => Assert.NotNull(block?.DevModule));
                 Assert.NotEqual(dm.AEC_AutoMix.DevModule.Index, dm.AEC_Level_Set.DevModule.Index);

@@ -29,6 +29,7 @@ namespace Mconsole.Commom.Helper
             ["OutputMode"] = "XLR_Out_Sel_List", ["MixerMask"] = "MixerMaskList", ["FIRBypass"] = "FIRBps_{0}_List", ["FIRName"] = "FIRName_{0}_List",
             ["FeedBack"] = "FeedBackList", ["FeedBackLevel"] = "FeedBackLevelList", ["ANC"] = "ANC_Channel_Set", ["ANCMixer"] = "ANC_MixerList",
             ["AFCReference"] = "AFC_REF_CHN_Set", ["AutoMixIn"] = "AutoMixInList", ["AutoMixMixer"] = "AutoMix_MixerList",
+            ["SpeakerPresetName"] = "SPEAKER_PRESET_NAME_List",
         };
 
         /// <summary>Key prefix of each channel type of the device files ("Input" channel 1 is "In1").</summary>
