@@ -3,6 +3,8 @@ using Mconsole.Commom.Interface;
 using Mconsole.Commom.MVVM;
 using Prism.Commands;
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace Mconsole.Modules.ViewModels
@@ -214,9 +216,31 @@ namespace Mconsole.Modules.ViewModels
 
         }
 
+        /// <summary>The handlers this panel added to the device's shared gains (TypedGain).</summary>
+        private readonly List<(Gain gain, Action<string> typed)> typedGains = new List<(Gain, Action<string>)>();
+
+        /// <summary>
+        /// A gain typed into the device's gain block (read in the invariant culture: "-6.5" in any
+        /// locale) becomes its value and goes to send, until the panel closes (Dispose).
+        /// </summary>
+        protected void TypedGain(ProGain block, Action send)
+        {
+            Gain gain = block.Gain ??= new Gain();
+            Action<string> typed = text =>
+            {
+                if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return;
+                gain.Value = value;
+                send();
+            };
+            gain.TextChangedEvent += typed;
+            typedGains.Add((gain, typed));
+        }
+
+        /// <summary>The closed panel no longer sends what is typed into the device's gains.</summary>
         public virtual void Dispose()
         {
-
+            typedGains.ForEach(p => p.gain.TextChangedEvent -= p.typed);
+            typedGains.Clear();
         }
 
 

@@ -7,7 +7,6 @@ using Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Globalization;
 using System.Linq;
 using System.Timers;
 
@@ -89,26 +88,14 @@ namespace Mconsole.Modules.ViewModels {
             ThirdSelVisible = InputList.Count > 0;
             LanguageSwitching(null);
             foreach (KeyValuePair<string, ProGain> item in mess.Gain_In_List ?? new Dictionary<string, ProGain>()) {
-                item.Value.Gain ??= new Gain();
-                Action<string> typed = text => {
-                    if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return;
-                    item.Value.Gain.Value = value;
-                    SliderChangeMethod(item.Key);
-                };
-                item.Value.Gain.TextChangedEvent += typed;
-                gainHandlers.Add((item.Value.Gain, typed));
+                TypedGain(item.Value, () => SliderChangeMethod(item.Key));
                 DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, item.Value);
             }
         }
 
-        /// <summary>The handlers this panel added to the device's gains, removed when it closes.</summary>
-        private readonly List<(Gain gain, Action<string> typed)> gainHandlers = new List<(Gain, Action<string>)>();
-
         /// <summary>The closed panel no longer sends what is typed into the device's gains, nor follows its sources.</summary>
         public override void Dispose() {
-            foreach ((Gain gain, Action<string> typed) in gainHandlers)
-                gain.TextChangedEvent -= typed;
-            gainHandlers.Clear();
+            base.Dispose();
             foreach (ProInSrc item in ModelList ?? new ObservableCollection<ProInSrc>())
                 if (item.InSrc != null) item.InSrc.ModeChangeEvent -= ModeUpdataToIsItemEable;
         }

@@ -77,13 +77,7 @@ namespace Mconsole.Modules.ViewModels
             }));
             foreach (OutPutGainViewModel model in OutPutGainList)
             {
-                model.GainValue.Gain ??= new Gain();
-                model.GainValue.Gain.TextChangedEvent += text =>
-                {
-                    if (!float.TryParse(text, out float value)) return;
-                    model.GainValue.Gain.Value = value;
-                    SliderChangeMethod(model.channel);
-                };
+                TypedGain(model.GainValue, () => SliderChangeMethod(model.channel));
                 model.SelectedEvent += InPutGainSelected_Method;
             }
             //设备选择通道变化事件
@@ -93,9 +87,10 @@ namespace Mconsole.Modules.ViewModels
             this.GainLimitUpdate = new DelegateCommand<object>(ExecuteGainLimitUpdate);
         }
 
-        /// <summary>The closed panel no longer follows the device's channel selection.</summary>
+        /// <summary>The closed panel no longer sends its typed gains nor follows the device's channel selection.</summary>
         public override void Dispose()
         {
+            base.Dispose();
             if (CurMess?.Events != null)
                 CurMess.Events.SelectChannelEvent -= Events_SelectChannelEvent;
         }

@@ -15,7 +15,6 @@ using Prism.Ioc;
 using Mconsole.Services;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 
 namespace Mconsole.Modules.ViewModels {
@@ -65,26 +64,9 @@ namespace Mconsole.Modules.ViewModels {
                 new OutPutModel { Channal = item.Key, GainValue = item.Value, GainLimit = CurMess.Gain_Limit_Out_List?.GetValueOrDefault(item.Key),
                     Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(item.Key), IsSelect = "Gain" + item.Key == Key }));
             foreach (OutPutModel model in OutPutList) {
-                model.GainValue.Gain ??= new Gain();
-                Action<string> typed = text => {
-                    if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return;
-                    model.GainValue.Gain.Value = value;
-                    SliderChangeMethod(model.Channal);
-                };
-                model.GainValue.Gain.TextChangedEvent += typed;
-                gainHandlers.Add((model.GainValue.Gain, typed));
+                TypedGain(model.GainValue, () => SliderChangeMethod(model.Channal));
                 DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, model.GainValue);
             }
-        }
-
-        /// <summary>The handlers this panel added to the device's gains, removed when it closes.</summary>
-        private readonly List<(Gain gain, Action<string> typed)> gainHandlers = new List<(Gain, Action<string>)>();
-
-        /// <summary>The closed panel no longer sends what is typed into the device's gains.</summary>
-        public override void Dispose() {
-            foreach ((Gain gain, Action<string> typed) in gainHandlers)
-                gain.TextChangedEvent -= typed;
-            gainHandlers.Clear();
         }
         // 私有方法及其它
         /// <summary>
