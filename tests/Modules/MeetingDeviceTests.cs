@@ -5,6 +5,7 @@ using Mconsole.Modules.Models.Meeting;
 using Mconsole.Modules.Models.Win;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.Views;
+using Mconsole.Services;
 using Calvonia.Modules.Models;
 using Prism.Services.Dialogs;
 using System;
@@ -153,10 +154,12 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(7, BitConverter.ToUInt16(kept, 0));
             Assert.Equal(250f, BitConverter.ToSingle(kept, 2));
 
+            // The device's record at its address, as its info reply filled it (its address is in the upgrade's frames).
             _row.IP = "127.0.0.7";
+            DevRelatedInfo record = DevOperateRelevantMethod.Instance.DevRelatedList["m7"] = new DevRelatedInfo { ip = "127.0.0.7", addr = 3 };
             _page.FirmwareUpgradeCommand.Execute();
             Assert.Equal(nameof(FirmwareUpgradeView), _dialogs.Shown.Last());
-            Assert.Equal("127.0.0.7", _dialogs.Given.Last().GetValue<DeviceMenuModel>("DeviceInfo").IP);
+            Assert.Same(record, _dialogs.Given.Last().GetValue<DeviceMenuModel>("DeviceInfo").DevRelated);
         }
 
         [Fact]

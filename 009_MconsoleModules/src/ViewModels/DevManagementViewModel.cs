@@ -313,12 +313,13 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// Opens the firmware upgrade dialog on the device's own address. Cancelling the dialog sends nothing.
+        /// Opens the firmware upgrade dialog on the device's own record (its address as its info reply
+        /// gave it, found by its IP, as a batch row's). Cancelling the dialog sends nothing.
         /// </summary>
         private void ExecuteUpdateCodeCommand()
         {
             // The upgrade dialog picks the file and sends it over the device's link.
-            _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(new DevRelatedInfo { ip = Info?.IP }, Enum_ConnectState.Online, null, null) } }, r =>
+            _dialogService.ShowDialog(nameof(FirmwareUpgradeView), new DialogParameters { { "DeviceInfo", new DeviceMenuModel(DevOperateRelevantMethod.Instance?.GetDevrelatedInfFromIp(Info?.IP) ?? new DevRelatedInfo { ip = Info?.IP }, Enum_ConnectState.Online, null, null) } }, r =>
             {
                 LoggerHelper.Info("Dev Update Device:" + CurDevCode);
             });
