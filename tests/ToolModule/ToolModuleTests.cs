@@ -161,8 +161,13 @@ namespace Mconsole.Tests.ToolModule
             Global.Info.CurrentDevice = null;
             Func<List<string>> selected = () => new List<string> { dev.Key };
             TooLEventHelper.GetSelectItemEvent += selected;
-            var vm = new AMPConfigViewModel(new EventAggregator()) { FilePath = path };
+            var events = new EventAggregator();
+            bool done = false;
+            events.GetEvent<ProgressBarEvent>().Subscribe(p => done = !p.IsShow);
+            var vm = new AMPConfigViewModel(events) { FilePath = path };
             typeof(AMPConfigViewModel).GetMethod("Import", Private).Invoke(vm, null);
+            // Its progress ends once the device acked every frame.
+            WaitFor(() => done);
             TooLEventHelper.GetSelectItemEvent -= selected;
             File.Delete(path);
             WaitFor(() => _device.Kept.TryGetValue(CFunIndex.AMP_PROTECT, out byte[] kept) && kept[0] == 1);

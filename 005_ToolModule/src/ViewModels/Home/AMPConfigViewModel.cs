@@ -108,7 +108,7 @@ namespace ToolModule.ViewModels.Home
                 // Setting null first makes SetProperty see a change and raise PropertyChanged even
                 // when the device returns the same AMP instance.
                 AMPInfo = null;
-                AMPInfo = Global.Info.CurrentDevice.AMP;
+                AMPInfo = Global.Info.CurrentDevice?.AMP;
                 //隐藏等待
                 _eventAggregator.GetEvent<ProgressBarEvent>().Publish(new ProgressBarParam { IsShow = false });
 
@@ -163,7 +163,7 @@ namespace ToolModule.ViewModels.Home
                     // frame can land in the device model first.
                     Thread.Sleep(200);
                     AMPInfo = null;
-                    AMPInfo = Global.Info.CurrentDevice.AMP;
+                    AMPInfo = Global.Info.CurrentDevice?.AMP;
 
                     //隐藏等待
                     _eventAggregator.GetEvent<ProgressBarEvent>().Publish(new ProgressBarParam { IsShow = false });
@@ -227,8 +227,7 @@ namespace ToolModule.ViewModels.Home
                 }
 
                 // Scanning happens only when no device is current and the connection type is IP.
-                // Every other case goes straight to Import, which dereferences CurrentDevice.Key
-                // at its end.
+                // Every other case goes straight to Import, to the devices picked in the tree.
                 if (Global.Info.CurrentDevice == null && Global.SysParam.connType == PeltaNix.Model.ConnType.IP)
                 {
                     Task task = new Task(TeltaRex.Helper.ScanHelper.Info.ViodScan);
