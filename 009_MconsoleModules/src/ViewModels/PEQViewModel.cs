@@ -328,12 +328,7 @@ namespace Mconsole.Modules.ViewModels
         private void ExecuteEqCopyCommand()
         {
             if (SelectModel == null) return;
-            CopyEQData = new PEQModel
-            {
-                Peq = new ObservableCollection<ProPeq>(SelectModel.Peq.Select(p => new ProPeq { Peq = (Peq)p.Peq.Clone() })),
-                Hpf = SelectModel.Hpf == null ? null : new ProHlpf { Hlpf = (Hlpf)SelectModel.Hpf.Hlpf.Clone() },
-                Lpf = SelectModel.Lpf == null ? null : new ProHlpf { Hlpf = (Hlpf)SelectModel.Lpf.Hlpf.Clone() },
-            };
+            CopyEQData = SelectModel.CopyEQ();
         }
 
         /// <summary>
@@ -478,14 +473,7 @@ namespace Mconsole.Modules.ViewModels
             HpfList = CurMess?.Get_Hpf_For_Type(ChannelType) ?? new Dictionary<string, ProHlpf>();
             LpfList = CurMess?.Get_Lpf_For_Type(ChannelType) ?? new Dictionary<string, ProHlpf>();
             EqAllBypasslist = CurMess?.Get_EQ_Bypass_For_Type(ChannelType) ?? new Dictionary<string, ProBypass>();
-            PEQList = new ObservableCollection<PEQModel>(PeqList.Select(item => new PEQModel
-            {
-                Channal = item.Key,
-                Peq = new ObservableCollection<ProPeq>(item.Value),
-                Hpf = HpfList.TryGetValue(item.Key, out ProHlpf hpf) ? hpf : null,
-                Lpf = LpfList.TryGetValue(item.Key, out ProHlpf lpf) ? lpf : null,
-                EQAllByPass = EqAllBypasslist.TryGetValue(item.Key, out ProBypass bypass) ? bypass : null,
-            }));
+            PEQList = new ObservableCollection<PEQModel>(PeqList.Select(item => PEQModel.Of(item.Key, item.Value, HpfList, LpfList, EqAllBypasslist)));
             LineList = new ObservableCollection<EQChartModel>(PEQList.Select(item => item.EQChart = new EQChartModel { Channel = item.Channal }));
         }
 
@@ -543,17 +531,12 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// The channel's curve, shown when its line is on, drawn from copies of its bands (the
-        /// curve helper flattens the bypassed bands it is given).
+        /// The channel's curve is drawn again (PEQModel.DrawLine) and the chart told.
         /// </summary>
         private void MakeVisableLine(PEQModel item)
         {
-            if (item?.EQChart == null) return;
-            item.EQChart.LineVisable = item.IsShowLine;
-            item.EQChart.Peqs = new ObservableCollection<ProPeq>(item.Peq.Select(p => new ProPeq { Peq = (Peq)p.Peq.Clone() }));
-            item.EQChart.Hpf = item.Hpf;
-            item.EQChart.Lpf = item.Lpf;
-            ChangeKey = (ChangeKey ?? 0) + 1;
+            if (item?.DrawLine() == true)
+                ChangeKey = (ChangeKey ?? 0) + 1;
         }
         #endregion
         #endregion

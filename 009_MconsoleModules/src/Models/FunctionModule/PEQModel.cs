@@ -1,6 +1,7 @@
 using DevOperate;
 using Mconsole.Modules.Models.EQ;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -136,6 +137,43 @@ namespace Mconsole.Modules.Models.FunctionModule
         {
             get { return _EQChart; }
             set { SetProperty(ref _EQChart, value); }
+        }
+
+        /// <summary>
+        /// A channel's model over the device's blocks of its key: its bands, high- and low-pass
+        /// filters, EQ bypass and (where given) its name.
+        /// </summary>
+        public static PEQModel Of(string key, ProPeq[] bands, Dictionary<string, ProHlpf> hpfs, Dictionary<string, ProHlpf> lpfs,
+            Dictionary<string, ProBypass> bypasses, Dictionary<string, ProChanel_Name_Set> names = null) => new PEQModel
+        {
+            Channal = key,
+            Peq = new ObservableCollection<ProPeq>(bands),
+            Hpf = hpfs.GetValueOrDefault(key),
+            Lpf = lpfs.GetValueOrDefault(key),
+            EQAllByPass = bypasses.GetValueOrDefault(key),
+            Chanel_Name = names?.GetValueOrDefault(key),
+        };
+
+        /// <summary>A copy of the channel's bands and filters (what Copy keeps for a paste).</summary>
+        public PEQModel CopyEQ() => new PEQModel
+        {
+            Peq = new ObservableCollection<ProPeq>(Peq.Select(p => new ProPeq { Peq = (Peq)p.Peq.Clone() })),
+            Hpf = Hpf == null ? null : new ProHlpf { Hlpf = (Hlpf)Hpf.Hlpf.Clone() },
+            Lpf = Lpf == null ? null : new ProHlpf { Hlpf = (Hlpf)Lpf.Hlpf.Clone() },
+        };
+
+        /// <summary>
+        /// The channel's curve, shown when its line is on, drawn from copies of its bands (the curve
+        /// helper flattens the bypassed bands it is given); false when the channel has no curve.
+        /// </summary>
+        public bool DrawLine()
+        {
+            if (EQChart == null) return false;
+            EQChart.LineVisable = IsShowLine;
+            EQChart.Peqs = new ObservableCollection<ProPeq>(Peq.Select(p => new ProPeq { Peq = (Peq)p.Peq.Clone() }));
+            EQChart.Hpf = Hpf;
+            EQChart.Lpf = Lpf;
+            return true;
         }
     }
 }

@@ -347,12 +347,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
         private void ExecuteEqCopyCommand()
         {
             if (SelectModel == null) return;
-            _copyEQData = new PEQModel
-            {
-                Peq = new ObservableCollection<ProPeq>(SelectModel.Peq.Select(p => new ProPeq { Peq = (Peq)p.Peq.Clone() })),
-                Hpf = SelectModel.Hpf == null ? null : new ProHlpf { Hlpf = (Hlpf)SelectModel.Hpf.Hlpf.Clone() },
-                Lpf = SelectModel.Lpf == null ? null : new ProHlpf { Hlpf = (Hlpf)SelectModel.Lpf.Hlpf.Clone() },
-            };
+            _copyEQData = SelectModel.CopyEQ();
         }
         /// <summary>
         /// 粘贴: the copied bands and filters go onto the edited channel and to the group.
@@ -427,15 +422,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
             HpfList = CurMess?.Get_Hpf_For_Type(ChannelType) ?? new Dictionary<string, ProHlpf>();
             LpfList = CurMess?.Get_Lpf_For_Type(ChannelType) ?? new Dictionary<string, ProHlpf>();
             EqAllBypasslist = CurMess?.Get_EQ_Bypass_For_Type(ChannelType) ?? new Dictionary<string, ProBypass>();
-            PEQList = new ObservableCollection<PEQModel>(PeqList.Select(item => new PEQModel
-            {
-                Channal = item.Key,
-                Peq = new ObservableCollection<ProPeq>(item.Value),
-                Hpf = HpfList.TryGetValue(item.Key, out ProHlpf hpf) ? hpf : null,
-                Lpf = LpfList.TryGetValue(item.Key, out ProHlpf lpf) ? lpf : null,
-                EQAllByPass = EqAllBypasslist.TryGetValue(item.Key, out ProBypass bypass) ? bypass : null,
-                Chanel_Name = CurMess.Get_ChannelNames_For_Type(ChannelType)?.GetValueOrDefault(item.Key),
-            }));
+            PEQList = new ObservableCollection<PEQModel>(PeqList.Select(item => PEQModel.Of(item.Key, item.Value, HpfList, LpfList, EqAllBypasslist, CurMess.Get_ChannelNames_For_Type(ChannelType))));
             LineList = new ObservableCollection<EQChartModel>(PEQList.Select(item => item.EQChart = new EQChartModel { Channel = item.Channal }));
         }
         /// <summary>The band's button: the band becomes the edited one, with its gain and Q limits.</summary>
@@ -477,18 +464,14 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
             SelectLine = SelectModel?.EQChart;
         }
         /// <summary>
-        /// 根据传入的item激活LineList中的对象的CheckedData属性: the channel's curve, shown when its
-        /// line is on, drawn from copies of its bands
+        /// 根据传入的item激活LineList中的对象的CheckedData属性: the channel's curve is drawn again
+        /// (PEQModel.DrawLine) and the chart told
         /// </summary>
         /// <param name="item"></param>
         private void MakeVisableLine(PEQModel item)
         {
-            if (item?.EQChart == null) return;
-            item.EQChart.LineVisable = item.IsShowLine;
-            item.EQChart.Peqs = new ObservableCollection<ProPeq>(item.Peq.Select(p => new ProPeq { Peq = (Peq)p.Peq.Clone() }));
-            item.EQChart.Hpf = item.Hpf;
-            item.EQChart.Lpf = item.Lpf;
-            ChangeKey = (ChangeKey ?? 0) + 1;
+            if (item?.DrawLine() == true)
+                ChangeKey = (ChangeKey ?? 0) + 1;
         }
         /// <summary>
         /// EQ预设: the edited channel's EQ as the first device keeps it (each band read back).
