@@ -11,7 +11,8 @@ namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
     /// Base for function panels. Subclasses override the empty virtual hooks (CloseClick, MaxClick,
-    /// CreateData, channel callbacks, LanguageSwitching, Dispose) to add behaviour.
+    /// CreateData, channel callbacks, LanguageSwitching) and Dispose (which releases the typed
+    /// gains) to add behaviour.
     /// </summary>
     public partial class FunctionViewModelBase : RegionViewModelBase, IDisposable, ILanguage
     {
