@@ -201,8 +201,8 @@ namespace Mconsole.Modules.ViewModels
             // Set once the link has opened or failed.
             string key = "";
             IDialogParameters dp = new DialogParameters();
-            // A new timer is made for each attempt, and both the timer callback and the worker
-            // stop and dispose it.
+            // A new timer is made for each attempt, and both the timer callback and the close step
+            // below stop and dispose it.
             _timer = new Timer();
             _timer.Interval = timeInterval;
             _timer.Elapsed += Timer_SetValue;
