@@ -276,18 +276,10 @@ namespace Mconsole.Modules.ViewModels
             var model = PEQList.FirstOrDefault(a => a.Channal == chn);
             if (Ex?.Peq == null || model == null || type != ChannelType) return false;
             bool sent = true;
-            // Each pasted band goes to the device through ModelChangeEvent as its values change.
-            for (int i = 0; i < Math.Min(Ex.Peq.Count, model.Peq.Count); i++)
-            {
-                Peq from = Ex.Peq[i].Peq, to = model.Peq[i].Peq;
-                to.Fc = from.Fc; to.Gain = from.Gain; to.Q = from.Q; to.Type = from.Type; to.Bypass = from.Bypass;
-            }
-            foreach (var (from, to) in new[] { (Ex.Hpf, model.Hpf), (Ex.Lpf, model.Lpf) })
-            {
-                if (from == null || to == null) continue;
-                to.Hlpf.Fc = from.Hlpf.Fc; to.Hlpf.Type = from.Hlpf.Type; to.Hlpf.Bypass = from.Hlpf.Bypass;
+            // Each pasted band goes to the device through ModelChangeEvent as its values change;
+            // each filter pasted into is sent here.
+            foreach (ProHlpf to in model.PasteEQ(Ex))
                 sent &= DevOperateRelevantMethod.Instance?.SendBlock(devRel, to, CFunIndex.FUN_HLPF_SET) == true;
-            }
             return sent;
         }
         /// <summary>

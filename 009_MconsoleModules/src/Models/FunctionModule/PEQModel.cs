@@ -163,6 +163,27 @@ namespace Mconsole.Modules.Models.FunctionModule
         };
 
         /// <summary>
+        /// A paste of a copy into this channel's blocks: each band's values, then the high- and
+        /// low-pass filters' values; gives the filters pasted into (both sides have them).
+        /// </summary>
+        public List<ProHlpf> PasteEQ(PEQModel from)
+        {
+            for (int i = 0; i < Math.Min(from.Peq.Count, Peq.Count); i++)
+            {
+                Peq f = from.Peq[i].Peq, t = Peq[i].Peq;
+                t.Fc = f.Fc; t.Gain = f.Gain; t.Q = f.Q; t.Type = f.Type; t.Bypass = f.Bypass;
+            }
+            List<ProHlpf> pasted = new List<ProHlpf>();
+            foreach (var (f, t) in new[] { (from.Hpf, Hpf), (from.Lpf, Lpf) })
+            {
+                if (f == null || t == null) continue;
+                t.Hlpf.Fc = f.Hlpf.Fc; t.Hlpf.Type = f.Hlpf.Type; t.Hlpf.Bypass = f.Hlpf.Bypass;
+                pasted.Add(t);
+            }
+            return pasted;
+        }
+
+        /// <summary>
         /// The channel's curve, shown when its line is on, drawn from copies of its bands (the curve
         /// helper flattens the bypassed bands it is given); false when the channel has no curve.
         /// </summary>

@@ -369,16 +369,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
             var model = PEQList.FirstOrDefault(a => a.Channal == chn);
             if (Ex?.Peq == null || model == null || type != ChannelType) return false;
             // Each pasted band goes to the group through ModelChangeEvent as its values change.
-            for (int i = 0; i < Math.Min(Ex.Peq.Count, model.Peq.Count); i++)
-            {
-                Peq from = Ex.Peq[i].Peq, to = model.Peq[i].Peq;
-                to.Fc = from.Fc; to.Gain = from.Gain; to.Q = from.Q; to.Type = from.Type; to.Bypass = from.Bypass;
-            }
-            foreach (var (from, to) in new[] { (Ex.Hpf, model.Hpf), (Ex.Lpf, model.Lpf) })
-            {
-                if (from == null || to == null) continue;
-                to.Hlpf.Fc = from.Hlpf.Fc; to.Hlpf.Type = from.Hlpf.Type; to.Hlpf.Bypass = from.Hlpf.Bypass;
-            }
+            model.PasteEQ(Ex);
             GroupSetValue(model, -1);
             return true;
         }
