@@ -1,0 +1,84 @@
+using DevOperate;
+using Calvonia.Modules.Models;
+using Mconsole.Commom.ConfigHelper;
+using Mconsole.Commom.DAL;
+using Mconsole.Common;
+using Mconsole.Modules.Framework;
+using Mconsole.Modules.ViewModels;
+using Mconsole.Services;
+using Newtonsoft.Json;
+using Prism.Regions;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Mconsole.Tests.Modules
+{
+    /// <summary>
+    /// A panel test on the device the program builds: the DSP's shipped definition files stored as the
+    /// start stores them (in a data folder of the test's own), the device stand-in linked as the device
+    /// menu links it, and the home screen opened for that record, which builds the device's blocks
+    /// (<see cref="CSysMess.CurMess"/>). The bypass blocks hold a WPF type and are left out.
+    /// </summary>
+    public abstract class HomeDeviceTest : LinkedPanelTest
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), $"db_{Guid.NewGuid():N}");
+        private readonly string _dataPath = BaseDAL.DataPath;
+        protected readonly HomeViewModel _home = new HomeViewModel();
+
+        protected HomeDeviceTest()
+        {
+            Directory.CreateDirectory(_folder);
+            BaseDAL.DataPath = _folder;
+            Dbase.ChkFunctionTable();
+            string files = Path.Combine(AppContext.BaseDirectory, "Device", "Ethernet");
+            BaseDAL.BatchInsert(BaseDAL.SystemDBName, JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(files, "DSP_Module.json"))).Where(m => !m.module.EndsWith("Bypass")));
+            BaseDAL.BatchInsert(BaseDAL.SystemDBName, JsonConvert.DeserializeObject<List<ParamModel>>(File.ReadAllText(Path.Combine(files, "DSP_Param.json"))));
+            CSysMess.ModuleMap.TryRemove(_device.ProductID, out _);
+            CSysMess.ParamsMap.TryRemove(_device.ProductID, out _);
+            CSysMess.CurDevRel.guid = Guid.NewGuid().ToString();
+            var row = new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, "dsp", "prj");
+            _home.OnNavigatedTo(new NavigationContext(null, new Uri("HomeView", UriKind.Relative), new NavigationParameters { { "DeviceInfo", row } }));
+            Assert.NotNull(CSysMess.CurMess);
+        }
+
+        /// <summary>The device's blocks, as the home screen built them.</summary>
+        protected static DevMess Mess => CSysMess.CurMess;
+
+        /// <summary>
+        /// The channel key a tile of the home screen hands its panel: the tile of the given view and
+        /// key ("IN|2") is clicked and the panel it asks for is read off the program's message.
+        /// </summary>
+        protected string TileKey(string tileView, string tileKey)
+        {
+            var rows = MconsoleConfigHelper.Instance.GetDeviceProcesss((int)_device.ProductID).Where(r => r.view_path == tileView);
+            var tile = rows.SelectMany(r => _home.GreateProcessModel(r, Mess)).First(t => t.Key == tileKey).ViewModel;
+            ProcessViewModelBase asked = null;
+            Action<MessageEventArgs> handler = a => asked ??= a.Param as ProcessViewModelBase;
+            MessageEvents.MessageEvent += handler;
+            try
+            {
+                tile.ClickCommand.Execute();
+                for (int i = 0; i < 100 && asked == null; i++) System.Threading.Thread.Sleep(20);
+            }
+            finally
+            {
+                MessageEvents.MessageEvent -= handler;
+            }
+            Assert.NotNull(asked);
+            return asked.PanelKey;
+        }
+
+        public override void Dispose()
+        {
+            CSysMess.RemoveGuidParam(CSysMess.CurDevRel.guid);
+            CSysMess.ModuleMap.TryRemove(_device.ProductID, out _);
+            CSysMess.ParamsMap.TryRemove(_device.ProductID, out _);
+            base.Dispose();
+            BaseDAL.DataPath = _dataPath;
+            Directory.Delete(_folder, true);
+        }
+    }
+}
