@@ -28,6 +28,7 @@ namespace Mconsole.Modules
 
             containerRegistry.RegisterForNavigation<AECView>(ViewKeyMannager.Key_AECView);
             containerRegistry.RegisterForNavigation<ALNoiseGateView>(ViewKeyMannager.Key_ALNoiseGateView);
+            containerRegistry.RegisterForNavigation<Views.AL.ALMainGainView>(ViewKeyMannager.Key_ALMainGainView);
             containerRegistry.RegisterForNavigation<AGCView>(ViewKeyMannager.Key_AGCView);
 
 

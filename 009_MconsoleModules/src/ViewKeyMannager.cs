@@ -14,6 +14,7 @@ namespace Mconsole.Modules
         public const string Key_ALLimiterView = "ALLimiterView";
         public const string Key_AECView = "AECView";
         public const string Key_ALNoiseGateView = "ALNoiseGateView";
+        public const string Key_ALMainGainView = "ALMainGainView";
         public const string Key_AGCView = "AGCView";
     }
 }

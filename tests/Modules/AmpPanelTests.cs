@@ -6,17 +6,20 @@ using DevOperate.Interfaces;
 using Mconsole.Modules.Models.Helper;
 using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.ViewModels.AL;
+using Mconsole.Modules.Fun;
+using Calvonia.Modules.Models.Home;
 using Mconsole.Services;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The amplifier's main gain and info panels and its backup against the device stand-in on loopback.
+    /// The amplifier's info panel and its backup against the device stand-in on loopback.
     /// </summary>
     public class AmpPanelTests : IDisposable
     {
@@ -54,19 +57,6 @@ namespace Mconsole.Tests.Modules
             for (int i = 0; i < 100 && !_device.Kept.TryGetValue(fun, out kept); i++)
                 Thread.Sleep(50);
             return kept;
-        }
-
-        [Fact]
-        public void TypedMainGainReachesTheDevice()
-        {
-            Link(new DevMess { MainGain = new ProGain { Gain = new Gain() } });
-
-            ALMainGainViewModel panel = new ALMainGainViewModel();
-            panel.GainValue.Gain.TextChangedCommand.Execute("-6.5");
-
-            byte[] kept = Kept(CFunIndex.AMP_DEVICE_GAIN);
-            Assert.NotNull(kept);
-            Assert.Equal(-6.5f, BitConverter.ToSingle(kept, 0));
         }
 
         [Fact]
@@ -135,6 +125,58 @@ namespace Mconsole.Tests.Modules
 
             Assert.Equal(1, mess.AMPProtect.OnOff);
             Assert.Equal(1, Kept(CFunIndex.AMP_PROTECT)[0]);
+        }
+    }
+
+    /// <summary>
+    /// The amplifier's bar panels on the amplifier the program builds (its shipped definition, the
+    /// home screen opened for it), against the stand-in answering the amplifier's product id. The
+    /// chart panels (AL*View) keep their logic in code-behind (WPF), so their first layer that runs
+    /// here, SoundControl, is driven as the panel drives it.
+    /// </summary>
+    public class AmpHomePanelTests : HomeDeviceTest
+    {
+        public AmpHomePanelTests() : base("Rs485/AMP.json")
+        {
+        }
+
+        byte[] Wait(Func<byte[]> kept)
+        {
+            byte[] got = null;
+            for (int i = 0; i < 100 && (got = kept()) == null; i++)
+                Thread.Sleep(50);
+            Assert.NotNull(got);
+            return got;
+        }
+
+        [Fact]
+        public void LimiterChartMoveSendsTheBarsChannelOnce()
+        {
+            // The limiter bar's panel opens on the channel key HomeView hands it; a chart move at Y = 12
+            // sets its threshold (-12 dB) and sends the block.
+            FunctionViewModel bar = _home.FunctionList.First(b => b.ViewName == "ALLimiterView");
+            string key = DataHandle.GetOutputKey(Mconsole.Modules.Fun.Global.keylist, bar.ChannelType);
+            SoundControl.SetInstance(key, bar.ChannelType);
+            SoundControl.Instance().SetDbLimiter((int)SoundControl.Instance().GetStudio(), SoundControl.Instance().GetChannel(), -12f);
+
+            ushort module = Mess.ClipList[key].DevModule.Index;
+            byte[] kept = Wait(() => _device.Blocks.TryGetValue((CFunIndex.FUN_LIMITER_SET, module), out byte[] b) ? b : null);
+            Assert.Equal(-12f, BitConverter.ToSingle(kept, 4));
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_LIMITER_SET]);
+        }
+
+        [Fact]
+        public void TypedMainGainReachesTheDevice()
+        {
+            // The main gain bar's panel, as its view edits it: the box bound to the gain, the command
+            // run when it loses focus.
+            Assert.Contains(_home.FunctionList, b => b.ViewName == "AL.ALMainGainView");
+            ALMainGainViewModel panel = new ALMainGainViewModel();
+            panel.GainValue.Gain.Value = -6.5f;
+            panel.ValueChangedCommand.Execute("-6.5");
+
+            byte[] kept = Wait(() => _device.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] b) ? b : null);
+            Assert.Equal(-6.5f, BitConverter.ToSingle(kept, 0));
         }
     }
 }

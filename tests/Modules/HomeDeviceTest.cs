@@ -17,9 +17,10 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// A panel test on the device the program builds: the DSP's shipped definition files stored as the
-    /// start stores them (in a data folder of the test's own), the device stand-in linked as the device
-    /// menu links it, and the home screen opened for that record, which builds the device's blocks
+    /// A panel test on the device the program builds: the shipped definition files of the DSP (or of
+    /// the definition named) stored as the start stores them (in a data folder of the test's own), the
+    /// device stand-in linked as the device menu links it, under the definition's product id, and the
+    /// home screen opened for that record, which builds the device's blocks
     /// (<see cref="CSysMess.CurMess"/>). The bypass blocks hold a WPF type and are left out.
     /// </summary>
     public abstract class HomeDeviceTest : LinkedPanelTest
@@ -28,14 +29,18 @@ namespace Mconsole.Tests.Modules
         private readonly string _dataPath = BaseDAL.DataPath;
         protected readonly HomeViewModel _home = new HomeViewModel();
 
-        protected HomeDeviceTest()
+        /// <param name="definition">The definition file under Device/ (its module and parameter files beside it).</param>
+        protected HomeDeviceTest(string definition = "Ethernet/DSP.json") : base(Definition(definition).proId)
         {
             Directory.CreateDirectory(_folder);
             BaseDAL.DataPath = _folder;
             Dbase.ChkFunctionTable();
-            string files = Path.Combine(AppContext.BaseDirectory, "Device", "Ethernet");
-            BaseDAL.BatchInsert(BaseDAL.SystemDBName, JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(files, "DSP_Module.json"))).Where(m => !m.module.EndsWith("Bypass")));
-            BaseDAL.BatchInsert(BaseDAL.SystemDBName, JsonConvert.DeserializeObject<List<ParamModel>>(File.ReadAllText(Path.Combine(files, "DSP_Param.json"))));
+            DeviceModel device = Definition(definition);
+            string files = Path.GetDirectoryName(Path.Combine(AppContext.BaseDirectory, "Device", definition));
+            foreach (string module in device.NotifyParamKey.Split('#', StringSplitOptions.RemoveEmptyEntries))
+                BaseDAL.BatchInsert(BaseDAL.SystemDBName, JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(files, module))).Where(m => !m.module.EndsWith("Bypass")));
+            if (!string.IsNullOrEmpty(device.ModelParamFiles))
+                BaseDAL.BatchInsert(BaseDAL.SystemDBName, JsonConvert.DeserializeObject<List<ParamModel>>(File.ReadAllText(Path.Combine(files, device.ModelParamFiles))));
             CSysMess.ModuleMap.TryRemove(_device.ProductID, out _);
             CSysMess.ParamsMap.TryRemove(_device.ProductID, out _);
             CSysMess.CurDevRel.guid = Guid.NewGuid().ToString();
@@ -43,6 +48,9 @@ namespace Mconsole.Tests.Modules
             _home.OnNavigatedTo(new NavigationContext(null, new Uri("HomeView", UriKind.Relative), new NavigationParameters { { "DeviceInfo", row } }));
             Assert.NotNull(CSysMess.CurMess);
         }
+
+        private static DeviceModel Definition(string definition) =>
+            JsonConvert.DeserializeObject<DeviceModel>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Device", definition)));
 
         /// <summary>The device's blocks, as the home screen built them.</summary>
         protected static DevMess Mess => CSysMess.CurMess;

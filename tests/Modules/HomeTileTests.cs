@@ -83,8 +83,9 @@ namespace Mconsole.Tests.Modules
             // The views are WPF types, which don't load here: their names are read from the assembly's metadata.
             using var pe = new PEReader(File.OpenRead(assembly.Location));
             MetadataReader md = pe.GetMetadataReader();
-            var views = md.TypeDefinitions.Select(h => md.GetTypeDefinition(h)).Where(t => md.GetString(t.Namespace) == "Mconsole.Modules.Views")
-                .Select(t => md.GetString(t.Name)).ToHashSet(StringComparer.OrdinalIgnoreCase);
+            // Named as HomeView finds them: below Mconsole.Modules.Views ("AL.ALMainGainView").
+            var views = md.TypeDefinitions.Select(h => md.GetTypeDefinition(h)).Where(t => md.GetString(t.Namespace).StartsWith("Mconsole.Modules.Views"))
+                .Select(t => (md.GetString(t.Namespace) + "." + md.GetString(t.Name)).Substring("Mconsole.Modules.Views.".Length)).ToHashSet(StringComparer.OrdinalIgnoreCase);
             var channelTypes = new Dictionary<string, string> { ["In"] = "Input", ["Out"] = "Output", ["Spk"] = "Speaker" };
             Type[] types;
             try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }

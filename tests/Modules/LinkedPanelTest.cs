@@ -14,8 +14,10 @@ namespace Mconsole.Tests.Modules
     {
         protected readonly StandInDevice _device = new StandInDevice();
 
-        protected LinkedPanelTest()
+        /// <param name="productId">The device's product id (the stand-in's own when not given).</param>
+        protected LinkedPanelTest(uint? productId = null)
         {
+            _device.ProductID = productId ?? _device.ProductID;
             _device.Start(0, 0, 0);
             DevOperateRelevantMethod.DevicePort = _device.TcpPort;
             DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");

@@ -44,10 +44,12 @@ namespace Mconsole.Commom.Helper
         /// channel), its values the defaults of the device's param rows. Rows of one channel of a
         /// band list (PEQ, DEQ) are its bands; a channel already present is kept as it is. A module
         /// the list map does not name is the DevMess block of that name the device holds once
-        /// (NoiseMux, DevSineWave, AEC_AutoMix, ...), made when the device has none.
+        /// (NoiseMux, DevSineWave, AEC_AutoMix, ...), made when the device has none. The message
+        /// takes the record's GUID when it has none (the panels find the record by it).
         /// </summary>
         public static DevMess InlitDevMess(List<ModIndexModel> mdDt, DevRelatedInfo curDevRel, DevMess dm)
         {
+            dm.DevGuid ??= curDevRel.guid;
             List<ParamModel> pars = CSysMess.ParamsMap.GetOrAdd(curDevRel.proid, id => new ParamDAL().GetData().Where(p => p.proid == id).ToList());
             foreach (var rows in mdDt.Where(m => m.enable != "0").GroupBy(m => (m.module, m.channeltype, m.channel)))
             {

@@ -11,6 +11,9 @@ namespace Mconsole.Services
     /// </summary>
     public partial class DevOperateRelevantMethod
     {
+        /// <summary>The amplifier panels' edits (SoundControl) go out on the program's link.</summary>
+        static DevOperateRelevantMethod() => SoundControl.Send = (rel, block, fun) => Instance?.SendBlock(rel, block, fun) == true;
+
         /// <summary>Queues one parameter block under its set code on the device's link.</summary>
         public bool SendBlock(DevRelatedInfo rel, object block, CFunIndex fun)
         {

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using Mconsole.Controls.Crl;
 using System.Windows.Input;
 using AppHelper;
-using Mconsole.Services;
 
 namespace Mconsole.Modules.Views
 {
@@ -48,6 +47,7 @@ namespace Mconsole.Modules.Views
         {
             InitializeComponent();
             DevOperate.SoundControl.SetInstance(key, type);
+            this.chart.PointMoved += chart_PointMoved;
         }
         #endregion
 
@@ -61,11 +61,10 @@ namespace Mconsole.Modules.Views
             if (update)
             {
                 // The point's Y is the threshold with its sign flipped (Y = 30 sets -30 dB); the
-                // block goes to the device the panel shows.
-                ProRmsDrc block = SoundControl.Instance().SetDbCompressor((int)SoundControl.Instance().GetStudio(),
+                // block of this panel's channel goes to the device the panel shows.
+                SoundControl.SetInstance(this.key, this.type);
+                SoundControl.Instance().SetDbCompressor((int)SoundControl.Instance().GetStudio(),
                 SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
-                if (block != null)
-                    DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.GetDevRelatedInfoForGUID(SoundControl.Instance().Key), block, CFunIndex.FUN_COMPRESSOR_SET);
             }
         }
         #endregion

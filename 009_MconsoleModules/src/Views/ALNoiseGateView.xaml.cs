@@ -58,8 +58,9 @@ namespace Mconsole.Modules.Views
         {
             if (update)
             {
-                // Studio and channel are read from the shared instance at send time, so they
-                // follow whichever key and type SetInstance selected last.
+                // Studio and channel are read from the shared instance at send time, pointed at
+                // this panel's channel first (another panel may have been opened since).
+                SoundControl.SetInstance(this.key, this.type);
                 SoundControl.Instance().SetDbGate((int)SoundControl.Instance().GetStudio(),
                 (int)SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
             }
@@ -80,7 +81,8 @@ namespace Mconsole.Modules.Views
         }
 
         /// <summary>
-        /// The chart index and template are applied on load, after the visual tree exists.
+        /// The chart index, template and move handler are applied on load, after the visual tree
+        /// exists, for either constructor; the handler is hung once however often the panel shows.
         /// </summary>
         private void TitleUserControl_Loaded(object sender, RoutedEventArgs e)
         {
@@ -88,6 +90,7 @@ namespace Mconsole.Modules.Views
             this.chart.Index = 26;
 
             this.TitleTemplate = this.Template_Content;
+            this.chart.PointMoved -= chart_PointMoved;
             this.chart.PointMoved += chart_PointMoved;
         }
     }
