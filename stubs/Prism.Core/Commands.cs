@@ -90,15 +90,9 @@ namespace Prism.Commands
 
         public void Execute(T parameter) => _execute(parameter);
         public bool CanExecute(T parameter) => _canExecute(parameter);
-        protected override void Execute(object parameter) => Execute(Cast(parameter));
-        protected override bool CanExecute(object parameter) => CanExecute(Cast(parameter));
-
-        private static T Cast(object parameter)
-        {
-            if (parameter == null) return default;
-            if (parameter is T t) return t;
-            return (T)Convert.ChangeType(parameter, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
-        }
+        // As Prism's: the parameter is cast, not converted.
+        protected override void Execute(object parameter) => Execute((T)parameter);
+        protected override bool CanExecute(object parameter) => CanExecute((T)parameter);
 
         public DelegateCommand<T> ObservesProperty<TP>(Expression<Func<TP>> propertyExpression)
         {

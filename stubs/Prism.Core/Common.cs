@@ -14,7 +14,6 @@ namespace Prism.Common
         int Count { get; }
         IEnumerable<string> Keys { get; }
         T GetValue<T>(string key);
-        IEnumerable<T> GetValues<T>(string key);
         bool TryGetValue<T>(string key, out T value);
     }
 
@@ -54,8 +53,6 @@ namespace Prism.Common
                 if (e.Key == key) return ConvertValue<T>(e.Value);
             return default;
         }
-
-        public IEnumerable<T> GetValues<T>(string key) => _entries.Where(e => e.Key == key).Select(e => ConvertValue<T>(e.Value)).ToList();
 
         public bool TryGetValue<T>(string key, out T value)
         {

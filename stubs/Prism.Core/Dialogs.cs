@@ -50,12 +50,4 @@ namespace Prism.Services.Dialogs
         void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback);
         void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName);
     }
-
-    public static class IDialogServiceExtensions
-    {
-        public static void Show(this IDialogService service, string name) => service.Show(name, new DialogParameters(), null);
-        public static void Show(this IDialogService service, string name, Action<IDialogResult> callback) => service.Show(name, new DialogParameters(), callback);
-        public static void ShowDialog(this IDialogService service, string name) => service.ShowDialog(name, new DialogParameters(), null);
-        public static void ShowDialog(this IDialogService service, string name, Action<IDialogResult> callback) => service.ShowDialog(name, new DialogParameters(), callback);
-    }
 }

@@ -104,16 +104,6 @@ namespace Prism.Events
             lock (_subscriptions) _subscriptions.RemoveAll(s => Equals(s.Action.Get(), action));
         }
 
-        public bool Contains(SubscriptionToken token)
-        {
-            lock (_subscriptions) return _subscriptions.Any(s => s.Token.Equals(token));
-        }
-
-        internal bool ContainsAction(Delegate action)
-        {
-            lock (_subscriptions) return _subscriptions.Any(s => Equals(s.Action.Get(), action));
-        }
-
         internal void PublishCore(Func<Delegate, bool> filter, Action<Delegate> invoke)
         {
             var current = new List<(Subscription, Delegate, Delegate)>();
@@ -153,7 +143,6 @@ namespace Prism.Events
         public SubscriptionToken Subscribe(Action action, bool keepSubscriberReferenceAlive) => Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
         public SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) => Add(action, threadOption, keepSubscriberReferenceAlive, null);
         public void Unsubscribe(Action subscriber) => RemoveAction(subscriber);
-        public bool Contains(Action subscriber) => ContainsAction(subscriber);
         public void Publish() => PublishCore(_ => true, a => ((Action)a)());
     }
 
@@ -165,7 +154,6 @@ namespace Prism.Events
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) => Subscribe(action, threadOption, keepSubscriberReferenceAlive, null);
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Predicate<TPayload> filter) => Add(action, threadOption, keepSubscriberReferenceAlive, filter);
         public void Unsubscribe(Action<TPayload> subscriber) => RemoveAction(subscriber);
-        public bool Contains(Action<TPayload> subscriber) => ContainsAction(subscriber);
 
         public void Publish(TPayload payload) =>
             PublishCore(f => ((Predicate<TPayload>)f)(payload), a => ((Action<TPayload>)a)(payload));

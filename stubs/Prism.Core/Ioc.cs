@@ -21,7 +21,6 @@ namespace Prism.Ioc
         IContainerRegistry Register(Type from, Type to);
         IContainerRegistry Register(Type from, Type to, string name);
         bool IsRegistered(Type type);
-        bool IsRegistered(Type type, string name);
     }
 
     public interface IContainerExtension : IContainerProvider, IContainerRegistry
@@ -53,7 +52,6 @@ namespace Prism.Ioc
         public IContainerRegistry Register(Type from, Type to) { Instance.RegisterType(from, to); return this; }
         public IContainerRegistry Register(Type from, Type to, string name) { Instance.RegisterType(from, to, name); return this; }
         public bool IsRegistered(Type type) => Instance.IsRegistered(type);
-        public bool IsRegistered(Type type, string name) => Instance.IsRegistered(type, name);
     }
 
     public static class ContainerLocator
@@ -79,6 +77,5 @@ namespace Prism.Ioc
         public static IContainerRegistry RegisterInstance<T>(this IContainerRegistry registry, T instance) => registry.RegisterInstance(typeof(T), instance);
         public static IContainerRegistry RegisterInstance<T>(this IContainerRegistry registry, T instance, string name) => registry.RegisterInstance(typeof(T), instance, name);
         public static bool IsRegistered<T>(this IContainerRegistry registry) => registry.IsRegistered(typeof(T));
-        public static bool IsRegistered<T>(this IContainerRegistry registry, string name) => registry.IsRegistered(typeof(T), name);
     }
 }

@@ -16,9 +16,8 @@ namespace Prism.Regions
 
     public class NavigationResult
     {
-        public NavigationResult(NavigationContext context, bool? result) { Context = context; Result = result; }
-        public NavigationResult(NavigationContext context, Exception error) { Context = context; Error = error; Result = false; }
-        public NavigationContext Context { get; }
+        public NavigationResult(NavigationContext context, bool? result) { Result = result; }
+        public NavigationResult(NavigationContext context, Exception error) { Error = error; Result = false; }
         public bool? Result { get; }
         public Exception Error { get; }
     }
@@ -53,11 +52,6 @@ namespace Prism.Regions
     public interface IConfirmNavigationRequest : INavigationAware
     {
         void ConfirmNavigationRequest(NavigationContext navigationContext, Action<bool> continuationCallback);
-    }
-
-    public interface IRegionMemberLifetime
-    {
-        bool KeepAlive { get; }
     }
 
     public interface IRegionNavigationService

@@ -76,8 +76,6 @@ namespace Prism.Services.Dialogs
             };
 
             aware.OnDialogOpened(parameters);
-            // A title the view model sets on opening shows (the window binds it, as Prism's does).
-            if (window is Window w) BindingOperations.GetBindingExpression(w, Window.TitleProperty)?.UpdateTarget();
             if (modal) window.ShowDialog(); else window.Show();
         }
 

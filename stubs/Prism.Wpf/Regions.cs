@@ -45,11 +45,10 @@ namespace Prism.Regions
             _names.Remove(view);
         }
 
+        /// <summary>As Prism's: the views leave one by one, each raising its Remove.</summary>
         public void RemoveAll()
         {
-            _active.Clear();
-            _views.Clear();
-            _names.Clear();
+            foreach (var view in _views.ToList()) Remove(view);
         }
 
         public virtual void Activate(object view)
@@ -119,8 +118,6 @@ namespace Prism.Regions
                     if (Equals(old, view)) continue;
                     As<INavigationAware>(old)?.OnNavigatedFrom(context);
                     Region.Deactivate(old);
-                    var lifetime = As<IRegionMemberLifetime>(old);
-                    if (lifetime != null && !lifetime.KeepAlive) Region.Remove(old);
                 }
                 Region.Activate(view);
                 As<INavigationAware>(view)?.OnNavigatedTo(context);
@@ -169,9 +166,7 @@ namespace Prism.Regions
 
     public abstract class RegionAdapterBase<T> : IRegionAdapter where T : class
     {
-        protected RegionAdapterBase(IRegionBehaviorFactory regionBehaviorFactory) { RegionBehaviorFactory = regionBehaviorFactory; }
-
-        public IRegionBehaviorFactory RegionBehaviorFactory { get; }
+        protected RegionAdapterBase(IRegionBehaviorFactory regionBehaviorFactory) { }
 
         public IRegion Initialize(object regionTarget, string regionName)
         {
@@ -237,6 +232,8 @@ namespace Prism.Regions
 
         public void Add(IRegion region)
         {
+            // As Prism's: a second region of a name in one manager is refused.
+            if (ContainsRegionWithName(region.Name)) throw new ArgumentException($"A region named '{region.Name}' is already in the region manager.");
             region.RegionManager = _owner;
             _regions.Add(region);
         }
@@ -331,9 +328,8 @@ namespace Prism.Regions
         {
             string name = GetRegionName(d);
             if (name == null || Mappings == null) return;
-            var manager = FindManager(d) ?? ContainerLocator.Container.Resolve<IRegionManager>();
-            if (manager is not RegionManager rm || rm.Regions.ContainsRegionWithName(name)) return;
-            if (rm._created.Contains(d)) return;
+            // As Prism's: a region with no region manager above it is left uncreated.
+            if (FindManager(d) is not RegionManager rm || rm._created.Contains(d)) return;
             rm._created.Add(d);
             rm.AddRegion(Mappings.GetMapping(d.GetType()).Initialize(d, name));
         }

@@ -22,7 +22,6 @@ namespace Mconsole.Tests.Modules
             var choice = result.Parameters.GetValue<IDialogParameters>("PortSetings");
             Assert.Equal(2, choice.GetValue<int>("RS232"));
             Assert.Equal(1, choice.GetValue<int>("RS485"));
-            Assert.Single(choice.GetValues<int>("RS232"));
         }
     }
 }

@@ -68,7 +68,13 @@ namespace Mconsole.Modules.ViewModels
             RequestClose(new DialogResult(Enum.TryParse(Key, out ButtonResult result) ? result : ButtonResult.OK));
         }
 
-        public string Title { get; set; }
+        string _title;
+
+        public string Title
+        {
+            get { return _title; }
+            set { _title = value; RaisePropertyChanged(); }
+        }
 
         bool _autoClose;
 

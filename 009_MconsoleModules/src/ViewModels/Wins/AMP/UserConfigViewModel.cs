@@ -26,7 +26,9 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         public UserConfigViewModel(IRegionManager regionManager, IEventAggregator eventAggregator, IPermissionService permissionService )
         {
 
-            this.RegionManager = regionManager;
+            // A scoped region manager of its own, as the group's channel dialog has: the dialog's
+            // table region is created in it (a dialog's region has no manager above it).
+            this.RegionManager = regionManager.CreateRegionManager();
             this._eventAggregator = eventAggregator;
             this._permissionService = permissionService;
         }
