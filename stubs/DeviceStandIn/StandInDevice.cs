@@ -5,9 +5,9 @@
 // FUN_ACK_GET/ErrType 0 and keeps its payload per function code and module index (a block's first
 // two bytes; the amplifier's blocks per code), answers a get with what was set for that block,
 // answers the info and name requests with its own info, and answers the CH9121 search
-// (cmd 0x04 -> 0x84, 0x02 -> 0x82) and configuration write (0x01 -> 0x81, keeping the address it
-// is given as data only: it always answers on loopback), and keeps the gain chips' registers
-// (FUN_CHIP_NO_SET/GET).
+// (cmd 0x04 -> 0x84, 0x02 -> 0x82) and configuration write (0x01 -> 0x81: a new loopback address
+// is where it then takes its TCP frames, dropping its links as a device that moves does; any other
+// address is kept as data only), and keeps the gain chips' registers (FUN_CHIP_NO_SET/GET).
 using DevOperate;
 using System;
 using System.Collections.Concurrent;
@@ -92,7 +92,8 @@ namespace DeviceStandIn
             UdpPort = ((IPEndPoint)_udp.Client.LocalEndPoint).Port;
             _search = new UdpClient(new IPEndPoint(IPAddress.Loopback, searchPort));
             SearchPort = ((IPEndPoint)_search.Client.LocalEndPoint).Port;
-            Run(AcceptLoop);
+            TcpListener listener = _tcp;
+            Run(() => AcceptLoop(listener));
             Run(() => UdpLoop(_udp, Answer));
             Run(() => UdpLoop(_search, AnswerSearch));
         }
@@ -112,12 +113,12 @@ namespace DeviceStandIn
             new Thread(loop) { IsBackground = true }.Start();
         }
 
-        void AcceptLoop()
+        void AcceptLoop(TcpListener listener)
         {
             while (_running)
             {
                 TcpClient client;
-                try { client = _tcp.AcceptTcpClient(); }
+                try { client = listener.AcceptTcpClient(); }
                 catch (Exception) { return; }
                 lock (_clients) _clients.Add(client);
                 Run(() => ClientLoop(client));
@@ -337,6 +338,7 @@ namespace DeviceStandIn
                 NetIP = data.AsSpan(30 + ConfigIP, 4).ToArray();
                 NetGateway = data.AsSpan(30 + ConfigIP + 4, 4).ToArray();
                 NetMask = data.AsSpan(30 + ConfigIP + 8, 4).ToArray();
+                Move(new IPAddress(NetIP));
             }
             byte[] reply = (byte[])data.Clone();
             reply[16] = (byte)(cmd | 0x80);
@@ -346,6 +348,26 @@ namespace DeviceStandIn
             reply[29] = (byte)body.Length;
             Array.Copy(body, 0, reply, 30, body.Length);
             return reply;
+        }
+
+        /// <summary>
+        /// A new loopback address: the frame listener moves there (same port) and the links to the
+        /// old one are dropped. Any other address stays data.
+        /// </summary>
+        void Move(IPAddress address)
+        {
+            if (!IPAddress.IsLoopback(address) || address.Equals(((IPEndPoint)_tcp.LocalEndpoint).Address))
+                return;
+            TcpListener listener = new TcpListener(address, TcpPort);
+            listener.Start();
+            _tcp.Stop();
+            _tcp = listener;
+            lock (_clients)
+            {
+                foreach (TcpClient c in _clients) c.Close();
+                _clients.Clear();
+            }
+            Run(() => AcceptLoop(listener));
         }
 
         byte[] SearchBody()

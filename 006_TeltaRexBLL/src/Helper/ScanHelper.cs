@@ -28,10 +28,10 @@ namespace TeltaRex.Helper
                     ConnHelper serial = new ConnHelper(Guid.NewGuid().ToString(), Global.DevConn.ReceivedFrameList);
                     serial._portName = param.SerialPortName;
                     serial._budeRate = param.SerialPorteBaudRate;
-                    Open(serial, ConnType.SerialPort);
+                    Open(Global.DevConn, serial, ConnType.SerialPort);
                     break;
                 case ConnType.USB:
-                    Open(new ConnHelper(Guid.NewGuid().ToString(), Global.DevConn.ReceivedFrameList), ConnType.USB);
+                    Open(Global.DevConn, new ConnHelper(Guid.NewGuid().ToString(), Global.DevConn.ReceivedFrameList), ConnType.USB);
                     break;
                 case ConnType.TCP:
                 case ConnType.UDP:
@@ -67,20 +67,24 @@ namespace TeltaRex.Helper
             conn._IP = dev.IP;
             conn._netPort = (int)dev.PortNo;
             conn._locationIP = dev.LoactionIP;
-            if (Open(conn, type))
+            if (Open(Global.DevConn, conn, type))
             {
                 Global.Info.SysBaseInfo.DevNetListAdd(conn._key, dev);
             }
         }
 
-        private bool Open(ConnHelper conn, ConnType type)
+        /// <summary>
+        /// Opens the link, queues it on the connection manager and sends it the broadcast frame (the
+        /// device menu's links open here too); false when the link does not open.
+        /// </summary>
+        public static bool Open(ConnManage manage, ConnHelper conn, ConnType type)
         {
             if (!conn.OpenConn(type))
             {
                 return false;
             }
-            Global.DevConn.SendFrameListAdd(conn._key, conn);
-            Global.DevConn.SendFrameAdd(conn._key, DataAnalysis.Broadcast());
+            manage.SendFrameListAdd(conn._key, conn);
+            manage.SendFrameAdd(conn._key, DataAnalysis.Broadcast());
             return true;
         }
     }

@@ -80,8 +80,9 @@ namespace Mconsole.Services
         }
 
         /// <summary>
-        /// The device's info reply: its record takes the product id and address, then the device is
-        /// asked for its name (in that product id and address).
+        /// The device's info reply: its record takes the product id and address, the info (version,
+        /// date) is reported (DataReceive_DevInf), then the device is asked for its name (in that
+        /// product id and address).
         /// </summary>
         private void DevInfoReply(string key, object baseMode, object devInfo)
         {
@@ -90,6 +91,7 @@ namespace Mconsole.Services
             ProDevInf info = (ProDevInf)devInfo;
             rel.proid = info.ProId;
             rel.addr = info.DevAddr;
+            DataReceive_DevInf?.Invoke(rel, info);
             SendBlock(rel, null, CFunIndex.FUN_DEVNAME_GET);
         }
 
@@ -105,6 +107,7 @@ namespace Mconsole.Services
         }
 
         public event Action<DevRelatedInfo> DataReceive_Updata;
+        public event Action<DevRelatedInfo, ProDevInf> DataReceive_DevInf;
         public event Action<NetDev> DataReceive_UpgradeState;
         public event Action<string, byte> DataReceive_ConnecAck;
         public event Action<Enum_InfReadState> DataReceive_InfRead;
@@ -146,32 +149,34 @@ namespace Mconsole.Services
         }
 
         /// <summary>
-        /// Opens the TCP link to the device at ip, once; a second connect to a linked address is
-        /// refused (null).
+        /// Opens the link (TCP unless another type is asked for) to the device at ip, once, on the
+        /// port asked for, else the one the device's CH9121 record reports, else DevicePort; a
+        /// second connect to a linked address is refused (null).
         /// </summary>
-        public Task<DevConnection> GetConnection(string ip)
+        public Task<DevConnection> GetConnection(string ip, int port = 0, PeltaNix.Model.ConnType type = PeltaNix.Model.ConnType.TCP)
         {
             return Task.Run(() =>
             {
                 if (!TCPIsOpened || string.IsNullOrEmpty(ip) || ClientConnectCollection.ContainsKey(ip))
                     return null;
+                DevRelatedInfo rel = GetDevrelatedInfFromIp(ip);
+                if (port <= 0)
+                    port = rel?.netDev?.PortNo > 0 ? (int)rel.netDev.PortNo : DevicePort;
                 ConnHelper conn = new ConnHelper(Guid.NewGuid().ToString(), DevConn.ReceivedFrameList);
                 conn._IP = ip;
-                conn._netPort = DevicePort;
+                conn._netPort = port;
                 conn._locationIP = NetIP;
-                if (!conn.OpenConn(PeltaNix.Model.ConnType.TCP))
-                    return null;
-                IPEndPoint remote = new IPEndPoint(IPAddress.Parse(ip), DevicePort);
+                IPEndPoint remote = new IPEndPoint(IPAddress.Parse(ip), port);
                 DevConnection link = new DevConnection { Conn = conn, tcpClient = new DevTcpClient(remote), udpEndPoint = remote };
+                // Listed before it opens, so the device's answer to the broadcast finds its record.
                 if (!ClientConnectCollection.TryAdd(ip, link))
+                    return null;
+                if (!TeltaRex.Helper.ScanHelper.Open(DevConn, conn, type))
                 {
-                    conn.CloseConn();
+                    ClientConnectCollection.TryRemove(ip, out _);
                     return null;
                 }
                 NetIP2MACDic[ip] = link;
-                DevConn.SendFrameListAdd(conn._key, conn);
-                DevConn.SendFrameAdd(conn._key, DataAnalysis.Broadcast());
-                DevRelatedInfo rel = GetDevrelatedInfFromIp(ip);
                 if (rel != null)
                     rel.State = Enum_DEVSTATE.Connect;
                 return link;
@@ -200,6 +205,15 @@ namespace Mconsole.Services
         public DevRelatedInfo GetDevrelatedInfFromIp(string ip)
         {
             return DevRelatedList.Values.FirstOrDefault(item => item.Ip == ip);
+        }
+
+        /// <summary>
+        /// Forgets a removed device's record, so a later search adds its row again.
+        /// </summary>
+        public void RemoveDevRelated(DevRelatedInfo rel)
+        {
+            foreach (KeyValuePair<string, DevRelatedInfo> item in DevRelatedList.Where(item => item.Value == rel).ToList())
+                DevRelatedList.TryRemove(item);
         }
 
         public DevRelatedInfo GetDevrelatedInfFromMac(string mac)

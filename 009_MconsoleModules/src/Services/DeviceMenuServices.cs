@@ -7,8 +7,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Timers;
 
@@ -544,20 +542,16 @@ namespace Mconsole.Services
     public class NetUtils
     {
         /// <summary>
-        /// The PC's first IPv4 address on an interface that is up, and that interface's id.
+        /// The PC's address: the address setting when one is set, else AppHelper's host address
+        /// (of the first interface that is up).
         /// </summary>
         public Tuple<string, string> GetPcEthInfo()
         {
             if (NetDeviceScanner.PcAddress != null)
                 return Tuple.Create(NetDeviceScanner.PcAddress, "loopback");
-            foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
-            {
-                if (nic.OperationalStatus != OperationalStatus.Up || nic.NetworkInterfaceType == NetworkInterfaceType.Loopback) continue;
-                var address = nic.GetIPProperties().UnicastAddresses.FirstOrDefault(item => item.Address.AddressFamily == AddressFamily.InterNetwork);
-                if (address != null)
-                    return Tuple.Create(address.Address.ToString(), nic.Id);
-            }
-            return Tuple.Create("0.0.0.0", string.Empty);
+            AppHelper.NetworkInfo info = null;
+            AppHelper.NetworkHelper.GetHostIP(ref info);
+            return Tuple.Create(info.IP ?? "0.0.0.0", string.Empty);
         }
     }
 

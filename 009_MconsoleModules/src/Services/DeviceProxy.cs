@@ -34,10 +34,13 @@ namespace Mconsole.Services
             _eventAggregator = eventAggregator;
         }
 
+        /// <summary>The web API's address of the device at ip.</summary>
+        internal static string WebAddress(string ip) => "http://" + ip + ":" + WebPort;
+
         /// <summary>A request to the web API of the device at ip, with body as JSON when given.</summary>
         internal static Task<HttpResponseMessage> Send(System.Net.Http.HttpMethod method, string ip, string path, object body)
         {
-            HttpRequestMessage request = new HttpRequestMessage(method, "http://" + ip + ":" + WebPort + path);
+            HttpRequestMessage request = new HttpRequestMessage(method, WebAddress(ip) + path);
             if (body != null)
                 request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
             return _http.SendAsync(request);

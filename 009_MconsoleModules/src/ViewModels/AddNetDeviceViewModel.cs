@@ -219,8 +219,7 @@ namespace Mconsole.Modules.ViewModels
                 IDialogParameters r = new DialogParameters();
                 if (result)
                 {
-                    // Takes the device object registered under this serial number; the indexer
-                    // throws if the serial number is absent from AppDev.DeviceInfoList.
+                    // Takes the device object registered under this serial number (or address).
                     DeviceInfo.DeviceObject = AppDev.DeviceInfoList[DeviceInfo.SerialNumber];
                     _timer.Stop();
                     _timer.Dispose();
@@ -285,14 +284,18 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         private bool OpenConnect(Enum_ConnectType tppe,string ip,int prot)
         {
-            // The link opens over the device route (TCP to the device port, started by the menu);
-            // a refused or failed link gives false.
-            bool r = DevOperateRelevantMethod.Instance.GetConnection(ip).Result != null;
+            // The link opens over the device route (started by the menu) on the typed port (the
+            // devices' port when none is typed) and traffic way (the data return over UDP, else
+            // TCP, as the tool maps them); a refused or failed link gives false.
+            PeltaNix.Model.ConnType type = tppe == Enum_ConnectType.DataReturn ? PeltaNix.Model.ConnType.DataReturn : PeltaNix.Model.ConnType.Net;
+            bool r = DevOperateRelevantMethod.Instance.GetConnection(ip, prot, type).Result != null;
             if (r)
             {
                 // The dialog's device: its record (at that address, with a guid of its own) and its
-                // data under its serial number.
+                // data under its serial number, or its address when no serial number is typed.
                 _device = new DevRelatedInfo { guid = Guid.NewGuid().ToString(), ip = ip };
+                if (string.IsNullOrEmpty(DeviceInfo.SerialNumber))
+                    DeviceInfo.SerialNumber = ip;
                 AppDev.DeviceInfoList.TryAdd(DeviceInfo.SerialNumber, new DevMess { DevGuid = _device.guid });
                 DeviceInfo.IsConnected = true;
             }

@@ -233,8 +233,19 @@ public partial class DeviceMenuViewModel
     private void DataReceive_Updata(DevRelatedInfo info)
     {
         DeviceMenuModel model = DeviceList.FirstOrDefault(item => item.DevRelated == info);
+        model?.RecordChanged();
         if (model != null && model.ConnectState != ConnectState.Online)
             ConnnetSuccess(model, false);
+    }
+
+    /// <summary>
+    /// A device's info reply: its version and date are kept in its row's message (DevInf).
+    /// </summary>
+    private void DataReceive_DevInf(DevRelatedInfo info, ProDevInf devInf)
+    {
+        DeviceMenuModel model = DeviceList.FirstOrDefault(item => item.DevRelated == info);
+        if (model?.DevMess != null)
+            model.DevMess.DevInf = devInf;
     }
 
     private void DataReceive_UpgradeState(NetDev netDev)
@@ -318,11 +329,11 @@ public partial class DeviceMenuViewModel
     }
 
     /// <summary>
-    /// Devices whose firmware is older than 1.4.
+    /// Devices whose firmware (the version their info reply gave) is older than 1.4.
     /// </summary>
     private bool IsOldVersion(IList<DeviceMenuModel> devices)
     {
-        return devices.Any(item => item.DevMess != null && item.DevMess.Version > 0 && item.DevMess.Version < 0x0104);
+        return devices.Any(item => item.DevMess?.DevInf?.DevVer is DevVer ver && (ver.Rev1 << 8 | ver.Rev2) < 0x0104);
     }
 
     /// <summary>

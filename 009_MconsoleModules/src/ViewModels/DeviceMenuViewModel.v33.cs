@@ -146,6 +146,12 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
     /// <returns></returns>
     private async Task ConnectDevice(DeviceMenuModel model, bool isConnAll = false)
     {
+        // A virtual device goes online without a link.
+        if (model.IsVirtualtDev)
+        {
+            ConnnetSuccess(model, isConnAll);
+            return;
+        }
         EventManager.MessageInstance.SendMessage(model.HomePageGuid + model.HomePageGuid, EventKeys.HomePageMonitorEvent, MonitorState.Start, trackGuid: model.Guid);
         IsConnectDevice = true;
         //防误操作将连接已断开，或正在重新扫描的设备先进入等待队列。注意IsReScanDevice的生命周期
@@ -336,6 +342,12 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         if (DeviceList.Count >= AppPathHelper.DeviceNumLimit || (!LOGIN.GetInstance().IsDemo && FindLicenseNum() <= 0))
         {
             AppError(GetResourceString("Message_DeviceNumOverLimit"), GetResourceString("Combo_Application_Title"), 6004, false);
+            return;
+        }
+        // A virtual device has no address or link: the address checks below are not its.
+        if (model.IsVirtualtDev)
+        {
+            await ConnectDevice(model);
             return;
         }
         //增加二次校验,针对设备重复连接问题
@@ -594,6 +606,8 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
     private void AddDevice(DevRelatedInfo rel, bool IsVirtualtDev = false)
     {
         DeviceMenuModel model = new(rel, Enum_ConnectState.Offline, HomePageGuid, SelectHome.ProjectInfo.PrjInfo_Guid) { IsVirtualtDev = IsVirtualtDev };
+        // Its message, as the connect button gives it (the group screen and the home read it).
+        model.DevMess = new DevMess(MCommandCallBack.DeviceStartUpEvent) { DevPartModel = rel.DevBaseMode?.DevPartModel };
         // Found devices come from the search's worker thread: the row joins the list the view binds
         // on the UI thread (the context the menu was made on; where there is none, here).
         if (UIContext is null)
@@ -635,6 +649,8 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
                     AddAppLog(GetResourceString("Log_Device_ShutDown_All"), hasTimeStamp: true, guid: HomePageGuid);
                     AddAppLogWithoutSource(string.Format(GetResourceString("Log_Device_ShutDownDevice_Delete"), deviceModel.DevInfo_Name, deviceModel.IP), guid: sourceGuid, PrjInfo_Guid_Value: SelectHome.Guid);
                     HandleSingleConnectDelete(new() { deviceModel.DevRelated });
+                    // Forgotten, so a later search adds its row again.
+                    DevOperateRelevantMethod.Instance.RemoveDevRelated(deviceModel.DevRelated);
                 });
                 HomeVariableExtensions.RestoreCurrentHome(() => this, sourceModel);
             }
@@ -672,6 +688,8 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         }
         this.DeviceList.Remove(data);
         HandleSingleConnectDelete(new() { data.DevRelated });
+        // Forgotten, so a later search adds its row again.
+        DevOperateRelevantMethod.Instance.RemoveDevRelated(data.DevRelated);
         data.DevTelated = null;
         AppMainStateChange(data?.DevRelated?.State ?? Enum_DEVSTATE.Error);
         DeviceList.Remove(data);
@@ -831,6 +849,7 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
             DevOperateRelevantMethod.Instance.DataReceive_Updata += DataReceive_Updata;
             DevOperateRelevantMethod.Instance.DataReceive_UpgradeState += DataReceive_UpgradeState;
             DevOperateRelevantMethod.Instance.DataReceive_ConnecAck += DataReceive_ConnecAck;
+            DevOperateRelevantMethod.Instance.DataReceive_DevInf += DataReceive_DevInf;
             IsProjectLoad = true;
         }
     }
@@ -1108,7 +1127,8 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
     }
     /// <summary>
     /// The IP window's new address for the row of that guid: the device's CH9121 configuration is
-    /// written (IPUpdateOpr, mask and gateway kept), then the row takes the address.
+    /// written (IPUpdateOpr, mask and gateway kept), then the row takes the address and its link
+    /// moves there.
     /// </summary>
     private async void IpUpdateMethod(string guid, string ip)
     {
@@ -1131,6 +1151,10 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         model.IP = netDev.IP = ip;
         if (model.DevRelated.DevBaseMode.DevPartModel.TryRemove(old, out DevOperate.DevPartModel part))
             model.DevRelated.DevBaseMode.DevPartModel[ip] = part;
+        // The device answers at its new address only: its old link is closed and it is linked there.
+        await DevOperateRelevantMethod.Instance.CloseConnection(old);
+        if (await DevOperateRelevantMethod.Instance.GetConnection(ip) == null)
+            model.ConnectState = ConnectState.Offline;
     }
     /// <summary>
     /// 设备解锁

@@ -71,10 +71,22 @@ namespace Calvonia.Modules.Models
         public string DevInfo_Guid => DevRelated?.DevInfo_Guid;
         public string DevInfo_Name => DevRelated?.devname;
         public string Text => DevInfo_Name ?? IP;
+
+        /// <summary>
+        /// The device's record changed (its name came in): the row shows its name again.
+        /// </summary>
+        public void RecordChanged()
+        {
+            RaisePropertyChanged(nameof(DevInfo_Name));
+            RaisePropertyChanged(nameof(Text));
+        }
         public string NavigationUrl { get; set; } = "HomeView";
         public string NetworkInterfaceId { get; set; }
         public string ConnectionTime { get; set; }
-        public string UserWeb { get; set; }
+        /// <summary>
+        /// The device's web page: the address the program uses for the device's web API.
+        /// </summary>
+        public string UserWeb => IP != null ? DeviceProxy.WebAddress(IP) : null;
         public bool IsParent => ListModel != null && ListModel.Count > 0;
         public List<DeviceMenuModel> ListModel { get; set; }
 
