@@ -37,12 +37,19 @@ namespace Mconsole.Tests.Modules
         {
             public List<string> Shown { get; } = new List<string>();
             public List<string> Tips { get; } = new List<string>();
+            /// <summary>What the user does in the add-by-address dialog, handed the menu's callback.</summary>
+            public Action<Action<IDialogResult>> AddByAddress { get; set; }
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
             public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
             {
                 Shown.Add(name);
+                if (name == "AddNetDevice")
+                {
+                    AddByAddress(callback);
+                    return;
+                }
                 if (name == "TipsView") Tips.Add(parameters.GetValue<string>("Message"));
                 TipsViewModel tips = new TipsViewModel();
                 tips.RequestClose += r => callback?.Invoke(r);
@@ -129,13 +136,25 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void FoundDeviceGoesOnlineAndMuteReachesItAlone()
         {
+            // The link takes the port the module's CH9121 record reports, not the devices' default.
+            DevOperateRelevantMethod.DevicePort = 1;
             DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());
+            // What the row's view hears of it.
+            List<string> changed = new List<string>();
+            menu.DeviceList.CollectionChanged += (s, e) =>
+            {
+                foreach (DeviceMenuModel added in e.NewItems)
+                    added.PropertyChanged += (o, a) => { lock (changed) changed.Add(a.PropertyName); };
+            };
             DeviceMenuModel row = Search(menu);
 
             Assert.NotNull(row);
             Assert.Equal(_device.ProductID, row.DevRelated.proid);
             Assert.Equal(_device.DevAddr, row.DevRelated.addr);
-            Assert.Equal(_device.Name, row.DevInfo_Name);
+            Assert.Equal(_device.Name, row.Text);
+            lock (changed) Assert.Contains(nameof(DeviceMenuModel.Text), changed);
+            // The info reply's version is kept in the row's message.
+            Assert.Equal(_device.Version[1], row.DevMess.DevInf.DevVer.Rev2);
 
             DevRelatedInfo other = new DevRelatedInfo { ip = "127.0.0.2" };
             DevOperateRelevantMethod.Instance.DevRelatedList["other"] = other;
@@ -161,6 +180,54 @@ namespace Mconsole.Tests.Modules
             Assert.NotNull(Until(() => row.IP == "127.0.0.9" ? row.IP : null));
             Assert.Equal(new byte[] { 127, 0, 0, 9 }, _device.NetIP);
             Assert.Equal(new byte[] { 255, 0, 0, 0 }, _device.NetMask);
+
+            // The stand-in now takes its frames at the new address: a send reaches it there.
+            Assert.NotNull(Until(() => DevOperateRelevantMethod.Instance.GetCurConnectState(Enum_ConnectType.TCP, "127.0.0.9") == SocketState.Open ? row : null));
+            menu.MuteCommand.Execute(row);
+            Assert.NotNull(Until(() => _device.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) ? kept : null));
+        }
+
+        [Fact]
+        public void ARemovedDeviceComesBackOnTheNextSearch()
+        {
+            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());
+            Assert.NotNull(Search(menu));
+
+            menu.DeleteDeviceCommand.Execute();
+            Assert.Empty(menu.DeviceList);
+
+            Assert.NotNull(Search(menu));
+        }
+
+        [Fact]
+        public void ADeviceAddedByItsAddressWithNoSerialGoesOnline()
+        {
+            // The port typed in the dialog is the one the link takes.
+            DevOperateRelevantMethod.DevicePort = 1;
+            AnswerDialogs dialogs = new AnswerDialogs();
+            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, dialogs);
+            AddNetDeviceViewModel dialog = new AddNetDeviceViewModel(null, null);
+            dialogs.AddByAddress = close =>
+            {
+                // The user types the address and port and leaves the serial number empty. The OK
+                // path shows WPF message boxes: its link step (OpenConnect, with the typed values),
+                // then its close with the device it linked, as the OK path closes on success.
+                Assert.True((bool)typeof(AddNetDeviceViewModel).GetMethod("OpenConnect", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(dialog, new object[] { Enum_ConnectType.Network, "127.0.0.1", _device.TcpPort }));
+                object device = typeof(AddNetDeviceViewModel).GetField("_device", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                close(new DialogResult(ButtonResult.No, new DialogParameters { { nameof(DevRelatedInfo), device } }));
+            };
+            // The add button's steps after its licence check: the search, then the dialog.
+            menu.DevOperateRelevantMethod = DevOperateRelevantMethod.Instance;
+            Call(menu, "AppAddIpAddressDevice");
+
+            DeviceMenuModel row = Until(() => menu.DeviceList.ToList().FirstOrDefault(item => item.ConnectState == ConnectState.Online));
+            Assert.NotNull(row);
+            Assert.Equal(_device.Name, row.Text);
+            Assert.NotNull(row.DevMess);
+            // Known by its address, where the OK path takes its data from.
+            Assert.Equal("127.0.0.1", dialog.DeviceInfo.SerialNumber);
+            Assert.True(AppDev.DeviceInfoList.ContainsKey("127.0.0.1"));
         }
 
         [Fact]
@@ -180,6 +247,7 @@ namespace Mconsole.Tests.Modules
 
             Assert.Equal(new[] { "TipsView" }, dialogs.Shown);
             Assert.Empty(menu.DeviceList);
+            Assert.Empty(link.DevRelatedList);
             Assert.Equal(SocketState.Closed, link.GetCurConnectState(Enum_ConnectType.TCP, "127.0.0.1"));
 
             menu.DeviceList.Add(row);
@@ -188,22 +256,6 @@ namespace Mconsole.Tests.Modules
 
             Assert.Empty(menu.DeviceList);
             Assert.Empty(link.ClientConnectCollection);
-        }
-
-        [Fact]
-        public void AddNetDeviceOpensTheLinkOnceAndRegistersTheDevice()
-        {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            AddNetDeviceViewModel dialog = new AddNetDeviceViewModel(null, null);
-            dialog.DeviceInfo = new DeviceInfoModel { SerialNumber = "SN-1" };
-            // OpenConnect is the dialog's link step (its OK path shows WPF message boxes).
-            MethodInfo openConnect = typeof(AddNetDeviceViewModel).GetMethod("OpenConnect", BindingFlags.NonPublic | BindingFlags.Instance);
-
-            Assert.True((bool)openConnect.Invoke(dialog, new object[] { Enum_ConnectType.TCP, "127.0.0.1", 0 }));
-            Assert.Equal(SocketState.Open, link.GetCurConnectState(Enum_ConnectType.TCP, "127.0.0.1"));
-            Assert.False((bool)openConnect.Invoke(dialog, new object[] { Enum_ConnectType.TCP, "127.0.0.1", 0 }));
-            Assert.True(AppDev.DeviceInfoList.ContainsKey("SN-1"));
         }
     }
 }

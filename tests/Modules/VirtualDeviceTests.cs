@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using DevOperate;
 using Mconsole.Commom.DAL;
 using Mconsole.Commom.Interface;
@@ -80,6 +82,11 @@ namespace Mconsole.Tests.Modules
                 Assert.True(row.IsVirtualtDev);
                 Assert.Equal(3u, row.DevRelated.proid);
                 Assert.Equal("Virtual A", row.DevInfo_Name);
+
+                // Its connect after the licence check: online, with no link.
+                ((Task)typeof(DeviceMenuViewModel).GetMethod("ConnectDevice", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { row, false })).Wait(5000);
+                Assert.Equal(ConnectState.Online, row.ConnectState);
+                Assert.Empty(DevOperateRelevantMethod.Instance.ClientConnectCollection);
 
                 on = false;
                 menu.SettingCommand.Execute();
