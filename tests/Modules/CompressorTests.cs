@@ -1,40 +1,36 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Services;
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The compressor panel (the RMS dynamics panel the expander shares) against the device stand-in on loopback.
+    /// The compressor panel (the RMS dynamics panel the expander shares) on the device the home screen
+    /// builds: a channel picked in the list shows and takes the threshold set, in one frame. The
+    /// dynamics tiles draw a WPF curve, so the channel key is the one its bar's gain tile hands.
     /// </summary>
-    public class CompressorTests : LinkedPanelTest
+    public class CompressorTests : HomeDeviceTest
     {
         [Fact]
-        public void ThresholdSetOnThePanelReachesTheDevice()
+        public void ACompressorPickedInTheListTakesTheThresholdInOneFrame()
         {
-            ProRmsDrc out1 = new ProRmsDrc { RmsDrc = new RmsDrc() }, out2 = new ProRmsDrc { RmsDrc = new RmsDrc() };
-            CSysMess.CurMess = new DevMess
-            {
-                Comp_Out_List = new Dictionary<string, ProRmsDrc> { ["Out1"] = out1, ["Out2"] = out2 },
-                ExtendList = new Dictionary<string, ProRmsDrc> { ["Out2"] = new ProRmsDrc { RmsDrc = new RmsDrc() } },
-            };
-
-            ExtenderViewModel panel = new ExtenderViewModel("CompressorOut2", Enum_Channel_Type.Out);
+            ExtenderViewModel panel = new ExtenderViewModel("Compressor" + TileKey("GainProcessView", "OUT|2"), Enum_Channel_Type.Out);
+            panel.SelectModel = panel.ExtenderList.Single(m => m.Channal == "Out1");
+            Assert.Equal("Out1", panel.ChannelName);
             panel.Threshold = -30;
 
-            Assert.Equal(-30f, out2.RmsDrc.Thrd);
-            Assert.Equal(0f, out1.RmsDrc.Thrd);
+            ProRmsDrc out1 = Mess.Comp_Out_List["Out1"];
             byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_COMPRESSOR_SET, out kept); i++)
+            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_COMPRESSOR_SET, out1.DevModule.Index), out kept); i++)
                 Thread.Sleep(50);
             Assert.NotNull(kept);
-            Assert.Equal(-30f, BitConverter.ToSingle(kept, 0));
-            Assert.False(_device.Kept.ContainsKey(CFunIndex.FUN_EXTENDER_SET));
+            Assert.Equal(-30f, BitConverter.ToSingle(kept, 4));
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_COMPRESSOR_SET]);
+            Assert.False(_device.SetCount.ContainsKey(CFunIndex.FUN_EXTENDER_SET));
         }
     }
 }

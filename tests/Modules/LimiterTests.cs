@@ -1,39 +1,37 @@
 using DevOperat;
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Services;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The limiter panel: its threshold reaches the device stand-in on loopback, and its value check keeps the
-    /// threshold within the amplifier's range.
+    /// The limiter panel on the device the home screen builds: a channel picked in its list takes the
+    /// threshold typed, and its value check keeps the threshold within the amplifier's range. The
+    /// limiter tile draws a WPF curve, so the channel key is the one its bar's gain tile hands.
     /// </summary>
-    public class LimiterTests : LinkedPanelTest
+    public class LimiterTests : HomeDeviceTest
     {
-        static ProPeakDrc Limiter() => new ProPeakDrc { PeakDrc = new PeakDrc() };
-
         [Fact]
-        public void ThresholdSetOnThePanelReachesTheDevice()
+        public void AChannelPickedInTheListTakesTheThresholdInOneFrame()
         {
-            ProPeakDrc spk1 = Limiter(), spk2 = Limiter();
-            CSysMess.CurMess = new DevMess { ClipList = new Dictionary<string, ProPeakDrc> { ["Spk1"] = spk1, ["Spk2"] = spk2 } };
-
-            LimiterViewModel panel = new LimiterViewModel("LimiterSpk2");
+            LimiterViewModel panel = new LimiterViewModel("Limiter" + TileKey("GainProcessView", "OUT|2"));
+            panel.SelectModel = panel.LimiterList.Single(m => m.Channal == "Out1");
             panel.ChangeAttack = -20;
 
-            Assert.Equal(-20f, spk2.PeakDrc.Thrd);
-            Assert.Equal(0f, spk1.PeakDrc.Thrd);
+            ProPeakDrc out1 = Mess.ClipList["Out1"];
             byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_LIMITER_SET, out kept); i++)
+            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_LIMITER_SET, out1.DevModule.Index), out kept); i++)
                 Thread.Sleep(50);
             Assert.NotNull(kept);
-            Assert.Equal(-20f, BitConverter.ToSingle(kept, 0));
+            Assert.Equal(-20f, BitConverter.ToSingle(kept, 4));
+            Assert.Equal(0f, Mess.ClipList["Out2"].PeakDrc.Thrd);
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_LIMITER_SET]);
         }
 
         [Fact]
@@ -41,20 +39,16 @@ namespace Mconsole.Tests.Modules
         {
             // 77.5 V into 8 ohm is 40 dBu at the amplifier's output; with 32 dB of amplifier gain the
             // limiter's threshold may reach 8 dB at most.
-            ProPeakDrc spk1 = Limiter();
-            CSysMess.CurMess = new DevMess
-            {
-                ClipList = new Dictionary<string, ProPeakDrc> { ["Spk1"] = spk1 },
-                AMPImpedance = new ArrayFloat { values = new[] { new ArrayFloatModel { Value = 8 } } },
-                AMP_V_I_P_Upper = new List<AMP_V_I_P_Upper> { new AMP_V_I_P_Upper { Impedance = 4, Voltage_Upper = 50 }, new AMP_V_I_P_Upper { Impedance = 8, Voltage_Upper = 77.5f } },
-                ChannelAMPParamList = new Dictionary<string, ProChanAMPInfo> { ["Spk1"] = new ProChanAMPInfo { AMPInfo = new ChanAMPInfo { AMPGain = 32 } } },
-            };
+            Mess.AMPImpedance = new ArrayFloat { values = new[] { new ArrayFloatModel { Value = 8 } } };
+            Mess.AMP_V_I_P_Upper = new List<AMP_V_I_P_Upper> { new AMP_V_I_P_Upper { Impedance = 4, Voltage_Upper = 50 }, new AMP_V_I_P_Upper { Impedance = 8, Voltage_Upper = 77.5f } };
+            Mess.ChannelAMPParamList = new Dictionary<string, ProChanAMPInfo> { ["Out1"] = new ProChanAMPInfo { AMPInfo = new ChanAMPInfo { AMPGain = 32 } } };
+            PeakDrc out1 = Mess.ClipList["Out1"].PeakDrc;
 
-            LimiterViewModel panel = new LimiterViewModel("LimiterSpk1");
+            LimiterViewModel panel = new LimiterViewModel("Limiter" + TileKey("GainProcessView", "OUT|1"));
             panel.ChangeAttack = 20;
-            Assert.Equal(8f, spk1.PeakDrc.Thrd, 3);
+            Assert.Equal(8f, out1.Thrd, 3);
             panel.ChangeAttack = -200;
-            Assert.Equal(spk1.PeakDrc.MinThreshold, spk1.PeakDrc.Thrd);
+            Assert.Equal(out1.MinThreshold, out1.Thrd);
         }
     }
 }

@@ -1,37 +1,34 @@
 using DevOperate;
-using DeviceStandIn;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Services;
 using System;
-using System.Collections.Generic;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The noise gate panel against the device stand-in on loopback.
+    /// The noise gate panel on the device the home screen builds, against the device stand-in on loopback.
+    /// The gate tile draws a WPF curve, so the channel key is the one its bar's gain tile hands.
     /// </summary>
-    public class NoiseGateTests : LinkedPanelTest
+    public class NoiseGateTests : HomeDeviceTest
     {
         [Fact]
-        public void ThresholdSetOnThePanelReachesTheDevice()
+        public void AChartMoveSendsTheClampedGateInOneFrame()
         {
-            ProRmsDrc in1 = new ProRmsDrc { RmsDrc = new RmsDrc() }, in2 = new ProRmsDrc { RmsDrc = new RmsDrc() };
-            CSysMess.CurMess = new DevMess { NoiseGateList = new Dictionary<string, ProRmsDrc> { ["In1"] = in1, ["In2"] = in2 } };
-
-            NoiseGateViewModel panel = new NoiseGateViewModel("NoiseGateIn2");
-            panel.AttackThrd = -40;
+            NoiseGateViewModel panel = new NoiseGateViewModel("NoiseGate" + TileKey("GainProcessView", "IN|2"));
+            // A move of the chart's point sets both pins, attack then release.
             panel.ChangeAttackThrd = -300;
+            panel.ChangeReleaseThrd = -60;
 
+            ProRmsDrc in2 = Mess.NoiseGateList["In2"];
             Assert.Equal(-100f, in2.RmsDrc.Thrd);
-            Assert.Equal(0f, in1.RmsDrc.Thrd);
             byte[] kept = null;
-            // Both changes send a frame; wait for the second (clamped) one.
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_NOISEGATE_SET, out kept) && BitConverter.ToSingle(kept, 0) == -100f); i++)
+            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_NOISEGATE_SET, in2.DevModule.Index), out kept); i++)
                 Thread.Sleep(50);
             Assert.NotNull(kept);
-            Assert.Equal(-100f, BitConverter.ToSingle(kept, 0));
+            Assert.Equal(-100f, BitConverter.ToSingle(kept, 4));
+            Thread.Sleep(300);
+            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_NOISEGATE_SET]);
         }
     }
 }

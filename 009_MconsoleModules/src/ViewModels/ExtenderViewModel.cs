@@ -36,7 +36,8 @@ namespace Mconsole.Modules.ViewModels
         /// <summary>
         /// 选中的RMS扩展器DRC实体
         /// </summary>
-        public FunctionRmsDrcModel SelectModel { get; set; }
+        public FunctionRmsDrcModel SelectModel { get => selectModel; set => SelectChangeEvent(value); }
+        private FunctionRmsDrcModel selectModel;
         /// <summary>
         /// 通道名字
         /// </summary>
@@ -72,7 +73,7 @@ namespace Mconsole.Modules.ViewModels
         private void SelectChangeEvent(FunctionRmsDrcModel data)
         {
             if (data == null) return;
-            SelectModel = data;
+            selectModel = data;
             ChannelName = data.Channal;
             RefreshView();
         }

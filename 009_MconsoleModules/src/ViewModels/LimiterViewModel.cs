@@ -75,12 +75,14 @@ namespace Mconsole.Modules.ViewModels
             set;
         }
 
+        private LimiterModel selectModel;
+        /// <summary>The channel picked in the list: picking one selects it as the device's channel selection does.</summary>
         public LimiterModel SelectModel
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => selectModel;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set;
+            set => SelectChangeEvent(value);
         }
 
         public ChanAMPInfo SelectChannelAMPInfo
@@ -332,7 +334,7 @@ namespace Mconsole.Modules.ViewModels
         private void SelectChangeEvent(LimiterModel data)
         {
             if (data == null) return;
-            SelectModel = data;
+            selectModel = data;
             ChannelName = data.Channal;
             data.AMPOutMode ??= CurMess?.AMPOutModeList?.GetValueOrDefault(data.Channal);
             SetLimitThrdMaximun();
@@ -390,9 +392,11 @@ namespace Mconsole.Modules.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Chart_PointMoved(int idx, Point pos, bool update)
         {
+            // One move, one frame: the block holds both threshold and release.
             Thrd = idx;
-            Attack = (int)pos.X;
-            Release = (int)pos.Y;
+            attack = (int)pos.X;
+            release = (int)pos.Y;
+            SliderChangeMethod(SelectModel?.Channal);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -35,10 +35,10 @@ namespace Mconsole.Modules.ViewModels {
         }
 
         private int attack, release;
-        /// <summary>Thresholds set from the chart's pins; each sends the selected channel's gate. The gate
-        /// block holds one threshold (the attack one, in dB); the release pin stays on the panel.</summary>
+        /// <summary>Thresholds set from the chart's pins. The gate block holds one threshold (the attack one,
+        /// in dB), which sends the selected channel's gate; the release pin stays on the panel and sends nothing.</summary>
         public int AttackThrd { get => attack; set { attack = value; SliderChangeMethod(SelectModel?.Channal); } }
-        public int ReleaseThrd { get => release; set { release = value; SliderChangeMethod(SelectModel?.Channal); } }
+        public int ReleaseThrd { get => release; set => release = value; }
         public int ChangeAttackThrd { get => attack; set => AttackThrd = value; }
         public int ChangeReleaseThrd { get => release; set => ReleaseThrd = value; }
 

@@ -52,27 +52,16 @@ namespace Mconsole.Modules.Views
 
         #region 更新DataContext
         /// <summary>
-        /// update true sends live changes while dragging; false commits the pin index and final
-        /// values.
+        /// A drag (update true) and its end (false) both send the point's values; the pin index is
+        /// kept on the view model.
         /// </summary>
         private void chart_PointMoved(int idx, Point pos, bool update)
         {
             var viewmodel = DataContext as LimiterViewModel;
             if (viewmodel == null) return;
-            switch (update)
-            {
-                case true:
-                    // The X and Y of the dragged point feed attack and release, truncated to
-                    // integers.
-                    viewmodel.ChangeAttack = (int)pos.X;
-                    viewmodel.ChangeRelease = (int)pos.Y;
-                    break;
-                case false:
-                    viewmodel.Thrd = idx;
-                    viewmodel.Attack = (int)pos.X;
-                    viewmodel.Release = (int)pos.Y;
-                    break;
-            }
+            // The X and Y of the dragged point feed threshold and release, truncated to integers,
+            // and go to the device in one frame.
+            viewmodel.Chart_PointMoved(idx, pos, update);
         }
         #endregion
 

@@ -26,7 +26,9 @@ namespace Calvonia.Modules.ViewModels
 
         #region Property
         public ObservableCollection<AGCModel> AGCList { get; set; } = new ObservableCollection<AGCModel>();
-        public AGCModel SelectModel { get; set; } = new AGCModel();
+        /// <summary>The channel picked in the list: picking one selects it as the device's channel selection does.</summary>
+        public AGCModel SelectModel { get => selectModel; set => SelectChangeEvent(value); }
+        private AGCModel selectModel = new AGCModel();
 
         public string ChannelName { get; set; } = "输入";
 
@@ -58,7 +60,7 @@ namespace Calvonia.Modules.ViewModels
         private void SelectChangeEvent(AGCModel data)
         {
             if (data == null) return;
-            SelectModel = data;
+            selectModel = data;
             ChannelName = data.Channal;
             RefreshView();
         }
