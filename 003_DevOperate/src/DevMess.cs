@@ -1372,7 +1372,8 @@ namespace DevOperate
         public List<FIRParam> FirParam_In;
         public List<FIRParam> FirParam_Spk;
         public List<FIRParam> FirParam_Spk_Clone;
-        public Dictionary<string, FIRParam> FirParam_In_Dict;
+        /// <summary>The input channels' FIR settings ("In1"), a property the home screen builds from the module rows.</summary>
+        public Dictionary<string, FIRParam> FirParam_In_Dict { get; set; }
         public Dictionary<string, FIRParam> FirParam_Spk_Dict;
         public Dictionary<string, FIRParam> FirParam_Spk_Dict_Clone;
         public List<int> FirChunkCount_In;

@@ -1,44 +1,51 @@
 using DevOperate;
-using Mconsole.Commom.DAL;
 using Mconsole.Modules;
 using Mconsole.Modules.ViewModels;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
-    /// <summary>The total gain panel: the stored channel functions, each opening the total settings of its side.</summary>
-    [Collection("BaseDAL")]
-    public class TotalGainTests : TempDatabaseTest
+    /// <summary>
+    /// The total gain panel on the device the home screen builds: the channel functions the start
+    /// stores, each opening the total settings of its side, whose switches go to the device.
+    /// </summary>
+    public class TotalGainTests : HomeDeviceTest
     {
         private readonly List<(string Name, IDialogParameters Parameters)> _shown = new List<(string, IDialogParameters)>();
 
-        public override void Dispose()
-        {
-            CSysMess.CurMess = null;
-            base.Dispose();
-        }
-
         [Fact]
-        public void AFunctionClickOpensTheDevicesInputTotalsForThatFunction()
+        public void AnInputSwitchSendsTheBlockOfEachInputUntilTheDialogCloses()
         {
-            foreach ((int index, string module) in new[] { (1, "MUTE"), (0, "PHASE") })
-                BaseDAL.Insert(BaseDAL.DataDBName, "ChannelFunction", new ChannelFunction { Identity = "1", IsDisplay = true, index = index, module = module });
-            TotalBypass inTotals = new TotalBypass();
-            CSysMess.CurMess = new DevMess { In_TotalBypas = inTotals, Out_TotalBypas = new TotalBypass() };
-
             TotalGainViewModel panel = new TotalGainViewModel(new Dialogs(_shown));
-            Assert.Equal(new[] { "PHASE", "MUTE" }, panel.InFunList.Select(f => f.MyChannelFunction.module));
+            Assert.True(panel.ShowIn);
+            ChannelFunction mute = panel.InFunList.Single(f => f.MyChannelFunction.module == nameof(TotalBypass.MuteAll)).MyChannelFunction;
+            panel.In_FunctionCommand.Execute(mute);
 
-            panel.In_FunctionCommand.Execute(panel.InFunList[1].MyChannelFunction);
-
-            Assert.Equal(new[] { true, false }, panel.InFunList.Select(f => f.IsLock));
             Assert.Equal(NameList.SetTotalView, _shown.Single().Name);
-            Assert.Same(inTotals, _shown.Single().Parameters.GetValue<TotalBypass>("Model"));
-            Assert.Equal("MUTE", inTotals.CurFunction.module);
+            SetTotalViewModel dialog = new SetTotalViewModel();
+            dialog.OnDialogOpened(_shown.Single().Parameters);
+            Assert.Same(Mess.In_TotalBypas, dialog.Model);
+            Assert.False(dialog.Model.MuteAll);
+            dialog.Model.MuteAll = true;
+
+            foreach (string channel in new[] { "In1", "In2" })
+            {
+                byte[] kept = null;
+                for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_GAIN_SET, Mess.Gain_In_List[channel].DevModule.Index), out kept); i++)
+                    Thread.Sleep(50);
+                Assert.NotNull(kept);
+                Assert.Equal(1, kept[8]); // the gain's mute, after its module index and value
+            }
+            Assert.Equal(0, Mess.Gain_Out_List["Out1"].Gain.Mute);
+            dialog.OnDialogClosed();
+            dialog.Model.MuteAll = false;
+            Thread.Sleep(300);
+            Assert.Equal(2, _device.SetCount[CFunIndex.FUN_GAIN_SET]);
         }
 
         class Dialogs : IDialogService

@@ -110,7 +110,7 @@ namespace Mconsole.Tests.Start
             Assert.Equal("more", DataControl.MenuList.Last().Header);
             using var db = new SQLiteConnection(Path.Combine(_folder, "system.db"));
             var rows = db.Query<ModIndexModel>("SELECT * FROM ModIndexModel WHERE Key = ?", "DSPZWDSP#DSP_Module.json");
-            Assert.Equal(187, rows.Count);
+            Assert.Equal(Newtonsoft.Json.JsonConvert.DeserializeObject<ModIndexModel[]>(File.ReadAllText(Path.Combine(Bin, "Device", "Ethernet", "DSP_Module.json"))).Length, rows.Count);
         }
     }
 }

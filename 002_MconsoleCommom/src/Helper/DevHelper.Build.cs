@@ -29,7 +29,7 @@ namespace Mconsole.Commom.Helper
             ["OutputMode"] = "XLR_Out_Sel_List", ["MixerMask"] = "MixerMaskList", ["FIRBypass"] = "FIRBps_{0}_List", ["FIRName"] = "FIRName_{0}_List",
             ["FeedBack"] = "FeedBackList", ["FeedBackLevel"] = "FeedBackLevelList", ["ANC"] = "ANC_Channel_Set", ["ANCMixer"] = "ANC_MixerList",
             ["AFCReference"] = "AFC_REF_CHN_Set", ["AutoMixIn"] = "AutoMixInList", ["AutoMixMixer"] = "AutoMix_MixerList",
-            ["SpeakerPresetName"] = "SPEAKER_PRESET_NAME_List",
+            ["SpeakerPresetName"] = "SPEAKER_PRESET_NAME_List", ["FIRParam"] = "FirParam_{0}_Dict", ["TotalBypas"] = "{0}_TotalBypas",
         };
 
         /// <summary>Key prefix of each channel type of the device files ("Input" channel 1 is "In1").</summary>
@@ -44,7 +44,8 @@ namespace Mconsole.Commom.Helper
         /// channel), its values the defaults of the device's param rows. Rows of one channel of a
         /// band list (PEQ, DEQ) are its bands; a channel already present is kept as it is. A module
         /// the list map does not name is the DevMess block of that name the device holds once
-        /// (NoiseMux, DevSineWave, AEC_AutoMix, ...), made when the device has none.
+        /// (NoiseMux, DevSineWave, AEC_AutoMix, ...), made when the device has none; so is a named
+        /// member that is no list (a side's all-channel switches, In_TotalBypas).
         /// </summary>
         public static DevMess InlitDevMess(List<ModIndexModel> mdDt, DevRelatedInfo curDevRel, DevMess dm)
         {
@@ -55,7 +56,7 @@ namespace Mconsole.Commom.Helper
                 if (list == null || !ChannelKeys.TryGetValue(rows.Key.channeltype ?? "", out string type)) continue;
                 PropertyInfo prop = typeof(DevMess).GetProperty(string.Format(list, type));
                 if (prop == null) continue;
-                if (typeof(ProBase).IsAssignableFrom(prop.PropertyType))
+                if (!typeof(IDictionary).IsAssignableFrom(prop.PropertyType))
                 {
                     if (prop.GetValue(dm) == null) prop.SetValue(dm, NewBlock(prop.PropertyType, rows.First(), pars));
                     continue;
@@ -75,32 +76,39 @@ namespace Mconsole.Commom.Helper
 
         /// <summary>
         /// A block for one module row: its module index and channel, its data object with the
-        /// param rows' default values (matched by preset name or property name; an array's
-        /// default lists its items, "0,0").
+        /// param rows' default values. A module that is no device block (the FIR setting, the
+        /// all-channel switches) takes the defaults itself.
         /// </summary>
         private static object NewBlock(Type type, ModIndexModel row, List<ParamModel> pars)
         {
-            ProBase pro = (ProBase)Activator.CreateInstance(type);
+            object block = Activator.CreateInstance(type);
+            if (!(block is ProBase pro)) return Defaults(block, row, pars);
             pro.DevModule = new DevModule { Index = row.mdindex, ModuleName = row.module };
             pro.Index = int.TryParse(row.channel, out int channel) ? channel : 0;
             foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
                          .Where(p => p.CanWrite && p.PropertyType.IsClass && p.PropertyType.Namespace == typeof(ProBase).Namespace && p.PropertyType.GetConstructor(Type.EmptyTypes) != null))
-            {
-                object data = p.GetValue(pro) ?? Activator.CreateInstance(p.PropertyType);
-                foreach (ParamModel par in pars.Where(x => x.module == row.module && (string.IsNullOrEmpty(x.chntype) || x.chntype == row.channeltype) && x.defvalue != null))
-                {
-                    PropertyInfo field = p.PropertyType.GetProperties().FirstOrDefault(f => f.CanWrite && string.Equals(f.GetCustomAttribute<PresetDataAttribute>()?.Name ?? f.Name, par.parmname, StringComparison.OrdinalIgnoreCase));
-                    if (field == null) continue;
-                    Type item = field.PropertyType.GetElementType();
-                    if (item == null) { field.SetValue(data, Convert.ChangeType(par.defvalue, field.PropertyType, CultureInfo.InvariantCulture)); continue; }
-                    string[] items = par.defvalue.Split(',');
-                    Array array = Array.CreateInstance(item, items.Length);
-                    for (int i = 0; i < items.Length; i++) array.SetValue(Convert.ChangeType(items[i], item, CultureInfo.InvariantCulture), i);
-                    field.SetValue(data, array);
-                }
-                p.SetValue(pro, data);
-            }
+                p.SetValue(pro, Defaults(p.GetValue(pro) ?? Activator.CreateInstance(p.PropertyType), row, pars));
             return pro;
+        }
+
+        /// <summary>
+        /// The data object with the param rows' default values of its module row (matched by
+        /// preset name or property name; an array's default lists its items, "0,0").
+        /// </summary>
+        private static object Defaults(object data, ModIndexModel row, List<ParamModel> pars)
+        {
+            foreach (ParamModel par in pars.Where(x => x.module == row.module && (string.IsNullOrEmpty(x.chntype) || x.chntype == row.channeltype) && x.defvalue != null))
+            {
+                PropertyInfo field = data.GetType().GetProperties().FirstOrDefault(f => f.CanWrite && string.Equals(f.GetCustomAttribute<PresetDataAttribute>()?.Name ?? f.Name, par.parmname, StringComparison.OrdinalIgnoreCase));
+                if (field == null) continue;
+                Type item = field.PropertyType.GetElementType();
+                if (item == null) { field.SetValue(data, Convert.ChangeType(par.defvalue, field.PropertyType, CultureInfo.InvariantCulture)); continue; }
+                string[] items = par.defvalue.Split(',');
+                Array array = Array.CreateInstance(item, items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(Convert.ChangeType(items[i], item, CultureInfo.InvariantCulture), i);
+                field.SetValue(data, array);
+            }
+            return data;
         }
     }
 }

@@ -56,12 +56,15 @@ namespace Mconsole.Common
 
         /// <summary>
         /// Fills the device store's function table (the device home screen's bars and tiles) from
-        /// Device\FunctionConfiguration.json when it has no rows.
+        /// Device\FunctionConfiguration.json, and its channel function table (the total gain panel's
+        /// functions) from Device\ChannelFunction.json, each when it has no rows.
         /// </summary>
         public static void ChkFunctionTable()
         {
-            if (new FunctionDAL().GetData().Count > 0) return;
-            BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<FunctionConfiguration>(FullPath(Path.Combine("Device", "FunctionConfiguration.json"))));
+            if (new FunctionDAL().GetData().Count == 0)
+                BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<FunctionConfiguration>(FullPath(Path.Combine("Device", "FunctionConfiguration.json"))));
+            if (BaseDAL.GetData<ChannelFunction>(BaseDAL.DataDBName, nameof(ChannelFunction)).Count == 0)
+                BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<ChannelFunction>(FullPath(Path.Combine("Device", "ChannelFunction.json"))));
         }
 
         public static AppKeyValue Get_DefaultParam()

@@ -39,8 +39,8 @@ namespace Mconsole.Modules.ViewModels
             // otherwise construction throws.
             InFunList[0].IsLock = false;
             OutFunList[1].IsLock = false;
-            ShowIn = false;
-            ShowOut = false;
+            ShowIn = true;
+            ShowOut = true;
             LockIn = true;
             LockOut = true;
             CreateData();
