@@ -1,116 +1,115 @@
 using DevOperate;
-using DeviceStandIn;
+using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Services;
 using System;
-using System.Collections.Generic;
-using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The input source and output panels' gains against the device stand-in on loopback.
+    /// The input and output panels' gains, modes and test signal on the device the home screen
+    /// builds, against the device stand-in on loopback.
     /// </summary>
-    public class ChannelIoTests : LinkedPanelTest
+    public class ChannelIoTests : HomeDeviceTest
     {
-        static bool Wait(Func<bool> done)
-        {
-            for (int i = 0; i < 100 && !done(); i++)
-                Thread.Sleep(50);
-            return done();
-        }
-
         /// <summary>An opened panel asks the device for its gains; its answers land within moments, and an
         /// edit typed before then would be overwritten by them (a user types long after).</summary>
         static void ReadsSettle() => Thread.Sleep(300);
 
-        /// <summary>A channel's gain block as the device definition builds it: its module index first.</summary>
-        static ProGain Gain(ushort module) => new ProGain { DevModule = new DevModule { Index = module }, Gain = new Gain() };
+        static float Gain(byte[] kept) => BitConverter.ToSingle(kept, 4);
 
-        /// <summary>The gain the device keeps for the block of the given module, once it is the awaited one.</summary>
-        float KeptGain(ushort module, float awaited)
+        [Fact]
+        public void AGainTypedIntoTheInputPanelReachesTheDeviceOnceWithinItsLimit()
         {
-            byte[] kept = null;
-            Wait(() => _device.Blocks.TryGetValue((CFunIndex.FUN_GAIN_SET, module), out kept) && BitConverter.ToSingle(kept, 4) == awaited);
-            Assert.NotNull(kept);
-            return BitConverter.ToSingle(kept, 4);
+            string key = TileKey("GainProcessView", "IN|2");
+            ProGain in2 = Mess.Gain_In_List[key];
+            InPutViewModel panel = new InPutViewModel("InputGain" + key);
+            new InputSourceViewModel(key); // another panel open on the same channel
+            ReadsSettle();
+
+            InPutModel row = panel.InGainList.Single(r => r.GainValue == in2);
+            Assert.True(row.IsSelect);
+            row.GainValue.Gain.Value = -6.5f;
+            panel.TypedGainCommand.Execute(in2);
+            Assert.Equal(-6.5f, Gain(Kept(CFunIndex.FUN_GAIN_SET, in2, k => Gain(k) == -6.5f)));
+            Assert.Equal(1, Frames(CFunIndex.FUN_GAIN_SET));
+
+            row.GainValue.Gain.Value = 20;
+            panel.TypedGainCommand.Execute(in2);
+            Assert.Equal(12f, Gain(Kept(CFunIndex.FUN_GAIN_SET, in2, k => Gain(k) == 12)));
+            Assert.Equal(12f, in2.Gain.Value);
         }
 
         [Fact]
-        public void InputGainsReachTheDeviceAndEachChannelReadsBackItsOwn()
+        public void AnOutputGainTypedWithTheBarsPanelAndATilesPanelOpenIsOneFrame()
         {
-            ProGain in1 = Gain(2), in2 = Gain(3);
-            CSysMess.CurMess = new DevMess { Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = in1, ["In2"] = in2 } };
-            InputSourceViewModel panel = new InputSourceViewModel("In2");
+            string key = TileKey("GainProcessView", "OUT|2");
+            ProGain out2 = Mess.Gain_Out_List[key];
+            new OutPutViewModel(string.Empty); // the OUT bar's panel
+            OutPutViewModel panel = new OutPutViewModel(key);
+            ReadsSettle();
+
+            OutPutModel row = panel.OutPutList.Single(r => r.GainValue == out2);
+            panel.FunctionCommand.Execute(row); // its "..."
+            Assert.Equal(new[] { false, true }, panel.OutPutList.Select(r => r.IsSelect));
+            row.GainValue.Gain.Value = -20;
+            panel.TypedGainCommand.Execute(out2);
+            Assert.Equal(-20f, Gain(Kept(CFunIndex.FUN_GAIN_SET, out2, k => Gain(k) == -20)));
+            Assert.Equal(1, Frames(CFunIndex.FUN_GAIN_SET));
+        }
+
+        [Fact]
+        public void InputSourceGainsReachTheDeviceAndAReopenedPanelReadsEachChannelBack()
+        {
+            string key = TileKey("InputSourceProcessView", "IN|2");
+            ProGain in1 = Mess.Gain_In_List["In1"], in2 = Mess.Gain_In_List[key];
+            InputSourceViewModel panel = new InputSourceViewModel(key);
             ReadsSettle();
 
             panel.AnalogList[0].Gain = "-3";
             panel.GainCommand.Execute(in1);
             panel.AnalogList[1].Gain = "-6.5";
             panel.GainCommand.Execute(in2);
-            Assert.Equal(-3f, KeptGain(2, -3));
-            Assert.Equal(-6.5f, KeptGain(3, -6.5f));
+            Kept(CFunIndex.FUN_GAIN_SET, in1, k => Gain(k) == -3);
+            Kept(CFunIndex.FUN_GAIN_SET, in2, k => Gain(k) == -6.5f);
 
+            panel.Dispose();
             in1.Gain.Value = in2.Gain.Value = 9;
-            panel.CreateData();
-            Assert.True(Wait(() => panel.AnalogList[1].Gain == "-6.5" && panel.AnalogList[0].Gain == "-3"));
-            Assert.Equal(-6.5f, in2.Gain.Value);
-            Assert.Equal(-3f, in1.Gain.Value);
+            InputSourceViewModel reopened = new InputSourceViewModel(key);
+            Assert.True(Wait(() => reopened.AnalogList[1].Gain == "-6.5" && reopened.AnalogList[0].Gain == "-3"));
         }
 
         [Fact]
-        public void AnInputPanelOpenedTwiceSendsOneFramePerChange()
+        public void TheInputPanelListsTheModesAndAModePickedReachesTheDevice()
         {
-            ProGain in1 = Gain(2);
-            CSysMess.CurMess = new DevMess { Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = in1 } };
-            new InPutViewModel("InputGainIn1").Dispose(); // opened and closed before
-            new InPutViewModel("InputGainIn1");
-            ReadsSettle();
+            string key = TileKey("InPutProcessView", "IN|2");
+            InPutViewModel panel = new InPutViewModel("InputGain" + key);
 
-            in1.Gain.TextChangedCommand.Execute("-4");
-            Assert.Equal(-4f, KeptGain(2, -4));
-            Thread.Sleep(300);
-            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_GAIN_SET]);
+            InPutModel row = panel.InputList[1];
+            Assert.Equal(new[] { "LINE", "MIC" }, row.InputModeList.Select(m => m.ProName));
+            Assert.Equal(new uint[] { 0, 1 }, row.InputModeList.Select(m => m.Value));
+            row.SelectMode.InputMode.Mode = row.InputModeList[1].Value;
+            panel.SelectInModelCommand.Execute(row.SelectMode);
+            Assert.Equal(1u, BitConverter.ToUInt32(Kept(CFunIndex.FUN_INPUT_MODE_SET, row.SelectMode, k => k[4] == 1), 4));
+            Assert.Same(Mess.InputModeList[key], row.SelectMode);
         }
 
         [Fact]
-        public void OutputGainAboveTheChannelLimitReachesTheDeviceAsTheLimit()
+        public void ATestSignalSliderMovedAfterTheDialogWasReopenedIsOneFrame()
         {
-            ProGain out1 = Gain(4);
-            CSysMess.CurMess = new DevMess
-            {
-                Gain_Out_List = new Dictionary<string, ProGain> { ["Out1"] = out1 },
-                Gain_Limit_Out_List = new Dictionary<string, ProGainLimit> { ["Out1"] = new ProGainLimit { Limit = new Gain_Limit { MaxGainLimit = 12, MinGainLimit = -80 } } },
-            };
-            OutPutViewModel panel = new OutPutViewModel("GainOut1");
-            ReadsSettle();
-
-            out1.Gain.TextChangedCommand.Execute("20");
-            Assert.Equal(12f, KeptGain(4, 12));
-
-            // Typed as the input panel reads it, whatever the machine's culture.
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try { out1.Gain.TextChangedCommand.Execute("-6.5"); }
-            finally { CultureInfo.CurrentCulture = culture; }
-            Assert.Equal(-6.5f, KeptGain(4, -6.5f));
-        }
-
-        [Fact]
-        public void TestSignalSliderMoveReachesTheDeviceOnceTheSliderRests()
-        {
-            CSysMess.CurMess = new DevMess { DevSineWave = new ProSineWave { SineWave = new SineWave() } };
-            TestSignalSettingsViewModel dialog = new TestSignalSettingsViewModel();
             Prism.Services.Dialogs.DialogParameters parameters = new Prism.Services.Dialogs.DialogParameters();
             parameters.Add("Channel", "In1");
+            TestSignalSettingsViewModel first = new TestSignalSettingsViewModel();
+            first.OnDialogOpened(parameters);
+            first.OnDialogClosed();
+            TestSignalSettingsViewModel dialog = new TestSignalSettingsViewModel();
             dialog.OnDialogOpened(parameters);
 
             dialog.Sine.SineWave.Freq = 440;
-            byte[] kept = null;
-            Assert.True(Wait(() => _device.Kept.TryGetValue(CFunIndex.FUN_SINE_WAVE_SET, out kept)));
-            Assert.Equal(440f, BitConverter.ToSingle(kept, 0));
+            Kept(CFunIndex.FUN_SINE_WAVE_SET, Mess.DevSineWave, k => BitConverter.ToSingle(k, 4) == 440);
+            Assert.Equal(1, Frames(CFunIndex.FUN_SINE_WAVE_SET));
         }
     }
 }

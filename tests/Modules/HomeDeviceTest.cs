@@ -71,6 +71,29 @@ namespace Mconsole.Tests.Modules
             return asked.PanelKey;
         }
 
+        /// <summary>Waits up to 5 s for done.</summary>
+        protected static bool Wait(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+                System.Threading.Thread.Sleep(50);
+            return done();
+        }
+
+        /// <summary>What the stand-in keeps for the block, once it is the awaited one.</summary>
+        protected byte[] Kept(CFunIndex fun, ProBase block, Func<byte[], bool> awaited)
+        {
+            byte[] kept = null;
+            Assert.True(Wait(() => _device.Blocks.TryGetValue((fun, block.DevModule.Index), out kept) && awaited(kept)));
+            return kept;
+        }
+
+        /// <summary>The frames of the function code the stand-in took, a moment after the last awaited one.</summary>
+        protected int Frames(CFunIndex fun)
+        {
+            System.Threading.Thread.Sleep(300);
+            return _device.SetCount.GetValueOrDefault(fun);
+        }
+
         public override void Dispose()
         {
             CSysMess.RemoveGuidParam(CSysMess.CurDevRel.guid);

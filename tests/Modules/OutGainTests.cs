@@ -2,36 +2,34 @@ using DevOperate;
 using Mconsole.Commom.Enums;
 using Mconsole.Modules.ViewModels;
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The output gain view's strips (OutGainView, J10) against the device stand-in on loopback.
+    /// The output gain view's strips (OutGainView, J10) on the device the home screen builds,
+    /// against the device stand-in on loopback.
     /// </summary>
-    public class OutGainTests : LinkedPanelTest
+    public class OutGainTests : HomeDeviceTest
     {
         [Fact]
-        public void ResetSendsZeroDecibelsForTheChannelTheDeviceSelected()
+        public void ResetSendsZeroDecibelsForTheStripClicked()
         {
-            ProGain out1 = new ProGain { Gain = new Gain { Value = -3 } }, out2 = new ProGain { Gain = new Gain { Value = -9 } };
-            CSysMess.CurMess = new DevMess { Events = new DevMessEventModel(), Gain_Out_List = new Dictionary<string, ProGain> { ["Out1"] = out1, ["Out2"] = out2 } };
+            ProGain out1 = Mess.Gain_Out_List["Out1"], out2 = Mess.Gain_Out_List["Out2"];
             OutGainViewModel panel = new OutGainViewModel();
             Assert.Equal(new[] { "Out1", "Out2" }, panel.OutPutGainList.Select(p => p.channel));
+            out2.Gain.Value = -9;
+            panel.TypedGainCommand.Execute(out2);
+            Kept(CFunIndex.FUN_GAIN_SET, out2, k => BitConverter.ToSingle(k, 4) == -9);
 
-            CSysMess.CurMess.Events.SelectChannelInvoke("Out2", Enum_Channel_Type.Out);
+            panel.SelectChannelCommand.Execute("Out2"); // the strip's click
+            Assert.Equal(new[] { false, true }, panel.OutPutGainList.Select(p => p.IsSelected));
             panel.FuncCommand.Execute(EnumFunction.Reset);
-
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out kept); i++)
-                Thread.Sleep(50);
-            Assert.NotNull(kept);
-            Assert.Equal(0f, BitConverter.ToSingle(kept, 0));
+            Kept(CFunIndex.FUN_GAIN_SET, out2, k => BitConverter.ToSingle(k, 4) == 0);
             Assert.Equal(0f, out2.Gain.Value);
-            Assert.Equal(-3f, out1.Gain.Value);
+            Assert.Equal(2, Frames(CFunIndex.FUN_GAIN_SET));
+            Assert.False(_device.Blocks.ContainsKey((CFunIndex.FUN_GAIN_SET, out1.DevModule.Index)));
         }
     }
 }

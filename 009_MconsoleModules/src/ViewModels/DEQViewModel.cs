@@ -218,6 +218,13 @@ namespace Mconsole.Modules.ViewModels
             DevOperateRelevantMethod.Instance?.ReadDeq(CurDevRel, bands[key.Value]);
         }
 
+        /// <summary>The closed panel no longer shows the device's answers.</summary>
+        public override void Dispose()
+        {
+            foreach (ProDeq band in DeqList.Values.SelectMany(bands => bands))
+                band.PropertyChanged -= DeqReadBack;
+        }
+
         private void DeqReadBack(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName != nameof(ProDeq.Deq) || !DeqList.TryGetValue(SelectButton, out ProDeq[] bands) || System.Array.IndexOf(bands, sender) != SelectDeqIndex) return;

@@ -10,9 +10,9 @@ using Prism.Commands;
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
-    /// View model for the delay panel: the delays of the panel's channel type, each sent to the
-    /// device when its time, unit or bypass changes; per-channel bypass and reset, plus
-    /// all-channel on/off and reset.
+    /// View model for the delay panel: the delays of the panel's channel type, a row's typed time
+    /// sent by its command; per-channel bypass and reset, plus all-channel on/off and reset, each
+    /// change sent once by the panel's command.
     /// </summary>
     public class DelayViewModel : FunctionViewModelBase
     {
@@ -33,6 +33,9 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         public DelegateCommand ResetAllCommand { get; private set; }
 
+
+        /// <summary>A row's typed time goes to the device.</summary>
+        public DelegateCommand<ProDelay> DelayCommand { get; private set; }
 
         /// <summary>
         /// Bypass设置
@@ -75,6 +78,7 @@ namespace Mconsole.Modules.ViewModels
             OnOffAllCommand = new DelegateCommand(ON_OFFALLClick);
             ResetAllCommand = new DelegateCommand(ResetALLClick);
             DelayBypassCommand = new DelegateCommand<ProDelay>(DelayBypass_Click);
+            DelayCommand = new DelegateCommand<ProDelay>(SendDelay);
 
             ResetCommand = new DelegateCommand<ProDelay>(Reset_Click);
             IsBtnAllSetting();
@@ -87,28 +91,18 @@ namespace Mconsole.Modules.ViewModels
         {
             var list = new ObservableCollection<DelayItemModel>();
             foreach (var item in CurMess?.Get_Delay_For_Type(ChannelType) ?? new Dictionary<string, ProDelay>())
-            {
-                item.Value.Delay.PropertyChanged += Delay_StatusChangedEvent;
                 list.Add(new DelayItemModel { Channal = item.Key, ProDelayValue = item.Value });
-            }
             return list;
         }
 
         /// <summary>
-        /// A row's time, unit or bypass changed: its delay block goes to the device.
+        /// A row's delay block (its time, unit and bypass) goes to the device.
         /// </summary>
-        private void Delay_StatusChangedEvent(object sender, PropertyChangedEventArgs e)
+        private void SendDelay(ProDelay value)
         {
-            var model = DelayList?.FirstOrDefault(a => a.ProDelayValue.Delay == sender);
-            if (model == null || !(e.PropertyName == nameof(Delay.Time) || e.PropertyName == nameof(Delay.Bypass) || e.PropertyName == nameof(Delay.Unit))) return;
-            DevOperateRelevantMethod.Instance?.SendDelay(CurDevRel, model.ProDelayValue);
+            if (value == null) return;
+            DevOperateRelevantMethod.Instance?.SendDelay(CurDevRel, value);
             IsBtnAllSetting();
-        }
-
-        public override void Dispose()
-        {
-            foreach (DelayItemModel item in DelayList)
-                item.ProDelayValue.Delay.PropertyChanged -= Delay_StatusChangedEvent;
         }
 
         /// <summary>
@@ -117,10 +111,13 @@ namespace Mconsole.Modules.ViewModels
         private void ON_OFFALLClick()
         {
             // IsOnALL is true while any row is not On (see IsBtnAllSetting), so the button turns
-            // every channel On until all are On, then turns them Off. Each row sends its own block.
+            // every channel On until all are On, then turns them Off. Each row's block is sent.
             byte bypass = IsOnALL ? (byte)0 : (byte)1;
             foreach (DelayItemModel item in DelayList)
+            {
                 item.ProDelayValue.Delay.Bypass = bypass;
+                SendDelay(item.ProDelayValue);
+            }
             IsBtnAllSetting();
         }
 
@@ -139,8 +136,9 @@ namespace Mconsole.Modules.ViewModels
         private void DelayBypass_Click(ProDelay value)
         {
             if (value == null) return;
-            // Bypass 1 means delay Off; the change sends the block.
+            // Bypass 1 means delay Off; the block goes to the device.
             value.Delay.Bypass = value.Delay.Bypass == 0 ? (byte)1 : (byte)0;
+            SendDelay(value);
         }
 
         /// <summary>
@@ -154,9 +152,10 @@ namespace Mconsole.Modules.ViewModels
 
         private void ResetDelay(ProDelay model)
         {
-            // The row is set to delay Off with value 0, each change going to the device.
+            // The row is set to delay Off with value 0 and goes to the device.
             model.Delay.Bypass = 1;
             model.Delay.Time = 0;
+            SendDelay(model);
         }
 
         /// <summary>

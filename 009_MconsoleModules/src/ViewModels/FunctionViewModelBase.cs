@@ -4,15 +4,15 @@ using Mconsole.Commom.MVVM;
 using Prism.Commands;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
+using System.Linq;
+using Mconsole.Services;
 
 
 namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
     /// Base for function panels. Subclasses override the empty virtual hooks (CloseClick, MaxClick,
-    /// CreateData, channel callbacks, LanguageSwitching) and Dispose (which releases the typed
-    /// gains) to add behaviour.
+    /// CreateData, channel callbacks, LanguageSwitching, Dispose) to add behaviour.
     /// </summary>
     public partial class FunctionViewModelBase : RegionViewModelBase, IDisposable, ILanguage
     {
@@ -29,6 +29,7 @@ namespace Mconsole.Modules.ViewModels
             CloseCommand = new DelegateCommand(CloseClick);
             MaxCommand = new DelegateCommand(MaxClick);
             SelectChannelCommand = new DelegateCommand<string>(ViewToChannelSelect);
+            TypedGainCommand = new DelegateCommand<ProGain>(TypedGain);
         }
 
         private DevMess mess;
@@ -217,31 +218,27 @@ namespace Mconsole.Modules.ViewModels
 
         }
 
-        /// <summary>The handlers this panel added to the device's shared gains (TypedGain).</summary>
-        private readonly List<(Gain gain, Action<string> typed)> typedGains = new List<(Gain, Action<string>)>();
+        /// <summary>Sends the gain typed into a gain block of the panel's channels (TypedGain).</summary>
+        public DelegateCommand<ProGain> TypedGainCommand { get; }
 
         /// <summary>
-        /// A gain typed into the device's gain block (read in the invariant culture: "-6.5" in any
-        /// locale) becomes its value and goes to send, until the panel closes (Dispose).
+        /// The gain typed into a gain block of the panel's channels, held within its channel's
+        /// limit, is shown and goes to the device: the panel's own command sends it, once.
         /// </summary>
-        protected void TypedGain(ProGain block, Action send)
+        protected void TypedGain(ProGain block)
         {
-            Gain gain = block.Gain ??= new Gain();
-            Action<string> typed = text =>
-            {
-                if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return;
-                gain.Value = value;
-                send();
-            };
-            gain.TextChangedEvent += typed;
-            typedGains.Add((gain, typed));
+            Gain gain = block?.Gain;
+            if (gain == null) return;
+            string channel = CurMess?.Get_Gain_For_Type(ChannelType)?.FirstOrDefault(p => p.Value == block).Key;
+            Gain_Limit limit = channel == null ? null : CurMess.Get_Gain_Limit_For_Type(ChannelType)?.GetValueOrDefault(channel)?.Limit;
+            if (limit != null)
+                gain.Value = Math.Min(Math.Max(gain.Value, limit.MinGainLimit), limit.MaxGainLimit);
+            block.Gain = gain;
+            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, block);
         }
 
-        /// <summary>The closed panel no longer sends what is typed into the device's gains.</summary>
         public virtual void Dispose()
         {
-            typedGains.ForEach(p => p.gain.TextChangedEvent -= p.typed);
-            typedGains.Clear();
         }
 
 

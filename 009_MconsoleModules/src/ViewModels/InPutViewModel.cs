@@ -70,9 +70,9 @@ namespace Mconsole.Modules.ViewModels {
         }
 
         /// <summary>
-        /// One gain row per input gain of the device (a gain typed into a row is sent; each row
-        /// asks the device for its gain) and one priority row per priority input, with the input
-        /// mode of the same channel.
+        /// One gain row per input gain of the device (a gain typed into a row is sent by
+        /// TypedGainCommand; each row asks the device for its gain) and one priority row per
+        /// priority input, with the input mode of the same channel.
         /// </summary>
         public override void CreateData() {
             DevMess mess = CurMess ?? new DevMess();
@@ -87,13 +87,11 @@ namespace Mconsole.Modules.ViewModels {
                 if (item.InSrc != null) item.InSrc.ModeChangeEvent += ModeUpdataToIsItemEable;
             ThirdSelVisible = InputList.Count > 0;
             LanguageSwitching(null);
-            foreach (KeyValuePair<string, ProGain> item in mess.Gain_In_List ?? new Dictionary<string, ProGain>()) {
-                TypedGain(item.Value, () => SliderChangeMethod(item.Key));
-                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, item.Value);
-            }
+            foreach (ProGain gain in (mess.Gain_In_List ?? new Dictionary<string, ProGain>()).Values)
+                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, gain);
         }
 
-        /// <summary>The closed panel no longer sends what is typed into the device's gains, nor follows its sources.</summary>
+        /// <summary>The closed panel no longer follows the device's sources.</summary>
         public override void Dispose() {
             base.Dispose();
             foreach (ProInSrc item in ModelList ?? new ObservableCollection<ProInSrc>())
@@ -118,18 +116,6 @@ namespace Mconsole.Modules.ViewModels {
         }
 
         // 私有方法及其它
-        /// <summary>
-        /// 接收改值不进行延时调用
-        /// </summary>
-        /// <param name="channel"></param>
-        private void SliderChangeMethod(string channel) {
-            ProGain gain = CurMess?.Gain_In_List?.GetValueOrDefault(channel);
-            if (gain?.Gain == null) return;
-            Gain_Limit limit = CurMess.Gain_Limit_In_List?.GetValueOrDefault(channel)?.Limit;
-            if (limit != null)
-                gain.Gain.Value = Math.Min(Math.Max(gain.Gain.Value, limit.MinGainLimit), limit.MaxGainLimit);
-            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, gain);
-        }
         /// <summary>
         /// 根据传入值创建Combox源
         /// </summary>

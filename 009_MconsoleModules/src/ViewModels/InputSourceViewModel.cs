@@ -161,12 +161,20 @@ namespace Mconsole.Modules.ViewModels {
             ModelEnable = ModelList.Count > 0;
             IsDelayBypassVisible = AnalogList.Any(item => item.ProDelayValue != null);
             foreach (InPutSourceModel model in AnalogList) {
-                model.GainValue.PropertyChanged += (s, e) => model.Gain = model.GainValue.Gain?.Value.ToString(CultureInfo.InvariantCulture);
+                model.GainValue.PropertyChanged += GainShown;
                 DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, model.GainValue);
             }
         }
+        /// <summary>The closed panel no longer shows the device's gains.</summary>
         public override void Dispose() {
-            
+            foreach (InPutSourceModel model in AnalogList ?? new ObservableCollection<InPutSourceModel>())
+                model.GainValue.PropertyChanged -= GainShown;
+        }
+
+        /// <summary>A gain block answered or sent: its row's text shows its value.</summary>
+        private void GainShown(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
+            InPutSourceModel model = AnalogList?.FirstOrDefault(item => item.GainValue == sender);
+            if (model != null) model.Gain = model.GainValue.Gain?.Value.ToString(CultureInfo.InvariantCulture);
         }
         // 私有方法及其它
         /// <summary>
@@ -201,13 +209,9 @@ namespace Mconsole.Modules.ViewModels {
         private void GainTextBoxChange_Click(ProGain value) {
             InPutSourceModel model = AnalogList?.FirstOrDefault(item => item.GainValue == value);
             if (model == null || !float.TryParse(model.Gain, NumberStyles.Float, CultureInfo.InvariantCulture, out float gain)) return;
-            Gain_Limit limit = CurMess?.Gain_Limit_In_List?.GetValueOrDefault(model.ProName)?.Limit;
-            if (limit != null)
-                gain = Math.Min(Math.Max(gain, limit.MinGainLimit), limit.MaxGainLimit);
             value.Gain ??= new Gain();
             value.Gain.Value = gain;
-            model.Gain = gain.ToString(CultureInfo.InvariantCulture);
-            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, value);
+            TypedGain(value);
         }
         /// <summary>
         /// 标志选择事件

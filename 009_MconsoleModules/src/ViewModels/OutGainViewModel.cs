@@ -12,8 +12,9 @@ namespace Mconsole.Modules.ViewModels
 {
     /// <summary>
     /// The output gains of the current device as gain strips (OutPutGainList): a strip's gain typed
-    /// in goes to the device within its limit, a picked strip or all of them are read back from the
-    /// device, a reset sends 0 dB, and a strip's group button puts its channel in that group.
+    /// in goes to the device within its limit (TypedGainCommand), a strip clicked is picked, a picked
+    /// strip or all of them are read back from the device, a reset sends 0 dB to the picked one, and
+    /// a strip's group button puts its channel in that group.
     /// </summary>
     public class OutGainViewModel : FunctionViewModelBase
     {
@@ -76,10 +77,7 @@ namespace Mconsole.Modules.ViewModels
                 GroupClickAction = GroupClick,
             }));
             foreach (OutPutGainViewModel model in OutPutGainList)
-            {
-                TypedGain(model.GainValue, () => SliderChangeMethod(model.channel));
                 model.SelectedEvent += InPutGainSelected_Method;
-            }
             //设备选择通道变化事件
             if (CurMess?.Events != null)
                 CurMess.Events.SelectChannelEvent += Events_SelectChannelEvent;
@@ -87,7 +85,7 @@ namespace Mconsole.Modules.ViewModels
             this.GainLimitUpdate = new DelegateCommand<object>(ExecuteGainLimitUpdate);
         }
 
-        /// <summary>The closed panel no longer sends its typed gains nor follows the device's channel selection.</summary>
+        /// <summary>The closed panel no longer follows the device's channel selection.</summary>
         public override void Dispose()
         {
             base.Dispose();
@@ -104,6 +102,11 @@ namespace Mconsole.Modules.ViewModels
                 SelectChannel = channel;
                 TextChangeMethod(channel);
             }
+        }
+        /// <summary>A strip clicked is the selected one (Read and Reset act on it).</summary>
+        protected override void ViewToChannelSelect(string channel)
+        {
+            Events_SelectChannelEvent(channel, Enum_Channel_Type.Out);
         }
         /// <summary>
         /// 增益复位指令
@@ -151,12 +154,7 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="channel">滑块所在的通道</param>
         private void SliderChangeMethod(string channel)
         {
-            OutPutGainViewModel model = OutPutGainList?.FirstOrDefault(m => m.channel == channel);
-            if (model?.GainValue?.Gain == null) return;
-            Gain_Limit limit = model.GainLimit?.Limit;
-            if (limit != null)
-                model.GainValue.Gain.Value = Math.Min(Math.Max(model.GainValue.Gain.Value, limit.MinGainLimit), limit.MaxGainLimit);
-            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, model.GainValue);
+            TypedGain(OutPutGainList?.FirstOrDefault(m => m.channel == channel)?.GainValue);
         }
         #endregion
         #region 输入增益选择

@@ -56,39 +56,27 @@ namespace Mconsole.Modules.ViewModels {
         }
 
         /// <summary>
-        /// One row per output gain of the device; a gain typed into a row is sent, and each row asks
-        /// the device for its gain, whose answer replaces the row's.
+        /// One row per output gain of the device; a gain typed into a row is sent (TypedGainCommand),
+        /// and each row asks the device for its gain, whose answer replaces the row's.
         /// </summary>
         public override void CreateData() {
             OutPutList = new ObservableCollection<OutPutModel>((CurMess?.Gain_Out_List ?? new Dictionary<string, ProGain>()).Select(item =>
                 new OutPutModel { Channal = item.Key, GainValue = item.Value, GainLimit = CurMess.Gain_Limit_Out_List?.GetValueOrDefault(item.Key),
                     Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(item.Key), IsSelect = "Gain" + item.Key == Key }));
-            foreach (OutPutModel model in OutPutList) {
-                TypedGain(model.GainValue, () => SliderChangeMethod(model.Channal));
+            foreach (OutPutModel model in OutPutList)
                 DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, model.GainValue);
-            }
         }
         // 私有方法及其它
-        /// <summary>
-        /// 检查写传addId，接收只改值
-        /// 一旦调节Gain、Delay、Level，同时向反向三联关联的那对通道发送调节命令，
-        /// </summary>
-        /// <param name="channel"></param>
-        private void SliderChangeMethod(string channel) {
-            OutPutModel model = OutPutList?.FirstOrDefault(item => item.Channal == channel);
-            if (model?.GainValue?.Gain == null) return;
-            Gain_Limit limit = model.GainLimit?.Limit;
-            if (limit != null)
-                model.GainValue.Gain.Value = Math.Min(Math.Max(model.GainValue.Gain.Value, limit.MinGainLimit), limit.MaxGainLimit);
-            DevOperateRelevantMethod.Instance?.SendGain(CurDevRel, model.GainValue);
-        }
         /// <summary>
         /// 检查写传aadId，接收只改值
         /// </summary>
         private void SliderTiemMethod(object sender, ElapsedEventArgs e) {
             
         }
+        /// <summary>A row's "..." selects it.</summary>
         private void FunctionClick(object sender) {
+            foreach (OutPutModel item in OutPutList ?? new ObservableCollection<OutPutModel>())
+                item.IsSelect = item == sender;
         }
     }
 }

@@ -112,7 +112,7 @@ namespace Mconsole.Modules.ViewModels
 
             #region 属性绑定
 
-            // One model per channel of the panel's type; a band edited in one goes to the device.
+            // One model per channel of the panel's type; a band changed in one is shown.
             foreach (PEQModel item in PEQList)
             {
                 item.ChangedEvent += ModelChangeEvent;
@@ -131,12 +131,15 @@ namespace Mconsole.Modules.ViewModels
 
 
         /// <summary>
-        /// The closed panel no longer sends what its channels report.
+        /// The closed panel no longer shows what its channels report.
         /// </summary>
         public override void Dispose()
         {
             foreach (PEQModel item in PEQList)
+            {
                 item.ChangedEvent -= ModelChangeEvent;
+                item.Release();
+            }
         }
 
         #region 事件
@@ -233,10 +236,11 @@ namespace Mconsole.Modules.ViewModels
                 ToastShow(UIText.PatchWriteProtected);
                 return;
             }
-            // The band's bypass switches over; the change goes to the device (ModelChangeEvent).
+            // The band's bypass switches over and goes to the device.
             if (SelectModel == null || !int.TryParse(eqType, out int index) || index < 0 || index >= SelectModel.Peq.Count) return;
             Peq eq = SelectModel.Peq[index].Peq;
             eq.Bypass = (byte)(eq.Bypass == 1 ? 0 : 1);
+            Eq_SetValue(null, SelectModel, index);
             BypassSelectMethod();
         }
 
@@ -276,10 +280,11 @@ namespace Mconsole.Modules.ViewModels
             var model = PEQList.FirstOrDefault(a => a.Channal == chn);
             if (Ex?.Peq == null || model == null || type != ChannelType) return false;
             bool sent = true;
-            // Each pasted band goes to the device through ModelChangeEvent as its values change;
-            // each filter pasted into is sent here.
+            // Each band and each filter pasted into goes to the device.
             foreach (ProHlpf to in model.PasteEQ(Ex))
                 sent &= DevOperateRelevantMethod.Instance?.SendBlock(devRel, to, CFunIndex.FUN_HLPF_SET) == true;
+            foreach (ProPeq band in model.Peq.Take(Ex.Peq.Count))
+                sent &= DevOperateRelevantMethod.Instance?.SendBlock(devRel, band, CFunIndex.FUN_PEQ_SET) == true;
             return sent;
         }
         /// <summary>
@@ -293,14 +298,8 @@ namespace Mconsole.Modules.ViewModels
             {
                 SelectChangeEvent(SelectModel);
             }
+            // The band edited or answered is shown; the panel's commands send what it edits.
             MakeVisableLine(data);
-            // "All" (a band the device answered with) is shown without sending; every other key
-            // sends its band through Eq_SetValue.
-            if (key == "All")
-            {
-                return;
-            }
-            Eq_SetValue(null, data, int.Parse(key));
         }
 
         /// <summary>
@@ -338,14 +337,14 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// 输入框失去焦点: the edited band is held within the gain and Q limits (a change goes to the
-        /// device).
+        /// 输入框失去焦点: the edited band, held within the gain and Q limits, goes to the device.
         /// </summary>
         private void ExecuteEqLostFousCommand(object obj)
         {
             if (SelectPeq == null) return;
             SelectPeq.Gain = (float)Math.Max(MinGain, Math.Min(MaxGain, SelectPeq.Gain));
             SelectPeq.Q = (float)Math.Max(MinQ, Math.Min(MaxQ, SelectPeq.Q));
+            Eq_SetValue(null, SelectModel, SelectModel.Peq.ToList().FindIndex(p => p.Peq == SelectPeq));
         }
 
         /// <summary>
@@ -364,10 +363,11 @@ namespace Mconsole.Modules.ViewModels
         private void ResetEq()
         {
             if (SelectModel == null) return;
-            foreach (ProPeq band in SelectModel.Peq)
+            for (int i = 0; i < SelectModel.Peq.Count; i++)
             {
-                band.Peq.Gain = 0;
-                band.Peq.Bypass = 0;
+                SelectModel.Peq[i].Peq.Gain = 0;
+                SelectModel.Peq[i].Peq.Bypass = 0;
+                Eq_SetValue(null, SelectModel, i);
             }
 
             //恢复通用部分的设置

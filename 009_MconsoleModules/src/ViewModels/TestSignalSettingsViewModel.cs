@@ -280,9 +280,13 @@ namespace Mconsole.Modules.ViewModels
             return true;
         }
 
+        /// <summary>The closed dialog no longer sends what the generators' blocks report.</summary>
         public void OnDialogClosed()
         {
-           
+            if (Sine?.SineWave != null) Sine.SineWave.PropertyChanged -= SineChanged;
+            if (PinkNoise?.PinkNoise != null) PinkNoise.PinkNoise.PropertyChanged -= PinkNoiseChanged;
+            if (WhiteNoise?.WhiteNoise != null) WhiteNoise.WhiteNoise.PropertyChanged -= WhiteNoiseChanged;
+            Dispose();
         }
         /// <summary>
         /// A null or empty key returns without disposing; the dialog stays open either way because
@@ -319,10 +323,14 @@ namespace Mconsole.Modules.ViewModels
             PinkNoise = CurMess?.DevPinkNoise;
             WhiteNoise = CurMess?.DevWhiteNoise;
             // A slider moved on a generator changes its block; the change is sent once the slider rests.
-            if (Sine?.SineWave != null) Sine.SineWave.PropertyChanged += (s, e) => Sine_SliderChangeMethod(Channel);
-            if (PinkNoise?.PinkNoise != null) PinkNoise.PinkNoise.PropertyChanged += (s, e) => PinkNoise_SliderChangeMethod(Channel);
-            if (WhiteNoise?.WhiteNoise != null) WhiteNoise.WhiteNoise.PropertyChanged += (s, e) => WhiteNoise_SliderChangeMethod(Channel);
+            if (Sine?.SineWave != null) Sine.SineWave.PropertyChanged += SineChanged;
+            if (PinkNoise?.PinkNoise != null) PinkNoise.PinkNoise.PropertyChanged += PinkNoiseChanged;
+            if (WhiteNoise?.WhiteNoise != null) WhiteNoise.WhiteNoise.PropertyChanged += WhiteNoiseChanged;
         }
+
+        private void SineChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) => Sine_SliderChangeMethod(Channel);
+        private void PinkNoiseChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) => PinkNoise_SliderChangeMethod(Channel);
+        private void WhiteNoiseChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) => WhiteNoise_SliderChangeMethod(Channel);
 
         /// <summary>Stops the pending slider sends.</summary>
         private void Dispose()

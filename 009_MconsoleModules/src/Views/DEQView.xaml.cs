@@ -41,6 +41,7 @@ namespace Mconsole.Modules.Views
             base.titleBar_Bg.Fill = Titlebrush;
             // The device's DEQ bands of the type; an edited band goes to the device.
             DataContext = new DEQViewModel(key, type);
+            Unloaded += (s, e) => (DataContext as DEQViewModel)?.Dispose();
         }
     }
 }

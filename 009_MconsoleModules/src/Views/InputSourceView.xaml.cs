@@ -38,6 +38,7 @@ namespace Mconsole.Modules.Views
             // Unlike the other views, no prefix is added to the key and the title brush is not
             // used.
             DataContext = new InputSourceViewModel(key);
+            Unloaded += (s, e) => (DataContext as InputSourceViewModel)?.Dispose();
         }
         private void NumberTextBox_KeyDown(object sender, KeyEventArgs e)
         {

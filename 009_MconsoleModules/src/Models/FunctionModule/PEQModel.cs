@@ -74,9 +74,25 @@ namespace Mconsole.Modules.Models.FunctionModule
                 foreach (ProPeq band in value)
                 {
                     Watch(band);
-                    band.PropertyChanged += (s, e) => { Watch(band); ProSettingChanged?.Invoke("All", this); };
+                    band.PropertyChanged += BandReplaced;
                 }
             }
+        }
+
+        /// <summary>The model of a closed panel no longer watches the device's bands.</summary>
+        public void Release()
+        {
+            foreach (ProPeq band in Peq ?? new ObservableCollection<ProPeq>())
+            {
+                band.PropertyChanged -= BandReplaced;
+                band.Peq.PropertyChanged -= BandChanged;
+            }
+        }
+
+        private void BandReplaced(object sender, PropertyChangedEventArgs e)
+        {
+            Watch((ProPeq)sender);
+            ProSettingChanged?.Invoke("All", this);
         }
 
         private void Watch(ProPeq band)
