@@ -15,27 +15,22 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The speaker preset dialog: a preset made of the device's speaker blocks, written as a file and
-    /// imported back, reaches the device stand-in on loopback.
+    /// The speaker preset dialog on the device the home screen builds: a preset made of the device's
+    /// speaker blocks, written as a file and imported back, reaches the device stand-in on loopback.
     /// </summary>
-    public class SpeakerPresetTests : LinkedPanelTest
+    public class SpeakerPresetTests : HomeDeviceTest
     {
         readonly string _folder = Directory.CreateTempSubdirectory("spkpreset").FullName;
         readonly List<string> _shown = new List<string>();
 
         public SpeakerPresetTests()
         {
-            CSysMess.CurMess = new DevMess
-            {
-                Gain_Spk_List = new Dictionary<string, ProGain> { ["Spk1"] = new ProGain { Gain = new Gain { Value = -3 } }, ["Spk2"] = new ProGain { Gain = new Gain { Value = -6.5f } } },
-                Delay_Spk_List = new Dictionary<string, ProDelay> { ["Spk1"] = new ProDelay { Delay = new Delay { Time = 1 } }, ["Spk2"] = new ProDelay { Delay = new Delay { Time = 2.5f } } },
-                // The speaker preset names the device holds per channel.
-                SPEAKER_PRESET_NAME_List = new Dictionary<string, ProSPEAKER_PRESET_NAME>
-                {
-                    ["Spk1"] = new ProSPEAKER_PRESET_NAME { Spk_Preset_Name = new SPEAKER_PRESET_NAME { Name = Encoding.UTF8.GetBytes("Office") } },
-                    ["Spk2"] = new ProSPEAKER_PRESET_NAME { Spk_Preset_Name = new SPEAKER_PRESET_NAME { Name = new byte[64] } },
-                },
-            };
+            // The speakers as their panels left them, and the preset name the device holds on Spk1.
+            Mess.Gain_Spk_List["Spk1"].Gain.Value = -3;
+            Mess.Gain_Spk_List["Spk2"].Gain.Value = -6.5f;
+            Mess.Delay_Spk_List["Spk1"].Delay.Time = 1;
+            Mess.Delay_Spk_List["Spk2"].Delay.Time = 2.5f;
+            Mess.SPEAKER_PRESET_NAME_List["Spk1"].Spk_Preset_Name.Name = Encoding.UTF8.GetBytes("Office");
         }
 
         public override void Dispose()
@@ -56,8 +51,8 @@ namespace Mconsole.Tests.Modules
             await Run(dialog, "PC_FileRefresh");
             dialog.WinSelectedItem = dialog.WinFileList.Single(x => x.Name == "Hall.amPreset");
             // The device's speakers change before the preset goes back.
-            CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain = new Gain();
-            CSysMess.CurMess.Delay_Spk_List["Spk2"].Delay = new Delay();
+            Mess.Gain_Spk_List["Spk2"].Gain.Value = 0;
+            Mess.Delay_Spk_List["Spk2"].Delay.Time = 0;
             return dialog;
         }
 
@@ -65,22 +60,35 @@ namespace Mconsole.Tests.Modules
         private static Task Run(SpeakerPresetViewModel dialog, string method, params object[] args)
             => (Task)typeof(SpeakerPresetViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, args);
 
-        /// <summary>The name block the device last kept, as text.</summary>
+        /// <summary>The name block the device last kept, as text (after its module index).</summary>
         private string KeptName()
         {
             byte[] name = null;
             for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_SPEAKER_PRESET_NAME_SET, out name); i++)
                 Thread.Sleep(50);
-            return name == null ? null : Encoding.UTF8.GetString(name);
+            return name == null ? null : Encoding.UTF8.GetString(name, 4, name.Length - 4);
         }
 
         [Fact]
-        public void OpeningThePresetsShowsTheNamesTheDeviceHoldsPerChannel()
+        public void OpeningThePresetsShowsTheDevicesChannelsWithTheirNamesAndThePresetFiles()
         {
+            // A preset file in the dialog's preset folder.
+            string file = Path.Combine(Directory.CreateDirectory(SpeakerPresetViewModel.SpkPresetPath).FullName, $"Lobby{Guid.NewGuid():N}.amPreset");
+            File.WriteAllText(file, "");
             var dialog = new SpeakerPresetViewModel(new Dialogs(_shown), null, null, null);
+            List<string> changed = new List<string>();
+            dialog.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
             dialog.OnDialogOpened(new DialogParameters());
+            File.Delete(file);
 
-            Assert.Equal(new[] { "Office", "" }, dialog.ChannelStatus.Select(x => x.PresetName));
+            // The view bound the lists before the dialog opened: it is told of each.
+            Assert.Contains(nameof(dialog.ChannelStatus), changed);
+            Assert.Contains(nameof(dialog.WinFileList), changed);
+            Assert.Contains(nameof(dialog.DevPresetNum), changed);
+            Assert.Equal(new[] { "Spk1", "Spk2" }, dialog.ChannelStatus.Select(x => x.ChannelName));
+            Assert.Equal(new[] { "Office", "" }, dialog.ChannelStatus.Select(x => x.PresetName?.Trim('\0')));
+            Assert.Equal("(0/2)", dialog.DevPresetNum);
+            Assert.Contains(dialog.WinFileList, x => x.Name == Path.GetFileName(file));
         }
 
         [Fact]
@@ -90,10 +98,10 @@ namespace Mconsole.Tests.Modules
             await Run(dialog, "ExecuteImportSpkToDev_Action");
 
             byte[] gain = null, delay = null;
-            // Spk1's frames come first; the device keeps the last of each.
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain) && BitConverter.ToSingle(gain, 0) == -6.5f && _device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out delay) && BitConverter.ToString(delay).Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)))); i++)
+            // Spk2's gain and delay blocks (module index 165, 184).
+            for (int i = 0; i < 100 && !(_device.Blocks.TryGetValue((CFunIndex.FUN_GAIN_SET, 165), out gain) && BitConverter.ToSingle(gain, 4) == -6.5f && _device.Blocks.TryGetValue((CFunIndex.FUN_DELAY_SET, 184), out delay) && BitConverter.ToString(delay).Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)))); i++)
                 Thread.Sleep(50);
-            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
+            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 4));
             Assert.Contains(BitConverter.ToString(BitConverter.GetBytes(2.5f)), BitConverter.ToString(delay));
             Assert.Equal(-6.5f, CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain.Value);
             // The preset's name is written to each of its channels on the device and shown there.
@@ -124,7 +132,7 @@ namespace Mconsole.Tests.Modules
             // The dialog lists the folder again once the file is written.
             for (int i = 0; i < 100 && !dialog.WinFileList.ToList().Any(x => x.Name == "Hall.amPreset"); i++)
                 Thread.Sleep(50);
-            CSysMess.CurMess.Gain_Spk_List["Spk2"].Gain = new Gain();
+            Mess.Gain_Spk_List["Spk2"].Gain.Value = 0;
             dialog.ImportSpkPreset.Execute("Win");
         }
 
@@ -134,9 +142,9 @@ namespace Mconsole.Tests.Modules
             CreateAndImport("1234");
 
             byte[] gain = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_GAIN_SET, out gain); i++)
+            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_GAIN_SET, 165), out gain); i++)
                 Thread.Sleep(50);
-            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 0));
+            Assert.Equal(-6.5f, BitConverter.ToSingle(gain, 4));
             Assert.Equal(new[] { "CreateSpkPresetView", "ImportSpkPresetView", "DialogConfirmView", "SpeakerPresetPassWordView" }, _shown.Take(4));
         }
 

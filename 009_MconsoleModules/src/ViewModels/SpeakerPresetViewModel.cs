@@ -43,7 +43,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<SpeakerPreset_ChannelState> ChannelStatus
         {
             get { return _channelStatus; }
-            set { _channelStatus = value; }
+            set { SetProperty(ref _channelStatus, value); }
         }
         private ObservableCollection<SpeakerPresetList> _speakerPresetList;
         public ObservableCollection<SpeakerPresetList> SpeakerPresetList
@@ -55,7 +55,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<DirectoryItem> WinFileList
         {
             get { return _winFileList; }
-            set { _winFileList = value; }
+            set { SetProperty(ref _winFileList, value); }
         }
         private ObservableCollection<SpeakerPreset_ChannelState> _selectedItems;
         public ObservableCollection<SpeakerPreset_ChannelState> SelectedItems
@@ -124,7 +124,7 @@ namespace Mconsole.Modules.ViewModels
         public string CurrentPathDisplay
         {
             get { return _currentPathDisplay; }
-            set { _currentPathDisplay = value; }
+            set { SetProperty(ref _currentPathDisplay, value); }
         }
         private DelegateCommand _backCommand;
         public DelegateCommand BackCommand =>
@@ -152,7 +152,7 @@ namespace Mconsole.Modules.ViewModels
         public string DevPresetNum
         {
             get { return _devPresetNum; }
-            set { _devPresetNum = value; }
+            set { SetProperty(ref _devPresetNum, value); }
         }
         string _pcPresetNum;
         public string PCPresetNum
