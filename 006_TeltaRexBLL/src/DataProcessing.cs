@@ -200,6 +200,7 @@ namespace TeltaRex.BLL
                     {
                         model1.AMP.AMPProtect = ampProtect;
                     }
+                    ReadBack_Event?.Invoke(key, ampProtect);
                     break;
                 // The temperature status uses the same AMPProtect layout as the protection
                 // settings, but is stored in a separate field.
@@ -211,6 +212,7 @@ namespace TeltaRex.BLL
                     {
                         model2.AMP.TemperatureStatus = ampTemperature;
                     }
+                    ReadBack_Event?.Invoke(key, ampTemperature);
                     break;
                 case CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET:
                     AMPTempLimit ampTempLimit = new AMPTempLimit();
@@ -220,6 +222,7 @@ namespace TeltaRex.BLL
                     {
                         model3.AMP.Dev_Gain = ampTempLimit;
                     }
+                    ReadBack_Event?.Invoke(key, ampTempLimit);
                     break;
                 case CFunIndex.FUN_DEV_WORK_MATCH_INFO_GET:
                     AMPMatchStatus ampMatchStatus = new AMPMatchStatus();
@@ -229,6 +232,7 @@ namespace TeltaRex.BLL
                     {
                         model4.AMP.AMPMatchStatus = ampMatchStatus;
                     }
+                    ReadBack_Event?.Invoke(key, ampMatchStatus);
                     break;
                 case CFunIndex.FUN_DEV_VIRTUAL_POWER_GET_STATUE:
                     AMPVirtual_VI ampVirtual_VI = new AMPVirtual_VI();
@@ -238,6 +242,7 @@ namespace TeltaRex.BLL
                     {
                         model5.AMP.AMPVirtual_VI = ampVirtual_VI;
                     }
+                    ReadBack_Event?.Invoke(key, ampVirtual_VI);
                     break;
                 case CFunIndex.FUN_DEV_DELAY_GET:
                     AMPProtect ampDelay1 = new AMPProtect();
@@ -247,6 +252,7 @@ namespace TeltaRex.BLL
                     {
                         model6.AMP.Power_Delay = ampDelay1;
                     }
+                    ReadBack_Event?.Invoke(key, ampDelay1);
                     break;
                 case CFunIndex.FUN_DEV_SENSIVITY_GET:
                     AMP_Sensitivity_OnOff sensitivity_OnOff = new AMP_Sensitivity_OnOff();
@@ -256,6 +262,7 @@ namespace TeltaRex.BLL
                     {
                         model7.AMP.Sensitivity_OnOff = sensitivity_OnOff;
                     }
+                    ReadBack_Event?.Invoke(key, sensitivity_OnOff);
                     break;
                 case CFunIndex.FUN_GAIN_GET:
                     ProGain gain = new ProGain { Gain = new Gain() };

@@ -121,13 +121,16 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void BatchBackupRestoresTheDeviceByItsGuid()
         {
-            DevMess mess = new DevMess { AMPProtect = new AMPProtect { OnOff = 1 } };
+            // The device holds its protection switched on; the export reads it from there.
+            _device.Kept[CFunIndex.AMP_PROTECT] = global::PeltaNix.Model.DataAnalysis.RawSerialize(new AMPProtect { OnOff = 1 });
+            DevMess mess = new DevMess();
             Link(mess);
             CSysMess.GuidAndMess["amp"] = mess;
             BackupDeviceParam batch = new BackupDeviceParam();
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
             Assert.Equal(ResultCode.Success, batch.ExportBackupParams(new RelayParameters { Path = path, SerialPort = "amp" }).Result.Code);
             mess.AMPProtect = new AMPProtect();
+            _device.Kept.Clear();
 
             Assert.Equal(ResultCode.OperationFailed, batch.ImportBackupParams(new RelayParameters { Path = path, SerialPort = "other" }).Result.Code);
             Assert.Equal(ResultCode.Success, batch.ImportBackupParams(new RelayParameters { Path = path, SerialPort = "amp" }).Result.Code);

@@ -5,6 +5,7 @@ using Mconsole.Modules.Models.Helper;
 using Mconsole.Modules.ViewModels.Wins.Group;
 using Mconsole.Services;
 using Prism.Services.Dialogs;
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,18 +16,16 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The batch backup dialog over the device menu's rows.
+    /// The batch backup dialog over a device menu row of the device the home screen builds.
     /// </summary>
-    public class BatchBackupTests
+    public class BatchBackupTests : HomeDeviceTest
     {
         [Fact]
-        public async Task ABatchBackupExportsADeviceThatWasNeverOpened()
+        public async Task ABatchBackupExportsTheAmplifierBlocksTheDeviceHolds()
         {
-            // A row of the device menu whose device was never opened on the home screen.
-            var row = new DeviceMenuModel(new DevRelatedInfo { ip = "127.0.0.1", devname = "stand-in" }, Enum_ConnectState.Online, "home", "prj")
-            {
-                DevMess = new DevMess { Dev_Gain = new AMPTempLimit { UpperLimit = 42 } },
-            };
+            // The device holds a device gain of 42 dB.
+            _device.Kept[CFunIndex.AMP_DEVICE_GAIN] = BitConverter.GetBytes(42f).Concat(new byte[4]).ToArray();
+            var row = new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, "dsp", "prj") { DevMess = Mess };
             var dialog = new BatchBackupViewModel(null, null, null, new BackupDeviceParam(), null, null, null);
             dialog.OnDialogOpened(new DialogParameters { { "group", new[] { row } } });
             string guid = dialog.GroupNodes.Single().Children.Single().DeviceGuid;
@@ -41,7 +40,6 @@ namespace Mconsole.Tests.Modules
             }
             finally
             {
-                CSysMess.RemoveGuidParam(guid);
                 Directory.Delete(Path.GetDirectoryName(file), true);
             }
         }

@@ -10,16 +10,18 @@ namespace Mconsole.Modules.Models.Helper
 {
     /// <summary>
     /// The backup of a device by its guid, as the batch backup asks for it: the device's amplifier
-    /// blocks to a file and back to the device (AMPBackupWork), local and network devices alike.
+    /// blocks, read from it, to a file and back to the device (AMPBackupWork), local and network
+    /// devices alike.
     /// </summary>
     public class BackupDeviceParam : IBackupDeviceParam
     {
+        /// <summary>The device's blocks are read from it first; the file is written once they have arrived.</summary>
         public Task<IResult> ExportWeb(string key, string path, List<string> parameters)
         {
-            return Task.Run<IResult>(() =>
+            return Task.Run<IResult>(async () =>
             {
                 DevMess mess = CSysMess.GetMessForGUID(key);
-                if (mess == null) return new OResult(ResultCode.OperationFailed, "导出失败");
+                if (!await AMPBackupWork.Read(mess, CSysMess.GetDevRelatedInfoForGUID(key))) return new OResult(ResultCode.OperationFailed, "导出失败");
                 var done = AMPBackupWork.Export(mess, parameters, path);
                 return new OResult(done.Item1 ? ResultCode.Success : ResultCode.OperationFailed, done.Item2);
             });

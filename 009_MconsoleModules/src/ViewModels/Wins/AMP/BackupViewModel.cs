@@ -37,6 +37,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         DelegateCommand itemSelectedCommand;
         List<string> selectedNodes = new List<string>();
         string actname;
+        Task<bool> reading;
 
         #endregion
 
@@ -53,7 +54,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         public bool IsALLSelected { get => isAllSelected; set => isAllSelected = value; }
         public DevMess CurMess { get => curMess;  }
         public DevRelatedInfo CurDevRel { get => curDevRel; }
-        public ObservableCollection<NodeItem> BackupList { get => backupList; set=>backupList=value; }
+        public ObservableCollection<NodeItem> BackupList { get => backupList; set => SetProperty(ref backupList, value); }
         public AsyncCommand ImportCommand { get => importCommand; }
         public AsyncCommand ExportCommand { get => exportCommand; }
         public DelegateCommand AllSelecetedCommand { get => allSelecetedCommand;  }
@@ -70,7 +71,8 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         public void OnDialogClosed() { }
 
         /// <summary>
-        /// Opened from the device menu with the device's row ("DeviceInfo").
+        /// Opened from the device menu with the device's row ("DeviceInfo"); the device's blocks are
+        /// read from it at once, for the export.
         /// </summary>
         public void OnDialogOpened(IDialogParameters parameters)
         {
@@ -78,6 +80,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
             curMess = model?.DevMess;
             curDevRel = model?.DevRelated;
             title = model?.Text;
+            reading = AMPBackupWork.Read(curMess, curDevRel);
             RefreshData();
         }
 
@@ -202,12 +205,14 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
             MessageDialogService.Show(result.Item1, result.Item2);
         }
 
+        /// <summary>The file is written once the device's blocks have arrived.</summary>
         private async Task ExportWeb(string path)
         {
+            bool read = reading != null && await reading;
             //远程执行wcf方法
             var result = await Task.Run(() =>
             {
-                return AMPBackupWork.Export(curMess, selectedNodes, System.IO.Path.Combine(path, actname + ".json"));
+                return read ? AMPBackupWork.Export(curMess, selectedNodes, System.IO.Path.Combine(path, actname + ".json")) : Tuple.Create(false, "导出失败");
             });
             MessageDialogService.Show(result.Item1, result.Item2);
         }
