@@ -13,8 +13,9 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The group screen (J22): a gain or delay set on a group row reaches every device of the group,
-    /// here two device stand-ins on loopback (one linked as 127.0.0.1, the other as 127.1).
+    /// The group screen (J22): device rows put in one group by their group pickers form a group row,
+    /// and a gain or delay set on it reaches every device of the group, here two device stand-ins on
+    /// loopback (one linked as 127.0.0.1, the other as 127.1).
     /// </summary>
     public class GroupControlTests : IDisposable
     {
@@ -47,6 +48,21 @@ namespace Mconsole.Tests.Modules
             return screen;
         }
 
+        /// <summary>Each device row picks group 3 in its group picker; the rows form one group row of both.</summary>
+        private static GroupModel PickGroup3(GroupPinViewModel screen, List<DeviceMenuModel> rows)
+        {
+            foreach (GroupModel row in screen.Groups.ToList())
+            {
+                row.SelectedItemGroup = screen.Cbb_Grouplist.Single(p => p.Value == 3);
+                screen.GroupNoSelectionChangedCommand.Execute(row);
+            }
+            GroupModel group = Assert.Single(screen.Groups);
+            Assert.Equal(2, group.Node.Count);
+            // The group number is kept in each device's message.
+            Assert.All(rows, row => Assert.Equal(3, row.DevMess.GroupInfo.GroupNo));
+            return group;
+        }
+
         /// <summary>Waits until every stand-in holds a frame that passes arrived, then asserts it.</summary>
         private void AssertEveryDevice(Func<StandInDevice, bool> arrived)
         {
@@ -58,13 +74,18 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void GroupGainMovesEveryDeviceOfTheGroupFromItsOwnGain()
         {
+            // Each device holds its own gain; the device rows start from it.
             float[] own = { -10, -4 };
-            GroupPinViewModel screen = OpenGroup(i => new DevMess { GroupInfo = new ProGroup { GroupNo = 3, NameText = "G3" }, MainGain = new ProGain { Gain = new Gain { Value = own[i] } } }, out _);
+            for (int i = 0; i < 2; i++)
+                _devices[i].Kept[CFunIndex.AMP_DEVICE_GAIN] = BitConverter.GetBytes(own[i]).Concat(new byte[4]).ToArray();
+            GroupPinViewModel screen = OpenGroup(_ => new DevMess(), out List<DeviceMenuModel> rows);
+            for (int i = 0; i < 100 && !screen.Groups.All(p => p.MainGain.Gain.Value == own[rows.FindIndex(r => r.Guid == p.Guid)]); i++)
+                Thread.Sleep(50);
+            Assert.All(screen.Groups, p => Assert.Equal(own[rows.FindIndex(r => r.Guid == p.Guid)], p.MainGain.Gain.Value));
 
             // The group row starts from its first device's gain; raised by 3 dB, each device goes up
             // 3 dB from its own gain.
-            GroupModel group = Assert.Single(screen.Groups);
-            Assert.Equal(2, group.Node.Count);
+            GroupModel group = PickGroup3(screen, rows);
             float start = group.MainGain.Gain.Value;
             Assert.Equal(group.Node[0].MainGain.Gain.Value, start);
             group.MainGain.Gain.Value = start + 3;
@@ -76,11 +97,11 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void GroupDelayReachesEveryDeviceOfTheGroup()
         {
-            GroupPinViewModel screen = OpenGroup(_ => new DevMess { GroupInfo = new ProGroup { GroupNo = 3 }, Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = new ProDelay() } },
+            GroupPinViewModel screen = OpenGroup(_ => new DevMess { Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = new ProDelay() } },
                 out List<DeviceMenuModel> rows);
 
             // The group row's control shows its first device's Out1 delay; the view edits its time.
-            GroupModel group = Assert.Single(screen.Groups);
+            GroupModel group = PickGroup3(screen, rows);
             Assert.Single(group.Delays);
             DeviceMenuModel first = rows.Single(p => p.Guid == group.Node[0].Guid);
             first.DevMess.Delay_Out_List["Out1"].Delay.Time = 12.5f;

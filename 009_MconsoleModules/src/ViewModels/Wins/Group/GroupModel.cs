@@ -94,6 +94,9 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         public bool IsOnline { get => _isOnline; set => SetProperty(ref _isOnline, value); }
         /// <summary>The group number the row belongs to (0: none).</summary>
         public byte GroupingNumber => GroupInfo?.GroupNo ?? 0;
+        private DevOperate.ItemByte _selectedItemGroup;
+        /// <summary>The group number picked for the row (one of the screen's Cbb_Grouplist).</summary>
+        public DevOperate.ItemByte SelectedItemGroup { get => _selectedItemGroup; set => SetProperty(ref _selectedItemGroup, value); }
         private bool _isNavigation = true;
         /// <summary>True: the row shows its input channels; false: its output channels.</summary>
         public bool IsNavigation { get => _isNavigation; set => SetProperty(ref _isNavigation, value); }

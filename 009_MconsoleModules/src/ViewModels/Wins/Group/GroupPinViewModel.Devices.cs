@@ -44,6 +44,16 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         }
 
         /// <summary>
+        /// A device row starts from the main gain the device holds: its gain block (the amplifier's
+        /// device gain, AMP_DEVICE_GAIN, read back value first, asked with a blank block) replaces the row's.
+        /// </summary>
+        private static void ReadMainGain(GroupModel device, DevRelatedInfo rel)
+        {
+            DevOperateRelevantMethod.Instance?.ReadBack<AMPTempLimit>(rel, new AMPTempLimit(), CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET,
+                answer => device.MainGain = new ProGain { Gain = new Gain { Value = answer.UpperLimit, Mute = device.MainGain.Gain.Mute } });
+        }
+
+        /// <summary>
         /// A group row over its member rows: its gain starts from the first member's, and a change of
         /// it moves every member's own gain by as much. It holds one delay control per channel of its
         /// first device and one EQ control per channel direction, each set on every device of the group.

@@ -57,6 +57,15 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             ReorganizeGroups();
         }
 
+        private ObservableCollection<ItemByte> _cbb_Grouplist = new ObservableCollection<ItemByte>();
+
+        public ObservableCollection<ItemByte> Cbb_Grouplist
+        {
+            get { return _cbb_Grouplist; }
+            set { SetProperty(ref _cbb_Grouplist, value); }
+        }
+
+        public DelegateCommand<object> GroupNoSelectionChangedCommand { get; private set; }
         public DelegateCommand<object> ResetGroupNoCommand { get; private set; }
         public DelegateCommand<object> NavigationCommand { get; private set; }
         private DelegateCommand<object> _setValueCommand;
@@ -142,6 +151,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
                         FactoryName = devMess.FactoryName,
                         Status = devMess.Status,
                         GroupInfo = devMess.GroupInfo,
+                        SelectedItemGroup = Cbb_Grouplist.FirstOrDefault(p => p.Value == devMess.GroupInfo?.GroupNo),
                         Preset = devMess.PresetInfo25Q64,
                         MainGain = devMess.MainGain?.Gain != null ? devMess.MainGain : new ProGain { Gain = new Gain() },
                         IpAddress = model.IP,
@@ -150,6 +160,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
                         Outlist = GetChannelData(relatedInfo, devMess, Enum_Channel_Type.Out)
                     };
                     WatchDeviceRow(vm);
+                    ReadMainGain(vm, relatedInfo);
 
                     // Add throws on a duplicate key, so two parameter entries that resolve to the
                     // same GUID would abort the whole opening.
@@ -179,6 +190,16 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         private void InitSource()
         {
+            GroupNoSelectionChangedCommand = new DelegateCommand<object>(OnGroupNoSelectionChanged);
+            //添加编组数字
+            for (var i = 1; i <= 8; i++)
+            {
+                Cbb_Grouplist.Add(new ItemByte
+                {
+                    ProName = i.ToString("00"),
+                    Value = (byte)i
+                });
+            }
             ResetGroupNoCommand = new DelegateCommand<object>(OnResetGroupNo);
             //增益
             _setValueCommand = new DelegateCommand<object>(ExecuteSetValue);
@@ -186,7 +207,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             NavigationCommand = new DelegateCommand<object>(OnNavigation);
         }
 
-        private ObservableCollection<GroupChannel> GetChannelData(DevRelatedInfo info, DevMess devMess,
+        internal static ObservableCollection<GroupChannel> GetChannelData(DevRelatedInfo info, DevMess devMess,
             Enum_Channel_Type chanType)
         {
             // The device's gain blocks of the requested direction supply the channels; a device
@@ -206,7 +227,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         /// One channel per gain block of the direction, in the device's order, with the channel's
         /// own blocks (gain, delay, meter, PEQ bands, filters, EQ bypass) as the device keeps them.
         /// </summary>
-        private ObservableCollection<GroupChannel> GetC_Datas(DevMess devMess, Enum_Channel_Type chanType,
+        private static ObservableCollection<GroupChannel> GetC_Datas(DevMess devMess, Enum_Channel_Type chanType,
             Dictionary<string, ProGain> frameChannel, string guid)
         {
             return new ObservableCollection<GroupChannel>(frameChannel.Select((item, index) => new GroupChannel(guid)
@@ -254,13 +275,31 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             GroupCountText = string.Format("编组列表:{0}", _groupModels.Count);
         }
 
+        /// <summary>
+        /// A device row's group picker: the picked number becomes the row's group, kept in its
+        /// device's DevMess.GroupInfo, and the rows are regrouped.
+        /// </summary>
+        private void OnGroupNoSelectionChanged(object parameter)
+        {
+            var model = parameter as GroupModel;
+            //选择编组
+            var selectGroupNumber = model?.SelectedItemGroup;
+            if (selectGroupNumber is null || selectGroupNumber.Value == model.GroupingNumber)
+            {
+                return;
+            }
+            model.GroupInfo = GetDeviceMess(model.Guid).GroupInfo = new ProGroup { GroupNo = selectGroupNumber.Value, NameText = selectGroupNumber.ProName };
+            ReorganizeGroups();
+        }
+
         private void OnResetGroupNo(object parameter)
         {
             // Only checked rows that already have a grouping number are reset; the reorder then
             // moves them.
             _groupModels.Values.Where(p => p.IsCheck && p.GroupingNumber > 0).ToList().ForEach(model =>
             {
-                model.GroupInfo = null;
+                model.GroupInfo = GetDeviceMess(model.Guid).GroupInfo = null;
+                model.SelectedItemGroup = null;
             });
             ReorganizeGroups();
         }

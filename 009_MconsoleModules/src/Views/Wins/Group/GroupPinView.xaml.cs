@@ -40,6 +40,12 @@ namespace Mconsole.Modules.Views.Wins.Group
 
         }
 
+        /// <summary>A device row's group picker hands its row to the screen's group command.</summary>
+        private void GroupNo_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as Mconsole.Modules.ViewModels.Wins.Group.GroupPinViewModel)?.GroupNoSelectionChangedCommand.Execute(((FrameworkElement)sender).DataContext);
+        }
+
         /// <summary>
         /// The XAML wires this handler in; a click runs no code here.
         /// </summary>
