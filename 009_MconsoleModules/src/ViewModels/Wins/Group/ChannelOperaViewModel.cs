@@ -1,9 +1,11 @@
+using DevOperate;
 using Mconsole.Modules.Models.EQ;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
 using Prism.Services.Dialogs;
+using System.Collections.ObjectModel;
 
 namespace Mconsole.Modules.ViewModels.Wins.Group
 {
@@ -39,6 +41,17 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             get { return _channelType; }
             set { SetProperty(ref _channelType, value); }
         }
+        private ObservableCollection<GroupChannel> _inList;
+        /// <summary>The input channels of the device the dialog is opened for, which its page shows.</summary>
+        public ObservableCollection<GroupChannel> Inlist
+        {
+            get { return _inList; }
+            set { SetProperty(ref _inList, value); }
+        }
+        /// <summary>
+        /// Opened for a device row by its "guid" (the device menu row's, as the group screen keys its
+        /// rows): the page, which takes the dialog's data, shows that device's input channels.
+        /// </summary>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             // Navigation happens only when a "guid" is passed; without it the content region stays
@@ -46,6 +59,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
             if (parameters.ContainsKey("guid"))
             {
                 _guid = parameters.GetValue<string>("guid");
+                Inlist = GroupPinViewModel.GetChannelData(CSysMess.GetDevRelatedInfoForGUID(_guid), CSysMess.GetMessForGUID(_guid), DevOperate.Enum_Channel_Type.In);
                 this.RequestNavigate();
             }
         }
@@ -55,8 +69,8 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
         {
             var p = new NavigationParameters();
             p.Add("pageChildKey", _guid);
-            // The guid travels as "pageChildKey" so the hosted view can pick which device or group
-            // to show. The empty callback means a failed navigation is ignored.
+            // The guid travels as "pageChildKey"; the page shows the dialog's device (Inlist). The
+            // empty callback means a failed navigation is ignored.
             _localRegionManager.Regions["ContentRegion"].RequestNavigate("CommonView", result => { }, p);
         }
     }
