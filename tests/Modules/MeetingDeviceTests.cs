@@ -7,6 +7,7 @@ using Mconsole.Modules.ViewModels;
 using Mconsole.Modules.Views;
 using Mconsole.Services;
 using Calvonia.Modules.Models;
+using DeviceStandIn;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,8 @@ namespace Mconsole.Tests.Modules
 {
     /// <summary>
     /// The meeting device page (J16): its operations reach the host, here the device stand-in, as
-    /// blocks naming the meeting device by type and code.
+    /// blocks naming the meeting device by type and code; the devices are those the host's
+    /// management API (its stand-in) lists when the meeting view opens.
     /// </summary>
     public class MeetingDeviceTests : LinkedPanelTest
     {
@@ -48,19 +50,27 @@ namespace Mconsole.Tests.Modules
         }
 
         readonly Dialogs _dialogs = new Dialogs();
-        readonly MeetingDevInfo _row = new MeetingDevInfo { ID = 7, TypeID = DevType_Enum.WirelessMic };
+        readonly StandInDevManageApi _api = new StandInDevManageApi();
+        readonly MeetingDevInfo _row;
         readonly DevManagementViewModel _page;
 
         public MeetingDeviceTests()
         {
-            MainData.DevList.Add(_row);
+            _api.Start();
+            _api.Devices.Add(new StandInDevManageApi.Device { dev_guid = "7", type = "wirelessmic" });
+            _api.Devices.Add(new StandInDevManageApi.Device { dev_guid = "9", type = "wirelessmic" });
+            DevManageApi.BaseAddress = "http://127.0.0.1:" + _api.Port + "/";
+            // What the meeting view does when it opens.
+            MainData.LoadDevList();
             _page = new DevManagementViewModel(new Pages(), _dialogs);
             _page.Initialize("7");
+            _row = _page.Info;
         }
 
         public override void Dispose()
         {
             MainData.DevList.Clear();
+            _api.Dispose();
             base.Dispose();
         }
 
@@ -165,10 +175,10 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void BatchClearRemovesOnlyTheSelectedDevicesAndFreesTheList()
         {
-            MainData.DevList.Add(new MeetingDevInfo { ID = 9, TypeID = DevType_Enum.WirelessMic });
-            _row.IsChecked = true;
             DevBatchManagementViewModel batch = new DevBatchManagementViewModel(new Pages(), _dialogs);
             batch.Initialize(null);
+            Assert.Equal(new[] { "7", "9" }, batch.DevList.Select(d => d.DevName));
+            batch.DevList[0].IsChecked = true;
 
             batch.ClearDevCommand.Execute();
 

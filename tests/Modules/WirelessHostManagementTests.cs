@@ -1,7 +1,9 @@
+using Calvonia.Modules.Models.Meeting;
 using DeviceStandIn;
 using Mconsole.Modules.Models.Meeting;
 using Mconsole.Modules.ViewModels;
 using Prism.Events;
+using Prism.Services.Dialogs;
 using System;
 using System.Linq;
 using System.Threading;
@@ -10,8 +12,9 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The wireless host page (J17): binding a host's seat (SEAT DOWN) stops its USB slot and pairs
-    /// it alone on the management API (the stand-in), and binds the slot to the meeting.
+    /// The wireless host page (J17): opened for a host, it lists that host's menu from the
+    /// management API (the stand-in); binding its seat (SEAT DOWN) stops the host's USB slot, pairs
+    /// it alone, binds the slot to the meeting, and the host's new mode reaches its views.
     /// </summary>
     public class WirelessHostManagementTests : IDisposable
     {
@@ -26,18 +29,29 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void BindingTheSeatStopsTheUsbSlotAndPairsTheHostAlone()
+        public void OpenedForAHostItsSeatBindingPairsThatHostAloneAndItsViewsFollow()
         {
             GlobalInfo.Instance.Meeting.MeetingID = "M1";
-            WirelessHostManagementViewModel page = new WirelessHostManagementViewModel(null, new EventAggregator()) { Guid = "H1" };
+            EventAggregator events = new EventAggregator();
+            WirelessHostManagementViewModel page = new WirelessHostManagementViewModel(null, events);
+            WiredMicManagementViewModel wired = new WiredMicManagementViewModel(events);
+            wired.OnDialogOpened(new DialogParameters { { "guid", "H1" } });
 
-            page.ClickCommand.Execute(new MeetingMenuBase { Name = "SEAT DOWN", MenuText = "绑定" });
+            page.Initialize("H1");
 
-            for (int i = 0; i < 100 && _api.Devices[0].pair_mode != 0; i++)
+            Assert.Equal(new[] { "SEAT DOWN", "WIRELESS UP", "MOVEABLE WIRELESS UP" }, page.Items.Select(m => m.Name));
+            Assert.All(page.Items, m => Assert.Equal("绑定", m.MenuText));
+            page.ClickCommand.Execute(page.Items[0]);
+
+            for (int i = 0; i < 100 && wired.PairMode != MeetingDataBase.PairMode.Single; i++)
                 Thread.Sleep(50);
             Assert.Equal(0, _api.Devices[0].pair_mode);
             Assert.Contains(_api.Commands, c => c.StartsWith("/api/devices/stop_usb") && c.Contains("SEAT DOWN"));
             Assert.Equal("H1", GlobalInfo.Instance.ForceUsbInfoList.Single(f => f.meeting == "M1").usb_bundle);
+            Assert.Equal(MeetingDataBase.PairMode.Single, wired.PairMode);
+            Assert.Equal("解绑", Assert.Single(wired.Items).MenuText);
+            Assert.All(page.Items, m => Assert.Equal("解绑", m.MenuText));
+            wired.OnDialogClosed();
         }
 
         public void Dispose() => _api.Dispose();

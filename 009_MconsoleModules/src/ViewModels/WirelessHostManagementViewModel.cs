@@ -165,6 +165,16 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
+        /// The page opened for a host (its guid the parameter): the menu is built from that host's
+        /// display mode.
+        /// </summary>
+        public void Initialize(object parameter)
+        {
+            Guid = parameter as string;
+            DataReceive_PairModeChangeEvent();
+        }
+
+        /// <summary>
         /// 单显示/多显示
         /// </summary>
         private void DataReceive_PairModeChangeEvent()
@@ -292,12 +302,14 @@ namespace Mconsole.Modules.ViewModels
                     case "MOVEABLE WIRELESS UP__true":
                         //绑定
                         await devManageAPI.stopUsbAsync(guid, key.Substring(0, key.Length - 6));
-                        await devManageAPI.pairModeAsync(guid, codes, PairMode.Single);
+                        if ((await devManageAPI.pairModeAsync(guid, codes, PairMode.Single)).errcode == Errcode.HttpErrcode.OK)
+                            _eventAggregator.GetEvent<Events.PairModeChangedEvent>().Publish(guid, PairMode.Single);
                         break;
                     case "SEAT DOWN__false":
                     case "WIRELESS UP__false":
                     case "MOVEABLE WIRELESS UP__false":
-                        devManageAPI.pairMode(guid, codes, PairMode.Different);//多显示
+                        if (devManageAPI.pairMode(guid, codes, PairMode.Different).errcode == Errcode.HttpErrcode.OK)//多显示
+                            _eventAggregator.GetEvent<Events.PairModeChangedEvent>().Publish(guid, PairMode.Different);
                         // For SEAT DOWN only, another online receiver host in Different mode with
                         // no username sends the flow to the LogOffice2 dialog instead of the
                         // pairing check.

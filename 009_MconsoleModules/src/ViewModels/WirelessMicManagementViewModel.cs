@@ -44,6 +44,14 @@ namespace Mconsole.Modules.ViewModels
             _dialogService = dialogService;
         }
 
+        /// <summary>
+        /// The page opened in the meeting frame: its menu is the host's wireless microphones.
+        /// </summary>
+        public void Initialize(object parameter)
+        {
+            MeetingMenuList = new MeetingMenuHelpers().WirelessMicManagementViewModel();
+        }
+
 
         /// <summary>
         /// The handler is taken off before it is added, so it stays attached once however often

@@ -1,3 +1,4 @@
+using Mconsole.Modules.Models.Common;
 using Mconsole.Modules.Models.Meeting;
 using Prism.Events;
 using Prism.Ioc;
@@ -19,7 +20,8 @@ namespace Mconsole.Modules.Views
         public static NavigationService navigationService;
         /// <summary>
         /// The meeting pages are shown in MeetingFrame; its navigation service is kept in
-        /// MeetingNavigableDic and handed to the pages' view models through the container.
+        /// MeetingNavigableDic and handed to the pages' view models through the container; the
+        /// host's devices fill MainData.DevList, which the pages read.
         /// </summary>
         public MeetingView(IDialogService dialogService
            , IEventAggregator eventAggregator)
@@ -28,6 +30,7 @@ namespace Mconsole.Modules.Views
             navigationService = new NavigationService(MeetingFrame, dialogService, eventAggregator);
             MeetingNavigableDic.nslist[nameof(MeetingView)] = navigationService;
             ContainerLocator.Current?.RegisterInstance<INavigationService>(navigationService);
+            MainData.LoadDevList();
         }
 
         private void OpenPopup_Click(object sender, RoutedEventArgs e)

@@ -1,5 +1,8 @@
+using DevOperate.数据结构模型.Meeting;
 using Mconsole.Modules.Models.Meeting;
+using System;
 using System.Collections.ObjectModel;
+using static Calvonia.Modules.Models.Meeting.MeetingDataBase;
 
 namespace Mconsole.Modules.Models.Common
 {
@@ -9,5 +12,25 @@ namespace Mconsole.Modules.Models.Common
     public static partial class MainData
     {
         public static ObservableCollection<MeetingDevInfo> DevList { get; } = new ObservableCollection<MeetingDevInfo>();
+
+        /// <summary>
+        /// Fills DevList anew, when the meeting view opens, from the devices the host's management
+        /// API lists: a device's code (ID) is its guid, its type (TypeID) the API's type name.
+        /// </summary>
+        public static void LoadDevList()
+        {
+            DevList.Clear();
+            foreach (MeetingDevice device in DevManageApi.Instance.ConnectedDevList())
+            {
+                DevList.Add(new MeetingDevInfo
+                {
+                    Index = DevList.Count,
+                    ID = int.TryParse(device.dev_guid, out int id) ? id : 0,
+                    TypeID = Enum.TryParse(device.type, true, out DevType_Enum type) ? type : default,
+                    DevName = device.dev_guid,
+                    OnlineStatus = device.status == dev_status.online,
+                });
+            }
+        }
     }
 }

@@ -1,3 +1,6 @@
+using DevOperate.数据结构模型.Meeting;
+using Mconsole.Modules.Models.Common;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using static Calvonia.Modules.Models.Meeting.MeetingDataBase;
@@ -12,6 +15,14 @@ namespace Mconsole.Modules.Models.Meeting
 
         public ObservableCollection<MeetingMenuBase> WirelessHostManagementViewModel(PairMode mode, ObservableCollection<MeetingMenuBase> menus) =>
             Menus(mode, menus, "绑定", "SEAT DOWN", "WIRELESS UP", "MOVEABLE WIRELESS UP");
+
+        /// <summary>
+        /// One item a wireless microphone of the host (MainData.DevList), named after it, whose
+        /// pairing pairs that microphone (its code).
+        /// </summary>
+        public ObservableCollection<MeetingMenuBase> WirelessMicManagementViewModel() =>
+            new ObservableCollection<MeetingMenuBase>(MainData.DevList.Where(d => d.TypeID == DevType_Enum.WirelessMic)
+                .Select(d => new MeetingMenuBase { Name = d.DevName, IsEnabled = true, devcode = new List<DevOperate.devcode> { new DevOperate.devcode { Code = (ushort)d.ID, Mac = d.Mac } } }));
 
         /// <summary>
         /// The items (made once, from names) are bound in Single mode (selected, offering 解绑) and
