@@ -174,9 +174,18 @@ namespace Mconsole.Tests.ToolModule
         }
 
         [Fact]
-        public void FirmwareGoesOverInBlocksInOrder()
+        public void FirmwareGoesOverInBlocksInOrderToTheDeviceLeftOnceTheCurrentOneIsRemoved()
         {
             DeviceInfo dev = Scan();
+            // A second device, current once found, removed in the tree: none is current.
+            using var other = new StandInDevice();
+            other.Start(0, 0, 0);
+            Global.SysParam.PortNo = (uint)other.TcpPort;
+            var node = new TreeNode { Key = Scan().Key };
+            var tree = new DeviceMenuViewModel(new EventAggregator());
+            tree.Nodes.Add(node);
+            tree.DelectDeviceCommand.Execute(node);
+            Assert.Null(Global.Info.CurrentDevice);
             byte[] image = Enumerable.Range(0, 2500).Select(i => (byte)i).ToArray();
             byte[] header = Encoding.ASCII.GetBytes("Test imageF");
             string bin = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
@@ -198,6 +207,7 @@ namespace Mconsole.Tests.ToolModule
             typeof(FirmwareUpgradeToolViewModel).GetMethod("UpdateAction", Private).Invoke(vm, null);
             WaitFor(() => upgraded);
             TooLEventHelper.AddMessageEvent -= message;
+            tree.Dispose();
             File.Delete(bin);
             File.Delete(settings);
 

@@ -239,7 +239,8 @@ namespace ToolModule.ViewModels.Home
             }
             else
             {
-                TeltaRex.Model.DeviceInfo _devInfo = AddUpdateRequest(Global.Info.CurrentDevice.Key);
+                // The one device listed; none is current once the current one of two was removed.
+                TeltaRex.Model.DeviceInfo _devInfo = AddUpdateRequest(Global.Info.CurrentDevice?.Key ?? Global.Info.DeviceList.Keys.First());
                 devInfos.Add(_devInfo);
             }
 
