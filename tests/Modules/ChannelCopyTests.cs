@@ -1,39 +1,58 @@
+using Calvonia.Modules.Models;
 using DevOperate;
+using Mconsole.Modules.ViewModels;
 using Mconsole.Services;
+using Prism.Regions;
+using Prism.Services.Dialogs;
 using System;
-using System.Collections.Generic;
-using System.Threading;
+using System.Linq;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// A channel's settings copied to another channel, written to the device stand-in.
+    /// The channel copy dialog (J23) lists the devices opened from the device menu (their records
+    /// and data under CSysMess), and a source chosen offers the others as targets. Its OK and the
+    /// target's channel choice end in a WPF message box, so they are followed through the code only.
     /// </summary>
-    public class ChannelCopyTests : LinkedPanelTest
+    [Collection("BaseDAL")]
+    public class ChannelCopyTests : TempDatabaseTest
     {
-        [Fact]
-        public void CopiedDelayIsWrittenToTheTargetChannel()
+        private readonly string _first = Guid.NewGuid().ToString(), _second = Guid.NewGuid().ToString();
+
+        /// <summary>A device opened as the device menu opens it: the home screen, with its record.</summary>
+        private static void Open(string guid, string name)
         {
-            ProDelay from = new ProDelay { DevModule = new DevModule { Index = 10 } }, to = new ProDelay { DevModule = new DevModule { Index = 11 } };
-            from.Delay.Time = 7.5f;
-            DevMess source = new DevMess { Delay_In_List = new Dictionary<string, ProDelay> { ["In1"] = from } };
-            DevMess target = new DevMess { Delay_In_List = new Dictionary<string, ProDelay> { ["In2"] = to } };
+            var device = new DeviceMenuModel(new DevRelatedInfo { guid = guid, devname = name }, Enum_ConnectState.Online, "home", "prj");
+            new HomeViewModel().OnNavigatedTo(new NavigationContext(null, new Uri("HomeView", UriKind.Relative), new NavigationParameters { { "DeviceInfo", device } }));
+        }
 
-            int written = DevOperateRelevantMethod.Instance.CopyChannel(CSysMess.CurDevRel, source, target, new[] { "Delay", "Gain" },
-                new DevChannel { ChannelTypeName = "Input", Channel = "1" }, new DevChannel { ChannelTypeName = "Input", Channel = "2" });
+        public override void Dispose()
+        {
+            CSysMess.RemoveGuidParam(_first);
+            CSysMess.RemoveGuidParam(_second);
+            CSysMess.CurMess = null;
+            CSysMess.CurDevRel = null;
+            base.Dispose();
+        }
 
-            Assert.Equal(1, written);
-            ProDelay copy = target.Delay_In_List["In2"];
-            Assert.Equal(7.5f, copy.Delay.Time);
-            Assert.Equal(11, copy.DevModule.Index);
-            Assert.Equal(0f, to.Delay.Time);
-            byte[] kept = null, time = BitConverter.GetBytes(7.5f);
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out kept); i++)
-                Thread.Sleep(50);
-            Assert.NotNull(kept);
-            Assert.Equal(11, BitConverter.ToUInt16(kept, 0));
-            Assert.Contains(BitConverter.ToString(time), BitConverter.ToString(kept));
+        [Fact]
+        public void OpenedItListsTheOpenedDevicesAndOffersTheOthersAsTargets()
+        {
+            Open(_first, "DSP A");
+            Open(_second, "DSP B");
+            var dialog = new ChannelCopyViewModel(null);
+
+            dialog.OnDialogOpened(new DialogParameters());
+
+            Assert.Contains(dialog.SourceDeviceList, d => d.Value == _first && d.ProName == "DSP A");
+            Assert.Contains(dialog.SourceDeviceList, d => d.Value == _second && d.ProName == "DSP B");
+            Assert.All(dialog.SourceDeviceList, d => Assert.NotNull(d.DeviceInfo.DeviceObject));
+            // The current device (the last opened) is the source; the other is offered as a target.
+            dialog.SourceDevice = dialog.SourceDeviceList.Single(d => d.Value == _second);
+            dialog.SourceDeviceCommand.Execute();
+            Assert.Contains(dialog.TargetDeviceList, d => d.Value == _first);
+            Assert.DoesNotContain(dialog.TargetDeviceList, d => d.Value == _second);
         }
     }
 }

@@ -231,12 +231,11 @@ namespace Mconsole.Modules.ViewModels
             TargetDeviceList.Clear();
             for (int i = 0; i < SourceDeviceList.Count; i++)
             {
-                // When no second device is set, the device at AppDev.CurrentDevIndex is treated as
-                // the source; its info is cloned into DeviceInfo_1 and it is left out of the
-                // targets.
+                // When no second device is set, the current device (its guid) is treated as the
+                // source; its info is cloned into DeviceInfo_1 and it is left out of the targets.
                 if(DeviceInfo.DeviceInfo_2==null)
                 {
-                    if (SourceDeviceList[i].ProName.Equals(AppDev.DeviceInfoList.Keys.ElementAt(AppDev.CurrentDevIndex)))
+                    if (SourceDeviceList[i].Value.Equals(CSysMess.CurDevRel?.guid))
                     {
                         DeviceInfo.DeviceInfo_1 = new DevRelatedInfo();
                         DeviceInfo.DeviceInfo_1 = (DevRelatedInfo)SourceDevice.DeviceInfo.Clone();
@@ -554,10 +553,11 @@ namespace Mconsole.Modules.ViewModels
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             //初始化Combox数据
+            // The device menu's devices (their records) that hold their data (DevMess).
             SourceDeviceList = new ObservableCollection<ComboxItemStrInfo>();
-            for (int i = 0; i < AppDev.DeviceInfoList.Count; i++)
+            foreach (DevRelatedInfo device in CSysMess.GuidAndDevRel.Values.Where(d => d.DeviceObject != null))
             {
-                SourceDeviceList.Add(new ComboxItemStrInfo { ProName = AppDev.DeviceInfoList.Keys.ElementAt(i), Value = AppDev.DeviceInfoList.Values.ElementAt(i).DeviceSerial, DeviceInfo = CSysMess.GetDevRelatedInfoForGUID(AppDev.DeviceInfoList.Values.ElementAt(i).DevGuid) });
+                SourceDeviceList.Add(new ComboxItemStrInfo { ProName = device.devname ?? device.ip, Value = device.guid, DeviceInfo = device });
             }
             ChannelTypeList = new ObservableCollection<ComboxItemStr>();
             // All three entries share the same display text and differ only in Value, which holds
