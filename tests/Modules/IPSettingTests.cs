@@ -1,6 +1,9 @@
 using DevOperate;
 using DeviceStandIn;
 using Mconsole.Commom.Communication.NetworkModule;
+using Mconsole.Modules.ViewModels;
+using Prism.Events;
+using Prism.Services.Dialogs;
 using PeltaNix.Helper;
 using PeltaNix.Model;
 using System.Net;
@@ -11,12 +14,14 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The IP setting dialog's address change against the device stand-in on loopback.
+    /// The IP setting dialog's address change against the device stand-in on loopback: the dialog
+    /// lists the devices the search found; its OK (which first shows the WPF loading window) hands
+    /// the chosen one's name and the typed address to IPUpdateOpr, which the test calls as OK does.
     /// </summary>
     public class IPSettingTests
     {
         [Fact]
-        public void AddressSetForAFoundDeviceReachesTheDevice()
+        public void AddressSetForADeviceTheDialogListsReachesTheDevice()
         {
             using (StandInDevice device = new StandInDevice())
             {
@@ -32,10 +37,16 @@ namespace Mconsole.Tests.Modules
                 scan.Scan(ConnType.TCP);
                 Assert.True(found.Wait(5000));
                 scan.Dispose();
+                IPSettingViewModel dialog = new IPSettingViewModel(null, new EventAggregator());
+                dialog.OnDialogOpened(new DialogParameters());
+                dialog.SelectMode = Assert.Single(dialog.CobList, c => c.Value == dev.DeviceName);
+                dialog.DeviceInfo.IPAdrees = "127.0.0.2";
+                dialog.DeviceInfo.Subnet = "255.255.0.0";
+                dialog.DeviceInfo.Dgatway = "127.0.0.1";
 
                 bool? reported = null;
                 IPUpdateOpr opr = new IPUpdateOpr((ok, p) => reported = ok);
-                IPUpdateResult result = opr.UpdateIp(dev.DeviceName, new IPParam { IPAdrees = "127.0.0.2", Subnet = "255.255.0.0", Dgatway = "127.0.0.1" }).Result;
+                IPUpdateResult result = opr.UpdateIp(dialog.SelectMode.Value, new IPParam { IPAdrees = dialog.DeviceInfo.IPAdrees, Subnet = dialog.DeviceInfo.Subnet, Dgatway = dialog.DeviceInfo.Dgatway }).Result;
 
                 Assert.Equal(EnumErrorCode.Success, result.Result);
                 Assert.True(reported);
