@@ -30,5 +30,15 @@ namespace Mconsole.Tests.Modules
             Thread.Sleep(300);
             Assert.Equal(1, _device.SetCount[CFunIndex.FUN_NOISEGATE_SET]);
         }
+
+        [Fact]
+        public void AChannelPickedInTheListShowsItsNameAndThreshold()
+        {
+            Mess.NoiseGateList["In1"].RmsDrc.Thrd = -40;
+            NoiseGateViewModel panel = new NoiseGateViewModel("NoiseGate" + TileKey("GainProcessView", "IN|2"));
+            panel.SelectModel = panel.NoiseGateList[0];
+            Assert.Equal("In1", panel.ChannelName);
+            Assert.Equal(-40, panel.AttackThrd);
+        }
     }
 }

@@ -55,11 +55,12 @@ namespace Mconsole.Modules.ViewModels {
             set { noiseGateList = value; RaisePropertyChanged(); }
         }
         /// <summary>
-        /// The selected channel model. The chart and bypass apply to this one channel.
+        /// The selected channel model. The chart and bypass apply to this one channel; a pick in the
+        /// list shows its name and threshold.
         /// </summary>
         public NoiseGateModel SelectModel {
             get { return selactmodel; }
-            set { selactmodel = value; RaisePropertyChanged(); }
+            set { SelectChangeEvent(value); }
         }
         /// <summary>
         /// Name of the selected channel, shown with the chart.
@@ -91,7 +92,8 @@ namespace Mconsole.Modules.ViewModels {
         }
         private void SelectChangeEvent(NoiseGateModel data) {
             if (data == null) return;
-            SelectModel = data;
+            selactmodel = data;
+            RaisePropertyChanged(nameof(SelectModel));
             ChannelName = data.Channal;
             attack = (int)data.RmsDrcsValue.RmsDrc.Thrd;
         }

@@ -132,7 +132,8 @@ namespace Mconsole.Modules.ViewModels
 
         public event Action<IDialogResult> RequestClose;
 
-        public string Title { get; set; }
+        private string _title;
+        public string Title { get => _title; set => SetProperty(ref _title, value); }
 
         public bool CanCloseDialog() => true;
 

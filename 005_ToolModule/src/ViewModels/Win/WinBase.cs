@@ -14,7 +14,8 @@ namespace ToolModule.ViewModels.Win
     public class WinBase : BindableBase, IDialogAware
     {
         private bool _closeNone = true;
-        public string Title { get; set; }
+        private string _title;
+        public string Title { get => _title; set => SetProperty(ref _title, value); }
         public bool CloseNone
         {
             get { return _closeNone; }

@@ -50,7 +50,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         }
 
         #region 公开成员
-        public string Title { get => title; set => title = value; }
+        public string Title { get => title; set => SetProperty(ref title, value); }
         public bool IsALLSelected { get => isAllSelected; set => isAllSelected = value; }
         public DevMess CurMess { get => curMess;  }
         public DevRelatedInfo CurDevRel { get => curDevRel; }
@@ -79,7 +79,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
             DeviceMenuModel model = parameters.GetValue<DeviceMenuModel>("DeviceInfo");
             curMess = model?.DevMess;
             curDevRel = model?.DevRelated;
-            title = model?.Text;
+            Title = model?.Text;
             reading = AMPBackupWork.Read(curMess, curDevRel);
             RefreshData();
         }
@@ -102,7 +102,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
             //用于完成新页签
             pageName = navigationContext.Uri.ToString();
             //导航进行加载
-            title = navigationContext.Parameters["Name"] as string;
+            Title = navigationContext.Parameters["Name"] as string;
             //可对加载参数进行处理
             RefreshData();
         }

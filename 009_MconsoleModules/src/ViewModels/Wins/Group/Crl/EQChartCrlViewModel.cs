@@ -59,11 +59,14 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
             MakeVisableLine("Line_All");
         }
 
-        /// <summary>The closed screen no longer sends what its channels report.</summary>
+        /// <summary>The closed screen no longer sends what its channels report, nor watches their bands.</summary>
         public override void Dispose()
         {
             foreach (PEQModel item in PEQList)
+            {
                 item.ChangedEvent -= ModelChangeEvent;
+                item.Release();
+            }
         }
         /// <summary>
         /// Rounds up to the next multiple of 6, with 6 as the floor for anything smaller. For
