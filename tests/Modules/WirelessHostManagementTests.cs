@@ -41,6 +41,9 @@ namespace Mconsole.Tests.Modules
 
             Assert.Equal(new[] { "SEAT DOWN", "WIRELESS UP", "MOVEABLE WIRELESS UP" }, page.Items.Select(m => m.Name));
             Assert.All(page.Items, m => Assert.Equal("绑定", m.MenuText));
+            // The views' subscriptions are weak: they outlive a collection while the views live.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             page.ClickCommand.Execute(page.Items[0]);
 
             for (int i = 0; i < 100 && wired.PairMode != MeetingDataBase.PairMode.Single; i++)
