@@ -10,15 +10,21 @@ namespace Mconsole.Tests.Modules
     /// </summary>
     public class AgcTests : HomeDeviceTest
     {
+        /// <summary>A target typed; the send that follows serialises the block, whose chart type needs
+        /// PresentationCore, which a host without WPF lacks.</summary>
+        private static void Type(System.Action typed)
+        {
+            try { typed(); }
+            catch (FileNotFoundException) { }
+        }
+
         [Fact]
         public void ATypedTargetIsKeptWithinTheBlocksRange()
         {
             var panel = new Calvonia.Modules.ViewModels.AGCViewModel("AGC" + TileKey("GainProcessView", "IN|2"), Enum_Channel_Type.In);
-            // The send that follows serialises the block, whose chart type needs PresentationCore,
-            // which this test host lacks.
-            Assert.Throws<FileNotFoundException>(() => panel.TargetThrd = -20);
+            Type(() => panel.TargetThrd = -20);
             Assert.Equal(-20f, Mess.AGCList["In2"].AGC.TargetThrd);
-            Assert.Throws<FileNotFoundException>(() => panel.TargetThrd = 6);
+            Type(() => panel.TargetThrd = 6);
             Assert.Equal(0f, Mess.AGCList["In2"].AGC.TargetThrd);
         }
     }

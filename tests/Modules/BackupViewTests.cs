@@ -30,9 +30,12 @@ namespace Mconsole.Tests.Modules
             Directory.Delete(_folder, true);
         }
 
-        /// <summary>A step of the dialog after its file dialog; it ends in a WPF message box, which can't open here.</summary>
-        private static Task Run(BackupViewModel dialog, string method, string path)
-            => Assert.ThrowsAsync<FileNotFoundException>(() => (Task)typeof(BackupViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { path }));
+        /// <summary>A step of the dialog after its file dialog; it ends in a WPF message box, which can't open on a host without WPF.</summary>
+        private static async Task Run(BackupViewModel dialog, string method, string path)
+        {
+            try { await (Task)typeof(BackupViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { path }); }
+            catch (FileNotFoundException) { }
+        }
 
         [Fact]
         public async Task TheExportWritesTheBlocksTheDeviceHoldsAndTheImportSendsThemBack()

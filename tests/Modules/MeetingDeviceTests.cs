@@ -59,6 +59,8 @@ namespace Mconsole.Tests.Modules
             _api.Start();
             _api.Devices.Add(new StandInDevManageApi.Device { dev_guid = "7", type = "wirelessmic" });
             _api.Devices.Add(new StandInDevManageApi.Device { dev_guid = "9", type = "wirelessmic" });
+            // A display is no kind the meeting pages list.
+            _api.Devices.Add(new StandInDevManageApi.Device { dev_guid = "D1", type = "display" });
             DevManageApi.BaseAddress = "http://127.0.0.1:" + _api.Port + "/";
             // What the meeting view does when it opens.
             MainData.LoadDevList();

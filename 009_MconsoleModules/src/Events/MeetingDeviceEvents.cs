@@ -9,7 +9,7 @@ namespace Mconsole.Modules.Events
     /// <summary>A device's display pairing changed: its guid and new mode.</summary>
     public class PairModeChangedEvent : PubSubEvent<KeyValuePair<string, PairMode>>
     {
-        private static readonly ConditionalWeakTable<object, Action<KeyValuePair<string, PairMode>>> Relays = new ConditionalWeakTable<object, Action<KeyValuePair<string, PairMode>>>();
+        private static readonly ConditionalWeakTable<object, List<Action<KeyValuePair<string, PairMode>>>> Relays = new ConditionalWeakTable<object, List<Action<KeyValuePair<string, PairMode>>>>();
 
         /// <summary>
         /// The subscriber's handler, relayed: the relay lives as long as the subscriber does (the
@@ -18,7 +18,7 @@ namespace Mconsole.Modules.Events
         public SubscriptionToken Subscribe(Action<string, PairMode> action)
         {
             Action<KeyValuePair<string, PairMode>> relay = p => action(p.Key, p.Value);
-            Relays.AddOrUpdate(action.Target, relay);
+            lock (Relays) Relays.GetOrCreateValue(action.Target ?? Relays).Add(relay);
             return Subscribe(relay);
         }
 

@@ -117,6 +117,13 @@ namespace Mconsole.Modules.ViewModels {
 
         // 私有方法及其它
         /// <summary>
+        /// 接收改值不进行延时调用: the channel's typed gain goes to the device (TypedGain).
+        /// </summary>
+        /// <param name="channel"></param>
+        private void SliderChangeMethod(string channel) {
+            TypedGain(CurMess?.Gain_In_List?.GetValueOrDefault(channel));
+        }
+        /// <summary>
         /// 根据传入值创建Combox源
         /// </summary>
         /// <param name="IsOff">是否开启选中</param>

@@ -68,6 +68,14 @@ namespace Mconsole.Modules.ViewModels {
         }
         // 私有方法及其它
         /// <summary>
+        /// 检查写传addId，接收只改值
+        /// 一旦调节Gain、Delay、Level，同时向反向三联关联的那对通道发送调节命令，
+        /// </summary>
+        /// <param name="channel"></param>
+        private void SliderChangeMethod(string channel) {
+            TypedGain(OutPutList?.FirstOrDefault(item => item.Channal == channel)?.GainValue);
+        }
+        /// <summary>
         /// 检查写传aadId，接收只改值
         /// </summary>
         private void SliderTiemMethod(object sender, ElapsedEventArgs e) {

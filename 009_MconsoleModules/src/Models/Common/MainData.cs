@@ -15,18 +15,21 @@ namespace Mconsole.Modules.Models.Common
 
         /// <summary>
         /// Fills DevList anew, when the meeting view opens, from the devices the host's management
-        /// API lists: a device's code (ID) is its guid, its type (TypeID) the API's type name.
+        /// API lists that are of a kind the meeting pages know (DevType_Enum: host, RF unit, wireless
+        /// microphone): a device's code (ID) is its guid, its type (TypeID) the API's type name.
         /// </summary>
         public static void LoadDevList()
         {
             DevList.Clear();
             foreach (MeetingDevice device in DevManageApi.Instance.ConnectedDevList())
             {
+                if (!Enum.TryParse(device.type, true, out DevType_Enum type))
+                    continue;
                 DevList.Add(new MeetingDevInfo
                 {
                     Index = DevList.Count,
                     ID = int.TryParse(device.dev_guid, out int id) ? id : 0,
-                    TypeID = Enum.TryParse(device.type, true, out DevType_Enum type) ? type : default,
+                    TypeID = type,
                     DevName = device.dev_guid,
                     OnlineStatus = device.status == dev_status.online,
                 });
