@@ -235,8 +235,11 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
             await model.DevMess.Release();
         }
         // Fresh message, heartbeat and wireless objects are created on every connect, so callbacks
-        // from an earlier session never write into the new state.
+        // from an earlier session never write into the new state; the device's info reply (DevInf,
+        // which may come before this) stays.
+        ProDevInf devInf = model.DevMess?.DevInf;
         model.DevMess = new DevMess(MCommandCallBack.DeviceStartUpEvent);
+        model.DevMess.DevInf ??= devInf;
         model.DevHeart = new HeartMess(MCommandCallBack.DeviceHeartEvent);
         model.WirelesInformation = new WirelesInformation(MCommandCallBack.DeviceGetWirelessInfoEvent);
         model.DevMess.DevPartModel = model.DevBaseMode?.DevPartModel;
