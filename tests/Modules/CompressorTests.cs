@@ -2,7 +2,6 @@ using DevOperate;
 using Mconsole.Modules.ViewModels;
 using System;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -23,13 +22,9 @@ namespace Mconsole.Tests.Modules
             panel.Threshold = -30;
 
             ProRmsDrc out1 = Mess.Comp_Out_List["Out1"];
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_COMPRESSOR_SET, out1.DevModule.Index), out kept); i++)
-                Thread.Sleep(50);
-            Assert.NotNull(kept);
+            byte[] kept = Kept(CFunIndex.FUN_COMPRESSOR_SET, out1, k => true);
             Assert.Equal(-30f, BitConverter.ToSingle(kept, 4));
-            Thread.Sleep(300);
-            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_COMPRESSOR_SET]);
+            Assert.Equal(1, Frames(CFunIndex.FUN_COMPRESSOR_SET));
             Assert.False(_device.SetCount.ContainsKey(CFunIndex.FUN_EXTENDER_SET));
         }
     }

@@ -4,7 +4,6 @@ using Mconsole.Modules.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -24,14 +23,10 @@ namespace Mconsole.Tests.Modules
             panel.ChangeAttack = -20;
 
             ProPeakDrc out1 = Mess.ClipList["Out1"];
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_LIMITER_SET, out1.DevModule.Index), out kept); i++)
-                Thread.Sleep(50);
-            Assert.NotNull(kept);
+            byte[] kept = Kept(CFunIndex.FUN_LIMITER_SET, out1, k => true);
             Assert.Equal(-20f, BitConverter.ToSingle(kept, 4));
             Assert.Equal(0f, Mess.ClipList["Out2"].PeakDrc.Thrd);
-            Thread.Sleep(300);
-            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_LIMITER_SET]);
+            Assert.Equal(1, Frames(CFunIndex.FUN_LIMITER_SET));
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using DevOperate;
 using Mconsole.Modules.ViewModels;
 using System;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -22,13 +21,9 @@ namespace Mconsole.Tests.Modules
 
             ProRmsDrc in2 = Mess.NoiseGateList["In2"];
             Assert.Equal(-100f, in2.RmsDrc.Thrd);
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_NOISEGATE_SET, in2.DevModule.Index), out kept); i++)
-                Thread.Sleep(50);
-            Assert.NotNull(kept);
+            byte[] kept = Kept(CFunIndex.FUN_NOISEGATE_SET, in2, k => true);
             Assert.Equal(-100f, BitConverter.ToSingle(kept, 4));
-            Thread.Sleep(300);
-            Assert.Equal(1, _device.SetCount[CFunIndex.FUN_NOISEGATE_SET]);
+            Assert.Equal(1, Frames(CFunIndex.FUN_NOISEGATE_SET));
         }
 
         [Fact]

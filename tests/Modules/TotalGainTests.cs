@@ -5,7 +5,6 @@ using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -35,17 +34,13 @@ namespace Mconsole.Tests.Modules
 
             foreach (string channel in new[] { "In1", "In2" })
             {
-                byte[] kept = null;
-                for (int i = 0; i < 100 && !_device.Blocks.TryGetValue((CFunIndex.FUN_GAIN_SET, Mess.Gain_In_List[channel].DevModule.Index), out kept); i++)
-                    Thread.Sleep(50);
-                Assert.NotNull(kept);
+                byte[] kept = Kept(CFunIndex.FUN_GAIN_SET, Mess.Gain_In_List[channel], k => true);
                 Assert.Equal(1, kept[8]); // the gain's mute, after its module index and value
             }
             Assert.Equal(0, Mess.Gain_Out_List["Out1"].Gain.Mute);
             dialog.OnDialogClosed();
             dialog.Model.MuteAll = false;
-            Thread.Sleep(300);
-            Assert.Equal(2, _device.SetCount[CFunIndex.FUN_GAIN_SET]);
+            Assert.Equal(2, Frames(CFunIndex.FUN_GAIN_SET));
         }
 
         class Dialogs : IDialogService
