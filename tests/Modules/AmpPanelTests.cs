@@ -1,3 +1,4 @@
+using Charts;
 using DevOperate;
 using DeviceStandIn;
 using Mconsole.Commom;
@@ -155,16 +156,19 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void LimiterChartMoveSendsTheBarsChannelOnce()
         {
-            // The limiter bar's panel opens on the channel key HomeView hands it; a chart move at Y = 12
-            // sets its threshold (-12 dB) and sends the block.
+            // The limiter bar's panel opens on the channel key HomeView hands it; its chart spans the
+            // block's thresholds with their sign flipped along Y (the lowest at the bottom), so a drag
+            // to Y = 100 of its 200 is Y = 49, which the panel sends as the threshold -49 dB.
             FunctionViewModel bar = _home.FunctionList.First(b => b.ViewName == "ALLimiterView");
             string key = DataHandle.GetOutputKey(Mconsole.Modules.Fun.Global.keylist, bar.ChannelType);
+            PeakDrc range = Mess.ClipList[key].PeakDrc;
+            double y = DrcRange.Value(200 - 100, 200, -range.MinThreshold, -range.MaxThreshold);
             SoundControl.SetInstance(key, bar.ChannelType);
-            SoundControl.Instance().SetDbLimiter((int)SoundControl.Instance().GetStudio(), SoundControl.Instance().GetChannel(), -12f);
+            SoundControl.Instance().SetDbLimiter((int)SoundControl.Instance().GetStudio(), SoundControl.Instance().GetChannel(), (float)(y * -1));
 
             ushort module = Mess.ClipList[key].DevModule.Index;
             byte[] kept = Wait(() => _device.Blocks.TryGetValue((CFunIndex.FUN_LIMITER_SET, module), out byte[] b) ? b : null);
-            Assert.Equal(-12f, BitConverter.ToSingle(kept, 4));
+            Assert.Equal(-49f, BitConverter.ToSingle(kept, 4));
             Assert.Equal(1, _device.SetCount[CFunIndex.FUN_LIMITER_SET]);
         }
 

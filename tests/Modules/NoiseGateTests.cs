@@ -1,3 +1,4 @@
+using Charts;
 using DevOperate;
 using Mconsole.Modules.ViewModels;
 using System;
@@ -12,17 +13,19 @@ namespace Mconsole.Tests.Modules
     public class NoiseGateTests : HomeDeviceTest
     {
         [Fact]
-        public void AChartMoveSendsTheClampedGateInOneFrame()
+        public void AChartMoveSendsThePointedThresholdInOneFrame()
         {
             NoiseGateViewModel panel = new NoiseGateViewModel("NoiseGate" + TileKey("GainProcessView", "IN|2"));
-            // A move of the chart's point sets both pins, attack then release.
-            panel.ChangeAttackThrd = -300;
-            panel.ChangeReleaseThrd = -60;
+            // NoiseGateView's chart (200 high, here 200 wide) spans the gate block's threshold range
+            // on both axes; a drag to (150, 50) hands the view the point in dB, which sets both pins,
+            // attack then release (the chart itself is a WPF canvas: its mapping step, DrcRange, runs here).
+            RmsDrc range = Mess.NoiseGateList["In2"].RmsDrc;
+            panel.ChangeAttackThrd = (int)DrcRange.Value(150, 200, range.MinThreshold, range.MaxThreshold);
+            panel.ChangeReleaseThrd = (int)DrcRange.Value(200 - 50, 200, range.MinThreshold, range.MaxThreshold);
 
             ProRmsDrc in2 = Mess.NoiseGateList["In2"];
-            Assert.Equal(-100f, in2.RmsDrc.Thrd);
             byte[] kept = Kept(CFunIndex.FUN_NOISEGATE_SET, in2, k => true);
-            Assert.Equal(-100f, BitConverter.ToSingle(kept, 4));
+            Assert.Equal(-25f, BitConverter.ToSingle(kept, 4));
             Assert.Equal(1, Frames(CFunIndex.FUN_NOISEGATE_SET));
         }
 

@@ -2,6 +2,7 @@ using DevOperate;
 using Prism.Common;
 using Prism.Regions;
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -47,6 +48,7 @@ namespace Mconsole.Modules.Views
         {
             InitializeComponent();
             DevOperate.SoundControl.SetInstance(key, type);
+            this.chart.SetFlippedThresholds(CSysMess.CurMess?.Get_Comp_For_Type(type)?.GetValueOrDefault(key)?.RmsDrc);
             this.chart.PointMoved += chart_PointMoved;
         }
         #endregion

@@ -2,6 +2,7 @@ using DevOperate;
 using Prism.Common;
 using Prism.Regions;
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -57,6 +58,7 @@ namespace Mconsole.Modules.Views
         {
             InitializeComponent();
             SoundControl.SetInstance(key, type);
+            this.chart.SetFlippedThresholds(CSysMess.CurMess?.ClipList?.GetValueOrDefault(key)?.PeakDrc);
             this.chart.PointMoved += chart_PointMoved;
         }
 

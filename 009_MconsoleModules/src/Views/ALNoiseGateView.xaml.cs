@@ -2,6 +2,7 @@ using DevOperate;
 using Prism.Common;
 using Prism.Regions;
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -46,6 +47,7 @@ namespace Mconsole.Modules.Views
         {
             InitializeComponent();
             DevOperate.SoundControl.SetInstance(key, type);
+            this.chart.SetFlippedThresholds(CSysMess.CurMess?.NoiseGateList?.GetValueOrDefault(key)?.RmsDrc);
         }
         #endregion
 
