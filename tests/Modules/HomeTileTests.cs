@@ -20,7 +20,7 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The process tiles of the device home screen: a click asks the home screen for the tile's
     /// panel, a tile follows the device's preset lock, and the function rows give every tile kind
-    /// a row whose panel exists.
+    /// a row whose panel exists, on channels whose blocks the device's module file builds.
     /// </summary>
     public class HomeTileTests
     {
@@ -79,6 +79,7 @@ namespace Mconsole.Tests.Modules
             string device = Path.Combine(AppContext.BaseDirectory, "Device");
             var rows = JsonConvert.DeserializeObject<List<FunctionConfiguration>>(File.ReadAllText(Path.Combine(device, "FunctionConfiguration.json")));
             var modules = JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(device, "Ethernet", "DSP_Module.json")));
+            var amp = JsonConvert.DeserializeObject<List<ModIndexModel>>(File.ReadAllText(Path.Combine(device, "Rs485", "AMP_Module.json")));
             Assembly assembly = typeof(ProcessViewModelBase).Assembly;
             // The views are WPF types, which don't load here: their names are read from the assembly's metadata.
             using var pe = new PEReader(File.OpenRead(assembly.Location));
@@ -100,6 +101,9 @@ namespace Mconsole.Tests.Modules
                 Assert.Contains(tile.PanelName, views);
                 if (row.device_code == modules[0].proid)
                     Assert.Equal(modules.Count(m => m.module == "ChannelName" && m.channeltype == channelTypes[row.process_name]), row.Process_count);
+                // The amplifier's files name no channels: a tile has its block (Limit: Limiter) on each of its channels.
+                if (row.device_code == amp[0].proid)
+                    Assert.Equal(amp.Count(m => m.module.StartsWith(row.function_code) && m.channeltype == channelTypes[row.process_name]), row.Process_count);
             }
         }
     }
