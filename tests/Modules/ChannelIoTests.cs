@@ -52,8 +52,9 @@ namespace Mconsole.Tests.Modules
             ReadsSettle();
 
             OutPutModel row = panel.OutPutList.Single(r => r.GainValue == out2);
-            panel.FunctionCommand.Execute(row); // its "..."
-            Assert.Equal(new[] { false, true }, panel.OutPutList.Select(r => r.IsSelect));
+            Assert.Equal(new[] { false, true }, panel.OutPutList.Select(r => r.IsSelect)); // the tile's row
+            panel.FunctionCommand.Execute(panel.OutPutList[0]); // a row's "..."
+            Assert.Equal(new[] { true, false }, panel.OutPutList.Select(r => r.IsSelect));
             row.GainValue.Gain.Value = -20;
             panel.TypedGainCommand.Execute(out2);
             Assert.Equal(-20f, Gain(Kept(CFunIndex.FUN_GAIN_SET, out2, k => Gain(k) == -20)));

@@ -62,7 +62,7 @@ namespace Mconsole.Modules.ViewModels {
         public override void CreateData() {
             OutPutList = new ObservableCollection<OutPutModel>((CurMess?.Gain_Out_List ?? new Dictionary<string, ProGain>()).Select(item =>
                 new OutPutModel { Channal = item.Key, GainValue = item.Value, GainLimit = CurMess.Gain_Limit_Out_List?.GetValueOrDefault(item.Key),
-                    Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(item.Key), IsSelect = "Gain" + item.Key == Key }));
+                    Chanel_Name = CurMess.Out_ChannelNames?.GetValueOrDefault(item.Key), IsSelect = item.Key == Key }));
             foreach (OutPutModel model in OutPutList)
                 DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, model.GainValue);
         }
