@@ -1,43 +1,36 @@
 using DevOperate;
 using Mconsole.Modules.ViewModels.Wins;
-using Mconsole.Services;
 using Prism.Services.Dialogs;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The channel name dialog against the device stand-in on loopback.
+    /// The channel name dialog on the device the home screen builds, against the device stand-in on
+    /// loopback. Nothing in this version opens the dialog: it is handed the device's input name
+    /// blocks by channel, as its "All" group.
     /// </summary>
-    public class ChannelNameTests : LinkedPanelTest
+    public class ChannelNameTests : HomeDeviceTest
     {
-
         [Fact]
-        public void RenamedChannelReachesTheDevice()
+        public void ARenameSendsTheRenamedChannelOnceAndDropsItsOldKey()
         {
-            // The dialog is handed the stand-in; the current device is another one.
-            DevRelatedInfo rel = CSysMess.CurDevRel;
-            CSysMess.CurDevRel = new DevRelatedInfo { ip = "127.0.0.9", guid = "other" };
-            rel.inputnum = 8;
-            ProChanel_Name_Set in1 = new ProChanel_Name_Set { channel_name = "In1", chanel_Idx = 3, chanel_type = Enum_Channel_Type.Mic_Channel };
-            var names = new Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> { [255] = new Dictionary<string, ProChanel_Name_Set> { ["In1"] = in1 } };
+            var names = new Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> { [255] = new Dictionary<string, ProChanel_Name_Set>(Mess.In_ChannelNames) };
+            ProChanel_Name_Set in1 = Mess.In_ChannelNames["In1"];
 
             ChannelNameSettingViewModel dialog = new ChannelNameSettingViewModel();
-            dialog.OnDialogOpened(new DialogParameters { { "channel_name", names }, { "devInfo", rel }, { "devmess", new DevMess() } });
-            dialog.ChannelList.Single().Name = "Lectern";
+            dialog.OnDialogOpened(new DialogParameters { { "channel_name", names }, { "devInfo", CSysMess.CurDevRel }, { "devmess", Mess } });
+            dialog.ChannelList.Single(r => r.Name == "In1").Name = "Lectern";
             dialog.OKClick(null);
 
             Assert.Null(dialog.Message);
-            Assert.Equal(3, names[255]["Lectern"].chanel_Idx);
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !(_device.Kept.TryGetValue(CFunIndex.FUN_CHANNEL_NAME_SET, out kept) && Encoding.UTF8.GetString(kept).Contains("Lectern")); i++)
-                Thread.Sleep(50);
-            Assert.Contains("Lectern", Encoding.UTF8.GetString(kept));
+            Assert.Equal(new[] { "In2", "Lectern" }, names[255].Keys.OrderBy(k => k));
+            Assert.Equal(in1.chanel_Idx, names[255]["Lectern"].chanel_Idx);
+            Assert.Contains("Lectern", Encoding.UTF8.GetString(Kept(CFunIndex.FUN_CHANNEL_NAME_SET, in1, k => true)));
+            Assert.Equal(1, Frames(CFunIndex.FUN_CHANNEL_NAME_SET));
         }
     }
 }

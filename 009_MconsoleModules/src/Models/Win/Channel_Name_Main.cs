@@ -19,12 +19,19 @@ namespace Mconsole.Modules.Models.Win
             return new[] { (Enum_Channel_Type)type };
         }
 
-        /// <summary>Keeps the edited map and sends every name block in it to the device the dialog was handed.</summary>
-        public static void RestoreFromOrigin(Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> origin, DevRelatedInfo devInfo)
+        /// <summary>
+        /// Keeps the edited map, a renamed channel (old key -> new name) under its new name only in
+        /// the group edited, and sends the renamed channels' blocks, the ones the dialog's OK
+        /// changed, to the device the dialog was handed.
+        /// </summary>
+        public static void RestoreFromOrigin(Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> origin, byte group, Dictionary<string, string> renamed, DevRelatedInfo devInfo)
         {
             Origin = origin;
-            foreach (ProChanel_Name_Set name in origin.Values.SelectMany(g => g.Values).Distinct())
-                DevOperateRelevantMethod.Instance.SendChannelName(devInfo, name);
+            foreach (var name in renamed)
+            {
+                origin[group].Remove(name.Key);
+                DevOperateRelevantMethod.Instance.SendChannelName(devInfo, origin[group][name.Value]);
+            }
         }
     }
 }

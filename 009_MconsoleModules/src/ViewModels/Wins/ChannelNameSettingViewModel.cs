@@ -78,13 +78,13 @@ namespace Mconsole.Modules.ViewModels.Wins
                 // InvalidCastException.
                 byte channelType = (byte)value;
                 // Writes every edited entry back into the group for this type, adding keys that
-                // are missing, before the whole map is restored.
+                // are missing, before the map is kept and the renamed channels are sent.
                 foreach (var channel in _target)
                 {
                     DevOperate.ProChanel_Name_Set channelModel = channel.Value;
                     _origin[channelType][channel.Key] = channelModel;
                 }
-                Channel_Name_Main.RestoreFromOrigin(_origin, _dp.GetValue<DevRelatedInfo>("devInfo"));
+                Channel_Name_Main.RestoreFromOrigin(_origin, channelType, _renamed, _dp.GetValue<DevRelatedInfo>("devInfo"));
                 DialogResult dr = new DialogResult(ButtonResult.OK);
                 dr.Parameters.Add("MsgStr", MessageCommonClass.getInstance().GetMessage(DevMsg.Set_Success));
                 RaiseRequestClose(dr);
@@ -146,6 +146,8 @@ namespace Mconsole.Modules.ViewModels.Wins
                     mic_sensitivity = (byte)m.MicSens,
                 };
             });
+            // The name is the one column edited: a renamed row (old key -> new name) changed its block.
+            _renamed = ChannelList.Where(m => m.Channel != m.Name).ToDictionary(m => m.Channel, m => m.Name);
             // SelectValue is a byte and is boxed as one, which matches the cast in Select_Click.
             Select_Click(SelectValue);
         }
@@ -181,6 +183,7 @@ namespace Mconsole.Modules.ViewModels.Wins
 
         private Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> _origin;
         private Dictionary<string, ProChanel_Name_Set> _target;
+        private Dictionary<string, string> _renamed;
 
 
         /// <summary>
@@ -230,6 +233,7 @@ namespace Mconsole.Modules.ViewModels.Wins
 
                     var record = new ChannelNameModel
                     {
+                        Channel = chanel.Key,
                         Name = (chanel.Key),
                         ChannelIdx = chanel.Value.chanel_Idx,
                         NameMax = chanel.Value.NameMax,
@@ -287,6 +291,7 @@ namespace Mconsole.Modules.ViewModels.Wins
                         }
                         var record = new ChannelNameModel
                         {
+                            Channel = chanel.Key,
                             Name = chanel.Key,
                             ChannelIdx = chanel.Value.chanel_Idx,
                             channelName = (chanel.Key),
@@ -322,6 +327,7 @@ namespace Mconsole.Modules.ViewModels.Wins
 
                         var record = new ChannelNameModel
                         {
+                            Channel = chanel.Key,
                             Name = chanel.Key,
                             ChannelIdx = chanel.Value.chanel_Idx,
                             channelName = result,
@@ -351,6 +357,7 @@ namespace Mconsole.Modules.ViewModels.Wins
                     {
                         var record = new ChannelNameModel
                         {
+                            Channel = chanel.Key,
                             Name = chanel.Key,
                             ChannelIdx = chanel.Value.chanel_Idx,
                             NameMax = chanel.Value.NameMax,
