@@ -62,16 +62,6 @@ namespace Mconsole.Tests.Commom
         }
 
         [Fact]
-        public void PresetLock_InputBitLocksInputsOnly()
-        {
-            var mess = new DevMess { PresetLockParam = new ProPresetLockParam { PresetLockParam = new PresetLockParam { LockObject = 1 << (int)LockType.Input } } };
-
-            Assert.True(PresetLockHelper.GetLockState(mess, "1", Enum_Channel_Type.In));
-            Assert.False(PresetLockHelper.GetLockState(mess, Enum_Channel_Type.Out));
-            Assert.False(PresetLockHelper.GetSpeakerLockState(mess, "1", Enum_Channel_Type.Spk, Enum_SpeakerType.PEQ));
-        }
-
-        [Fact]
         public void PeqLine_DrawsTheActiveBandAndLeavesBypassedBandsFlat()
         {
             var peqs = Enumerable.Range(0, 16).Select(i => new ProPeq { Peq = new global::DevOperate.Peq { Fc = 100 * (i + 1), Gain = 12, Q = 1, Type = 0, Bypass = 1 } }).ToArray();

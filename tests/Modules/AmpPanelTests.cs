@@ -20,7 +20,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The amplifier's info panel and its backup against the device stand-in on loopback.
+    /// The amplifier's backup against the device stand-in on loopback.
     /// </summary>
     public class AmpPanelTests : IDisposable
     {
@@ -60,31 +60,6 @@ namespace Mconsole.Tests.Modules
             return kept;
         }
 
-        [Fact]
-        public void LimitsReadFromTheDeviceGoBackChangedAsTheModeList()
-        {
-            byte[] list = new byte[40];
-            list[0] = 2;
-            list[20] = 1;
-            list[21] = 1;
-            _device.Kept[CFunIndex.AMP_V_I_P] = list;
-            Link(new DevMess());
-
-            AMPInfoViewModel panel = new AMPInfoViewModel();
-            for (int i = 0; i < 100 && !panel.LimitVisible; i++)
-                Thread.Sleep(50);
-            Assert.Equal(2, panel.LimitList.Count);
-            _device.Kept.TryRemove(CFunIndex.AMP_V_I_P, out _);
-            panel.LimitList[1].AMP_V_I_P_Upper.Voltage_Upper = 70.5f;
-            panel.LimitChangedCommand.Execute(panel.LimitList[1]);
-
-            byte[] kept = Kept(CFunIndex.AMP_V_I_P);
-            Assert.NotNull(kept);
-            Assert.Equal(40, kept.Length);
-            Assert.Equal(1, kept[20]);
-            Assert.Equal(1, kept[21]);
-            Assert.Equal(70.5f, BitConverter.ToSingle(kept, 28));
-        }
         [Fact]
         public void BackupRestoresTheChosenBlocksOnly()
         {
@@ -170,6 +145,31 @@ namespace Mconsole.Tests.Modules
             byte[] kept = Wait(() => _device.Blocks.TryGetValue((CFunIndex.FUN_LIMITER_SET, module), out byte[] b) ? b : null);
             Assert.Equal(-49f, BitConverter.ToSingle(kept, 4));
             Assert.Equal(1, _device.SetCount[CFunIndex.FUN_LIMITER_SET]);
+        }
+
+        [Fact]
+        public void LimitsReadFromTheDeviceGoBackChangedAsTheModeList()
+        {
+            // The device's mode list: two entries, the second bridge-mode parallel.
+            byte[] list = new byte[40];
+            list[0] = 2;
+            list[20] = 1;
+            list[21] = 1;
+            _device.Kept[CFunIndex.AMP_V_I_P] = list;
+
+            Assert.Contains(_home.FunctionList, b => b.ViewName == "AMPInfoView");
+            AMPInfoViewModel panel = new AMPInfoViewModel();
+            Assert.True(Wait(() => panel.LimitVisible));
+            Assert.Equal(2, panel.LimitList.Count);
+            _device.Kept.TryRemove(CFunIndex.AMP_V_I_P, out _);
+            panel.LimitList[1].AMP_V_I_P_Upper.Voltage_Upper = 70.5f;
+            panel.LimitChangedCommand.Execute(panel.LimitList[1]);
+
+            byte[] kept = Wait(() => _device.Kept.TryGetValue(CFunIndex.AMP_V_I_P, out byte[] b) ? b : null);
+            Assert.Equal(40, kept.Length);
+            Assert.Equal(1, kept[20]);
+            Assert.Equal(1, kept[21]);
+            Assert.Equal(70.5f, BitConverter.ToSingle(kept, 28));
         }
 
         [Fact]

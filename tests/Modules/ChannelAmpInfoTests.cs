@@ -2,36 +2,33 @@ using DevOperat;
 using DevOperate;
 using Mconsole.Modules.ViewModels;
 using Prism.Services.Dialogs;
-using System.Collections.Generic;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The channel amplifier dialog against the device stand-in: opening it for the selected
-    /// channel writes the chip type's NO pack and reads its rows' gain registers back.
+    /// The channel amplifier dialog on the amplifier the program builds, against the device stand-in:
+    /// opening it for the selected channel writes the chip type's NO pack and reads its rows' gain
+    /// registers back. Nothing in this version fills the amplifier's list of gain pieces
+    /// (DevMess.ChanGainInfo) nor opens the dialog, so the pieces are added to the built amplifier.
     /// </summary>
-    public class ChannelAmpInfoTests : LinkedPanelTest
+    public class ChannelAmpInfoTests : HomeDeviceTest
     {
+        public ChannelAmpInfoTests() : base("Rs485/AMP.json")
+        {
+        }
+
         [Fact]
         public void OpeningWritesTheChipPackAndReadsTheGains()
         {
-            CSysMess.CurMess = new DevMess
-            {
-                ChanGainInfo = new List<ChanAMPInfo>
-                {
-                    new ChanAMPInfo { Type = ChannelAMPInfoType.GENERAL, PieceNO = 3 },
-                    new ChanAMPInfo { Type = ChannelAMPInfoType.GENERAL, PieceNO = 2 },
-                },
-            };
+            Mess.ChanGainInfo.Add(new ChanAMPInfo { Type = ChannelAMPInfoType.GENERAL, PieceNO = 3 });
+            Mess.ChanGainInfo.Add(new ChanAMPInfo { Type = ChannelAMPInfoType.GENERAL, PieceNO = 2 });
             CSysMess.CurDevRel.devIndex = 2;
             _device.Registers[((byte)ChannelAMPInfoType.GENERAL, 2)] = 7;
 
             ChannelAMPInfoViewModel dialog = new ChannelAMPInfoViewModel(null);
             dialog.OnDialogOpened(new DialogParameters());
-            for (int i = 0; i < 100 && dialog.ScrollName == null; i++)
-                Thread.Sleep(50);
+            Assert.True(Wait(() => dialog.ScrollName != null));
 
             Assert.Single(dialog.AMPInfos);
             Assert.Equal((ushort)7, dialog.AMPInfos[0].Gain2);

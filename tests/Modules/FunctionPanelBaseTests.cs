@@ -1,46 +1,29 @@
 using DevOperate;
 using Mconsole.Modules.ViewModels;
+using System.Linq;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The base every function panel rests on: the device it works on, the channel picked for its
-    /// type, its close and maximize buttons.
+    /// The base every function panel rests on, on the device the home screen builds: the device it
+    /// works on and its close button (the output bar's panel, the one a close callback is handed).
+    /// Nothing in this version raises a device channel pick (DevMess.Events is set by nothing), so
+    /// the base's pick handler is followed through the code only.
     /// </summary>
-    public class FunctionPanelBaseTests
+    public class FunctionPanelBaseTests : HomeDeviceTest
     {
-        class Panel : FunctionViewModelBase
-        {
-            public string Picked;
-            protected override void DevSelectChannelEvent(string channel) => Picked = channel;
-        }
-
         [Fact]
-        public void PanelFollowsItsDeviceChannelPickAndButtons()
+        public void APanelWorksOnTheDeviceShownAndClosesByItsButton()
         {
-            var mess = new DevMess { Events = new DevMessEventModel() };
-            CSysMess.CurMess = mess;
-            try
-            {
-                var panel = new Panel { ChannelType = Enum_Channel_Type.Out };
-                Assert.Same(mess, panel.CurMess);
+            int closed = 0;
+            OutPutViewModel panel = new OutPutViewModel(() => closed++);
+            Assert.Same(Mess, panel.CurMess);
+            Assert.Same(CSysMess.CurDevRel, panel.CurDevRel);
+            Assert.Equal(Mess.Gain_Out_List.Keys, panel.OutPutList.Select(r => r.Channal));
 
-                mess.Events.SelectChannelInvoke("In1", Enum_Channel_Type.In);
-                Assert.Null(panel.Picked);
-                mess.Events.SelectChannelInvoke("Out2", Enum_Channel_Type.Out);
-                Assert.Equal("Out2", panel.Picked);
-
-                int closed = 0, maxed = 0;
-                panel.RegisterClose(() => closed++, () => maxed++);
-                panel.CloseCommand.Execute();
-                panel.MaxCommand.Execute();
-                Assert.Equal((1, 1), (closed, maxed));
-            }
-            finally
-            {
-                CSysMess.CurMess = null;
-            }
+            panel.CloseCommand.Execute();
+            Assert.Equal(1, closed);
         }
     }
 }

@@ -61,8 +61,7 @@ namespace Mconsole.Tests.Modules
         /// </summary>
         protected string TileKey(string tileView, string tileKey)
         {
-            var rows = MconsoleConfigHelper.Instance.GetDeviceProcesss((int)_device.ProductID).Where(r => r.view_path == tileView);
-            var tile = rows.SelectMany(r => _home.GreateProcessModel(r, Mess)).First(t => t.Key == tileKey).ViewModel;
+            ProcessViewModelBase tile = Tile(tileView, tileKey);
             ProcessViewModelBase asked = null;
             Action<MessageEventArgs> handler = a => asked ??= a.Param as ProcessViewModelBase;
             MessageEvents.MessageEvent += handler;
@@ -77,6 +76,13 @@ namespace Mconsole.Tests.Modules
             }
             Assert.NotNull(asked);
             return asked.PanelKey;
+        }
+
+        /// <summary>The tile of the given view and key ("IN|2") as the home screen builds it for the device.</summary>
+        protected ProcessViewModelBase Tile(string tileView, string tileKey)
+        {
+            var rows = MconsoleConfigHelper.Instance.GetDeviceProcesss((int)_device.ProductID).Where(r => r.view_path == tileView);
+            return rows.SelectMany(r => _home.GreateProcessModel(r, Mess)).First(t => t.Key == tileKey).ViewModel;
         }
 
         /// <summary>Waits up to 5 s for done.</summary>

@@ -1,93 +1,76 @@
 using DevOperate;
-using DeviceStandIn;
+using Mconsole.Modules.Models.FunctionModule;
 using Mconsole.Modules.ViewModels;
-using Mconsole.Services;
-using System;
-using System.Collections.Generic;
-using System.Threading;
+using System.Linq;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The input panel's priority and mode, the output setting and the phantom power against the
-    /// device stand-in on loopback.
+    /// The input panel's priority, the output setting and the phantom power on the device the home
+    /// screen builds, against the device stand-in on loopback.
     /// </summary>
-    public class InputOutputSettingTests : LinkedPanelTest
+    public class InputOutputSettingTests : HomeDeviceTest
     {
-        byte[] Kept(CFunIndex fun)
-        {
-            byte[] kept = null;
-            for (int i = 0; i < 100 && !_device.Kept.TryGetValue(fun, out kept); i++)
-                Thread.Sleep(50);
-            Assert.NotNull(kept);
-            return kept;
-        }
+        /// <summary>The block's data as the stand-in keeps it (after its module index and length).</summary>
+        byte[] Data(CFunIndex fun, ProBase block, System.Func<byte[], bool> awaited) => Kept(fun, block, k => awaited(k.Skip(4).ToArray())).Skip(4).ToArray();
 
         [Fact]
         public void PriorityChoiceReachesTheDeviceAndBlocksItsChoiceInTheLaterLists()
         {
-            ProPriority_Input prio = new ProPriority_Input { Priority_Input = new Priority_Input() };
-            CSysMess.CurMess = new DevMess
-            {
-                Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = new ProGain { DevModule = new DevModule { Index = 2 }, Gain = new Gain() }, ["In2"] = new ProGain { DevModule = new DevModule { Index = 3 }, Gain = new Gain() } },
-                PriorityInputList = new Dictionary<string, ProPriority_Input> { ["In1"] = prio },
-            };
-            InPutViewModel panel = new InPutViewModel("InputGainIn1");
+            string key = TileKey("InPutProcessView", "IN|1");
+            InPutViewModel panel = new InPutViewModel("InputGain" + key);
+            ProPriority_Input prio = Mess.PriorityInputList[key];
 
             prio.Priority_Input.PrimarySel = 2;
             prio.Priority_Input.SecondarySel = 1;
             panel.SelectCommand.Execute(prio);
             // First, second and third choice, then the unused byte.
-            Assert.Equal(new byte[] { 2, 1, 0, 0 }, Kept(CFunIndex.FUN_PRIORITY_INPUT_SET));
+            Assert.Equal(new byte[] { 2, 1, 0, 0 }, Data(CFunIndex.FUN_PRIORITY_INPUT_SET, prio, d => d[0] == 2));
             // The 2nd list can't take the first choice; the 3rd can take neither.
-            Assert.False(panel.InputList[0].AlternateCobList[2].IsEnable);
-            Assert.True(panel.InputList[0].AlternateCobList[1].IsEnable);
-            Assert.False(panel.InputList[0].ThirdSelCobList[1].IsEnable);
-            Assert.True(panel.InputList[0].IsSelectEnableThirdSel);
+            InPutModel row = panel.InputList.Single(r => r.InputSource == prio);
+            Assert.False(row.AlternateCobList[2].IsEnable);
+            Assert.True(row.AlternateCobList[1].IsEnable);
+            Assert.False(row.ThirdSelCobList[1].IsEnable);
+            Assert.True(row.IsSelectEnableThirdSel);
         }
 
         [Fact]
         public void OutputSourceReachesTheDeviceAndTheSecondOutputCantTakeTheFirstOnesSource()
         {
-            ProSource out1 = new ProSource { Source = new Source { Sel = 1 } }, out2 = new ProSource { Source = new Source() };
-            CSysMess.CurMess = new DevMess
-            {
-                Gain_In_List = new Dictionary<string, ProGain> { ["In1"] = new ProGain(), ["In2"] = new ProGain(), ["In3"] = new ProGain() },
-                Final_Output_Sel = new Dictionary<string, ProSource> { ["Out1"] = out1, ["Out2"] = out2 },
-            };
             OutPutSettingViewModel panel = new OutPutSettingViewModel();
+            ProSource out1 = Mess.Final_Output_Sel["Out1"], out2 = Mess.Final_Output_Sel["Out2"];
 
-            out2.Source.Sel = 2;
+            // The sources are the inputs, from 0.
+            out1.Source.Sel = 0;
+            panel.SelectCommand.Execute(out1);
+            out2.Source.Sel = 1;
             panel.SelectCommand.Execute(out2);
             // The source, then three unused bytes.
-            Assert.Equal(new byte[] { 2, 0, 0, 0 }, Kept(CFunIndex.FUN_OUTPUT_SOURCE_SET));
-            Assert.False(panel.AnalogList[1].CobList[1].IsEnable);
-            Assert.True(panel.AnalogList[1].CobList[2].IsEnable);
-            Assert.True(panel.AnalogList[0].CobList[1].IsEnable);
+            Assert.Equal(new byte[] { 1, 0, 0, 0 }, Data(CFunIndex.FUN_OUTPUT_SOURCE_SET, out2, d => d[0] == 1));
+            Assert.False(panel.AnalogList[1].CobList[0].IsEnable);
+            Assert.True(panel.AnalogList[1].CobList[1].IsEnable);
+            Assert.True(panel.AnalogList[0].CobList[0].IsEnable);
         }
 
         [Fact]
         public void PhantomPowerReachesTheDeviceAndAMicModeMovesItOffLine()
         {
-            ProPhantomPower phantom = new ProPhantomPower { PhantomPower = new PhantomPower { Line = 1, Power = 1 } };
-            ProInputMode mode = new ProInputMode { InputMode = new InputMode { NameList = new[] { "LINE", "MIC" }, ValueList = new[] { "0", "1" } } };
-            CSysMess.CurMess = new DevMess
-            {
-                PowerList = new Dictionary<string, ProPhantomPower> { ["In1"] = phantom },
-                InputModeList = new Dictionary<string, ProInputMode> { ["In1"] = mode },
-            };
-            Calvonia.Modules.ViewModels.InputPowerViewModel panel = new Calvonia.Modules.ViewModels.InputPowerViewModel("In1");
+            string key = TileKey("InputPowerProcessView", "IN|1");
+            Calvonia.Modules.ViewModels.InputPowerViewModel panel = new Calvonia.Modules.ViewModels.InputPowerViewModel(key);
+            ProPhantomPower phantom = Mess.PowerList[key];
+            ProInputMode mode = Mess.InputModeList[key];
 
+            phantom.PhantomPower.Line = 1;
+            phantom.PhantomPower.Power = 1;
             panel.Line_Mic_OnOff.Execute(phantom);
             // Line (16 bits), sensitivity level (16 bits), power (32 bits).
-            Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0 }, Kept(CFunIndex.FUN_PHANTOM_POWER_SET));
-            _device.Kept.TryRemove(CFunIndex.FUN_PHANTOM_POWER_SET, out _);
+            Assert.Equal(new byte[] { 1, 0, 0, 0, 1, 0, 0, 0 }, Data(CFunIndex.FUN_PHANTOM_POWER_SET, phantom, d => d[0] == 1));
 
             mode.InputMode.Mode = 1;
             panel.SelectCommand.Execute(mode);
-            Assert.Equal(new byte[] { 1, 0, 0, 0 }, Kept(CFunIndex.FUN_INPUT_MODE_SET));
-            Assert.Equal(new byte[] { 0, 0, 0, 0, 1, 0, 0, 0 }, Kept(CFunIndex.FUN_PHANTOM_POWER_SET));
+            Assert.Equal(new byte[] { 1, 0, 0, 0 }, Data(CFunIndex.FUN_INPUT_MODE_SET, mode, d => d[0] == 1));
+            Assert.Equal(new byte[] { 0, 0, 0, 0, 1, 0, 0, 0 }, Data(CFunIndex.FUN_PHANTOM_POWER_SET, phantom, d => d[0] == 0));
         }
     }
 }

@@ -10,23 +10,20 @@ using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
-    /// <summary>The home screen's matrix lines and mask lines, drawn from the device's mixer.</summary>
-    public class MatrixLinesTests : LinkedPanelTest
+    /// <summary>
+    /// The home screen's matrix lines and mask lines, drawn from the mixer of the device the home
+    /// screen builds (two inputs by two outputs, one two-slot mask). Values set on its blocks are the
+    /// state the device holds.
+    /// </summary>
+    public class MatrixLinesTests : HomeDeviceTest
     {
-        static Dictionary<string, ProChanel_Name_Set> Names(params string[] names) =>
-            names.ToDictionary(n => n, n => new ProChanel_Name_Set { Chanel_Name_Set = new Chanel_Name_Set { NameText = n } });
-
         [Fact]
         public void LinesShowWhichInputsAreRoutedAndFollowAClear()
         {
-            // Two inputs by two outputs; only input 1 to output 2 is routed; mask slot 1 is on.
-            Dictionary<string, ProMixer> points = Enumerable.Range(0, 4).ToDictionary(n => "M" + n, n =>
-                new ProMixer { DevModule = new DevModule { Index = (ushort)n }, Mixer = new Mixer { Mute = (byte)(n == 1 ? 0 : 1) } });
-            CSysMess.CurMess = new DevMess
-            {
-                DevGuid = "dsp", MixerList = points, In_ChannelNames = Names("Mic1", "Mic2"), Out_ChannelNames = Names("Spk1", "Spk2"),
-                MixerMaskList = new Dictionary<string, ProMixerMask> { ["M"] = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 1, 0 } } } },
-            };
+            // Only input 1 to output 2 is routed; mask slot 1 is on.
+            List<ProMixer> points = Mess.MixerList.Values.ToList();
+            for (int n = 0; n < points.Count; n++) points[n].Mixer.Mute = (byte)(n == 1 ? 0 : 1);
+            Mess.MixerMaskList.Values.Single().Mask.Mark = new byte[] { 1, 0 };
 
             MatrixLinesViewModel lines = new MatrixLinesViewModel();
             Assert.Equal(new[] { "", "Mute" }, lines.Lines.Select(l => l.Title));
@@ -35,15 +32,13 @@ namespace Mconsole.Tests.Modules
             // Output 1 has no input (drawn muted, shown); output 2 has one, and shows only while its mask slot is on.
             Assert.Equal(new[] { true, false }, mask.Lines.Select(l => l.IsVisible));
 
-            CalvoniaDevice.DataControl.ClearMixer("dsp");
+            CalvoniaDevice.DataControl.ClearMixer(Mess.DevGuid);
             Assert.Equal(new[] { "Mute", "Mute" }, lines.Lines.Select(l => l.Title));
         }
 
         [Fact]
         public void AClickOnTheLinesAsksForTheirPanelAsATileDoes()
         {
-            CSysMess.CurMess = new DevMess { DevGuid = "dsp", MixerList = new Dictionary<string, ProMixer> { ["M0"] = new ProMixer { DevModule = new DevModule(), Mixer = new Mixer() } }, In_ChannelNames = Names("Mic1"), Out_ChannelNames = Names("Spk1"),
-                MixerMaskList = new Dictionary<string, ProMixerMask> { ["M"] = new ProMixerMask { Mask = new MixerMask { Mark = new byte[] { 1 } } } } };
             MatrixLinesViewModel lines = new MatrixLinesViewModel();
             MatrixMaskLinesViewModel mask = new MatrixMaskLinesViewModel();
             List<MessageEventArgs> asked = new List<MessageEventArgs>();
