@@ -1,7 +1,6 @@
 using DevOperate;
 using Mconsole.Services;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Mconsole.Modules.Models.Win
 {
