@@ -115,6 +115,25 @@ namespace Mconsole.Modules.Framework
 
         public static object currFileDevObj => SwitchDevice(StoreConfig.CurrentFile);
 
+        /// <summary>
+        /// The device the home screen made current (CSysMess.CurDevRel) becomes the dialogs' device,
+        /// keyed by its address: its name, its address, the mask and gateway its module reports,
+        /// its MAC, and whether its link is open.
+        /// </summary>
+        public static void TakeCurrent()
+        {
+            DevRelatedInfo rel = CSysMess.CurDevRel;
+            if (rel == null) return;
+            StoreConfig.CurrentFile = rel.ip ?? "";
+            DlDevice device = SwitchDevice(StoreConfig.CurrentFile);
+            device.DeviceName = rel.devname;
+            device.isONLine = Mconsole.Services.DevOperateRelevantMethod.Instance?.GetCurConnectState(rel.portType, rel.ip) == SocketState.Open;
+            device.relatedinfo.IPAddr0 = rel.ip;
+            device.relatedinfo.Mask0 = rel.netDev?.SubnetMask;
+            device.relatedinfo.Gw0 = rel.netDev?.Gateway;
+            device.devOperare.MAC = rel.MAC;
+        }
+
         /// <summary>The record of the last changes, dropped when a dialog closes.</summary>
         public static object currentHistory { get; set; }
 

@@ -32,7 +32,7 @@ namespace Mconsole.Modules.ViewModels
         public DeviceInfoModel DeviceInfo
         {
             get { return _deviceInfo; }
-            set { _deviceInfo = value; }
+            set { SetProperty(ref _deviceInfo, value); }
         }
 
         AsyncCommand<string> _updataCommand;
@@ -50,7 +50,7 @@ namespace Mconsole.Modules.ViewModels
         }
 
         DeviceInfoShowModel _functionShow;
-        public DeviceInfoShowModel FunctionShow { get { return _functionShow; } set { _functionShow = value; } }
+        public DeviceInfoShowModel FunctionShow { get { return _functionShow; } set { SetProperty(ref _functionShow, value); } }
         /// <summary>
         /// 写入数据
         /// </summary>
@@ -446,6 +446,7 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="parameters"></param>
         public override void OnDialogOpened(IDialogParameters parameters)
         {
+            DevEditData.TakeCurrent();
             // The HTTP state starts as enabled. It is turned off below for devices without
             // w200Flag and for devices whose LockFlag is 1.
             HttpHelper.Instance.SetStates(StoreConfig.CurrentFile, true);
@@ -594,38 +595,37 @@ namespace Mconsole.Modules.ViewModels
         }
     }
     /// <summary>
-    /// Flags that control which sections of the settings dialog are shown. The setters raise no
-    /// change notification.
+    /// Flags that control which sections of the settings dialog are shown.
     /// </summary>
     public class DeviceInfoShowModel : BindableBase
     {
-        public bool IPSetting { get { return _IPSetting; } set { _IPSetting = value; } }
+        public bool IPSetting { get { return _IPSetting; } set { SetProperty(ref _IPSetting, value); } }
         private bool _IPSetting;
 
         private bool _devicceLock;
         /// <summary>
         /// 设备远程锁定
         /// </summary>
-        public bool DevicceLock { get { return _devicceLock; } set { _devicceLock = value; } }
+        public bool DevicceLock { get { return _devicceLock; } set { SetProperty(ref _devicceLock, value); } }
         private bool _OperatedVerification;
         /// <summary>
         /// 操作验证
         /// </summary>
-        public bool OperatedVerification { get { return _OperatedVerification; } set { _OperatedVerification = value; } }
+        public bool OperatedVerification { get { return _OperatedVerification; } set { SetProperty(ref _OperatedVerification, value); } }
         private bool _panelLock;
         /// <summary>
         /// 面板锁定
         /// </summary>
-        public bool PanelLock { get { return _panelLock; } set { _panelLock = value; } }
+        public bool PanelLock { get { return _panelLock; } set { SetProperty(ref _panelLock, value); } }
         private bool _longinSetting;
         /// <summary>
         /// 操作状态
         /// </summary>
-        public bool LonginSetting { get { return _longinSetting; } set { _longinSetting = value; } }
+        public bool LonginSetting { get { return _longinSetting; } set { SetProperty(ref _longinSetting, value); } }
         /// <summary>
         /// 休眠状态
         /// </summary>
         private bool _autoStandby;
-        public bool AutoStandby { get { return _autoStandby; } set { _autoStandby = value; } }
+        public bool AutoStandby { get { return _autoStandby; } set { SetProperty(ref _autoStandby, value); } }
     }
 }

@@ -26,7 +26,7 @@ namespace Mconsole.Modules.ViewModels.Wins.DeviceInfo
         public ProAutoStandby AutoStandby
         {
             get { return autoStandby; }
-            set { autoStandby = value; }
+            set { SetProperty(ref autoStandby, value); }
         }
         #endregion
 
