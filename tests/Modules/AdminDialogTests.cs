@@ -1,3 +1,4 @@
+using DevOperate;
 using Mconsole.Modules.ViewModels.Wins;
 using Prism.Services.Dialogs;
 using Xunit;
@@ -6,22 +7,23 @@ namespace Mconsole.Tests.Modules
 {
     public class AdminDialogTests
     {
+        /// <summary>The port dialog's one effect: the program's serial rate, which the raw-frame page sends at.</summary>
         [Fact]
-        public void PortDialogReturnsTheChosenPositionsThroughTheBase()
+        public void PortDialogSetsTheProgramsSerialRate()
         {
+            int rate = CSysMess.BaudRate;
             var vm = new PortSettingViewModel();
-            IDialogResult result = null;
-            ((IDialogAware)vm).RequestClose += r => result = r;
             vm.OnDialogOpened(new DialogParameters { { "RS232", 2 }, { "RS485", 4 } });
-            vm.SelectValue485 = vm.Baud485List[1].Value;
-
-            var dp = new DialogParameters { { "RS232", 0 } };
-            vm.OKClick(dp);
-
-            Assert.Equal(ButtonResult.OK, result.Result);
-            var choice = result.Parameters.GetValue<IDialogParameters>("PortSetings");
-            Assert.Equal(2, choice.GetValue<int>("RS232"));
-            Assert.Equal(1, choice.GetValue<int>("RS485"));
+            vm.SelectValue232 = vm.Baud232List[3].Value;
+            try
+            {
+                vm.OKClick(new DialogParameters());
+                Assert.Equal(57600, CSysMess.BaudRate);
+            }
+            finally
+            {
+                CSysMess.BaudRate = rate;
+            }
         }
     }
 }

@@ -57,7 +57,8 @@ namespace Mconsole.Common
         /// <summary>
         /// Fills the device store's function table (the device home screen's bars and tiles) from
         /// Device\FunctionConfiguration.json, and its channel function table (the total gain panel's
-        /// functions) from Device\ChannelFunction.json, each when it has no rows.
+        /// functions) from Device\ChannelFunction.json, and its type table (the raw-frame page's
+        /// controller kinds) from Device\TypeModel.json, each when it has no rows.
         /// </summary>
         public static void ChkFunctionTable()
         {
@@ -65,6 +66,8 @@ namespace Mconsole.Common
                 BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<FunctionConfiguration>(FullPath(Path.Combine("Device", "FunctionConfiguration.json"))));
             if (BaseDAL.GetData<ChannelFunction>(BaseDAL.DataDBName, nameof(ChannelFunction)).Count == 0)
                 BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<ChannelFunction>(FullPath(Path.Combine("Device", "ChannelFunction.json"))));
+            if (new TypeListDAL().GetData().Count == 0)
+                BaseDAL.BatchInsert(BaseDAL.DataDBName, ReadRows<TypeModel>(FullPath(Path.Combine("Device", "TypeModel.json"))));
         }
 
         public static AppKeyValue Get_DefaultParam()

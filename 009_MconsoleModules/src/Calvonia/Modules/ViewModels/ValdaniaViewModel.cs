@@ -42,6 +42,8 @@ namespace Calvonia.Modules.ViewModels
             // Records with ConfigLevel 1 are excluded.
             // This list is the source for every later GetValdaniaParaList call.
             _valdaniaParam = _supcondataAccess.GetData().Where(x => x.ConfigLevel != 1).ToList();
+            // The controller kinds are the type rows of ItemCategory: name and address byte.
+            CategoryList = new ObservableCollection<ItemCategory>(_dataAccess.GetData().Where(x => x.TypeName == nameof(ItemCategory)).Select(x => new ItemCategory { ProName = x.Type, Value = x.param_value, ReadByte = (byte)x.Value }));
 
             // SelectOperate is still null here, so this call returns without building a frame. The
             // frame is first built when UpdataOperate assigns an operation.
@@ -65,7 +67,7 @@ namespace Calvonia.Modules.ViewModels
         /// <summary>
         /// 设备类型选择
         /// </summary>
-        public ItemCategory SelectCategory { get => _selectcategory; set => _selectcategory = value; }
+        public ItemCategory SelectCategory { get => _selectcategory; set => SetProperty(ref _selectcategory, value); }
 
         /// <summary>
         /// 功能选项
@@ -98,12 +100,12 @@ namespace Calvonia.Modules.ViewModels
             get => _paramList;
             set
             {
-                _paramList = value;
+                SetProperty(ref _paramList, value);
             }
         }
         private string _controlCode;
 
-        public string ControlCode { get => _controlCode; set => _controlCode = value; }
+        public string ControlCode { get => _controlCode; set => SetProperty(ref _controlCode, value); }
 
         /// <summary>
         /// 发送数据
