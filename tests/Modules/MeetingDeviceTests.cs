@@ -76,12 +76,14 @@ namespace Mconsole.Tests.Modules
             base.Dispose();
         }
 
-        static IPModel Address(string text)
+        /// <summary>Types the address into the page's own row, a part a box.</summary>
+        static void Type(IPModel row, string text)
         {
-            IPModel ip = new IPModel();
-            if (text != null)
-                ip.SetIP(text);
-            return ip;
+            string[] parts = text.Split('.');
+            row.IPA = parts[0];
+            row.IPB = parts[1];
+            row.IPC = parts[2];
+            row.IPD = parts[3];
         }
 
         byte[] Arrived(CFunIndex fun)
@@ -95,10 +97,8 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void IpSetReachesTheDeviceWithItsCodeAndAddress()
         {
-            _page.IP = Address("192.168.0.20");
-            _page.Mask = Address("255.255.255.0");
-            _page.Gateway = Address(null);
-            _page.DNS = Address(null);
+            Type(_page.IP, "192.168.0.20");
+            Type(_page.Mask, "255.255.255.0");
 
             _page.UpdateIPCommand.Execute();
 
@@ -128,10 +128,9 @@ namespace Mconsole.Tests.Modules
         [Fact]
         public void AWrongGatewayIsRefusedAndNothingIsSent()
         {
-            _page.IP = Address("192.168.0.20");
-            _page.Mask = Address("255.255.255.0");
-            _page.Gateway = Address("192.168.0.");
-            _page.DNS = Address(null);
+            Type(_page.IP, "192.168.0.20");
+            Type(_page.Mask, "255.255.255.0");
+            Type(_page.Gateway, "192.168.0.");
 
             _page.UpdateIPCommand.Execute();
 

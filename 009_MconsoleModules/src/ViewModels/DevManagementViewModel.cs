@@ -292,6 +292,11 @@ namespace Mconsole.Modules.ViewModels
             _updateIPCommand = new DelegateCommand(ExecuteUpdateIPCommand);
             _firmwareUpgradeCommand = new DelegateCommand(ExecuteFirmwareUpgradeCommand);
             _eqCommand = new DelegateCommand(ExecuteEQCommand);
+            // The view's four address rows type into these.
+            IP = new IPModel();
+            Mask = new IPModel();
+            Gateway = new IPModel();
+            DNS = new IPModel();
 
               }
 
