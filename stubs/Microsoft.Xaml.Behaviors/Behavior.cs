@@ -60,7 +60,7 @@ namespace Microsoft.Xaml.Behaviors
         protected override Freezable CreateInstanceCore() => new BehaviorCollection();
     }
 
-    public static class Interaction
+    public static partial class Interaction
     {
         public static readonly DependencyProperty BehaviorsProperty = DependencyProperty.RegisterAttached(
             "ShadowBehaviors", typeof(BehaviorCollection), typeof(Interaction), new PropertyMetadata(null));

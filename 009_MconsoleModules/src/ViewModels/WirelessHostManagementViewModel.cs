@@ -99,6 +99,8 @@ namespace Mconsole.Modules.ViewModels
 
             _clickCommand = new DelegateCommand<MeetingMenuBase>(Click);
             _selectionChangedCommand = new DelegateCommand(ExecuteSelectionChangedCommand);
+            // "未设置", then the groups as "N组", the form the handlers read a group's number from.
+            GroupNoList = new List<string> { "未设置" }.Concat(Enumerable.Range(1, 8).Select(n => n + "组")).ToList();
 
             // 事件-主机端口改变时
             _eventAggregator.GetEvent<Events.WirelessHostPointChangeEvent>().Subscribe(DataReceive_WirelessHostPointChangeEvent);
