@@ -168,6 +168,18 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void TheMenusGainValueReachesTheLinkedDevice()
+        {
+            DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());
+            Assert.NotNull(Search(menu));
+
+            // What the menu's gain slider hands its command: the value it moved to.
+            menu.GainCommand.Execute(-6.5);
+
+            Assert.NotNull(Until(() => _device.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) && BitConverter.ToSingle(kept, 0) == -6.5f ? kept : null));
+        }
+
+        [Fact]
         public void IPChangeWritesTheModuleConfigurationAndMovesTheRow()
         {
             DeviceMenuViewModel menu = new DeviceMenuViewModel(null, new AnswerDialogs());

@@ -262,12 +262,14 @@ namespace Mconsole.Services
         }
 
         /// <summary>
-        /// Sends a gain slider value (a DeviceMenuModel row) as the device's main gain.
+        /// Sends the gain value the menu's slider hands over as the main gain of the linked devices;
+        /// false for anything that is no number.
         /// </summary>
         public bool GainMethod(object sender)
         {
-            if (sender is not DeviceMenuModel model) return false;
-            GainMainMethod(model);
+            string value = sender?.ToString();
+            if (!float.TryParse(value, out _)) return false;
+            GainMainMethod(new DeviceMenuModel { MReadValue = value });
             return true;
         }
 
