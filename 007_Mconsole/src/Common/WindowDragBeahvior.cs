@@ -15,6 +15,8 @@ namespace Mconsole.Common
         /// </summary>
         private Point _pressedPosition;
         private bool _isDragMoved;
+        /// <summary>True from a press the window itself took (one no control handled) until the button is up.</summary>
+        private bool _pressTaken;
         private Window win;
         public static HwndSource HwndSource;
         protected override void OnAttached()
@@ -60,7 +62,10 @@ namespace Mconsole.Common
             //WindowState.Normal时，获取焦点位置
             if ((e.ChangedButton == MouseButton.Left) && (e.ButtonState == MouseButtonState.Pressed) &&
                 (((AssociatedObject.WindowState == WindowState.Normal) && (e.ClickCount == 1)) || ((AssociatedObject.WindowState == WindowState.Maximized) && (e.ClickCount == 2))))
+            {
                 _pressedPosition = e.GetPosition(AssociatedObject);
+                _pressTaken = true;
+            }
         }
 
         private void MoveWindow(object sender, MouseEventArgs e)
@@ -68,8 +73,12 @@ namespace Mconsole.Common
             // DragMove throws unless the left button is down, so every other state returns here.
             if (e.LeftButton != MouseButtonState.Pressed)
             {
+                _pressTaken = false;
                 return;
             }
+            // A press a control handled (a slider's thumb, a list row, a scroll viewer) moves nothing.
+            if (!_pressTaken)
+                return;
 
             //窗体不可以拉伸，同时拖动焦点不在窗体右侧边10以内
             if (AssociatedObject.WindowState == WindowState.Normal && AssociatedObject.ResizeMode == ResizeMode.NoResize && !((_pressedPosition.X >= (AssociatedObject.ActualWidth - 10))))
