@@ -51,7 +51,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
 
         #region 公开成员
         public string Title { get => title; set => SetProperty(ref title, value); }
-        public bool IsALLSelected { get => isAllSelected; set => isAllSelected = value; }
+        public bool IsALLSelected { get => isAllSelected; set => SetProperty(ref isAllSelected, value); }
         public DevMess CurMess { get => curMess;  }
         public DevRelatedInfo CurDevRel { get => curDevRel; }
         public ObservableCollection<NodeItem> BackupList { get => backupList; set => SetProperty(ref backupList, value); }

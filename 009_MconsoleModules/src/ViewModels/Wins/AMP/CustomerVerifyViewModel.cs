@@ -66,7 +66,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         }
 
         /// <summary>
-        /// Setter raises no PropertyChanged; the view sees changes only through the derived
+        /// Setter raises no PropertyChanged; RefreshDeviceMenuStatus raises it with the derived
         /// properties.
         /// </summary>
         public bool IsDeviceCodeVisible
@@ -393,6 +393,7 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
 
         private void RefreshDeviceMenuStatus()
         {
+            RaisePropertyChanged(nameof(IsDeviceCodeVisible));
             RaisePropertyChanged(nameof(OldDeviceCustomerIdEnabled));
             RaisePropertyChanged(nameof(CanUpdateDeviceId));
             RaisePropertyChanged(nameof(CanResetDeviceId));
