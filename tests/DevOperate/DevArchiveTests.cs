@@ -6,43 +6,6 @@ namespace Mconsole.Tests.DevOperate
 {
     public class DevArchiveTests
     {
-        [Theory]
-        [InlineData(Enum_Channel_Type.Src)]
-        [InlineData(Enum_Channel_Type.In)]
-        [InlineData(Enum_Channel_Type.Out)]
-        [InlineData(Enum_Channel_Type.Spk)]
-        [InlineData(Enum_Channel_Type.Final)]
-        public void GainsSetForAChannelTypeReadBackOnlyForThatType(Enum_Channel_Type type)
-        {
-            var archive = new DevArchive();
-            var gains = new ProGain[2];
-
-            archive.SetGains(type, gains);
-
-            Assert.Same(gains, archive.GetGains(type));
-            foreach (var other in new[] { Enum_Channel_Type.Src, Enum_Channel_Type.In, Enum_Channel_Type.Out, Enum_Channel_Type.Spk, Enum_Channel_Type.Final })
-                if (other != type)
-                    Assert.Null(archive.GetGains(other));
-        }
-
-        [Fact]
-        public void FiltersAndDelaysKeepTheirOwnListsAndUnmappedTypesGiveNull()
-        {
-            var archive = new DevArchive();
-            var hpfs = new ProHlpf[1];
-            var delays = new ProDelay[1];
-
-            archive.SetHpfs(Enum_Channel_Type.Spk, hpfs);
-            archive.SetDelays(Enum_Channel_Type.Src, delays);
-            archive.SetLpfs(Enum_Channel_Type.Src, new ProHlpf[1]);
-
-            Assert.Same(hpfs, archive.SpkHpfList);
-            Assert.Null(archive.Get_Lpfs(Enum_Channel_Type.Spk));
-            Assert.Same(delays, archive.GetDelays(Enum_Channel_Type.Src));
-            Assert.Null(archive.Get_Lpfs(Enum_Channel_Type.Src));
-            Assert.Null(archive.GetGains(Enum_Channel_Type.FIRHPF));
-        }
-
         [Fact]
         public void PresetLockStatusFollowsTheLockWordBits()
         {

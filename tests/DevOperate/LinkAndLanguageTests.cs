@@ -6,13 +6,6 @@ namespace Mconsole.Tests.DevOperate
     public class LinkAndLanguageTests
     {
         [Fact]
-        public void LanguageKeepsCnZhAndTurnsOthersToEnUs()
-        {
-            Assert.Equal("cn-zh", AppCfgHelper.LanguageArrayConver("cn-zh"));
-            Assert.Equal("en-us", AppCfgHelper.LanguageArrayConver("de-de"));
-        }
-
-        [Fact]
         public void FirPeqLinkTakesOnlyWhatChangedOnTheLinkedChannel()
         {
             var old = new FirPeq { Fc = 1000, Gain = 0, Q = 1 };

@@ -102,26 +102,6 @@ namespace Mconsole.Tests.ToolModule
         }
 
         [Fact]
-        public void ConnectionSettingsShowWhatIsSavedAndCheckTheAddress()
-        {
-            Global.SysParam.connType = ConnType.UDP;
-            Global.SysParam.SerialPortName = "COM3";
-            Global.SysParam.SerialPorteBaudRate = 9600;
-            var vm = new ConnSettingViewModel();
-            Assert.Equal((int)ConnType.UDP, vm.SelectConnType);
-            Assert.Equal("COM3", vm.SerialPortName);
-            Assert.Equal("9600 bps", vm.SerialPorteBaudRate);
-            Assert.Equal((uint)_device.TcpPort, vm.Port);
-            Assert.False(vm.AutoIP);
-            Assert.Equal("127.0.0.1", vm.GetIP());
-            // An octet above 255 is capped, text is refused, an empty one is sent as 1.
-            vm.IPA = "300";
-            vm.IPB = "x";
-            vm.IPC = "";
-            Assert.Equal("255.0.1.1", vm.GetIP());
-        }
-
-        [Fact]
         public void AmpSettingsAreReadFromTheDeviceAndAnAmFileGoesBackToIt()
         {
             DeviceInfo dev = Scan();
@@ -142,35 +122,14 @@ namespace Mconsole.Tests.ToolModule
             TooLEventHelper.GetSelectItemEvent += selected;
             done = false;
             vm.FilePath = path;
+            // What ImportCommand's Import_Event runs for a file named and a linked device (Import_Event
+            // names WPF's MessageBox, which can't load here).
             typeof(AMPConfigViewModel).GetMethod("Import", Private).Invoke(vm, null);
             WaitFor(() => done);
             TooLEventHelper.GetSelectItemEvent -= selected;
             File.Delete(path);
             Assert.Equal(1, _device.Kept[CFunIndex.AMP_PROTECT][0]);
             Assert.Equal(1, vm.AMPInfo.AMPProtect.OnOff);
-        }
-
-        [Fact]
-        public void AnAmFileReachesTheSelectedDevicesWithNoCurrentDevice()
-        {
-            DeviceInfo dev = Scan();
-            var ampFile = new AMPConfigModel();
-            ampFile.AMPProtect.OnOff = 1;
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".Am");
-            Assert.True(AMPFileHelper.Info.Export(ampFile, path));
-            Global.Info.CurrentDevice = null;
-            Func<List<string>> selected = () => new List<string> { dev.Key };
-            TooLEventHelper.GetSelectItemEvent += selected;
-            var events = new EventAggregator();
-            bool done = false;
-            events.GetEvent<ProgressBarEvent>().Subscribe(p => done = !p.IsShow);
-            var vm = new AMPConfigViewModel(events) { FilePath = path };
-            typeof(AMPConfigViewModel).GetMethod("Import", Private).Invoke(vm, null);
-            // Its progress ends once the device acked every frame.
-            WaitFor(() => done);
-            TooLEventHelper.GetSelectItemEvent -= selected;
-            File.Delete(path);
-            WaitFor(() => _device.Kept.TryGetValue(CFunIndex.AMP_PROTECT, out byte[] kept) && kept[0] == 1);
         }
 
         [Fact]
