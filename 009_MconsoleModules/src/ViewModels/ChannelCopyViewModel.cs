@@ -66,7 +66,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<ComboxItemStrInfo> SourceDeviceList
         {
             get { return _sourceDeviceList; }
-            set { _sourceDeviceList = value; }
+            set { SetProperty(ref _sourceDeviceList, value); }
         }
         private ComboxItemStrInfo _sourceDevice;
         /// <summary>
@@ -84,7 +84,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<ComboxItemStrInfo> TargetDeviceList
         {
             get { return _targetDeviceList; }
-            set { _targetDeviceList = value; }
+            set { SetProperty(ref _targetDeviceList, value); }
         }
         private ComboxItemStrInfo _targetDevice;
 
@@ -140,7 +140,7 @@ namespace Mconsole.Modules.ViewModels
         public ObservableCollection<ComboxItemStr> ChannelTypeList
         {
             get { return _channelTypeList; }
-            set { _channelTypeList = value; }
+            set { SetProperty(ref _channelTypeList, value); }
         }
 
         private ComboxItemStr _channelType;

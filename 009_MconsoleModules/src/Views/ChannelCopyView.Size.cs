@@ -16,7 +16,11 @@ namespace Mconsole.Modules.Views
 
         private void TargetDevice_SelectionChanged(object sender, SelectionChangedEventArgs e) => Model?.TargetDeviceCommand.Execute();
 
-        /// <summary>A channel type chosen lists the target's channels of that type.</summary>
-        private void ChannelType_SelectionChanged(object sender, SelectionChangedEventArgs e) => Model?.ChannelCommand.Execute();
+        /// <summary>A channel type chosen lists the target's channels of that type, once a target is chosen.</summary>
+        private void ChannelType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (Model?.TargetDevice != null)
+                Model.ChannelCommand.Execute();
+        }
     }
 }
