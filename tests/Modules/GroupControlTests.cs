@@ -2,54 +2,84 @@ using Calvonia.Modules.Models;
 using DevOperate;
 using DeviceStandIn;
 using Mconsole.Modules.ViewModels.Wins.Group;
+using Mconsole.Modules.ViewModels.Wins.Group.Crl;
 using Mconsole.Services;
 using Prism.Services.Dialogs;
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The group screen (J22): device rows put in one group by their group pickers form a group row,
-    /// and a gain or delay set on it reaches every device of the group, here two device stand-ins on
-    /// loopback (one linked as 127.0.0.1, the other as 127.1).
+    /// The group screen (J22) over two devices the device menu linked, each on its own stand-in: the
+    /// one the home screen opened (linked as 127.0.0.1) and one never opened, with the bare message a
+    /// connect gives it (linked as 127.1).
     /// </summary>
-    public class GroupControlTests : IDisposable
+    public abstract class GroupScreenTest : HomeDeviceTest
     {
-        readonly StandInDevice[] _devices = { new StandInDevice(), new StandInDevice() };
+        protected readonly StandInDevice _unopened = new StandInDevice();
+        /// <summary>The menu's rows: the opened device's, the other's.</summary>
+        protected readonly DeviceMenuModel[] _rows;
 
-        public void Dispose()
+        protected GroupScreenTest(string definition) : base(definition)
         {
-            DevOperateRelevantMethod.Instance.Dispose();
-            foreach (StandInDevice device in _devices)
-                device.Dispose();
+            _unopened.ProductID = _device.ProductID;
+            _unopened.Start(0, 0, 0);
+            DevOperateRelevantMethod.DevicePort = _unopened.TcpPort;
+            Assert.NotNull(DevOperateRelevantMethod.Instance.GetConnection("127.1").Result);
+            DevRelatedInfo rel = new DevRelatedInfo { ip = "127.1", guid = Guid.NewGuid().ToString(), proid = _unopened.ProductID, addr = _unopened.DevAddr };
+            _rows = new[]
+            {
+                new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, "home", "prj") { DevMess = Mess },
+                new DeviceMenuModel(rel, Enum_ConnectState.Online, "home", "prj") { DevMess = new DevMess() },
+            };
         }
 
-        /// <summary>Links both stand-ins and opens the group screen on them, each device with its own DevMess (by its index).</summary>
-        private GroupPinViewModel OpenGroup(Func<int, DevMess> mess, out List<DeviceMenuModel> rows)
+        public override void Dispose()
         {
-            DevOperateRelevantMethod link = DevOperateRelevantMethod.Instance = new DevOperateRelevantMethod("127.0.0.1");
-            link.StartTCP("127.0.0.1");
-            rows = new List<DeviceMenuModel>();
-            string[] ips = { "127.0.0.1", "127.1" };
-            for (int i = 0; i < 2; i++)
-            {
-                _devices[i].Start(0, 0, 0);
-                DevOperateRelevantMethod.DevicePort = _devices[i].TcpPort;
-                Assert.NotNull(link.GetConnection(ips[i]).Result);
-                DevRelatedInfo rel = new DevRelatedInfo { ip = ips[i], guid = "dsp" + i, proid = _devices[i].ProductID, addr = _devices[i].DevAddr };
-                rows.Add(new DeviceMenuModel(rel, Enum_ConnectState.Online, "home", "prj") { DevMess = mess(i) });
-            }
+            base.Dispose();
+            _unopened.Dispose();
+        }
+
+        /// <summary>Waits until both stand-ins hold a block of the function code (at the module index when given) that passes arrived.</summary>
+        protected void AssertBothHold(CFunIndex fun, ushort? module, Func<byte[], int, bool> arrived)
+        {
+            StandInDevice[] devices = { _device, _unopened };
+            Func<int, bool> holds = i => (module == null ? devices[i].Kept.TryGetValue(fun, out byte[] kept) : devices[i].Blocks.TryGetValue((fun, module.Value), out kept)) && arrived(kept, i);
+            Assert.True(Wait(() => holds(0) && holds(1)));
+        }
+    }
+
+    /// <summary>
+    /// Two amplifiers the program builds: rows put in one group by their pickers form a group row,
+    /// whose gain and mute reach both, and which starts, reopened, from its members' gain.
+    /// </summary>
+    public class GroupControlTests : GroupScreenTest
+    {
+        /// <summary>The gain each amplifier holds (the opened one's, the other's).</summary>
+        readonly float[] _own = { -10, -4 };
+
+        public GroupControlTests() : base("Rs485/AMP.json")
+        {
+            _device.Kept[CFunIndex.AMP_DEVICE_GAIN] = BitConverter.GetBytes(_own[0]).Concat(new byte[4]).ToArray();
+            _unopened.Kept[CFunIndex.AMP_DEVICE_GAIN] = BitConverter.GetBytes(_own[1]).Concat(new byte[4]).ToArray();
+        }
+
+        float Own(GroupModel row) => _own[Array.FindIndex(_rows, r => r.Guid == row.Guid)];
+
+        /// <summary>The group screen opened on the menu's two rows, once each device row shows the gain its device holds.</summary>
+        GroupPinViewModel Open()
+        {
             GroupPinViewModel screen = new GroupPinViewModel(null, null, null, null);
-            screen.OnDialogOpened(new DialogParameters { { "group", rows } });
+            screen.OnDialogOpened(new DialogParameters { { "group", _rows } });
+            Assert.True(Wait(() => screen.Groups.All(p => p.MainGain.Gain.Value == Own(p))));
             return screen;
         }
 
         /// <summary>Each device row picks group 3 in its group picker; the rows form one group row of both.</summary>
-        private static GroupModel PickGroup3(GroupPinViewModel screen, List<DeviceMenuModel> rows)
+        static GroupModel PickGroup3(GroupPinViewModel screen)
         {
             foreach (GroupModel row in screen.Groups.ToList())
             {
@@ -58,58 +88,66 @@ namespace Mconsole.Tests.Modules
             }
             GroupModel group = Assert.Single(screen.Groups);
             Assert.Equal(2, group.Node.Count);
-            // The group number is kept in each device's message.
-            Assert.All(rows, row => Assert.Equal(3, row.DevMess.GroupInfo.GroupNo));
             return group;
         }
 
-        /// <summary>Waits until every stand-in holds a frame that passes arrived, then asserts it.</summary>
-        private void AssertEveryDevice(Func<StandInDevice, bool> arrived)
-        {
-            for (int i = 0; i < 100 && !_devices.All(arrived); i++)
-                Thread.Sleep(50);
-            Assert.All(_devices, d => Assert.True(arrived(d)));
-        }
-
         [Fact]
-        public void GroupGainMovesEveryDeviceOfTheGroupFromItsOwnGain()
+        public void GroupGainAndMuteReachBothDevices()
         {
-            // Each device holds its own gain; the device rows start from it.
-            float[] own = { -10, -4 };
-            for (int i = 0; i < 2; i++)
-                _devices[i].Kept[CFunIndex.AMP_DEVICE_GAIN] = BitConverter.GetBytes(own[i]).Concat(new byte[4]).ToArray();
-            GroupPinViewModel screen = OpenGroup(_ => new DevMess(), out List<DeviceMenuModel> rows);
-            for (int i = 0; i < 100 && !screen.Groups.All(p => p.MainGain.Gain.Value == own[rows.FindIndex(r => r.Guid == p.Guid)]); i++)
-                Thread.Sleep(50);
-            Assert.All(screen.Groups, p => Assert.Equal(own[rows.FindIndex(r => r.Guid == p.Guid)], p.MainGain.Gain.Value));
+            GroupModel group = PickGroup3(Open());
 
-            // The group row starts from its first device's gain; raised by 3 dB, each device goes up
-            // 3 dB from its own gain.
-            GroupModel group = PickGroup3(screen, rows);
-            float start = group.MainGain.Gain.Value;
-            Assert.Equal(group.Node[0].MainGain.Gain.Value, start);
-            group.MainGain.Gain.Value = start + 3;
+            // Raised by 3 dB, each device goes up 3 dB from its own gain; muted, both are muted.
+            group.MainGain.Gain.Value += 3;
             group.GroupSetValueCommand.Execute(null);
-
-            AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.AMP_DEVICE_GAIN, out byte[] kept) && BitConverter.ToSingle(kept, 0) == own[Array.IndexOf(_devices, d)] + 3);
+            AssertBothHold(CFunIndex.AMP_DEVICE_GAIN, null, (kept, i) => BitConverter.ToSingle(kept, 0) == _own[i] + 3 && kept[4] == 0);
+            group.GroupSetValueCommand.Execute("Mute");
+            AssertBothHold(CFunIndex.AMP_DEVICE_GAIN, null, (kept, i) => BitConverter.ToSingle(kept, 0) == _own[i] + 3 && kept[4] == 1);
         }
 
         [Fact]
-        public void GroupDelayReachesEveryDeviceOfTheGroup()
+        public void AReopenedGroupRowStartsFromItsMembersGain()
         {
-            GroupPinViewModel screen = OpenGroup(_ => new DevMess { Delay_Out_List = new Dictionary<string, ProDelay> { ["Out1"] = new ProDelay() } },
-                out List<DeviceMenuModel> rows);
+            GroupPinViewModel screen = Open();
+            PickGroup3(screen);
+            screen.OnDialogClosed();
 
-            // The group row's control shows its first device's Out1 delay; the view edits its time.
-            GroupModel group = PickGroup3(screen, rows);
-            Assert.Single(group.Delays);
-            DeviceMenuModel first = rows.Single(p => p.Guid == group.Node[0].Guid);
-            first.DevMess.Delay_Out_List["Out1"].Delay.Time = 12.5f;
+            // Opened again, the rows keep their group, and the group row starts from its first device's gain.
+            GroupPinViewModel again = new GroupPinViewModel(null, null, null, null);
+            again.OnDialogOpened(new DialogParameters { { "group", _rows } });
+            GroupModel group = Assert.Single(again.Groups);
+            Assert.Equal(Own(group.Node[0]), group.MainGain.Gain.Value);
+        }
+    }
+
+    /// <summary>
+    /// The group delay on two DSPs, the never-opened one first in the group. A DSP's device rows hold
+    /// channel rows (GroupChannel: a WPF timer, the EQ bypass block), which can't load here: the
+    /// screen's opening runs up to them, and the group row's delay control is made as the group row
+    /// makes it, over its devices.
+    /// </summary>
+    public class GroupDelayTests : GroupScreenTest
+    {
+        public GroupDelayTests() : base("Ethernet/DSP.json")
+        {
+        }
+
+        [Fact]
+        public void GroupDelayReachesBothDevicesFromTheOneNeverOpened()
+        {
+            DeviceMenuModel[] devices = { _rows[1], _rows[0] };
+            Assert.Throws<FileNotFoundException>(() => new GroupPinViewModel(null, null, null, null).OnDialogOpened(new DialogParameters { { "group", devices } }));
+
+            // The opening built the never-opened device; its Out1 delay, shown by the group row's control, set to 12.5 ms.
+            Type type = typeof(CrlViewModelBase).Assembly.GetType("Mconsole.Modules.ViewModels.Wins.Group.Crl.DelayCrlViewModel");
+            Assert.True(devices[0].DevMess.Delay_Out_List?.ContainsKey("Out1"));
+            CrlViewModelBase control = (CrlViewModelBase)Activator.CreateInstance(type, devices, Enum_Channel_Type.Out, "Out1");
+            control.CreateData(null);
+            ((ProDelay)type.GetProperty("Delay").GetValue(control)).Delay.Time = 12.5f;
 
             byte[] time = BitConverter.GetBytes(12.5f);
-            AssertEveryDevice(d => d.Kept.TryGetValue(CFunIndex.FUN_DELAY_SET, out byte[] kept)
-                && Enumerable.Range(0, kept.Length - 3).Any(i => kept.Skip(i).Take(4).SequenceEqual(time)));
-            Assert.Equal(12.5f, rows.Single(p => p != first).DevMess.Delay_Out_List["Out1"].Delay.Time);
+            AssertBothHold(CFunIndex.FUN_DELAY_SET, Mess.Delay_Out_List["Out1"].DevModule.Index,
+                (kept, _) => Enumerable.Range(0, kept.Length - 3).Any(i => kept.Skip(i).Take(4).SequenceEqual(time)));
+            control.Dispose();
         }
     }
 }

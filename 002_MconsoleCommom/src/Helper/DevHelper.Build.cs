@@ -77,6 +77,13 @@ namespace Mconsole.Commom.Helper
         }
 
         /// <summary>
+        /// The device's blocks from the module rows stored for its product (kept in
+        /// CSysMess.ModuleMap), as above: the home screen and the group screen build a device so.
+        /// </summary>
+        public static DevMess InlitDevMess(DevRelatedInfo curDevRel, DevMess dm) =>
+            InlitDevMess(CSysMess.ModuleMap.GetOrAdd(curDevRel.proid, id => new ModIndexDAL().GetData().Where(m => m.proid == id).ToList()), curDevRel, dm);
+
+        /// <summary>
         /// A block for one module row: its module index and channel, its data object with the
         /// param rows' default values. A module that is no device block (the FIR setting, the
         /// all-channel switches) takes the defaults itself.

@@ -179,7 +179,7 @@ namespace Mconsole.Modules.ViewModels
                     {
                         CSysMess.CurDevRel = device;
                         // The device's blocks, one per module row of its type, are added to its message.
-                        CSysMess.CurMess = CSysMess.GuidAndMess[deviceID] = DevHelper.InlitDevMess(CSysMess.ModuleMap.GetOrAdd(device.proid, id => new Mconsole.Commom.DAL.ModIndexDAL().GetData().Where(m => m.proid == id).ToList()), device, CSysMess.GetMessForGUID(deviceID) ?? new DevMess());
+                        CSysMess.CurMess = CSysMess.GuidAndMess[deviceID] = DevHelper.InlitDevMess(device, CSysMess.GetMessForGUID(deviceID) ?? new DevMess());
                         //设备版型标准衔接
                         ConfigInit.Model = (int)device.proid;
                         List<FunctionConfiguration> functionConfigurations, processConfigurations;

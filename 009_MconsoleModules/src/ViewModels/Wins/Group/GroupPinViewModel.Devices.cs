@@ -45,12 +45,13 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
 
         /// <summary>
         /// A device row starts from the main gain the device holds: its gain block (the amplifier's
-        /// device gain, AMP_DEVICE_GAIN, read back value first, asked with a blank block) replaces the row's.
+        /// device gain, AMP_DEVICE_GAIN, read back value first, asked with a blank block) replaces the row's
+        /// and is kept in the device's DevMess.MainGain, which the row of a reopened screen starts from.
         /// </summary>
-        private static void ReadMainGain(GroupModel device, DevRelatedInfo rel)
+        private static void ReadMainGain(GroupModel device, DevRelatedInfo rel, DevMess mess)
         {
             DevOperateRelevantMethod.Instance?.ReadBack<AMPTempLimit>(rel, new AMPTempLimit(), CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET,
-                answer => device.MainGain = new ProGain { Gain = new Gain { Value = answer.UpperLimit, Mute = device.MainGain.Gain.Mute } });
+                answer => mess.MainGain = device.MainGain = new ProGain { Gain = new Gain { Value = answer.UpperLimit, Mute = device.MainGain.Gain.Mute } });
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Calvonia.Modules.Models;
 using DevOperate;
+using Mconsole.Commom.Helper;
 using Mconsole.Commom.Interface;
 using Mconsole.Services;
 using Prism.Commands;
@@ -142,6 +143,8 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
                     //不存在
                     if (devMess == null || relatedInfo == null)
                         continue;
+                    // A device never opened on the home screen gets its blocks as the home screen builds them.
+                    DevHelper.InlitDevMess(relatedInfo, devMess);
 
                     var vm = new GroupModel(_devPresetOperated)
                     {
@@ -160,7 +163,7 @@ namespace Mconsole.Modules.ViewModels.Wins.Group
                         Outlist = GetChannelData(relatedInfo, devMess, Enum_Channel_Type.Out)
                     };
                     WatchDeviceRow(vm);
-                    ReadMainGain(vm, relatedInfo);
+                    ReadMainGain(vm, relatedInfo, devMess);
 
                     // Add throws on a duplicate key, so two parameter entries that resolve to the
                     // same GUID would abort the whole opening.
