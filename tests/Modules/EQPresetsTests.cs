@@ -15,9 +15,10 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The FIR-based EQ preset files (.feq) of a channel, and a preset used on the device stand-in.
+    /// The FIR-based EQ preset files (.feq) of an input of the device the home screen builds, and a
+    /// preset used on it, against the device stand-in.
     /// </summary>
-    public class EQPresetsTests : LinkedPanelTest
+    public class EQPresetsTests : HomeDeviceTest
     {
         /// <summary>Answers the name dialog with OK and the next name.</summary>
         class NameDialogs : IDialogService
@@ -44,12 +45,11 @@ namespace Mconsole.Tests.Modules
             Directory.CreateDirectory(_dir);
             Directory.SetCurrentDirectory(_dir);
             _vm = new EQPresetsViewModel(_dialogs, new EventAggregator(), new Mconsole.Commom.Services.EQPresetSevice(), new CustomerVerifyStandIn());
-            // The device as the dialog's "Model" hands it in (the channel label it then shows is WPF).
-            _vm.DevMess = new DevMess
-            {
-                ChannelID = (int)Enum_Channel_Type.In,
-                FirData_In = new Dictionary<string, List<FIRDataSet>> { ["1"] = new List<FIRDataSet> { new FIRDataSet { Data = new[] { 0.5f, -0.25f } } } },
-            };
+            // The device with its input channel, as the dialog's "Model" hands it in (the channel label it then shows is WPF).
+            Mess.ChannelID = (int)Enum_Channel_Type.In;
+            _vm.DevMess = Mess;
+            File.WriteAllLines(Preset("Flat.feq"), new[] { "0.75", "0.125" });
+            _vm.SelectedItem = new ColorItem { Text = "Flat.feq" };
         }
 
         public override void Dispose()
@@ -63,31 +63,31 @@ namespace Mconsole.Tests.Modules
         string Preset(string name) => Path.Combine(_dir, "Preset", name);
 
         [Fact]
-        public void PresetFileIsSavedRenamedAndDeleted()
+        public void PresetFileIsSavedAfterAUseRenamedAndDeleted()
         {
+            // Saved after a preset is used, the file holds the coefficients the channel was given.
+            _vm.UseCommand.Execute();
             _dialogs.Names.Enqueue("Warm.feq");
             _vm.SaveCommand.Execute();
-            Assert.Equal(new[] { 0.5f, -0.25f, 0f }, MathCommon.ReadPreset(Preset("Warm.feq")).Take(3));
+            Assert.Equal(new[] { 0.75f, 0.125f, 0f }, MathCommon.ReadPreset(Preset("Warm.feq")).Take(3));
             Assert.False(File.Exists(Preset("Eq1.feq")));
 
             _vm.SelectedItem = Assert.Single(_vm.Preset, p => p.Text == "Warm.feq");
             _dialogs.Names.Enqueue("Cool.feq");
             _vm.ReNameCommand.Execute();
             Assert.False(File.Exists(Preset("Warm.feq")));
-            Assert.Equal("Cool.feq", Assert.Single(_vm.Preset).Text);
+            Assert.Contains(_vm.Preset, p => p.Text == "Cool.feq");
 
             Messagebox.Answer = (text, caption) => true;
-            _vm.SelectedItem = _vm.Preset[0];
+            _vm.SelectedItem = _vm.Preset.Single(p => p.Text == "Cool.feq");
             _vm.DeleteCommand.Execute();
             Assert.False(File.Exists(Preset("Cool.feq")));
-            Assert.Empty(_vm.Preset);
+            Assert.DoesNotContain(_vm.Preset, p => p.Text == "Cool.feq");
         }
 
         [Fact]
         public void UsedPresetSendsItsCoefficientsThenTheSettingToTheDevice()
         {
-            File.WriteAllLines(Preset("Flat.feq"), new[] { "0.75", "0.125" });
-            _vm.SelectedItem = new ColorItem { Text = "Flat.feq" };
             _vm.UseCommand.Execute();
 
             byte[] param = null;

@@ -63,6 +63,15 @@ namespace Mconsole.Commom.Helper
                 data[i++] = v;
         }
         /// <summary>
+        /// Keeps the coefficients a channel is given (an EQ preset used on it), which GetFirData then reads.
+        /// </summary>
+        public static void SetFirData(DevMess dm, string chan, Enum_Channel_Type chanType, float[] data)
+        {
+            var curdev = FirDataOf(dm, chanType, create: true);
+            if (curdev != null)
+                curdev[chan] = new List<FIRDataSet> { new FIRDataSet { Channel = byte.TryParse(chan, out byte c) ? c : (byte)0, Data = data } };
+        }
+        /// <summary>
         /// Fir阶参数组装与导出
         /// </summary>
         /// <param name="dm">一个性能,需要从性能对象中获取数据</param>

@@ -303,6 +303,8 @@ namespace Calvonia.Modules.ViewModels
                 HandyControl.Controls.Growl.Error(Language.Get("Calvonia.Modules:CalibrateExport_6"));
                 return;
             }
+            // The channel keeps the coefficients it is given, which a save writes to its file.
+            Mconsole.Commom.Helper.FirHelper.SetFirData(DevMess, DevMess.ChannelID.ToString(), EnumHelper.ConvertEnum<Enum_Channel_Type>(DevMess.ChannelID), data);
             var dataFrame = DevDataSend.Fir_Preset_Data_Write(DevMess, data);
 
             _tempDic.Enqueue(dataFrame);
