@@ -17,12 +17,16 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The backup dialog the device menu's row opens, on the device the home screen builds: its list,
+    /// The backup dialog the device menu's row opens, on the amplifier the home screen builds: its list,
     /// and the amplifier file its export writes from the blocks the device holds and its import sends back.
     /// </summary>
     public class BackupViewTests : HomeDeviceTest
     {
         readonly string _folder = Directory.CreateTempSubdirectory("backup").FullName;
+
+        public BackupViewTests() : base("Rs485/AMP.json")
+        {
+        }
 
         public override void Dispose()
         {
@@ -43,7 +47,7 @@ namespace Mconsole.Tests.Modules
             // The device holds a device gain of 42 dB.
             byte[] gain = BitConverter.GetBytes(42f).Concat(new byte[4]).ToArray();
             _device.Kept[CFunIndex.AMP_DEVICE_GAIN] = gain;
-            var row = new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, "dsp", "prj") { DevMess = Mess };
+            var row = new DeviceMenuModel(CSysMess.CurDevRel, Enum_ConnectState.Online, "amp", "prj") { DevMess = Mess };
             var dialog = new BackupViewModel();
             List<string> changed = new List<string>();
             dialog.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
