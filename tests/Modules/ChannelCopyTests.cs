@@ -17,9 +17,9 @@ namespace Mconsole.Tests.Modules
     /// <summary>
     /// The channel copy dialog (J23) over two devices opened from the device menu, each on its own
     /// stand-in: the home's device (linked as 127.0.0.1), then a second one (127.1), the current one,
-    /// so the source. The target's channel choice and OK end in a WPF message box (XMessageBox),
-    /// which can't load here: the target choice runs up to it, and the copy OK makes is run as it
-    /// makes it.
+    /// so the source. The target choice and OK end in a WPF message box (XMessageBox), which can't
+    /// load here: the target choice runs up to it (listing the source's channels), and OK's copy
+    /// (DataCopy) is run with what OK hands it.
     /// </summary>
     public class ChannelCopyTests : HomeDeviceTest
     {
