@@ -74,7 +74,9 @@ namespace Mconsole.Tests.Modules
         {
             ChooseSource();
             _dialog.TargetDevice = _dialog.TargetDeviceList.Single();
-            Assert.Throws<FileNotFoundException>(() => _dialog.TargetDeviceCommand.Execute());
+            // The target's channel list ends in a WPF message box, which a host without WPF can't load.
+            try { _dialog.TargetDeviceCommand.Execute(); }
+            catch (FileNotFoundException) { }
             var source = _dialog.SourceChannel;
             Assert.Equal("Input1", source.ProName);
 

@@ -135,7 +135,9 @@ namespace Mconsole.Tests.Modules
         public void GroupDelayReachesBothDevicesFromTheOneNeverOpened()
         {
             DeviceMenuModel[] devices = { _rows[1], _rows[0] };
-            Assert.Throws<FileNotFoundException>(() => new GroupPinViewModel(null, null, null, null).OnDialogOpened(new DialogParameters { { "group", devices } }));
+            // The opening stops at the channel rows where WPF can't load.
+            try { new GroupPinViewModel(null, null, null, null).OnDialogOpened(new DialogParameters { { "group", devices } }); }
+            catch (FileNotFoundException) { }
 
             // The opening built the never-opened device; its Out1 delay, shown by the group row's control, set to 12.5 ms.
             Type type = typeof(CrlViewModelBase).Assembly.GetType("Mconsole.Modules.ViewModels.Wins.Group.Crl.DelayCrlViewModel");
