@@ -20,7 +20,7 @@ namespace Mconsole.Modules.Models.Win
 
         /// <summary>
         /// Keeps the edited map, a renamed channel (old key -> new name) under its new name only in
-        /// the group edited, and sends the renamed channels' blocks, the ones the dialog's OK
+        /// the group edited (an old key another renamed row took as its new name stays), and sends the renamed channels' blocks, the ones the dialog's OK
         /// changed, to the device the dialog was handed.
         /// </summary>
         public static void RestoreFromOrigin(Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> origin, byte group, Dictionary<string, string> renamed, DevRelatedInfo devInfo)
@@ -28,7 +28,8 @@ namespace Mconsole.Modules.Models.Win
             Origin = origin;
             foreach (var name in renamed)
             {
-                origin[group].Remove(name.Key);
+                if (!renamed.ContainsValue(name.Key))
+                    origin[group].Remove(name.Key);
                 DevOperateRelevantMethod.Instance.SendChannelName(devInfo, origin[group][name.Value]);
             }
         }
