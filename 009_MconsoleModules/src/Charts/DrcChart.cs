@@ -20,10 +20,10 @@ namespace Charts
     {
         public int Index { get; set; }
 
-        public static readonly DependencyProperty XMinimumProperty = DependencyProperty.Register(nameof(XMinimum), typeof(double), typeof(DrcChart));
-        public static readonly DependencyProperty XMaximumProperty = DependencyProperty.Register(nameof(XMaximum), typeof(double), typeof(DrcChart));
-        public static readonly DependencyProperty YMinimumProperty = DependencyProperty.Register(nameof(YMinimum), typeof(double), typeof(DrcChart));
-        public static readonly DependencyProperty YMaximumProperty = DependencyProperty.Register(nameof(YMaximum), typeof(double), typeof(DrcChart));
+        public static readonly DependencyProperty XMinimumProperty = DependencyProperty.Register(nameof(XMinimum), typeof(double), typeof(DrcChart), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty XMaximumProperty = DependencyProperty.Register(nameof(XMaximum), typeof(double), typeof(DrcChart), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty YMinimumProperty = DependencyProperty.Register(nameof(YMinimum), typeof(double), typeof(DrcChart), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty YMaximumProperty = DependencyProperty.Register(nameof(YMaximum), typeof(double), typeof(DrcChart), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
         public double XMinimum { get => (double)GetValue(XMinimumProperty); set => SetValue(XMinimumProperty, value); }
         public double XMaximum { get => (double)GetValue(XMaximumProperty); set => SetValue(XMaximumProperty, value); }
         public double YMinimum { get => (double)GetValue(YMinimumProperty); set => SetValue(YMinimumProperty, value); }
@@ -52,7 +52,44 @@ namespace Charts
         /// <summary>Pin positions by pin index, as the panel sets them from the stored values.</summary>
         public System.Collections.Generic.Dictionary<int, double> Pins { get; } = new System.Collections.Generic.Dictionary<int, double>();
 
-        public void SetPin(int idx, double value) => Pins[idx] = value;
+        public void SetPin(int idx, double value)
+        {
+            Pins[idx] = value;
+            InvalidateVisual();
+        }
+
+        /// <summary>The point last moved to, as values of the ranges; null until a drag.</summary>
+        private Point? _moved;
+
+        public static readonly DependencyProperty CurveProperty = DependencyProperty.Register(nameof(Curve), typeof(System.Windows.Media.PointCollection), typeof(DrcChart), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+        /// <summary>The panel's curve, as values of the ranges.</summary>
+        public System.Windows.Media.PointCollection Curve { get => (System.Windows.Media.PointCollection)GetValue(CurveProperty); set => SetValue(CurveProperty, value); }
+
+        /// <summary>Where a point of values stands on the chart: X right of XMinimum, Y up from YMinimum.</summary>
+        private Point At(Point value) =>
+            new Point(DrcRange.Position(value.X, ActualWidth, XMinimum, XMaximum), ActualHeight - DrcRange.Position(value.Y, ActualHeight, YMinimum, YMaximum));
+
+        /// <summary>
+        /// Draws, in the curve's stroke, the curve placed by the ranges and, on a chart with pins, its
+        /// point: the one moved to, else the one the pins make (the lowest pin X, the highest pin Y).
+        /// </summary>
+        protected override void OnRender(System.Windows.Media.DrawingContext dc)
+        {
+            base.OnRender(dc);
+            if (gradientStroke == null) return;
+            for (int i = 1; i < (Curve?.Count ?? 0); i++)
+                dc.DrawLine(new System.Windows.Media.Pen(gradientStroke, 1), At(Curve[i - 1]), At(Curve[i]));
+            if (Pins.Count > 0)
+                dc.DrawEllipse(gradientStroke, null, At(_moved ?? new Point(Pins[System.Linq.Enumerable.Min(Pins.Keys)], Pins[System.Linq.Enumerable.Max(Pins.Keys)])), 5, 5);
+        }
+
+        /// <summary>Keeps and draws the point moved to, then reports it.</summary>
+        private void Move(Point pos, bool update)
+        {
+            _moved = Value(pos);
+            InvalidateVisual();
+            PointMoved?.Invoke(Index, _moved.Value, update);
+        }
 
         public DrcChart()
         {
@@ -69,7 +106,7 @@ namespace Charts
         {
             base.OnMouseMove(e);
             if (IsMouseCaptured)
-                PointMoved?.Invoke(Index, Value(e.GetPosition(this)), false);
+                Move(e.GetPosition(this), false);
         }
 
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
@@ -77,7 +114,7 @@ namespace Charts
             base.OnMouseLeftButtonUp(e);
             if (!IsMouseCaptured) return;
             ReleaseMouseCapture();
-            PointMoved?.Invoke(Index, Value(e.GetPosition(this)), true);
+            Move(e.GetPosition(this), true);
         }
     }
 
@@ -90,5 +127,9 @@ namespace Charts
         /// </summary>
         public static double Value(double pos, double size, double min, double max) =>
             min + Math.Clamp(size > 0 ? pos / size : 0, 0, 1) * (max - min);
+
+        /// <summary>The inverse of <see cref="Value"/>: where a value of the range from min to max stands along the axis.</summary>
+        public static double Position(double value, double size, double min, double max) =>
+            max != min ? Math.Clamp((value - min) / (max - min), 0, 1) * size : 0;
     }
 }

@@ -124,17 +124,17 @@ namespace Mconsole.Modules.ViewModels
         }
 
         /// <summary>
-        /// The curve from the lowest threshold to 0 dB: unchanged on one side of the threshold,
+        /// The curve over the threshold range the chart maps: unchanged on one side of the threshold,
         /// scaled by the ratio on the other (above it for the compressor, below it for the expander).
         /// </summary>
         private System.Windows.Media.PointCollection Curve(RmsDrc drc)
         {
             if (drc == null) return new System.Windows.Media.PointCollection { new Point(0, 0) };
             float ratio = drc.Ratio > 0 ? drc.Ratio : 1;
-            float low = drc.MinThreshold, thrd = drc.Thrd;
+            float low = drc.MinThreshold, high = drc.MaxThreshold, thrd = drc.Thrd;
             return IsCompressor
-                ? new System.Windows.Media.PointCollection { new Point(low, low), new Point(thrd, thrd), new Point(0, thrd - thrd / ratio) }
-                : new System.Windows.Media.PointCollection { new Point(low, thrd + (low - thrd) * ratio), new Point(thrd, thrd), new Point(0, 0) };
+                ? new System.Windows.Media.PointCollection { new Point(low, low), new Point(thrd, thrd), new Point(high, thrd + (high - thrd) / ratio) }
+                : new System.Windows.Media.PointCollection { new Point(low, thrd + (low - thrd) * ratio), new Point(thrd, thrd), new Point(high, high) };
         }
         #endregion
         #region
