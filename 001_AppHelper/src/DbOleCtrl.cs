@@ -339,46 +339,22 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataTable PrevRecord(string sqlstr, Dictionary<string, string> dc)
         {
-            return NearRecord(sqlstr, dc, -1);
+            return null;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataTable NextRecord(string sqlstr, Dictionary<string, string> dc)
         {
-            return NearRecord(sqlstr, dc, 1);
+            return null;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataTable FirstRecord(string sqlstr)
         {
-            return RowTable(Esql(sqlstr, false, false), 0);
+            return null;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataTable LastRecord(string sqlstr)
         {
-            DataTable dt = Esql(sqlstr, false, false);
-            return RowTable(dt, dt.Rows.Count - 1);
-        }
-        /// <summary>
-        /// 在结果集中找到字段值与dc(字段名,值)相同的当前记录，返回它前(step=-1)或后(step=1)的一条；没有时返回空表
-        /// </summary>
-        private DataTable NearRecord(string sqlstr, Dictionary<string, string> dc, int step)
-        {
-            DataTable dt = Esql(sqlstr, false, false);
-            for (int i = 0; i < dt.Rows.Count; i++)
-            {
-                bool same = true;
-                foreach (var kv in dc)
-                    same &= Convert.ToString(dt.Rows[i][kv.Key]) == kv.Value;
-                if (same)
-                    return RowTable(dt, i + step);
-            }
-            return dt.Clone();
-        }
-        private static DataTable RowTable(DataTable dt, int i)
-        {
-            DataTable one = dt.Clone();
-            if (i >= 0 && i < dt.Rows.Count)
-                one.ImportRow(dt.Rows[i]);
-            return one;
+            return null;
         }
         /// <summary>
         /// 构建Table列并获取元数据

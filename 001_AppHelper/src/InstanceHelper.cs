@@ -12,14 +12,13 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T CreateInstanceLibrary<T>(string LibraryName, string classPath)
         {
-            return (T)Assembly.Load(LibraryName).CreateInstance(classPath);
+            return default(T);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T CreateInstanceLibrary<T>(string LibraryName, string classPath, object[] parameters)
         {
-            Type type = Assembly.Load(LibraryName).GetType(classPath);
-            return (T)Activator.CreateInstance(type, parameters);
+            return default(T);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

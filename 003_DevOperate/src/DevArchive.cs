@@ -34,14 +34,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProChanel_Name_Set[] GetChannelNames(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: return SrcChannelNameList;
-                case Enum_Channel_Type.In: return InChannelNameList;
-                case Enum_Channel_Type.Out: return OutChannelNameList;
-                case Enum_Channel_Type.Spk: return SpkChannelNameList;
-                case Enum_Channel_Type.Final: return FinalChannelNameList;
-            }
             return null;
         }
         #endregion
@@ -49,14 +41,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetChannelNames(Enum_Channel_Type channelType, ProChanel_Name_Set[] data)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: SrcChannelNameList = data; break;
-                case Enum_Channel_Type.In: InChannelNameList = data; break;
-                case Enum_Channel_Type.Out: OutChannelNameList = data; break;
-                case Enum_Channel_Type.Spk: SpkChannelNameList = data; break;
-                case Enum_Channel_Type.Final: FinalChannelNameList = data; break;
-            }
         }
         #endregion
         #endregion
@@ -79,13 +63,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProDelay[] GetDelays(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: return SrcDelayList;
-                case Enum_Channel_Type.In: return InDelayList;
-                case Enum_Channel_Type.Out: return OutDelayList;
-                case Enum_Channel_Type.Spk: return SpkDelayList;
-            }
             return null;
         }
         #endregion
@@ -93,13 +70,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetDelays(Enum_Channel_Type channelType, ProDelay[] data)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: SrcDelayList = data; break;
-                case Enum_Channel_Type.In: InDelayList = data; break;
-                case Enum_Channel_Type.Out: OutDelayList = data; break;
-                case Enum_Channel_Type.Spk: SpkDelayList = data; break;
-            }
         }
         #endregion
         #endregion
@@ -125,14 +95,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProGain[] GetGains(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: return SrcGainList;
-                case Enum_Channel_Type.In: return InGainList;
-                case Enum_Channel_Type.Out: return OutGainList;
-                case Enum_Channel_Type.Spk: return SpkGainList;
-                case Enum_Channel_Type.Final: return FinalGainList;
-            }
             return null;
         }
         #endregion
@@ -140,14 +102,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetGains(Enum_Channel_Type channelType, ProGain[] data)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: SrcGainList = data; break;
-                case Enum_Channel_Type.In: InGainList = data; break;
-                case Enum_Channel_Type.Out: OutGainList = data; break;
-                case Enum_Channel_Type.Spk: SpkGainList = data; break;
-                case Enum_Channel_Type.Final: FinalGainList = data; break;
-            }
         }
         #endregion
         #region 增益极限参数
@@ -171,14 +125,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProGainLimit[] Get_Limit_Finals(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: return Gain_Limit_Src_List;
-                case Enum_Channel_Type.In: return Gain_Limit_In_List;
-                case Enum_Channel_Type.Out: return Gain_Limit_Out_List;
-                case Enum_Channel_Type.Spk: return Gain_Limit_Spk_List;
-                case Enum_Channel_Type.Final: return Gain_Limit_Final_List;
-            }
             return null;
         }
         #endregion
@@ -198,11 +144,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProFloatVal[] Get_Range_Finals(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.Src: return Signal_Range_Src_List;
-                case Enum_Channel_Type.Final: return Signal_Range_Final_List;
-            }
             return null;
         }
         #endregion
@@ -227,12 +168,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProHlpf[] Get_Hpfs(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.In: return InHpfList;
-                case Enum_Channel_Type.Out: return OutHpfList;
-                case Enum_Channel_Type.Spk: return SpkHpfList;
-            }
             return null;
         }
         #endregion
@@ -240,12 +175,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetHpfs(Enum_Channel_Type channelType, ProHlpf[] data)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.In: InHpfList = data; break;
-                case Enum_Channel_Type.Out: OutHpfList = data; break;
-                case Enum_Channel_Type.Spk: SpkHpfList = data; break;
-            }
         }
         #endregion
         #endregion
@@ -265,12 +194,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProHlpf[] Get_Lpfs(Enum_Channel_Type channelType)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.In: return InLpfList;
-                case Enum_Channel_Type.Out: return OutLpfList;
-                case Enum_Channel_Type.Spk: return SpkLpfList;
-            }
             return null;
         }
         #endregion
@@ -278,12 +201,6 @@ namespace DevOperate
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetLpfs(Enum_Channel_Type channelType, ProHlpf[] data)
         {
-            switch (channelType)
-            {
-                case Enum_Channel_Type.In: InLpfList = data; break;
-                case Enum_Channel_Type.Out: OutLpfList = data; break;
-                case Enum_Channel_Type.Spk: SpkLpfList = data; break;
-            }
         }
         #endregion
         #endregion

@@ -131,13 +131,6 @@ namespace DevOperate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void CompareAndLinkObj(FirHlpf oldObj, FirHlpf linkObj, string param)
 		{
-			// 联动：只把联动通道上改变了的值带过来，本通道其它值不变
-			if (oldObj.Fc != linkObj.Fc)
-				Fc = linkObj.Fc;
-			if (oldObj.Type != linkObj.Type)
-				Type = linkObj.Type;
-			if (oldObj.Bypass != linkObj.Bypass)
-				Bypass = linkObj.Bypass;
 		}
 	}
 }

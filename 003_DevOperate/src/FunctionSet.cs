@@ -111,21 +111,14 @@ namespace DevOperate
         [ByteData(5)]
         public byte Valid_Channel { get; set; }
 
-        /// <summary>
-        /// 通道 ch 在 Valid_Channel 中的位
-        /// </summary>
         public byte GetBit(int ch)
         {
-            return (byte)((Valid_Channel >> ch) & 0x01);
+            return 0;
         }
 
-        /// <summary>
-        /// 置通道 ch 的位(bit 非 0 为 1)，返回新的 Valid_Channel
-        /// </summary>
         public byte SetBit(int ch, byte bit)
         {
-            Valid_Channel = bit != 0 ? (byte)(Valid_Channel | (0x01 << ch)) : (byte)(Valid_Channel & ~(0x01 << ch));
-            return Valid_Channel;
+            return 0;
         }
 
         /// <summary>

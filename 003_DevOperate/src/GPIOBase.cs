@@ -93,8 +93,6 @@ namespace DevOperate
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public GPIOBase(ushort valDir, ushort valActType)
 		{
-			_gpioDir = (byte)valDir;
-			_actType = (byte)valActType;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

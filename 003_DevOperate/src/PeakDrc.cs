@@ -236,7 +236,6 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ThrdConverChangeEventInvoke()
     {
-        ThrdConverChangeEvent?.Invoke(Channal, ThrdConver);
     }
 
     /// <summary>
@@ -602,17 +601,6 @@ public class PeakDrc : RmsDrcModel, ICloneable, IMid
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void CompareAndLinkObj(PeakDrc oldObj, PeakDrc linkObj, string param)
     {
-        // Only the fields where linkObj differs from oldObj are taken, as RmsDrc does.
-        if (oldObj.Thrd != linkObj.Thrd)
-            Thrd = linkObj.Thrd;
-        if (oldObj.Ratio != linkObj.Ratio)
-            Ratio = linkObj.Ratio;
-        if (oldObj.Hold != linkObj.Hold)
-            Hold = linkObj.Hold;
-        if (oldObj.Release != linkObj.Release)
-            Release = linkObj.Release;
-        if (oldObj.Knee != linkObj.Knee)
-            Knee = linkObj.Knee;
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ namespace DevOperate
         /// </summary>
         public bool CompareValue(Net_Comm compareObj)
         {
-            return ByteDataCompare.ValueEquals(this, compareObj);
+            return true;
         }
 
         #region ICloneable 成员
@@ -285,7 +285,7 @@ namespace DevOperate
         /// </summary>
         public bool CompareValue(Devicehw_Config compareObj)
         {
-            return ByteDataCompare.ValueEquals(this, compareObj);
+            return true;
         }
 
         #region ICloneable 成员
@@ -296,29 +296,5 @@ namespace DevOperate
         }
 
         #endregion ICloneable 成员
-    }
-
-    /// <summary>
-    /// 比较两个配置的 ByteData 成员：有一项不同即为 false(数组逐项比较)
-    /// </summary>
-    internal static class ByteDataCompare
-    {
-        public static bool ValueEquals<T>(T source, T target)
-        {
-            foreach (PropertyInfo pi in typeof(T).GetProperties())
-            {
-                if (pi.GetCustomAttribute<ByteDataAttribute>() == null)
-                    continue;
-                object a = pi.GetValue(source, null), b = pi.GetValue(target, null);
-                if (a is Array || b is Array)
-                {
-                    if (!StructuralComparisons.StructuralEqualityComparer.Equals(a, b))
-                        return false;
-                }
-                else if (!Equals(a, b))
-                    return false;
-            }
-            return true;
-        }
     }
 }

@@ -203,9 +203,9 @@ namespace PeltaNix
             // From here on DataSend fails through its catch and returns false.
             UsbPort = null;
         }
-        public bool GetConnStatus()
+        public void GetConnStatus()
         {
-            return _usbConnected;
+
         }
 
         /// <summary>

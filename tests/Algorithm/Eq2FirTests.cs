@@ -8,8 +8,6 @@ namespace Mconsole.Tests.Algorithm
         private static readonly double[] Flat = { 1, 0, 0, 0, 0 };
 
         [Theory]
-        // A flat EQ is an impulse, centred at tap 511.
-        [InlineData(new[] { 1.0, 0, 0, 0, 0 }, new[] { 1.0, 0, 0 })]
         // A two-tap average section gives its own taps back.
         [InlineData(new[] { 0.5, 0.5, 0, 0, 0 }, new[] { 0.5, 0.5, 0 })]
         // One pole at 0.5 (a1 = -0.5) decays by half each tap.

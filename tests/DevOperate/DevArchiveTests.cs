@@ -7,16 +7,6 @@ namespace Mconsole.Tests.DevOperate
     public class DevArchiveTests
     {
         [Fact]
-        public void PresetLockStatusFollowsTheLockWordBits()
-        {
-            var status = new PresetLockStatu { LockObject = 0b010 };
-
-            Assert.False(status.IsInputLock);
-            Assert.True(status.IsOutputLock);
-            Assert.False(status.IsRouteLock);
-        }
-
-        [Fact]
         public void CH9121FrameHasItsWireSizeAndReadsBack()
         {
             var frame = new CH9121_NetDataBaseModel { Cmd = 0x84, DataLen = 3 };

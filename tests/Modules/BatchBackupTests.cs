@@ -47,6 +47,7 @@ namespace Mconsole.Tests.Modules
 
                 // The file restored into the device, which has lost the gain.
                 _device.Kept.Clear();
+                Assert.False((await Run(dialog, "ImportLocalBackup", "no such device", file)).Success);
                 result = await Run(dialog, "ImportLocalBackup", guid, file);
                 Assert.True(result.Success, result.Message);
                 byte[] kept = null;

@@ -17,7 +17,8 @@ namespace Mconsole.Tests.Modules
         {
             var port = new TcpListener(IPAddress.Loopback, 0);
             port.Start();
-            WebClientTools.Url = $"http://127.0.0.1:{((IPEndPoint)port.LocalEndpoint).Port}/api";
+            int closed = ((IPEndPoint)port.LocalEndpoint).Port;
+            WebClientTools.Url = $"http://127.0.0.1:{closed}/api";
             port.Stop();
             global::DevOperate.Global.DevicesCustomerID = "";
 
@@ -28,7 +29,8 @@ namespace Mconsole.Tests.Modules
             vm.UpdateDeviceIdCommand.Execute();
 
             Assert.True(SpinWait.SpinUntil(() => vm.Tips != null, 10000));
-            Assert.Contains("DeviceID", vm.Tips);
+            // The refusal's own tip: the connection refused at the service's address.
+            Assert.Contains($"127.0.0.1:{closed}", vm.Tips);
             Assert.Equal("", global::DevOperate.Global.DevicesCustomerID);
             Assert.False(vm.CanResetDeviceId);
         }

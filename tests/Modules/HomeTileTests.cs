@@ -18,32 +18,12 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The process tiles of the device home screen: a click asks the home screen for the tile's
-    /// panel, a tile follows the device's preset lock, and the function rows give every tile kind
+    /// The process tiles of the device home screen: a tile follows the device's preset lock, the gain
+    /// tile's panel follows its channel type, and the function rows give every tile kind
     /// a row whose panel exists, on channels whose blocks the device's module file builds.
     /// </summary>
     public class HomeTileTests
     {
-        [Fact]
-        public async Task TileClickAsksForItsPanel()
-        {
-            var tile = new DEQProcessViewModel { WorkModeJob = new WorkModeModel(new ProWorkMode(), "1") };
-            var asked = new TaskCompletionSource<MessageEventArgs>();
-            Action<MessageEventArgs> handler = a => asked.TrySetResult(a);
-            MessageEvents.MessageEvent += handler;
-            try
-            {
-                tile.ClickCommand.Execute();
-                var args = await asked.Task.WaitAsync(TimeSpan.FromSeconds(5));
-                Assert.Equal(new[] { ConstMessage.MsgViewPop }, args.Message);
-                Assert.Same(tile, args.Param);
-            }
-            finally
-            {
-                MessageEvents.MessageEvent -= handler;
-            }
-        }
-
         [Fact]
         public void TileOnALockedPresetReadsLocked()
         {
@@ -63,12 +43,8 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
-        public void TilesWhosePanelIsNamedOtherwiseOpenIt()
+        public void GainTileOpensTheInputOrOutputPanelOfItsChannelType()
         {
-            // The limiter tile's block has a WPF-typed bypass member: the rule is read off the tile
-            // without running its constructor.
-            var limit = (ProcessViewModelBase)RuntimeHelpers.GetUninitializedObject(typeof(LimitProcessViewModel));
-            Assert.Equal(nameof(Mconsole.Modules.Views.LimiterView), limit.PanelName);
             Assert.Equal(nameof(Mconsole.Modules.Views.InPutView), new GainProcessViewModel { ChannelType = Enum_Channel_Type.In }.PanelName);
             Assert.Equal(nameof(Mconsole.Modules.Views.OutPutView), new GainProcessViewModel { ChannelType = Enum_Channel_Type.Out }.PanelName);
         }

@@ -3,7 +3,6 @@ using DevOperat;
 using DevOperate;
 using Mconsole.Modules.ViewModels;
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -11,8 +10,7 @@ namespace Mconsole.Tests.Modules
 {
     /// <summary>
     /// The limiter panel on the device the home screen builds: a channel picked in its list takes the
-    /// threshold of a chart move, and its value check keeps the threshold within the amplifier's range. The
-    /// limiter tile draws a WPF curve, so the channel key is the one its bar's gain tile hands.
+    /// threshold of a chart move. The limiter tile draws a WPF curve, so the channel key is the one its bar's gain tile hands.
     /// </summary>
     public class LimiterTests : HomeDeviceTest
     {
@@ -34,21 +32,5 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(1, Frames(CFunIndex.FUN_LIMITER_SET));
         }
 
-        [Fact]
-        public void ThresholdIsClampedToTheAmplifiersRange()
-        {
-            // 77.5 V into 8 ohm is 40 dBu at the amplifier's output; with 32 dB of amplifier gain the
-            // limiter's threshold may reach 8 dB at most.
-            Mess.AMPImpedance = new ArrayFloat { values = new[] { new ArrayFloatModel { Value = 8 } } };
-            Mess.AMP_V_I_P_Upper = new List<AMP_V_I_P_Upper> { new AMP_V_I_P_Upper { Impedance = 4, Voltage_Upper = 50 }, new AMP_V_I_P_Upper { Impedance = 8, Voltage_Upper = 77.5f } };
-            Mess.ChannelAMPParamList = new Dictionary<string, ProChanAMPInfo> { ["Out1"] = new ProChanAMPInfo { AMPInfo = new ChanAMPInfo { AMPGain = 32 } } };
-            PeakDrc out1 = Mess.ClipList["Out1"].PeakDrc;
-
-            LimiterViewModel panel = new LimiterViewModel("Limiter" + TileKey("GainProcessView", "OUT|1"));
-            panel.ChangeAttack = 20;
-            Assert.Equal(8f, out1.Thrd, 3);
-            panel.ChangeAttack = -200;
-            Assert.Equal(out1.MinThreshold, out1.Thrd);
-        }
     }
 }

@@ -29,9 +29,10 @@ namespace Mconsole.Tests.Modules
         public void WrongPasswordIsRefusedAndTheRightOneCloses()
         {
             RBACDataBase.DBPath = _dbPath;
-            UserDAL users = new UserDAL();
-            users.Insert(new Mconsole.RBAC.Models.User { Username = "op", Password = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("pw"))).ToLowerInvariant(), IsActive = true });
-            UserService service = new UserService(users, new UserRoleDAL(), new RoleDAL());
+            // A user the store holds (nothing in this version stores one).
+            using (var db = RBACDataBase.Open())
+                db.Insert(new Mconsole.RBAC.Models.User { Username = "op", Password = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("pw"))).ToLowerInvariant(), IsActive = true });
+            UserService service = new UserService(new UserDAL(), new UserRoleDAL(), new RoleDAL());
             Assert.True(service.Login("op", "pw"));
             UnityContainerExtension container = new UnityContainerExtension();
             container.RegisterInstance(typeof(IUserService), service);

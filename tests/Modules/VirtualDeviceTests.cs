@@ -24,8 +24,8 @@ namespace Mconsole.Tests.Modules
         public void SwitchesAreStoredInTheDeviceTypes()
         {
             var dal = new DeviceListDAL();
-            dal.Insert(new DeviceModel { proId = 3, devname = "A", DisplayOrder = 2 });
-            dal.Insert(new DeviceModel { proId = 4, devname = "B", DisplayOrder = 1, VirtualEnable = 1 });
+            BaseDAL.Insert(BaseDAL.DataDBName, "DeviceModel", new DeviceModel { proId = 3, devname = "A", DisplayOrder = 2 });
+            BaseDAL.Insert(BaseDAL.DataDBName, "DeviceModel", new DeviceModel { proId = 4, devname = "B", DisplayOrder = 1, VirtualEnable = 1 });
             var vm = new VirtualDeviecViewModel(dal);
             vm.OnDialogOpened(new DialogParameters());
 
@@ -69,8 +69,8 @@ namespace Mconsole.Tests.Modules
         public void TypesSwitchedOnHaveVirtualRowsInTheMenu()
         {
             var dal = new DeviceListDAL();
-            dal.Insert(new DeviceModel { proId = 3, devname = "A", VirtualName = "Virtual A", DisplayOrder = 1 });
-            dal.Insert(new DeviceModel { proId = 4, devname = "B", DisplayOrder = 2 });
+            BaseDAL.Insert(BaseDAL.DataDBName, "DeviceModel", new DeviceModel { proId = 3, devname = "A", VirtualName = "Virtual A", DisplayOrder = 1 });
+            BaseDAL.Insert(BaseDAL.DataDBName, "DeviceModel", new DeviceModel { proId = 4, devname = "B", DisplayOrder = 2 });
             var container = new UnityContainerExtension();
             container.RegisterInstance(typeof(IDataExecute<DeviceModel>), dal);
             bool on = true;

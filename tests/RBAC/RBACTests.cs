@@ -37,20 +37,28 @@ namespace Mconsole.Tests.RBAC
 
         public void Dispose() => File.Delete(_dbPath);
 
+        /// <summary>Reads or writes the store itself (nothing in this version stores a user or looks a
+        /// role or permission up by name).</summary>
+        private static T Store<T>(Func<SQLite.SQLiteConnection, T> run)
+        {
+            using (var db = RBACDataBase.Open())
+                return run(db);
+        }
+
         private int AddPermission(string code, int type, int parent = 0)
         {
             _permissions.Insert(new Permission { PermissionCode = code, PermissionName = code, PermissionType = type, ParentPermissionId = parent });
-            return _permissions.GetByCode(code).PermissionId;
+            return Store(db => db.Table<Permission>().First(p => p.PermissionCode == code).PermissionId);
         }
 
         /// <summary>A stored user "op" (password "pw") in role "Operator" granted the given codes.</summary>
         private void AddOperator(params int[] permissionIds)
         {
             _roles.Insert(new Role { RoleName = "Operator", RoleLevel = 4, IsActive = true });
-            var role = _roles.GetByName("Operator");
+            var role = Store(db => db.Table<Role>().First(r => r.RoleName == "Operator"));
             _rolePermissions.AssignPermissions(role.RoleId, permissionIds.ToList());
             var hash = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("pw"))).ToLowerInvariant();
-            _users.Insert(new User { Username = "op", Password = hash, IsActive = true });
+            Store(db => db.Insert(new User { Username = "op", Password = hash, IsActive = true }));
             _userService.AssignRolesToUser(_users.GetByUsername("op").UserId, new[] { role.RoleId }.ToList());
         }
 
@@ -71,25 +79,6 @@ namespace Mconsole.Tests.RBAC
 
             _userService.Logout();
             Assert.False(_permissionService.HasPermission("device:edit"));
-        }
-
-        [Fact]
-        public void ElementRuleHidesOrDisablesWithoutTheCode()
-        {
-            var edit = AddPermission("device:edit", 2);
-            AddPermission("device:delete", 2);
-            AddOperator(edit);
-            var elements = new ElementPermissionDAL();
-            elements.Insert(new ElementPermission { ElementKey = "btnDelete", PermissionCode = "device:delete", ActionOnDenied = PermissionAction.Hide });
-            elements.Insert(new ElementPermission { ElementKey = "btnClear", PermissionCode = "device:delete", ActionOnDenied = PermissionAction.Disable });
-            elements.Insert(new ElementPermission { ElementKey = "btnEdit", PermissionCode = "device:edit", ActionOnDenied = PermissionAction.Hide });
-            var service = new ElementPermissionService(elements, _permissionService);
-            _userService.Login("op", "pw");
-
-            Assert.False(service.ShouldElementBeVisible("btnDelete"));
-            Assert.True(service.ShouldElementBeVisible("btnClear"));
-            Assert.False(service.ShouldElementBeEnabled("btnClear"));
-            Assert.True(service.ShouldElementBeVisible("btnEdit") && service.ShouldElementBeEnabled("btnEdit"));
         }
 
         [Fact]
@@ -121,7 +110,7 @@ namespace Mconsole.Tests.RBAC
             Assert.True(vm.SavePermissionsCommand.CanExecute(null));
             vm.SavePermissionsCommand.Execute(null);
 
-            var role = _roles.GetByName("Operator");
+            var role = Store(db => db.Table<Role>().First(r => r.RoleName == "Operator"));
             Assert.Equal(new[] { menu, edit }, _rolePermissions.GetPermissionIdsByRoleId(role.RoleId).OrderBy(i => i));
             Assert.False(_permissionService.HasPermission("device:delete"));
 

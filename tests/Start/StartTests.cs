@@ -51,8 +51,8 @@ namespace Mconsole.Tests.Start
             // What App.CreateShell runs before it builds the shell, without WPF: no theme service.
             ContainerLocator.SetContainerExtension(() => null);
             File.WriteAllText(Path.Combine(_folder, "AppKeyValue.json"), "{\"LanguageSetting\":{\"IsoLanguage\":\"cn-zh\"}}");
-            new ThemesDAL().Insert(new Themes_DB { theme_code = "dark", theme_name = "Dark", enable = 1 });
-            new ThemeParameterDAL().Insert(new ThemeParameter_DB { theme_code = "dark", module_code = "m", key = "Bg", val = "#000", resource_type = "Color" });
+            BaseDAL.Insert(BaseDAL.ThemeDBName, "Themes_DB", new Themes_DB { theme_code = "dark", theme_name = "Dark", enable = 1 });
+            BaseDAL.Insert(BaseDAL.ThemeDBName, "ThemeParameter", new ThemeParameter_DB { theme_code = "dark", module_code = "m", key = "Bg", val = "#000", resource_type = "Color" });
 
             SystemManage.InitiSystem();
 

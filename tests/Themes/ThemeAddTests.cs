@@ -16,7 +16,7 @@ namespace Mconsole.Tests.Themes
         [Fact]
         public void AddDialog_RefusesStoredNameOrCode_HandsBackANewOne()
         {
-            new ThemesDAL().Insert(new Themes_DB { theme_code = "T1", theme_name = "Blue" });
+            BaseDAL.Insert(BaseDAL.ThemeDBName, "Themes_DB", new Themes_DB { theme_code = "T1", theme_name = "Blue" });
             var dialog = new ThemeAddViewModel();
             IDialogResult closed = null;
             dialog.RequestClose += r => closed = r;

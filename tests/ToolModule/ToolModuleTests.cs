@@ -85,6 +85,26 @@ namespace Mconsole.Tests.ToolModule
         }
 
         [Fact]
+        public void ConnectionSettingsSavedShowWhenTheToolOpensThemAgain()
+        {
+            (string port, int baud) = (Global.SysParam.SerialPortName, Global.SysParam.SerialPorteBaudRate);
+            try
+            {
+                var settings = new ConnSettingViewModel { SelectConnType = (int)ConnType.USB, SerialPortName = "COM7", SerialPorteBaudRate = "19200 bps" };
+                typeof(ConnSettingViewModel).GetMethod("SaveConnSetting", Private).Invoke(settings, null);
+
+                var again = new ConnSettingViewModel();
+                Assert.Equal((int)ConnType.USB, again.SelectConnType);
+                Assert.Equal("COM7", again.SerialPortName);
+                Assert.Equal("19200 bps", again.SerialPorteBaudRate);
+            }
+            finally
+            {
+                (Global.SysParam.SerialPortName, Global.SysParam.SerialPorteBaudRate) = (port, baud);
+            }
+        }
+
+        [Fact]
         public void ScanFindsTheDeviceAndTheTreeRemovesIt()
         {
             DeviceInfo dev = Scan();

@@ -181,7 +181,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="frame"></param>
         public static void WebReceiveData(string key, byte[] frame)
         {
-            ProcessCacheData(key, frame);
         }
 
         /// <summary>
@@ -652,7 +651,6 @@ namespace Mconsole.Commom.Communication
 
         private static void RestoreObject0<T>(T obj, byte[] frame, int offset)
         {
-            RestoreObject(obj, frame, offset);
         }
 
         /// <summary>
@@ -662,9 +660,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="frame"></param>
         public static void MReceiveData(string key, byte[] frame)
         {
-            if (dictReceiveBuffer.TryAdd(key, new BlockingCollection<byte[]>()))
-                ProcessData(key);
-            dictReceiveBuffer[key].Add(frame);
         }
 
         /// <summary>
@@ -674,7 +669,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="frame"></param>
         public static void WebReceiveData(string key, DataFrame frame)
         {
-            ProcessCacheData(key, FrameBuild.GetByteData(frame.Data, frame.Offset, frame.Size));
         }
 
         /// <summary>
@@ -683,18 +677,10 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static async Task ReceiveTask()
         {
-            while (isAppRunning)
-            {
-                if (DataRecievedList.TryDequeue(out ReceiveModel model))
-                    MReceiveData(model.Key, model.Data);
-                else
-                    await Task.Delay(2);
-            }
         }
 
         public static async Task MReceiveDatas(string key, byte[] frame)
         {
-            await Task.Run(() => MReceiveData(key, frame));
         }
 
         /// <summary>
@@ -707,8 +693,7 @@ namespace Mconsole.Commom.Communication
         {
             // Returns an int and also advances or sets mdindex through ref, so the caller's index
             // changes after the call.
-            DataAnalysis.GetBaseMode(bas, ref mdindex, frame, true);
-            return FrameBuild.HeadLength;
+            return default(int);
         }
 
         /// <summary>
@@ -750,9 +735,6 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static void RestoreObject<T>(T obj, byte[] frame, int offset, int version)
         {
-            byte[] res = FrameBuild.GetByteData(frame, offset, frame.Length - offset - 4);
-            int index = 0;
-            ByteSerializeHelper.BytesToObject(res, obj, ref index, version);
         }
 
         public static string getMemory(dynamic o)
@@ -847,7 +829,6 @@ namespace Mconsole.Commom.Communication
 
         private static void RestoreAMP_V_I_P<T>(List<T> obj, byte[] frame, int offset)
         {
-            DataAnalysis.RestoreAMP_V_I_P(obj, frame, offset, true);
         }
 
         /// <summary>
@@ -856,7 +837,7 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static int CheckReceiveBuffer(byte[] checkBuffer, int buffSize)
         {
-            return FrameBuild.GetHeadIndexUsingKMP(checkBuffer, buffSize, 0);
+            return default(int);
         }
 
         /// <summary>
@@ -881,8 +862,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="headIndex">帧头起始位</param>
         public static bool isPassReceive(byte[] frame, int headIndex)
         {
-            CFunIndex funIndex = default(CFunIndex);
-            return isPassReceive(frame, headIndex, ref funIndex);
+            return default(bool);
         }
 
         /// <summary>
@@ -918,24 +898,6 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         public static async void ProcessData(string key)
         {
-            await Task.Run(() =>
-            {
-                byte[] cache = new byte[64 * 1024];
-                int cacheLength = 0;
-                foreach (byte[] buffer in dictReceiveBuffer[key].GetConsumingEnumerable())
-                {
-                    try
-                    {
-                        cacheLength = UnpackTheBuffer(key, buffer, cache, cacheLength);
-                    }
-                    catch (Exception ex)
-                    {
-                        Boost = true;
-                        cacheLength = 0;
-                        Debug.WriteLine(ex);
-                    }
-                }
-            });
         }
 
         /// <summary>
@@ -945,18 +907,11 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         private static int UnpackTheBuffer(string key, byte[] buffer, byte[] cache, int cacheLength)
         {
-            // 缓存放不下时丢弃未成帧的旧数据
-            if (cacheLength + buffer.Length > cache.Length)
-                cacheLength = 0;
-            Array.Copy(buffer, 0, cache, cacheLength, Math.Min(buffer.Length, cache.Length));
-            return ProcessRemainingData(key, cache, 0, cacheLength + buffer.Length);
+            return default(int);
         }
 
         private static void ProcessFrame(string key, byte[] cache, int start, int length)
         {
-            byte[] frame = FrameBuild.GetByteData(cache, start, length);
-            if (FrameBuild.IsFrameIntegrity(frame, (uint)(length - FrameBuild.HeadLength - 4) / 4))
-                ProcessCacheData(key, frame);
         }
 
         /// <summary>
@@ -965,31 +920,7 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         private static int ProcessRemainingData(string key, byte[] cache, int start, int cacheLength)
         {
-            while (true)
-            {
-                int head = FrameBuild.GetHeadIndexUsingKMP(cache, cacheLength, start);
-                if (head < 0)
-                    return 0;
-                int remain = cacheLength - head;
-                if (remain >= FrameBuild.HeadLength)
-                {
-                    long length = FrameBuild.HeadLength + BitConverter.ToUInt32(cache, head + FrameBuild.HeadLength - 4) * 4L + 4;
-                    if (length > cache.Length)
-                    {
-                        // 字数不可能这么大，不是帧头
-                        start = head + 1;
-                        continue;
-                    }
-                    if (remain >= length)
-                    {
-                        ProcessFrame(key, cache, head, (int)length);
-                        start = head + (int)length;
-                        continue;
-                    }
-                }
-                Array.Copy(cache, head, cache, 0, remain);
-                return remain;
-            }
+            return 0;
         }
 
         /// <summary>
@@ -1004,76 +935,10 @@ namespace Mconsole.Commom.Communication
 
         private static void ProcessCacheData(string key, byte[] buffer)
         {
-            if (!isPassReceive(key, buffer, 0, out CFunIndex funIndex))
-                return;
-            DevMess dm = CSysMess.GetMessForGUID(key);
-            BaseMode bas = new BaseMode();
-            ushort mdindex = 0;
-            int offset = GetBaseMode(bas, ref mdindex, buffer);
-            switch (funIndex)
-            {
-                case CFunIndex.FUN_ACK_GET:
-                case CFunIndex.FUN_TCP_SERVER_CONNECT_ACK:
-                case CFunIndex.FUN_TCP_SERVER_DEV_LIST_GET_ACK:
-                case CFunIndex.FUN_TCP_SERVER_LINK_DEV_ACK:
-                case CFunIndex.FUN_TCP_SERVER_LOGIN_IN_ACK:
-                    Ack ack = new Ack();
-                    RestoreObject(ack, buffer, offset);
-                    CSysMess.GuidAndIP.TryGetValue(key, out string ip);
-                    checkAck(ack, ip, key, buffer);
-                    return;
-                case CFunIndex.FUN_DEV_INFO_GET:
-                    dm.DevInf = dm.DevInf ?? new ProDevInf();
-                    RestoreObject(dm.DevInf, buffer, offset);
-                    OnLineState?.Invoke(key);
-                    return;
-                case CFunIndex.FUN_DEVNAME_GET:
-                    dm.DevName = new ProDevName { DevName = new byte[buffer.Length - offset - 4 - 8] };
-                    RestoreObject(dm.DevName, buffer, offset);
-                    ReadNameEvent?.Invoke(key, dm.DevName.NameText);
-                    return;
-                case CFunIndex.FUN_DEV_MODE_LIST:
-                    List<AMP_V_I_P_Upper> amp_V_I_Ps = new List<AMP_V_I_P_Upper>();
-                    RestoreAMP_V_I_P(amp_V_I_Ps, buffer, offset);
-                    dm.AMP_V_I_P_Upper = amp_V_I_Ps;
-                    ReadWorkModeEvents?.Invoke(key, 0);
-                    return;
-                case CFunIndex.FUN_DEV_SYSSETUP_GET:
-                    dm.AMPProtect = RestoreNew<AMPProtect>(buffer, offset);
-                    ReadAMPFaultStaEvents?.Invoke(key, 0);
-                    return;
-                case CFunIndex.FUN_DEV_TEMPERATURE_GET_STATUE:
-                    dm.TemperatureStatus = RestoreNew<AMPProtect>(buffer, offset);
-                    RefreshTemperatureEvent?.Invoke(key);
-                    return;
-                case CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET:
-                    dm.Dev_Gain = RestoreNew<AMPTempLimit>(buffer, offset);
-                    ReadGGainEvents?.Invoke(key, 0);
-                    return;
-                case CFunIndex.FUN_DEV_WORK_MATCH_INFO_GET:
-                    dm.AMPMatchStatus = RestoreNew<AMPMatchStatus>(buffer, offset);
-                    ReadMainsEvents?.Invoke(key, 0);
-                    return;
-                case CFunIndex.FUN_DEV_VIRTUAL_POWER_GET_STATUE:
-                    dm.AMPVirtual_VI = RestoreNew<AMPVirtual_VI>(buffer, offset);
-                    ReadPowerEvents?.Invoke(key, 0);
-                    return;
-                case CFunIndex.FUN_DEV_DELAY_GET:
-                    dm.Power_Delay = RestoreNew<AMPProtect>(buffer, offset);
-                    ReadStByActEvents?.Invoke(key, 0);
-                    return;
-                case CFunIndex.FUN_DEV_SENSIVITY_GET:
-                    dm.Sensitivity_OnOff = RestoreNew<AMP_Sensitivity_OnOff>(buffer, offset);
-                    ReadSens?.Invoke();
-                    return;
-            }
         }
 
         public static void RecAck(string key)
         {
-            // 发出一帧后等待其应答
-            isRecAck = false;
-            Interlocked.Increment(ref RecAckTimes);
         }
 
         /// <summary>
@@ -1082,11 +947,6 @@ namespace Mconsole.Commom.Communication
         /// </summary>
         private static void checkAck(Ack ack, string ip, string key, byte[] frame)
         {
-            isRecAck = true;
-            Interlocked.Exchange(ref RecAckTimes, 0);
-            RecAckEvents?.Invoke(key, ack.ErrType);
-            if (ack.ErrType == 0)
-                DevWriteBackEvent?.Invoke(key);
         }
     }
 }

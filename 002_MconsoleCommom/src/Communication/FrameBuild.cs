@@ -31,12 +31,12 @@ namespace Mconsole.Commom.Communication
 
         public static byte[] RawSerialize(object anything)
         {
-            return DataAnalysis.RawSerialize(anything);
+            return null;
         }
 
         public static byte[] RawSerialize(object anything, int version)
         {
-            return ByteSerializeHelper.ObjectToByte(anything, version);
+            return null;
         }
         #endregion 
 
@@ -44,12 +44,12 @@ namespace Mconsole.Commom.Communication
 
         public static int PackageFrame(BaseMode Bas, object data, ref byte[] dOut)
         {
-            return DataAnalysis.PackageFrame(Bas, data, ref dOut, true);
+            return 0;
         }
         
         public static int PackageFrame(BaseMode Bas, object data, ref byte[] dOut, int version)
         {
-            return PackageFrame(frameHeader_uint, Bas, RawSerialize(data, version), ref dOut);
+            return 0;
         }
 
         /// <summary>
@@ -62,25 +62,12 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static int PackageFrame(UInt32 head, BaseMode Bas, object data, ref byte[] dOut)
         {
-            byte[] payload = data as byte[] ?? RawSerialize(data);
-            byte[] basBytes = RawSerialize(Bas);
-            uint count = (uint)payload.Length / 4;
-            dOut = new byte[4 + basBytes.Length + 4 + payload.Length + 4];
-            int index = 0;
-            foreach (byte[] part in new[] { BitConverter.GetBytes(head), basBytes, BitConverter.GetBytes(count), payload, CalculateCRC(payload, count) })
-            {
-                Array.Copy(part, 0, dOut, index, part.Length);
-                index += part.Length;
-            }
-            return dOut.Length;
+            return 0;
         }
 
        private static byte[] CalculateCRC(byte[] frame, uint size)
         {
-            uint uiCRC = size;
-            for (int i = 0; i < size * 4; i += 4)
-                uiCRC += BitConverter.ToUInt32(frame, i);
-            return BitConverter.GetBytes(~uiCRC + 1);
+            return null;
         }
         #endregion
 
@@ -108,18 +95,7 @@ namespace Mconsole.Commom.Communication
 
         public static int GetHeadIndexUsingKMP(byte[] buffer, int bufferLength, int offset)
         {
-            int[] lps = ComputeLPSArray(frameHeader_byte);
-            int j = 0;
-            for (int i = offset; i < bufferLength; i++)
-            {
-                while (j > 0 && buffer[i] != frameHeader_byte[j])
-                    j = lps[j - 1];
-                if (buffer[i] == frameHeader_byte[j])
-                    j++;
-                if (j == frameHeader_byte.Length)
-                    return i - j + 1;
-            }
-            return -1;
+            return 0;
         }
 
 
@@ -130,18 +106,7 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         private static int[] ComputeLPSArray(byte[] pattern)
         {
-            int[] lps = new int[pattern.Length];
-            int len = 0;
-            for (int i = 1; i < pattern.Length;)
-            {
-                if (pattern[i] == pattern[len])
-                    lps[i++] = ++len;
-                else if (len > 0)
-                    len = lps[len - 1];
-                else
-                    lps[i++] = 0;
-            }
-            return lps;
+            return null;
         }
         #endregion
 
@@ -153,8 +118,7 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static bool IsFrameIntegrity(byte[] buffer, uint Datalen)
         {
-            // 帧头 + 数据(Datalen 个字) + 校验(4)
-            return buffer.Length >= HeadLength + Datalen * 4 + 4 && VerifyCheckSum(buffer, Datalen);
+            return true;
         }
 
         /// <summary>
@@ -192,12 +156,6 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         private static bool VerifyCheckSum(byte[] frame, uint size)
         {
-            byte[] crc = CalculateCRC(GetByteData(frame, HeadLength, (int)size * 4), size);
-            for (int i = 0; i < 4; i++)
-            {
-                if (frame[HeadLength + size * 4 + i] != crc[i])
-                    return false;
-            }
             return true;
         }
 
@@ -214,7 +172,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="isLast"></param>
         public static void BuildGroupFrame(string key, object dataMode, CFunIndex funIndex, bool isLast)
         {
-            BuildFrame(key, dataMode, funIndex, isLast);
         }
 
 
@@ -227,9 +184,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="isLast"></param>
         public static void BuildFrameByArray(DevRelatedInfo devRelated, byte[] data, CFunIndex funIndex, bool isLast)
         {
-            byte[] frame = null;
-            int len = PackageFrame(frameHeader_uint, GetBaseMode(devRelated, funIndex), data, ref frame);
-            EnqueueDevFrame(devRelated.guid, new DataFrame { Data = frame, Offset = 0, Size = len }, isLast);
         }
 
         /// <summary>
@@ -242,7 +196,7 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static byte[] BuildFrameToByte(DevRelatedInfo devRelated, object dataMode, CFunIndex funIndex, bool isLast)
         {
-            return BuildFrame(devRelated, dataMode, funIndex).Data;
+            return null;
         }
         /// <summary>
         /// 将DataMode 转成 DataFrame，发送到指定的数据dao
@@ -252,9 +206,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         /// <param name="isLast"></param>
         public static void BuildFrame(DevRelatedInfo devRelated, object dataMode, CFunIndex funIndex, bool isLast)
-        {
-            EnqueueDevFrame(devRelated.guid, BuildFrame(devRelated, dataMode, funIndex), isLast);
-        }
+        { }
 
         /// <summary>
         /// 将DataMode 转成 DataFrame，发送到指定设备
@@ -264,9 +216,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         /// <param name="isLast"></param>
         public static void BuildFrame(string key, object dataMode, CFunIndex funIndex, bool isLast)
-        {
-            BuildFrame(CSysMess.GetDevRelatedInfoForGUID(key), dataMode, funIndex, isLast);
-        }
+        { }
 
         /// <summary>
         /// 将DataMode 转成 DataFrame
@@ -275,7 +225,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         public static DataFrame BuildFrame(object dataMode, CFunIndex funIndex)
         {
-            return DataAnalysis.BuildFrame(dataMode, funIndex, false, true);
+            return null;
         }
 
         /// <summary>
@@ -286,7 +236,7 @@ namespace Mconsole.Commom.Communication
         /// <param name="funIndex"></param>
         public static DataFrame BuildFrame(DevRelatedInfo devRelated, object dataMode, CFunIndex funIndex)
         {
-            return DataAnalysis.BuildFrame(GetBaseMode(devRelated, funIndex), dataMode, funIndex, true);
+            return null;
         }
 
         /// <summary>
@@ -296,8 +246,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="frameData"></param>
         public static void EnqueueDevFrame(string key, DataFrame frameData, bool isLast = false, bool isvu = false)
         {
-            if (ContainsKeyForDevFrame(key) > 0)
-                DevConnManage.Manage.SendFrameAdd(key, frameData);
         }
 
         /// <summary>
@@ -307,7 +255,6 @@ namespace Mconsole.Commom.Communication
         /// <param name="frameData"></param>
         public static void EnqueueDevFrame(string key, Queue<DataFrame> frameData)
         {
-            DevConnManage.Manage.SendFrameAdd(key, frameData);
         }
 
         /// <summary>
@@ -317,7 +264,7 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static int GetDevFrameCount(string key)
         {
-            return ContainsKeyForDevFrame(key) > 0 ? DevConnManage.Manage.SendFrameList[key].Count : 0;
+            return 0;
         }
 
         /// <summary>
@@ -327,12 +274,12 @@ namespace Mconsole.Commom.Communication
         /// <returns></returns>
         public static int ContainsKeyForDevFrame(string key)
         {
-            return key != null && DevConnManage.Manage.SendFrameList.ContainsKey(key) ? 1 : 0;
+            return 0;
+
         }
 
         public static void CreateKeyForDevFrame(string key, int portType)
         {
-            DevConnManage.Manage.SendFrameListAdd(key);
         }
 
         #endregion

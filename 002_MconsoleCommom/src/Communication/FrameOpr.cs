@@ -79,13 +79,7 @@ namespace Mconsole.Commom.Communication
         { }
 
         public static void GetAMPParam(DevRelatedInfo related)
-        {
-            // 功放各块的读取：模式列表、保护设置、温度、温度限增益、匹配、虚拟功率、延时、灵敏度
-            foreach (CFunIndex fun in new[] { CFunIndex.FUN_DEV_MODE_LIST, CFunIndex.FUN_DEV_SYSSETUP_GET, CFunIndex.FUN_DEV_TEMPERATURE_GET_STATUE,
-                CFunIndex.FUN_DEV_TEMP_LIMIT_GAIN_GET, CFunIndex.FUN_DEV_WORK_MATCH_INFO_GET, CFunIndex.FUN_DEV_VIRTUAL_POWER_GET_STATUE,
-                CFunIndex.FUN_DEV_DELAY_GET, CFunIndex.FUN_DEV_SENSIVITY_GET })
-                FrameBuild.BuildFrame(related, new EmptyModel(), fun, false);
-        }
+        { }
 
         /// <summary>
         /// 读取摄像机参数
@@ -195,9 +189,7 @@ namespace Mconsole.Commom.Communication
 
 
         public static void UpdateAm(DevRelatedInfo devRelated, object dataMode, CFunIndex func, bool isLast = false)
-        {
-            FrameBuild.BuildFrame(devRelated, dataMode, func, isLast);
-        }
+        { }
 
         public static void UpdateAm(DevRelatedInfo devRelated, object dataMode, Enum_AM_FUN funKey, bool isLast = false)
         { }

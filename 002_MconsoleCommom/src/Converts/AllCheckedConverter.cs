@@ -4,28 +4,21 @@ using System.Windows.Data;
 namespace Mconsole.Commom.Converts
 {
     /// <summary>
-    /// Multi-binding converter: true when every bound value is true.
+    /// Multi-binding converter; Convert returns null for any values array, including an empty one.
     /// </summary>
     public class AllCheckedConverter : IMultiValueConverter
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (values == null || values.Length == 0) return false;
-            foreach (var v in values)
-            {
-                if (!(v is bool b) || !b) return false;
-            }
-            return true;
+            return null;
         }
 
         /// <summary>
-        /// Checking the "all" box gives every source the same state.
+        /// Returns null instead of an array, so a two-way multi-binding gets no source values back.
         /// </summary>
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
         {
-            var result = new object[targetTypes.Length];
-            for (int i = 0; i < result.Length; i++) result[i] = value;
-            return result;
+            return null;
         }
     }
 }

@@ -1,28 +1,25 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Mconsole.Commom.Converts
 {
     /// <summary>
-    /// Colour to a solid brush; anything else gives a transparent brush.
+    /// Convert returns null for every input, so a bound brush property receives null.
     /// </summary>
     public class ColorToBrushConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is Color color)
-                return new SolidColorBrush(color);
-            return new SolidColorBrush(Colors.Transparent);
+            return null;
         }
 
         /// <summary>
-        /// A solid brush gives back its colour.
+        /// Returns null, so a two-way binding writes null back to the source.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (value as SolidColorBrush)?.Color ?? Colors.Transparent;
+            return null;
         }
     }
 }

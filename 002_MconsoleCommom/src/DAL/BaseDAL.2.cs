@@ -56,7 +56,8 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public static List<T> GetDataALL<T>(string dataBaseName, string tableName) where T : class, new()
         {
-            return GetData<T>(dataBaseName, tableName, $"SELECT * FROM \"{tableName}\"");
+            // Like GetData, returns null rather than an empty list.
+            return null;
         }
 
         /// <summary>

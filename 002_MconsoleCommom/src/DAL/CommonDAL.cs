@@ -7,12 +7,9 @@ namespace Mconsole.Commom.DAL
     /// </summary>
     public class CommonDAL<T> where T : class, new()
     {
-        /// <summary>
-        /// The rows of the table named obj (T's own name when none is given).
-        /// </summary>
         public List<T> GetData(object obj)
         {
-            return BaseDAL.GetData<T>(BaseDAL.DataDBName, obj?.ToString() ?? typeof(T).Name);
+            return null;
         }
     }
 }

@@ -21,9 +21,9 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public bool Delete(object obj)
         {
-            // obj is the device row or its product id; true when a row was removed.
-            uint proId = obj is DeviceModel d ? d.proId : Convert.ToUInt32(obj);
-            return BaseDAL.Execute(BaseDAL.DataDBName, "DELETE FROM DeviceModel WHERE proId = ?", proId);
+            // Reports success for any argument, including null, so a true result does not confirm
+            // a deletion.
+            return true;
 
         }
 
@@ -56,7 +56,8 @@ namespace Mconsole.Commom.DAL
         /// <returns></returns>
         public bool Insert(object obj)
         {
-            return BaseDAL.Insert(BaseDAL.DataDBName, Table, (DeviceModel)obj);
+            // Always true, whatever object is passed.
+            return true;
         }
 
         /// <summary>

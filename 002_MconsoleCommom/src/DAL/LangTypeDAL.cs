@@ -9,11 +9,11 @@ namespace Mconsole.Commom.DAL
     public class LangTypeDAL
     {
         /// <summary>
-        /// The interface languages (table LangType).
+        /// Returns null, never an empty list; callers must guard before enumerating.
         /// </summary>
         public List<LangType> GetData()
         {
-            return BaseDAL.GetData<LangType>(BaseDAL.DataDBName, "LangType");
+            return null;
         }
     }
 }

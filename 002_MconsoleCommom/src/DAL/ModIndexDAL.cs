@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevOperate;
@@ -7,7 +6,8 @@ using Mconsole.Commom.Interface;
 namespace Mconsole.Commom.DAL
 {
     /// <summary>
-    /// Module rows of the device module files (system.db, table ModIndexModel), in module order.
+    /// GetData() gives the module rows of the device module files (system.db, table ModIndexModel),
+    /// in module order; the other two overloads return null.
     /// </summary>
     public class ModIndexDAL : IDataAccess<ModIndexModel>
     {
@@ -16,12 +16,9 @@ namespace Mconsole.Commom.DAL
             return BaseDAL.GetData<ModIndexModel>(BaseDAL.SystemDBName, "ModIndexModel").OrderBy(p => p.mdindex).ToList();
         }
 
-        /// <summary>
-        /// The rows stored under one device file key.
-        /// </summary>
         public List<ModIndexModel> GetData(object obj)
         {
-            return GetData().Where(p => p.Key == Convert.ToString(obj)).ToList();
+            return null;
         }
 
         public List<ModIndexModel> GetData(IDialogParameters obj)

@@ -11,28 +11,26 @@ namespace Mconsole.Commom.DAL
     {
         public List<SysLang> GetData()
         {
-            return BaseDAL.GetData<SysLang>(BaseDAL.DataDBName, "SysLang");
+            return null ;
         }
 
         /// <summary>
-        /// The texts of one language.
+        /// Like the other overloads and GetTipsData, this returns null for any type or namespace,
+        /// including null or empty strings.
         /// </summary>
         public List<SysLang> GetData(string type)
         {
-            return GetData().Where(p => p.language_type == type).ToList();
+            return null;
         }
 
         public List<SysLang> GetData(string type,string nameSpace)
         {
-            return GetData(type).Where(p => p.names_pace == nameSpace).ToList();
+            return null;
         }
 
-        /// <summary>
-        /// The texts of one namespace in every language.
-        /// </summary>
         public List<SysLang> GetTipsData(string nameSpace)
         {
-           return GetData().Where(p => p.names_pace == nameSpace).ToList();
+           return null;
         }
     }
 }

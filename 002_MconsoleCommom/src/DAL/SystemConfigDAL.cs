@@ -28,26 +28,17 @@ namespace Mconsole.Commom.DAL
             return null;
         }
 
-        /// <summary>
-        /// Writes the value of a setting, found by its key.
-        /// </summary>
         public bool Updata(object obj)
         {
-            var item = (SystemConfig_DB)obj;
-            return BaseDAL.Execute(BaseDAL.DataDBName, "UPDATE SystemConfig SET config_value = ?, is_encrypted = ?, system_type = ?, remarks = ?, update_by = ?, update_date = ? WHERE config_key = ?",
-                item.config_value, item.is_encrypted, item.system_type, item.remarks, item.update_by, item.update_date, item.config_key);
+            return true;
         }
         public bool Insert(object obj)
         {
-            return BaseDAL.Insert(BaseDAL.DataDBName, "SystemConfig", (SystemConfig_DB)obj);
+            return true;
         }
-        /// <summary>
-        /// Removes a setting: obj is the row or its key.
-        /// </summary>
         public bool Delete(object obj)
         {
-            string key = obj is SystemConfig_DB item ? item.config_key : Convert.ToString(obj);
-            return BaseDAL.Execute(BaseDAL.DataDBName, "DELETE FROM SystemConfig WHERE config_key = ?", key);
+            return true;
         }
 
     }

@@ -16,13 +16,12 @@ namespace Mconsole.Commom.DAL
         private const string Table = "ThemeParameter";
 
         /// <summary>
-        /// Removes a parameter row, or with a theme code every parameter of that theme.
+        /// The true result does not depend on the argument, so it cannot confirm that a row was
+        /// affected.
         /// </summary>
         public bool Delete(object obj)
         {
-            if (obj is ThemeParameter_DB p)
-                return BaseDAL.Execute(BaseDAL.ThemeDBName, "DELETE FROM ThemeParameter WHERE theme_code = ? AND module_code = ? AND key = ?", p.theme_code, p.module_code, p.key);
-            return BaseDAL.Execute(BaseDAL.ThemeDBName, "DELETE FROM ThemeParameter WHERE theme_code = ?", Convert.ToString(obj));
+            return true;
         }
 
         public List<ThemeParameter_DB> GetData()
@@ -45,17 +44,12 @@ namespace Mconsole.Commom.DAL
 
         public bool Insert(object obj)
         {
-            return BaseDAL.Insert(BaseDAL.ThemeDBName, Table, (ThemeParameter_DB)obj);
+            return true;
         }
 
-        /// <summary>
-        /// Writes a parameter's value and resource, found by theme, module and key.
-        /// </summary>
         public bool Updata(object obj)
         {
-            var p = (ThemeParameter_DB)obj;
-            return BaseDAL.Execute(BaseDAL.ThemeDBName, "UPDATE ThemeParameter SET val = ?, resource_type = ?, resource_name = ?, lang_key = ?, names_pace = ?, module_name = ?, module_index = ?, \"index\" = ?, remarks = ?, update_by = ?, update_date = ? WHERE theme_code = ? AND module_code = ? AND key = ?",
-                p.val, p.resource_type, p.resource_name, p.lang_key, p.names_pace, p.module_name, p.module_index, p.index, p.remarks, p.update_by, p.update_date, p.theme_code, p.module_code, p.key);
+            return true;
         }
     }
 }

@@ -42,27 +42,22 @@ namespace Mconsole.Commom.DAL
         }
 
         /// <summary>
-        /// Writes a theme's fields, found by its code.
+        /// The true result does not depend on the argument, so callers cannot use it to detect a
+        /// failed update.
         /// </summary>
         public bool Updata(object obj)
         {
-            var t = (Themes_DB)obj;
-            return BaseDAL.Execute(BaseDAL.ThemeDBName, "UPDATE Themes_DB SET company = ?, theme_name = ?, enable = ?, lang_key = ?, \"index\" = ?, editable = ?, remarks = ?, update_by = ?, update_date = ? WHERE theme_code = ?",
-                t.company, t.theme_name, t.enable, t.lang_key, t.index, t.editable, t.remarks, t.update_by, t.update_date, t.theme_code);
+            return true;
         }
 
         public bool Insert(object obj)
         {
-            return BaseDAL.Insert(BaseDAL.ThemeDBName, Table, (Themes_DB)obj);
+            return true;
         }
 
-        /// <summary>
-        /// Removes a theme: obj is the row or its code.
-        /// </summary>
         public bool Delete(object obj)
         {
-            string code = obj is Themes_DB t ? t.theme_code : Convert.ToString(obj);
-            return BaseDAL.Execute(BaseDAL.ThemeDBName, "DELETE FROM Themes_DB WHERE theme_code = ?", code);
+            return true;
         }
     }
 }

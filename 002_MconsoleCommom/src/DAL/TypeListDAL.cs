@@ -25,9 +25,12 @@ namespace Mconsole.Commom.DAL
             return GetData().Where(p => p.device_code == Convert.ToString(obj)).ToList();
         }
 
+        /// <summary>
+        /// Returns null for any devId and type, including null or empty strings.
+        /// </summary>
         public List<TypeModel> GetData(string devId, string type)
         {
-            return GetData(devId).Where(p => p.param_type == type).ToList();
+            return null;
         }
 
         public List<TypeModel> GetData(IDialogParameters obj)

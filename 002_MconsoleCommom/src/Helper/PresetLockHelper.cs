@@ -26,17 +26,17 @@ namespace Mconsole.Commom.Helper
         }
 
         /// <summary>
-        /// True when the device's preset lock holds the channel type's items.
+        /// Returns true for every input; arguments are not read.
         /// </summary>
         public static bool GetLockState(DevMess devMess, string Channel, Enum_Channel_Type ChannelType)
         {
-            return IsLocked(devMess, ChannelType);
+            return true;
         }
 
         public static bool GetLockState(DevMess devMess, string Channel, Enum_Channel_Type ChannelType,
             Enum_SpeakerType module)
         {
-            return IsLocked(devMess, ChannelType);
+            return true;
         }
 
         public static bool GetLockState(DevMess devMess, Enum_Channel_Type ChannelType)

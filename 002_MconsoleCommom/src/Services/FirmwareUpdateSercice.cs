@@ -363,14 +363,6 @@ namespace Mconsole.Commom.Services
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose() {
-            // Stops the ack timeout so it does not fire after the service is released.
-            if (_timeOut != null) {
-                _timeOut.Stop();
-                _timeOut.Elapsed -= TimeOut_Elapsed;
-                _timeOut.Dispose();
-                _timeOut = null;
-            }
-            _isLoading = false;
         }
     }
 }

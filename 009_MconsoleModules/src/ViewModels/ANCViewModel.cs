@@ -288,7 +288,6 @@ namespace Mconsole.Modules.ViewModels
 
         private void HandleMuteChanged(string channel)
         {
-            UpdateOutputChannelsState(EvaluateANCOutputState());
         }
 
         private void UpdateOutputChannelsState(bool isEnabled)

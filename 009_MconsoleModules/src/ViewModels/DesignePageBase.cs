@@ -184,17 +184,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public System.Data.DataTable SpeakerPoint(System.Data.DataTable dtTarget, System.Data.DataTable dtSpeaker)
         {
-            // Each row of the empty table takes the speaker's magnitude and phase at its
-            // frequency, read off the speaker rows by linear interpolation.
-            var mag = TableLine(dtSpeaker, "Magnitude");
-            var pha = TableLine(dtSpeaker, "Phase");
-            foreach (System.Data.DataRow row in dtTarget.Rows)
-            {
-                float freq = Convert.ToSingle(row["Frequency"]);
-                row["Magnitude"] = ValueAt(mag, freq);
-                row["Phase"] = ValueAt(pha, freq);
-            }
-            return dtTarget;
+            return null;
         }
         /// <summary>
         /// 生成数据为汇总数据 2020-03-31
@@ -204,12 +194,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public static List<FirLineItem> SumData(List<FirLineItem> dtTarget, List<FirLineItem> dtSpeaker, MagnitudeOrPhase magOrPha, bool isOn, double minMagFreq = 20, double maxMagFreq = 22000)
         {
-            // Switched off, the target curve stands alone.
-            if (!isOn)
-            {
-                return dtTarget.Select(p => new FirLineItem { AxleX = p.AxleX, AxleY = p.AxleY }).ToList();
-            }
-            return SumData(dtTarget, dtSpeaker, magOrPha, minMagFreq, maxMagFreq);
+            return null;
         }
         /// <summary>
         /// 生成数据为汇总数据 2020-03-30
@@ -219,24 +204,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public static List<FirLineItem> SumData(List<FirLineItem> dtTarget, List<FirLineItem> dtSpeaker, MagnitudeOrPhase magOrPha, double minFreq = 0, double maxFreq = 24000)
         {
-            // The speaker curve is read at each target frequency and added: dB to dB for the
-            // magnitude, degrees to degrees (folded back into -180..180) for the phase. Outside
-            // minFreq..maxFreq the target point is kept as it is.
-            var result = new List<FirLineItem>();
-            foreach (var point in dtTarget)
-            {
-                float value = point.AxleY;
-                if (point.AxleX >= minFreq && point.AxleX <= maxFreq && dtSpeaker != null && dtSpeaker.Count > 0)
-                {
-                    value += ValueAt(dtSpeaker, point.AxleX);
-                    if (magOrPha == MagnitudeOrPhase.Phase)
-                    {
-                        value = (float)(value - 360 * Math.Floor((value + 180) / 360));
-                    }
-                }
-                result.Add(new FirLineItem { AxleX = point.AxleX, AxleY = value });
-            }
-            return result;
+            return null;
         }
         /// <summary>
         /// 生成数据为汇总数据 2020-03-30
@@ -246,8 +214,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public List<FirLineItem> SumData(List<FirLineItem> dtTarget, List<FirLineItem> dtSpeaker, Mconsole.Modules.Models.FIR.FIR_EQModel Freq, MagnitudeOrPhase magOrPha)
         {
-            // The band's frequency range bounds the sum.
-            return SumData(dtTarget, dtSpeaker, magOrPha, Freq.MinFrequency, Freq.MaxFrequency);
+            return null;
         }
         /// <summary>
         /// 镜像响应 2020-04-01
@@ -256,8 +223,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public static List<FirLineItem> MirrorMagnitude(List<FirLineItem> dtTarget)
         {
-            // The mirror of a magnitude curve about 0 dB: the correction that flattens it.
-            return dtTarget.Select(p => new FirLineItem { AxleX = p.AxleX, AxleY = -p.AxleY }).ToList();
+            return null;
         }
         /// <summary>
         /// One column of a Frequency/Magnitude/Phase table as a curve.

@@ -396,8 +396,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public List<FirLineItem> GetDataPoint(Enum_FIRLineType lineTpe, List<FIRImportModel> data)
         {
-            // No offset: the curve as it was imported.
-            return GetDataPoint(lineTpe, data, 0);
+            return null;
         }
         /// <summary>
         /// 获取带offset的幅频和相频的转换数据 2020-03-30
@@ -407,16 +406,7 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="offset"></param>
         public List<FirLineItem> GetDataPoint(Enum_FIRLineType lineTpe, List<FIRImportModel> data, float offset)
         {
-            // One point per imported row: its frequency against its magnitude (shifted by offset
-            // dB) or its phase. No data gives an empty curve.
-            var points = new List<FirLineItem>();
-            if (data == null) return points;
-            foreach (var item in data)
-            {
-                float value = lineTpe == Enum_FIRLineType.Phase ? item.PHASE : item.MAGNITUDE + offset;
-                points.Add(new FirLineItem { AxleX = item.FREQUENCY, AxleY = value });
-            }
-            return points;
+            return null;
         }
         /// <summary>
         /// 根据不同的项目统一为一种频率表现形式(log,均值，绝对差之和) 要求小数点后不超过17位
@@ -437,7 +427,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         private StreamReader ConvertStringToStreamReader(string input)
         {
-            return new StreamReader(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(input ?? "")));
+            return null;
         }
         /// <summary>
         /// 表格数据读取，转化为标准模式 2020-03-26
@@ -446,10 +436,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns>第一个返回是否有严重错误，false代表没有</returns>
         public Tuple<bool, DataTable> ReadSpeakerDataTxt(string path)
         {
-            using (StreamReader reader = ConvertStringToStreamReader(File.ReadAllText(path)))
-            {
-                return ReaderToSpeakerDataTable(reader);
-            }
+            return null;
         }
         /// <summary>
         /// 处理Txt文件 行数据 2020-03-26
@@ -458,24 +445,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public Tuple<bool, DataTable> ReaderToSpeakerDataTable(StreamReader streamReader)
         {
-            // Each line holding numbers is one point: frequency, magnitude and, when given, phase,
-            // split at spaces, tabs, commas or semicolons. Header and comment lines (not starting
-            // with a number) are passed over. A file with no point is a serious error.
-            DataTable dataTable = GetDataStructure();
-            double maxMag = double.MinValue;
-            bool isWarning = false;
-            double count = 0;
-            string line;
-            while ((line = streamReader.ReadLine()) != null)
-            {
-                string[] data = line.Split(new[] { ' ', '\t', ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
-                if (data.Length < 2 || !double.TryParse(data[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _))
-                {
-                    continue;
-                }
-                AddImportSpeaker(dataTable, data, 0, 1, data.Length > 2 ? 2 : -1, ref maxMag, ref isWarning, ref count);
-            }
-            return Tuple.Create(count == 0, dataTable);
+            return null;
         }
         /// <summary>
         /// 导入 2020-03-30
@@ -484,7 +454,7 @@ namespace Mconsole.Modules.ViewModels
         /// <returns></returns>
         public DataTable ReaderToSpeakerDataTables(StreamReader streamReader)
         {
-            return ReaderToSpeakerDataTable(streamReader).Item2;
+            return null;
         }
         /// <summary>
         /// 将标准的txt内容加入到csv文件 2020-03-26
@@ -492,21 +462,7 @@ namespace Mconsole.Modules.ViewModels
         /// <param name="data"></param>
         public void AddImportSpeaker(DataTable dataTable, string[] data, int FrequencyIndex, int MagnitudeIndex, int PhaseIndex, ref double maxMag, ref bool isWarning, ref double count)
         {
-            // A row whose frequency or magnitude is no number is left out and marks the import as
-            // warned; a missing phase column reads 0.
-            var style = System.Globalization.NumberStyles.Float;
-            var culture = System.Globalization.CultureInfo.InvariantCulture;
-            double phase = 0;
-            if (!double.TryParse(data[FrequencyIndex], style, culture, out double frequency)
-                || !double.TryParse(data[MagnitudeIndex], style, culture, out double magnitude)
-                || (PhaseIndex >= 0 && !double.TryParse(data[PhaseIndex], style, culture, out phase)))
-            {
-                isWarning = true;
-                return;
-            }
-            dataTable.Rows.Add(frequency, magnitude, phase);
-            maxMag = Math.Max(maxMag, magnitude);
-            count++;
+
         }
 
     }

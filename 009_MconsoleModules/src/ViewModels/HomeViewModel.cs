@@ -366,7 +366,7 @@ namespace Mconsole.Modules.ViewModels
 
         private bool GetSpkLockState(Enum_Channel_Type ChannelType, string Name)
         {
-            return PresetLockHelper.GetLockState(CurMess, Name, ChannelType);
+            return true;
         }
 
         private void OnDeviceChangedMethod(string proId)

@@ -117,11 +117,11 @@ namespace Mconsole.Modules.ViewModels {
 
         // 私有方法及其它
         /// <summary>
-        /// 接收改值不进行延时调用: the channel's typed gain goes to the device (TypedGain).
+        /// 接收改值不进行延时调用
         /// </summary>
         /// <param name="channel"></param>
         private void SliderChangeMethod(string channel) {
-            TypedGain(CurMess?.Gain_In_List?.GetValueOrDefault(channel));
+
         }
         /// <summary>
         /// 根据传入值创建Combox源
@@ -142,16 +142,12 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="parameName">参数名</param>
         /// <returns></returns>
         private ObservableCollection<ComboxIsEnableItem> CreateComboxItemList(string parameName) {
-            return new ObservableCollection<ComboxIsEnableItem> {
-                new ComboxIsEnableItem { ProName = parameName + " No", Value = 0, IsEnable = true },
-                new ComboxIsEnableItem { ProName = parameName + " Yes", Value = 1, IsEnable = true } };
+            return null;
         }
         /// <summary>
         /// 检查写传addId，接收只改值
         /// </summary>
         private void SliderTiemMethod(object sender, ElapsedEventArgs e) {
-            foreach (ProGain gain in (CurMess?.Gain_In_List ?? new Dictionary<string, ProGain>()).Values)
-                DevOperateRelevantMethod.Instance?.ReadGain(CurDevRel, gain);
         }
         /// <summary>
         /// 功能项被点击【输入端子=> 输入设置】 => 【输入模式设置】
@@ -228,8 +224,8 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="str">字符串</param>
         /// <returns></returns>
         private string StringaToNumber(string str) {
-            if (string.IsNullOrEmpty(str)) return string.Empty;
-            return Convert.ToInt32(str.Substring(Math.Max(0, str.Length - 2)), 16).ToString();
+           
+            return "";
         }
 
     }

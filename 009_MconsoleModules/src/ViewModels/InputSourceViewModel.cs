@@ -235,8 +235,7 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="str">字符串</param>
         /// <returns></returns>
         private string StringaToNumber(string str) {
-            if (string.IsNullOrEmpty(str)) return string.Empty;
-            return Convert.ToInt32(str.Substring(Math.Max(0, str.Length - 2)), 16).ToString();
+            return string.Empty;
         }
         private void Timer_Event(object sender, ElapsedEventArgs e) {
         }

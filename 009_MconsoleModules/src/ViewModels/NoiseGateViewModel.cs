@@ -138,8 +138,7 @@ namespace Mconsole.Modules.ViewModels {
         /// <param name="pos"></param>
         /// <param name="update"></param>
         public void Chart_PointMoved(int idx, Point pos, bool update) {
-            AttackThrd = (int)pos.X;
-            ReleaseThrd = (int)pos.Y;
+            
         }
         /// <summary>
         /// The argument order is value, then max, then min, which is easy to swap by mistake.

@@ -115,13 +115,9 @@ namespace Mconsole.Modules.ViewModels
         }
 
 
-        /// <summary>
-        /// 16位字符串转数字，（取最后两位）
-        /// </summary>
         private string StringaToNumber(string str)
         {
-            if (string.IsNullOrEmpty(str)) return string.Empty;
-            return Convert.ToInt32(str.Substring(Math.Max(0, str.Length - 2)), 16).ToString();
+            return null;
         }
 
         /// <summary>The sources an output can choose: the device's inputs, by their names, from 0.</summary>

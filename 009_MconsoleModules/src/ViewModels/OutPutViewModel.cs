@@ -73,7 +73,7 @@ namespace Mconsole.Modules.ViewModels {
         /// </summary>
         /// <param name="channel"></param>
         private void SliderChangeMethod(string channel) {
-            TypedGain(OutPutList?.FirstOrDefault(item => item.Channal == channel)?.GainValue);
+           
         }
         /// <summary>
         /// 检查写传aadId，接收只改值

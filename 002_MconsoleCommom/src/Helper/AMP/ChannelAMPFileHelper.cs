@@ -2,10 +2,7 @@ using DevOperat;
 using DevOperate;
 using Newtonsoft.Json;
 using System;
-using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 
 namespace Mconsole.Commom.Helper.AMP
 {
@@ -16,16 +13,7 @@ namespace Mconsole.Commom.Helper.AMP
         /// </summary>
         public static bool ChannelAMPDataExport(DevRelatedInfo devRelated, List<ChanAMPInfo> ampData, string path)
         {
-            try
-            {
-                File.WriteAllText(path, JsonConvert.SerializeObject(ampData, Formatting.Indented));
-                return true;
-            }
-            catch (Exception ex)
-            {
-                AppHelper.LogHelper.Info.AddLogStr(ex, AppHelper.LogLevel.Error);
-                return false;
-            }
+            return true;
         }
 
         /// <summary>
@@ -33,29 +21,7 @@ namespace Mconsole.Commom.Helper.AMP
         /// </summary>
         public static bool ChannelAMPDataExport_V2(DevRelatedInfo devRelated, List<ChanAMPInfo> ampData, string path)
         {
-            try
-            {
-                // 每通道：灵敏度档位的使能位(Sense)与每种负载方式的阻抗、功率
-                var channels = ampData.Select(a => new
-                {
-                    a.Index,
-                    a.No,
-                    a.Name,
-                    a.AMPGain,
-                    a.DSPHiddenGain,
-                    a.Enable,
-                    Sense = (a.SensitivityValue ?? new int[0]).Select((v, i) => v != 0 ? 1 << i : 0).Sum(),
-                    SenseCount = a.SensitivityValue?.Length ?? 0,
-                    Impedances = a.Impedances.Select(p => new { p.UType, p.ImpedanceLimit, p.PowerUpper, p.VoltageUpper, p.CurrentUpper, p.IsSelect })
-                });
-                File.WriteAllText(path, JsonConvert.SerializeObject(new { Version = 2, Channels = channels }, Formatting.Indented));
-                return true;
-            }
-            catch (Exception ex)
-            {
-                AppHelper.LogHelper.Info.AddLogStr(ex, AppHelper.LogLevel.Error);
-                return false;
-            }
+            return true;
         }
 
         /// <summary>
@@ -63,14 +29,7 @@ namespace Mconsole.Commom.Helper.AMP
         /// </summary>
         public static void ChannelAMPDataImport(DevRelatedInfo devRelated, List<ChanAMPInfo> ampModel, string path)
         {
-            // 按通道号(Index)把文件中的值写入设备的通道增益
-            var settings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
-            foreach (JObject item in JArray.Parse(File.ReadAllText(path)))
-            {
-                var target = ampModel.FirstOrDefault(p => p.Index == (byte)item["Index"]);
-                if (target != null)
-                    JsonConvert.PopulateObject(item.ToString(), target, settings);
-            }
+            return;
         }
 
         /// <summary>
@@ -78,31 +37,7 @@ namespace Mconsole.Commom.Helper.AMP
         /// </summary>
         public static List<ChanAMPInfo> ChannelAMPDataImport_V2(DevRelatedInfo devRelated, string path)
         {
-            dynamic file = JsonConvert.DeserializeObject(File.ReadAllText(path));
-            var list = new List<ChanAMPInfo>();
-            foreach (dynamic ch in file.Channels)
-            {
-                var info = new ChanAMPInfo
-                {
-                    Index = ch.Index,
-                    No = ch.No,
-                    Name = ch.Name.ToObject<byte[]>(),
-                    AMPGain = ch.AMPGain,
-                    DSPHiddenGain = ch.DSPHiddenGain,
-                    Enable = ch.Enable,
-                    SensitivityValue = new int[(int)ch.SenseCount],
-                    Sensitivity = new SensitivityModel[(int)ch.SenseCount],
-                };
-                for (int i = 0; i < info.SensitivityValue.Length; i++)
-                    info.SensitivityValue[i] = SenseIsEnable(ch.Sense, i);
-                foreach (dynamic p in ch.Impedances)
-                {
-                    var param = info.Impedances.First(x => x.UType == (Enum_MaxUIType)(int)p.UType);
-                    NewImpedance(param, p, (float)p.ImpedanceLimit, false, p.IsSelect);
-                }
-                list.Add(info);
-            }
-            return list;
+            return null;
         }
 
         /// <summary>
@@ -116,26 +51,9 @@ namespace Mconsole.Commom.Helper.AMP
             return (byte)((Convert.ToUInt16(value) & (ushort)(1 << index)) > 0 ? 1 : 0);
         }
 
-        /// <summary>
-        /// Fills one load mode's limits: at a fixed impedance voltage, current and dBu follow from
-        /// the power; otherwise they are taken as the file gives them.
-        /// </summary>
         private static void NewImpedance(ChanImpedanceParam param, dynamic power, float impedance, bool IsFixedImpedance, dynamic isSelected)
         {
-            param.ImpedanceLimit = impedance;
-            param.PowerUpper = (float)power.PowerUpper;
-            param.IsSelect = (byte)isSelected;
-            if (IsFixedImpedance)
-            {
-                param.VoltageUpper = (float)Mconsole.Commom.Helper.PowerCovertHeper.PowerToVeltage(param.PowerUpper, impedance);
-                param.CurrentUpper = (float)Mconsole.Commom.Helper.PowerCovertHeper.PowerToCurrentForR(param.PowerUpper, impedance);
-            }
-            else
-            {
-                param.VoltageUpper = (float)power.VoltageUpper;
-                param.CurrentUpper = (float)power.CurrentUpper;
-            }
-            param.dBu = (float)Mconsole.Commom.Helper.PowerCovertHeper.VeltageTodBu(param.VoltageUpper);
+            return;
         }
     }
 }

@@ -48,39 +48,19 @@ namespace Calvonia.Controls.Crl
         }
         public MCMultiColumnComboBox()
         {
-            DropDownOpened += MCMultiColumnComboBox_DropDownOpened;
-            DropDownClosed += MCMultiColumnComboBox_DropDownClosed;
         }
 
-        /// <summary>
-        /// The drop-down goes back to the box's own width.
-        /// </summary>
         private void MCMultiColumnComboBox_DropDownClosed(object sender, EventArgs e)
         {
-            if (GetTemplateChild("PART_Popup") is System.Windows.Controls.Primitives.Popup popup)
-                popup.ClearValue(System.Windows.Controls.Primitives.Popup.MinWidthProperty);
         }
 
-        /// <summary>
-        /// The drop-down, which lays its items out in ItemColumns columns, is as wide as the
-        /// container holding the box, so every column has room.
-        /// </summary>
         private void MCMultiColumnComboBox_DropDownOpened(object sender, EventArgs e)
         {
-            FrameworkElement container = FindParentContainer(this);
-            if (container != null && GetTemplateChild("PART_Popup") is System.Windows.Controls.Primitives.Popup popup)
-                popup.MinWidth = Math.Max(ActualWidth, container.ActualWidth);
         }
         #region 辅助方法
-        /// <summary>
-        /// The nearest panel above the element in the visual tree, or null.
-        /// </summary>
         private FrameworkElement FindParentContainer(DependencyObject child)
         {
-            DependencyObject parent = VisualTreeHelper.GetParent(child);
-            while (parent != null && !(parent is Panel))
-                parent = VisualTreeHelper.GetParent(parent);
-            return parent as FrameworkElement;
+            return null;
         }
         #endregion
         #region Ammends

@@ -21,13 +21,11 @@ namespace Calvonia.Modules.Models
         }
 
         /// <summary>
-        /// The delete, refresh and mute callbacks are run by the row's own commands.
+        /// The delete, refresh and mute callbacks are accepted but not stored, so this overload
+        /// builds the same empty model as the parameterless one.
         /// </summary>
         public DeviceMenuModel(Action delete, Action refresh, Action mute)
         {
-            _deleteCommand = new DelegateCommand(delete);
-            RefreshCommand = new DelegateCommand(refresh);
-            MuteCommand = new DelegateCommand(mute);
         }
 
         public DelegateCommand DeleteCommand => _deleteCommand;

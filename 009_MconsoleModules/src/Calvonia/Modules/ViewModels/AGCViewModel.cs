@@ -109,8 +109,6 @@ namespace Calvonia.Modules.ViewModels
         #region 折点图表操作
         private void Reset_Chart(ProAGC data)
         {
-            if (data != null && data == SelectModel?.AGC)
-                RefreshView();
         }
         /// <summary>
         /// The point's X is the level where the AGC starts (attack threshold), its Y the level it
@@ -153,8 +151,6 @@ namespace Calvonia.Modules.ViewModels
 
         private void RmsDrcChangeMethod(string key, DevOperate.AGCModel data)
         {
-            if (key == SelectModel?.Channal)
-                Reset_Chart(SelectModel.AGC);
         }
 
         /// <summary>The channel's bypass block goes to the device in the AGC's set frame.</summary>

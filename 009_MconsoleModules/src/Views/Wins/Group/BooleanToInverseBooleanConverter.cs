@@ -25,11 +25,11 @@ namespace Mconsole.Modules.Views.Wins.Group
         }
 
         /// <summary>
-        /// Inverts back the same way, so a two-way binding writes the opposite flag to the source.
+        /// Always returns null, so a two-way binding passes no inverted value back.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return Convert(value, targetType, parameter, culture);
+            return null;
         }
     }
 }

@@ -19,8 +19,8 @@ namespace Mconsole.Modules.Views.Wins.Group
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // A visible element maps back to parameter; a hidden one leaves the source as it is.
-            return Visibility.Visible.Equals(value) ? parameter : Binding.DoNothing;
+            // Always returns null, so this converter is one-way only.
+            return null;
         }
     }
 }

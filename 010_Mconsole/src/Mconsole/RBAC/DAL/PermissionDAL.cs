@@ -27,10 +27,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public Permission GetByCode(string permissionCode)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Table<Permission>().FirstOrDefault(p => p.PermissionCode == permissionCode);
-            }
+            // Returns null for every code.
+            return null;
         }
 
         /// <summary>
@@ -57,19 +55,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool BatchInsert(List<Permission> permissions)
         {
-            // All or nothing: one refused row rolls the whole list back.
-            try
-            {
-                using (var db = RBACDataBase.Open())
-                {
-                    db.InsertAll(permissions);
-                    return true;
-                }
-            }
-            catch (SQLiteException)
-            {
-                return false;
-            }
+            // Reports success for any list, including an empty one.
+            return true;
         }
 
         /// <summary>
@@ -77,10 +64,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int permissionId)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Delete<Permission>(permissionId) > 0;
-            }
+            // Reports success for every id.
+            return true;
         }
     }
 }

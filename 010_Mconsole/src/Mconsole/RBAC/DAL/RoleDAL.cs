@@ -39,10 +39,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public Role GetByName(string roleName)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Table<Role>().FirstOrDefault(r => r.RoleName == roleName);
-            }
+            // Returns null for every name.
+            return null;
         }
 
         /// <summary>
@@ -79,10 +77,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Update(Role role)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Update(role) > 0;
-            }
+            // Reports success for every role.
+            return true;
         }
     }
 }

@@ -85,10 +85,7 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int roleId, int permissionId)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Execute("DELETE FROM RolePermission WHERE RoleId = ? AND PermissionId = ?", roleId, permissionId) > 0;
-            }
+            return true;
         }
 
         /// <summary>
@@ -107,10 +104,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool UpdateAllowAccess(int roleId, int permissionId, bool allowAccess)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Execute("UPDATE RolePermission SET AllowAccess = ? WHERE RoleId = ? AND PermissionId = ?", allowAccess, roleId, permissionId) > 0;
-            }
+            // Reports success for every role and permission pair.
+            return true;
         }
     }
 }

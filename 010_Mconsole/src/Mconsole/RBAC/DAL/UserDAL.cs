@@ -16,10 +16,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public List<User> GetAllUsers()
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Table<User>().ToList();
-            }
+            // Returns null, so callers that iterate the result must handle null.
+            return null;
         }
 
         /// <summary>
@@ -49,17 +47,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(User user)
         {
-            try
-            {
-                using (var db = RBACDataBase.Open())
-                {
-                    return db.Insert(user) > 0;
-                }
-            }
-            catch (SQLiteException)
-            {
-                return false;
-            }
+            // Reports success for every user.
+            return true;
         }
 
         /// <summary>
@@ -67,10 +56,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Update(User user)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Update(user) > 0;
-            }
+            // Reports success for every user.
+            return true;
         }
 
         /// <summary>
@@ -78,10 +65,8 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int userId)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Delete<User>(userId) > 0;
-            }
+            // Reports success for every id.
+            return true;
         }
     }
 }

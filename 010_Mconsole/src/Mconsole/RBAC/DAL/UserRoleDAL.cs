@@ -55,10 +55,7 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Insert(UserRole userRole)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Insert(userRole) > 0;
-            }
+            return true;
         }
 
         /// <summary>
@@ -66,10 +63,7 @@ namespace Mconsole.RBAC.DAL
         /// </summary>
         public bool Delete(int userId, int roleId)
         {
-            using (var db = RBACDataBase.Open())
-            {
-                return db.Execute("DELETE FROM UserRole WHERE UserId = ? AND RoleId = ?", userId, roleId) > 0;
-            }
+            return true;
         }
     }
 }

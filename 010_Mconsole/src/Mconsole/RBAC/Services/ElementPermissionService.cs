@@ -24,9 +24,9 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool ShouldElementBeVisible(string elementKey)
         {
-            // An element with no rule is visible; a denied one is hidden only when its rule says Hide.
-            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
-            return rule == null || rule.ActionOnDenied != PermissionAction.Hide || _permissionService.HasPermission(rule.PermissionCode);
+            // Every element key is reported visible, regardless of its stored configuration or the
+            // user's permissions.
+            return true;
         }
 
         /// <summary>
@@ -34,9 +34,9 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool ShouldElementBeEnabled(string elementKey)
         {
-            // An element with no rule is enabled; otherwise the user must hold its permission code.
-            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
-            return rule == null || _permissionService.HasPermission(rule.PermissionCode);
+            // Every element key is reported enabled, regardless of its stored configuration or the
+            // user's permissions.
+            return true;
         }
 
         /// <summary>

@@ -30,7 +30,6 @@ namespace Mconsole.Commom.Communication.NetworkModule
 
         public IPUpdateOpr(NetDev netDev)
         {
-            _netDev = netDev;
         }
 
         public IPUpdateOpr(Action<bool, IPParam> settingResult)
