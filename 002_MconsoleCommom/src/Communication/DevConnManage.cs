@@ -1,6 +1,4 @@
 using DevOperate;
-using PeltaNix;
-using PeltaNix.Model;
 
 namespace Mconsole.Commom.Communication
 {

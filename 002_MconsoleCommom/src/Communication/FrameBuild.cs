@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DevOperate;
-using AppHelper;
-using PeltaNix.Model;
 
 /// <summary>
 /// Tcp通讯的数据帧封装
@@ -132,14 +130,6 @@ namespace Mconsole.Commom.Communication
         /// 网口帧头长度：标记、ProductID、DevAddr1、DevAddr、功能码、字数
         /// </summary>
         public const int HeadLength = 20;
-
-        /// <summary>
-        /// 设备的帧头：ProductID 与地址取自设备相关信息
-        /// </summary>
-        private static BaseMode GetBaseMode(DevRelatedInfo devRelated, CFunIndex funIndex)
-        {
-            return new BaseMode { ProductID = devRelated.proid, DevAddr1 = devRelated.addr1, DevAddr = devRelated.addr, FunIndex = funIndex };
-        }
 
         public static byte[] GetByteData(byte[] frame, int starIndex, int len)
         {

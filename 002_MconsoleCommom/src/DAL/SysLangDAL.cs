@@ -4,8 +4,8 @@ using DevOperate;
 namespace Mconsole.Commom.DAL
 {
     /// <summary>
-    /// Language texts (table SysLang). Not an IDataAccess implementation; its overloads take
-    /// strings: the language type and the namespace of the screen the texts belong to.
+    /// Not an IDataAccess implementation; its overloads take strings instead of object or dialog
+    /// parameters.
     /// </summary>
     public class SysLangDAL
     {

@@ -9,7 +9,7 @@ namespace Mconsole.Commom.DAL
 {
     /// <summary>
     /// The parameters of the themes (ThemeDataBase.db, table ThemeParameter), in module order. A
-    /// parameter is known by its theme, module and key.
+    /// parameter is known by its theme, module and key. Delete, Insert and Updata always report true.
     /// </summary>
     public class ThemeParameterDAL : IDataExecute<ThemeParameter_DB>,IDataAccess<ThemeParameter_DB>
     {

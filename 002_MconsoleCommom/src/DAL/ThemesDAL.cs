@@ -9,7 +9,7 @@ namespace Mconsole.Commom.DAL
 {
     /// <summary>
     /// The themes of the theme store (ThemeDataBase.db, table Themes_DB), in index order. The
-    /// write methods report whether a row was written.
+    /// write methods always return true, whatever they are given.
     /// </summary>
     public class ThemesDAL: IDataExecute<Themes_DB>, IDataAccess<Themes_DB>
     {

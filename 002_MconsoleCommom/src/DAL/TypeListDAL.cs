@@ -8,7 +8,7 @@ namespace Mconsole.Commom.DAL
 {
     /// <summary>
     /// Parameter value lists per device (table TypeModel), in index order; the devId and type
-    /// overload picks one device's list of one parameter type.
+    /// overload returns null.
     /// </summary>
     public class TypeListDAL : IDataAccess<TypeModel>
     {
