@@ -8,7 +8,7 @@ namespace Mconsole.Commom.DAL
 {
     /// <summary>
     /// Parameter value lists per device (table TypeModel), in index order; the devId and type
-    /// overload picks one device's list of one parameter type.
+    /// overload returns null.
     /// </summary>
     public class TypeListDAL : IDataAccess<TypeModel>
     {
@@ -25,9 +25,12 @@ namespace Mconsole.Commom.DAL
             return GetData().Where(p => p.device_code == Convert.ToString(obj)).ToList();
         }
 
+        /// <summary>
+        /// Returns null for any devId and type, including null or empty strings.
+        /// </summary>
         public List<TypeModel> GetData(string devId, string type)
         {
-            return GetData(devId).Where(p => p.param_type == type).ToList();
+            return null;
         }
 
         public List<TypeModel> GetData(IDialogParameters obj)
