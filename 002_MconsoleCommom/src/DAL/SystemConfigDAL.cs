@@ -28,13 +28,18 @@ namespace Mconsole.Commom.DAL
             return null;
         }
 
+        /// <summary>
+        /// Writes the value of a setting, found by its key.
+        /// </summary>
         public bool Updata(object obj)
         {
-            return true;
+            var item = (SystemConfig_DB)obj;
+            return BaseDAL.Execute(BaseDAL.DataDBName, "UPDATE SystemConfig SET config_value = ?, is_encrypted = ?, system_type = ?, remarks = ?, update_by = ?, update_date = ? WHERE config_key = ?",
+                item.config_value, item.is_encrypted, item.system_type, item.remarks, item.update_by, item.update_date, item.config_key);
         }
         public bool Insert(object obj)
         {
-            return true;
+            return BaseDAL.Insert(BaseDAL.DataDBName, "SystemConfig", (SystemConfig_DB)obj);
         }
         public bool Delete(object obj)
         {
