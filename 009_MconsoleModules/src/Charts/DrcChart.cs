@@ -77,8 +77,9 @@ namespace Charts
         {
             base.OnRender(dc);
             if (gradientStroke == null) return;
+            var pen = new System.Windows.Media.Pen(gradientStroke, 1);
             for (int i = 1; i < (Curve?.Count ?? 0); i++)
-                dc.DrawLine(new System.Windows.Media.Pen(gradientStroke, 1), At(Curve[i - 1]), At(Curve[i]));
+                dc.DrawLine(pen, At(Curve[i - 1]), At(Curve[i]));
             if (Pins.Count > 0)
                 dc.DrawEllipse(gradientStroke, null, At(_moved ?? new Point(Pins[System.Linq.Enumerable.Min(Pins.Keys)], Pins[System.Linq.Enumerable.Max(Pins.Keys)])), 5, 5);
         }

@@ -487,24 +487,30 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void UpdateQandGainMinMaxVal()
         {
-            double val = 15;
-            // The gain limit narrows to match the current gain: above 0 and up to 0.5 gives
-            // ±0.5, above 0.5 and up to 1 gives ±1, and anything else, zero included, gives
-            // ±15.
-            if (Math.Abs(SelectPeq?.Gain ?? 0) > 0 && Math.Abs(SelectPeq.Gain) <= 0.5)
-            {
-                val = 0.5;
-            }
-
-            if (Math.Abs(SelectPeq?.Gain ?? 0) > 0.5 && Math.Abs(SelectPeq.Gain) <= 1)
-            {
-                val = 1;
-            }
-
+            double val = GainLimit(SelectPeq);
             MinQ = 0.5;
             MaxQ = 10;
             MinGain = -val;
             MaxGain = val;
+        }
+
+        /// <summary>The gain limit of a band (the group screen's EQ chart uses it too).</summary>
+        internal static double GainLimit(Peq peq)
+        {
+            double val = 15;
+            // The gain limit narrows to match the current gain: above 0 and up to 0.5 gives
+            // ±0.5, above 0.5 and up to 1 gives ±1, and anything else, zero included, gives
+            // ±15.
+            if (Math.Abs(peq?.Gain ?? 0) > 0 && Math.Abs(peq.Gain) <= 0.5)
+            {
+                val = 0.5;
+            }
+
+            if (Math.Abs(peq?.Gain ?? 0) > 0.5 && Math.Abs(peq.Gain) <= 1)
+            {
+                val = 1;
+            }
+            return val;
         }
 
         /// <summary>

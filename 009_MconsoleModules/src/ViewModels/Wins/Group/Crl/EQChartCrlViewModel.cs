@@ -429,16 +429,12 @@ namespace Mconsole.Modules.ViewModels.Wins.Group.Crl
             UpdateQandGainMinMaxVal();
         }
         /// <summary>
-        /// 表示等待底部通知中是否负责Q或Gain上下阈值: the gain limit narrows to match the band's gain
-        /// (above 0 up to 0.5 gives ±0.5, above 0.5 up to 1 gives ±1, else ±15), Q 0.5 to 10
+        /// 表示等待底部通知中是否负责Q或Gain上下阈值: the gain limit of the PEQ panel
+        /// (<see cref="PEQViewModel.GainLimit"/>), Q 0.5 to 10
         /// </summary>
         private void UpdateQandGainMinMaxVal()
         {
-            double val = 15;
-            if (Math.Abs(SelectPeq?.Gain ?? 0) > 0 && Math.Abs(SelectPeq.Gain) <= 0.5)
-                val = 0.5;
-            if (Math.Abs(SelectPeq?.Gain ?? 0) > 0.5 && Math.Abs(SelectPeq.Gain) <= 1)
-                val = 1;
+            double val = PEQViewModel.GainLimit(SelectPeq);
             MinQ = 0.5;
             MaxQ = 10;
             MinGain = -val;
