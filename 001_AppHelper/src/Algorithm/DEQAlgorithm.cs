@@ -386,6 +386,7 @@ namespace AppHelper.Algorithm
         public void FilterCurve(ref double[] Mag, ref double[] Phase, Dictionary<int, List<Point>> points, int pixel)
         {
             var MagTemp = new double[pixel];
+            var PhaseTemp = new double[pixel];
             var biquad = new BiquadCoeff();
             var filterflags = new bool[pixel];
 
@@ -399,9 +400,9 @@ namespace AppHelper.Algorithm
             {
                 case 1:
                     CalcLinkwitzRileyCoeff(4200, true, 4, ref biquad);
-                    // Phase is passed to both BiquadFreqz calls, so the second call overwrites it.
-                    // The multiply step then adds Phase to itself.
-                    BiquadFreqz(ref biquad, ref MagTemp, ref Phase, pixel);
+                    // The first response goes to MagTemp and PhaseTemp. The multiply step then
+                    // combines it with the second response.
+                    BiquadFreqz(ref biquad, ref MagTemp, ref PhaseTemp, pixel);
                     break;
             }
 
@@ -415,7 +416,7 @@ namespace AppHelper.Algorithm
             }
 
             // 乘积
-            BiquadMultiplySum(ref Mag, ref Phase, ref MagTemp, ref Phase, pixel);
+            BiquadMultiplySum(ref Mag, ref Phase, ref MagTemp, ref PhaseTemp, pixel);
 
             // Maps a key to a frequency as key/184·24000. Example: key 92 gives 12000 Hz.
             var xVals = points.Select(p => ((double)p.Key / (23 * 8.0) * 24000)).ToList();
