@@ -42,11 +42,10 @@ namespace AppHelper
             //以下过滤当前已存在的串口标号，匹配的避免重复
             var portNamesList = SerialPort.GetPortNames().ToList();
             var portNamesEliminateList = new List<string>();
-            // comPorts is still empty at this point, so this loop adds nothing and the result is
-            // always empty.
-            foreach (var entry in comPorts)
+            // Collects each current port name once, so matching devices are looked up by port.
+            foreach (var entry in portNamesList)
             {
-                if (!portNamesList.Contains(entry))
+                if (!portNamesEliminateList.Contains(entry))
                 {
                     portNamesEliminateList.Add(entry);
                 }
@@ -137,9 +136,9 @@ namespace AppHelper
                         int num;
                         NumberStyles style = NumberStyles.HexNumber;
                         // TryParse rejects non-hex tokens and the whole array returns null. Values
-                        // above 255 pass this check but then overflow in Convert.ToByte. A "0x"
+                        // outside 0-255 are also rejected with null. A "0x"
                         // prefix is not accepted.
-                        if (!Int32.TryParse(arr[i], style, null, out num))
+                        if (!Int32.TryParse(arr[i], style, null, out num) || num < 0 || num > 255)
                             return null;
 
                         res[i] = Convert.ToByte(Convert.ToInt32(arr[i], 16));
