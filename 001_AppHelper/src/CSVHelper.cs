@@ -45,7 +45,7 @@ namespace AppHelper
         {
             // 组织数据
             StringBuilder csvData = new StringBuilder();
-            csvData.AppendLine(string.Join(",", GetModelProperts(data[0]).Select(n => n.Name).ToArray()));
+            csvData.AppendLine(string.Join(",", (data.Count > 0 ? GetModelProperts(data[0]) : typeof(T).GetProperties()).Select(n => n.Name).ToArray()));
             var strdata = objToStrConvert(data);
             foreach (var datarow in strdata)
             {
@@ -69,6 +69,8 @@ namespace AppHelper
             {
                 var val = prop.GetValue(model, null);
                 var str = val == null ? string.Empty : val.ToString();
+                if (str.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                    str = "\"" + str.Replace("\"", "\"\"") + "\"";
                 strArray.Add(str);
             }
             return string.Join(",", strArray.ToArray());
