@@ -308,14 +308,14 @@ namespace AppHelper
         /// <returns></returns>
         public static double dB2Vol(double val)
         {
-            return Math.Round(Math.Pow(10, val / 200), 3) / 10.0;
+            return Math.Round(Math.Pow(10, val / 20), 3) / 10.0;
         }
 
         public static double matchStep(double minvalue, double maxvalue, double step, double val)
         {
             double metersvalue = Math.Floor(val);
             //将实际值替换为步进值整数倍
-            double mod = (metersvalue) % step;
+            double mod = ((metersvalue % step) + step) % step;
             if (mod != 0)
             {
                 if (Math.Abs(0 - mod) > Math.Abs(step - mod))
