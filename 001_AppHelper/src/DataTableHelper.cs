@@ -20,6 +20,18 @@ namespace AppHelper
                 // 创建新对象
                 var obj = new T();
 
+                // 复制列值到同名属性
+                foreach (DataColumn column in dataTable.Columns)
+                {
+                    var property = typeof(T).GetProperty(column.ColumnName);
+                    var value = row[column];
+                    if (property == null || !property.CanWrite || value == DBNull.Value)
+                        continue;
+
+                    var targetType = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                    property.SetValue(obj, targetType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, targetType));
+                }
+
                 // 设置 TableName 属性
                 if (tableNameProperty.CanWrite)
                 {
