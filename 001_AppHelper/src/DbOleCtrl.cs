@@ -66,7 +66,7 @@ namespace AppHelper
         public DataBaseUseType DataBaseType
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return DataBaseUseType.SqlServer; }
+            get { return DataBaseUseType.OleServer; }
         }
         /// <summary>
         /// 返回当前SSQL操作的工作状态
@@ -475,14 +475,16 @@ namespace AppHelper
             usetime++;
 
             #region 操作处理错误
+            OleDbCommand cmd = null;
+            OleDbDataReader drs = null;
             try
             {
                 // sqlconn must already be open through SqlConnect or ReSqlConnect. A null
                 // connection throws here and ends in the catch below.
-                OleDbCommand cmd = sqlconn.CreateCommand();
+                cmd = sqlconn.CreateCommand();
                 cmd.CommandText = sqlstr;
                 cmd.Prepare();
-                OleDbDataReader drs = cmd.ExecuteReader();
+                drs = cmd.ExecuteReader();
 
                 //创建Table的列名并获取元数据
                 GetDataSchema(dt, drs, SelectBox, AddXh);
@@ -506,6 +508,8 @@ namespace AppHelper
                 //出错信息写入错误日志
                 LogHelper.Error(e.ToString() + "\nSQL:" + sqlerr);
                 sqlerr = e.ToString() + "\n" + sqlstr;		//记录错误的SQL语句
+                if (drs != null) drs.Close();
+                if (cmd != null) cmd.Dispose();
                 ws = WorkStat.Free;
                 // Callers get a plain Exception. The OleDbException is only in the message text,
                 // not set as InnerException, so it cannot be caught by type.
@@ -591,11 +595,12 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string OneExecSql(string sqlstr)
         {
-            OleDbDataReader oReader;
+            OleDbDataReader oReader = null;
+            OleDbCommand cmd = null;
             ws = WorkStat.Working;
             try
             {
-                OleDbCommand cmd = sqlconn.CreateCommand();
+                cmd = sqlconn.CreateCommand();
                 cmd.CommandText = sqlstr;
                 // GetString(0) requires the first column to be a string type; other types throw
                 // InvalidCastException. No rows gives "".
@@ -613,6 +618,12 @@ namespace AppHelper
                 ws = WorkStat.Free;
                 throw;
             }
+            finally
+            {
+                if (oReader != null) oReader.Close();
+                if (cmd != null) cmd.Dispose();
+                ws = WorkStat.Free;
+            }
         }
 
         /// <summary>
@@ -624,7 +635,7 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool OneExecSql(string sqlstr, ref string OneValue)
         {
-            OleDbDataReader oReader;
+            OleDbDataReader oReader = null;
             ws = WorkStat.Working;
             try
             {
@@ -648,6 +659,7 @@ namespace AppHelper
             }
             finally
             {
+                if (oReader != null) oReader.Close();
                 ws = WorkStat.Free;
             }
         }
