@@ -96,9 +96,9 @@ namespace AppHelper
                 try { Stime = DateTime.Parse(DateString); }
                 catch
                 {
-                    // The fallback reads the first 8 characters as yyyy, MM and dd. Any time part
-                    // of a 14-character input is dropped, giving midnight.
-                    try { Stime = DateTime.Parse(DateString.Substring(0, 4) + "/" + DateString.Substring(4, 2) + "/" + DateString.Substring(6, 2)); }
+                    // The fallback reads the first 8 characters as yyyy, MM and dd, and the last 6
+                    // characters of a 14-character input as HH, mm and ss.
+                    try { Stime = DateTime.Parse(DateString.Substring(0, 4) + "/" + DateString.Substring(4, 2) + "/" + DateString.Substring(6, 2) + (DateString.Length == 14 ? " " + DateString.Substring(8, 2) + ":" + DateString.Substring(10, 2) + ":" + DateString.Substring(12, 2) : "")); }
                     catch { throw (new Exception("无法解析的时间格式！")); }
                 }
             }
