@@ -83,14 +83,18 @@ namespace AppHelper
             int bytesPerSector = 0;
             int numberOfFreeClusters = 0;
             int totalNumberOfClusters = 0;
-            GetDiskFreeSpace(dirPath, ref sectorsPerCluster, ref bytesPerSector, ref numberOfFreeClusters, ref totalNumberOfClusters);
+            GetDiskFreeSpace(Directory.Exists(dirPath) ? Path.GetPathRoot(Path.GetFullPath(dirPath)) : dirPath, ref sectorsPerCluster, ref bytesPerSector, ref numberOfFreeClusters, ref totalNumberOfClusters);
             // 计算示例:盘符类型:NTFS 盘符总大小:40173M 盘符簇大小:4096kb 簇总数:10299360 剩余簇数:8854596
             long clusterSize = (long)sectorsPerCluster * bytesPerSector;
 
             long dirLen = GetDirectoryLength(dirPath);
-            if (clusterSize <= 0) return dirLen;
-            long n = dirLen / clusterSize;
-            if (dirLen % clusterSize != 0) n++;
+            if (clusterSize <= 0 || dirLen == 0) return dirLen;
+            long n = 0;
+            foreach (FileInfo fi in new DirectoryInfo(dirPath).GetFiles("*", SearchOption.AllDirectories))
+            {
+                n += fi.Length / clusterSize;
+                if (fi.Length % clusterSize != 0) n++;
+            }
             return n * clusterSize;
         }
 
@@ -105,7 +109,7 @@ namespace AppHelper
             int bytesPerSector = 0;
             int numberOfFreeClusters = 0;
             int totalNumberOfClusters = 0;
-            GetDiskFreeSpace(filePath, ref sectorsPerCluster, ref bytesPerSector, ref numberOfFreeClusters, ref totalNumberOfClusters);
+            GetDiskFreeSpace(File.Exists(filePath) ? Path.GetPathRoot(Path.GetFullPath(filePath)) : filePath, ref sectorsPerCluster, ref bytesPerSector, ref numberOfFreeClusters, ref totalNumberOfClusters);
             // 计算示例:盘符类型:NTFS 盘符总大小:40173M 盘符簇大小:4096kb 簇总数:10299360 剩余簇数:8854596
             long clusterSize = (long)sectorsPerCluster * bytesPerSector;
 
@@ -261,14 +265,14 @@ namespace AppHelper
         /// </summary>
         public static void CreateFile(string filePath, byte[] buffer)
         {
-            if (string.IsNullOrEmpty(filePath) || !IsExistDirectory(System.IO.Path.GetDirectoryName(filePath)) || !IsExistFile(filePath))
+            if (string.IsNullOrEmpty(filePath) || !IsExistDirectory(System.IO.Path.GetDirectoryName(filePath)))
                 return;
             FileStream fs = null;
             BinaryWriter w = null;
 
             try
             {
-                fs = File.OpenWrite(filePath);
+                fs = new FileStream(filePath, FileMode.Create);
                 w = new BinaryWriter(fs);
                 w.Write(buffer);
             }
@@ -563,7 +567,7 @@ namespace AppHelper
                 {
                     return default(T);
                 }
-                FileStream fs = new FileStream(path, FileMode.Open);
+                FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 var json = sr.ReadToEnd();
                 sr.Close();
@@ -592,7 +596,7 @@ namespace AppHelper
                 {
                     return default(T);
                 }
-                FileStream fs = new FileStream(path, FileMode.Open);
+                FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 var json = sr.ReadToEnd();
                 sr.Close();
@@ -619,7 +623,7 @@ namespace AppHelper
                 {
                     return "";
                 }
-                FileStream fs = new FileStream(path, FileMode.Open);
+                FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 var json = sr.ReadToEnd();
                 sr.Close();
@@ -646,7 +650,7 @@ namespace AppHelper
                 {
                     return "";
                 }
-                FileStream fs = new FileStream(path, FileMode.Open);
+                FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 var json = sr.ReadToEnd();
                 sr.Close();
@@ -672,6 +676,10 @@ namespace AppHelper
             if (string.IsNullOrEmpty(directoryPath) == false)
             {
                 CreateDirectory(directoryPath);
+                System.IO.File.WriteAllText(filePath, content);
+            }
+            else if (string.IsNullOrEmpty(filePath) == false)
+            {
                 System.IO.File.WriteAllText(filePath, content);
             }
         }
@@ -813,7 +821,7 @@ namespace AppHelper
             System.IO.StreamReader sr = null;
             try
             {
-                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open);
+                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 sr = new System.IO.StreamReader(fs, encoding);
                 return sr.ReadToEnd();
             }
@@ -849,7 +857,7 @@ namespace AppHelper
             System.IO.StreamReader sr = null;
             try
             {
-                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open);
+                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 sr = new System.IO.StreamReader(fs, System.Text.Encoding.UTF8);
                 return System.Text.RegularExpressions.Regex.Split(sr.ReadToEnd(), "\r\n").Length;
             }
@@ -884,7 +892,7 @@ namespace AppHelper
             System.IO.FileStream fs = null;
             try
             {
-                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open);
+                fs = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 return (int)fs.Length;
             }
             catch
