@@ -63,7 +63,7 @@ namespace AppHelper
             // 确定窗口所在的显示器
             var window = new WindowInteropHelper(wpfWindow);
             var hmonitor = MonitorFromWindow(window.Handle, MonitorDefaultTo.MONITOR_DEFAULTTONEAREST);
-            GetDpiForMonitor(hmonitor, DpiType.Raw, out uint dpiX, out uint dpiY);
+            GetDpiForMonitor(hmonitor, DpiType.Effective, out uint dpiX, out uint dpiY);
             Dpi = new Dpi(dpiX, dpiY);
         }
 
