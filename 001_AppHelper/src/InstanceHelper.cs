@@ -100,7 +100,7 @@ namespace AppHelper
         {
 
 
-            object myClassInstance = new object();
+            object myClassInstance = Assembly.GetEntryAssembly().CreateInstance(name_space);
             if (myClassInstance == null) throw (new Exception("No myClassInstance"));
             MethodInfo myMethod = myClassInstance.GetType().GetMethod(methodName);      //调用自己的方法
             if (myMethod == null) throw (new Exception("No Method"));
