@@ -322,7 +322,7 @@ namespace AppHelper
             // The byte order follows the machine's endianness. On little-endian hardware, bytes[0]
             // is the lowest byte, so 0x0103 gives 2 + 1 = 3.
             byte[] bytes = BitConverter.GetBytes(v);
-            return Table[bytes[0]] + Table[bytes[1]];
+            return Table[bytes[0]] + Table[bytes[1]] + Table[bytes[2]] + Table[bytes[3]];
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int PopCount(int[] v)
         {
-            // A null or empty array throws. Elements past index 1 are not read.
+            // A null or empty array throws. Every element is counted.
             if (v == null || v.Length < 1)
                 throw new Exception("无效数组");
             if (v.Length == 1)
@@ -343,8 +343,8 @@ namespace AppHelper
             else
             {
                 byte[] bytes = BitConverter.GetBytes(v[1]);
-                return Table[bytes[0]] +
-                    Table[bytes[1]] + PopCount(v[0]);
+                return Table[bytes[0]] + Table[bytes[1]] + Table[bytes[2]] +
+                    Table[bytes[3]] + PopCount(v[0]) + v.Skip(2).Sum(x => PopCount(x));
             }
         }
         #endregion
