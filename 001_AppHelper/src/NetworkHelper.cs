@@ -63,7 +63,9 @@ namespace AppHelper
                 long mac = 0;
                 //向IP对应的目标ARP请求IP对应的mac地址
                 int res = SendARP(st, 0, ref mac, ref st);
-                return Convert.ToString(mac, 16).PadLeft(12, '0');
+                if (res != 0)
+                    return "";
+                return string.Concat(BitConverter.GetBytes(mac).Take(6).Select(b => b.ToString("x2")));
             }
             catch (Exception)
             {
@@ -94,7 +96,9 @@ namespace AppHelper
                     int st = inet_addr(RemoteIP);
                     Int64 mac = 0;
                     int res = SendARP(st, 0, ref mac, ref st);
-                    return Convert.ToString(mac, 16).PadLeft(12, '0');
+                    if (res != 0)
+                        return "";
+                    return string.Concat(BitConverter.GetBytes(mac).Take(6).Select(b => b.ToString("x2")));
                 }
                 catch (Exception)
                 {
@@ -211,7 +215,11 @@ namespace AppHelper
             try
             {
                 process.StartInfo = ps;
-                process.Start();
+                if (!process.Start())
+                {
+                    process.Dispose();
+                    return;
+                }
 
                 var token = cancellationToken.Register(() =>
                 {
