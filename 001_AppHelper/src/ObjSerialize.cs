@@ -88,7 +88,7 @@ namespace AppHelper
             var list = new List<object>();
             list.Add(dic.Count);
             list.Add(dic.Keys.ToList());
-            var type = dic.FirstOrDefault().Value.GetType();
+            var type = dic.Values.FirstOrDefault(v => v != null)?.GetType() ?? typeof(object);
             list.Add(type.AssemblyQualifiedName);
             var fields = type.GetProperties().ToList();
             list.Add(fields.Count);
@@ -97,7 +97,7 @@ namespace AppHelper
             {
                 foreach (var item in dic)
                 {
-                    list.Add(field.GetValue(item.Value));
+                    list.Add(item.Value == null ? null : field.GetValue(item.Value));
                 }
             }
             return SerializeBinary(list);
@@ -183,6 +183,7 @@ namespace AppHelper
                     newSteam.Write(buffer, 0, Length);
                     Length = fileSteam.Read(buffer, 0, buffer.Length);
                 }
+                newSteam.Position = 0;
                 return newSteam;
             }
         }
