@@ -20,7 +20,7 @@ namespace AppHelper
         {
             Regex regex = new Regex("[^a-zA-Z0-9]");
             //range a-z A-z match apart from these
-            return regex.IsMatch(str);
+            return !regex.IsMatch(str);
 
         }
 
