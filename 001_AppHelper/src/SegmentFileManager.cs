@@ -27,8 +27,9 @@ namespace AppHelper
             _encoding = encoding ?? Encoding.Unicode;
 
             // Makes sure the parent folder exists so the first append can create the file. A bare
-            // file name gives an empty directory name, and CreateDirectory throws on that.
-            Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
+            // file name gives an empty directory name, so no folder is created for it.
+            var directory = Path.GetDirectoryName(_filePath);
+            if (!string.IsNullOrEmpty(directory)) Directory.CreateDirectory(directory);
         }
 
         /// <summary>
@@ -59,7 +60,7 @@ namespace AppHelper
             // The position stored is the file length before this append, which is the record's own
             // byte offset. Example: after one record of 25 header bytes, 10 data bytes and 4
             // checksum bytes, the next record gets position 39.
-            var position = fileInfo.Length;
+            var position = fileInfo.Exists ? fileInfo.Length : 0;
             var positionBytes = BitConverter.GetBytes(position);
 
             // The record is assembled in memory first and written in one call, so a failure while
@@ -131,7 +132,7 @@ namespace AppHelper
             var timestampBytes = BitConverter.GetBytes(DateTime.Now.ToBinary());
 
             var fileInfo = GetFileInfo();
-            var position = fileInfo.Length;
+            var position = fileInfo.Exists ? fileInfo.Length : 0;
             var positionBytes = BitConverter.GetBytes(position);
 
             using (var ms = new MemoryStream())
@@ -317,9 +318,8 @@ namespace AppHelper
                         if (CalculateCRC(bytes) != crc)
                         {
                             // 校验失败，尝试恢复
-                            if (!TryRecover(reader)) break;
                             // On a checksum mismatch the stream is already past the whole record,
-                            // so the one-byte skip moves further on from there.
+                            // so reading goes on from the next record.
                             continue;
                         }
 
