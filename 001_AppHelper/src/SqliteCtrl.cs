@@ -75,7 +75,6 @@ namespace AppHelper
         public void Connect()
         {
             this.DBFilePath = ConnectString.SqlitePath;
-            this.DBFilePath = Environment.CurrentDirectory + "\\test.db";
             this.DBPassword = "";
 
             // The true argument stores DateTime values as ticks, so files must be read with the
