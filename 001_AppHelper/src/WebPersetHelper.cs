@@ -40,7 +40,7 @@ namespace AppHelper
 
                         var pS = IsListType(p.PropertyType) ? ps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : ps.Where(pSS => pSS.PropertyType.Namespace == t.Namespace).ToList();
 
-                        while (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name + "[" + index + "]") : dict.ContainsKey(pS[0].Name + "[" + index + "]"))
+                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name + "[" + index + "]") : dict.ContainsKey(pS[0].Name + "[" + index + "]"))
                         {
                             var pSs = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
 
@@ -89,7 +89,7 @@ namespace AppHelper
 
                         var pS = IsListType(p.PropertyType) ? ps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : ps.Where(pSS => pSS.PropertyType.Namespace == t.Namespace).ToList();
 
-                        while (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name) : dict.ContainsKey(pS[0].Name))
+                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name) : dict.ContainsKey(pS[0].Name))
                         {
                             var pSs = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
 
@@ -138,7 +138,7 @@ namespace AppHelper
                         var pSss = ps.Where(typed => typed.PropertyType != typeof(T)).ToList();
                         var pS = IsListType(p.PropertyType) ? pSss.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : pSss.Where(pSS => pSS.PropertyType.Namespace == t.Namespace).ToList();
 
-                        while (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name + "[" + index + "]") : dict.ContainsKey(pS[0].Name + "[" + index + "]"))
+                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name + "[" + index + "]") : dict.ContainsKey(pS[0].Name + "[" + index + "]"))
                         {
                             var pSs = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
 
