@@ -83,7 +83,7 @@ namespace AppHelper
                 NewLineOnAttributes = true //属性占一行
             };
 
-            var placefile = Directory.CreateDirectory(filePath);
+            var placefile = Directory.CreateDirectory(string.IsNullOrEmpty(filePath) ? Directory.GetCurrentDirectory() : filePath);
             var path = placefile.FullName;
             var newFile = Path.Combine(path, fileName + extName);
             XmlWriter writer = XmlWriter.Create(newFile, _Settings);
