@@ -162,9 +162,8 @@ namespace Mconsole.Commom.Communication.NetworkModule
             netInfoSettingCommand[netInfoSettingCommand.Length - 1] = (byte)(2 + numArray.Length);
             netInfoSettingCommand[netInfoSettingCommand.Length - 3] = (byte)(netInfoSettingCommand.Length - 2);
             NetDevCommand.ChageCMD((char)15, (char)176, netInfoSettingCommand);
-            // Returns the MAC write command, not the settings array, so the bytes set above are
-            // not passed back to the caller.
-            return numArray;
+            // Returns the settings array, so the bytes set above are passed back to the caller.
+            return netInfoSettingCommand;
         }
 #endif
 
