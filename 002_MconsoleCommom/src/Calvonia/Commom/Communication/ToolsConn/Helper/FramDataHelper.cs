@@ -70,9 +70,14 @@ namespace Calvonia.Commom.Communication.ToolsConn.Helper
                     //需要转换
                     switch (myInfo[i].FieldType.Name)
                     {
-                        // Int32 and Int16 are never byte-swapped, even when IsNet is true.
+                        // Int32 and Int16 are byte-swapped when IsNet is true, like the unsigned types.
                         case "Int32":
-                            myInfo[i].SetValue(obj, BitConverter.ToInt32(frame, offset));//装箱动作
+                            Int32 value2 = BitConverter.ToInt32(frame, offset);
+                            if (IsNet)//转换成网络字节序
+                            {
+                                value2 = IPAddress.HostToNetworkOrder(value2);
+                            }
+                            myInfo[i].SetValue(obj, value2);//装箱动作
                             offset += 4;//在加入偏移量
                             break;
 
@@ -96,7 +101,12 @@ namespace Calvonia.Commom.Communication.ToolsConn.Helper
                             offset += 2; break;
 
                         case "Int16":
-                            myInfo[i].SetValue(obj, BitConverter.ToInt16(frame, offset));//装箱动作
+                            Int16 value3 = BitConverter.ToInt16(frame, offset);
+                            if (IsNet)//转换成网络字节序
+                            {
+                                value3 = IPAddress.HostToNetworkOrder(value3);
+                            }
+                            myInfo[i].SetValue(obj, value3);//装箱动作
                             offset += 2; break;
                         case "Byte":
                             myInfo[i].SetValue(obj, frame[offset]);//装箱动作
@@ -138,7 +148,7 @@ namespace Calvonia.Commom.Communication.ToolsConn.Helper
                 {
                     case 0x0040:
                         Pack_Get_Setup setup = new Pack_Get_Setup();
-                        FramDataHelper.RestoreObject(setup, frame, 16, false);
+                        FramDataHelper.RestoreObject(setup, frame, 20, false);
                         // A zero GetData means the read timed out. Otherwise a zero SetData means
                         // the write failed.
                         if (setup.GetData == 0)
@@ -155,12 +165,12 @@ namespace Calvonia.Commom.Communication.ToolsConn.Helper
                         }
                         break;
                     case 0x000E:
-                        // The payload starts at byte 16, so a frame shorter than 16 bytes throws.
-                        var newFrame = Calvonia.Commom.Communication.ToolsConn.SingleObj.SerialPortHelper.GetByteData(frame, 16, frame.Length - 16);
+                        // The payload starts at byte 20, so a frame shorter than 20 bytes throws.
+                        var newFrame = Calvonia.Commom.Communication.ToolsConn.SingleObj.SerialPortHelper.GetByteData(frame, 20, frame.Length - 20);
                         descAck = System.Text.Encoding.ASCII.GetString(newFrame);
                         break;
                     case 0x0013:
-                        var newFrame1 = Calvonia.Commom.Communication.ToolsConn.SingleObj.SerialPortHelper.GetByteData(frame, 16, frame.Length - 16);
+                        var newFrame1 = Calvonia.Commom.Communication.ToolsConn.SingleObj.SerialPortHelper.GetByteData(frame, 20, frame.Length - 20);
 
                         UInt32 one = BitConverter.ToUInt32(newFrame1, 0);
 
