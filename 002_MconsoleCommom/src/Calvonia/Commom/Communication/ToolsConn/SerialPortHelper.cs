@@ -47,6 +47,7 @@ namespace Calvonia.Commom.Communication.ToolsConn
                     {
                         // Clearing the count is what lets DataRecieved accept the next chunk,
                         // because the handler drops new data while the count is above zero.
+                        DataRecieved_Event?.Invoke(GetByteData(buffer, 0, (int)received_count));
                         received_count = 0;//消费完成，清零
                         }
 
