@@ -57,9 +57,8 @@ namespace Calvonia.Commom.Communication.ToolsConn
                 // receive, so the new receive task is unaffected.
                 Close();
                 _isConnect = true;
-                // StartNew with an async lambda returns a task wrapping the inner task. Received
-                // data is not passed to UDPDataRecieved_Event here.
-                _task = Task.Factory.StartNew(() => ReceiveAsync());
+                // The receive loop passes each received datagram to UDPDataRecieved_Event.
+                _task = Task.Run(() => ReceiveLoop());
             }
             catch (Exception ex)
             {
@@ -119,7 +118,20 @@ namespace Calvonia.Commom.Communication.ToolsConn
         public void Receive()
         {
             _isConnect = true;
-            _task = Task.Factory.StartNew(() => ReceiveAsync());
+            _task = Task.Run(() => ReceiveLoop());
+        }
+
+        private async Task ReceiveLoop()
+        {
+            while (_isConnect)
+            {
+                UdpReceiveResult result = await ReceiveAsync();
+                if (result.Buffer == null || result.Buffer.Length == 0)
+                {
+                    break;
+                }
+                UDPDataRecieved_Event?.Invoke(result.Buffer);
+            }
         }
 
         public async Task<UdpReceiveResult> ReceiveAsync()
