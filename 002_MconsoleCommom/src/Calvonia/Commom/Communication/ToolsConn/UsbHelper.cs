@@ -74,8 +74,8 @@ namespace Calvonia.Commom.Communication.ToolsConn
             if (UsbPort != null && UsbPort.CheckDevicePresent() == true)
             {
                 UsbPort.Connect();
-                // TimeSpan(10000) is 10000 ticks, which is 1 ms, not 10 seconds.
-                return UsbPort.SendData(0, data, new TimeSpan(10000));
+                // The send timeout is 10 seconds.
+                return UsbPort.SendData(0, data, TimeSpan.FromSeconds(10));
 
             }
             return false;
