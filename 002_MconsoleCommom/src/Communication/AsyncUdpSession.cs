@@ -9,8 +9,8 @@ using System.Threading;
 namespace Mconsole.Commom.Communication
 {
     /// <summary>
-    /// One session per device: a send client and a receive client, both built from the same local
-    /// endpoint, with every received datagram passed to DataFramePacketHelper.ReceiveReportHandler.
+    /// One session per device: a single client bound to the local endpoint is used for both sending
+    /// and receiving, with every received datagram passed to DataFramePacketHelper.ReceiveReportHandler.
     /// </summary>
     public class AsyncUdpSession
     {
@@ -92,7 +92,7 @@ namespace Mconsole.Commom.Communication
             //创建发送端
             sendUdpClient = new UdpClient(this._localEndPoint);
             //创建接受端
-            receiveUdpClient = new UdpClient(this._localEndPoint);
+            receiveUdpClient = sendUdpClient;
             recResetEvent = new AutoResetEvent(false);
 
             receiveState = new UdpState(receiveUdpClient, RemoteIpEndPoint);
@@ -211,8 +211,8 @@ namespace Mconsole.Commom.Communication
             try
             {
                 receiveUdpClient.AllowNatTraversal(false);
-                receiveUdpClient.Close();
                 sendUdpClient.AllowNatTraversal(false);
+                receiveUdpClient.Close();
                 sendUdpClient.Close();
             }
             catch (Exception ex)
