@@ -140,8 +140,10 @@ namespace Mconsole.Commom.Communication
                                 // Replace drops the NUL padding the fixed 100-byte buffer leaves
                                 // after a shorter string.
                                 Manufacturer = oEncoding.GetString(byData).Replace("\0", "");
+                                Array.Clear(byData, 0, byData.Length);
                                 ApiMethods.HidD_GetIndexedString(m_hHandle, 2, byData, 100);
                                 Product = oEncoding.GetString(byData).Replace("\0", "");
+                                Array.Clear(byData, 0, byData.Length);
                                 ApiMethods.HidD_GetIndexedString(m_hHandle, 3, byData, 100);
                                 SerialNumber = oEncoding.GetString(byData).Replace("\0", "");
                             }
@@ -226,8 +228,17 @@ namespace Mconsole.Commom.Communication
                 var readBuffer = new byte[m_nInputReportLength];
 
                 // Blocks until a full input report arrives. A return of zero means end of stream
-                // and stops the loop. Exceptions are not caught here and end the task.
-                var read_result = m_oFile.Read(readBuffer, 0, readBuffer.Length);
+                // and stops the loop. An IO error is treated as device removal and also stops it.
+                int read_result;
+                try
+                {
+                    read_result = m_oFile.Read(readBuffer, 0, readBuffer.Length);
+                }
+                catch (IOException)
+                {
+                    HandleDeviceRemoved();
+                    break;
+                }
                 if (read_result == 0)
                 {
                     break;
