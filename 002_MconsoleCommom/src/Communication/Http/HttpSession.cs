@@ -74,10 +74,13 @@ namespace Mconsole.Commom.Communication.Http
                 string send_result = $"Send {cmd} ==> {URL}";
                 // A new client with a 10-second timeout is built for each call; a timeout surfaces
                 // as TaskCanceledException.
-                response = await new HttpClient
+                using (var client = new HttpClient
                 {
                     Timeout = TimeSpan.FromSeconds(10)
-                }.GetStringAsync(URL);
+                })
+                {
+                    response = await client.GetStringAsync(URL);
+                }
                 sw.Stop();
                 send_result += $"===>  Receive [ElapsedMs:{sw.ElapsedMilliseconds}ms]";
                 Loghelper.Info_NET(send_result);
