@@ -220,7 +220,7 @@ namespace Mconsole.Commom.Communication.NetworkModule.CT_AES
 
             // An absolute path with LOAD_WITH_ALTERED_SEARCH_PATH makes the dll's own folder the
             // first place its dependencies are looked up.
-            IntPtr moduleHandle = LoadLibraryEx(Path.Combine(Environment.CurrentDirectory, path), IntPtr.Zero, LoadLibraryFlags.LOAD_WITH_ALTERED_SEARCH_PATH);
+            IntPtr moduleHandle = LoadLibraryEx(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path), IntPtr.Zero, LoadLibraryFlags.LOAD_WITH_ALTERED_SEARCH_PATH);
             // A failed load is not raised. The later imports then fall back to the normal search
             // and throw DllNotFoundException if nothing is found.
             if (moduleHandle == IntPtr.Zero)
@@ -228,7 +228,7 @@ namespace Mconsole.Commom.Communication.NetworkModule.CT_AES
                 var hr = Marshal.GetLastWin32Error();
             }
 
-            moduleHandle = LoadLibraryEx(Path.Combine(Environment.CurrentDirectory, path1), IntPtr.Zero, LoadLibraryFlags.LOAD_WITH_ALTERED_SEARCH_PATH);
+            moduleHandle = LoadLibraryEx(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path1), IntPtr.Zero, LoadLibraryFlags.LOAD_WITH_ALTERED_SEARCH_PATH);
             if (moduleHandle == IntPtr.Zero)
             {
                 var hr = Marshal.GetLastWin32Error();
