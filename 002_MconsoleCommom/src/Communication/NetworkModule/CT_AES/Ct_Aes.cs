@@ -71,11 +71,13 @@ namespace Mconsole.Commom.Communication.NetworkModule.CT_AES
             {
                 return;
             }
-            if (data[8] != 0x41 && data[9] != 0x45 && data[10] != 0x53 && data[11] != 0x36
-                    && data[12] != 0x38 && data[13] != 0x2d && data[14] != 0x44 && data[15] != 0x61
-                    && data[16] != 0x6e && data[17] != 0x74 && data[18] != 0x65 && data[19] != 0x2d && data[20] != 0x50 && data[21] != 0x72
-                    && data[22] != 0x6f && data[23] != 0x74 && data[24] != 0x6f && data[25] != 0x63
-                    && data[26] != 0x6f && data[27] != 0x6c)
+            // The 68-byte probe packet has 0x02 at byte 17, so only other packets must carry the
+            // whole protocol signature.
+            if (dataLen != 68 && (data[8] != 0x41 || data[9] != 0x45 || data[10] != 0x53 || data[11] != 0x36
+                    || data[12] != 0x38 || data[13] != 0x2d || data[14] != 0x44 || data[15] != 0x61
+                    || data[16] != 0x6e || data[17] != 0x74 || data[18] != 0x65 || data[19] != 0x2d || data[20] != 0x50 || data[21] != 0x72
+                    || data[22] != 0x6f || data[23] != 0x74 || data[24] != 0x6f || data[25] != 0x63
+                    || data[26] != 0x6f || data[27] != 0x6c))
             {
                 return;
             }
@@ -105,7 +107,10 @@ namespace Mconsole.Commom.Communication.NetworkModule.CT_AES
 
                         // Keyed by the device UID string, so a repeated announcement overwrites
                         // the earlier entry.
-                        _instance.dicModules[module.mdlID.deviceUidStr] = module;
+                        lock (lockObject)
+                        {
+                            _instance.dicModules[module.mdlID.deviceUidStr] = module;
+                        }
                         // Raised on whatever thread the native library uses for the callback. UI
                         // subscribers must marshal back to their own thread.
                         _instance.GetNetDeviceParaEvents?.Invoke(_instance.AESModuleToDevNet(module));
