@@ -59,6 +59,7 @@ namespace Mconsole.Commom.Communication.ToolsConn
             {
                 if (Sends == null)
                     Sends = new SendThreads(this.SendFrameList);
+                Sends.Enable = true;
                 SendTask = new Task(new Action(Sends.DataSending));
                 SendTask.Start();
             }
@@ -72,6 +73,7 @@ namespace Mconsole.Commom.Communication.ToolsConn
                 // are picked up on the next pass.
                 if (Received == null)
                     Received = new ReceiveThread(this.ReceivedFrameList);
+                Received.Enable = true;
                 ReceivedTask = new Task(new Action(Received.ReceiveData));
                 ReceivedTask.Start();
             }
@@ -124,7 +126,7 @@ namespace Mconsole.Commom.Communication.ToolsConn
             Thread.Sleep(10);
             if (SendTask != null)
             {
-                // DataSending loops forever and never returns, so the send task is not completed
+                // DataSending returns once it sees Enable false, which may not have happened yet
                 // at this point.
                 if (SendTask.IsCompleted)
                     SendTask.Dispose();
@@ -136,6 +138,7 @@ namespace Mconsole.Commom.Communication.ToolsConn
                     ReceivedTask.Dispose();
                 ReceivedTask = null;
             }
+            RemoveALLConn();
             Sends = null;
             Received = null;
         }
@@ -289,8 +292,9 @@ namespace Mconsole.Commom.Communication.ToolsConn
             bool tryDequeue = false;
             while (Enable)
             {
-                foreach (var chData in DataRecievedList.Values)
+                foreach (var kvData in DataRecievedList)
                 {
+                    var chData = kvData.Value;
                     // The lock stops two drainers from interleaving on the same queue. Producers
                     // using Enqueue do not take it.
                     lock (chData)
@@ -298,10 +302,9 @@ namespace Mconsole.Commom.Communication.ToolsConn
                         tryDequeue = chData.TryDequeue(out myData);
                         while (tryDequeue)
                         {                           
-                            // Handlers receive the Key property, not the dictionary key of the
-                            // queue, so data from different devices arrives under the same first
-                            // argument.
-                            DataProcessing_Event?.Invoke(Key, myData);
+                            // Handlers receive the dictionary key of the queue, so data from
+                            // different devices arrives under its own first argument.
+                            DataProcessing_Event?.Invoke(kvData.Key, myData);
                             tryDequeue = chData.TryDequeue(out myData);
                         }
                     }
@@ -347,20 +350,23 @@ namespace Mconsole.Commom.Communication.ToolsConn
         {
             // A replaced connection is closed before the new one takes its place. Errors from that
             // close are ignored.
-            if (ConnList.ContainsKey(key))
+            lock (ConnList)
             {
-                try
+                if (ConnList.ContainsKey(key))
                 {
-                    ConnList[key].CloseConn();
+                    try
+                    {
+                        ConnList[key].CloseConn();
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                    ConnList[key] = data;
                 }
-                catch (Exception ex)
+                else
                 {
+                    ConnList.Add(key, data);
                 }
-                ConnList[key] = data;
-            }
-            else
-            {
-                ConnList.Add(key, data);
             }
         }
         /// <summary>
@@ -369,17 +375,20 @@ namespace Mconsole.Commom.Communication.ToolsConn
         /// <param name="key">只解除连接的索引</param>
         public void RemoveConn(string key)
         {
-            if (ConnList.ContainsKey(key))
+            lock (ConnList)
             {
-                try
+                if (ConnList.ContainsKey(key))
                 {
-                    ConnList[key].CloseConn();
+                    try
+                    {
+                        ConnList[key].CloseConn();
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                    // The entry is removed even if CloseConn throws.
+                    ConnList.Remove(key);
                 }
-                catch (Exception ex)
-                {
-                }
-                // The entry is removed even if CloseConn throws.
-                ConnList.Remove(key);
             }
         }
         /// <summary>
@@ -387,23 +396,26 @@ namespace Mconsole.Commom.Communication.ToolsConn
         /// </summary>
         public void RemoveALLConn()
         {
-            foreach (var conn in ConnList)
+            lock (ConnList)
             {
-                if (conn.Value != null)
+                foreach (var conn in ConnList)
                 {
-                    conn.Value.CloseConn();
+                    if (conn.Value != null)
+                    {
+                        conn.Value.CloseConn();
+                    }
                 }
+                ConnList.Clear();
             }
-            ConnList.Clear();
         }
         /// <summary>
         /// 这个通讯监听就是遍历所有的Conn列表去进行发送
         /// </summary>
         public void DataSending()
         {
-            // When disabled the loop keeps waking every 15 ms without sending, so setting Enable
-            // to true resumes it without a new task.
-            while (true)
+            // Once Enable is false the method returns and the task completes, so StartThread
+            // creates a new task to resume.
+            while (Enable)
             {               
                     if (Enable && DevFrameList.Count != 0)
                     {
@@ -412,15 +424,19 @@ namespace Mconsole.Commom.Communication.ToolsConn
                         var count = DevFrameList.Count;
                         foreach (var kv in DevFrameList)
                         {
-                            if (kv.Value.Count != 0)
+                            IConnect devConn;
+                            bool hasConn;
+                            lock (ConnList)
+                                hasConn = ConnList.TryGetValue(kv.Key, out devConn);
+                            if (kv.Value.Count != 0 && hasConn)
                             {
                                 DataFrame data = null;
                                             // At most one frame per device is sent on each pass,
                                             // because of the break after a send. For example, 3
                                             // queued frames for one device take three passes,
-                                            // roughly 45 ms. If the connection entry is null, or
-                                            // its key is missing and the lookup throws, the
+                                            // roughly 45 ms. If the connection entry is null, the
                                             // dequeued frame is dropped and the next one is tried.
+                                            // A key with no connection keeps its frames queued.
                                             do
                                             {
                                                 var TryDequeue = kv.Value.TryDequeue(out data);
@@ -428,9 +444,9 @@ namespace Mconsole.Commom.Communication.ToolsConn
                                                 {
                                                     try
                                                     {
-                                                        if (ConnList[kv.Key] != null)
+                                                        if (devConn != null)
                                                         {
-                                                            var sendResult = SendMethod(count, ConnList[kv.Key], data);
+                                                            var sendResult = SendMethod(count, devConn, data);
                                                             // The result is raised per frame under the device
                                                             // key, after the send has finished.
                                                             SendDataResult_Event?.Invoke(kv.Key, sendResult);
