@@ -84,6 +84,7 @@ namespace Mconsole.Commom.Communication
                 {
                     DevOffLine(ipAddress);
                 }
+                return false;
             }
             return true;
         }
@@ -111,6 +112,7 @@ namespace Mconsole.Commom.Communication
                 {
                     DevOffLine(session.IP);
                 }
+                return false;
             }
             return true;
         }
