@@ -56,15 +56,18 @@ namespace Mconsole.Commom.Communication
             {
                 // Iterates a snapshot, because adding or removing keys in a Dictionary during
                 // foreach throws InvalidOperationException.
-                Dictionary<string, NetSocket> UdpSocketListCopy = new Dictionary<string, NetSocket>(UdpSocketList);
+                Dictionary<string, NetSocket> UdpSocketListCopy;
+                lock (lockObj_IsConnectSuccess)
+                    UdpSocketListCopy = new Dictionary<string, NetSocket>(UdpSocketList);
                 foreach (var udpSocket in UdpSocketListCopy)
                 {
 
                     string key = udpSocket.Key;
                     // A device without a DevFrameList entry gets an empty queue and is skipped.
                     Queue<DataFrame> devicesQueue = new Queue<DataFrame>();
-                    if (DevFrameList.ContainsKey(key))
-                        devicesQueue = DevFrameList[key];
+                    lock (lockObj_IsConnectSuccess)
+                        if (DevFrameList.ContainsKey(key))
+                            devicesQueue = DevFrameList[key];
                     if (devicesQueue != null)
                     {
 
@@ -75,7 +78,8 @@ namespace Mconsole.Commom.Communication
                             waitOne = false;
                             DataFrame write;
                             // One frame per device per pass, so devices take turns.
-                            write = devicesQueue.Dequeue();
+                            lock (lockObj_IsConnectSuccess)
+                                write = devicesQueue.Dequeue();
                             // Keys have the form ip:port, so the text before the first colon is
                             // the device address.
                             string ip = key.Split(':')[0];
@@ -135,7 +139,7 @@ namespace Mconsole.Commom.Communication
                             string c = compare.返回帧;
                             // Tests whether the reply text is contained in this literal, not the
                             // reverse. On a match, entry 1 supplies the reply.
-                            if ("若返回帧不长期雷同，需要提取帧中的关键词进行对比".Contains(c))
+                            if (c != null && compareFunIndex.Count > 1 && "若返回帧不长期雷同，需要提取帧中的关键词进行对比".Contains(c))
                             {
                                 c = compareFunIndex[1].返回帧;
                             }
@@ -372,6 +376,7 @@ namespace Mconsole.Commom.Communication
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ConnectUDP(string key)
         {
+            lock (lockObj_IsConnectSuccess)
             if (!UdpSocketList.ContainsKey(key))
             {
                 try
@@ -424,6 +429,7 @@ namespace Mconsole.Commom.Communication
         {
             string key = ipAddress + ":" + portNo;
 
+            lock (lockObj_IsConnectSuccess)
             if (!OnlineTestList.ContainsKey(key))
                 OnlineTestList.Add(key, false);
             return true;
@@ -431,6 +437,7 @@ namespace Mconsole.Commom.Communication
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CloseUDP(string key)
         {
+            lock (lockObj_IsConnectSuccess)
             if (UdpSocketList.ContainsKey(key))
             {
                 NetSocket val;
