@@ -381,6 +381,7 @@ namespace Mconsole.Commom.Communication
                                         isAutoRead = false;
                                     }
 
+                                    GlobalShare.AutoReadDev = isAutoRead;
                                     overtimeNum = 3;
                                     break;
                                 }
