@@ -34,7 +34,12 @@ namespace Mconsole.Commom.Communication.WebSocket
                 // would return false and keep the old client and tasks.
                 if (WebSocketClints.ContainsKey(key))
                 {
+                    bool hadQueue = DevFrameList.ContainsKey(key);
                     await Close(key);
+                    if (hadQueue)
+                    {
+                        DevFrameList.TryAdd(key, new ConcurrentQueue<DataFrame>());
+                    }
                 }
                 ClientWebSocket client = new ClientWebSocket();
                 await client.ConnectAsync(new Uri(url), CancellationToken.None);
