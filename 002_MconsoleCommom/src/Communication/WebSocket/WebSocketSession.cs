@@ -130,7 +130,21 @@ namespace Mconsole.Commom.Communication.WebSocket
         {
             while (client.State == WebSocketState.Open)
             {
-                byte[] arrRecvmsg = await ReceiveMessageAsync(client, key);
+                byte[] arrRecvmsg;
+                try
+                {
+                    arrRecvmsg = await ReceiveMessageAsync(client, key);
+                }
+                catch (Exception)
+                {
+                    // A failed receive ends the loop; the session is closed only if this loop
+                    // still belongs to the current client.
+                    if (client == _client)
+                    {
+                        await CloseAndNotify();
+                    }
+                    return;
+                }
                 // Only messages of at least 6 bytes that start with the fixed four-byte marker are
                 // accepted. Byte 4 becomes SFID and byte 5 becomes SubID. Data keeps the whole
                 // message, header included. Any other message closes the session.
