@@ -109,7 +109,7 @@ namespace Mconsole.Commom.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DictListCopy<T>(Dictionary<string, T> target, Dictionary<string, T> src)
         {
-            foreach (var keys in target)
+            foreach (var keys in target.ToList())
             {
                 if (target.ContainsKey(keys.Key) == false || src.ContainsKey(keys.Key) == false || keys.Value == null || src[keys.Key] == null) continue;
                 target[keys.Key] = src[keys.Key];
