@@ -143,11 +143,11 @@ namespace Mconsole.Commom.Helper
 
         /// <summary>
         /// Returns one more than the highest Order in the dictionary, e.g. orders 1, 4, 2 give 5.
-        /// An empty dictionary makes Max throw.
+        /// An empty dictionary gives 1.
         /// </summary>
         public static int AutoId(int len,ConcurrentDictionary<string,DevRelatedInfo> dic)
         {
-            var maxOrder = dic.Max(x => x.Value.ProTreeInfo.Order);
+            var maxOrder = dic.Select(x => x.Value.ProTreeInfo.Order).DefaultIfEmpty().Max();
             return maxOrder + 1;
         }
     }
