@@ -17,13 +17,12 @@ namespace Mconsole.Commom.Helper
         /// <returns></returns>
         public static Enum_GPIO_Act_Type StringToGPIO_Act_Type(string str)
         {
-            // Matching is case-insensitive, but Enum.Parse uses the input as given, which is
-            // case-sensitive. Input that differs only in case from a name can therefore throw from
-            // Parse.
+            // Matching is case-insensitive, and Enum.Parse is given the matched name, so input
+            // that differs only in case from a name is accepted.
             foreach (var item in Enum.GetNames(typeof(Enum_GPIO_Act_Type)))
             {
                 if (str.Equals(item, StringComparison.InvariantCultureIgnoreCase))
-                    return (Enum_GPIO_Act_Type)Enum.Parse(typeof(Enum_GPIO_Act_Type), str);
+                    return (Enum_GPIO_Act_Type)Enum.Parse(typeof(Enum_GPIO_Act_Type), item);
             }
             // Unknown text throws rather than returning a default value.
             throw new Exception("提取字符有问题");
@@ -51,7 +50,7 @@ namespace Mconsole.Commom.Helper
                 if (str.Equals(item, StringComparison.InvariantCultureIgnoreCase))
 
                 {
-                    var type = (Enum_Side)Enum.Parse(typeof(Enum_Side), str);
+                    var type = (Enum_Side)Enum.Parse(typeof(Enum_Side), item);
                     return (byte)type;
                 }
             }
@@ -70,7 +69,7 @@ namespace Mconsole.Commom.Helper
             {
                 if (str.Equals(item, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    var type = (Enum_Channel_Type)Enum.Parse(typeof(Enum_Channel_Type), str);
+                    var type = (Enum_Channel_Type)Enum.Parse(typeof(Enum_Channel_Type), item);
                     return (byte)type;
                 }
             }
@@ -89,7 +88,7 @@ namespace Mconsole.Commom.Helper
             {
                 if (str.Equals(item, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    var type = (Enum_Effect)Enum.Parse(typeof(Enum_Effect), str);
+                    var type = (Enum_Effect)Enum.Parse(typeof(Enum_Effect), item);
                     return (byte)type;
                 }
             }
@@ -108,7 +107,7 @@ namespace Mconsole.Commom.Helper
             {
                 if (str.Equals(item, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    var type = (Enum_Trigger_Type)Enum.Parse(typeof(Enum_Trigger_Type), str);
+                    var type = (Enum_Trigger_Type)Enum.Parse(typeof(Enum_Trigger_Type), item);
                     return (byte)type;
                 }
             }
