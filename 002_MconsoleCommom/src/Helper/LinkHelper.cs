@@ -280,6 +280,7 @@ namespace Mconsole.Commom.Helper
                             }
                             if (!bexit)
                             {
+                                i++;
                                 continue;
                             }
                             CheckBox ebcb = new CheckBox();
