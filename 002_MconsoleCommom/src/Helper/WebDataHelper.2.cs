@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using DevOperate;
 using DevOperate.Interfaces;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Mconsole.Commom.Helper
 {
@@ -262,12 +263,17 @@ namespace Mconsole.Commom.Helper
             return obj;
         }
 
+        private static List<string> ToStringList(object value)
+        {
+            return value as List<string> ?? ((JArray)value).ToObject<List<string>>();
+        }
+
         private static void SetChannelName(DevArchive preset, string key, Dictionary<string, object> dict)
         {
             // The first non-empty list in the order INPUT, NETA, NETB supplies CH_Number; if all
             // three are empty it is set to null.
             string channel = null;
-            var list = (List<string>)dict[key];
+            var list = ToStringList(dict[key]);
             if (list.Count > 0)
             {
                 channel = list[0];
@@ -275,14 +281,14 @@ namespace Mconsole.Commom.Helper
                 // show up in the preset.
                 preset.CH_Name = list;
             }
-            list = (List<string>)dict[key + "_A"];
+            list = ToStringList(dict[key + "_A"]);
             if (list.Count > 0)
             {
                 if (channel == null)
                     channel = list[0];
                 preset.CH_NameNetA = list;
             }
-            list = (List<string>)dict[key + "_B"];
+            list = ToStringList(dict[key + "_B"]);
             if (list.Count > 0)
             {
                 if (channel == null)
