@@ -194,14 +194,17 @@ namespace Mconsole.Commom.Helper
 			select p;
 			if (enumerable != null && enumerable.Count<string>() > 0)
 			{
+				T1[] array = new T1[30];
 				foreach (string text in enumerable)
 				{
 					int index = int.Parse(text.Replace("ch", ""));
-					// Range only fixes the length at 30. The lambda ignores p, so all 30 elements
-					// are built from the same channel entry and index.
-					T1[] array = Enumerable.Range(0, 30).Select((int p) => WebDataHelper.CreateObjectForKey<T1, T2>(text, index, dictionary)).ToArray<T1>();
-					setValueAction(Enum_Channel_Type.Input, array);
+					// The length stays at 30. Each channel entry fills the slot at its own index.
+					if (index >= 0 && index < array.Length)
+					{
+						array[index] = WebDataHelper.CreateObjectForKey<T1, T2>(text, index, dictionary);
+					}
 				}
+				setValueAction(Enum_Channel_Type.Input, array);
 			}
         }
 
