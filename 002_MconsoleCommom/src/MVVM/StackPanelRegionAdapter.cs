@@ -25,13 +25,13 @@ namespace Mconsole.Commom.MVVM
                             int index = region.GetIndex(e.NewItems[0]);
                             if (index > 0)
                             {
-                                // Doubles the slot: view index 1 goes to child slot 2, index 3 to
+                                // Doubles the slot: view index 1 aims for child slot 2, index 3 for
                                 // slot 6, and index 0 stays 0.
                                 index = index * 2;
                             }
-                            // Insert needs index ≤ Children.Count, so the panel must already hold
-                            // enough children before that slot.
-                            regionTarget.Children.Insert(index, (UIElement)e.NewItems[0]);
+                            // Insert needs index ≤ Children.Count, so the slot is capped at the
+                            // current child count.
+                            regionTarget.Children.Insert(System.Math.Min(index, regionTarget.Children.Count), (UIElement)e.NewItems[0]);
                             break;
                         }
                     case NotifyCollectionChangedAction.Remove:
