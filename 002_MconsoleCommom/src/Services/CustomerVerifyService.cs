@@ -52,8 +52,8 @@ namespace Mconsole.Commom.Services {
             var device = VerifyReportHelper.ConvertDevice(deviceCode);
             string url = VerifyReportHelper.ConvertVerificationUrl();
             var verifyResult = VerifyReportHelper.SendVefiyData(url, version, platform, device, deviceId);
-            // This overload never sets ResultCode, so the dialog reflects the last Verify call
-            // rather than verifyResult.
+            // ResultCode is stored from verifyResult so the dialog reflects this file check.
+            ResultCode = verifyResult.ErrorCode;
             ShowTipsDialog();
             return verifyResult;
         }
@@ -100,6 +100,7 @@ namespace Mconsole.Commom.Services {
             var device = VerifyReportHelper.ConvertDevice(deviceCode);
             string url = VerifyReportHelper.ConvertVerificationUrl();
             var verifyResult = VerifyReportHelper.SendVefiyData(url, version, platform, device, NetDev.IpAddress);
+            ResultCode = verifyResult.ErrorCode;
             ShowTipsDialog();
             return verifyResult;
         }
