@@ -17,7 +17,9 @@ namespace DevOperate
         #region 深复制
         public object Clone()
         {
-            return this.MemberwiseClone() as ArrayByte;
+            ArrayByte copy = this.MemberwiseClone() as ArrayByte;
+            copy.values = JsonConvert.DeserializeObject<ArrayByteModel[]>(JsonConvert.SerializeObject(this.values));
+            return copy;
         }
         #endregion
     }
