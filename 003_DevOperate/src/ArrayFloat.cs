@@ -22,7 +22,17 @@ namespace DevOperate
         #region 深复制
         public object Clone()
         {
-            return this.MemberwiseClone() as ArrayFloat;
+            var copy = this.MemberwiseClone() as ArrayFloat;
+            if (values != null)
+            {
+                copy.values = (ArrayFloatModel[])values.Clone();
+                for (int i = 0; i < copy.values.Length; i++)
+                {
+                    if ((object)copy.values[i] is ICloneable item)
+                        copy.values[i] = (ArrayFloatModel)item.Clone();
+                }
+            }
+            return copy;
         }
         #endregion
     }
