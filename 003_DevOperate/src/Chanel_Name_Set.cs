@@ -33,7 +33,8 @@ namespace DevOperate
             if (str.Length > 0)
             {
                 NameText = str;
-                Buffer.BlockCopy(str.ToHexBytes(), 0, Name, 0, str.Length);
+                byte[] bytes = str.ToHexBytes();
+                Buffer.BlockCopy(bytes, 0, Name, 0, Math.Min(bytes.Length, Name.Length));
             }
             else
             {
