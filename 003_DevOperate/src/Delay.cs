@@ -41,7 +41,7 @@ namespace DevOperate
             }
             set
             {
-                SetProperty(ref  _timeUI,value);
+                Time = value;
             }
         }
         public float TimeUI
