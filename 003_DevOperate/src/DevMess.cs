@@ -552,9 +552,9 @@ namespace DevOperate
         {
             switch (type)
             {
-                case Enum_Channel_Type.Src: return Limiter_VU_List;
-                case Enum_Channel_Type.In: return Limiter_VU_Out_List;
-                case Enum_Channel_Type.Out: return Limiter_VU_Spk_List;
+                case Enum_Channel_Type.In: return Limiter_VU_List;
+                case Enum_Channel_Type.Out: return Limiter_VU_Out_List;
+                case Enum_Channel_Type.Spk: return Limiter_VU_Spk_List;
                 case Enum_Channel_Type.Final: return Limiter_VU_Final_List;
             }
             return null;
