@@ -91,7 +91,7 @@ namespace DevOperat
             // Always decoded from Name with Encoding.Default, the system code page. A null Name
             // throws here.
             get { return Encoding.Default.GetString(this.Name) + ""; }
-            set { _nameText = value; }
+            set { _nameText = value; if (value != null) SetDevName(value); }
         }
 
         [JsonIgnore]
