@@ -130,15 +130,16 @@ namespace DevOperate
             get
             {
                 string str = "";
-                // A null password gives an empty string. Otherwise every character equal to '0' is
-                // left out, at any position, not only trailing ones.
+                // A null password gives an empty string. Otherwise every null character ('\0') is
+                // left out, and so is the trailing '0' padding the lock is sent with (ToLock pads
+                // to 12 with '0'), so a password's own trailing zeros go with it.
                 if (LockPassword == null) return "";
                 for (int i = 0; i < LockPassword.Length; i++)
                 {
-                    if (LockPassword[i] != '0')
+                    if (LockPassword[i] != '\0')
                         str += LockPassword[i];
                 }
-                return str;
+                return str.TrimEnd('0');
             }
         }
 
