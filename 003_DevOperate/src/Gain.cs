@@ -79,6 +79,9 @@ namespace DevOperate
             Filter<float>.Mid_Value(ref _value, Value);
             Filter<byte>.Mid_Value(ref _mute, Mute);
             Filter<byte>.Mid_Value(ref _phase, Phase);
+            Value = _value;
+            Mute = _mute;
+            Phase = _phase;
         }
     }
 }
