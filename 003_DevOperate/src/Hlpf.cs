@@ -86,6 +86,9 @@ namespace DevOperate
             Filter<float>.Mid_Value(ref _fc, Fc);
             Filter<byte>.Mid_Value(ref _type, Type);
             Filter<byte>.Mid_Value(ref _bypass, Bypass);
+            Fc = _fc;
+            Type = _type;
+            Bypass = _bypass;
         }
     }
 }
