@@ -54,7 +54,7 @@ namespace DevOperate
                 // If no entry in ValueList matches, index stays 0 and the first name is returned;
                 // if several match, the last one wins.
                 int index = 0;
-                if (_mode >= 0 && _mode <= ValueList.Length)
+                if (_mode >= 0)
                 {
                     for (int i = 0; i < ValueList.Length; i++)
                     {
