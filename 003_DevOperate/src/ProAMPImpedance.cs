@@ -27,6 +27,7 @@ namespace DevOperate
         public object Clone()
         {
             var member = new ProAMPImpedance();
+            member.Impedance = new AMPImpedance();
             member.Impedance.Impedance = this.Impedance.Impedance;
             return member;
         }
