@@ -24,6 +24,7 @@ namespace DevOperate
         public object Clone()
         {
             var member = new ProAMPOutMode();
+            member.Mode = new AMPOutMode();
             member.Mode.Mode = this.Mode.Mode;
             return member;
         }
