@@ -25,7 +25,7 @@ namespace DevOperate
         /// </summary>
         public object Clone()
         {
-            var member = new ProDeq();
+            var member = new ProDeq { _deq = new Deq() };
             member.Deq.Deq_Para = this.Deq.Deq_Para;
             member.Deq.Deq_Index = this.Deq.Deq_Index;
             member.Deq.Deq_Fs = this.Deq.Deq_Fs;
