@@ -19,7 +19,12 @@ namespace DevOperate
 
         public int Index { get; set; }
 
-        public string ModeChannel { get; set; }
+        public string ModeChannel
+        {
+            get => _modeChannel;
+            set => SetProperty(ref _modeChannel, value);
+        }
+        private string _modeChannel;
 
         public bool Visible
         {
@@ -51,7 +56,7 @@ namespace DevOperate
         private void Mode_WorkModeChangedEvent(WorkMode mode)
         {
             WorkMode = mode;
-            // ModeChannel has no change notification of its own. It is rebuilt here right after
+            // ModeChannel is derived from WorkMode. It is rebuilt here right after
             // WorkMode so the text never lags the mode.
             ModeChannel = $"{Channel} : {WorkMode?.ToString()}";
         }
