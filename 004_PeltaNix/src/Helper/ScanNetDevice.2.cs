@@ -119,6 +119,7 @@ namespace PeltaNix.Helper
         public void Scan(PeltaNix.Model.ConnType type)
         {
             _connType = type;
+            timer.Stop();
             CreateData();//创建监听和发送数据
             foreach (var model in NetBroadcasCfgList)
             {
