@@ -204,6 +204,7 @@ public class ScanNetDevice : IDisposable
     {
         // Set before sockets open so replies arriving during the scan see the chosen type.
         _connType = type;
+        timer.Stop();
         CreateData();
 
         foreach (var item in NetBroadcasCfgList)
