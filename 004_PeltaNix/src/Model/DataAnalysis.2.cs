@@ -79,9 +79,8 @@ namespace PeltaNix.Model
                 bas.DevAddr1 = 0xFFFFFFFF;
             }
             bas.FunIndex = funIndex;
-            // IsNet is not passed on, so the shorter single-device head is always packed here,
-            // even after DevAddr1 is set.
-            cnt = PackageFrame(bas, dataMode, ref frame, false);
+            // IsNet is passed on, so network frames get the longer head that carries DevAddr1.
+            cnt = PackageFrame(bas, dataMode, ref frame, IsNet);
             DataFrame frameOut = new DataFrame();
             frameOut.Data = frame;
             frameOut.Offset = 0;
