@@ -76,7 +76,7 @@ public class DataAnalysis
 
         //功能码
         baseMode.FunIndex = funIndex;
-        len = PackageFrame(baseMode, dataMode, ref data);
+        len = PackageFrame(baseMode, dataMode, ref data, IsNet);
 
         DataFrame dataFrame = new DataFrame();
 
