@@ -59,10 +59,17 @@ namespace PeltaNix
                     {
 
                         cts = new CancellationTokenSource();
-                        UdpReceiveResult result = await ReceiveAsync();
-                        // Raised without a null check; receiving before a handler is attached
-                        // throws and ends the loop.
-                        UDPDataRecieved_Event(result.Buffer);
+                        UdpReceiveResult result;
+                        try
+                        {
+                            result = await ReceiveAsync();
+                        }
+                        catch (SocketException)
+                        {
+                            continue;
+                        }
+                        // Data received before a handler is attached is dropped.
+                        UDPDataRecieved_Event?.Invoke(result.Buffer);
 
                     }
                 });
