@@ -38,13 +38,15 @@ namespace ToolModule.Converter
         }
 
         /// <summary>
-        /// The returned code depends only on the parameter, so each radio button writes back its
-        /// own code. An unknown name gives 0.
+        /// The returned code depends only on the parameter, so each checked radio button writes back
+        /// its own code and an unchecked one writes back nothing. An unknown name gives 0.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             int returnValue = 0;
             bool result = (bool)value;
+            if (!result)
+                return Binding.DoNothing;
             if (value != null)
             {
                 switch (parameter.ToString())
