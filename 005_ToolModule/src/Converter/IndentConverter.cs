@@ -17,11 +17,11 @@ namespace ToolModule.Converter
             double indent = 10;
             double totalIndent = 0;
             UIElement element = value as System.Windows.Controls.TreeViewItem;
-            while (element.GetType() != typeof(System.Windows.Controls.TreeView))
+            while (element != null && !(element is System.Windows.Controls.TreeView))
             {
                 element = VisualTreeHelper.GetParent(element) as UIElement;
                 // 判断是否为 TreeViewItem 类型
-                if (element.GetType() == typeof(System.Windows.Controls.TreeViewItem))
+                if (element != null && element.GetType() == typeof(System.Windows.Controls.TreeViewItem))
                     // 累加计算
                     totalIndent += indent;
             }
