@@ -81,6 +81,11 @@ namespace ToolModule.ViewModels
                 SerialPortName = _settingInfo.SerialPortName;
                 SerialPorteBaudRate = _settingInfo.SerialPorteBaudRate;
 
+                IPA = _settingInfo.IpA ?? IPA;
+                IPB = _settingInfo.IpB ?? IPB;
+                IPC = _settingInfo.IpC ?? IPC;
+                IPD = _settingInfo.IpD ?? IPD;
+
                 GCManager.Debug = _settingInfo.Debug;
                 GCManager.TestPath = _settingInfo.TestFilePath;
                 GCManager.FileUploadAddress = _settingInfo.UpgradeFilePath;
