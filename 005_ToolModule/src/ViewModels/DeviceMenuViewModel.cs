@@ -158,7 +158,7 @@ namespace ToolModule.ViewModels
         {
             // Limits the type mismatch message to one per broadcast.
             var bt = true;
-            foreach (var item in Nodes)
+            foreach (var item in Nodes.ToList())
             {
                 // BA labels are compared with spaces removed, the other families only upper-cased;
                 // the key must equal the label in that form and the node must be enabled.
@@ -322,7 +322,8 @@ namespace ToolModule.ViewModels
                 });
             }
 
-            Nodes.Add(ts);
+            if (!Nodes.Contains(ts))
+                Nodes.Add(ts);
         }
 
         /// <summary>
