@@ -170,7 +170,7 @@ namespace ToolModule.ViewModels.Home
 
         private uint _proId;
 
-        async void Updata()
+        void Updata()
         {
             // The firmware file is read on demand only when nothing has been loaded yet.
             if (_binData == null && _binList == null)
@@ -363,7 +363,7 @@ namespace ToolModule.ViewModels.Home
                     model._tempList.Enqueue(dataFrames);
 
                     //命令数据长度
-                    DataLen dataLen = new DataLen { Len = (uint)item.Data.Length };
+                    DataLen dataLen = new DataLen { Len = (uint)item.Size };
                     dataFrames = GetDataFrame(proId, baseMode, dataLen, CFunIndex.DataSize);
                     model._tempList.Enqueue(dataFrames);
 
@@ -588,8 +588,9 @@ namespace ToolModule.ViewModels.Home
             {
                 OpenReadFile();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -714,7 +715,7 @@ namespace ToolModule.ViewModels.Home
                 fls.Position = prolen;
                 int binLens = binModels.Sum(p => p.Size);
                 // Images are read back to back in list order, and only when their sizes add up
-                // exactly to the remaining bytes. Otherwise the previously loaded data is kept.
+                // exactly to the remaining bytes. Otherwise no firmware data stays loaded.
                 if (lens == binLens)
                 {
                     foreach (BinDataModel item in binModels)
@@ -731,6 +732,11 @@ namespace ToolModule.ViewModels.Home
                         }
                     }
                     _binList = binModels;
+                    _binData = null;
+                }
+                else
+                {
+                    _binList = null;
                     _binData = null;
                 }
                 fls.Close();
