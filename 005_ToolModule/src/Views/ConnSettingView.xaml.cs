@@ -41,7 +41,8 @@ namespace ToolModule.Views
             }
             catch (Exception ex)
             {
-
+                App.AppConfig.NetModel.IsModify = true;
+                AppHelper.AppLog.WriteLog(MCLogType.Error, $"保存连接设置失败:{ex.Message}");
             }
         }
 
@@ -105,8 +106,8 @@ namespace ToolModule.Views
                     return;
                 }
 
-                // In modes 1, 4 and 5 the box must hold an integer in 0-255; for example "300" or
-                // "a" is blanked and nothing is stored.
+                // In modes 1, 4 and 5 the box must hold an integer, in 0-255 for an address box; for
+                // example "300" or "a" is blanked and nothing is stored.
                 if (App.AppConfig.NetModel.Mode == 1 || App.AppConfig.NetModel.Mode == 4 || App.AppConfig.NetModel.Mode == 5)
                 {
                     string value = tb.Text.Trim();
@@ -120,7 +121,7 @@ namespace ToolModule.Views
                     {
                         if (int.TryParse(value, out int num))
                         {
-                            if (num < 0 || num > 255)
+                            if (tb.Name != "nudPort" && (num < 0 || num > 255))
                             {
                                 tb.Text = string.Empty;
                                 AppHelper.AppLog.WriteLog(MCLogType.Debug, $"当前IP模式{App.AppConfig.NetModel.Mode},请设置有效值0-255");
