@@ -41,7 +41,7 @@ namespace TeltaRex.BLL
         #region 收包逻辑
         /// <summary>
         /// The IsNet flag selects the frame layout used by GetBaseMode and every handler. In this
-        /// overload, ACK codes fall through to PL_FUN_ALL.
+        /// overload, ACK codes and TCP server replies go to PL_FUN_ACK_GET.
         /// </summary>
         public void Receive(string key, byte[] frame, bool IsNet = false)
         {
@@ -59,6 +59,13 @@ namespace TeltaRex.BLL
                 case CFunIndex.FUN_DEVNAME_GET:
                     PL_FUN_DEVNAME_GET(baseMode, key, frame, offset, IsNet);//配对设备
                     break;
+                case CFunIndex.FUN_ACK_GET:
+                case CFunIndex.FUN_TCP_SERVER_CONNECT_ACK:
+                case CFunIndex.FUN_TCP_SERVER_DEV_LIST_GET_ACK:
+                case CFunIndex.FUN_TCP_SERVER_LINK_DEV_ACK:
+                case CFunIndex.FUN_TCP_SERVER_LOGIN_IN_ACK:
+                    PL_FUN_ACK_GET(baseMode, key, frame, offset, IsNet);
+                    break;
                 default:
                     PL_FUN_ALL(baseMode, key, frame, offset, IsNet);
                     break;
@@ -66,7 +73,7 @@ namespace TeltaRex.BLL
         }
 
         /// <summary>
-        /// This overload always parses in Bluetooth mode, since IsNet is fixed to false, and unlike
+        /// This overload always parses in Bluetooth mode, since IsNet is fixed to false, and like
         /// the other overload it sends ACK and TCP server replies to PL_FUN_ACK_GET.
         /// </summary>
         public void Receive(string key, byte[] frame)
