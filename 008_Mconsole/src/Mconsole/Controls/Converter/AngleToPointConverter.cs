@@ -17,9 +17,8 @@ namespace Mconsole.Controls.Converter
             // gives "X=/Y=" text, other counts give "Start=/End=" text.
             var count = System.Convert.ToInt32(parameter);
 
-            // Four values are read below, so a count under 4 with fewer bound values would index
-            // past the array.
-            if (values.Length >= count)
+            // Four values are read below, so fewer than four bound values give no result.
+            if (values.Length >= count && values.Length >= 4)
             {
                 int angle = (int)values[0];
                 int radius = (int)values[1];
