@@ -12,14 +12,15 @@ namespace Mconsole.Controls.Converter
     public class ColorToGreenConverter : IValueConverter
     {
         /// <summary>
-        /// Holds the color built by ConvertBack, so each call changes only green and keeps the
-        /// other channels from earlier calls.
+        /// Holds the last bound color or the color built by ConvertBack, so each call changes only
+        /// green and keeps the other channels from earlier calls.
         /// </summary>
         private Color? _curColor;
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value is Color)
             {
+                _curColor = (Color)value;
                 return ((Color)value).G.ToString("X2");
             }
 
@@ -31,7 +32,7 @@ namespace Mconsole.Controls.Converter
             if (value is string)
             {
                 var strV = value as string;
-                // On the first edit the color is seeded from a fixed ARGB hex constant.
+                // If no color has been bound yet, the color is seeded from a fixed ARGB hex constant.
                 if (!_curColor.HasValue)
                 {
                     string strColor = "00ffffff";
