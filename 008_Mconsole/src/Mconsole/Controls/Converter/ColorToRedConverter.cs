@@ -12,7 +12,7 @@ namespace Mconsole.Controls.Converter
     public class ColorToRedConverter : IValueConverter
     {
         /// <summary>
-        /// Holds the color built by ConvertBack, so each call changes only red and keeps the other
+        /// Holds the last bound color or the color built by ConvertBack, so each call changes only red and keeps the other
         /// channels from earlier calls.
         /// </summary>
         private Color? _curColor;
@@ -21,6 +21,7 @@ namespace Mconsole.Controls.Converter
         {
             if (value is Color)
             {
+                _curColor = (Color)value;
                 return ((Color)value).R.ToString("X2");
             }
 
@@ -32,7 +33,7 @@ namespace Mconsole.Controls.Converter
             if (value is string)
             {
                 var strV = value as string;
-                // On the first edit the color is seeded from a fixed ARGB hex constant.
+                // If no color has been bound yet, the color is seeded from a fixed ARGB hex constant.
                 if (!_curColor.HasValue)
                 {
                     string strColor = "00ffffff";
