@@ -48,9 +48,20 @@ namespace Mconsole.Controls.Converter
                     _curColor = color;
                 }
                 var cl = _curColor.Value;
-                // The whole string goes through ToByte, so only one or two hex digits parse.
-                // Longer text throws.
-                cl.R = System.Convert.ToByte(strV, 16);
+                // Eight hex digits are read in ARGB order, as Convert writes them.
+                // Shorter text goes through ToByte and sets only the red channel.
+                if (strV.Length == 8)
+                {
+                    uint nArgb = System.Convert.ToUInt32(strV, 16);
+                    cl.A = (byte)((nArgb >> 24) & 0xFF);
+                    cl.R = (byte)((nArgb >> 16) & 0xFF);
+                    cl.G = (byte)((nArgb >> 8) & 0xFF);
+                    cl.B = (byte)(nArgb & 0xFF);
+                }
+                else
+                {
+                    cl.R = System.Convert.ToByte(strV, 16);
+                }
                 _curColor = cl;
                 return _curColor;
             }
