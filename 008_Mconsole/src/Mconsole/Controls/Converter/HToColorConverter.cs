@@ -14,7 +14,7 @@ namespace Mconsole.Controls.Converter
     public class HToColorConverter : IValueConverter
     {
         /// <summary>
-        /// Holds the color built by ConvertBack, so hue edits keep the saturation and lightness
+        /// Holds the bound color or the color built by ConvertBack, so hue edits keep the saturation and lightness
         /// from earlier calls.
         /// </summary>
         private Color? _curColor;
@@ -24,6 +24,7 @@ namespace Mconsole.Controls.Converter
             if (value is Color)
             {
                 color = (Color)value;
+                _curColor = color;
             }
             var hsl = ColorHelper.RGBConvertToHSL(color.R, color.G, color.B);
 
@@ -34,7 +35,7 @@ namespace Mconsole.Controls.Converter
         {
             if (value is Double)
             {
-                // On the first edit the color is seeded from a fixed ARGB hex constant.
+                // If no color has been bound yet, the color is seeded from a fixed ARGB hex constant.
                 if (!_curColor.HasValue)
                 {
                     string strColor = "00ffffff";
