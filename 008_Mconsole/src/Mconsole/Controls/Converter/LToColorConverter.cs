@@ -14,8 +14,8 @@ namespace Mconsole.Controls.Converter
     public class LToColorConverter:IValueConverter
     {
         /// <summary>
-        /// Holds the color built by ConvertBack, so lightness edits keep the hue and saturation
-        /// from earlier calls.
+        /// Holds the color bound through Convert or built by ConvertBack, so lightness edits keep
+        /// the hue and saturation from earlier calls.
         /// </summary>
         private Color? _curColor;
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -24,6 +24,7 @@ namespace Mconsole.Controls.Converter
             if (value is Color && !ColorPickerWindow.FIRST)
             {
                 color = (Color)value;
+                _curColor = color;
             }
             var hsl = ColorHelper.RGBConvertToHSL(color.R, color.G, color.B);
 
@@ -34,7 +35,7 @@ namespace Mconsole.Controls.Converter
         {
             if (value is Double)
             {
-                // On the first edit the color is seeded from a fixed ARGB hex constant.
+                // If no color is known yet, the color is seeded from a fixed ARGB hex constant.
                 if (!_curColor.HasValue)
                 {
                     string strColor = "00ffffff";
