@@ -87,13 +87,13 @@ namespace Mconsole.Controls.Crl
                 }
                 else
                 {
-                    var p = bar.Orientation == Orientation.Horizontal ? 1 : -1;
+                    var p = bar.Orientation == Orientation.Horizontal ? 1 : 1;
                     // Maps Value onto the pixel width. For example, with Value 30, Minimum 0,
                     // Maximum 100 and a width of 200, this gives 0.3 * 200 = 60.
                     var rem = p * (bar.Value - bar.Minimum) / (bar.Maximum - bar.Minimum) * width;
                     // The result is clamped to the range 0 to ActualWidth, so values outside
                     // Minimum and Maximum fill nothing or everything.
-                    if (rem < 0) rem = 0;
+                    if (double.IsNaN(rem) || rem < 0) rem = 0;
                     if (rem > width) rem = width;
 
                     // While a frame handler is already running, only the target is moved, and the
@@ -133,10 +133,11 @@ namespace Mconsole.Controls.Crl
         /// </summary>
         private void OnRendering(object sender, EventArgs e)
         {
-            _isAnimating = true;
             // The lerp fraction is derived from the distance to the target relative to twice the
-            // width.
-            offset = Math.Abs(offset - _targetRemainingWidth) / (2 * this.ActualWidth);
+            // width, taken on the first frame and kept while the handler runs.
+            if (!_isAnimating)
+                offset = Math.Abs(RemainingWidth - _targetRemainingWidth) / (2 * this.ActualWidth);
+            _isAnimating = true;
 
             // With animation off, a fraction of 1 jumps straight to the target, so the handler
             // ends on this same frame.
