@@ -66,7 +66,7 @@ namespace Mconsole.Modules.Behaviors
 
         #region Event_Handlers
         /// <summary>
-        /// Every change of the command, including clearing it to null, adds one DropDownClosed
+        /// Every change of the command, including clearing it to null, ensures one DropDownClosed
         /// subscription. Targets that are not a ComboBox are left unwired.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -74,7 +74,10 @@ namespace Mconsole.Modules.Behaviors
             DependencyObject d,
             DependencyPropertyChangedEventArgs e) {
             if (d is ComboBox comboBox)
+            {
+                comboBox.DropDownClosed -= OnDropDownClosed;
                 comboBox.DropDownClosed += OnDropDownClosed;
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -155,7 +158,8 @@ namespace Mconsole.Modules.Behaviors
         {
             if (!(sender is ComboBox comboBox) || comboBox == null) return;
             // Once attached, this subscription stays for every later selection change from any
-            // source. Each further pass through here adds another one.
+            // source. Further passes through here do not add another one.
+            comboBox.SelectionChanged -= OnSelectionChanged;
             comboBox.SelectionChanged += OnSelectionChanged;
             comboBox.DropDownClosed -= ComboBox_DropDownClosed;
         }
