@@ -108,6 +108,7 @@ namespace Mconsole.Modules.Behaviors
         private void OnLostMouseCapture(object sender, MouseEventArgs e)
         {
             // Runs on every loss of capture, even a click that did not change the value.
+            IsMove = false;
             ApplyValue();
         }
 
