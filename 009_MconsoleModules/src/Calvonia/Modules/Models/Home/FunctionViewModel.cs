@@ -51,12 +51,11 @@ namespace Calvonia.Modules.Models.Home
         #region 页面变化切换属性方法
         private DelegateCommand _clickCommand;
         /// <summary>
-        /// Read-only with no assignment here, so ClickCommand stays null and a bound button has no
-        /// command.
+        /// Read-only; the command is created on first access and runs Click_Event.
         /// </summary>
         public DelegateCommand ClickCommand
         {
-            get { return _clickCommand; }
+            get { return _clickCommand ?? (_clickCommand = new DelegateCommand(Click_Event)); }
         }
         private string _btnContent;
         public string BtnContent
