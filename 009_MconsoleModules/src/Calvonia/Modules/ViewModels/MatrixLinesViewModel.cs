@@ -121,8 +121,9 @@ namespace Calvonia.Modules.ViewModels
                 {
                     
                     // Drawaline can return null when the lines are locked or no input routes the
-                    // channel, and that null is still added.
-                    Lines.Add(Drawaline(mix.Channel, width));
+                    // channel, and that null is skipped.
+                    var line = Drawaline(mix.Channel, width);
+                    if (line != null) Lines.Add(line);
                     
                 }
                 RaisePropertyChanged("Lines");
@@ -313,13 +314,14 @@ namespace Calvonia.Modules.ViewModels
                 }
                 else
                 {
-                    // Only the first input is ever examined, because every branch inside returns.
+                    // Every input is checked for a route to this channel on the first pass, because
+                    // every branch inside returns.
                     foreach (var _in in CalvoniaDevice.SelectMixer.Model.In)
                     {
                         if (!muted)
                         {
 
-                            if (_in.Out.Find(d => d == StringToIntMethod(Channel)) != '\0')
+                            if (CalvoniaDevice.SelectMixer.Model.In.Any(i => i.Out.Find(d => d == StringToIntMethod(Channel)) != '\0'))
                             {
                                 muted = muteBt;
 
