@@ -50,9 +50,8 @@ namespace Calvonia.Modules.ViewModels
             if (CalvoniaDevice.SelectMixer != null)
             {
                 ChansData chansData = ChanModel.GetSelectChanData(CalvoniaDevice.SelectMixer, false);
-                // Lines are counted by InNum even though the lines are labelled with output
-                // channels.
-                int OutNums = CalvoniaDevice.SelectMixer.Model.InNum;
+                // Lines are counted by OutNum, one per output channel.
+                int OutNums = CalvoniaDevice.SelectMixer.Model.OutNum;
                 ProMixer _Line;
                 if (CalvoniaDevice.DataControl.GetMixerMask_Attribute(CalvoniaDevice.SelectMixer.Model.ID) != null)
                 {
@@ -107,8 +106,7 @@ namespace Calvonia.Modules.ViewModels
 
             ChansData chansData = ChanModel.GetSelectChanData(CalvoniaDevice.SelectMixer, false);
             string color = "#647d85", title = "bridge", TITLEColor = "#00adef";
-            // This width divides by OutNum, while the caller divides by InNum, so the two are
-            // equal only when those counts match.
+            // This width divides by OutNum, as the caller does, so the two are equal.
             double width = ((CalvoniaDevice.SelectMixer.Model.Component.DispalyerWidth - 15)/ CalvoniaDevice.SelectMixer.Model.OutNum) - 4;
             int count = 0;
             for (int inindex = 0; inindex < CalvoniaDevice.SelectMixer.Model.InNum; inindex++)
