@@ -234,7 +234,7 @@ namespace Calvonia.Modules.Views.Control
                 // With DecCount 0 the tick step comes from the whole-number count, and a single
                 // whole value divides by zero; otherwise 200 points with DecCount 12 give a label
                 // every 16 points.
-                _tickStept =  this._pStepList.Length / ( this.DecCount == 0 ? tickList.Count() - 1 : this.DecCount );
+                _tickStept =  Math.Max(1, this._pStepList.Length / ( this.DecCount == 0 ? tickList.Count() - 1 : this.DecCount ));
             }
 
             Decimal cellWidth = Convert.ToDecimal((float)(this.TableWidth / this._pStepList.Count()));               //求一个x轴单位的长度（Width）
@@ -242,12 +242,12 @@ namespace Calvonia.Modules.Views.Control
             Decimal rulingX = cellWidth * Convert.ToDecimal(1) / 2 + Convert.ToDecimal(20.0);                                                   //取得开始x点坐标
             Decimal rulingY;
 
-            // This collects the curves and "Key" elements; curves of other channels are kept, and
-            // everything else collected is removed before redrawing.
-            var curLines = this.chartCanvas.Children.OfType<FrameworkElement>().Where(p => p.Tag != null && (p.Tag.ToString() == "curLine" || p.Tag.ToString() == "Key"));
+            // This collects the curves, point lines and "Key" elements; curves and point lines of
+            // other channels are kept, and everything else collected is removed before redrawing.
+            var curLines = this.chartCanvas.Children.OfType<FrameworkElement>().Where(p => p.Tag != null && (p.Tag.ToString() == "curLine" || p.Tag.ToString() == "limitLine" || p.Tag.ToString() == "Key"));
             foreach (var item in curLines.ToList())
             {
-                if (item.Tag != null && item.Tag.ToString() == "curLine")
+                if (item.Tag != null && (item.Tag.ToString() == "curLine" || item.Tag.ToString() == "limitLine"))
                 {
                     DrawingVisualElement drawingVisual = item as DrawingVisualElement;
                     if (drawingVisual.Name != model.ChannelName)
@@ -283,15 +283,17 @@ namespace Calvonia.Modules.Views.Control
                          singleHeight * Convert.ToDecimal((epnew.Y - Convert.ToDouble(Decibel_h)) * 2) / 3;
                 geometry.EndPoint = new Point(this.GetPointX(this.OffsetX + Convert.ToDouble(rulingX), this.OffsetX, this._tableLeft), Convert.ToDouble(rulingY));
 
-                // All lines share _drawingVisual and RenderOpen replaces its content, so each
-                // element is built around a clip of its own geometry.
+                // Each line gets its own _drawingVisual, and each element is clipped to the area
+                // of its own drawn line.
+                this._drawingVisual = new DrawingVisual();
                 using (DrawingContext drawingContext = this._drawingVisual.RenderOpen())
                 {
                     drawingContext.DrawLine(new Pen(Brushes.DarkGray, 2), geometry.StartPoint, geometry.EndPoint);
                 }
 
-                DrawingVisualElement drawingVisualElement = new DrawingVisualElement(this._drawingVisual, geometry);
+                DrawingVisualElement drawingVisualElement = new DrawingVisualElement(this._drawingVisual, geometry.GetWidenedPathGeometry(new Pen(Brushes.DarkGray, 2)));
                 drawingVisualElement.Tag = "limitLine";
+                drawingVisualElement.Name = model.ChannelName;
 
                 this.chartCanvas.Children.Add(drawingVisualElement);
                 rulingX += cellWidth;
@@ -373,13 +375,13 @@ namespace Calvonia.Modules.Views.Control
             drawingContext.DrawLine(pen, new Point(this._tableLeft, this.TableHeight + this._tableTop), new Point(this._tableLeft + this.TableWidth, this.TableHeight + this._tableTop));
 
             //计算出每格的大小    
-            double cellWidth = this.TableWidth / this._pStepList.Length;                              //求一个x轴单位的长度（Width）
+            double cellWidth = this.TableWidth / (this._pStepList == null ? 500 : this._pStepList.Length);                              //求一个x轴单位的长度（Width）
             // One y cell covers 3 dB; the defaults give 120 / 3 = 40 cells over the table height.
             double cellHight = this.TableHeight / ((this.SteptGain - this.MinTickGain) / 3);                 //求一个y轴单位的长度（height）
             //垂直方向（X轴）的虚线和对应数值（0.2K、0.4K、0.6K、0.8K、1K、2K、4K、6K、8K、10K、）
             FormattedText formattedText;
             // Line 0 is skipped because it falls on the left border.
-            for (int i = 1; i < this._pStepList.Length; i++)
+            for (int i = 1; this._pStepList != null && i < this._pStepList.Length; i++)
             {
                 drawingContext.DrawLine(pen, new Point(this._tableLeft + (float)(cellWidth * i), this._tableBottom),
                     new Point(this._tableLeft + (float)(cellWidth * i), this._tableBottom + (i % this._tickStept == 0 ? 5 : 3)));
@@ -403,7 +405,7 @@ namespace Calvonia.Modules.Views.Control
             //水平方向（Y轴）的虚线和对应数值（-13、7、3、0、3、6、9、12）
             int value = this.SteptGain - 3;
             double currentValue = this.OffsetY;
-            for (int i = 0; i < ((this.SteptGain - this.MinTickGain) / 3 * _tickStept * 2); i++)
+            for (int i = 0; i < ((this.SteptGain - this.MinTickGain) / 3 * 2); i++)
             {
                 // Rows lying on the top or bottom border are skipped so they do not redraw the
                 // frame.
@@ -492,7 +494,7 @@ namespace Calvonia.Modules.Views.Control
                 Pen pen = new Pen(new SolidColorBrush(model.LineColor), 3);
                 drawingContext.DrawLine(pen,
                     new Point(this.GetPointX(this.OffsetX + combineP.X * cellWidth, this.OffsetX, this._tableLeft), this.OffsetY - (float)combineP.Y * (float)cellHight / 2),
-                    new Point(this.GetPointX(this.OffsetX + (combineP.X + drawScale) * cellWidth, this.OffsetX, this._tableLeft), this.OffsetY - (float)(combineP.Y + 1) * (float)cellHight / 2));
+                    new Point(this.GetPointX(this.OffsetX + (combineP.X + drawScale) * cellWidth, this.OffsetX, this._tableLeft), this.OffsetY - (float)model.PointList[i + 1].Y * (float)cellHight / 2));
             }
         }
         #region CurveExtension 特殊功能
@@ -532,9 +534,9 @@ namespace Calvonia.Modules.Views.Control
 
             for (int i = 0; i < len_EQM; i++)
             {
-                // wK[i] is SF·i·π / (LEN/2), so freq[k] = wK[k]·FS / 2π; for FS 48000 and LEN
-                // 1024, bin 1 comes to 1054.7 rather than 46.9.
-                wK[i] = SF * i * PI / len_EQM;
+                // wK[i] is i·π / (LEN/2), so freq[k] = wK[k]·FS / 2π = k·FS / LEN; for FS 48000
+                // and LEN 1024, bin 1 comes to 46.9.
+                wK[i] = i * PI / len_EQM;
             }
 
             //分配计算所需的空间
@@ -553,9 +555,9 @@ namespace Calvonia.Modules.Views.Control
 
             //Compute Twiddles，w  为激励信号的复数FFT
             compute_W(LEN, W_re, W_im);
-            out_rev(v, w, LEN);
-            // After the reorder into w, fft works on v as the real part and w as the imaginary
-            // part, and leaves the spectrum in them.
+            out_rev((double[])v.Clone(), v, LEN);
+            // After the reorder of v in place, fft works on v as the real part and w as the
+            // imaginary part, and leaves the spectrum in them.
             fft(LEN, v, w, W_re, W_im);
 
             double sf;
@@ -702,7 +704,7 @@ namespace Calvonia.Modules.Views.Control
             }
         }
 
-        static private void fft(int n, double[] A_re, double[] A_im, double[] W_re, double[] W_im)  // DIF :out of place
+        static private void fft(int n, double[] A_re, double[] A_im, double[] W_re, double[] W_im)  // DIT :out of place
         {
             int j, k, m, kp, bl;
             int lgn = log_2(n);
@@ -718,13 +720,13 @@ namespace Calvonia.Modules.Views.Control
                     kp = k + bl;
                     // m picks the twiddle for this stage, scaled by 2^(lgn-1-L).
                     m = (j & ((1 << L) - 1)) << (lgn - 1 - L);
-                    double tempRe = A_re[k] - A_re[kp];
-                    double tempIm = A_im[k] - A_im[kp];
+                    double tempRe = A_re[kp] * W_re[m] - A_im[kp] * W_im[m];
+                    double tempIm = A_re[kp] * W_im[m] + A_im[kp] * W_re[m];
 
-                    A_re[k] = A_re[k] + A_re[kp];  // real part of A_k=A_k+W_j*A_kp
-                    A_im[k] = A_im[k] + A_im[kp];  // imaginary part
-                    A_re[kp] = tempRe * W_re[m] - tempIm * W_im[m];  // real part of A'_kp=W_j*(A_k-A_kp)
-                    A_im[kp] = tempRe * W_im[m] + tempIm * W_re[m];  // imaginary part
+                    A_re[kp] = A_re[k] - tempRe;  // real part of A'_kp=A_k-W_j*A_kp
+                    A_im[kp] = A_im[k] - tempIm;  // imaginary part
+                    A_re[k] = A_re[k] + tempRe;  // real part of A_k=A_k+W_j*A_kp
+                    A_im[k] = A_im[k] + tempIm;  // imaginary part
                     // argument multiply
                     //  |          |    |          |   |                      |
                     //  |W_re, -W_im|   |A_re,A_im |   |A_re*W_re-A_im*W_im   |
@@ -744,8 +746,8 @@ namespace Calvonia.Modules.Views.Control
         private DrawingVisual _drawingVisual;
 
         /// <summary>
-        /// Every constructor first paints a fixed line into the given visual through Draw, so the
-        /// caller's content is replaced until the caller renders the visual again.
+        /// Every constructor paints a fixed line into the given visual through Draw only while the
+        /// visual is still empty, so content the caller has rendered is kept.
         /// </summary>
         public DrawingVisualElement(DrawingVisual drawingVisual, Geometry clipGeometry, string name)
         {
@@ -777,6 +779,10 @@ namespace Calvonia.Modules.Views.Control
 
         private void Draw()
         {
+            if (_drawingVisual.Drawing != null)
+            {
+                return;
+            }
             DrawingContext dc = _drawingVisual.RenderOpen();
            
             dc.DrawLine(new Pen(new SolidColorBrush(Color.FromRgb(244, 140, 139)), 4), new Point(10,290),new Point(910,290));
