@@ -157,10 +157,9 @@ namespace Mconsole.Modules.Models.FunctionModule.FunctionChildModule
             set => _checkExportStates = value;
         }
         /// <summary>
-        /// Starts at 0 although every export check starts true, so mask and booleans disagree until
-        /// each check is set once.
+        /// Starts with bits 1 to 11 set, matching every export check that starts true.
         /// </summary>
-        private uint _checkExportStates;
+        private uint _checkExportStates = 0xFFE;
 
         /// <summary>
         /// Each export check owns one bit, from bit 1 for FIR up to bit 11 for output mode; bit 0
@@ -309,10 +308,9 @@ namespace Mconsole.Modules.Models.FunctionModule.FunctionChildModule
             set => _checkLockStates = value;
         }
         /// <summary>
-        /// Starts at 0 while every lock check starts true, so mask and checks differ until the
-        /// checks are assigned.
+        /// Starts with bits 1 to 11 set, matching every lock check that starts true.
         /// </summary>
-        private uint _checkLockStates;
+        private uint _checkLockStates = 0xFFE;
 
         public bool FirLockCheck
         {
