@@ -91,10 +91,9 @@ namespace Mconsole.Modules.Models.Helper
 
             _backupDataTypes = new List<BackupDataType>();
 
-            // Only these types have a restore handler; DeviceName, FactoryName, MainGain,
-            // StandbyState and Link have none here, so a segment of those types reaches
-            // FrameMaps[...] at restore and throws KeyNotFoundException, which the catch turns
-            // into a false result.
+            // Only these types have a restore handler; Link has none here, so a segment of that
+            // type reaches FrameMaps[...] at restore and throws KeyNotFoundException, which the
+            // catch turns into a false result.
             FrameMaps = new Dictionary<BackupDataType, Action<BackupDataAnalysis>>
             {
                 {BackupDataType.Device, GetDevice},
@@ -107,6 +106,10 @@ namespace Mconsole.Modules.Models.Helper
                 {BackupDataType.LimitGain, GetLimitGain},
                 {BackupDataType.CustomerInfo, GetCustomerInfo},
                 {BackupDataType.AutoStandby, GetAutoStanby },
+                {BackupDataType.DeviceName, GetDeviceName },
+                {BackupDataType.FactoryName, GetFactoryName },
+                {BackupDataType.MainGain, GetMainGain },
+                {BackupDataType.StandbyState, GetStandbyState },
                 {BackupDataType.ChannelConfig, GetChannelConfig }
 
             };
@@ -217,6 +220,9 @@ namespace Mconsole.Modules.Models.Helper
                         // if something else filled the list.
                         case BackupDataType.Device:
                             WriteString(_backupDataStruct.mDeviceCipher, BackupDataType.Device);
+                            break;
+                        case BackupDataType.DeviceName:
+                            WriteString(_backupDataStruct.DeviceName, BackupDataType.DeviceName);
                             break;
                         case BackupDataType.FactoryName:
                             WriteString(_backupDataStruct.FactoryName, BackupDataType.FactoryName);
@@ -510,20 +516,19 @@ namespace Mconsole.Modules.Models.Helper
                         }
                     }
 
+                    // Throws for a type without a FrameMaps entry; the catch below then fails the
+                    // whole import.
+                    FrameMaps[backupdataTemp.DataType].Invoke(backupdataTemp);
+
                     if (item == BackupDataType.MainGain)
                     {
                         // With main gain locked the value is forced to 0.
-                        // _backupDataStruct.MainGain is read before the MainGain segment handler
-                        // runs, so this checks the value left from earlier.
                         if (devMess.MainGainLock == true && _backupDataStruct.MainGain != 0)
                         {
                             _backupDataStruct.MainGain = 0;
                             AppLogHelper.Instance.WirteError(BackupDataType.MainGain.ToString() + "数据错误");
                         }
                     }
-                    // Throws for a type without a FrameMaps entry; the catch below then fails the
-                    // whole import.
-                    FrameMaps[backupdataTemp.DataType].Invoke(backupdataTemp);
                 }
 
                 // With no layout in the file, each output info of type Left_Right_Out, Three_Out
@@ -909,7 +914,7 @@ namespace Mconsole.Modules.Models.Helper
                                                  fds[fds.IndexOf(j)].Index = fds[n].Index;
                                                  n++;
                                              }
-                                             return fds[n].Index == j.Index;
+                                             return n < fds.Count() && fds[n].Index == j.Index;
                                          });
                                      }
                                      while (n < fds.Count());
