@@ -77,8 +77,8 @@ namespace Mconsole.Modules.Models.Meeting
 
         public string GetContent()
         {
-            // Throws NullReferenceException when the frame has no content.
-            return _frame.Content.GetType().Name;
+            // Returns null when the frame has no content.
+            return _frame.Content?.GetType().Name;
         }
     }
 }
