@@ -70,12 +70,12 @@ namespace Mconsole.Modules.Models.Win
         public bool? IsChecked
         {
             get { return _isChecked; }
-            // The setter raises only the Checked event, not PropertyChanged, so a bound view sees
-            // the change only through that event.
+            // The setter raises PropertyChanged and then the Checked event.
             set
             {
                  _isChecked = value;
                 SetIsChecked(value, true, true);
+                RaisePropertyChanged(nameof(IsChecked));
                 _Checked?.Invoke(this);
             }
         }
