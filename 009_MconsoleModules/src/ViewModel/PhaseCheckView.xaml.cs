@@ -148,9 +148,8 @@ namespace Mconsole.Modules.ViewModel
                         // of 7.
                         var lidBvalues = Fi.GenParametricEQ(liTime, liNo, new List<double>() { eqlist[j].YValue }, new List<double>() { eqlist[j].QValue / 10 });
 
-                        // The response is sampled at XValue / 10, so a band at 1000 adds the value
-                        // at index 100; the same offset is added to every point of the curve.
-                        result[i] += Convert.ToSingle(lidBvalues[Convert.ToInt32(eqlist[j].XValue / 10)]);
+                        // The band's response at point i is added to the same point of the curve.
+                        result[i] += Convert.ToSingle(lidBvalues[i]);
                     }
                 }
             }
