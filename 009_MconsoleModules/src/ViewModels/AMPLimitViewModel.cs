@@ -134,8 +134,8 @@ namespace Mconsole.Modules.ViewModels
                 var AMP = this._dataProcessor.GetDeviceData<AmpData>(enumSubSystemType.AMP);
                 this.IsQuickMute = this._dataProcessor.DeviceInfo.GetFeature(enumDeviceFeature.QuickMute);
                 HString verFunc = AMP.GetAmpChipVerFunc(1);
-                // Each case adds rows in a fixed order. InitLimitValue reads row 1
-                // unconditionally, so every path has to produce at least two rows.
+                // Each case adds rows in a fixed order. InitLimitValue takes its limits
+                // from the low-sensitivity row, wherever it sits.
                 switch (this.OBJ_TYPE)
                 {
                     //22
@@ -380,7 +380,7 @@ namespace Mconsole.Modules.ViewModels
             if (AMPLimitList is null || AMPLimitList.Count == 0) return;
 
             AMPLimitList[0].LockContorlVisibility = false;
-            int locSensVisibility = SelectToggleButton[AMPLimitList[0].Name];
+            SelectToggleButton.TryGetValue(AMPLimitList[0].Name, out int locSensVisibility);
             // Only these device GUIDs show the lock control on row 0, and it is locked unless that
             // row's toggle is 0.
             if (guid.Equals("MSR400") || guid.Equals("MXA400") || guid.Equals("ALA50") || guid.Equals("MXA30"))
@@ -622,9 +622,9 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void InitLimitValue()
         {
-            // Row 1 is treated as the low-sensitivity row. This holds only in the layouts where
-            // row 0 is the work-mode or output-mode row.
-            var _LOgain = this.AMPLimitList[1];
+            // The low-sensitivity row is looked up by name; layouts without one have no limits.
+            var _LOgain = this.AMPLimitList.FirstOrDefault(p => p.Name == "低灵敏度");
+            if (_LOgain == null) return;
 
             float _AmpAMaxValue = 0, _AmpBMaxValue = 0;
             float ampMaxValue = _LOgain.Param[0].ParamModels[0].NewUpLimitValue;
