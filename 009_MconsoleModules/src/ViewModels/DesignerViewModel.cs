@@ -13,6 +13,10 @@ namespace Mconsole.Modules.ViewModels
         public bool DesignerShow { get; set; } = true;
         public int PageIndex { get; set; } = 0;
         public DelegateCommand<string> PageTabCommand { get; } = null;
+        public DesignerViewModel()
+        {
+            PageTabCommand = new DelegateCommand<string>(PageTap_Click);
+        }
         /// <summary>
         /// The key is trimmed before comparison. A null key throws, and an unknown key leaves the
         /// page unchanged.
