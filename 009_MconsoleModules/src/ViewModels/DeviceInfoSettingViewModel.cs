@@ -333,7 +333,7 @@ namespace Mconsole.Modules.ViewModels
 
         /// <summary>
         /// This is async void, so exceptions here bypass UpdataClick's catch. After the modify
-        /// call, the requested settings are checked for a conflict.
+        /// call succeeds, the requested settings are checked for a conflict.
         /// </summary>
         private async void UpdataIP()
         {
@@ -347,9 +347,11 @@ namespace Mconsole.Modules.ViewModels
             // A new helper and a new handler are made on each call. Earlier helpers keep their own
             // subscriptions.
             _ipUpdateHelper.DoFinshed += IpSettingResultEvent;
+            saveDone.Reset();
             await _ipUpdateHelper.ModifyDeviceIP(netDev);
             Thread.Sleep(100);
-            IPSettingResut(netDev);
+            if (saveDone.WaitOne(0))
+                IPSettingResut(netDev);
         }
         NetDev currentNetDev;
         ManualResetEvent saveDone = new ManualResetEvent(false);
