@@ -111,7 +111,7 @@ namespace Mconsole.Modules.ViewModels
                 else
                 {
                     //计算前置增益 = 阈值/比率(注意-65~65有效范围)
-                    PreGain = value * ratio;
+                    PreGain = value * 1.0 / ratio;
                     #region 将文字移动值封装为函数方法
                     //计算拐点处位置
                     //根据高品质非线性音频控制方法，增加拐点控制范围
