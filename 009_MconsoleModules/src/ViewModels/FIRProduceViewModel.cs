@@ -105,9 +105,12 @@ namespace Mconsole.Modules.ViewModels
                 resultMagList = result.Item1;
                 FirData = result.Item2;
                 // Overwrites the result line's values. If no selected line is tagged
-                // FIR_MAG_RESULT, FirstOrDefault returns null and this line throws inside the
-                // task.
-                dataList.FirstOrDefault(p => p.MapTagType == (int)DevOperate.SysEnum.MapTag.FIR_MAG_RESULT).ValidList = resultMagList;
+                // FIR_MAG_RESULT, a warning is shown instead.
+                var resultLine = dataList.FirstOrDefault(p => p.MapTagType == (int)DevOperate.SysEnum.MapTag.FIR_MAG_RESULT);
+                if (resultLine != null)
+                    resultLine.ValidList = resultMagList;
+                else
+                    NotifierHelper.Send(new NotifierArgs { Header = "FIR PRODUCE", PromptWord = "No result curve selected!", Type = NotifyType.Warning, PopupType = PopupType.NoTimer });
             });
         }
 
@@ -481,8 +484,8 @@ namespace Mconsole.Modules.ViewModels
             var targetNumLow = -60;
             var targetNumHigh = 0;
             var targetResponseFreq = 20000;
-            // Produces firMagList indices 0..98, followed by the last index of magList, as 100
-            // split points. With an empty magList the final point is -1.
+            // Produces 100 evenly spaced split points from 0 to the last index of magList. With
+            // an empty magList the final point is -1.
             var magPartNum = PartsForEqual(0, magList.Count - 1, 100);
 
             float[] firMagList = new float[firFreNun];
@@ -529,10 +532,9 @@ namespace Mconsole.Modules.ViewModels
                         else
                         {
                             // Interpolates the measured magnitude at this bin's frequency. The
-                            // slice is built from magPartNum entries as skip and take counts, not
-                            // from frequencies. GetMoreData returns null for an empty slice, so
-                            // the [0] access throws on empty input.
-                            var compensator = GetMoreData(magList.Skip((int)magPartNum[itmp - 1]).Take((int)magPartNum[itmp]).ToList(), new float[] { fFrequency })[0].Value;
+                            // slice runs between the magPartNum indices around this slot. An
+                            // empty result counts as zero dB.
+                            var compensator = GetMoreData(magList.Skip((int)magPartNum[itmp - 1]).Take((int)magPartNum[itmp] - (int)magPartNum[itmp - 1] + 1).ToList(), new float[] { fFrequency })?.FirstOrDefault()?.Value ?? 0f;
                             // A compensator close to zero dB counts as having no measurement, and
                             // the computed target is used instead.
                             if (Math.Abs(compensator) <= 0.001)
@@ -581,7 +583,7 @@ namespace Mconsole.Modules.ViewModels
             //生产得到fir滤波器设计与系数
             var tapIndex = (taps / 2) - 1;
             var firData = new List<float>();
-            for (int i = 0; i < fir_Design_Feq.TapsArray.Length; i++)
+            for (int i = 0; i <= tapIndex && i < fir_Design_Feq.TapsArray.Length; i++)
             {
                 // At ten taps or fewer the coefficient comes from Value; above that it comes from
                 // Info.
@@ -635,6 +637,7 @@ namespace Mconsole.Modules.ViewModels
                     if (item - dataList[i].Freq == 0.0f)
                     {
                         result.Add(dataList[i]);
+                        break;
                     }
                     else if ((item - dataList[i].Freq) * (item - dataList[i + 1].Freq) < 0)
                     {
@@ -644,6 +647,7 @@ namespace Mconsole.Modules.ViewModels
                             Freq = item,
                             Value = FIR.LinearInsert(dataList[i].Freq, dataList[i + 1].Freq, dataList[i].Value, dataList[i + 1].Value, item)
                         });
+                        break;
                     }
                     if (i + 2 >= dataList.Count)
                     {
@@ -656,12 +660,12 @@ namespace Mconsole.Modules.ViewModels
             return result;
         }
         /// <summary>
-        /// Returns number - 1 consecutive values starting at minValue, followed by maxValue. For
-        /// example (0, 9, 4) gives 0, 1, 2, 9.
+        /// Returns number - 1 evenly spaced values starting at minValue, followed by maxValue. For
+        /// example (0, 9, 4) gives 0, 3, 6, 9.
         /// </summary>
         public float[] PartsForEqual(float minValue, float maxValue, int number)
         {
-            var values = Enumerable.Range(0, number - 1).Select(p => (float)p + minValue).ToList();
+            var values = Enumerable.Range(0, number - 1).Select(p => minValue + p * (maxValue - minValue) / (number - 1)).ToList();
             values.Add(maxValue);
             return values.ToArray();
         }
