@@ -54,9 +54,9 @@ namespace Mconsole.Modules.ViewModels
         }
         private void Bypass_Click(FIR_EQModel obj)
         {
-            // Flips the value stored under the band's key between 0 and 1, then recomputes
+            // Flips the band's Bypass entry between 0 and 1, then recomputes
             // AllBypass and redraws the chart so both match the new state.
-            curMess[obj.Key] = curMess[obj.Key] == 0 ? 1 : 0;
+            curMess[obj.Key + "Bypass"] = curMess[obj.Key + "Bypass"] == 0 ? 1 : 0;
             IsBtnAllSetting();
             UpDateEQChart("");
         }
