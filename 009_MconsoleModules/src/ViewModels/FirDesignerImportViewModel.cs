@@ -180,13 +180,12 @@ namespace Mconsole.Modules.ViewModels
                     DesignData.MagOffset = MagOffset;
                     if (MagOffset == 0)
                     {
-                        this.SrcSpeakerMagChange(new List<FirLineItem>());
+                        this.SrcSpeakerMagChange(GetDataPoint(Enum_FIRLineType.Magnitude, ImportSperkerData, MagOffsetVaule));
                     }
                     else
                     {
 
-                        // An offset of 0 sends an empty magnitude list instead of an unshifted
-                        // curve, so no speaker magnitude line is drawn until an offset is set.
+                        // An offset of 0 draws the unshifted speaker magnitude curve.
                         this.SrcSpeakerMagChange(GetDataPoint(Enum_FIRLineType.Magnitude, ImportSperkerData, MagOffsetVaule));
                     }
                     // Phase is always pushed, whatever the offset, so the phase line stays
@@ -196,9 +195,7 @@ namespace Mconsole.Modules.ViewModels
 
                     break;
                 case Enum_ImportType.Second:
-                    // Target data is parsed from the stored JSON only the first time. Later calls
-                    // keep the list in memory even if the stored Target has changed.
-                    if (ImportSperker_TargetData == null)
+                    // Target data is parsed from the stored JSON on every call.
                     {
                         ImportSperker_TargetData = JsonHelpers.JsonToModel<List<FIRImportModel>>(ContentLoadHelper.GetCommonData().Target);
                     }
@@ -208,9 +205,9 @@ namespace Mconsole.Modules.ViewModels
                     DesignData2.MagOffset = MagOffset_Target;
                     if (MagOffset_Target == 0)
                     {
-                        // As with the speaker, a target offset of 0 clears the target magnitude
-                        // line.
-                        this.SrcSpeakerMagChange_Target(new List<FirLineItem>());
+                        // As with the speaker, a target offset of 0 draws the unshifted target
+                        // magnitude line.
+                        this.SrcSpeakerMagChange_Target(GetDataPoint(Enum_FIRLineType.Magnitude, ImportSperker_TargetData, MagOffsetVaule_Target));
                     }
                     else
                     {
@@ -261,14 +258,13 @@ namespace Mconsole.Modules.ViewModels
                     ContentLoadHelper.SetCommonData("SpeakerData", cur_fileName);
                     ContentLoadHelper.SetCommonData("SpeakerDataName", ofd.SafeFileName);
                     Load_Method(Enum_ImportType.Primal);
-                    // The check passes only when DesignData serialises to exactly 4097 bytes. This
-                    // is measured before DesignData.EQ is replaced by the file bytes on the next
-                    // lines.
-                    int i = BytesHelpers.Base2.GetListByte(DesignData).Count;
-                    DesinerVM.FIRProduce.ShowCheckResult(i == 4097);
                     ((App)System.Windows.Application.Current).TarMess.TargetFilePath = cur_fileName;
                     // The same byte list is stored both as CheckFile and as DesignData.EQ.
                     this.CurDevRel.CheckFile = DesignData.EQ = EPFile.GetBytsListFromFile(((App)System.Windows.Application.Current).TarMess.TargetFilePath);
+                    // The check passes only when DesignData serialises to exactly 4097 bytes. This
+                    // is measured after DesignData.EQ is replaced by the file bytes.
+                    int i = BytesHelpers.Base2.GetListByte(DesignData).Count;
+                    DesinerVM.FIRProduce.ShowCheckResult(i == 4097);
                     this.CurDevRel.Source = ViewModelSource.FirInit;
                     break;
                 case Enum_ImportType.Second:
@@ -330,8 +326,7 @@ namespace Mconsole.Modules.ViewModels
         }
         private void ChangeOffsetUpdataLine()
         {
-            // This is always sent with the offset applied, even when it is 0, unlike DefaultData,
-            // which sends an empty list for 0.
+            // This is always sent with the offset applied, even when it is 0, as DefaultData does.
             SrcSpeakerMagChange(GetDataPoint(Enum_FIRLineType.Magnitude, ImportSperkerData, MagOffsetVaule));
             if (DesignData != null)
                 DesignData.MagOffset = MagOffset;
