@@ -185,9 +185,9 @@ namespace Mconsole.Modules.ViewModels
                 });
                 if (result.Result == EnumErrorCode.Success)
                 {
-                    // Blocks the calling thread for five seconds while the device restarts or
+                    // Waits five seconds without blocking while the device restarts or
                     // picks up the new address, then the old connection is dropped.
-                    Thread.Sleep(5000);//修改IP地址后需重启或重新获取IP
+                    await Task.Delay(5000);//修改IP地址后需重启或重新获取IP
                     this.DisposeConnect();
                     return true;
                 }
