@@ -159,11 +159,11 @@ namespace Mconsole.Modules.ViewModels
                     model.CurrentChannels.ForEach((i) =>
                     {
                         (byte index, _) = byte.TryParse(i.Split('-')[1], out byte result) ? ((byte)(result - byte.MinValue), true) : (byte.MaxValue, false);
-                        // Only numbers under 100 pass this check, but any index of 32 or more
-                        // makes 3 - index/8 negative and throws. The bits are added with += rather
+                        // Only numbers under 32 pass this check, so 3 - index/8 stays within the
+                        // four bytes. The bits are added with += rather
                         // than OR-ed, so a channel listed twice adds its bit twice and carries
                         // into the next bit.
-                        if (index < 100)
+                        if (index < 32)
                             channelList[3 - (index / 8)] += (byte)Math.Pow(2, index % 8);
                     });
                     //重置组增益
@@ -215,8 +215,8 @@ namespace Mconsole.Modules.ViewModels
                     {
                         // The index starts at 1. A single nonzero channel value becomes
                         // floor(log2(num)) + 1, so 1 gives 1, 8 gives 4 and 12 gives 4. With
-                        // several channels, each parsed value is added onto the starting 1, so
-                        // channels 2 and 4 give 7.
+                        // several channels, the parsed values are summed from zero, so
+                        // channels 2 and 4 give 6.
                         ulong index = 1;
                         if (model.CurrentChannels.Count == 1)
                         {
@@ -228,6 +228,7 @@ namespace Mconsole.Modules.ViewModels
                         }
                         else
                         {
+                            index = 0;
                             foreach (var each in model.CurrentChannels)
                             {
                                 (ulong num, bool result) = ulong.TryParse(each.Split('-')[1], out ulong res) ? (res, true) : (0, false);//通道
