@@ -97,7 +97,7 @@ namespace Mconsole.Modules.ViewModels
                     // The bend is at knee + max*(1-L). With knee -10, max 0 and ratio 2, points
                     // from X=-10 upward take the slope 0.5 term.
                     if (Math.Abs(_LFRatio) > 0 && i >= _knee + _max * (1 - _LFRatio))
-                        p.Y = -i + _knee + _LFRatio * (i - (_knee + _max * (1 - _LFRatio))) + _max * (1 - _LFRatio);
+                        p.Y = -(_knee + _LFRatio * (i - (_knee + _max * (1 - _LFRatio))) + _max * (1 - _LFRatio));
                     else
                         p.Y = -i;
                     polyLineFigure.Segments.Add(new LineSegment(p, true));
