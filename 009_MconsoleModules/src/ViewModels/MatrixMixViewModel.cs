@@ -160,6 +160,7 @@ namespace Mconsole.Modules.ViewModels
 
 
                 matrix.Num = i;
+                matrix.Name = channel1[i];
                 // IsVIP is taken from ModelList1 by position i, so ModelList1 must have at least
                 // channel1.Count entries.
                 matrix.IsVIP = ModelList1[i].IsVIP;
