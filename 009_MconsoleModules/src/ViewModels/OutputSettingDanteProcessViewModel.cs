@@ -96,7 +96,7 @@ namespace Mconsole.Modules.ViewModels
                 if (Dante[key.Key].Device == Device.Instant)
                     Dante[key.Key].Display_Chann = HelpUtils.GetChannelName(Device.Instant, device.CurrentLayout, int.Parse(key.Value.HPTx));
                 else
-                    Dante[key.Key].Display_Chann = int.Parse(models.Channel) > 0 ? HelpUtils.GetChannelName(Device.Instant, device.CurrentLayout, int.Parse(models.Channel)) : null;
+                    Dante[key.Key].Display_Chann = models != null && int.Parse(models.Channel) > 0 ? HelpUtils.GetChannelName(Device.Instant, device.CurrentLayout, int.Parse(models.Channel)) : null;
                 string str = Dante[key.Key].Device;
                 // Route records are keyed by "<instance>.OHSource<key>", so each key is added once
                 // and updated afterwards. A device with that instance must exist in Devices.
