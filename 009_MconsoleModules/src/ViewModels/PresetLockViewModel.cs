@@ -386,8 +386,9 @@ namespace Mconsole.Modules.ViewModels
                 return;
             }
             this.Params.is_PresetLock = true;
-            // The keyboard dialog runs before the lock is sent, so PassWord may be replaced here
-            // after it has already been validated.
+            // The keyboard dialog runs before the lock is sent and may replace PassWord, so the
+            // password validated above is kept and sent.
+            string validatedPassWord = PassWord;
             await WebPresetLock();
             PresetLock.Lockmodel = GetLockModel();
             // The byte cast wraps preset counts above 255.
@@ -409,9 +410,9 @@ namespace Mconsole.Modules.ViewModels
             });
 
 
-            var rest = await PresetLock.ToLock(PassWord);
+            var rest = await PresetLock.ToLock(validatedPassWord);
             // The password is recorded as the last lock password even when the lock fails.
-            this.Params.lastPresetLoctPassworld = PassWord;
+            this.Params.lastPresetLoctPassworld = validatedPassWord;
 
             if (rest.Item1)
             {
