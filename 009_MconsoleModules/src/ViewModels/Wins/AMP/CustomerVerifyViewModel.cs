@@ -56,13 +56,13 @@ namespace Mconsole.Modules.ViewModels.Wins.AMP
         public string DeviceCustomerId
         {
             get { return _deviceCustomerId; }
-            set { _deviceCustomerId = value; RaisePropertyChanged(nameof(DeviceCustomerId)); }
+            set { _deviceCustomerId = value; RaisePropertyChanged(nameof(DeviceCustomerId)); RaisePropertyChanged(nameof(CanUpdateDeviceId)); }
         }
 
         public string OldDeviceCustomerId
         {
             get { return _oldDeviceCustomerId; }
-            set { _oldDeviceCustomerId = value; RaisePropertyChanged(nameof(OldDeviceCustomerId)); }
+            set { _oldDeviceCustomerId = value; RaisePropertyChanged(nameof(OldDeviceCustomerId)); RaisePropertyChanged(nameof(CanUpdateDeviceId)); }
         }
 
         /// <summary>
