@@ -40,7 +40,8 @@ namespace Mconsole.Modules.Views
                 scrollDistance = Math.Round(this.slv_amp.VerticalOffset + distance, 0);
             //滚动到指定的位置   
 
-            this.slv_amp.ScrollToVerticalOffset(scrollDistance);;
+            this.slv_amp.ScrollToVerticalOffset(scrollDistance);
+            e.Handled = true;
 
         }
 
