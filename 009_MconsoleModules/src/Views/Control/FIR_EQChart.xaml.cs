@@ -253,7 +253,7 @@ namespace Mconsole.Modules.Views.Control
                 line.StrokeThickness = y == 3 || y == 5 || y == 8 || y == 13 || y == 16 ? 1 : line.StrokeThickness;
                 line.Stroke = (isCenter ? Brushes.White : new SolidColorBrush((Color)ColorConverter.ConvertFromString("#1E1E22")));
 
-                drawingContext.DrawLine(new Pen(line.Stroke, line.StrokeThickness), new Point(OffsetX, offsetPoint), new Point(OffsetX - TableWidth, offsetPoint));
+                drawingContext.DrawLine(new Pen(line.Stroke, line.StrokeThickness), new Point(OffsetX, offsetPoint), new Point(OffsetX + TableWidth, offsetPoint));
             }
         }
 
@@ -294,7 +294,7 @@ namespace Mconsole.Modules.Views.Control
                 // Bin spacing is half the sample rate divided by HalfwidthPoint; for example 48000
                 // / 2 / 512 gives 46.875 Hz per bin, so point 10 is 468.75 Hz.
                 var freq = ((model.SampleRate / 2) / AnalyzeFIRHelper.HalfwidthPoint) * point;
-                var x = GetPointX(freq, OffsetX, this._tableLeft);
+                var x = GetPointX(Math.Max(freq, MinFrequency));
                 var y = GetPointY((double)currentMagnitude);
                 linePoints.Add(new Point(x, y));
                 point++;
@@ -406,9 +406,9 @@ DependencyProperty.Register(nameof(MaxFrequency), typeof(double), typeof(FIR_EQC
 
         private double GetPointX(double frequency)
         {
-            // Log scale measured leftward from OffsetX; adding 1 and taking away MinFrequency
+            // Log scale measured rightward from OffsetX; adding 1 and taking away MinFrequency
             // makes MinFrequency map to log10(1) = 0, right at OffsetX.
-            return OffsetX - Math.Log10(frequency + 1 - MinFrequency) * TableWidth / Math.Log10(MaxFrequency + 1 - MinFrequency);
+            return OffsetX + Math.Log10(frequency + 1 - MinFrequency) * TableWidth / Math.Log10(MaxFrequency + 1 - MinFrequency);
         }
 
         private void AddEqItem()
