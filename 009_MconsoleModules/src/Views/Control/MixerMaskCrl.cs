@@ -46,7 +46,8 @@ namespace Mconsole.Modules.Views.Control
 
     private void NewSlider_PreviewKeyDown(object sender, KeyEventArgs e)
     {
-      this.key = e.Key.ToString()[1];
+      string keyName = e.Key.ToString();
+      this.key = keyName.Length > 1 ? keyName[1] : keyName[0];
     }
 
     private void NumberTextBox_KeyDown(object sender, KeyEventArgs e)
