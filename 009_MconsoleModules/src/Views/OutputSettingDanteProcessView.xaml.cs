@@ -33,6 +33,9 @@ namespace Mconsole.Modules.Views
         /// </summary>
         public OutputSettingDanteProcessView(string code, string channel, Enum_Channel_Type type) : base(code, channel, type)
         {
+            this.SizeChanged += new System.Windows.SizeChangedEventHandler(this.OnSizeChanged);
+            this.SourceInitialized += new System.EventHandler(this.OnSourceInitialized);
+            InitializeComponent();
             DataContext = _dataContext;
             // DataContext is assigned first, so bindings point at the view model when ReInit loads
             // this code, channel and type.
