@@ -20,7 +20,7 @@ namespace Mconsole.Modules.Views.Wins.AMP
 
         private void DeviceCustomerId_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            e.Handled = new System.Text.RegularExpressions.Regex("[0-9]").IsMatch(e.Text);
+            e.Handled = new System.Text.RegularExpressions.Regex("[^0-9]").IsMatch(e.Text);
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Mconsole.Modules.Views.Wins.AMP
 
         private void OldDeviceCustomerId_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            e.Handled = new System.Text.RegularExpressions.Regex("[0-9]").IsMatch(e.Text);
+            e.Handled = new System.Text.RegularExpressions.Regex("[^0-9]").IsMatch(e.Text);
         }
 
         /// <summary>
