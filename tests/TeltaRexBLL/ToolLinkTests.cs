@@ -2,6 +2,9 @@ using DevOperate;
 using DeviceStandIn;
 using PeltaNix.Model;
 using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using TeltaRex;
 using TeltaRex.Helper;
@@ -87,6 +90,32 @@ namespace Mconsole.Tests.TeltaRexBLL
                 Global.ReceiveBLL.AddDevice_Event -= onName;
             }
             Assert.Equal(_device.Name, name);
+        }
+
+        [Fact]
+        public void UdpLinkKeepsReceivingWhenDataComesBeforeItsHandler()
+        {
+            int port;
+            using (UdpClient probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            var frames = new ConcurrentDictionary<string, ConcurrentQueue<byte[]>>();
+            frames["udp"] = new ConcurrentQueue<byte[]>();
+            var conn = new global::PeltaNix.ConnHelper("udp", frames) { _IP = "127.0.0.1", _locationIP = "127.0.0.1", _locationPort = port };
+            using (UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                // The peer already sends while the link opens, before its handler is attached.
+                bool sending = true;
+                Thread sender = new Thread(() => { while (Volatile.Read(ref sending)) { peer.Send(new byte[] { 1 }, 1, new IPEndPoint(IPAddress.Loopback, port)); Thread.Sleep(2); } });
+                sender.Start();
+                Thread.Sleep(20);
+                Assert.True(conn.OpenConn(ConnType.UDP));
+                Volatile.Write(ref sending, false);
+                sender.Join();
+                peer.Send(new byte[] { 2 }, 1, new IPEndPoint(IPAddress.Loopback, port));
+                bool received = SpinWait.SpinUntil(() => frames["udp"].TryDequeue(out byte[] data) && data[0] == 2, 2000);
+                conn.CloseConn();
+                Assert.True(received);
+            }
         }
     }
 }
