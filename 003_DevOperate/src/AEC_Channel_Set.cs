@@ -16,7 +16,7 @@ namespace DevOperate
         public byte Path
         {
             get { return _path; }
-            set { SetProperty(ref _path, value); }
+            set { if (SetProperty(ref _path, value)) PathChanged(); }
         }
 
         /// <summary>
