@@ -28,6 +28,7 @@ namespace DevOperate
         public object Clone()
         {
             var member = new ProEQLock();
+            member.EQLock = new EQLock();
             member.EQLock.Filter_Type = this.EQLock.Filter_Type;
             member.EQLock.Filter_Slope = this.EQLock.Filter_Slope;
             member.EQLock.Filter_Gain = this.EQLock.Filter_Gain;
