@@ -27,6 +27,7 @@ namespace DevOperate
         public object Clone()
         {
             var member = new ProEcho_Set();
+            member.Echo_Set = new Echo_Set();
             member.Echo_Set.Echo_Time = this.Echo_Set.Echo_Time;
             member.Echo_Set.Echo_Feedback = this.Echo_Set.Echo_Feedback;
             member.Echo_Set.Echo_LF_Decay = this.Echo_Set.Echo_LF_Decay;
