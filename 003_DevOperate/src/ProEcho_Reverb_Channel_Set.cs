@@ -28,6 +28,7 @@ namespace DevOperate
         public object Clone()
         {
             var member = new ProEcho_Reverb_Channel_Set();
+            member.Set = new Echo_Reverb_Channel_Set();
             member.Set.Rev_Level = this.Set.Rev_Level;
             member.Set.Rev_High_Cut = this.Set.Rev_High_Cut;
             member.Set.Rev_Type = this.Set.Rev_Type;
