@@ -39,6 +39,18 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(3, Frames(CFunIndex.FUN_CHANNEL_NAME_SET));
         }
 
+        [Fact]
+        public void ANameLongerThanTheBlockIsSentCutToItsTwentyTwoBytes()
+        {
+            var names = new Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> { [255] = new Dictionary<string, ProChanel_Name_Set>(Mess.In_ChannelNames) };
+            ProChanel_Name_Set in1 = Mess.In_ChannelNames["In1"];
+
+            ChannelNameSettingViewModel dialog = Rename(names, ("In1", "Lectern microphone left"));
+
+            Assert.Null(dialog.Message);
+            Assert.Contains("Lectern microphone lef", Encoding.UTF8.GetString(Kept(CFunIndex.FUN_CHANNEL_NAME_SET, in1, k => true)));
+        }
+
         private static ChannelNameSettingViewModel Rename(Dictionary<byte, Dictionary<string, ProChanel_Name_Set>> names, params (string From, string To)[] renames)
         {
             ChannelNameSettingViewModel dialog = new ChannelNameSettingViewModel();
