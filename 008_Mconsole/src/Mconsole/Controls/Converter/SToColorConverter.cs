@@ -21,6 +21,7 @@ namespace Mconsole.Controls.Converter
             if (value is Color && !ColorPickerWindow.FIRST)
             {
                 color = (Color)value;
+                _curColor = color;
 
                 var hsl = ColorHelper.RGBConvertToHSL(color.R, color.G, color.B);
                 return hsl.S;
@@ -33,7 +34,7 @@ namespace Mconsole.Controls.Converter
         {
             if (value is Double)
             {
-                // On the first edit the color is seeded from a fixed ARGB hex constant.
+                // If no color has been bound yet, the color is seeded from a fixed ARGB hex constant.
                 if (!_curColor.HasValue)
                 {
                     string strColor = "00ffffff";
