@@ -199,6 +199,40 @@ namespace Mconsole.Tests.ToolModule
         }
 
         [Fact]
+        public void AMultiImageFirmwareSentAgainGivesTheDeviceTheImageLength()
+        {
+            DeviceInfo dev = Scan();
+            byte[] image = Enumerable.Range(0, 2500).Select(i => (byte)i).ToArray();
+            // A multi-image file lists its images after "固件参数："; the product ID is the hex of its bytes.
+            byte[] header = Encoding.UTF8.GetBytes("固件参数：[{\"ProId\":\"0x" + Convert.ToHexString(BitConverter.GetBytes(_device.ProductID)) + "\",\"Size\":2500}]F");
+            string bin = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
+            File.WriteAllBytes(bin, BitConverter.GetBytes(_device.ProductID).Concat(BitConverter.GetBytes(header.Length)).Concat(header).Concat(image).ToArray());
+            string settings = AppDomain.CurrentDomain.BaseDirectory + "\\Update.XML";
+            var table = new DataTable("Table1");
+            foreach (string column in new[] { "ports", "brate", "filename", "filepath" }) table.Columns.Add(column);
+            table.Rows.Add("COM1", "115200", Path.GetFileName(bin), bin);
+            var set = new DataSet();
+            set.Tables.Add(table);
+            set.WriteXml(settings);
+
+            var vm = new FirmwareUpgradeToolViewModel(null, new EventAggregator());
+            int upgrades = 0;
+            Action<string, string> message = (k, m) => upgrades += k == dev.Key && m == "成功" ? 1 : 0;
+            TooLEventHelper.AddMessageEvent += message;
+            // The same loaded file is sent twice, as a second press of the upgrade button does.
+            foreach (int n in new[] { 1, 2 })
+            {
+                typeof(FirmwareUpgradeToolViewModel).GetMethod("UpdateAction", Private).Invoke(vm, null);
+                WaitFor(() => upgrades == n);
+            }
+            TooLEventHelper.AddMessageEvent -= message;
+            File.Delete(bin);
+            File.Delete(settings);
+
+            Assert.Equal(2500u, BitConverter.ToUInt32(_device.Kept[CFunIndex.DataSize], 0));
+        }
+
+        [Fact]
         public void ToolWindowConnectsTheDevicesHandedToIt()
         {
             var container = new UnityContainerExtension();
