@@ -37,6 +37,16 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void AMixerWithMoreInputsThanOutputsGetsOneMaskLinePerOutput()
+        {
+            // The device keeps one output: two inputs by one output.
+            Mess.Out_ChannelNames.Remove(Mess.Out_ChannelNames.Keys.Last());
+
+            MatrixMaskLinesViewModel mask = new MatrixMaskLinesViewModel();
+            Assert.Equal(new[] { "3" }, mask.Lines.Select(l => l.MixChaage));
+        }
+
+        [Fact]
         public void AClickOnTheLinesAsksForTheirPanelAsATileDoes()
         {
             MatrixLinesViewModel lines = new MatrixLinesViewModel();
