@@ -97,7 +97,7 @@ namespace Mconsole.Modules.ViewModels
                     // The bend is at T + max*(1-L). With T=-20, max=0 and ratio 2, points from
                     // X=-20 upward take the slope 0.5 term.
                     if (Math.Abs(_LFRatio) > 0 && i >= _TargetThrd + _max * (1 - _LFRatio))
-                        p.Y = -i + _TargetThrd + _LFRatio * (i - (_TargetThrd + _max * (1 - _LFRatio))) + _max * (1 - _LFRatio);
+                        p.Y = -(_TargetThrd + _LFRatio * (i - (_TargetThrd + _max * (1 - _LFRatio))) + _max * (1 - _LFRatio));
                     else
                         p.Y = -i;
                     polyLineFigure.Segments.Add(new LineSegment(p, true));
