@@ -37,5 +37,27 @@ namespace Mconsole.Tests.Modules
                 DanteDevice.All.Clear();
             }
         }
+
+        [Fact]
+        public void RouteFromAnotherDeviceWithoutItsSensingParameterIsStillRecorded()
+        {
+            Outputs.DanteMaps.Clear();
+            Outputs.DanteMaps["4"] = new DanteMap { IsProcessing = true, Device = "other", SensingIndex = "9", HPTx = "3" };
+            DanteDevice.All.Add(new DanteDevice { Instant = "other" });
+            try
+            {
+                var tile = (OutputSettingDanteProcessViewModel)Tile("OutputSettingDanteProcessView", "OUT|2");
+
+                tile.Name = "changed";
+                UpStreamModel route = Assert.Single(Mess.Final_Output_Sel["Out2"].Source.FromOutputSettingDante);
+                Assert.Equal("other.OHSource4", route.Source);
+                Assert.Null(tile.Dante["4"].Display_Chann);
+            }
+            finally
+            {
+                Outputs.DanteMaps.Clear();
+                DanteDevice.All.Clear();
+            }
+        }
     }
 }
