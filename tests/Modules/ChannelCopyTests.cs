@@ -15,7 +15,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The channel copy dialog (J23) over two devices opened from the device menu, each on its own
+    /// The channel copy dialog over two devices opened from the device menu, each on its own
     /// stand-in: the home's device (linked as 127.0.0.1), then a second one (127.1), the current one,
     /// so the source. The target choice and OK end in a WPF message box (XMessageBox), which can't
     /// load here: the target choice runs up to it (listing the source's channels), and OK's copy

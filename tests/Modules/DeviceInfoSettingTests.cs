@@ -12,7 +12,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The device settings dialog (J18) opened on the device the home screen made current: its view
+    /// The device settings dialog opened on the device the home screen made current: its view
     /// hears the device's values, and its command locks and unlocks that device, which keeps the
     /// lock state it was sent (the stand-in's lock block). The command's Execute first asks WPF's
     /// CommandManager to requery, which can't load here, so the test runs what the command runs (the

@@ -13,7 +13,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The group screen (J22) over two devices the device menu linked, each on its own stand-in: the
+    /// The group screen over two devices the device menu linked, each on its own stand-in: the
     /// one the home screen opened (linked as 127.0.0.1) and one never opened, with the bare message a
     /// connect gives it (linked as 127.1).
     /// </summary>

@@ -18,7 +18,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The meeting device page (J16): its operations reach the host, here the device stand-in, as
+    /// The meeting device page: its operations reach the host, here the device stand-in, as
     /// blocks naming the meeting device by type and code; the devices are those the host's
     /// management API (its stand-in) lists when the meeting view opens.
     /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The output gain view's strips (OutGainView, J10) on the device the home screen builds,
+    /// The output gain view's strips (OutGainView) on the device the home screen builds,
     /// against the device stand-in on loopback.
     /// </summary>
     public class OutGainTests : HomeDeviceTest

@@ -15,7 +15,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The raw-frame page (J26) over the type table the start fills and a parameter row of the store
+    /// The raw-frame page over the type table the start fills and a parameter row of the store
     /// (no shipped data holds those), sending to a TCP port on loopback.
     /// </summary>
     public class ValdaniaTests : TempDatabaseTest

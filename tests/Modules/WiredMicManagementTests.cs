@@ -11,7 +11,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The wired microphone dialog (J17): opened for a host, it lists that host's menu from the
+    /// The wired microphone dialog: opened for a host, it lists that host's menu from the
     /// management API (the stand-in), and its click pairs that host.
     /// </summary>
     public class WiredMicManagementTests : IDisposable

@@ -12,7 +12,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The wireless host page (J17): opened for a host, it lists that host's menu from the
+    /// The wireless host page: opened for a host, it lists that host's menu from the
     /// management API (the stand-in); binding its seat (SEAT DOWN) stops the host's USB slot, pairs
     /// it alone, binds the slot to the meeting, and the host's new mode reaches its views.
     /// </summary>

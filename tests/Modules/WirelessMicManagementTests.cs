@@ -12,7 +12,7 @@ using Xunit;
 namespace Mconsole.Tests.Modules
 {
     /// <summary>
-    /// The wireless microphone page (J17): opened, it lists the host's wireless microphones (as the
+    /// The wireless microphone page: opened, it lists the host's wireless microphones (as the
     /// meeting view read them from the management API's stand-in); a microphone's pairing puts the
     /// host, here the device stand-in, into pairing and opens the pairing dialog.
     /// </summary>

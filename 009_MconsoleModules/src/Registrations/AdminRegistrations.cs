@@ -16,7 +16,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Device administration, meeting devices and group control (J15-J19, J22, J25-J27): dialogs
+    /// Device administration, meeting devices and group control: dialogs
     /// under the names their callers pass, dialog windows, navigation views.
     /// </summary>
     internal static class AdminRegistrations

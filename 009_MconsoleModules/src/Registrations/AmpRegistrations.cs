@@ -5,7 +5,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Amplifier panels and dialogs (J20) and the amplifier backup (J21).</summary>
+    /// <summary>Amplifier panels and dialogs and the amplifier backup.</summary>
     internal static class AmpRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

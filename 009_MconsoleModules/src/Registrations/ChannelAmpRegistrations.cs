@@ -5,7 +5,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Channel amplifier info (J20, issue 12): the chips' gain dialog under its view name (nothing
+    /// Channel amplifier info: the chips' gain dialog under its view name (nothing
     /// opens it by another).
     /// </summary>
     internal static class ChannelAmpRegistrations

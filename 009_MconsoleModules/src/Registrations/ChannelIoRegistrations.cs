@@ -3,7 +3,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Channel panels (J3 input, J10 output and gain).</summary>
+    /// <summary>Channel panels (input, output and gain).</summary>
     internal static class ChannelIoRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

@@ -10,7 +10,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Device presets (J12, issue 13): the device preset window under its view name (nothing opens
+    /// Device presets: the device preset window under its view name (nothing opens
     /// it by another), its message dialogs under the names it passes, and what it is handed.
     /// </summary>
     internal static class DevPresetRegistrations

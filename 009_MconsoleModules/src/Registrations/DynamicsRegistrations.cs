@@ -3,7 +3,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Dynamics panels (J6): noise gate, limiter, compressor, extender.</summary>
+    /// <summary>Dynamics panels: noise gate, limiter, compressor, extender.</summary>
     internal static class DynamicsRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

@@ -5,7 +5,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// EQ preset files (J13) and channel copy (J23): dialogs under the names their callers pass,
+    /// EQ preset files and channel copy: dialogs under the names their callers pass,
     /// or their own view names where nothing opens them.
     /// </summary>
     internal static class EqPresetRegistrations

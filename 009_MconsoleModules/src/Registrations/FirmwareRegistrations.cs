@@ -4,7 +4,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Firmware upgrade (J15): the device menu's Upgrade opens this dialog.
+    /// Firmware upgrade: the device menu's Upgrade opens this dialog.
     /// </summary>
     internal static class FirmwareRegistrations
     {

@@ -8,7 +8,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// GPIO (J25) and device info settings (J18): nothing opens these dialogs by another name, so
+    /// GPIO and device info settings: nothing opens these dialogs by another name, so
     /// each is registered under its view's name.
     /// </summary>
     internal static class GpioRegistrations

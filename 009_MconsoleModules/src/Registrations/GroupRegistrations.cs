@@ -4,7 +4,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Group control across devices (J22): the group screen and the channel dialog, under their view names;
+    /// <summary>Group control across devices: the group screen and the channel dialog, under their view names;
     /// the device channel tabs (DeviceTabView) under "CommonView", which the channel dialog navigates its ContentRegion to.</summary>
     internal static class GroupRegistrations
     {

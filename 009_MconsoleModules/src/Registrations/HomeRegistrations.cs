@@ -8,7 +8,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Device home (J2) and the device menu's virtual device dialog (J1), under the names their
+    /// Device home and the device menu's virtual device dialog, under the names their
     /// callers pass.
     /// </summary>
     internal static class HomeRegistrations

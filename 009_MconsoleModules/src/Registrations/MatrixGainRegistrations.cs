@@ -4,7 +4,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Total gain panel and its total settings dialog, the output gain view (J10).</summary>
+    /// <summary>Total gain panel and its total settings dialog, the output gain view.</summary>
     internal static class MatrixGainRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

@@ -5,7 +5,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Meeting devices (J16) and wireless (J17): the meeting view, the pages its frame shows by view name, and the dialogs they open.</summary>
+    /// <summary>Meeting devices and wireless: the meeting view, the pages its frame shows by view name, and the dialogs they open.</summary>
     internal static class MeetingRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

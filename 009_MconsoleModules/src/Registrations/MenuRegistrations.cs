@@ -5,7 +5,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// The device menu's dialogs (J1), under the names the menu passes.
+    /// The device menu's dialogs, under the names the menu passes.
     /// </summary>
     internal static class MenuRegistrations
     {

@@ -3,7 +3,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>Matrix and conference panels (J8, J9).</summary>
+    /// <summary>Matrix and conference panels.</summary>
     internal static class MixRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

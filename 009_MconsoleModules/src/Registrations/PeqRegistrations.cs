@@ -4,7 +4,7 @@ using Prism.Ioc;
 
 namespace Mconsole.Modules
 {
-    /// <summary>The PEQ panel (J4): its reset asks "BaseDialogConfirm", the tips dialog's OK confirms.</summary>
+    /// <summary>The PEQ panel: its reset asks "BaseDialogConfirm", the tips dialog's OK confirms.</summary>
     internal static class PeqRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)

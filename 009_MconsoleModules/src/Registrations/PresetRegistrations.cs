@@ -5,14 +5,14 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Presets, files and FIR design (issue 13): dialogs under the names their callers pass.
+    /// Presets, files and FIR design: dialogs under the names their callers pass.
     /// </summary>
     internal static class PresetRegistrations
     {
         public static void Register(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterDialog<ChannelNameSettingView, ChannelNameSettingViewModel>(nameof(ChannelNameSettingView));
-            // J11: the speaker panel's preset dialog; its messages and confirmations in the tips dialog.
+            // The speaker panel's preset dialog; its messages and confirmations in the tips dialog.
             containerRegistry.RegisterDialog<SpeakerPresetView, Mconsole.Modules.ViewModels.SpeakerPresetViewModel>(nameof(SpeakerPresetView));
             containerRegistry.RegisterDialog<ImportSpkPresetView, Mconsole.Modules.ViewModels.ImportSpkPresetViewModel>(nameof(ImportSpkPresetView));
             containerRegistry.RegisterDialog<CreateSpkPresetView, Mconsole.Modules.ViewModels.CreateSpkPresetViewModel>(nameof(CreateSpkPresetView));

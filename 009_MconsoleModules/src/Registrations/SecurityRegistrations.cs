@@ -5,7 +5,7 @@ using Prism.Ioc;
 namespace Mconsole.Modules
 {
     /// <summary>
-    /// Device settings and security (J18) and GPIO (J25): nothing opens these dialogs by another
+    /// Device settings, security and GPIO: nothing opens these dialogs by another
     /// name, so each is registered under its view's name.
     /// </summary>
     internal static class SecurityRegistrations
