@@ -88,30 +88,30 @@ namespace AppHelper
             }
             else if (p.PropertyType == typeof(int) || p.PropertyType == typeof(int?))
             {
-                int vaule22;
-                if (int.TryParse(value, out vaule22))
-                    return vaule22;
+                int parsed;
+                if (int.TryParse(value, out parsed))
+                    return parsed;
                 return null;
             }
             else if (p.PropertyType == typeof(bool) || p.PropertyType == typeof(bool?))
             {
-                bool vaule22;
-                if (bool.TryParse(value, out vaule22))
-                    return vaule22;
+                bool parsed;
+                if (bool.TryParse(value, out parsed))
+                    return parsed;
                 return null;
             }
             else if (p.PropertyType == typeof(DateTime) || p.PropertyType == typeof(DateTime?))
             {
-                DateTime vaule22;
-                if (DateTime.TryParse(value, out vaule22))
-                    return vaule22;
+                DateTime parsed;
+                if (DateTime.TryParse(value, out parsed))
+                    return parsed;
                 return null;
             }
             else if (p.PropertyType == typeof(float) || p.PropertyType == typeof(float?))
             {
-                float vaule22;
-                if (float.TryParse(value, out vaule22))
-                    return vaule22;
+                float parsed;
+                if (float.TryParse(value, out parsed))
+                    return parsed;
                 return null;
             }
             return null;
