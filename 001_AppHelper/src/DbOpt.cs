@@ -74,14 +74,14 @@ namespace AppHelper
         {
             // Jet/Access date literals are delimited with '#'; every other type uses single
             // quotes.
-            string qz;
+            string quote;
             switch (dbt)
             {
                 case DataBaseUseType.OleServer:
-                    qz = "#";
+                    quote = "#";
                     break;
                 default:
-                    qz = "'";
+                    quote = "'";
                     break;
             }
 
@@ -108,7 +108,7 @@ namespace AppHelper
             }
 
             // In a custom format, ':' is the culture's time separator, while '-' is a literal.
-            strRtn = qz + Stime.ToString("yyyy-MM-dd HH:mm:ss") + qz;
+            strRtn = quote + Stime.ToString("yyyy-MM-dd HH:mm:ss") + quote;
             return strRtn;
         }
 
