@@ -92,7 +92,7 @@ namespace AppHelper
         /// <summary>
         /// 两组数据是否相同(皆为 null 亦算相同)
         /// </summary>
-        public static bool IsSaveData(byte[] data1, byte[] data2)
+        public static bool IsSameData(byte[] data1, byte[] data2)
         {
             if (data1 == null || data2 == null)
                 return data1 == data2;

@@ -379,9 +379,9 @@ namespace DevOperate
         /// </summary>
         public void CompareAndLinkObj(Priority_Input_Param oldObj, Priority_Input_Param linkObj)
         {
-            // When OperationData.IsSaveData reports true for the byte forms of this object and
+            // When OperationData.IsSameData reports true for the byte forms of this object and
             // oldObj, nothing is copied to the linked channel.
-            if (OperationData.IsSaveData(ByteSerializeHelper.ObjectToByte(this), ByteSerializeHelper.ObjectToByte(oldObj)))
+            if (OperationData.IsSameData(ByteSerializeHelper.ObjectToByte(this), ByteSerializeHelper.ObjectToByte(oldObj)))
             {
                 return;
             }
