@@ -177,11 +177,11 @@ namespace PeltaNix
                     // chunks with no A5 are dropped.
                     if (received_count == 0)
                     {
-                        int aa = Array.IndexOf(dataRes, Convert.ToByte("A5", 16));
-                        if (aa >= 0)
+                        int frameStart = Array.IndexOf(dataRes, Convert.ToByte("A5", 16));
+                        if (frameStart >= 0)
                         {
-                            Array.Copy(dataRes, aa, buffer, received_count, dataRes.Length - aa);
-                            received_count += dataRes.Length - aa;
+                            Array.Copy(dataRes, frameStart, buffer, received_count, dataRes.Length - frameStart);
+                            received_count += dataRes.Length - frameStart;
                         }
                     }
                     else
