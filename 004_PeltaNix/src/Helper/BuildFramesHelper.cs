@@ -99,9 +99,9 @@ public class BuildFramesHelper
                 {
                     // Uses SetFun; an attribute built without one sends SetFun's default enum
                     // value.
-                    var aa = property.GetValue(model);
+                    var value = property.GetValue(model);
                     // Null properties are skipped, so only set values produce frames.
-                    if (aa != null)
+                    if (value != null)
                     {
                         // 构建传输帧头
                         DataFrame set1 = Model.DataAnalysis.BuildFrame(baseModel, property.GetValue(model), customAttribute.SetFun);
