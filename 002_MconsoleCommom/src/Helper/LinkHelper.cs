@@ -336,8 +336,8 @@ namespace Mconsole.Commom.Helper
                 var items = keyValue[1].Split(',');
                 for (int i = 0; i < items.Length; i++)
                 {
-                    var dgks = items[i].Split('-');
-                    var mergeName = dgks[1];
+                    var itemParts = items[i].Split('-');
+                    var mergeName = itemParts[1];
                     val.Add(mergeName);
                 }
                 linkPara.Add(key, val);
