@@ -202,11 +202,11 @@ namespace Mconsole.Commom.Services
             // The sum is folded once by adding bits 16-31 to bits 0-15, and bits above 31 are
             // dropped. Only the low 16 bits reach the frames through Xsum1 and Xsum2, so a sum of
             // 0x2FFFF folds to 0x10001 and is sent as 0x01, 0x00.
-            uint var8 = (uint)((((uint)(dataint >> 16)) & 0xFFFF)) + (uint)((dataint) & 0xFFFF);
+            uint xsum = (uint)((((uint)(dataint >> 16)) & 0xFFFF)) + (uint)((dataint) & 0xFFFF);
             //数据和的前16位数值与本身的后16位数值相加
             LogHelper.RecordUpdateFireware(DateTime.Now, "固件二进制文件经开始帧转换后的数据和的前16位数值: " + (uint)((((uint)(dataint >> 16)) & 0xFFFF)));
             LogHelper.RecordUpdateFireware(DateTime.Now, "固件二进制文件经开始帧转换后的数据和的后16位的数值: " + (uint)((dataint) & 0xFFFF));
-            LogHelper.RecordUpdateFireware(DateTime.Now, "固件二进制文件经开始帧转换后的数据和的前16位数值与数据和的后16位的数据数值之和（数值为: 第20第24个字节数值，添加进协议传输中去,xsum）: " + var8);
+            LogHelper.RecordUpdateFireware(DateTime.Now, "固件二进制文件经开始帧转换后的数据和的前16位数值与数据和的后16位的数据数值之和（数值为: 第20第24个字节数值，添加进协议传输中去,xsum）: " + xsum);
             LogHelper.RecordUpdateFireware(DateTime.Now, "生成开始帧");
             LogHelper.RecordUpdateFireware(DateTime.Now, "开始发送更新数据");
             int startindex = 0;
@@ -230,8 +230,8 @@ namespace Mconsole.Commom.Services
                         AL3 = (byte)((((sendDataLength + 32) >> 16)) & 0xFF),
                         AL4 = (byte)((((sendDataLength + 32) >> 24)) & 0xFF),
                         ProgramLenth = length,
-                        Xsum1 = (var8) & 0xFF,
-                        Xsum2 = ((var8 >> 8)) & 0xFF,
+                        Xsum1 = (xsum) & 0xFF,
+                        Xsum2 = ((xsum >> 8)) & 0xFF,
                         Data = data
                     };
                     UpdateFrame updateDataFrame = GetDataFrame(proId, devMess, dataList, CFunIndex.SendData);
@@ -251,8 +251,8 @@ namespace Mconsole.Commom.Services
                     AL3 = (byte)((((sendDataLength + 32) >> 16)) & 0xFF),
                     AL4 = (byte)((((sendDataLength + 32) >> 24)) & 0xFF),
                     ProgramLenth = ((num1 + 1) - index) + 1,
-                    Xsum1 = (var8) & 0xFF,
-                    Xsum2 = ((var8 >> 8)) & 0xFF,
+                    Xsum1 = (xsum) & 0xFF,
+                    Xsum2 = ((xsum >> 8)) & 0xFF,
                     Data = src
                 };
                 UpdateFrame updateDataFrame = GetDataFrame(proId, devMess, model2, CFunIndex.SendData);
