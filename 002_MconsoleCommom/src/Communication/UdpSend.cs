@@ -88,8 +88,8 @@ namespace Mconsole.Commom.Communication
                             LogHelper.Write("发送前检查socket开闭性", LogType.DEBUG);
 
 
-                            BaseMode gd = write.GetDataMode(reParaJson: false);
-                            ushort frNo = gd.WData_FrSerialno;
+                            BaseMode baseMode = write.GetDataMode(reParaJson: false);
+                            ushort frNo = baseMode.WData_FrSerialno;
 
                             List<CFunIndex> compareFunIndex = null;
 
@@ -143,7 +143,7 @@ namespace Mconsole.Commom.Communication
                             {
                                 c = compareFunIndex[1].返回帧;
                             }
-                            write.Data = gd.MacByteArr;
+                            write.Data = baseMode.MacByteArr;
                             byte[] frame = write.Data;
                             sendSuspend.Set();
                             connectDone.Set();
@@ -170,7 +170,7 @@ namespace Mconsole.Commom.Communication
                                 {
                                     try
                                     {
-                                        write = gd.ConvertReReceiveFrames(0x98, false);
+                                        write = baseMode.ConvertReReceiveFrames(0x98, false);
                                         break;
 
                                     }
@@ -188,7 +188,7 @@ namespace Mconsole.Commom.Communication
                                         // DataText is only written to the log.
                                         netSocket.TheSocket.SendTo(frame, 0, frame.Length, SocketFlags.None, netSocket.RemoteEP);
 
-                                        LogHelper.Write("发送：004 " + ArrayHelper.byteToHexStr(gd.MacByteArr), LogType.REQUEST);
+                                        LogHelper.Write("发送：004 " + ArrayHelper.byteToHexStr(baseMode.MacByteArr), LogType.REQUEST);
                                         if (write.DataText.Length > 0)
                                         {
                                             LogHelper.Write("发送：扩展帧部分 "  + write.DataText, LogType.REQUEST);
@@ -246,7 +246,7 @@ namespace Mconsole.Commom.Communication
                                                 }
                                                 else
                                                 {
-                                                    LogHelper.Write(ArrayHelper.byteToHexStr(gd.MacByteArr) + "\r\n共  " + received_count + "发送\r\n接收失败", LogType.DEBUG);
+                                                    LogHelper.Write(ArrayHelper.byteToHexStr(baseMode.MacByteArr) + "\r\n共  " + received_count + "发送\r\n接收失败", LogType.DEBUG);
                                                 }
                                             }
                                             catch
@@ -264,7 +264,7 @@ namespace Mconsole.Commom.Communication
                                                 {
                                                     try
                                                     {
-                                                        write = gd.ConvertReReceiveFrames(0x98, false);
+                                                        write = baseMode.ConvertReReceiveFrames(0x98, false);
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -279,8 +279,8 @@ namespace Mconsole.Commom.Communication
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Write(ArrayHelper.byteToHexStr(gd.MacByteArr) + "\r\n共  " + received_count.ToString() + "发送\r\n接收失败", LogType.DEBUG);
-                                            LogHelper.Write(ArrayHelper.byteToHexStr(gd.MacByteArr) + "\r\n发送命令失败：" + ex.ToString(), LogType.ERROR);
+                                            LogHelper.Write(ArrayHelper.byteToHexStr(baseMode.MacByteArr) + "\r\n共  " + received_count.ToString() + "发送\r\n接收失败", LogType.DEBUG);
+                                            LogHelper.Write(ArrayHelper.byteToHexStr(baseMode.MacByteArr) + "\r\n发送命令失败：" + ex.ToString(), LogType.ERROR);
                                         }
                                         finally
                                         {
