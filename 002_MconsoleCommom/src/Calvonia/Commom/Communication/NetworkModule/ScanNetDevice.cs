@@ -84,19 +84,19 @@ namespace Calvonia.Commom.Communication.NetworkModule
         }
 
         /// <summary>
-        /// Pings the host pingTimes times in sequence, counting replies in num and failures in
-        /// num2; zero or a negative value sends no ping.
+        /// Pings the host pingTimes times in sequence, counting replies and failures
+        /// apart; zero or a negative value sends no ping.
         /// </summary>
         public static void PingIPAndLog(string DoNameOrIP, int pingTimes)
         {
-            int num = 0;
-            int num2 = 0;
+            int replies = 0;
+            int failures = 0;
             for (int index = 0; index < pingTimes; ++index)
             {
                 if (DevOperateLogic.PingIP(DoNameOrIP))
-                    ++num;
+                    ++replies;
                 else
-                    ++num2;
+                    ++failures;
             }
         }
     }
