@@ -523,8 +523,7 @@ namespace AppHelper
             var filedinfos = data.GetType().GetFields().Where(p => ((EcalAttribute)p.GetCustomAttribute(typeof(EcalAttribute)))?.ULpatch_VersionFrom <= version
                        && ((EcalAttribute)p.GetCustomAttribute(typeof(EcalAttribute)))?.ULpatch_VersionTo >= version).ToList();
 
-            var length1 = infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
-            return length1;
+            return infos.Where(p => IsListType(p.PropertyType) == false).Where(p => p.PropertyType != typeof(string)).Sum(p => PropertyByteSize(data, p)) + filedinfos.Sum(p => p.FieldType.IsArray ? p.FieldType.GetElementType().GetTypeSize() == 0 ? (int)ReflectionHelper.GetPropertyValue(data, p.Name + "Length") * p.FieldType.GetElementType().GetTypeSize() : (p.FieldType.GetArrayLength() ?? 0) * p.FieldType.GetElementType().GetTypeSize() : p.FieldType.GetTypeSize() + 2);
         }
 
         public static byte[] BytesMerge(byte[] byteA, byte[] byteB)

@@ -47,8 +47,7 @@ namespace AppHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ExtractNumbers(string str)
         {
-            string tmpStr = Regex.Replace(str, @"[^\d]+", "");
-            return tmpStr;
+            return Regex.Replace(str, @"[^\d]+", "");
 
         }
 

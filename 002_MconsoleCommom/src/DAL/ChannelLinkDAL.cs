@@ -22,8 +22,7 @@ namespace Mconsole.Commom.DAL
         public List<ChannelLinkParameter> GetData(object obj)
         {
             // Convert.ToString lets a null obj pass without throwing, unlike obj.ToString().
-            var ss=GetData().Where(p=>p.DeviceName==Convert.ToString(obj)).ToList();
-            return ss;
+            return GetData().Where(p=>p.DeviceName==Convert.ToString(obj)).ToList();
         }
 
         public List<ChannelLinkParameter> GetData(IDialogParameters obj)

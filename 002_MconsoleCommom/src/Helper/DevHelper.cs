@@ -860,8 +860,7 @@ namespace Mconsole.Commom.Helper
                         where x.PARAM != null && (x.PARAM.Contains(ParamList.PRESET_NAME) || x.PARAM.Contains(ParamList.SPEAKER_PRESET_NAME))
                         select x;
             // Entries with a null CHN are skipped. Two presets on the same channel throw.
-            var lisss = param.Where(p=>p.CHN != null).ToDictionary(item => item.CHN, item => new ProSPEAKER_PRESET_NAME(item));
-            return lisss;
+            return param.Where(p=>p.CHN != null).ToDictionary(item => item.CHN, item => new ProSPEAKER_PRESET_NAME(item));
         }
         /// <summary>
         /// 音箱预置锁定

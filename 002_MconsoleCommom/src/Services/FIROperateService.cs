@@ -20,8 +20,7 @@ namespace Mconsole.Commom.Services
             // A new FirparamService is built for every call. The returned queue holds the frames,
             // and nothing is sent here.
             FirparamService fs = new FirparamService(devInfo, channel, firParam, fIRData);
-            var i = fs.WriteFirParam();
-            return i;
+            return fs.WriteFirParam();
         }
     }
 }
