@@ -440,7 +440,7 @@ namespace AppHelper
                     continue;
                 }
                 //前面的数据会被覆盖
-                ReflectionHelper.SetProPertyValue(Targetdata, info.Name, (object)ReflectionHelper.GetPropertyValue(Sourcedata, info.Name));
+                ReflectionHelper.SetProPertyValue(Targetdata, info.Name, ReflectionHelper.GetPropertyValue(Sourcedata, info.Name));
             }
             return Targetdata;
         }
@@ -455,7 +455,7 @@ namespace AppHelper
             foreach (var info in infos)
             {
                 //前面的数据会被覆盖
-                ReflectionHelper.SetProPertyValue(Targetdata, info.Name, (object)ReflectionHelper.GetPropertyValue(Sourcedata, info.Name));
+                ReflectionHelper.SetProPertyValue(Targetdata, info.Name, ReflectionHelper.GetPropertyValue(Sourcedata, info.Name));
             }
         }
         /// <summary>

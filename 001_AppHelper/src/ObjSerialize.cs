@@ -126,7 +126,7 @@ namespace AppHelper
                     push = list[startIdx + idy * count + idx];
                     if (push != null)
                     {
-                        field.SetValue((object)obj2, (object)push);
+                        field.SetValue(obj2, push);
                     }
                 }
                 dic.Add(keys[idx], obj2);
