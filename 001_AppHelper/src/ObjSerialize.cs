@@ -113,23 +113,23 @@ namespace AppHelper
             var fieldsCount = (int)list[3];
             var fields = list[4] as List<PropertyInfo>;
             var dic = new Dictionary<string, object>(count);
-            object obj2 = null;
+            object value = null;
             PropertyInfo field = null;
             object push;
             var startIdx = 5;
             for (int idx = 0; idx < count; idx++)
             {
-                obj2 = Activator.CreateInstance(Type.GetType(list[2].ToString()), true);
+                value = Activator.CreateInstance(Type.GetType(list[2].ToString()), true);
                 for (int idy = 0; idy < fieldsCount; idy++)
                 {
                     field = fields[idy];
                     push = list[startIdx + idy * count + idx];
                     if (push != null)
                     {
-                        field.SetValue(obj2, push);
+                        field.SetValue(value, push);
                     }
                 }
-                dic.Add(keys[idx], obj2);
+                dic.Add(keys[idx], value);
             }
             return dic;
         }
