@@ -118,17 +118,17 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
                 // here. Callers must start it again to resume announcements.
                 ptr2 = InitRouting(devName);
 
-                string str1 = GetIP() ?? "0.0.0.0";
-                string str2 = GetMask() ?? "255.0.0.0";
-                string str3 = GetGateway() ?? "---";
-                string str4 = GetDNS() ?? "---";
+                string ip = GetIP() ?? "0.0.0.0";
+                string mask = GetMask() ?? "255.0.0.0";
+                string gateway = GetGateway() ?? "---";
+                string dns = GetDNS() ?? "---";
 
                 // Results are published as process-wide environment variables (IP, subnet,
                 // gateway, DNS) rather than returned.
-                Environment.SetEnvironmentVariable("IP", str1);
-                Environment.SetEnvironmentVariable("subnet", str2);
-                Environment.SetEnvironmentVariable("gateway", str3);
-                Environment.SetEnvironmentVariable("DNS", str4);
+                Environment.SetEnvironmentVariable("IP", ip);
+                Environment.SetEnvironmentVariable("subnet", mask);
+                Environment.SetEnvironmentVariable("gateway", gateway);
+                Environment.SetEnvironmentVariable("DNS", dns);
 
                 // SaveConfig writes only the two adapter indexes, not the values set above.
                 SaveConfig(); //保存配置文件
