@@ -109,14 +109,14 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
             {
                 return;
             }
-            IntPtr ptr2 = IntPtr.Zero;
+            IntPtr routingHandle = IntPtr.Zero;
             try
             {
                 //断开之前监听
                 StopListener();
                 // The listener was stopped just before routing is opened, and it is not restarted
                 // here. Callers must start it again to resume announcements.
-                ptr2 = InitRouting(devName);
+                routingHandle = InitRouting(devName);
 
                 string ip = GetIP() ?? "0.0.0.0";
                 string mask = GetMask() ?? "255.0.0.0";
@@ -143,8 +143,8 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
             {
                 // The routing handle is released only when InitRouting returned a non-zero
                 // pointer, and this also happens after an exception.
-                if (ptr2 != IntPtr.Zero)
-                    CleanUpRouting(ptr2);
+                if (routingHandle != IntPtr.Zero)
+                    CleanUpRouting(routingHandle);
             }
         }
 
@@ -182,13 +182,13 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
                 return;
             }
 
-            IntPtr ptr2 = IntPtr.Zero;
+            IntPtr routingHandle = IntPtr.Zero;
             try
             {
                 StopListener();
-                ptr2 = InitRouting(devName);
+                routingHandle = InitRouting(devName);
 
-                SetDeviceName(ptr2, devName);
+                SetDeviceName(routingHandle, devName);
             }
             catch (Exception ex)
             {
@@ -196,8 +196,8 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
             }
             finally
             {
-                if (ptr2 != IntPtr.Zero)
-                    CleanUpRouting(ptr2);
+                if (routingHandle != IntPtr.Zero)
+                    CleanUpRouting(routingHandle);
             }
         }
 
@@ -211,13 +211,13 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
                 return;
             }
 
-            IntPtr ptr2 = IntPtr.Zero;
+            IntPtr routingHandle = IntPtr.Zero;
 
             try
             {
                 StopListener();
 
-                ptr2 = InitRouting(devName);
+                routingHandle = InitRouting(devName);
             }
             catch (Exception ex)
             {
@@ -225,8 +225,8 @@ namespace Mconsole.Commom.Communication.NetworkModule.Dante
             }
             finally
             {
-                if (ptr2 != IntPtr.Zero)
-                    CleanUpRouting(ptr2);
+                if (routingHandle != IntPtr.Zero)
+                    CleanUpRouting(routingHandle);
             }
         }
 
