@@ -53,13 +53,13 @@ namespace AppHelper
             foreach (var p in t.GetType().GetProperties())
             {
 
-                string value1 = Signs.Signs._31Sign.ToString();
-                string value2 = (char)30+"";
-                int index = str.IndexOf(value1 + p.Name + value1);
+                string nameMark = Signs.Signs._31Sign.ToString();
+                string endMark = (char)30+"";
+                int index = str.IndexOf(nameMark + p.Name + nameMark);
                 if (index < 0)
                     continue;
                 int start = index + 2 + p.Name.Length;
-                int end = str.IndexOf(value2, start);
+                int end = str.IndexOf(endMark, start);
 
                 if (start < 0 || end < 0)
                     continue;
