@@ -2191,7 +2191,7 @@ namespace Mconsole.Commom.Helper
                 }
                 if (!ok)
                 {
-                    var oooo = all.FindAll(a =>
+                    var matches = all.FindAll(a =>
                         {
                             var tran = a.CONVERT == ""
                                     ? Convert.ToString((int)output, 16)
@@ -2203,9 +2203,9 @@ namespace Mconsole.Commom.Helper
                     // With several matching translations the second match supplies the items,
                     // skipping duplicates and 待优化 placeholders. The stored value is replaced with
                     // the first non-null match value.
-                    if (oooo.Count() > 1)
+                    if (matches.Count() > 1)
                     {
-                        var targetItem = oooo.ElementAt(1);
+                        var targetItem = matches.ElementAt(1);
                         foreach (ItemModel item in targetItem.ITEM)
                         {
                             var value1 = item.VALUE.ToUpper();
@@ -2220,13 +2220,13 @@ namespace Mconsole.Commom.Helper
                             }
                             source.Add(new ComboxItem() { val = item.VALUE, disPlay = item.NAME });
                         }
-                        var valueTemp = oooo.FirstOrDefault(x => x.VALUE != null).VALUE;
+                        var valueTemp = matches.FirstOrDefault(x => x.VALUE != null).VALUE;
                         dr.PARAM_VALUE.First(p => p.PARAM == param).VALUE = valueTemp;
                         return source;
                     }
-                    if (oooo.Count() == 1)
+                    if (matches.Count() == 1)
                     {
-                        var valueTemp = oooo.FirstOrDefault(x => x.VALUE != null).VALUE;
+                        var valueTemp = matches.FirstOrDefault(x => x.VALUE != null).VALUE;
                         dr.PARAM_VALUE.First(p => p.PARAM == param).VALUE = valueTemp;
                     }
                 }
