@@ -2233,8 +2233,8 @@ namespace Mconsole.Commom.Helper
                 bool foundTC;
                 if (!ok)
                 {
-                    foundTC = allTc.Any(sss => sss.Any(a => a.CONVERT == "" && exist == a.VALUE) ||
-                        sss.Any(a => int.Parse(a.CONVERT == ""
+                    foundTC = allTc.Any(items => items.Any(a => a.CONVERT == "" && exist == a.VALUE) ||
+                        items.Any(a => int.Parse(a.CONVERT == ""
                             ? Convert.ToString((int)output, 16)
                             : Convert.ToString((int)
                                 calc.CalculationByString(a.CONVERT.Replace("val", output.ToString(CultureInfo.InvariantCulture))),
@@ -2243,7 +2243,7 @@ namespace Mconsole.Commom.Helper
                 }
                 else
                 {
-                    foundTC = allTc.Any(sss => sss.Any(a => a.VALUE == exist));
+                    foundTC = allTc.Any(items => items.Any(a => a.VALUE == exist));
                 }
                 // If no translation item matches, the items of the first translation are offered
                 // instead, again without 待优化 placeholders.
