@@ -67,10 +67,10 @@ public class BuildFramesHelper
                 if (customAttribute != null)
                 {
                     // 构建传输帧头
-                    DataFrame set1 = Model.DataAnalysis.BuildFrame(baseModel, property.GetValue(model), customAttribute.GetFun);
+                    DataFrame frame = Model.DataAnalysis.BuildFrame(baseModel, property.GetValue(model), customAttribute.GetFun);
                     // Each frame is already serialized when the next BuildFrame call overwrites
                     // baseModel.FunIndex, so earlier frames keep their own code.
-                    queue.Enqueue(set1);
+                    queue.Enqueue(frame);
                 }
             }
         }
@@ -104,8 +104,8 @@ public class BuildFramesHelper
                     if (value != null)
                     {
                         // 构建传输帧头
-                        DataFrame set1 = Model.DataAnalysis.BuildFrame(baseModel, property.GetValue(model), customAttribute.SetFun);
-                        queue.Enqueue(set1);
+                        DataFrame frame = Model.DataAnalysis.BuildFrame(baseModel, property.GetValue(model), customAttribute.SetFun);
+                        queue.Enqueue(frame);
                     }
                 }
             }
