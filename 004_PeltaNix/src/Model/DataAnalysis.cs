@@ -297,9 +297,9 @@ public class DataAnalysis
             int allLen = 0;
             for (int i = 0; i < ((ArrayFloat)anything).values.Length; i++)
             {
-                var dd = RawSerialize(((ArrayFloat)anything).values[i]);
-                Array.Copy(dd, 0, arrayGroup, allLen, dd.Length);
-                allLen += dd.Length;
+                var itemBytes = RawSerialize(((ArrayFloat)anything).values[i]);
+                Array.Copy(itemBytes, 0, arrayGroup, allLen, itemBytes.Length);
+                allLen += itemBytes.Length;
             }
             resutl = new byte[allLen];
             Array.Copy(arrayGroup, 0, resutl, 0, allLen);
@@ -313,9 +313,9 @@ public class DataAnalysis
             int allLen = 0;
             for (int i = 0; i < ((ArrayByte)anything).values.Length; i++)
             {
-                var dd = RawSerialize(((ArrayByte)anything).values[i]);
-                Array.Copy(dd, 0, arrayGroup, allLen, dd.Length);
-                allLen += dd.Length;
+                var itemBytes = RawSerialize(((ArrayByte)anything).values[i]);
+                Array.Copy(itemBytes, 0, arrayGroup, allLen, itemBytes.Length);
+                allLen += itemBytes.Length;
             }
             resutl = new byte[allLen];
             Array.Copy(arrayGroup, 0, resutl, 0, allLen);
@@ -327,8 +327,8 @@ public class DataAnalysis
             MemoryStream ms = new MemoryStream();
             foreach (object item in (System.Collections.IList)anything)
             {
-                byte[] dd = RawSerialize(item);
-                ms.Write(dd, 0, dd.Length);
+                byte[] itemBytes = RawSerialize(item);
+                ms.Write(itemBytes, 0, itemBytes.Length);
             }
             return ms.ToArray();
         }
