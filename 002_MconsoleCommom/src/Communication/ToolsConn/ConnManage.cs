@@ -232,12 +232,12 @@ namespace Mconsole.Commom.Communication.ToolsConn
             RemoveConn(key);
             try
             {
-                ConcurrentQueue<DataFrame> value1;
+                ConcurrentQueue<DataFrame> removedSendQueue;
                 // TryRemove on a key that is absent just returns false, so removing an unknown
                 // device is harmless.
-                SendFrameList.TryRemove(key, out value1);
-                ConcurrentQueue<byte[]> value2;
-                ReceivedFrameList.TryRemove(key, out value2);
+                SendFrameList.TryRemove(key, out removedSendQueue);
+                ConcurrentQueue<byte[]> removedReceivedQueue;
+                ReceivedFrameList.TryRemove(key, out removedReceivedQueue);
             }
             catch (Exception ex)
             {
