@@ -11,7 +11,7 @@ namespace Mconsole.Common
     public static class WindowBehaviours
     {
         //关闭窗体
-        public static readonly DependencyProperty CloseProperty = DependencyProperty.RegisterAttached(B1.LM9, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnClose));
+        public static readonly DependencyProperty CloseProperty = DependencyProperty.RegisterAttached(WindowBehaviourNames.Close, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnClose));
         public static bool GetClose(DependencyObject target)
         {
             return (bool)target.GetValue(CloseProperty);
@@ -27,7 +27,7 @@ namespace Mconsole.Common
         }
 
         //最小化窗体
-        public static readonly DependencyProperty HideProperty = DependencyProperty.RegisterAttached(B1.LM10, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnMin));
+        public static readonly DependencyProperty HideProperty = DependencyProperty.RegisterAttached(WindowBehaviourNames.Min, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnMin));
         public static bool GetMin(DependencyObject target)
         {
             return (bool)target.GetValue(HideProperty);
@@ -43,7 +43,7 @@ namespace Mconsole.Common
                 win.WindowState = WindowState.Minimized;
         }
         //最大化窗体
-        public static readonly DependencyProperty FullProperty = DependencyProperty.RegisterAttached(B1.LM11, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnMax));
+        public static readonly DependencyProperty FullProperty = DependencyProperty.RegisterAttached(WindowBehaviourNames.Max, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnMax));
         public static bool GetMax(DependencyObject target)
         {
             return (bool)target.GetValue(FullProperty);
@@ -59,7 +59,7 @@ namespace Mconsole.Common
                 win.WindowState = WindowState.Maximized;
         }
         //还原窗体
-        public static readonly DependencyProperty NormalProperty = DependencyProperty.RegisterAttached(B1.LM12, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnRestore));
+        public static readonly DependencyProperty NormalProperty = DependencyProperty.RegisterAttached(WindowBehaviourNames.MaxRestore, typeof(bool), typeof(WindowBehaviours), new UIPropertyMetadata(false, OnRestore));
         public static bool GetMaxRestore(DependencyObject target)
         {
             return (bool)target.GetValue(NormalProperty);
