@@ -99,11 +99,11 @@ namespace Mconsole.Common
             if (null != source)
             {
                 // 61440 is SC_SIZE, and adding the edge value (1 to 8, in the order of the Win32
-                // WMSZ_ codes) selects the edge, so BottomRight gives 61448. 274 equals
-                // WM_SYSCOMMAND, so the system runs its own sizing loop until the button is
+                // WMSZ_ codes) selects the edge, so BottomRight gives 61448. Sent as
+                // WM_SYSCOMMAND, it makes the system run its own sizing loop until the button is
                 // released.
                 int wmsc = 61440 + (int)direction;
-                SendMessage(source.Handle, 274, new IntPtr(wmsc), IntPtr.Zero);
+                SendMessage(source.Handle, WM_SYSCOMMAND, new IntPtr(wmsc), IntPtr.Zero);
             }
         }
         /// <summary>
