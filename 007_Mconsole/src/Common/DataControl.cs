@@ -193,7 +193,7 @@ namespace Mconsole.Common
 
             // Each type gets a submenu entry for every definition of that type in every language,
             // and types are ordered by the representative's DisplayOrder.
-            List<DevInterface> ddd = distDevList.OrderBy(p => p.DisplayOrder).Select(p => new DevInterface
+            List<DevInterface> typeMenus = distDevList.OrderBy(p => p.DisplayOrder).Select(p => new DevInterface
             {
                 Name = p.SimpleType,
                 Translation = p.SimpleType,
@@ -208,20 +208,20 @@ namespace Mconsole.Common
             }).ToList();
 
 
-            foreach (DevInterface item in ddd)
+            foreach (DevInterface item in typeMenus)
             {
-                var g1 = devList.Where(p => p.Translation.Equals(item.Translation)).ToArray();
+                var matchingDevices = devList.Where(p => p.Translation.Equals(item.Translation)).ToArray();
                 string name = item.Name;
                 string number = "";
-                for (int a = 0; a < g1.Length; a++)
+                for (int a = 0; a < matchingDevices.Length; a++)
                 {
                     // SubMenuData[0] is still the first definition of this type here, because the
                     // header entry is inserted below.
-                    if (item.SubMenuData[0].SubMenuTransLationList.Contains(g1[a].Translation))
+                    if (item.SubMenuData[0].SubMenuTransLationList.Contains(matchingDevices[a].Translation))
                     {
                         // Matching models are joined with a trailing slash, so models "A" and "B"
                         // give "A/B/".
-                        number = number + g1[a].Model + "/";
+                        number = number + matchingDevices[a].Model + "/";
                     }
                 }
                 // The header entry goes first in every type's submenu and carries the type name
@@ -254,7 +254,7 @@ namespace Mconsole.Common
             // MenuList is replaced by a new collection grouped by language, so anything still
             // holding the previous instance keeps the previous items.
             MenuList = new ObservableCollection<MenuInfo>(
-                from p1 in ddd
+                from p1 in typeMenus
                 group p1 by p1.IsoLanguage into g1
                 select new MenuInfo()
                 {
