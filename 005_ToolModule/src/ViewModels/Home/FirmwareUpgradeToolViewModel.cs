@@ -197,7 +197,7 @@ namespace ToolModule.ViewModels.Home
                 task.Start();
                 _eventAggregator.GetEvent<LoadingEvent>().Publish(true);
 
-                Task.Run(r);
+                Task.Run(WaitForDeviceAndUpdate);
 
             }
             else
@@ -747,20 +747,20 @@ namespace ToolModule.ViewModels.Home
         /// Polls every 100 ms for up to 3 s for the scan to produce a current device. If none
         /// appears, the upgrade silently does not start.
         /// </summary>
-        private void r()
+        private void WaitForDeviceAndUpdate()
         {
-            bool temp = false;
+            bool deviceFound = false;
             DateTime nowDate = DateTime.Now;
             while ((DateTime.Now - nowDate).TotalMilliseconds < 3000)
             {
                 if (Global.Info.CurrentDevice != null)
                 {
-                    temp = true;
+                    deviceFound = true;
                     break;
                 }
                 Thread.Sleep(100);
             }
-            if (temp)
+            if (deviceFound)
             {
                 UpdateAction();
             }
