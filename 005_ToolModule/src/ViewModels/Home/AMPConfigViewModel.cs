@@ -235,7 +235,7 @@ namespace ToolModule.ViewModels.Home
 
                     _eventAggregator.GetEvent<LoadingEvent>().Publish(true);//等待扫描
                     Task.Run(() => {
-                        bool flag = false;
+                        bool deviceFound = false;
 
                         DateTime oldTime = DateTime.Now;
                         // Polls every 100 ms for at most 3000 ms for the background scan to set
@@ -245,13 +245,13 @@ namespace ToolModule.ViewModels.Home
                         {
                             if (Global.Info.CurrentDevice != null)
                             {
-                                flag = true;
+                                deviceFound = true;
                                 break;
                             }
                             Thread.Sleep(100);
                         }
 
-                        if (flag)
+                        if (deviceFound)
                         {
                             Import();
                         }
@@ -281,8 +281,8 @@ namespace ToolModule.ViewModels.Home
             ExecutionProgress(0);
             // Every selected item is a device GUID. GetDeviceInfoForGuid is assumed to return a
             // device; a null result makes the loop throw.
-            List<string> se = TeltaRex.Events.TooLEventHelper.GetSelectItemEvent_Invoke();
-            foreach (string item in se)
+            List<string> selectedKeys = TeltaRex.Events.TooLEventHelper.GetSelectItemEvent_Invoke();
+            foreach (string item in selectedKeys)
             {
                 DeviceInfo dev = Global.Info.GetDeviceInfoForGuid(item);
                 ImPortModel imM = new ImPortModel();
@@ -325,13 +325,13 @@ namespace ToolModule.ViewModels.Home
                 if (Global.Info.CurrentDevice.Key != null)
                 {
                     bool flag = false;
-                    Microsoft.Win32.SaveFileDialog s = new SaveFileDialog();
-                    s.Filter = "Am files(*.Am)|*.Am";
+                    Microsoft.Win32.SaveFileDialog saveDialog = new SaveFileDialog();
+                    saveDialog.Filter = "Am files(*.Am)|*.Am";
                     // A cancelled or closed dialog returns null or false, and GetValueOrDefault
                     // turns both into "do nothing".
-                    if (s.ShowDialog().GetValueOrDefault())
+                    if (saveDialog.ShowDialog().GetValueOrDefault())
                     {
-                        string path = s.FileName;
+                        string path = saveDialog.FileName;
                         AMPFileHelper fileHelper = new AMPFileHelper();
                         flag = fileHelper.Export(Global.Info.CurrentDevice.AMP, path);
                         // The success message ignores the flag returned by Export.
@@ -356,13 +356,13 @@ namespace ToolModule.ViewModels.Home
 
         private bool OpenFile_Event()
         {
-            OpenFileDialog windows = new OpenFileDialog();
-            windows.Filter = "Am files(*.Am)|*.Am";
-            windows.RestoreDirectory = true;
-            bool? isSelect = windows.ShowDialog();
+            OpenFileDialog openDialog = new OpenFileDialog();
+            openDialog.Filter = "Am files(*.Am)|*.Am";
+            openDialog.RestoreDirectory = true;
+            bool? isSelect = openDialog.ShowDialog();
             if (isSelect == true)
             {
-                FilePath = windows.FileName;
+                FilePath = openDialog.FileName;
             }
             // Reading .Value assumes ShowDialog returned non-null. A cancelled dialog returns
             // false, which makes Import_Event stop.
@@ -419,7 +419,7 @@ namespace ToolModule.ViewModels.Home
 
         private void WaitForDeviceAndImport()
         {
-            bool flag = false;
+            bool deviceFound = false;
 
             DateTime oldTime = DateTime.Now;
             // Same 3000 ms wait as the inline loop in Import_Event. It blocks the calling thread,
@@ -428,13 +428,13 @@ namespace ToolModule.ViewModels.Home
             {
                 if (Global.Info.CurrentDevice != null)
                 {
-                    flag = true;
+                    deviceFound = true;
                     break;
                 }
                 Thread.Sleep(100);
             }
 
-            if (flag)
+            if (deviceFound)
             {
                 Import();
             }
