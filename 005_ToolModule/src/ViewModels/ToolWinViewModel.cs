@@ -111,11 +111,9 @@ namespace ToolModule.ViewModels
             conn._portName = Global.SysParam.SerialPortName;
             conn._budeRate = Global.SysParam.SerialPorteBaudRate;
 
-            var n = false;
-            n = conn.OpenConn(item.DevConnInfo.connType);
 
 
-            if (n)
+            if (conn.OpenConn(item.DevConnInfo.connType))
             {
                 Global.Info.DeviceList.TryAdd(keys, item);
                 var node = new TreeNode()
