@@ -70,12 +70,12 @@ namespace ToolModule.ViewModels
         private void AddDevice(DevUpgradeInfoModel Info)
         {
 
-            string keys = Guid.NewGuid().ToString();
+            string key = Guid.NewGuid().ToString();
             // NetInfo is read for every connection type, including Serial and USB, so it must not
             // be null.
             var netInfo = Info.NetInfo;
             var item = new TeltaRex.Model.DeviceInfo()
-            { Key = keys, DevName = Info.DeviceName };
+            { Key = key, DevName = Info.DeviceName };
 
 
             switch (Info.ConnType)
@@ -103,7 +103,7 @@ namespace ToolModule.ViewModels
             // The number is computed from the current nodes before this device is added, so it
             // also appears in the selection dialog's "No.Name" labels.
             item.No = _toolVM.AutoId(_toolVM.Nodes);
-            var conn = new ConnHelper(keys, Global.DevConn.ReceivedFrameList);
+            var conn = new ConnHelper(key, Global.DevConn.ReceivedFrameList);
             conn._IP = netInfo.IP;
             conn._netPort = (int)netInfo.PortNo;
             conn._locationIP = netInfo.LoactionIP;
@@ -115,10 +115,10 @@ namespace ToolModule.ViewModels
 
             if (conn.OpenConn(item.DevConnInfo.connType))
             {
-                Global.Info.DeviceList.TryAdd(keys, item);
+                Global.Info.DeviceList.TryAdd(key, item);
                 var node = new TreeNode()
                 {
-                    Key = keys,
+                    Key = key,
                     IsSelected = true,
                     No = item.No,
                     DevName = Info.DeviceName,
@@ -127,8 +127,8 @@ namespace ToolModule.ViewModels
                 };
                 node.Select_Event += _toolVM.Node_Select_Event;
                 _toolVM.Nodes.Add(node);
-                Global.DevConn.SendFrameListAdd(keys, conn);
-                Global.Info.SysBaseInfo.DevNetListAdd(keys, Info.NetInfo);
+                Global.DevConn.SendFrameListAdd(key, conn);
+                Global.Info.SysBaseInfo.DevNetListAdd(key, Info.NetInfo);
 
             }
         }
