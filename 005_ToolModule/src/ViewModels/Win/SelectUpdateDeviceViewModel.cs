@@ -82,16 +82,16 @@ namespace ToolModule.ViewModels.Win
             // Any incoming parameters are replaced; the caller receives only the
             // "UpdateDeviceList" keys, which may be an empty list.
             dp = new DialogParameters();
-            var leist = new List<string>();
+            var selectedKeys = new List<string>();
             foreach (var item in DeviceList)
             {
                 if (item.IsSelected)
                 {
-                    leist.Add(item.Key);
+                    selectedKeys.Add(item.Key);
                 }
 
             }
-            dp.Add("UpdateDeviceList", leist);
+            dp.Add("UpdateDeviceList", selectedKeys);
             base.OKClick(dp);
         }
     }
