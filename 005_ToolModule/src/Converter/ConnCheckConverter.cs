@@ -12,22 +12,22 @@ namespace ToolModule.Converter
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             bool returnValue = false;
-            int flag = (int)value;
+            int connTypeCode = (int)value;
             if (value != null)
             {
                 switch (parameter.ToString())
                 {
                     case "COM":
-                        returnValue = (flag == 0) ? true : false;
+                        returnValue = (connTypeCode == 0) ? true : false;
                         break;
                     case "USB":
-                        returnValue = (flag == 1) ? true : false;
+                        returnValue = (connTypeCode == 1) ? true : false;
                         break;
                     case "TCP":
-                        returnValue = (flag == 2) ? true : false;
+                        returnValue = (connTypeCode == 2) ? true : false;
                         break;
                     case "UDP":
-                        returnValue = (flag == 3) ? true : false;
+                        returnValue = (connTypeCode == 3) ? true : false;
                         break;
                     default:
                         break;
