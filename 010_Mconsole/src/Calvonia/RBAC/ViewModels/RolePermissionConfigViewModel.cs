@@ -541,11 +541,11 @@ namespace Calvonia.RBAC.ViewModels
                 {
                     // Each removal re-reads the assignments to find the row id, so removals that
                     // run earlier in this loop are already reflected.
-                    var ep= _rolePermissionDAL.GetRolePermissions().FirstOrDefault(rp => rp.RoleId == SelectedRoleNode.Role.RoleId && rp.PermissionId == permission);
+                    var rolePermission= _rolePermissionDAL.GetRolePermissions().FirstOrDefault(rp => rp.RoleId == SelectedRoleNode.Role.RoleId && rp.PermissionId == permission);
 
                     // Removals run before additions, so an id is never both added and removed in
                     // one save because the two lists are disjoint by construction.
-                    _rolePermissionDAL.RemoveRolePermission(ep.RolePermissionId);
+                    _rolePermissionDAL.RemoveRolePermission(rolePermission.RolePermissionId);
                 }
 
                 // 分配新权限
