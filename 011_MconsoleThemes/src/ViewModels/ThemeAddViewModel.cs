@@ -53,7 +53,7 @@ namespace Mconsole.Themes.ViewModels
             if(_data != null)
             {
                 // A stored theme with the same code or name blocks the dialog from closing with OK.
-                if (_data.Count(df) > 0)
+                if (_data.Count(MatchesCodeOrName) > 0)
                 {
                     return;
                 }
@@ -76,7 +76,7 @@ namespace Mconsole.Themes.ViewModels
             // clicked.
             _data = ConfigOperate.ThemeOperate().Themes_Select();
         }
-        private bool df(Themes_DB p)
+        private bool MatchesCodeOrName(Themes_DB p)
         {
             return p.theme_code == Code || p.theme_name == Name;
         }
