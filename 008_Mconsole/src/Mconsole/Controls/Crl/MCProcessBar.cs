@@ -142,10 +142,10 @@ namespace Mconsole.Controls.Crl
             // With animation off, a fraction of 1 jumps straight to the target, so the handler
             // ends on this same frame.
             RemainingWidth = CrlHelper.Lerp(RemainingWidth, _targetRemainingWidth, EnableAnimation == false ? 1 : offset);
-            double temp = Math.Abs(RemainingWidth - _targetRemainingWidth);
+            double gap = Math.Abs(RemainingWidth - _targetRemainingWidth);
             // The 0.01 tolerance stops the easing from chasing the target forever, since each step
             // only covers a fraction of the remaining gap.
-            if (temp < 0.01)
+            if (gap < 0.01)
             {
                 CompositionTarget.Rendering -= OnRendering;
                 _isAnimating = false;
