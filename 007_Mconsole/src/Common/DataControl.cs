@@ -284,12 +284,12 @@ namespace Mconsole.Common
         {
             // Loads the menu, then module files, then Modbus parameter files, reporting progress
             // through MessageHub.OnMessage.
-            SettingControl objq = new SettingControl();
+            SettingControl reporter = new SettingControl();
             // The current value of MessageHub.OnMessage is captured here, so assigning it later
             // does not reach this instance.
-            objq.richTextBox_LoadAllData += MessageHub.OnMessage;
-            objq.richTextBox_LoadAllData(I18N("Program.Loading.LoadDevices"));
-            objq.richTextBox_LoadAllData(I18N("AllUI.PLwaiting"));
+            reporter.richTextBox_LoadAllData += MessageHub.OnMessage;
+            reporter.richTextBox_LoadAllData(I18N("Program.Loading.LoadDevices"));
+            reporter.richTextBox_LoadAllData(I18N("AllUI.PLwaiting"));
 
             // An exception stops loading at the failing file and is not rethrown, so startup
             // continues. "Over" is reported only when every file was loaded.
@@ -306,19 +306,19 @@ namespace Mconsole.Common
                     // All module files are loaded before any Modbus parameter file.
                     foreach (ModIndexModel item in modList)
                     {
-                        objq.richTextBox_LoadAllData(I18N("Program.Loading.LoadDeviceModules") + @"：[" + item.Path + "]");
+                        reporter.richTextBox_LoadAllData(I18N("Program.Loading.LoadDeviceModules") + @"：[" + item.Path + "]");
                         Dbase.getModParamFromFile(item.Key, item.Path);
                     }
 
-                    objq.richTextBox_LoadAllData(I18N("AllUI.PLwaiting"));
+                    reporter.richTextBox_LoadAllData(I18N("AllUI.PLwaiting"));
                     //加载Modbus解析模块配置文件参数
                     foreach (ParamModel item in paramList)
                     {
-                        objq.richTextBox_LoadAllData(I18N("Program.Loading.LoadDeviceParamFile") + @"：[" + item.Path + "]");
+                        reporter.richTextBox_LoadAllData(I18N("Program.Loading.LoadDeviceParamFile") + @"：[" + item.Path + "]");
                         Dbase.getModbusParamFromFile(item.Key, item.Path);
                     }
 
-                    objq.richTextBox_LoadAllData("Over");
+                    reporter.richTextBox_LoadAllData("Over");
                 }
             }
             catch (Exception ex)
