@@ -117,7 +117,7 @@ namespace Mconsole.Controls.Crl
         }
         //是否在动画中
         private bool _isAnimating = false;
-        private double offset;
+        private double _lerpFraction;
         public MCProcessBar()
         {
             this.Style = (Style)FindResource(typeof(MCProcessBar));
@@ -136,12 +136,12 @@ namespace Mconsole.Controls.Crl
             // The lerp fraction is derived from the distance to the target relative to twice the
             // width, taken on the first frame and kept while the handler runs.
             if (!_isAnimating)
-                offset = Math.Abs(RemainingWidth - _targetRemainingWidth) / (2 * this.ActualWidth);
+                _lerpFraction = Math.Abs(RemainingWidth - _targetRemainingWidth) / (2 * this.ActualWidth);
             _isAnimating = true;
 
             // With animation off, a fraction of 1 jumps straight to the target, so the handler
             // ends on this same frame.
-            RemainingWidth = CrlHelper.Lerp(RemainingWidth, _targetRemainingWidth, EnableAnimation == false ? 1 : offset);
+            RemainingWidth = CrlHelper.Lerp(RemainingWidth, _targetRemainingWidth, EnableAnimation == false ? 1 : _lerpFraction);
             double gap = Math.Abs(RemainingWidth - _targetRemainingWidth);
             // The 0.01 tolerance stops the easing from chasing the target forever, since each step
             // only covers a fraction of the remaining gap.
