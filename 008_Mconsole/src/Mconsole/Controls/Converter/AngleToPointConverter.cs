@@ -33,10 +33,10 @@ namespace Mconsole.Controls.Converter
                 var start = (count == 2) ? ("X") : ("Start");
                 var end = (count == 2) ? ("Y") : ("End");
                 // In the X/Y form the offset is subtracted from X, otherwise it is added.
-                var xorperation = (count == 2) ? (-1) : (1);
-                var yorperation = 1;
+                var xOffsetSign = (count == 2) ? (-1) : (1);
+                var yOffsetSign = 1;
 
-                return $"{start}={xorperation * centerOffSet + x}, {end}={yorperation * centerOffSet + y}";
+                return $"{start}={xOffsetSign * centerOffSet + x}, {end}={yOffsetSign * centerOffSet + y}";
             }
 
             return null;
