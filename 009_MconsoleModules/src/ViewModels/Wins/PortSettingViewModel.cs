@@ -47,11 +47,11 @@ namespace Mconsole.Modules.ViewModels.Wins
             set { SetProperty(ref _selectValue232, value); }
         }
 
-        private string _selectValu4e85;
+        private string _selectValue485;
         public string SelectValue485
         {
-            get { return _selectValu4e85; }
-            set { SetProperty(ref _selectValu4e85, value); }
+            get { return _selectValue485; }
+            set { SetProperty(ref _selectValue485, value); }
         }
 
         private void Select_Click(object value)
@@ -84,7 +84,7 @@ namespace Mconsole.Modules.ViewModels.Wins
             // First throws when the selection does not match any list item, including when nothing
             // is selected, so both values must be set before OK.
             int rs232Idx = Baud232List.IndexOf(Baud232List.First(d => d.Value == _selectValue232));
-            int rs485Idx = Baud485List.IndexOf(Baud485List.First(d => d.Value == _selectValu4e85));
+            int rs485Idx = Baud485List.IndexOf(Baud485List.First(d => d.Value == _selectValue485));
             // The RS232 rate is the program's serial rate, which the raw-frame page sends at.
             CSysMess.BaudRate = int.Parse(_selectValue232);
             // Replaces existing keys, because Add would fail on a duplicate; with no caller
