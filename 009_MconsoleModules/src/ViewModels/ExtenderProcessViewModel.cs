@@ -179,8 +179,7 @@ namespace Mconsole.Modules.ViewModels
             ps.Points = new PointCollection(p);
             fg.Segments.Add(ps);
             //绘制
-            PathGeometry pathGroup = new PathGeometry(new PathFigure[] { fg });
-            return pathGroup;
+            return new PathGeometry(new PathFigure[] { fg });
         }
 
         #endregion

@@ -559,8 +559,7 @@ namespace Mconsole.Modules.ViewModels
         {
             string pattern = @"\d+";
             MatchCollection matches = Regex.Matches(input, pattern);
-            string result = string.Join("", matches.Cast<Match>().Select(m => m.Value));
-            return result;
+            return string.Join("", matches.Cast<Match>().Select(m => m.Value));
         }
 
 

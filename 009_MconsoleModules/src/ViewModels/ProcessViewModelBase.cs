@@ -40,8 +40,7 @@ namespace Mconsole.Modules.ViewModels
         {
             get
             {
-                var _curmess = CSysMess.CurMess;
-                return _curmess;
+                return CSysMess.CurMess;
             }
         }
         /// <summary>
@@ -51,8 +50,7 @@ namespace Mconsole.Modules.ViewModels
         {
             get
             {
-                var _curdevrel = CSysMess.CurDevRel;
-                return _curdevrel;
+                return CSysMess.CurDevRel;
             }
         }
         public Enum_Channel_Type _channelType;

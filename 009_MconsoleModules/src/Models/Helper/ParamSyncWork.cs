@@ -841,8 +841,7 @@ namespace Mconsole.Modules.Models.Helper
             {
                 AppLogHelper.Instance.WirteWarn(key);
             }
-            DataFrame df = this.Clear(devRelated, true);
-            return df;
+            return this.Clear(devRelated, true);
         }
 
         /// <summary>
@@ -975,8 +974,7 @@ namespace Mconsole.Modules.Models.Helper
 
         Queue<DataFrame> SysncCurrentPreset(DevMess mess, DevRelatedInfo info)
         {
-            var p = mess.DataFrameGen(new DeviceArchive(_curPreset), DevOperate.ActionFlag.Set, false, false, false, false);
-            return p;
+            return mess.DataFrameGen(new DeviceArchive(_curPreset), DevOperate.ActionFlag.Set, false, false, false, false);
 
 
 
@@ -1012,8 +1010,7 @@ namespace Mconsole.Modules.Models.Helper
 
         bool SaveFactory(DevMess dm)
         {
-            var result = this._curPreset.Save(dm.DeviceSN);
-            return result;
+            return this._curPreset.Save(dm.DeviceSN);
         }
 
         void EnqueueDelete(string guid)

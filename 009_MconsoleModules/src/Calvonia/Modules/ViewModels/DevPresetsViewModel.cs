@@ -278,8 +278,7 @@ namespace Calvonia.Modules.ViewModels
                 {"CanselVis",true.ToString()},
                 {"CanselStr","取消"},
             };
-            DialogParameters dialogParameters1 = dialogParameters;
-            _dialogService.ShowDialog("SetPresetsDialog", dialogParameters1, r =>
+            _dialogService.ShowDialog("SetPresetsDialog", dialogParameters, r =>
             {
                 if (r.Result == ButtonResult.Abort)
                 {
@@ -606,8 +605,7 @@ namespace Calvonia.Modules.ViewModels
                     { "CanselVis" ,true.ToString()},
                     { "CanselStr" ,"取消"},
                 };
-                DialogParameters dialogParameters1 = dialogParameters;
-                _dialogService.ShowDialog("SetPresetsDialog", dialogParameters1, r =>
+                _dialogService.ShowDialog("SetPresetsDialog", dialogParameters, r =>
                 {
                     if (r.Result == ButtonResult.Abort)
                     {
@@ -932,8 +930,7 @@ namespace Calvonia.Modules.ViewModels
                 { "CanselVis" ,true.ToString()},
                 { "CanselStr" ,"取消"},
             };
-            DialogParameters dialogParameters1 = dialogParameters;
-            _dialogService.ShowDialog("SetPresetsDialog", dialogParameters1, r =>
+            _dialogService.ShowDialog("SetPresetsDialog", dialogParameters, r =>
             {
                 if (r.Result == ButtonResult.Abort)
                 {
