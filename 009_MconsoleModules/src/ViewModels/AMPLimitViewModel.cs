@@ -170,9 +170,9 @@ namespace Mconsole.Modules.ViewModels
                             if (amp1Gain.Equals(-1)) amp1Gain = 100;
 
                             _LOgain.ErrorInfo = "高灵敏度的增益不能为0，需要再设置一次";
-                            IElectricity elec = this._dataProcessor.GetParamData(508, PostIndex: 0) as IElectricity;
+                            IElectricity elec = this._dataProcessor.GetParamData(508, PostIndex: 0);
                             elec.Gain = Convert.ToDouble(amp0Gain);
-                            IVoltage volt = this._dataProcessor.GetParamData(508, PostIndex: 1) as IVoltage;
+                            IVoltage volt = this._dataProcessor.GetParamData(508, PostIndex: 1);
                             volt.Gain = Convert.ToDouble(amp1Gain);
 
                         }

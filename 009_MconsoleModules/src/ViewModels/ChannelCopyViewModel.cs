@@ -414,9 +414,9 @@ namespace Mconsole.Modules.ViewModels
                     DevRelatedInfo sourceDevice = SourceDevice.DeviceInfo;
                     DevRelatedInfo targetDevice = TargetDevice.DeviceInfo;
                     //源通道
-                    DevMess sourceData = (DevMess)sourceDevice.DeviceObject;
+                    DevMess sourceData = sourceDevice.DeviceObject;
                     //目标设备
-                    DevMess targetData = (DevMess)targetDevice.DeviceObject;
+                    DevMess targetData = targetDevice.DeviceObject;
                     Enum_Channel_Type Type = GetChannelType(sourceDevice.DeviceName);
                     //获取源参数
                     string sourceChannel = SourceChannel.Value;
@@ -454,9 +454,9 @@ namespace Mconsole.Modules.ViewModels
                         DevRelatedInfo sourceDevice = SourceDevice.DeviceInfo;
                         DevRelatedInfo targetDevice = TargetDevice.DeviceInfo;
                         //源通道
-                        DevMess sourceData = (DevMess)sourceDevice.DeviceObject;
+                        DevMess sourceData = sourceDevice.DeviceObject;
                         //目标设备
-                        DevMess targetData = (DevMess)targetDevice.DeviceObject;
+                        DevMess targetData = targetDevice.DeviceObject;
                         Enum_Channel_Type Type = GetChannelType(sourceDevice.DeviceName);
                         //获取源参数
                         string sourceChannel = SourceChannel.Value;

@@ -277,7 +277,7 @@ namespace Mconsole.Modules.ViewModels
         private void SelectGPIOChanged()
         {
             if (SelectGPIO == null) return;
-            var val = (int)SelectGPIO.GpioTypeModel.Value;
+            var val = SelectGPIO.GpioTypeModel.Value;
             if (GPIOParams.ContainsKey(val))
             {
 
@@ -368,7 +368,7 @@ namespace Mconsole.Modules.ViewModels
                 case  "CH_Mute":
 
                     var data1 = arrayAll.FirstOrDefault(x => x.IsChecked);
-                    var idx = (int)data.SelectedByte;
+                    var idx = data.SelectedByte;
 
                     if (2*(idx+1)-1 == 7)
                     {
@@ -411,14 +411,14 @@ namespace Mconsole.Modules.ViewModels
                     data2.Value = (byte)_paramList.Where(x => x.IsChecked && ((x.DataGroup.Equals("Sys_Mute"))) && x.ItemName == data.ItemName).Sum(x => x.SelectedByte);
                     proGPIO = JsonConvert.DeserializeObject<ProGPIO>(data.GPIOProParameter);
                     if (proGPIO != null)
-                        proGPIO.DefaultMute = (ushort)data2.Value;
+                        proGPIO.DefaultMute = data2.Value;
                     break;
                 case "CfMode_Cmd":
                     var data4 = arrayAll.FirstOrDefault(x => x.IsChecked);
                     data4.Value = (byte)_paramList.Where(x => x.Id == data.Id && x.ItemName == data.ItemName).ToList().Sum(x => x.SelectedByte);
                     break;
                 default:
-                    data.SelectedByte = (int)_paramList.Where(x => x.Id == data.Id && x.ItemName == data.ItemName).ToList().Sum(x => x.SelectedByte);
+                    data.SelectedByte = _paramList.Where(x => x.Id == data.Id && x.ItemName == data.ItemName).ToList().Sum(x => x.SelectedByte);
                     break;
             }
             var paramModel = _GPIOParams.Where(x => x.GPIONO == data.GpioId).FirstOrDefault();
@@ -432,7 +432,7 @@ namespace Mconsole.Modules.ViewModels
         {
             var arrayAll = JsonConvert.DeserializeObject<List<ComboxItemByte>>(data.CobmoItems);
             arrayAll.FirstOrDefault(x => x.IsChecked).Value = (byte)_paramList.Where(x => x.Id == data.Id && x.ItemName == data.ItemName).ToList().Sum(x => x.SelectedByte);
-            data.SelectedByte = (int)_paramList.Where(x => x.IsChecked && ((x.DataGroup.Equals("TextLine"))) && x.ItemName == data.ItemName).Sum(x => x.SelectedByte);
+            data.SelectedByte = _paramList.Where(x => x.IsChecked && ((x.DataGroup.Equals("TextLine"))) && x.ItemName == data.ItemName).Sum(x => x.SelectedByte);
 
             var paramModel = _GPIOParams.Where(x => x.GPIONO == data.GpioId).FirstOrDefault();
             var gpio = paramModel.GPIOParameter.BidirectionalMapper<ProGPIO>();

@@ -410,7 +410,7 @@ namespace Mconsole.Modules.ViewModels
             if (fcindex != -1 && defaultlist.Contains(fcindex.ToString()))
                 defaultlist.Remove(fcindex.ToString());
             if (keyback != 0xff)
-                return float.Parse(defaultlist.Count - 1 >= (keyback >= 0x200 ? Convert.ToSByte($"-{((keyback - (keyfront != 0xff ? keyback : 0x0e)) % 0x100 + 1) % 4}") : (keyfront != 0xff ? keyfront < keyback ? (keyback - keyfront) % 0x100 + keyfront : (keyfront - keyback) % 0x100 + keyback : keyback)) ? defaultlist[(int)(keyback >= 0x200 ? Convert.ToSByte($"-{((keyback - (keyfront != 0xff ? keyback : 0x0e)) % 0x100 + 1) % 4}") : (keyfront != 0xff ? keyfront < keyback ? (keyback - keyfront) % 0x100 + keyfront : (keyfront - keyback) % 0x100 + keyback : keyback))] : "0");
+                return float.Parse(defaultlist.Count - 1 >= (keyback >= 0x200 ? Convert.ToSByte($"-{((keyback - (keyfront != 0xff ? keyback : 0x0e)) % 0x100 + 1) % 4}") : (keyfront != 0xff ? keyfront < keyback ? (keyback - keyfront) % 0x100 + keyfront : (keyfront - keyback) % 0x100 + keyback : keyback)) ? defaultlist[(keyback >= 0x200 ? Convert.ToSByte($"-{((keyback - (keyfront != 0xff ? keyback : 0x0e)) % 0x100 + 1) % 4}") : (keyfront != 0xff ? keyfront < keyback ? (keyback - keyfront) % 0x100 + keyfront : (keyfront - keyback) % 0x100 + keyback : keyback))] : "0");
             // Reached only when keyback is 0xff. It falls back to InFcList when the filtered list
             // is too short, and to "0" when both are too short, so float.Parse never sees a
             // missing entry.

@@ -64,7 +64,7 @@ namespace Mconsole.Modules.Views
                 // this panel's channel first (another panel may have been opened since).
                 SoundControl.SetInstance(this.key, this.type);
                 SoundControl.Instance().SetDbGate((int)SoundControl.Instance().GetStudio(),
-                (int)SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
+                SoundControl.Instance().GetChannel(), (float)(pos.Y * -1));
             }
         }
         #endregion

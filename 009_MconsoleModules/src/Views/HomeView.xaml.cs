@@ -45,7 +45,7 @@ namespace Mconsole.Modules.Views
             Type view = name == null ? null : GetType().Assembly.GetType(GetType().Namespace + "." + name, false, true);
             if (view == null) return null;
             if (view.GetConstructor(new[] { typeof(string), typeof(Enum_Channel_Type), typeof(Brush) }) == null) return (System.Windows.Controls.Control)Activator.CreateInstance(view);
-            return (System.Windows.Controls.Control)Activator.CreateInstance(view, key, type, (Brush)Brushes.SteelBlue);
+            return (System.Windows.Controls.Control)Activator.CreateInstance(view, key, type, Brushes.SteelBlue);
         }
 
         /// <summary>

@@ -104,10 +104,10 @@ namespace Mconsole.Modules.ViewModels.Wins
                 _origin = parameters.GetValue<Dictionary<byte, Dictionary<string, ProChanel_Name_Set>>>("channel_name");
                 // Passing the "All" text makes SetChannelList take its first branch, which lists
                 // every channel in the group.
-                ChannelList = SetChannelList(_origin[SelectValue], LanguageUtils.get("lang_All"), (DevRelatedInfo)parameters.GetValue<DevRelatedInfo>("devInfo"));
+                ChannelList = SetChannelList(_origin[SelectValue], LanguageUtils.get("lang_All"), parameters.GetValue<DevRelatedInfo>("devInfo"));
                 // CobList is set after ChannelList, so the AI branch of SetChannelList would find
                 // an empty CobList if it ran here.
-                CobList = CreateComboxItemList((DevMess)parameters.GetValue<DevMess>("devmess"));
+                CobList = CreateComboxItemList(parameters.GetValue<DevMess>("devmess"));
                 _dp = parameters;
                 return;
             }

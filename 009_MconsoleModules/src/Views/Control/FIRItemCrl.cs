@@ -24,7 +24,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(FIRItemCrl.TitleProperty, (object) value);
+        this.SetValue(FIRItemCrl.TitleProperty, value);
       }
     }
 
@@ -36,7 +36,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(FIRItemCrl.TitleBrushProperty, (object) value);
+        this.SetValue(FIRItemCrl.TitleBrushProperty, value);
       }
     }
 

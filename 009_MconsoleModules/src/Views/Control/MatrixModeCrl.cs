@@ -14,13 +14,13 @@ namespace Mconsole.Modules.Views.Control
 {
   public class MatrixModeCrl : UserControl, IComponentConnector
   {
-    public static readonly DependencyProperty MatrixProperty = DependencyProperty.Register(nameof (Matrix), typeof (ObservableCollection<MatrixMixModel>), typeof (MatrixModeCrl), new PropertyMetadata((PropertyChangedCallback) null));
-    public static readonly DependencyProperty MatrixColumnsProperty = DependencyProperty.Register("MatrixColumns", typeof (uint), typeof (MatrixModeCrl), new PropertyMetadata((PropertyChangedCallback) null));
-    public static readonly DependencyProperty OutPutAProperty = DependencyProperty.Register("OutPutA", typeof (string), typeof (MatrixModeCrl), new PropertyMetadata((PropertyChangedCallback) null));
-    public static readonly DependencyProperty OutPutBProperty = DependencyProperty.Register("OutPutB", typeof (string), typeof (MatrixModeCrl), new PropertyMetadata((PropertyChangedCallback) null));
-    public static readonly DependencyProperty ColumnsProperty = DependencyProperty.Register("Columns", typeof (int), typeof (MatrixModeCrl), new PropertyMetadata((object) 2));
-    public static readonly DependencyProperty SelectModeProperty = DependencyProperty.Register("SelectMode", typeof (object), typeof (MatrixModeCrl), new PropertyMetadata((PropertyChangedCallback) null));
-    public static readonly DependencyProperty ModeSourceProperty = DependencyProperty.Register("ModeSource", typeof (ObservableCollection<ComboxItemLangUint>), typeof (MatrixModeCrl), new PropertyMetadata((PropertyChangedCallback) null));
+    public static readonly DependencyProperty MatrixProperty = DependencyProperty.Register(nameof (Matrix), typeof (ObservableCollection<MatrixMixModel>), typeof (MatrixModeCrl), new PropertyMetadata(null));
+    public static readonly DependencyProperty MatrixColumnsProperty = DependencyProperty.Register("MatrixColumns", typeof (uint), typeof (MatrixModeCrl), new PropertyMetadata(null));
+    public static readonly DependencyProperty OutPutAProperty = DependencyProperty.Register("OutPutA", typeof (string), typeof (MatrixModeCrl), new PropertyMetadata(null));
+    public static readonly DependencyProperty OutPutBProperty = DependencyProperty.Register("OutPutB", typeof (string), typeof (MatrixModeCrl), new PropertyMetadata(null));
+    public static readonly DependencyProperty ColumnsProperty = DependencyProperty.Register("Columns", typeof (int), typeof (MatrixModeCrl), new PropertyMetadata(2));
+    public static readonly DependencyProperty SelectModeProperty = DependencyProperty.Register("SelectMode", typeof (object), typeof (MatrixModeCrl), new PropertyMetadata(null));
+    public static readonly DependencyProperty ModeSourceProperty = DependencyProperty.Register("ModeSource", typeof (ObservableCollection<ComboxItemLangUint>), typeof (MatrixModeCrl), new PropertyMetadata(null));
     public static readonly RoutedEvent ClickEvent = EventManager.RegisterRoutedEvent("Click", RoutingStrategy.Bubble, typeof (RoutedEventHandler), typeof (MatrixModeCrl));
     internal MatrixModeCrl MatrixModel;
     internal ItemsControl ic_MatrixMix;
@@ -36,7 +36,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(MatrixModeCrl.MatrixProperty, (object) value);
+        this.SetValue(MatrixModeCrl.MatrixProperty, value);
       }
     }
 
@@ -48,7 +48,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(MatrixModeCrl.MatrixColumnsProperty, (object) value);
+        this.SetValue(MatrixModeCrl.MatrixColumnsProperty, value);
       }
     }
 
@@ -60,7 +60,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(MatrixModeCrl.OutPutAProperty, (object) value);
+        this.SetValue(MatrixModeCrl.OutPutAProperty, value);
       }
     }
 
@@ -72,7 +72,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(MatrixModeCrl.OutPutBProperty, (object) value);
+        this.SetValue(MatrixModeCrl.OutPutBProperty, value);
       }
     }
 
@@ -84,7 +84,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(MatrixModeCrl.ColumnsProperty, (object) value);
+        this.SetValue(MatrixModeCrl.ColumnsProperty, value);
       }
     }
 
@@ -108,7 +108,7 @@ namespace Mconsole.Modules.Views.Control
       }
       set
       {
-        this.SetValue(MatrixModeCrl.ModeSourceProperty, (object) value);
+        this.SetValue(MatrixModeCrl.ModeSourceProperty, value);
       }
     }
 
@@ -121,11 +121,11 @@ namespace Mconsole.Modules.Views.Control
     {
       add
       {
-        this.AddHandler(MatrixModeCrl.ClickEvent, (Delegate) value);
+        this.AddHandler(MatrixModeCrl.ClickEvent, value);
       }
       remove
       {
-        this.RemoveHandler(MatrixModeCrl.ClickEvent, (Delegate) value);
+        this.RemoveHandler(MatrixModeCrl.ClickEvent, value);
       }
     }
 

@@ -66,7 +66,7 @@ namespace Mconsole.Modules.Views.Control
       else if (selectionStart > textBox.Text.Length)
       {
         TextBox textBox1 = textBox;
-        textBox1.Text = textBox1.Text + " ".PadLeft(selectionStart - textBox.Text.Length) + (object) ch;
+        textBox1.Text = textBox1.Text + " ".PadLeft(selectionStart - textBox.Text.Length) + ch;
         textBox.SelectionStart = textBox.Text.Length;
       }
       else if (selectionStart == 0 && textBox.Text.Length == 1)

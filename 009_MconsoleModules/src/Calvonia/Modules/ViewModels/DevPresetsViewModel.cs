@@ -285,8 +285,8 @@ namespace Calvonia.Modules.ViewModels
                     string name = r.Parameters.GetValue<string>("injection");
                     DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
                     DevCacheInfo cacheinfo = devPresetoperated1?.Get();
-                    (cacheinfo as DevCacheInfo).CurIndex = Index;
-                    (cacheinfo as DevCacheInfo).CacheName = name;
+                    cacheinfo.CurIndex = Index;
+                    cacheinfo.CacheName = name;
                     _devPresetOperated.Save(cacheinfo);
                     (SelectedItem as ColorItem).Name = name;
                     (SelectedItem as ColorItem).State = true;
@@ -302,8 +302,8 @@ namespace Calvonia.Modules.ViewModels
         {
             DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
             DevCacheInfo cacheinfo = devPresetoperated1?.Get();
-            (cacheinfo as DevCacheInfo).CurIndex = Index;
-            (cacheinfo as DevCacheInfo).CacheName = name;
+            cacheinfo.CurIndex = Index;
+            cacheinfo.CacheName = name;
             _devPresetOperated.Save(cacheinfo);
             (SelectedItem as ColorItem).Name = name;
             (SelectedItem as ColorItem).State = true;
@@ -516,7 +516,7 @@ namespace Calvonia.Modules.ViewModels
                     DateTime = DateTime.Now.ToString("yyyy/M/d_HH:mm:ss"),
                     Data = DevCache.Instance.DevDataCache.Curve[Index]?.Item1,
                     ExposureTime = DevCache.Instance.DevDataCache.ExposureTime[Index],
-                    SpectralCenterValue = DevCache.Instance.DevDataCache.SpectralXAxis[Index] is double[] array ? (double?)array[array.Length / 2] : null,
+                    SpectralCenterValue = DevCache.Instance.DevDataCache.SpectralXAxis[Index] is double[] array ? array[array.Length / 2] : null,
                     Identifier = DevOperate.DevConfig.Current.DevUniqueID,
                 };
 
@@ -683,16 +683,16 @@ namespace Calvonia.Modules.ViewModels
                     minvalue = DevCache.Instance.DevDataCache.Min;
                 }
 
-                double? center = xvalue is null ? null : (Double?)xvalue[(xvalue.Count / 2) - 1];
+                double? center = xvalue is null ? null : xvalue[(xvalue.Count / 2) - 1];
 
                 uint id = presentImport_DB.Insert((SelectedItem as ColorItem).Name, xvalue, yvalue, maxvalue, minvalue, lighttime, center);                   // 插入数据库
                 DevOperate.DevConfig.Current.DevPresets[Index] = id;
                 DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
                 byte[] curving = DataConvert.DoBytes(id);
                 devPresetoperated1?.Exec(DevOperateCode.FLASHPRESET, Index, curving);
-                DevCacheInfo cacheinfo = devPresetoperated1?.Get() as DevCacheInfo;
-                (cacheinfo as DevCacheInfo).CurIndex = Index;
-                (cacheinfo as DevCacheInfo).CurID = id;
+                DevCacheInfo cacheinfo = devPresetoperated1?.Get();
+                cacheinfo.CurIndex = Index;
+                cacheinfo.CurID = id;
                 _devPresetOperated.Save(cacheinfo);
                 (SelectedItem as ColorItem).Color = "#FF0BC1F1";
             }
@@ -727,7 +727,7 @@ namespace Calvonia.Modules.ViewModels
                     minvalue = DevCache.Instance.DevDataCache.Min;
                 }
                 presentImport_DB.GetValueForGuidByIndex(Index, out string name, out List<double> xvalue, out double[] yvalue, out double? center);
-                DevCache.Instance.DevDataCache.Set(Index, xvalue, yvalue, maxvalue, minvalue, (double)(SelectedItem as ColorItem).LightTime, center);
+                DevCache.Instance.DevDataCache.Set(Index, xvalue, yvalue, maxvalue, minvalue, (SelectedItem as ColorItem).LightTime, center);
                 DevOperate.DevConfig.Current.DevLightTime = (SelectedItem as ColorItem).LightTime;
             }
             else
@@ -764,7 +764,7 @@ namespace Calvonia.Modules.ViewModels
                 Preset[i].Name = DevPresetOperated.CacheDev.names[i];
                 Preset[i].State = DevPresetOperated.CacheDev.status[i];
                 Preset[i].IsLock = DevPresetOperated.CacheDev.locks[i];
-                Preset[i].LightTime = (uint)((i == 11) ? 3000 : DevPresetOperated.CacheDev.times[i]);
+                Preset[i].LightTime = (i == 11) ? 3000 : DevPresetOperated.CacheDev.times[i];
             }
             SelectedItem = Preset[Index];
             if ((SelectedItem as ColorItem).IsLock)
@@ -980,7 +980,7 @@ namespace Calvonia.Modules.ViewModels
                     DateTime = DateTime.Now.ToString("yyyy/M/d_HH:mm:ss"),
                     Data = DevCache.Instance.DevDataCache.Curve[Index]?.Item1,
                     ExposureTime = DevCache.Instance.DevDataCache.ExposureTime[Index],
-                    SpectralCenterValue = DevCache.Instance.DevDataCache.SpectralXAxis[Index] is double[] array ? (double?)array[array.Length / 2] : null,
+                    SpectralCenterValue = DevCache.Instance.DevDataCache.SpectralXAxis[Index] is double[] array ? array[array.Length / 2] : null,
                     Identifier = DevOperate.DevConfig.Current.DevUniqueID,
                 };
                 string limitX = _verify.GetLimitedFunction(Utilities.GetStringFormRes("FunctionExport"), DevConfigPresents.PropertyDic.Keys);

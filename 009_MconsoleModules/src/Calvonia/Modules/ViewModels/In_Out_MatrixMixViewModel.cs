@@ -151,7 +151,7 @@ namespace Calvonia.Modules.ViewModels
                 // Output titles are sorted numerically, so the title order is independent of the
                 // order in chansData.Outs.
                 tempArray.Sort();
-                int workMode = (int)CalvoniaDevice.SelectMixer.Model.WorkMode;
+                int workMode = CalvoniaDevice.SelectMixer.Model.WorkMode;
                    
                 foreach (var temp in tempArray)
                 {

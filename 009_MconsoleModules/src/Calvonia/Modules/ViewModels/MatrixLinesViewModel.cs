@@ -75,7 +75,7 @@ namespace Calvonia.Modules.ViewModels
                 int Linecount = 0;
                 List<string> Channels = new List<string>();
 
-                int workMode = (int)value.Model.WorkMode;
+                int workMode = value.Model.WorkMode;
                 // Work mode 2 takes channels from the "Log" set, every other mode from "Main".
                 if(workMode != 2)Channels = DB_ChansData.Ins;
                 else Channels = LocalChansData.Ins;
@@ -223,7 +223,7 @@ namespace Calvonia.Modules.ViewModels
                 ChansData DB_ChansData = CalvoniaDevice.ChansDatas.Find(d => d.Type == "Main");
                 ChansData LocalChansData = CalvoniaDevice.ChansDatas.Find(d => d.Type == "Log");
 
-                int workMode = (int)value.Model.WorkMode;
+                int workMode = value.Model.WorkMode;
                 if (workMode != 2) Channels = DB_ChansData.Ins;
                 else Channels = LocalChansData.Ins;
 

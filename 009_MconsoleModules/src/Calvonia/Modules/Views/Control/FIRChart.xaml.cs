@@ -585,7 +585,7 @@ namespace Calvonia.Modules.Views.Control
                     // Written out, this equals 270 minus the phase in degrees.
                     phase[k] = 180 - PI * (phaseShift / PI - 0.5) * (180 / PI);
                     //幅值和频率 三角函数式     
-                    freq[k] = (double)(wK[k] * FS / (2 * PI));
+                    freq[k] = wK[k] * FS / (2 * PI);
                 }
             }
             else if (type == 3)
