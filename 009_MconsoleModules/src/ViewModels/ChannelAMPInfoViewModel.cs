@@ -359,8 +359,7 @@ namespace Mconsole.Modules.ViewModels
                 MsgBox.ShowError("已达最大值，无法继续添加");
                 return;
             }
-            ChannelAMPInfoItem amItem1 = new ChannelAMPInfoItem();
-            AMPInfos.Add(amItem1);
+            AMPInfos.Add(new ChannelAMPInfoItem());
             ResetNo();
         }
 

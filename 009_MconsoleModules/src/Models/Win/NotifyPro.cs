@@ -49,8 +49,7 @@ namespace Mconsole.Modules.Models.Win
 			// notifies "B".
 			var memberInfo = CommonFun.GetPropertyName(expre);
 			// The argument is not checked for null, so a null tvm throws.
-			var input = tvm;
-			input.OnPropertyChanged(memberInfo);
+			tvm.OnPropertyChanged(memberInfo);
 		}
 	}
 }

@@ -81,8 +81,7 @@ namespace Mconsole.Modules.ViewModels.Wins
                 // are missing, before the map is kept and the renamed channels are sent.
                 foreach (var channel in _target)
                 {
-                    DevOperate.ProChanel_Name_Set channelModel = channel.Value;
-                    _origin[channelType][channel.Key] = channelModel;
+                    _origin[channelType][channel.Key] = channel.Value;
                 }
                 Channel_Name_Main.RestoreFromOrigin(_origin, channelType, _renamed, _dp.GetValue<DevRelatedInfo>("devInfo"));
                 DialogResult dr = new DialogResult(ButtonResult.OK);
