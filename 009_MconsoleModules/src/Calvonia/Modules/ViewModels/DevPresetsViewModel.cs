@@ -283,8 +283,8 @@ namespace Calvonia.Modules.ViewModels
                 if (r.Result == ButtonResult.Abort)
                 {
                     string name = r.Parameters.GetValue<string>("injection");
-                    DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
-                    DevCacheInfo cacheinfo = devPresetoperated1?.Get();
+                    DevPresetOperated devPresetOperated = _devPresetOperated as DevPresetOperated;
+                    DevCacheInfo cacheinfo = devPresetOperated?.Get();
                     cacheinfo.CurIndex = Index;
                     cacheinfo.CacheName = name;
                     _devPresetOperated.Save(cacheinfo);
@@ -300,8 +300,8 @@ namespace Calvonia.Modules.ViewModels
         /// </summary>
         private void SavePresetMethod(string name, int Index)
         {
-            DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
-            DevCacheInfo cacheinfo = devPresetoperated1?.Get();
+            DevPresetOperated devPresetOperated = _devPresetOperated as DevPresetOperated;
+            DevCacheInfo cacheinfo = devPresetOperated?.Get();
             cacheinfo.CurIndex = Index;
             cacheinfo.CacheName = name;
             _devPresetOperated.Save(cacheinfo);
@@ -648,8 +648,8 @@ namespace Calvonia.Modules.ViewModels
                 DevOperate.DevConfig.Current.DevPresets[Index] = 0;
                 PresentImportDev_DB presentImport_DB = _presentImportDataAccess as PresentImportDev_DB;
                 presentImport_DB?.DeleteByGuidName((SelectedItem as ColorItem).Name, (uint)Index);
-                DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
-                devPresetoperated1?.Exec(DevOperateCode.FLASHDELPRESET, Index);
+                DevPresetOperated devPresetOperated = _devPresetOperated as DevPresetOperated;
+                devPresetOperated?.Exec(DevOperateCode.FLASHDELPRESET, Index);
                 (SelectedItem as ColorItem).State = false;
                 ResetItemLock();
                 UpdatePresetState();
@@ -687,10 +687,10 @@ namespace Calvonia.Modules.ViewModels
 
                 uint id = presentImport_DB.Insert((SelectedItem as ColorItem).Name, xvalue, yvalue, maxvalue, minvalue, lighttime, center);                   // 插入数据库
                 DevOperate.DevConfig.Current.DevPresets[Index] = id;
-                DevPresetOperated devPresetoperated1 = _devPresetOperated as DevPresetOperated;
+                DevPresetOperated devPresetOperated = _devPresetOperated as DevPresetOperated;
                 byte[] curving = DataConvert.DoBytes(id);
-                devPresetoperated1?.Exec(DevOperateCode.FLASHPRESET, Index, curving);
-                DevCacheInfo cacheinfo = devPresetoperated1?.Get();
+                devPresetOperated?.Exec(DevOperateCode.FLASHPRESET, Index, curving);
+                DevCacheInfo cacheinfo = devPresetOperated?.Get();
                 cacheinfo.CurIndex = Index;
                 cacheinfo.CurID = id;
                 _devPresetOperated.Save(cacheinfo);
