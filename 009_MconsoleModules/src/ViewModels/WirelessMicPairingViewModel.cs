@@ -19,7 +19,7 @@ namespace Mconsole.Modules.ViewModels
 
         private DelegateCommand<string> _pairingCommand;
         public DelegateCommand<string> PairingCommand =>
-            _pairingCommand ?? (_pairingCommand = new DelegateCommand<string>(ExecutePairingCommandAsync));
+            _pairingCommand ?? (_pairingCommand = new DelegateCommand<string>(ExecutePairingCommand));
 
         private double _pairValue;
 
@@ -110,10 +110,10 @@ namespace Mconsole.Modules.ViewModels
 
         /// <summary>
         /// Sends the pairing act (WirelessMicPair.Act, 0 enters pairing, 1 leaves it) to the current
-        /// device. Runs synchronously despite the name. The animation is started fire-and-forget
+        /// device. The animation is started fire-and-forget
         /// after 1 s and is not awaited.
         /// </summary>
-        private void ExecutePairingCommandAsync(string act)
+        private void ExecutePairingCommand(string act)
         {
             WirelessMicPair pair = new WirelessMicPair { Act = byte.Parse(act), Unused = new byte[3] };
             DevOperateRelevantMethod.Instance?.SendBlock(CSysMess.CurDevRel, pair, CFunIndex.FUN_WIRELESS_MIC_PAIR_SET);
