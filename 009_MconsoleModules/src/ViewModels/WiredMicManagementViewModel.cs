@@ -152,10 +152,10 @@ namespace Mconsole.Modules.ViewModels
 
                 if (mmb.MenuText == "解绑")
                 {
-                    // guid1 is null when no online host is in Different mode, and the call below
+                    // hostGuid is null when no online host is in Different mode, and the call below
                     // still runs with it.
-                    string guid1 = deviceInfoList.FirstOrDefault(x => x.type == "host" && x.status == dev_status.online && x.pair_mode == PairMode.Different)?.dev_guid;
-                    var res = devManageAPI.pairMode(guid1, new devcode[] { new devcode(guid) }, PairMode.Single);
+                    string hostGuid = deviceInfoList.FirstOrDefault(x => x.type == "host" && x.status == dev_status.online && x.pair_mode == PairMode.Different)?.dev_guid;
+                    var res = devManageAPI.pairMode(hostGuid, new devcode[] { new devcode(guid) }, PairMode.Single);
                     // When the first host is reported as not existing, the first online device of
                     // any type is tried instead.
                     if (res.errcode == Errcode.HttpErrcode.SN_NON_EIXST)
