@@ -133,10 +133,10 @@ namespace Mconsole.Modules.ViewModels
         /// </summary>
         private void Model_EnableEvent(VirtualDeviceModel model)
         {
-            DeviceModel model1 = _virtualList.FirstOrDefault(p => p.proId == model.DeviceID);
-            if (model1 == null) return;
-            model1.VirtualEnable = model.IsEnable ? 1 : 0;
-            _deviceListDAL.Updata(model1);
+            DeviceModel storedType = _virtualList.FirstOrDefault(p => p.proId == model.DeviceID);
+            if (storedType == null) return;
+            storedType.VirtualEnable = model.IsEnable ? 1 : 0;
+            _deviceListDAL.Updata(storedType);
         }
 
         public override void Dispose()
