@@ -4,7 +4,7 @@ namespace DevOperate
     /// 功能码，帧头中的16位字段。
     /// No value of these codes is written anywhere in the sources, so the members take the order
     /// in which they first appear across the parts 002 to 009 (files in path order), numbered from 0.
-    /// The spellings of the 004 DataAnalysis.2 piece are aliases with the same value.
+    /// The spellings of the 004 DataAnalysis.OtherVersion piece are aliases with the same value.
     /// </summary>
     public enum CFunIndex : ushort
     {
