@@ -68,6 +68,26 @@ namespace Mconsole.Tests.ToolModule
             Assert.True(done());
         }
 
+        /// <summary>The tool's settings file, which names the file last opened.</summary>
+        private static readonly string UpdateSettings = AppDomain.CurrentDomain.BaseDirectory + "\\Update.XML";
+
+        /// <summary>
+        /// Writes a firmware file for the stand-in's product (id, header length, header, image) and
+        /// the tool's settings file naming it; returns the firmware file's path.
+        /// </summary>
+        private string WriteFirmwareFile(byte[] header, byte[] image)
+        {
+            string bin = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
+            File.WriteAllBytes(bin, BitConverter.GetBytes(_device.ProductID).Concat(BitConverter.GetBytes(header.Length)).Concat(header).Concat(image).ToArray());
+            var table = new DataTable("Table1");
+            foreach (string column in new[] { "ports", "brate", "filename", "filepath" }) table.Columns.Add(column);
+            table.Rows.Add("COM1", "115200", Path.GetFileName(bin), bin);
+            var set = new DataSet();
+            set.Tables.Add(table);
+            set.WriteXml(UpdateSettings);
+            return bin;
+        }
+
         /// <summary>Scans as the tree's scan button does and keeps the device found, as the tree's Broadcast does.</summary>
         private DeviceInfo Scan()
         {
@@ -167,16 +187,7 @@ namespace Mconsole.Tests.ToolModule
             Assert.Null(Global.Info.CurrentDevice);
             byte[] image = Enumerable.Range(0, 2500).Select(i => (byte)i).ToArray();
             byte[] header = Encoding.ASCII.GetBytes("Test imageF");
-            string bin = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
-            File.WriteAllBytes(bin, BitConverter.GetBytes(_device.ProductID).Concat(BitConverter.GetBytes(header.Length)).Concat(header).Concat(image).ToArray());
-            // The tool's settings file names the file last opened.
-            string settings = AppDomain.CurrentDomain.BaseDirectory + "\\Update.XML";
-            var table = new DataTable("Table1");
-            foreach (string column in new[] { "ports", "brate", "filename", "filepath" }) table.Columns.Add(column);
-            table.Rows.Add("COM1", "115200", Path.GetFileName(bin), bin);
-            var set = new DataSet();
-            set.Tables.Add(table);
-            set.WriteXml(settings);
+            string bin = WriteFirmwareFile(header, image);
 
             var vm = new FirmwareUpgradeToolViewModel(null, new EventAggregator());
             Assert.Equal("Test image", vm.DeviceInfo);
@@ -188,7 +199,7 @@ namespace Mconsole.Tests.ToolModule
             TooLEventHelper.AddMessageEvent -= message;
             tree.Dispose();
             File.Delete(bin);
-            File.Delete(settings);
+            File.Delete(UpdateSettings);
 
             // Length, then blocks 0 to 2 of 1024 bytes (the last one padded with 0xFF), then the end request.
             Assert.Equal(2500u, BitConverter.ToUInt32(_device.Kept[CFunIndex.DataSize], 0));
@@ -205,15 +216,7 @@ namespace Mconsole.Tests.ToolModule
             byte[] image = Enumerable.Range(0, 2500).Select(i => (byte)i).ToArray();
             // A multi-image file lists its images after "固件参数："; the product ID is the hex of its bytes.
             byte[] header = Encoding.UTF8.GetBytes("固件参数：[{\"ProId\":\"0x" + Convert.ToHexString(BitConverter.GetBytes(_device.ProductID)) + "\",\"Size\":2500}]F");
-            string bin = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
-            File.WriteAllBytes(bin, BitConverter.GetBytes(_device.ProductID).Concat(BitConverter.GetBytes(header.Length)).Concat(header).Concat(image).ToArray());
-            string settings = AppDomain.CurrentDomain.BaseDirectory + "\\Update.XML";
-            var table = new DataTable("Table1");
-            foreach (string column in new[] { "ports", "brate", "filename", "filepath" }) table.Columns.Add(column);
-            table.Rows.Add("COM1", "115200", Path.GetFileName(bin), bin);
-            var set = new DataSet();
-            set.Tables.Add(table);
-            set.WriteXml(settings);
+            string bin = WriteFirmwareFile(header, image);
 
             var vm = new FirmwareUpgradeToolViewModel(null, new EventAggregator());
             int upgrades = 0;
@@ -227,7 +230,7 @@ namespace Mconsole.Tests.ToolModule
             }
             TooLEventHelper.AddMessageEvent -= message;
             File.Delete(bin);
-            File.Delete(settings);
+            File.Delete(UpdateSettings);
 
             Assert.Equal(2500u, BitConverter.ToUInt32(_device.Kept[CFunIndex.DataSize], 0));
         }
