@@ -87,10 +87,9 @@ namespace Mconsole.Controls.Crl
                 }
                 else
                 {
-                    var p = bar.Orientation == Orientation.Horizontal ? 1 : 1;
                     // Maps Value onto the pixel width. For example, with Value 30, Minimum 0,
                     // Maximum 100 and a width of 200, this gives 0.3 * 200 = 60.
-                    var rem = p * (bar.Value - bar.Minimum) / (bar.Maximum - bar.Minimum) * width;
+                    var rem = (bar.Value - bar.Minimum) / (bar.Maximum - bar.Minimum) * width;
                     // The result is clamped to the range 0 to ActualWidth, so values outside
                     // Minimum and Maximum fill nothing or everything.
                     if (double.IsNaN(rem) || rem < 0) rem = 0;
