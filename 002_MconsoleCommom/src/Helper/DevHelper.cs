@@ -283,7 +283,7 @@ namespace Mconsole.Commom.Helper
             dm.Echo_Set = InlitEchoSet(mdDt, listdef.ToList());
             dm.Reverb_Set = InlitReverb(mdDt, listdef.ToList());
             // 必要如果每一个模块中都有GAIN参数，那么可以整合到一个函数里面！如果不是，那么就分开(现在的做法)
-            var devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), dm.DevRelInfo.Current_MD.NAME);
+            var devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), dm.DevRelInfo.Current_MD.NAME.Replace("-", string.Empty));
             // DSP61 and DSP65 also record route strings on curDevRel through InitlRoute. The later
             // unconditional calls overwrite RouteMode, InSrc and related fields anyway.
             switch (devid)
@@ -366,7 +366,7 @@ namespace Mconsole.Commom.Helper
             }
            // Phase FIR-Peq End
 
-            devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), dm.DevRelInfo.Current_MD.NAME);
+            devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), dm.DevRelInfo.Current_MD.NAME.Replace("-", string.Empty));
             // The switch has only a default arm, so every model gets both EQ bypass sets.
             switch (devid)
             {
@@ -1481,7 +1481,7 @@ namespace Mconsole.Commom.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void InlitPeq(DevMess dm, List<ModIndexModel> mdDt, List<ParamModel> listdef)
         {
-            var devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), dm.DevRelInfo.Current_MD.NAME);
+            var devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), dm.DevRelInfo.Current_MD.NAME.Replace("-", string.Empty));
             switch (devid)
             {
                
@@ -1902,10 +1902,9 @@ namespace Mconsole.Commom.Helper
                                     step = float.Parse(step.ToString(CultureInfo.InvariantCulture).Replace("-", ""));
                                 }
                             }
-                            // This drops every mixer that shares either the name or the MDidx of
-                            // the current item, not only exact matches, so the list can shrink
-                            // sharply for each item in the search.
-                            mixers = mixers.Where(item => item.Name != current.Name && item.MDidx != current.MDidx).ToList();
+                            // This drops only the mixer that shares both the name and the MDidx
+                            // of the current item.
+                            mixers = mixers.Where(item => item.Name != current.Name || item.MDidx != current.MDidx).ToList();
                             bool overlap = mixers.Any(item => item.Def.CHN.Equals(current.Def.CHN)
                                                               && item.MDidx == current.MDidx);
                             if (search.Any(item => item.Name.Equals(ConstDef.MIXER))
@@ -2187,7 +2186,7 @@ namespace Mconsole.Commom.Helper
                 else
                 {
                     value = exist.Remove(0, 2);
-                    double.TryParse(value, NumberStyles.HexNumber, null, out output);
+                    output = int.TryParse(value, NumberStyles.HexNumber, null, out int hexValue) ? hexValue : 0;
                 }
                 if (!ok)
                 {
@@ -2238,7 +2237,7 @@ namespace Mconsole.Commom.Helper
                             ? Convert.ToString((int)output, 16)
                             : Convert.ToString((int)
                                 calc.CalculationByString(a.CONVERT.Replace("val", output.ToString(CultureInfo.InvariantCulture))),
-                                16)) == int.Parse(value))
+                                16), NumberStyles.HexNumber) == int.Parse(value, NumberStyles.HexNumber))
                         );
                 }
                 else
@@ -2405,9 +2404,9 @@ namespace Mconsole.Commom.Helper
                                 where x.MODULE == ConstArray.STG_GEN
                                 from p in x.PARAM_VALUE
                                 select x;
-                var defs = from x in listdef
+                var defs = (from x in listdef
                            where x.MODULE == ConstArray.STG_GEN
-                           select x;
+                           select x).ToList();
                 var chs = from x in mdDt
                           where
                               x.MODULE != null &&
@@ -2419,8 +2418,8 @@ namespace Mconsole.Commom.Helper
                 Action<ModIndexModel> assign = null;
                 assign = item =>
                 {
-                    // defs is a deferred query, so defsTemp is a new list and the added copies
-                    // never reach the defs.ToList() passed to the constructor below.
+                    // defs is a list, so defsTemp is the same list and the added copies reach
+                    // the defs.ToList() passed to the constructor below.
                     var defsTemp = defs as IList<ParamModel> ?? defs.ToList();
                     // The amplitude definition is cloned once per stored amplitude value, with
                     // each copy taking that value's IFKEY. The first definition's IPORT is set to
@@ -2468,9 +2467,9 @@ namespace Mconsole.Commom.Helper
                                 where x.MODULE == ConstArray.TONEPINK
                                 from p in x.PARAM_VALUE
                                 select x;
-                var defs = from x in listdef
+                var defs = (from x in listdef
                            where x.MODULE == ConstArray.TONEPINK
-                           select x;
+                           select x).ToList();
                 var chs = from x in mdDt
                           where
                               x.MODULE != null &&
@@ -2514,9 +2513,9 @@ namespace Mconsole.Commom.Helper
                                 where x.MODULE == ConstArray.STG_GEN
                                 from p in x.PARAM_VALUE
                                 select x;
-                var defs = from x in listdef
+                var defs = (from x in listdef
                            where x.MODULE == ConstArray.STG_GEN
-                           select x;
+                           select x).ToList();
                 var chs = from x in mdDt
                           where
                               x.MODULE != null &&
@@ -2616,9 +2615,8 @@ namespace Mconsole.Commom.Helper
                        where x.MODULE == ParamList.SPDIF_MD_MODULE && x.PARAM == ConstArray.DotStr + ParamList.SPDIF_MD
                        select x;
             var dataValue1 = dataValue.FirstOrDefault();
-            // Both queries return the same first value object, so setting DT to 2 below also
-            // changes dataValue1. Both entries end up with DT "2", and a missing SPDIF module
-            // throws here.
+            // The right entry below is a copy of the first value object, so dataValue1 keeps
+            // DT "1". A missing SPDIF module throws here.
             dataValue1.DT = 1 + string.Empty;
 
             // SPDIF right
@@ -2627,7 +2625,8 @@ namespace Mconsole.Commom.Helper
                             where mod.MODULE == ParamList.SPDIF_MD_MODULE && pvl.PARAM == ParamList.SPDIF_MD
                             select pvl;
 
-            var dataValue2 = dataVal11.FirstOrDefault();
+            var dataValue2 = new ParamModel();
+            new DbHelper(null).CopyModel(dataValue2, dataVal11.FirstOrDefault());
             dataValue2.DT = 2 + string.Empty;
 
             var defs1 = from x in listdef
@@ -3474,7 +3473,7 @@ namespace Mconsole.Commom.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void InlitDeq(DevMess devMess, List<ModIndexModel> mdDt, List<ParamModel> listdef)
         {
-            var devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), devMess.DevRelInfo.Current_MD.NAME);
+            var devid = (DevInterface.Devid)Enum.Parse(typeof(DevInterface.Devid), devMess.DevRelInfo.Current_MD.NAME.Replace("-", string.Empty));
             // DSP603, DSP604H and DSP802 skip all DEQ setup.
             if (devid == DevInterface.Devid.DSP603 || devid == DevInterface.Devid.DSP604H || devid == DevInterface.Devid.DSP802)
             {
