@@ -634,17 +634,13 @@ namespace Mconsole.Modules.Views.Control
 
             using (DrawingContext drawingContext = _drawingVisual.RenderOpen())
             {
-                // With bypass on, the model's own PeqGains array is overwritten with zeros, so the
-                // line stays flat afterwards even when bypass is turned off, until new gains are
-                // written into it.
+                // With bypass on, a zero array of the same length is drawn, so the model's own
+                // PeqGains are kept for when bypass is turned off.
                 if (line.IsBypass)
                 {
-                    for (int j = 0; j < line.PeqGains.Length; j++)
-                    {
-                        line.PeqGains[j] = 0.0;
-                    }
+                    double[] flatGains = new double[line.PeqGains.Length];
 
-                    this.DrawLine(drawingContext, line.PeqGains, brush);
+                    this.DrawLine(drawingContext, flatGains, brush);
                 }
                 else
                 {
@@ -778,10 +774,10 @@ namespace Mconsole.Modules.Views.Control
                 x = Canvas.GetLeft(cav_ctlPoint.Children.OfType<FrameworkElement>().Where(o => o.Tag is string v && v.Equals(eQPoint.Tag)).First());
                 y = Canvas.GetTop(cav_ctlPoint.Children.OfType<FrameworkElement>().Where(o => o.Tag is string v && v.Equals(eQPoint.Tag)).First());
                 // With ALLBypass set, y is replaced by the position mapped from its gain, through
-                // GetGain and then GetPointX.
+                // GetGain and then GetPointY.
                 if (ALLBypass)
                 {
-                    y = GetPointX(GetGain(y));
+                    y = GetPointY(GetGain(y));
                 }
 
 
@@ -810,7 +806,7 @@ namespace Mconsole.Modules.Views.Control
                     double preGain = point.PreviousPoint.Gain;
 
                     // Absolute points carry their own X/Y. Gain and frequency are derived from the
-                    // current marker position, with the frequency shifted by ActualHeight − 37.
+                    // current marker position.
                     // The device index is the first number in the tag minus one, so "PEQ_3" writes
                     // Devices[2].
                     if (eQPoint.IsAbsoluteValue)
@@ -820,13 +816,16 @@ namespace Mconsole.Modules.Views.Control
                         point.ActivePoint.Gain = ((FcChart__.GetFrom10Square(y / (-15), 0.05) * MaxTickGain) * 10.00).ToString();
 
                         point.ActivePoint.DisplayGain = GetPointY((FcChart__.GetFrom10Square(y / (-15), 0.05) * MaxTickGain)).ToString();
-                        point.ActivePoint.Frequency = GetFrequency(x - ActualHeight + 37).ToString("0.0");
+                        point.ActivePoint.Frequency = GetFrequency(x).ToString("0.0");
 
-                        SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
-                            .Main_Frequency = ConvertHelper.ToUInt16(GetFrequency(x - ActualHeight + 37));
+                        if (eQPoint.Tag.Contains("PEQ"))
+                        {
+                            SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
+                                .Main_Frequency = ConvertHelper.ToUInt16(GetFrequency(x));
 
-                        SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
-                             .Main_Gain = FcChart__.GetFrom10Square(y / (-15), 0.05) * MaxTickGain;
+                            SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
+                                 .Main_Gain = FcChart__.GetFrom10Square(y / (-15), 0.05) * MaxTickGain;
+                        }
                     }
                     else
                     {
@@ -834,10 +833,13 @@ namespace Mconsole.Modules.Views.Control
                         point.ActivePoint.Y = y;
                         point.ActivePoint.Gain = GetGain(y).ToString();
                         point.ActivePoint.Frequency = GetFrequency(x).ToString("0.0");
-                        SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
-                            .Main_Frequency = ConvertHelper.ToUInt16(GetFrequency(x));
-                        SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
-                             .Main_Gain = GetGain(y);
+                        if (eQPoint.Tag.Contains("PEQ"))
+                        {
+                            SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
+                                .Main_Frequency = ConvertHelper.ToUInt16(GetFrequency(x));
+                            SelectPeq.Devices[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1]
+                                 .Main_Gain = GetGain(y);
+                        }
                     }
                     // nowP is the marker centre, found by adding back the same offsets used to
                     // place the marker.
@@ -860,12 +862,12 @@ namespace Mconsole.Modules.Views.Control
                         point.ControlPoint.X = GetFrequency(x - ButtoWidth);
                         point.ControlPoint.Y = GetGain(y);
                         // Slope is the horizontal distance from the previous point, with two cells
-                        // counted as 24, made negative by a text prefix. Example: a distance equal
+                        // counted as 24, then negated. Example: a distance equal
                         // to one itemWidth gives Round(12) and therefore -12.
                         SelectDeq.Filters[ConvertHelper.ToInt32(Regex.Match(eQPoint.Tag, "\\d+").Value) - 1].Slope
-                            = ConvertHelper.ToInt32(("-" + (Math.Round(
+                            = ConvertHelper.ToInt32((-(Math.Round(
                                     (nowP.X - new Point(point.PreviousPoint.X, point.PreviousPoint.Y).X) /
-                                    (itemWidth * 2) * 24))));
+                                    (itemWidth * 2) * 24))).ToString());
                     }
                 }
             }
