@@ -243,14 +243,14 @@ namespace Mconsole.Commom.Services
                     break;
                 }
                 var num1 = index + (((BinDataModel)binData).AppDataLength - (startindex * sendDataLength)) - 1;
-                var num2 = ((num1 + 1) - index) + 1;
+                var num2 = (num1 - index) + 1;
                 var src = this.SubArray(((BinDataModel)binData).Data, index, num2);
                 var model2 = new BinDataModel {
                     AL1 = (byte)((sendDataLength + 32) & 0xFF),
                     AL2 = (byte)((((sendDataLength + 32) >> 8)) & 0xFF),
                     AL3 = (byte)((((sendDataLength + 32) >> 16)) & 0xFF),
                     AL4 = (byte)((((sendDataLength + 32) >> 24)) & 0xFF),
-                    ProgramLenth = ((num1 + 1) - index) + 1,
+                    ProgramLenth = (num1 - index) + 1,
                     Xsum1 = (xsum) & 0xFF,
                     Xsum2 = ((xsum >> 8)) & 0xFF,
                     Data = src
