@@ -449,8 +449,9 @@ namespace Mconsole.Modules.ViewModels
             GPIOParamModel model = new GPIOParamModel();
             model.GPIONO = SelectGPIO.GpioTypeModel.Value;
             #region GPIOValue sort
-             var _datas= _GPIOParams.Where(p=> IsLinkedParam(p)).Select(t => t.GPIOParameter.BidirectionalMapper<ProGPIO>());
-            bool flag;
+            var _linked = _GPIOParams.Where(p => IsLinkedParam(p)).ToList();
+             var _datas= _linked.Select(t => t.GPIOParameter.BidirectionalMapper<ProGPIO>()).ToList();
+            bool flag = false;
             EnumGpioMute ds = 0;
             if (5 == model.GPIONO)//Conpression stereo Mode(ComPression)
             {
@@ -477,6 +478,9 @@ namespace Mconsole.Modules.ViewModels
                     _datas.Select(d => { d.ProType |= 0x00; d.ProType |= (short)(ds = EnumGpioMute.Sys_Mute); return d; }).ToList();
                 }
             }
+            if (flag)
+                for (int i = 0; i < _linked.Count; i++)
+                    _linked[i].GPIOParameter = JsonConvert.SerializeObject(_datas[i]);
 
             #endregion
             foreach (var item in _paramList)
