@@ -242,15 +242,15 @@ namespace Mconsole.Commom.Services
                     LogHelper.RecordUpdateFireware(DateTime.Now, string.Format("写入到队列的数据帧数据数量{0}", sumCount + 1));
                     break;
                 }
-                var num1 = index + (((BinDataModel)binData).AppDataLength - (startindex * sendDataLength)) - 1;
-                var num2 = (num1 - index) + 1;
-                var src = this.SubArray(((BinDataModel)binData).Data, index, num2);
+                var chunkEnd = index + (((BinDataModel)binData).AppDataLength - (startindex * sendDataLength)) - 1;
+                var chunkLength = (chunkEnd - index) + 1;
+                var src = this.SubArray(((BinDataModel)binData).Data, index, chunkLength);
                 var model2 = new BinDataModel {
                     AL1 = (byte)((sendDataLength + 32) & 0xFF),
                     AL2 = (byte)((((sendDataLength + 32) >> 8)) & 0xFF),
                     AL3 = (byte)((((sendDataLength + 32) >> 16)) & 0xFF),
                     AL4 = (byte)((((sendDataLength + 32) >> 24)) & 0xFF),
-                    ProgramLenth = (num1 - index) + 1,
+                    ProgramLenth = (chunkEnd - index) + 1,
                     Xsum1 = (xsum) & 0xFF,
                     Xsum2 = ((xsum >> 8)) & 0xFF,
                     Data = src
@@ -262,8 +262,8 @@ namespace Mconsole.Commom.Services
                 LogHelper.RecordUpdateFireware(DateTime.Now, string.Format("写入到队列的数据帧数据数量{0}", sumCount + 1));
 
                 startindex++;
-                // The for increment then starts the next chunk at num1 + 1.
-                index = num1;
+                // The for increment then starts the next chunk at chunkEnd + 1.
+                index = chunkEnd;
             }
             updateDataFrameQueue.Enqueue(GetDataFrame(proId, devMess, binData, CFunIndex.EndUpdate)); //生成结束帧
             LogHelper.RecordUpdateFireware(DateTime.Now, "生成结束帧");
