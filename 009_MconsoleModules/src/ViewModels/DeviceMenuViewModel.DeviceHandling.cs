@@ -364,8 +364,8 @@ public partial class DeviceMenuViewModel : RegionViewModelBase, ILanguage
         // Only the first three octets of the PC address and the device address are compared, so a
         // device on 192.168.1.x passes only when PC_IP is also 192.168.1.x. An empty PC_IP gives
         // an empty prefix, and the connection is refused with the IP error.
-        bool flag2 = this.PC_IP.Split('.').Take(3).ToList().Combine() == model.IP.Split('.').Take(3).ToList().Combine();
-        if (!flag2)
+        bool sameSubnet = this.PC_IP.Split('.').Take(3).ToList().Combine() == model.IP.Split('.').Take(3).ToList().Combine();
+        if (!sameSubnet)
         {
             AppError(string.Format(GetResourceString("Message_ChangeControl_IPError"), PC_IP, model.IP), LANG_CODE[cur_lang_cooe], 6004, false);
             return;
