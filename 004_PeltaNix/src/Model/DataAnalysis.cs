@@ -195,11 +195,11 @@ public class DataAnalysis
         if ((DevOperate.CFunIndex)Bas.FunIndex == DevOperate.CFunIndex.SET_PROTO)
         {
             // Only the last 4 serialized bytes are sent, so the payload must be at least 4 bytes.
-            byte[] bytes1 = structBytes;
+            byte[] serialized = structBytes;
             structBytes = new byte[4];
             for (int i = 0; i < 4; i++)
             {
-                structBytes[i] = bytes1[bytes1.Length - 4 + i];
+                structBytes[i] = serialized[serialized.Length - 4 + i];
             }
         }
 
