@@ -108,11 +108,11 @@ namespace Mconsole.Common
 
             if (devList.Count >= 1)
             {
-                List<ModIndexModel> list1 = new List<ModIndexModel>();
-                List<ParamModel> list2 = new List<ParamModel>();
+                List<ModIndexModel> moduleFiles = new List<ModIndexModel>();
+                List<ParamModel> paramFiles = new List<ParamModel>();
                 foreach (DevInterface item in MenuList.Where(m => m.Menulist != null).SelectMany(m => m.Menulist))
                 {
-                    foreach (DeviceModel d in devList.Where(P=>true))
+                    foreach (DeviceModel d in devList)
                     {
                         if (d.IsoLanguage == item.Translation)
                         {
@@ -135,7 +135,7 @@ namespace Mconsole.Common
                                             Key = key,
                                             Path = path
                                         };
-                                        list1.Add(model);
+                                        moduleFiles.Add(model);
                                     }
                                 }
                             }
@@ -153,7 +153,7 @@ namespace Mconsole.Common
                                             Key = key,
                                             Path = path
                                         };
-                                        list1.Add(model);
+                                        moduleFiles.Add(model);
                                     }
                                 }
                             }
@@ -168,15 +168,15 @@ namespace Mconsole.Common
                                     Key = key,
                                     Path = d.ModelParamFiles
                                 };
-                                list2.Add(model);
+                                paramFiles.Add(model);
                             }
                         }
                     }
                 }
                 // Both lists are replaced only when definitions were found; otherwise they keep
                 // their earlier values.
-                modList = list1;
-                paramList = list2;
+                modList = moduleFiles;
+                paramList = paramFiles;
             }
         }
 
