@@ -452,13 +452,13 @@ namespace Mconsole.Modules.ViewModels
             var _linked = _GPIOParams.Where(p => IsLinkedParam(p)).ToList();
              var _datas= _linked.Select(t => t.GPIOParameter.BidirectionalMapper<ProGPIO>()).ToList();
             bool flag = false;
-            EnumGpioMute ds = 0;
+            EnumGpioMute muteMode = 0;
             if (5 == model.GPIONO)//Conpression stereo Mode(ComPression)
             {
                 flag = _datas.Any(d => (d.ProType.SubBytes()[1] == 0 || d.ProType.SubBytes()[1] == 0xF));
                 if (flag == true)
                 {
-                    _datas.Select((d) => { d.ProType |= 0x11; d.ProType |= (short)(ds = EnumGpioMute.Sys_Mute); return d; }).ToList();
+                    _datas.Select((d) => { d.ProType |= 0x11; d.ProType |= (short)(muteMode = EnumGpioMute.Sys_Mute); return d; }).ToList();
                 }
 
             }
@@ -467,7 +467,7 @@ namespace Mconsole.Modules.ViewModels
                 flag = _datas.Any(d => (d.ProType.SubBytes()[1] == 0 || d.ProType.SubBytes()[1] == 0xF));
                 if (flag == true)
                 {
-                    _datas.Select(d => { d.ProType |= 0x00; d.ProType &= 0xF0; d.ProType |= (short)(ds = EnumGpioMute.Sys_Mute); return d; }).ToList();
+                    _datas.Select(d => { d.ProType |= 0x00; d.ProType &= 0xF0; d.ProType |= (short)(muteMode = EnumGpioMute.Sys_Mute); return d; }).ToList();
                 }
             }
             else if (23 == model.GPIONO)  //Direct stereo mode(SimpleMode)
@@ -475,7 +475,7 @@ namespace Mconsole.Modules.ViewModels
                 flag = _datas.Any(d => (d.ProType.SubBytes()[1] == 0 || d.ProType.SubBytes()[1] == 0xF));
                 if (flag == true)
                 {
-                    _datas.Select(d => { d.ProType |= 0x00; d.ProType |= (short)(ds = EnumGpioMute.Sys_Mute); return d; }).ToList();
+                    _datas.Select(d => { d.ProType |= 0x00; d.ProType |= (short)(muteMode = EnumGpioMute.Sys_Mute); return d; }).ToList();
                 }
             }
             if (flag)
@@ -492,24 +492,24 @@ namespace Mconsole.Modules.ViewModels
             if (model.GPIONO == 5)
 
             {
-                var ssx = JsonConvert.DeserializeObject<ProGPIO>(model.GPIOParameter);
-                ssx.ProType |= 17;
-                ssx.ProType |= (short)ds;
-                model.GPIOParameter = JsonConvert.SerializeObject(ssx);
+                var gpio = JsonConvert.DeserializeObject<ProGPIO>(model.GPIOParameter);
+                gpio.ProType |= 17;
+                gpio.ProType |= (short)muteMode;
+                model.GPIOParameter = JsonConvert.SerializeObject(gpio);
             }
             if (model.GPIONO == 16)
             {
-                var ssx = JsonConvert.DeserializeObject<ProGPIO>(model.GPIOParameter);
-                ssx.ProType &= 0xF0;
-                ssx.ProType |= (short)ds;
-                model.GPIOParameter = JsonConvert.SerializeObject(ssx);
+                var gpio = JsonConvert.DeserializeObject<ProGPIO>(model.GPIOParameter);
+                gpio.ProType &= 0xF0;
+                gpio.ProType |= (short)muteMode;
+                model.GPIOParameter = JsonConvert.SerializeObject(gpio);
             }
             if (model.GPIONO == 23)
 
             {
-                var ssx = JsonConvert.DeserializeObject<ProGPIO>(model.GPIOParameter);
-                ssx.ProType |= (short)ds;
-                model.GPIOParameter = JsonConvert.SerializeObject(ssx);
+                var gpio = JsonConvert.DeserializeObject<ProGPIO>(model.GPIOParameter);
+                gpio.ProType |= (short)muteMode;
+                model.GPIOParameter = JsonConvert.SerializeObject(gpio);
             }
             bool IsLinkedParam(GPIOParamModel p)
             {
