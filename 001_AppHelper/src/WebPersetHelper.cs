@@ -38,16 +38,16 @@ namespace AppHelper
                     if (attributes[0] is ReflectionPersetTableNameAttribute)
                     {
 
-                        var pS = IsListType(p.PropertyType) ? ps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : ps.Where(pSS => pSS.PropertyType.Namespace == t.Namespace).ToList();
+                        var childProps = IsListType(p.PropertyType) ? ps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : ps.Where(prop => prop.PropertyType.Namespace == t.Namespace).ToList();
 
-                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name + "[" + index + "]") : dict.ContainsKey(pS[0].Name + "[" + index + "]"))
+                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + childProps[0].Name + "[" + index + "]") : dict.ContainsKey(childProps[0].Name + "[" + index + "]"))
                         {
-                            var pSs = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
+                            var element = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
 
-                            PersetFileToObject(pSs, dict, index, (IsListType(p.PropertyType) ? p.Name + "." : p.Name + "."));
+                            PersetFileToObject(element, dict, index, (IsListType(p.PropertyType) ? p.Name + "." : p.Name + "."));
 
 
-                            addMethod.Invoke(list, new object[] { pSs });
+                            addMethod.Invoke(list, new object[] { element });
                         }
 
 
@@ -87,16 +87,16 @@ namespace AppHelper
                     if (attributes[0] is ReflectionPersetTableNameAttribute)
                     {
 
-                        var pS = IsListType(p.PropertyType) ? ps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : ps.Where(pSS => pSS.PropertyType.Namespace == t.Namespace).ToList();
+                        var childProps = IsListType(p.PropertyType) ? ps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : ps.Where(prop => prop.PropertyType.Namespace == t.Namespace).ToList();
 
-                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name) : dict.ContainsKey(pS[0].Name))
+                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + childProps[0].Name) : dict.ContainsKey(childProps[0].Name))
                         {
-                            var pSs = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
+                            var element = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
 
-                            PersetFileToObject(pSs, dict, (IsListType(p.PropertyType)? p.Name + "." : p.Name+ "."));
+                            PersetFileToObject(element, dict, (IsListType(p.PropertyType)? p.Name + "." : p.Name+ "."));
 
 
-                            addMethod.Invoke(list, new object[] { pSs });
+                            addMethod.Invoke(list, new object[] { element });
                         }
 
 
@@ -135,17 +135,17 @@ namespace AppHelper
                     var addMethod = p.PropertyType.GetMethods().FirstOrDefault(m => m.Name == ReflectionHelper.AddFuncName);
                     if (attributes[0] is ReflectionPersetTableNameAttribute)
                     {
-                        var pSss = ps.Where(typed => typed.PropertyType != typeof(T)).ToList();
-                        var pS = IsListType(p.PropertyType) ? pSss.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : pSss.Where(pSS => pSS.PropertyType.Namespace == t.Namespace).ToList();
+                        var otherProps = ps.Where(typed => typed.PropertyType != typeof(T)).ToList();
+                        var childProps = IsListType(p.PropertyType) ? otherProps.Where(pp => pp.Name.StartsWith(p.Name + ".")).ToList() : otherProps.Where(prop => prop.PropertyType.Namespace == t.Namespace).ToList();
 
-                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + pS[0].Name + "[" + index + "]") : dict.ContainsKey(pS[0].Name + "[" + index + "]"))
+                        if (IsListType(p.PropertyType) ? dict.ContainsKey(p.Name + "." + childProps[0].Name + "[" + index + "]") : dict.ContainsKey(childProps[0].Name + "[" + index + "]"))
                         {
-                            var pSs = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
+                            var element = Activator.CreateInstance(IsListType(p.PropertyType) ? p.PropertyType.GetGenericArguments()[0] : p.PropertyType);
 
-                            PersetFileToObject(pSs, dict, index, out result, (IsListType(p.PropertyType) ? p.Name + "." : p.Name + "."));
+                            PersetFileToObject(element, dict, index, out result, (IsListType(p.PropertyType) ? p.Name + "." : p.Name + "."));
 
 
-                            addMethod.Invoke(list, new object[] { pSs });
+                            addMethod.Invoke(list, new object[] { element });
                         }
 
 
