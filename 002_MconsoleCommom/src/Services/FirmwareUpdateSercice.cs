@@ -250,7 +250,7 @@ namespace Mconsole.Commom.Services
                     AL2 = (byte)((((sendDataLength + 32) >> 8)) & 0xFF),
                     AL3 = (byte)((((sendDataLength + 32) >> 16)) & 0xFF),
                     AL4 = (byte)((((sendDataLength + 32) >> 24)) & 0xFF),
-                    ProgramLenth = (chunkEnd - index) + 1,
+                    ProgramLenth = chunkLength,
                     Xsum1 = (xsum) & 0xFF,
                     Xsum2 = ((xsum >> 8)) & 0xFF,
                     Data = src
