@@ -94,6 +94,23 @@ namespace Mconsole.Tests.RBAC
         }
 
         [Fact]
+        public void ElementRuleHidesOrDisablesForAUserWithoutItsCode()
+        {
+            AddOperator(AddPermission("device:edit", 2));
+            _userService.Login("op", "pw");
+            var elements = new ElementPermissionDAL();
+            elements.Insert(new ElementPermission { ElementKey = "delete", PermissionCode = "device:delete", ActionOnDenied = PermissionAction.Hide });
+            elements.Insert(new ElementPermission { ElementKey = "edit", PermissionCode = "device:edit", ActionOnDenied = PermissionAction.Hide });
+            elements.Insert(new ElementPermission { ElementKey = "export", PermissionCode = "device:delete", ActionOnDenied = PermissionAction.Disable });
+            var service = new ElementPermissionService(elements, _permissionService);
+
+            Assert.False(service.ShouldElementBeVisible("delete") || service.ShouldElementBeEnabled("delete"));
+            Assert.True(service.ShouldElementBeVisible("edit") && service.ShouldElementBeEnabled("edit"));
+            Assert.True(service.ShouldElementBeVisible("export"));
+            Assert.False(service.ShouldElementBeEnabled("export"));
+        }
+
+        [Fact]
         public void RolePermissionsSavedReadBackExportedAndImported()
         {
             var menu = AddPermission("menu:device", 1);

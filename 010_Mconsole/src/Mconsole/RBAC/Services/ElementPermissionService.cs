@@ -24,9 +24,10 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool ShouldElementBeVisible(string elementKey)
         {
-            // Every element key is reported visible, regardless of its stored configuration or the
-            // user's permissions.
-            return true;
+            // An element with no stored rule is visible; one whose rule hides it is visible only
+            // to a user holding its permission.
+            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
+            return rule == null || rule.ActionOnDenied != PermissionAction.Hide || _permissionService.HasPermission(rule.PermissionCode);
         }
 
         /// <summary>
@@ -34,9 +35,10 @@ namespace Mconsole.RBAC.Services
         /// </summary>
         public bool ShouldElementBeEnabled(string elementKey)
         {
-            // Every element key is reported enabled, regardless of its stored configuration or the
-            // user's permissions.
-            return true;
+            // An element with no stored rule is enabled; one with a rule only for a user holding its
+            // permission.
+            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
+            return rule == null || _permissionService.HasPermission(rule.PermissionCode);
         }
 
         /// <summary>
