@@ -223,14 +223,16 @@ namespace AppHelper
         }
 
         #region 同步
+        // The requests run on the thread pool, so a caller blocking here (the UI thread) is not the
+        // context their awaits resume on.
         public static string Post(string url, string body)
         {
-            return Instance.PostAsync(url, body).Result;
+            return Task.Run(() => Instance.PostAsync(url, body)).Result;
         }
 
         public static string Post(string url, string body, int timeOut)
         {
-            return Instance.PostAsync(url, body, timeOut).Result;
+            return Task.Run(() => Instance.PostAsync(url, body, timeOut)).Result;
         }
 
         public static T PostT<T>(string url, object param)
@@ -245,7 +247,7 @@ namespace AppHelper
 
         public static string Get(string url)
         {
-            return Instance.GetAsync(url).Result;
+            return Task.Run(() => Instance.GetAsync(url)).Result;
         }
 
         public static T GetT<T>(string url)
