@@ -9,7 +9,7 @@ namespace Mconsole.Commom.Communication.Http
     {
         public Task<IConnection> ConnectAsync(string key, string connectionString, System.Threading.CancellationToken ct = default)
         {
-            var ch = new HttpSession(key);
+            var ch = new HttpSession(key) { URL = connectionString };
             // Blocks on Connect synchronously; the token is not used.
             var ok = ch.Connect().GetAwaiter().GetResult();
             if (!ok)
