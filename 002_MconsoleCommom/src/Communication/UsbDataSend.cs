@@ -361,6 +361,13 @@ namespace Mconsole.Commom.Communication
 
                             try
                             {
+                                // The report waiting for this key is looked at here; it is taken
+                                // off its queue after the wait.
+                                lock (ReceiveDataList)
+                                {
+                                    if (!ReceiveDataList.TryGetValue(guid, out var waiting) || waiting.Count == 0) continue;
+                                    data = waiting.Peek();
+                                }
                                 var isAutoRead = GlobalShare.AutoReadDev;
                                 var frame = DevCommandManager.AnalysisFrame(data);
 
