@@ -22,6 +22,11 @@ namespace Mconsole.Commom.Helper
             TimeOut = timerOut;
             LastTime = DateTime.UtcNow;
             param = param ?? new DialogParameters();
+            // Elapsed runs on a thread-pool thread, so TimerOutEvent handlers are not on the UI
+            // thread. The timer starts before the modal dialog blocks.
+            _timeOut = new Timer(1000);
+            _timeOut.Elapsed += TmTimeOut_Elapsed;
+            _timeOut.Enabled = true;
             // The callback stops the timer before raising DialogCloseEvent, so no timeout fires
             // after close; param is never null here.
             dialogService.ShowDialog("DialogBar", param, r =>
@@ -29,11 +34,6 @@ namespace Mconsole.Commom.Helper
                 this.TimerStop();
                 this.DialogCloseEvent?.Invoke(r.Result,param);
             });
-            // Elapsed runs on a thread-pool thread, so TimerOutEvent handlers are not on the UI
-            // thread.
-            _timeOut = new Timer(1000);
-            _timeOut.Elapsed += TmTimeOut_Elapsed;
-            _timeOut.Enabled = true;
         }
 
        
