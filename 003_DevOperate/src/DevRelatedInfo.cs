@@ -102,7 +102,7 @@ namespace DevOperate
         /// <summary>
         /// 设备通道关联参数定义信息
         /// </summary>
-        public List<ChannelLinkParameter> LinkParam { get; }
+        public List<ChannelLinkParameter> LinkParam { get; } = new List<ChannelLinkParameter>();
 
         /// <summary>
         /// 是否已经加载过设备
