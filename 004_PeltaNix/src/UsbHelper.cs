@@ -61,8 +61,8 @@ namespace PeltaNix
                 // Waits up to 3 s for usb_OnDataRecieved to set manualEvent on a checksum-valid
                 // frame. A timeout, or any exception such as a null UsbPort after CloseUSB,
                 // returns false.
-                UsbPort.SpecifiedDevice.WriteData(data);
                 manualEvent.Reset();
+                UsbPort.SpecifiedDevice.WriteData(data);
                 bool signal = manualEvent.WaitOne(3000);
                 if (!signal)
                 {
