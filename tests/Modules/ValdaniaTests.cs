@@ -66,5 +66,19 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(new[] { nameof(page.SelectCategory), nameof(page.ControlCode), nameof(page.ParamList) }, heard.Skip(2));
             Assert.Equal(Frame(0x13, page.CategoryList.Last().ReadByte, 6000), Send(page));
         }
+
+        [Fact]
+        public void AChoiceRowSendsTheOptionItHolds()
+        {
+            BaseDAL.Insert(BaseDAL.DataDBName, "ValdaniaDataModel", new ValdaniaDataModel { Name = "Mode", Value = "2", ByType = 0x13, BitAddress = 0x30, ControlType = 2,
+                ControParam = "{\"Control\":0,\"Default\":\"2\",\"ControlSelects\":[{\"Key\":\"1\",\"Value\":\"1\"},{\"Key\":\"2\",\"Value\":\"2\"}]}" });
+            Dbase.ChkFunctionTable();
+            var page = new ValdaniaViewModel(new TypeListDAL(), new ValdaniaDataDAL());
+
+            page.SelectOperate = page.OperateList.First(p => p.FunctionByte == 0x13);
+            page.ControlCode = "7";
+            Assert.Equal(2, page.ParamList.Single().ControlType);
+            Assert.Equal(Frame(0x13, 7, 2), Send(page));
+        }
     }
 }

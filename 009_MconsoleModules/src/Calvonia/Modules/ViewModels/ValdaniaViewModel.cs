@@ -242,7 +242,7 @@ namespace Calvonia.Modules.ViewModels
                 {
                     Name = item.Name,
                     ReadByte = item.BitAddress,
-                    ControlType = item.ControParam == null ? 0 : item.ByType,
+                    ControlType = item.ControParam == null ? 0 : item.ControlType,
                     ConfigData = item
                 };
 
