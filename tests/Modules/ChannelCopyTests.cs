@@ -70,6 +70,15 @@ namespace Mconsole.Tests.Modules
         }
 
         [Fact]
+        public void ASecondDeviceSetIsTheOneLeftOutOfTheTargets()
+        {
+            DeviceInfo.DeviceInfo_2 = _dialog.SourceDeviceList.Single(d => d.ProName == "DSP B").DeviceInfo;
+            try { ChooseSource(); }
+            finally { DeviceInfo.DeviceInfo_2 = null; }
+            Assert.Equal(_target, Assert.Single(_dialog.TargetDeviceList).Value);
+        }
+
+        [Fact]
         public void ACopySendsTheSourceChannelToTheTargetOnly()
         {
             ChooseSource();

@@ -247,9 +247,8 @@ namespace Mconsole.Modules.ViewModels
                 }
                 else
                 {
-                    // Compares against the selected SourceDevice rather than element i, so the
-                    // result is the same for every loop pass.
-                    if (!DeviceInfo.DeviceInfo_2.Equals(SourceDevice.DeviceInfo))
+                    // Element i is left out when it is the second device.
+                    if (!DeviceInfo.DeviceInfo_2.Equals(SourceDeviceList[i].DeviceInfo))
                     {
                         TargetDeviceList.Add(new ComboxItemStrInfo { ProName = SourceDeviceList[i].ProName, Value = SourceDeviceList[i].Value, DeviceInfo = (DevRelatedInfo)SourceDeviceList[i].DeviceInfo.Clone() });
                     }
