@@ -94,11 +94,11 @@ namespace Mconsole.Modules.ViewModels
             get { return _id; }
             set
             {
-                // The ID starts out invalid on every assignment. It becomes valid only if the scan
-                // below finds an existing device_id equal to the new value, and the custom-type
-                // rules can then invalidate it again.
+                // The ID starts out valid on every assignment. It becomes invalid if the scan below
+                // finds an existing device_id equal to the new value, and the custom-type rules can
+                // invalidate it too.
                 SetProperty(ref _id, value);
-                Valid = false;
+                Valid = true;
                 int vCount = 0;
                 int vCountV_MM = 0;
                 int vCountA = 0;
@@ -108,7 +108,7 @@ namespace Mconsole.Modules.ViewModels
                 // checks below read them.
                 Dispatcher.CurrentDispatcher.Invoke((Action)(() =>
                 {
-                    // With no device list the scan is skipped and Valid stays false. Under
+                    // With no device list the scan is skipped and Valid stays true. Under
                     // "HzTest-91" every counter stays 0, so none of the rules fire; under
                     // "HzTest-16" the empty-string rule can still apply.
                     if (ListDevCodeAndStatus == null || ListDevCodeAndStatus.Keys.Count == 0) return;
@@ -133,14 +133,14 @@ namespace Mconsole.Modules.ViewModels
                         // grows when the value already appears as a device_id.
                         if (ListDevCodeAndStatus[i].device_id.Equals(value))
                         {
-                            Valid = true;
+                            Valid = false;
                             vCount++;
                         }
                     }
                 }));
 
-                // The per-customer rules only ever set Valid to false. They never make an unknown
-                // ID valid.
+                // The per-customer rules only ever set Valid to false. They never make a used ID
+                // valid.
                 if (ConfigUtil.CustomType == "HzTest-91")
                 {
                     // Under this type, a value in a family whose counter is exactly 4 is rejected.
