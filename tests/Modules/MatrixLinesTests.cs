@@ -6,6 +6,7 @@ using Mconsole.Modules.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 namespace Mconsole.Tests.Modules
@@ -31,6 +32,20 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(new[] { "3", "4" }, mask.Lines.Select(l => l.MixChaage)); // the outputs numbered on after the inputs
             // Output 1 has no input (drawn muted, shown); output 2 has one, and shows only while its mask slot is on.
             Assert.Equal(new[] { true, false }, mask.Lines.Select(l => l.IsVisible));
+
+            CalvoniaDevice.DataControl.ClearMixer(Mess.DevGuid);
+            Assert.Equal(new[] { "Mute", "Mute" }, lines.Lines.Select(l => l.Title));
+        }
+
+        [Fact]
+        public void LinesStillFollowAClearAfterAFirPanelCloses()
+        {
+            List<ProMixer> points = Mess.MixerList.Values.ToList();
+            for (int n = 0; n < points.Count; n++) points[n].Mixer.Mute = (byte)(n == 1 ? 0 : 1);
+            MatrixLinesViewModel lines = new MatrixLinesViewModel();
+            Assert.Equal(new[] { "", "Mute" }, lines.Lines.Select(l => l.Title));
+            // A FIR panel closed (its constructor reaches WPF, so it is made without it).
+            ((FIRProcessViewModel)RuntimeHelpers.GetUninitializedObject(typeof(FIRProcessViewModel))).Dispose();
 
             CalvoniaDevice.DataControl.ClearMixer(Mess.DevGuid);
             Assert.Equal(new[] { "Mute", "Mute" }, lines.Lines.Select(l => l.Title));

@@ -98,8 +98,8 @@ namespace Mconsole.Modules.ViewModels
         public override void Dispose()
         {
             DataReceive.FIRReadEndEvent -= DataReceive_FIRReadEndEvent;
-            // This clears every recipient of the default messenger, not only this view model's.
-            Messenger.Default.ClearRecipients();
+            // Only this view model's registrations leave the default messenger.
+            Messenger.Default.UnRegisterAll(this);
             base.Dispose();
 
             // Forces a collection after disposal, so the freed view model is finalised at once.
