@@ -42,6 +42,8 @@ namespace Mconsole.Tests.Modules
         public void RouteFromAnotherDeviceWithoutItsSensingParameterIsStillRecorded()
         {
             Outputs.DanteMaps.Clear();
+            // An output with no device set records no route.
+            Outputs.DanteMaps["2"] = new DanteMap { IsProcessing = true, Device = "", SensingIndex = "9", HPTx = "1" };
             Outputs.DanteMaps["4"] = new DanteMap { IsProcessing = true, Device = "other", SensingIndex = "9", HPTx = "3" };
             DanteDevice.All.Add(new DanteDevice { Instant = "other" });
             try

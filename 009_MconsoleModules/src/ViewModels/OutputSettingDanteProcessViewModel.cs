@@ -99,7 +99,8 @@ namespace Mconsole.Modules.ViewModels
                     Dante[key.Key].Display_Chann = models != null && int.Parse(models.Channel) > 0 ? HelpUtils.GetChannelName(Device.Instant, device.CurrentLayout, int.Parse(models.Channel)) : null;
                 string str = Dante[key.Key].Device;
                 // Route records are keyed by "<instance>.OHSource<key>", so each key is added once
-                // and updated afterwards. A device with that instance must exist in Devices.
+                // and updated afterwards. An output with no device in Devices records no route.
+                if (!Devices.Exists(o => o.Instant == str)) continue;
                 if (!source.FromOutputSettingDante.Exists(p => p.Source == Devices.FindAll(o=>o.Instant==str)[0].Instant + ".OHSource" + key.Key))
                     source.FromOutputSettingDante.Add(new UpStreamModel() { Source = Devices.FindAll(o => o.Instant == str)[0].Instant + ".OHSource" + key.Key, Value = int.Parse(Dante[key.Key].HPTx) });
                 else
