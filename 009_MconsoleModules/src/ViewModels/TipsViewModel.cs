@@ -100,6 +100,9 @@ namespace Mconsole.Modules.ViewModels
 
         public void OnDialogClosed()
         {
+            // A countdown still running stops with the dialog; a later open starts a new one.
+            _timer?.Dispose();
+            _timer = null;
         }
 
         /// <summary>
@@ -121,8 +124,7 @@ namespace Mconsole.Modules.ViewModels
             }
             this.Title = parameters.GetValue<string>("title");
 
-            // Only the first open creates the timer; because _timer is kept, Times is not reset to
-            // 3 on a later open.
+            // The timer is made here and released on close, so each open counts down from 3.
             if (AutoCLose == true)
             {
                 if (_timer == null)
