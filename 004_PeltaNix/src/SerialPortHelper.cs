@@ -82,8 +82,8 @@ namespace PeltaNix
 
         public bool Send(byte[] data, int Offset, int count)
         {
-            _comPort.Write(data, Offset, count);
             manualEvent.Reset();
+            _comPort.Write(data, Offset, count);
             // Succeeds when any complete, checksum-valid frame arrives within 3 s, not necessarily
             // the answer to this one.
             bool notTO = manualEvent.WaitOne(3000);
