@@ -26,7 +26,7 @@ namespace Mconsole.RBAC.Services
         {
             // An element with no stored rule is visible; one whose rule hides it is visible only
             // to a user holding its permission.
-            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
+            var rule = GetElementPermission(elementKey);
             return rule == null || rule.ActionOnDenied != PermissionAction.Hide || _permissionService.HasPermission(rule.PermissionCode);
         }
 
@@ -37,7 +37,7 @@ namespace Mconsole.RBAC.Services
         {
             // An element with no stored rule is enabled; one with a rule only for a user holding its
             // permission.
-            var rule = _elementPermissionDAL.GetByElementKey(elementKey);
+            var rule = GetElementPermission(elementKey);
             return rule == null || _permissionService.HasPermission(rule.PermissionCode);
         }
 
