@@ -1,5 +1,4 @@
 using AppHelper;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
