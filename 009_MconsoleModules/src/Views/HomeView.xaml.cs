@@ -121,10 +121,10 @@ namespace Mconsole.Modules.Views
                     Duration = TimeSpan.FromMilliseconds(300)
                 };
                 sv_Process.ScrollToHorizontalOffset(0);
-                sv_Process.BeginAnimation(FrameworkElement.WidthProperty, widthAnim);
                 // Clearing Width to NaN after the animation returns the viewer to automatic
                 // sizing.
                 widthAnim.Completed += delegate { sv_Process.Width = double.NaN; };
+                sv_Process.BeginAnimation(FrameworkElement.WidthProperty, widthAnim);
                 e.Handled = true;
 
             }
