@@ -91,7 +91,7 @@ namespace AppHelper
                     var fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);//定义文件流
                     StreamContent fileContent = new StreamContent(fs);
                     // Content-Disposition头信息里面指定name和pic2.jpg, 这个name是api的action方法的参数名称  
-                    formData.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
+                    fileContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
                     {
                         Name = "file",
                         FileName = $"\"{fileInfo.Name}\""
@@ -131,7 +131,7 @@ namespace AppHelper
                 using (var fileStream = File.OpenRead(filePath))
                 using (var progressableStreamContent = new AppHelper.Model.ProgressableStreamContent(fileStream, totalLength, progress))
                 {
-                    formData.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
+                    progressableStreamContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
                     {
                         Name = "file",
                         FileName = $"\"{fileInfo.Name}\""
@@ -171,7 +171,7 @@ namespace AppHelper
                     using (var compressedContent = new StreamContent(progressableStream))
                     {
                         compressedContent.Headers.ContentEncoding.Add("gzip");
-                        formData.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
+                        compressedContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
                         {
                             Name = "file",
                             FileName = $"\"{fileInfo.Name}\"",

@@ -43,5 +43,38 @@ namespace Mconsole.Tests.AppHelper
             Assert.True(returned);
             Assert.Equal("ok", result);
         }
+
+        /// <summary>Runs the upload against a loopback server and returns the request it read.</summary>
+        static string Upload(System.Func<string, Task<string>> upload)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var server = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var text = new System.Text.StringBuilder();
+                    var buffer = new byte[4096];
+                    while (!text.ToString().EndsWith("--\r\n"))
+                        text.Append(System.Text.Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
+                    var reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
+                    stream.Write(reply, 0, reply.Length);
+                    return text.ToString();
+                }
+            });
+            Assert.Equal("ok", upload($"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/").Result);
+            listener.Stop();
+            return server.Result.Substring(server.Result.IndexOf("\r\n\r\n"));
+        }
+
+        [Fact]
+        public void UploadsNameTheFilePartFile()
+        {
+            var file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, "data");
+            Assert.Contains("name=file", Upload(url => HttpHelper.Instance.UploadFileAsync(url, file)));
+            Assert.Contains("name=file", Upload(url => HttpHelper.Instance.UploadFileAsync(url, file, new System.Progress<int>())));
+        }
     }
 }
