@@ -67,13 +67,7 @@ namespace Mconsole.Commom.Communication.CommManage
                     {
                         var success = await _connection.Send(frame);
                         lastSendAction = DateTime.Now;
-                        if (success)
-                        {
-                            // After a successful send, up to 11 more queued frames are dropped
-                            // without being sent.
-                            QueueClear(ref _sendQueue);
-                        }
-                        else
+                        if (!success)
                         {
                             // A failed frame goes to the back of the queue and is retried with no
                             // limit.
