@@ -137,7 +137,7 @@ namespace Mconsole.Commom.Communication.NetworkModule.CT_AES
                 {
                     if (dataBuffer[i].DataSize <= 512)
                     {
-                        recvData = dataBuffer[i].Data;
+                        Array.Copy(dataBuffer[i].Data, recvData, (int)dataBuffer[i].DataSize);
                         recvLen = dataBuffer[i].DataSize;
                         getRet = 1;
                         dataBuffer[i].Data = null;
