@@ -39,6 +39,7 @@ namespace Mconsole.Commom.Services
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DevPresetService(IDataAccess<PresentImportDev_DB> presentImportDataAccess) {
             _presentImportDataAccess = presentImportDataAccess;
+            DataReceive.RecAckEvents += DataReceive_RecAckEvents;
         }
 
         /// <summary>
