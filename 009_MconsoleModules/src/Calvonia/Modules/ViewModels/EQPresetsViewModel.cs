@@ -241,9 +241,8 @@ namespace Calvonia.Modules.ViewModels
             foreach (var item in files)
             {
                 FileInfo fi = new FileInfo(item);
-                // Assumes the name contains ".feq"; the "*.feq" search pattern guarantees that
-                // here.
-                var index = fi.Name.ToString().IndexOf(@".feq");
+                // The "*.feq" search pattern ignores case, so ".feq" is looked up the same way.
+                var index = fi.Name.ToString().IndexOf(@".feq", StringComparison.OrdinalIgnoreCase);
                 string name = fi.Name.ToString().Substring(0, index);
                 if (name.Length == 36)
                 {
