@@ -101,7 +101,7 @@ namespace PeltaNix
         /// <returns></returns>
         public bool Send(byte[] data, IPEndPoint endPoint)
         {
-            // Reset before sending, unlike TCP, so a fast reply still counts; success means any
+            // Reset before sending, as TCP does, so a fast reply still counts; success means any
             // datagram arrived within 3 s.
             manualEvent.Reset();
             _udpClient.SendAsync(data, data.Length, endPoint);
