@@ -355,11 +355,12 @@ namespace Mconsole.Modules.ViewModels
         {
             if (TargetChannelist != null)
             {
+                // Setting IsSelected raises ChannelCheckEvent for each item, which recomputes
+                // ChannelAll as the loop runs, so the ticked value is read once before it.
+                bool all = ChannelAll;
                 for (int i = 0; i < TargetChannelist.Count; i++)
                 {
-                    // Setting IsSelected raises ChannelCheckEvent for each item, which recomputes
-                    // ChannelAll as the loop runs.
-                    TargetChannelist[i].IsSelected = ChannelAll;
+                    TargetChannelist[i].IsSelected = all;
                 }
             }
         }
