@@ -62,11 +62,15 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
 
         private string _operateType;
 
+        /// <summary>The opener's slot bytes, kept for OK: a click moves Select, not what a slot holds.</summary>
+        private byte[] _idControl;
+
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
             // The opener's slot bytes: a slot whose byte is not 0 holds a preset.
             parameters.TryGetValue("Id", out byte[] idControl);
+            _idControl = idControl;
             // The list is built on a worker thread, so PresetList can still be null or partly
             // filled while the rest of this method runs and just after it.
             Task.Run(() =>
@@ -113,7 +117,7 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
                     Growl.Warning(LanguageResources.Lookup?.Invoke("WarningSelectedTxt") ?? "WarningSelectedTxt");
                     return;
                 }
-                if (SelectItem.Select)
+                if (_idControl != null && SelectItem.Index <= _idControl.Length && _idControl[SelectItem.Index - 1] != 0)
                 {
                     ShowDialog = true;
                     return;
