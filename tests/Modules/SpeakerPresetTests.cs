@@ -121,6 +121,26 @@ namespace Mconsole.Tests.Modules
             Assert.Equal("", dialog.ChannelStatus[0].PresetName);
         }
 
+        [Fact]
+        public async Task PresetFilesAreDeletedOnlyOnceTheSecondConfirmationIsAnsweredOK()
+        {
+            var answers = new Dialogs(_shown) { Question = ButtonResult.Cancel };
+            var dialog = new SpeakerPresetViewModel(answers, null, null, null);
+            dialog.OnDialogOpened(new DialogParameters());
+            dialog.CurrentFolderPath = _folder;
+            string file = Path.Combine(_folder, "Hall.amPreset");
+            File.WriteAllText(file, "");
+            await Run(dialog, "PC_FileRefresh");
+            var listed = dialog.WinFileList.Where(x => x.Name == "Hall.amPreset").ToList();
+
+            dialog.DeleteWinSpkPreset.Execute(listed);
+            Assert.True(File.Exists(file));
+
+            answers.Question = ButtonResult.OK;
+            dialog.DeleteWinSpkPreset.Execute(listed);
+            Assert.False(File.Exists(file));
+        }
+
         /// <summary>Creates "Hall" (Spk2, password 1234) in the dialog, then imports it from the import dialog, the password answered with the given one.</summary>
         private void CreateAndImport(string password)
         {
@@ -175,6 +195,8 @@ namespace Mconsole.Tests.Modules
             readonly List<string> _shown;
             /// <summary>What the user types into the password dialog.</summary>
             public string Password = "1234";
+            /// <summary>The answer to a second confirmation (ValidateCancelView).</summary>
+            public ButtonResult Question = ButtonResult.OK;
             public Dialogs(List<string> shown) => _shown = shown;
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
             public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName) => ShowDialog(name, parameters, callback);
@@ -188,7 +210,7 @@ namespace Mconsole.Tests.Modules
             {
                 _shown.Add(name);
                 if (name == "DialogConfirmView" || name == "DialogOnlyMessageView" || name == "ValidateCancelView")
-                    callback(new DialogResult(ButtonResult.OK));
+                    callback(new DialogResult(name == "ValidateCancelView" ? Question : ButtonResult.OK));
                 else if (name == "CreateSpkPresetView")
                 {
                     var create = new CreateSpkPresetViewModel();

@@ -532,6 +532,7 @@ namespace Mconsole.Modules.ViewModels
                     {"Message","SpkPresetDel2"},
                 }, async (r) =>
                 {
+                    if (r.Result != ButtonResult.OK) return;
                     // The device's preset lock refuses the delete.
                     if (!Mconsole.Commom.Helper.PresetLockHelper.GetLockState(CurMess, Enum_Channel_Type.Spk))
                         DeleteAllDevSpkPreset();
@@ -568,6 +569,7 @@ namespace Mconsole.Modules.ViewModels
                         {"Message","SpkPresetDel2"},
                     }, (r) =>
                     {
+                        if (r.Result != ButtonResult.OK) return;
                         foreach (DirectoryItem file in collection)
                         {
                             string[] strings = file.Name.Split('.');
@@ -607,6 +609,7 @@ namespace Mconsole.Modules.ViewModels
                     {"Message","SpkPresetMsg2"},
                 }, async (r) =>
                 {
+                    if (r.Result != ButtonResult.OK) return;
                     // The columns are read again from the names the device holds.
                     SpeakerStatusReset();
                     await LoadDeviceSpeakerPreset();
