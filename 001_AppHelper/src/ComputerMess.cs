@@ -197,7 +197,7 @@ namespace AppHelper
             string boardtype = "";
             foreach (ManagementObject mo in mc.GetInstances())
             {
-                boardtype = mo["Model"].ToString();
+                boardtype = Convert.ToString(mo["Model"]);
             }
             return boardtype;
         }
