@@ -229,7 +229,7 @@ namespace AppHelper
         public static double dBuToVeltage(float dBu, float offset)
         {
             //dB(mV amp)，dB(V amp)，dB(W power)
-            return Math.Pow(10, (dBu + offset) / 10);
+            return Math.Pow(10, (dBu + offset) / 20);
         }
         /// <summary>
         /// For example, 100 gives 20, and dBuToVeltage(float) maps 20 back to 100.
