@@ -65,6 +65,9 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
         /// <summary>The opener's slot bytes, kept for OK: a click moves Select, not what a slot holds.</summary>
         private byte[] _idControl;
 
+        /// <summary>Slot number index (1 to 28) holds a preset: its byte in the opener's slot bytes is not 0.</summary>
+        private bool HoldsPreset(int index) => _idControl != null && index <= _idControl.Length && _idControl[index - 1] != 0;
+
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             base.OnDialogOpened(parameters);
@@ -85,7 +88,7 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
                     {
                         Index = index,
                         ProjectName = "Preset" + index,
-                        Select = idControl != null && i < idControl.Length && idControl[i] != 0,
+                        Select = HoldsPreset(index),
                     });
                 }
             });
@@ -117,7 +120,7 @@ namespace Mconsole.Modules.ViewModels.FunctionModule.FunctionChildModule.Speaker
                     Growl.Warning(LanguageResources.Lookup?.Invoke("WarningSelectedTxt") ?? "WarningSelectedTxt");
                     return;
                 }
-                if (_idControl != null && SelectItem.Index <= _idControl.Length && _idControl[SelectItem.Index - 1] != 0)
+                if (HoldsPreset(SelectItem.Index))
                 {
                     ShowDialog = true;
                     return;
