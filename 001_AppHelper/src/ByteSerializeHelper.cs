@@ -287,9 +287,8 @@ namespace AppHelper
                     var arrayLength = info.GetCustomAttribute<SizeAttribute>()?.LengthOrIndex ?? BitConverter.ToUInt16(bytes, index);
                     for (int i = 0; i < arrayLength; i++)
                     {
-                        // Element i is read at index + 2 * (i + 1). This lines up with contiguous
-                        // elements only when the element size is 2.
-                        array2.SetValue(BytesTovalue(info.FieldType.GetElementType(), bytes, index + 2 * (i + 1)), i);
+                        // Element i follows the count at index + 2 + i * elementSize.
+                        array2.SetValue(BytesTovalue(info.FieldType.GetElementType(), bytes, index + 2 + i * info.FieldType.GetElementType().GetTypeSize()), i);
                     }
 
                     ReflectionHelper.SetProPertyValue(data, info.Name, array2);
@@ -358,7 +357,7 @@ namespace AppHelper
                     var arrayLength = info.GetCustomAttribute<SizeAttribute>()?.LengthOrIndex ?? BitConverter.ToUInt16(bytes, index);
                     for (int i = 0; i < arrayLength; i++)
                     {
-                        array2.SetValue(BytesTovalue(info.FieldType.GetElementType(), bytes, index + 2 * (i + 1)), i);
+                        array2.SetValue(BytesTovalue(info.FieldType.GetElementType(), bytes, index + 2 + i * info.FieldType.GetElementType().GetTypeSize()), i);
                     }
 
                     ReflectionHelper.SetProPertyValue(data, info.Name, array2);

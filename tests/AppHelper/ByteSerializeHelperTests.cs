@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using AppHelper;
 using DevOperate;
@@ -62,6 +63,19 @@ namespace Mconsole.Tests.AppHelper
             var bytes = ByteSerializeHelper.ObjectToByte(name);
             Assert.Equal(24, bytes.Length);
             Assert.Equal((byte)'S', bytes[1]);
+        }
+
+        class Counts { [Size(2), Ecal(1, 1)] public int[] Values = new int[2]; }
+
+        [Fact]
+        public void AFieldArrayOfIntsIsReadElementByElementAfterItsCount()
+        {
+            var bytes = new byte[] { 2, 0 }.Concat(BitConverter.GetBytes(70000)).Concat(BitConverter.GetBytes(-3)).ToArray();
+            var index = 0;
+            Assert.Equal(new[] { 70000, -3 }, ((Counts)ByteSerializeHelper.BytesToObject(bytes, new Counts(), ref index)).Values);
+            Assert.Equal(10, index);
+            index = 0;
+            Assert.Equal(new[] { 70000, -3 }, ((Counts)ByteSerializeHelper.BytesToObject(bytes, new Counts(), ref index, 1)).Values);
         }
     }
 }
