@@ -26,8 +26,8 @@ namespace AppHelper
                 var attributes = p.GetCustomAttributes(false).Where(a => a is ReflectionPersetTableNameAttribute).ToList();
                 if (attributes.Count() == 0)
                 {
-                    if (dict.ContainsKey(p.Name + "[" + index + "]"))
-                        p.SetValue(obj, ObjToVlue(p.PropertyType, dict[p.Name + "[" + index + "]"]));
+                    if (dict.ContainsKey(key + p.Name + "[" + index + "]"))
+                        p.SetValue(obj, ObjToVlue(p.PropertyType, dict[key + p.Name + "[" + index + "]"]));
                     else
                         result = false;
                 }
@@ -75,8 +75,8 @@ namespace AppHelper
                 var attributes = p.GetCustomAttributes(false).Where(a => a is ReflectionPersetTableNameAttribute).ToList();
                 if (attributes.Count() == 0)
                 {
-                    if (dict.ContainsKey(p.Name))
-                        p.SetValue(obj, ObjToVlue(p.PropertyType, dict[p.Name]));
+                    if (dict.ContainsKey(key + p.Name))
+                        p.SetValue(obj, ObjToVlue(p.PropertyType, dict[key + p.Name]));
                     else
                         result = false;
                 }
@@ -124,8 +124,8 @@ namespace AppHelper
                 var attributes = p.GetCustomAttributes(false).Where(a => a is ReflectionPersetTableNameAttribute).ToList();
                 if (attributes.Count() == 0)
                 {
-                    if (dict.ContainsKey(p.Name + "[" + index + "]"))
-                        p.SetValue(obj, ObjToVlue(p.PropertyType, dict[p.Name + "[" + index + "]"]));
+                    if (dict.ContainsKey(key + p.Name + "[" + index + "]"))
+                        p.SetValue(obj, ObjToVlue(p.PropertyType, dict[key + p.Name + "[" + index + "]"]));
                     else
                         result = false;
                 }
