@@ -71,6 +71,10 @@ namespace Mconsole.Tests.Modules
             _vm.SaveCommand.Execute();
             Assert.Equal(new[] { 0.75f, 0.125f, 0f }, MathCommon.ReadPreset(Preset("Warm.feq")).Take(3));
             Assert.False(File.Exists(Preset("Eq1.feq")));
+            // Saved again under the same name, it replaces that file.
+            _dialogs.Names.Enqueue("Warm.feq");
+            _vm.SaveCommand.Execute();
+            Assert.False(File.Exists(Preset("Eq1.feq")));
 
             _vm.SelectedItem = Assert.Single(_vm.Preset, p => p.Text == "Warm.feq");
             _dialogs.Names.Enqueue("Cool.feq");

@@ -491,9 +491,8 @@ namespace Calvonia.Modules.ViewModels
                         ColorString = "#BCB2D9"
                     };
                     Preset.Add(colorItem);
-                    // Throws if a file with that name already exists; the temporary file would
-                    // then be left behind.
-                    File.Copy(savePath, text);
+                    // A preset of the same name is overwritten, as on rename.
+                    File.Copy(savePath, text, true);
                     File.Delete(savePath);
                     ReadFiles();
                     HandyControl.Controls.Growl.Success(Language.Get("Calvonia.Modules:CalibrateExport_7"));
