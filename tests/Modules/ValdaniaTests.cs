@@ -67,18 +67,22 @@ namespace Mconsole.Tests.Modules
             Assert.Equal(Frame(0x13, page.CategoryList.Last().ReadByte, 6000), Send(page));
         }
 
-        [Fact]
-        public void AChoiceRowSendsTheOptionItHolds()
+        [Theory]
+        [InlineData(2)]
+        [InlineData(3)]
+        public void AChoiceRowSendsTheOptionItHolds(int controlType)
         {
-            BaseDAL.Insert(BaseDAL.DataDBName, "ValdaniaDataModel", new ValdaniaDataModel { Name = "Mode", Value = "2", ByType = 0x13, BitAddress = 0x30, ControlType = 2,
+            BaseDAL.Insert(BaseDAL.DataDBName, "ValdaniaDataModel", new ValdaniaDataModel { Name = "Mode", Value = "2", ByType = 0x13, BitAddress = 0x30, ControlType = controlType,
                 ControParam = "{\"Control\":0,\"Default\":\"2\",\"ControlSelects\":[{\"Key\":\"1\",\"Value\":\"1\"},{\"Key\":\"2\",\"Value\":\"2\"}]}" });
             Dbase.ChkFunctionTable();
             var page = new ValdaniaViewModel(new TypeListDAL(), new ValdaniaDataDAL());
 
             page.SelectOperate = page.OperateList.First(p => p.FunctionByte == 0x13);
             page.ControlCode = "7";
-            Assert.Equal(2, page.ParamList.Single().ControlType);
+            Assert.Equal(controlType, page.ParamList.Single().ControlType);
             Assert.Equal(Frame(0x13, 7, 2), Send(page));
+            page.ParamList.Single().SelectModel = page.ParamList.Single().DataList.First(o => o.Value == "1");
+            Assert.Equal(Frame(0x13, 7, 1), Send(page));
         }
     }
 }

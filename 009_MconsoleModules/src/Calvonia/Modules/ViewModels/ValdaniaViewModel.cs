@@ -151,7 +151,7 @@ namespace Calvonia.Modules.ViewModels
             total.Add(0x00);
             total.Add(SelectOperate.FunctionByte);
 
-            // Declared outside the loop. Items whose ControlType is neither 0 nor 2 reuse the
+            // Declared outside the loop. Items whose ControlType is not 0, 2 or 3 reuse the
             // previous item's value, or 0 if they come first.
             var paramValue = 0.0f;
             if (ParamList != null && ParamList.Count > 0)
@@ -165,6 +165,7 @@ namespace Calvonia.Modules.ViewModels
                             paramValue = float.Parse(item.Value.ToString());
                             break;
                         case 2:
+                        case 3:
                             paramValue = float.Parse(item.SelectModel.Value);
                             break;
                     }
